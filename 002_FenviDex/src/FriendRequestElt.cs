@@ -1,0 +1,151 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Security;
+using FenviDex;
+using JClass;
+using JDG;
+using UnityEngine.UI;
+
+/// <summary>
+/// Same as FriendElt: one entry shows either a friend or a pending request, chosen by the Set
+/// method last called.
+/// </summary>
+public class FriendRequestElt : MonoBehaviour
+{
+    Button btnGive;
+    Text textGive;
+    Image imgGiveIcon;
+    ButtonEffect btnOneKeyGiveEffect;
+
+    Button btnGet;
+    Text textGet;
+    Image imgGetIcon;
+    ButtonEffect btnOneKeyGetEffect;
+
+    Button btnAgree;
+    Button btnRefuse;
+
+    DynamicSlot Slot;
+    Text textName;
+    Text textFightScore;
+    Text textGuild;
+
+    bool bRequest = false;
+    List<LJAccountBaseInfo> listRewardInfo = new List<LJAccountBaseInfo>();
+
+    long nFriendId = -1;
+    LJFriendInfo friendInfo = new LJFriendInfo();
+    /// <summary>
+    /// Give locks once a gift has been sent; claim needs a gift from the friend that is not yet
+    /// claimed.
+    /// </summary>
+    public void SetFriendInfo(LJFriendInfo info)
+    {
+        bRequest = false;
+        friendInfo = info;
+        nFriendId = info.AccountId;
+        Slot.SetUnitID((short)info.IconId, 0, 0);
+        Slot.SetAccountLvReal(info.Level);
+        Slot.SetBtnEnable(false);
+        textName.text = info.CharName;
+        textFightScore.text = info.FightValue.ToString();
+        // Only an empty guild name gets the fallback text; the request path shows the name
+        // unchanged.
+        textGuild.text = info.GuildName == string.Empty ? STR.Get("UI0237") : info.GuildName;
+
+        btnGive.gameObject.SetActive(true);
+        btnGet.gameObject.SetActive(true);
+        btnAgree.gameObject.SetActive(false);
+        btnRefuse.gameObject.SetActive(false);
+
+        textGive.text = (info.IsPresentToFriend == true) ? STR.Get("UI21685") : STR.Get("UI21684");
+        btnGive.interactable = info.IsPresentToFriend == false;
+        CommonFun.SetBtnStateBase(btnGive, info.IsPresentToFriend == false);
+
+        bool bInteractableGet = (info.IsPresentToMe == true && info.IsReward == false);
+        textGet.text = info.IsReward == true ? STR.Get("UI21687") : STR.Get("UI21686");
+        btnGet.interactable = bInteractableGet;
+        CommonFun.SetBtnStateBase(btnGet, bInteractableGet);
+    }
+
+    /// <summary>
+    /// friendInfo is not cleared here, so bRequest must guard OpenLook.
+    /// </summary>
+    public void SetRequestInfo(LJRequestInfo info)
+    {
+        bRequest = true;
+        nFriendId = info.AccountId;
+        Slot.SetUnitID((short)info.IconId, 0, 0);
+        Slot.SetUnitLv((short)info.Level);
+        textName.text = info.CharName;
+        textFightScore.text = info.FightValue.ToString();
+        textGuild.text = info.GuildName;
+
+        btnGive.gameObject.SetActive(false);
+        btnGet.gameObject.SetActive(false);
+        btnAgree.gameObject.SetActive(true);
+        btnRefuse.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Child lookups must finish before either Set method, which touch these fields without null
+    /// checks.
+    /// </summary>
+    void Awake()
+    {
+        Smart.BeginSearch(this);
+        btnGive = Smart.CHILD<Button>("BtnGive");
+        textGive = Smart.CHILD<Text>("BtnGive/Text");
+        btnGet = Smart.CHILD<Button>("BtnGet");
+        textGet = Smart.CHILD<Text>("BtnGet/Text");
+        btnAgree = Smart.CHILD<Button>("BtnAgree");
+        btnRefuse = Smart.CHILD<Button>("BtnRefuse");
+
+        Slot = Smart.CHILD<DynamicSlot>("Slot");
+        textName = Smart.CHILD<Text>("Name");
+        textFightScore = Smart.CHILD<Text>("Fight/Value");
+        textGuild = Smart.CHILD<Text>("Guild/Value");
+
+        imgGiveIcon = transform.FindChild("BtnGive").GetComponent<Image>();
+        imgGetIcon = transform.FindChild("BtnGet").GetComponent<Image>();
+        btnOneKeyGiveEffect = Smart.CHILD<ButtonEffect>("BtnGive");
+        btnOneKeyGetEffect = Smart.CHILD<ButtonEffect>("BtnGet");
+
+        btnGive.onClick.AddListener(() => { OnClickGive(); });
+        btnGet.onClick.AddListener(() => { OnClickGet(); });
+        btnAgree.onClick.AddListener(() => { OnClickAgree(); });
+        btnRefuse.onClick.AddListener(() => { OnClickRefuse(); });
+    }
+
+    /// <summary>
+    /// Handlers send nFriendId, which is -1 before any Set method runs.
+    /// </summary>
+    void OnClickGive()
+    {
+        FenviDex.JNetClient.Obj.FriendPresentGogi_C2S(nFriendId);
+    }
+    void OnClickGet()
+    {
+        FenviDex.JNetClient.Obj.FriendGetGogi_C2S(nFriendId);
+    }
+    void OnClickAgree()
+    {
+        // 1 accepts the request; 2 in OnClickRefuse rejects it.
+        FenviDex.JNetClient.Obj.FriendRequestAcceptOrRefuse_C2S(nFriendId, 1);
+    }
+    void OnClickRefuse()
+    {
+        FenviDex.JNetClient.Obj.FriendRequestAcceptOrRefuse_C2S(nFriendId, 2);
+    }
+
+    /// <summary>
+    /// Only friend entries open the profile popup; request entries return at once.
+    /// </summary>
+    public void OpenLook()
+    {
+        if (bRequest)
+            return;
+        PageFriendLook pfl = (PageFriendLook)PageMgr.Add("PopupFriendLook");
+        pfl.SetInfo(friendInfo);
+    }
+}

@@ -1,0 +1,32 @@
+/// <summary>
+/// Places hero ConfigId at PosIndex in the fight team; IsInterchange is sent alongside.
+/// </summary>
+public class HeroFightTeamSet_C2S : JClass.Structure
+{
+    public short ConfigId;
+    public short PosIndex;
+    public bool IsInterchange;
+
+    public HeroFightTeamSet_C2S()
+    {
+        ConfigId = 0;
+        PosIndex = 0;
+        IsInterchange = false;
+    }
+
+    public override bool Serialize(JEvtSys.JEventBuff jEvt)
+    {
+        jEvt.Put(ConfigId);
+        jEvt.Put(PosIndex);
+        jEvt.Put(IsInterchange);
+        return true;
+    }
+
+    public override bool Deserialize(JEvtSys.JEventBuff jEvt)
+    {
+        jEvt.Get(ref ConfigId);
+        jEvt.Get(ref PosIndex);
+        jEvt.Get(ref IsInterchange);
+        return true;
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using SimpleSpawner;
+using UtilSys;
+using JClass;
+using LobbyVariables;
+using JDict;
+using TriggerNamespace;
+using BattleServer;
+
+public class PageReplay : PagePlay
+{
+    #region Overrides
+    protected override void Awake()
+    {
+        base.Awake();
+
+        // Replay setup runs after PagePlay's Awake. Watcher.record is cleared here.
+        Info.InitReplacer();
+        QualitySettings.shadowDistance = 22f;
+        // Replays keep running in the background only in the editor.
+        Application.runInBackground = Application.isEditor;
+        Watcher.record = null;
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+    #endregion
+}

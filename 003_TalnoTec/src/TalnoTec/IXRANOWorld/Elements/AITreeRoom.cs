@@ -1,0 +1,7 @@
+using EngineCore;
+using JDRModel.AITree;
+using FastBuf;
+
+namespace TalnoTec.IXRANOWorld.Elements
+{
+}
