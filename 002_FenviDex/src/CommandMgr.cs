@@ -1,14 +1,10 @@
 using UnityEngine;
 using System.Collections;
-using ProtoBuf;
 using TalnoTec;
 using System.Collections.Generic;
 using System;
 using JClass;
-using ElemTable;
 using FenviDex;
-using XNetData;
-using ProtoTable;
 
 public class CommandMgr
 {    

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using FastBuf;
 using UnityEngine.Events;
-using com.ootii.Messages;
 using Proto;
 using FenviDex;
 using JClass;

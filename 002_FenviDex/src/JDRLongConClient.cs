@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using DataCenter;
 using JEvtSys;
 using JDRModel;
 

@@ -1,4 +1,3 @@
-using JDefine;
 using UnityEngine;
 
 /// <summary>

@@ -1,13 +1,8 @@
 using System.Linq;
 using UnityEngine;
-using GameProtocol;
 using XNet.Libs.Net;
-using Escort.Tools;
 using JDict;
 using JClass;
-using JDRWorld;
-using JDRBattle;
-using BattleProc;
 using UtilSys;
 
 /// <summary>

@@ -1,14 +1,9 @@
 using System.Linq;
 using UnityEngine;
 using Proto;
-using GameProtocol;
 using XNet.Libs.Net;
-using Escort.Tools;
 using JDict;
 using JClass;
-using JDRWorld;
-using JDRBattle;
-using BattleProc;
 using UtilSys;
 
 /// <summary>

@@ -1,10 +1,8 @@
 using UnityEngine;
-using Escort.Tools;
 
 using Proto;
 using JEvtSys;
 using XNet.Libs.Net;
-using GameProtocol;
 
 /// <summary>
 /// Binds this handler to Task_M2C_StartRoom.

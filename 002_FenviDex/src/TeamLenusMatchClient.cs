@@ -11,19 +11,10 @@ using XNet.Libs.Net;
 
 
 
-using JudicatorRadio;
 using XNet.Libs.Utility;
 using XNet.Libs;
-using JG;
-using XNetClient.Center;
-using GCloud;
-using DeviceInfo = XNetClient.Center.DeviceInfo;
-using SBattle;
-using GameLogic;
 using FastBuf;
 using TalnoTec.IXRANOWorld.Elements;
-using ConfigMgr = GameLogic.ConfigMgr;
-using Proud;
 
 /// <summary>
 /// Normal client

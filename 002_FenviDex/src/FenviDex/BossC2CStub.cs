@@ -1,6 +1,3 @@
-using BossProtoTable;
-using ProtoTable;
-using XNetClient;
 namespace FenviDex
 {
     class BossC2CStub

@@ -3,7 +3,6 @@ using C2C;
 using Nettention.Proud;
 using UnityEngine;
 using System.Collections.Generic;
-using JCommonLogic;
 
 namespace FenviDex
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using Nettention.Proud;
 using JClass;
-using JClientData;
 using JEvtSys;
 using FastBuf;
 

@@ -1,6 +1,5 @@
 using Nettention.Proud;
 using JClass;
-using JCommonLogic;
 using UnityEngine;
 
 namespace FenviDex

@@ -1,6 +1,5 @@
 using XNet.Libs.Net;
 using JDRModel;
-using DataCenter;
 using UnityEngine;
 
 namespace FenviDex

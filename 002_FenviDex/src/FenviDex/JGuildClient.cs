@@ -1,9 +1,5 @@
 using JEvtSys;
-using JFramework;
-using JFramework.Game;
 using Nettention.Proud;
-using Proto.CLI.Guild;
-using Proto.CLI.UI.Guild;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,13 +2,8 @@ using System;
 using System.Net.Sockets;
 using UnityEngine;
 using JClass;
-using JCommonLogic;
 using JEvtSys;
-using JsonFx.Json;
-using JMonobject;
 using LitJson;
-using ProtoBuf;
-using ProtoBuf.Meta;
 using UtilSys;
 using Nettention.Proud;
 namespace FenviDex

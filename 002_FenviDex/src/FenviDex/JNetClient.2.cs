@@ -1,10 +1,7 @@
 using FastBuf;
 using JClass;
 using JDict;
-using JDictConfig;
 using JEvtSys;
-using JNetPacket;
-using STRINGS;
 using System;
 using System.Collections.Generic;
 using System.Linq;

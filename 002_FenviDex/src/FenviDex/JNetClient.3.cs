@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UtilSys;
 using JEvtSys;
-using ProudNetClient;
 using Proto;
 using FastBuf;
 using JClass;
-using JProtoMgr;
 using JDict;
 
 namespace FenviDex

@@ -6,7 +6,6 @@ namespace FenviDex
 	using UtilSys;
 	using System.Collections.Generic;
 	using JEvtSys;
-	using JProtoSys;
 	using JDict;
 	using FastBuf;
 

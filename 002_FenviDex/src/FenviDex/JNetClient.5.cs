@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using FastBuf;
 using JClass;
-using JDefine;
 using JEvtSys;
-using JRetCode;
-using ConfigData;
 
 using Proto;
 

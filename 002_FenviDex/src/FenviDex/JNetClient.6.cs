@@ -5,9 +5,6 @@ using System;
 using FenviDex;
 using JEvtSys;
 using UtilSys;
-using Daydreaming.ObjectModel;
-using Daydreaming.Logging;
-using Foundation;
 
 namespace FenviDex
 {

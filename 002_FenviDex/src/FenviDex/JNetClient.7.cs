@@ -6,8 +6,6 @@ using FenviDex;
 using JEvtSys;
 using UtilSys;
 using System.Collections.Generic;
-using s2c;
-using s2c.HeroUnit;
 
 namespace FenviDex
 {

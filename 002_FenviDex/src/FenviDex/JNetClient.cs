@@ -1,8 +1,5 @@
 using UnityEngine;
 using UtilSys;
-using JNetBase;
-using JNetBase.Sock;
-using KBEngine;
 
 
 namespace FenviDex

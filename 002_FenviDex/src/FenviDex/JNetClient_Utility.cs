@@ -1,5 +1,3 @@
-using JDefine;
-using JEvtDef;
 using JEvtSys;
 using Proto;
 using System;

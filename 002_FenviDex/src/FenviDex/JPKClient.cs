@@ -8,7 +8,6 @@ namespace FenviDex
 
     using Nettention.Proud;
     using JEvtSys;
-    using ENUM_P2P_RESULT = PKC2S.ENUM_P2P_RESULT;
 
     /***
         desc    PK용 Proud Client

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Nettention.Proud;
 using JClass;
-using JCommonLogic;
 using ContainerSys;
 using JEvtSys;
 
