@@ -20,8 +20,6 @@ namespace FenviDex
 
 		public short m_nVersion = -1;
 
-		public long m_nAccountUID = -1L;
-
 		protected bool m_bLoopRun = true;
 
 		protected Dictionary<short, byte> m_dictQuestComList = new Dictionary<short, byte>();
