@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Activates one destiny of a hero.
+/// </summary>
+public class HeroDestiniyActivation_C2S : JClass.Structure
+{
+    public int HeroId;
+    public int DestiniyId;
+
+    public HeroDestiniyActivation_C2S()
+    {
+        HeroId = 0;
+        DestiniyId = 0;
+    }
+
+    public override bool Serialize(JEvtSys.JEventBuff jEvt)
+    {
+        jEvt.Put(HeroId);
+        jEvt.Put(DestiniyId);
+        return true;
+    }
+
+    public override bool Deserialize(JEvtSys.JEventBuff jEvt)
+    {
+        jEvt.Get(ref HeroId);
+        jEvt.Get(ref DestiniyId);
+        return true;
+    }
+}
