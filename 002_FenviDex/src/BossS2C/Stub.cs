@@ -1,7 +1,6 @@
 namespace BossS2C {
 
 using System;
-using common;
 
 /// <summary>
 /// Receives the server-to-client boss-raid and room messages and dispatches each one to a

@@ -10,6 +10,7 @@ namespace ChatS2C
     /// </summary>
     public partial class Stub : RmiStub
     {
+        public override RmiID[] GetRmiIDList { get { return Common.RmiIDList; } }
         public RmiStub.AfterRmiInvocationDelegate AfterRmiInvocation = (summary) => { };
         public RmiStub.BeforeRmiInvocationDelegate BeforeRmiInvocation = (summary) => { };
         public delegate bool Login_ACKDelegate(HostID remote, RmiContext rmiContext, bool bSuccess, short sChannelNum, JEvtSys.JEventBuff listMsg);

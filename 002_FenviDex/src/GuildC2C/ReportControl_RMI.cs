@@ -2,7 +2,6 @@ using JP2P;
 using JEvtSys;
 using Nettention.Proud;
 using System.Collections.Generic;
-using KT;
 
 namespace GuildC2C 
 {

@@ -1,7 +1,6 @@
 using JP2P;
 using JEvtSys;
 using Nettention.Proud;
-using KT;
 
 namespace GuildC2S 
 {

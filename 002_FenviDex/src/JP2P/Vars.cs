@@ -8,7 +8,7 @@ namespace JP2P
 	public class Vars 
 	{
 		//version
-		public static Guid m_Version = new Guid( "{3AE33249-ECC6-4980-BC5D-7B0A999C0739}" ) ;
+		public static System.Guid m_Version = new System.Guid( "{3AE33249-ECC6-4980-BC5D-7B0A999C0739}" ) ;
 	}
 
 public class JMarshaler : Marshaler

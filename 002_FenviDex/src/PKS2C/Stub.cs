@@ -484,9 +484,9 @@ namespace PKS2C
         }
 
         /// <summary>
-        /// Returns the shared list from S2C.Common, which holds IDs 4001 to 4018.
+        /// Returns this service's own list from PKS2C.Common, which holds IDs 13001 to 13008.
         /// </summary>
-        public override Nettention.Proud.RmiID[] GetRmiIDList { get { return S2C.Common.RmiIDList; } }
+        public override Nettention.Proud.RmiID[] GetRmiIDList { get { return Common.RmiIDList; } }
     }
 
 
