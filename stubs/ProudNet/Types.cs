@@ -15,6 +15,7 @@ namespace Nettention.Proud
 	/// <summary>Number of one remote call; the generated Common classes give the values.</summary>
 	public enum RmiID : ushort
 	{
+		RmiID_None = 0,
 	}
 
 	public enum MessagePriority : byte
