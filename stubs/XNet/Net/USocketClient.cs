@@ -139,7 +139,8 @@ namespace XNet.Libs.Net
 				Ping();
 			}
 
-			foreach (ServerMessageHandler handler in new List<ServerMessageHandler>(m_handlers.Values))
+			// A handler registered under several classes is updated once.
+			foreach (ServerMessageHandler handler in new HashSet<ServerMessageHandler>(m_handlers.Values))
 				handler.Update();
 		}
 
