@@ -7,6 +7,7 @@ namespace FenviDex
     public class JChatClient
     {
         private static JChatClient m_jInstance;
+        private System.DateTime m_lastCheckConnect = System.DateTime.MinValue;
 
         public static JChatClient Obj
         {
@@ -36,12 +37,15 @@ namespace FenviDex
         }
 
         /// <summary>
-        /// Connects again after the chat connection was lost, once an account is logged in.
+        /// Connects again after the chat connection was lost, once an account is logged in. It is
+        /// called every frame, so a new attempt waits 5 seconds after the last one.
         /// </summary>
         public void CheckChatConnect()
         {
-            if (!JDRChatClient.single.HasConnection && Info.jAccountInfo != null && Info.jAccountInfo.m_nAccountUID > 0)
+            if (!JDRChatClient.single.HasConnection && Info.jAccountInfo != null && Info.jAccountInfo.m_nAccountUID > 0
+                && (System.DateTime.Now - m_lastCheckConnect).TotalSeconds >= 5)
             {
+                m_lastCheckConnect = System.DateTime.Now;
                 JDRChatClient.single.Connect();
             }
         }
