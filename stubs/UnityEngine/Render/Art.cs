@@ -1,0 +1,214 @@
+// Stand-in for the Unity engine: art assets (Texture, Texture2D, RenderTexture, Sprite, Material, Shader,
+// Font, Mesh, AudioClip, AnimationClip). There is no art: each is a blank placeholder that keeps what is set on it.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 4;
+        public virtual int height { get; set; } = 4;
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public enum FilterMode
+    {
+        Point = 0,
+        Bilinear = 1,
+        Trilinear = 2
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat = 0,
+        Clamp = 1
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        Color[] m_Pixels;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width; this.height = height;
+            m_Pixels = new Color[Math.Max(0, width * height)];
+        }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+
+        public Color GetPixel(int x, int y) => InRange(x, y) ? m_Pixels[y * width + x] : Color.clear;
+        public void SetPixel(int x, int y, Color c) { if (InRange(x, y)) m_Pixels[y * width + x] = c; }
+        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
+        public void SetPixels(Color[] colors) { if (colors.Length == m_Pixels.Length) m_Pixels = (Color[])colors.Clone(); }
+        public void Apply() { }
+        bool InRange(int x, int y) => x >= 0 && y >= 0 && x < width && y < height;
+
+        // image bytes are not decoded; the texture keeps its size
+        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+
+        public static Texture2D whiteTexture
+        {
+            get
+            {
+                var t = new Texture2D(4, 4);
+                for (int i = 0; i < 16; i++) t.m_Pixels[i] = Color.white;
+                return t;
+            }
+        }
+    }
+
+    public sealed class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public static RenderTexture active { get; set; }
+        public bool Create() => true;
+        public void Release() { }
+        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
+        public static void ReleaseTemporary(RenderTexture temp) { }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
+            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+
+        internal static Sprite Placeholder(string name)
+        {
+            var t = new Texture2D(4, 4) { name = name };
+            return new Sprite { texture = t, rect = new Rect(0f, 0f, 4f, 4f), pivot = new Vector2(2f, 2f), name = name };
+        }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
+
+        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Material source)
+        {
+            shader = source.shader; name = source.name; color = source.color; mainTexture = source.mainTexture;
+            foreach (var kv in source.m_Props) m_Props[kv.Key] = kv.Value;
+        }
+        internal Material(string shaderName) : this(Shader.Find(shaderName)) { }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public int renderQueue { get; set; } = 2000;
+
+        public bool HasProperty(string name) => m_Props.ContainsKey(name) || name == "_Color" || name == "_MainTex";
+        public void SetFloat(string name, float value) => m_Props[name] = value;
+        public float GetFloat(string name) => m_Props.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public void SetInt(string name, int value) => m_Props[name] = (float)value;
+        public int GetInt(string name) => (int)GetFloat(name);
+        public void SetColor(string name, Color value) { if (name == "_Color") color = value; else m_Props[name] = value; }
+        public Color GetColor(string name) => name == "_Color" ? color : m_Props.TryGetValue(name, out object v) && v is Color c ? c : Color.clear;
+        public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else m_Props[name] = value; }
+        public Texture GetTexture(string name) => name == "_MainTex" ? mainTexture : m_Props.TryGetValue(name, out object v) ? v as Texture : null;
+        public void SetVector(string name, Vector4 value) => m_Props[name] = value;
+        public Vector4 GetVector(string name) => m_Props.TryGetValue(name, out object v) && v is Vector4 x ? x : Vector4.zero;
+        public void SetPass(int pass) { }
+    }
+
+    public sealed class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
+
+        // every shader name finds a placeholder shader of that name
+        public static Shader Find(string name)
+        {
+            if (name == null) return null;
+            lock (s_Shaders)
+            {
+                if (!s_Shaders.TryGetValue(name, out Shader s)) s_Shaders[name] = s = new Shader { name = name };
+                return s;
+            }
+        }
+    }
+
+    public sealed class Font : Object
+    {
+    }
+
+    public sealed class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public int[] triangles { get; set; } = new int[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Color[] colors { get; set; } = new Color[0];
+        public Vector3[] normals { get; set; } = new Vector3[0];
+        public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
+        public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
+        public Bounds bounds { get; set; }
+        public int vertexCount => vertices.Length;
+
+        public void Clear()
+        {
+            vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0];
+        }
+
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
+            Vector3 lo = vertices[0], hi = vertices[0];
+            foreach (Vector3 v in vertices) { lo = Vector3.Min(lo, v); hi = Vector3.Max(hi, v); }
+            bounds = new Bounds((lo + hi) * 0.5f, hi - lo);
+        }
+
+        public void RecalculateNormals()
+        {
+            var n = new Vector3[vertices.Length];
+            for (int i = 0; i + 2 < triangles.Length; i += 3)
+            {
+                int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
+                Vector3 f = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
+                n[a] += f; n[b] += f; n[c] += f;
+            }
+            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
+            normals = n;
+        }
+    }
+
+    public struct BoneWeight
+    {
+        public int boneIndex0 { get; set; }
+        public int boneIndex1 { get; set; }
+        public float weight0 { get; set; }
+        public float weight1 { get; set; }
+    }
+
+    public sealed class AudioClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    public sealed class AnimationClip : Object
+    {
+        public float length { get; set; } = 1f;
+        public WrapMode wrapMode { get; set; }
+    }
+
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Loop = 2,
+        PingPong = 4,
+        ClampForever = 8
+    }
+}
