@@ -4,7 +4,8 @@
 //   path or file name (without extension, any case) matches.
 // What a file becomes: the type asked for, else by extension: .prefab -> GameObject (layout file, see
 // LayoutLoader.cs); .png/.jpg/.tga -> Texture2D; .mat -> Material; .wav/.mp3/.ogg -> AudioClip;
-// .anim -> AnimationClip; anything else -> TextAsset (text and bytes). Art asked for by type and
+// .anim -> AnimationClip; "AssetBundleManifest" or .manifest -> AssetBundleManifest (lines
+// "bundle<TAB>hash<TAB>dep,dep"); anything else -> TextAsset (text and bytes). Art asked for by type and
 // missing (Texture, Sprite, AudioClip, Material, Font, ...) comes back as a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -67,7 +68,9 @@ namespace UnityEngine
             string name = Path.GetFileNameWithoutExtension(fileName);
             string ext = Path.GetExtension(fileName).ToLowerInvariant();
             Object o;
-            if (want == typeof(GameObject) || ((want == null || want == typeof(Object)) && ext == ".prefab"))
+            if (want == typeof(AssetBundleManifest) || name == "AssetBundleManifest" || ext == ".manifest")
+                o = AssetBundleManifest.Parse(Encoding.UTF8.GetString(read()), name);
+            else if (want == typeof(GameObject) || ((want == null || want == typeof(Object)) && ext == ".prefab"))
                 o = LayoutLoader.Load(Encoding.UTF8.GetString(read()), name);
             else if (want == typeof(TextAsset) || ((want == null || want == typeof(Object)) && !IsArtExtension(ext)))
                 o = new TextAsset(read(), name);
@@ -326,9 +329,42 @@ namespace UnityEngine
         }
     }
 
+    public struct Hash128
+    {
+        readonly ulong m_A, m_B;
+        internal Hash128(ulong a, ulong b) { m_A = a; m_B = b; }
+        public bool isValid => m_A != 0 || m_B != 0;
+        public override string ToString() => m_A.ToString("x16") + m_B.ToString("x16");
+    }
+
+    // the bundle list and hashes come from a manifest text file: one "bundleName<TAB>hash" line each
     public sealed class AssetBundleManifest : Object
     {
-        public string[] GetAllAssetBundles() => new string[0];
-        public string[] GetAllDependencies(string assetBundleName) => new string[0];
+        internal readonly Dictionary<string, Hash128> m_Bundles = new Dictionary<string, Hash128>(StringComparer.OrdinalIgnoreCase);
+
+        public Hash128 GetAssetBundleHash(string assetBundleName) =>
+            m_Bundles.TryGetValue(assetBundleName, out Hash128 h) ? h : default(Hash128);
+        internal readonly Dictionary<string, string[]> m_Dependencies = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+
+        public string[] GetAllDependencies(string assetBundleName) =>
+            m_Dependencies.TryGetValue(assetBundleName, out string[] d) ? (string[])d.Clone() : new string[0];
+
+        // "bundleName<TAB>hash<TAB>dependency,dependency" lines; hash and dependencies optional
+        internal static AssetBundleManifest Parse(string text, string name)
+        {
+            var m = new AssetBundleManifest { name = name };
+            foreach (string raw in text.Split('\n'))
+            {
+                string line = raw.Trim('\r');
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                string[] p = line.Split('\t');
+                ulong a = 0, b = 0;
+                string hash = p.Length > 1 && p[1].Length > 0 ? p[1] : p[0];
+                foreach (char ch in hash) { a = a * 31 + ch; b = b * 131 + ch + 1; }
+                m.m_Bundles[p[0]] = new Hash128(a, b);
+                m.m_Dependencies[p[0]] = p.Length > 2 && p[2].Length > 0 ? p[2].Split(',') : new string[0];
+            }
+            return m;
+        }
     }
 }

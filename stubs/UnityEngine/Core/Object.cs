@@ -53,6 +53,9 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
+        [Obsolete("use Destroy")]
+        public static void DestroyObject(Object obj) => Destroy(obj, 0f);
+
         public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {

@@ -103,6 +103,7 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject { get; private set; }
+        public int pixelDragThreshold { get; set; } = 10;
 
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
     }

@@ -104,6 +104,7 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text) => DoButton(text);
         public static bool Button(Rect position, GUIContent content) => DoButton(content.text);
+        public static bool Button(Rect position, string text, GUIStyle style) => DoButton(text);
         public static bool Toggle(Rect position, bool value, string text) => DoToggle(value, text);
         public static bool Toggle(Rect position, bool value, GUIContent content) => DoToggle(value, content.text);
         public static void Label(Rect position, string text) => DoLabel(text);

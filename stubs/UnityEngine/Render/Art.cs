@@ -51,6 +51,64 @@ namespace UnityEngine
         public Color[] GetPixels() => (Color[])m_Pixels.Clone();
         public void SetPixels(Color[] colors) { if (colors.Length == m_Pixels.Length) m_Pixels = (Color[])colors.Clone(); }
         public void Apply() { }
+
+        // nothing is rendered: the pixels read from the screen are black
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                    SetPixel(destX + x, destY + y, Color.black);
+        }
+
+        // a real PNG (8-bit RGBA, no filtering) of the pixels
+        public byte[] EncodeToPNG()
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = m_Pixels[y * width + x];
+                    raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+                }
+            }
+            var z = new System.IO.MemoryStream();
+            using (var zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Optimal, true))
+                raw.WriteTo(zs);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var ihdr = new byte[13];
+            WriteBE(ihdr, 0, (uint)width); WriteBE(ihdr, 4, (uint)height);
+            ihdr[8] = 8; ihdr[9] = 6;
+            Chunk(png, "IHDR", ihdr);
+            Chunk(png, "IDAT", z.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void WriteBE(byte[] b, int at, uint v)
+        {
+            b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
+        }
+
+        static void Chunk(System.IO.Stream s, string type, byte[] data)
+        {
+            var head = new byte[8];
+            WriteBE(head, 0, (uint)data.Length);
+            for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+            s.Write(head, 0, 8);
+            s.Write(data, 0, data.Length);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8 + data.Length; i++)
+            {
+                crc ^= i < 8 ? head[i] : data[i - 8];
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            var c = new byte[4];
+            WriteBE(c, 0, ~crc);
+            s.Write(c, 0, 4);
+        }
         bool InRange(int x, int y) => x >= 0 && y >= 0 && x < width && y < height;
 
         // image bytes are not decoded; the texture keeps its size
@@ -67,9 +125,18 @@ namespace UnityEngine
         }
     }
 
+    public enum RenderTextureFormat
+    {
+        ARGB32 = 0,
+        Depth = 1,
+        Default = 7
+    }
+
     public sealed class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
+        public RenderTextureFormat format { get; set; }
         public static RenderTexture active { get; set; }
         public bool Create() => true;
         public void Release() { }
@@ -110,6 +177,19 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public int renderQueue { get; set; } = 2000;
+        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
+
+        public void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST.offset"] = value;
+        public Vector2 GetTextureOffset(string name) => m_Props.TryGetValue(name + "_ST.offset", out object v) ? (Vector2)v : Vector2.zero;
+        public void SetTextureScale(string name, Vector2 value) => m_Props[name + "_ST.scale"] = value;
+        public Vector2 GetTextureScale(string name) => m_Props.TryGetValue(name + "_ST.scale", out object v) ? (Vector2)v : Vector2.one;
+
+        public void CopyPropertiesFromMaterial(Material mat)
+        {
+            color = mat.color; mainTexture = mat.mainTexture;
+            foreach (var kv in mat.m_Props) m_Props[kv.Key] = kv.Value;
+        }
 
         public bool HasProperty(string name) => m_Props.ContainsKey(name) || name == "_Color" || name == "_MainTex";
         public void SetFloat(string name, float value) => m_Props[name] = value;
@@ -154,6 +234,7 @@ namespace UnityEngine
         public Vector3[] normals { get; set; } = new Vector3[0];
         public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
         public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
+        public Vector4[] tangents { get; set; } = new Vector4[0];
         public Bounds bounds { get; set; }
         public int vertexCount => vertices.Length;
 
@@ -201,6 +282,9 @@ namespace UnityEngine
     {
         public float length { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
+        internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+        public AnimationEvent[] events => m_Events.ToArray();
+        public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 
     public enum WrapMode

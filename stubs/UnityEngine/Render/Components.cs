@@ -16,6 +16,8 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, lossySize());
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
+        public bool castShadows { get; set; } = true;
+        public bool receiveShadows { get; set; } = true;
 
         Vector3 lossySize() => transform.lossyScale;
 
@@ -240,6 +242,12 @@ namespace UnityEngine
         public int cullingMask { get; set; } = -1;
         public LightRenderMode renderMode { get; set; }
         public LightShadows shadows { get; set; }
+        public float shadowStrength { get; set; } = 1f;
+        public float shadowBias { get; set; } = 0.05f;
+        public float shadowNormalBias { get; set; } = 0.4f;
+        public float shadowNearPlane { get; set; } = 0.2f;
+        public float bounceIntensity { get; set; } = 1f;
+        public Texture cookie { get; set; }
     }
 
     public sealed class AnimationState
@@ -264,6 +272,21 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
+        public AnimationCullingType cullingType { get; set; }
+        readonly Queue<string> m_Queued = new Queue<string>();
+
+        // plays after the current clip ends
+        public AnimationState PlayQueued(string animation)
+        {
+            if (!isPlaying) { Play(animation); return m_Playing; }
+            m_Queued.Enqueue(animation);
+            return this[animation];
+        }
+
+        void Update()
+        {
+            if (m_Queued.Count > 0 && !isPlaying) Play(m_Queued.Dequeue());
+        }
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name] => m_States.Find(s => s.name == name);
@@ -324,6 +347,21 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => m_States.ToArray().GetEnumerator();
     }
 
+    public enum AnimationCullingType
+    {
+        AlwaysAnimate = 0,
+        BasedOnRenderers = 1
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; } = "";
+        public int intParameter { get; set; }
+        public float floatParameter { get; set; }
+        public string stringParameter { get; set; } = "";
+        public float time { get; set; }
+    }
+
     public struct Keyframe
     {
         public float time { get; set; }
@@ -336,6 +374,8 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys { get; set; }
+        public WrapMode preWrapMode { get; set; }
+        public WrapMode postWrapMode { get; set; }
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
@@ -390,6 +430,7 @@ namespace UnityEngine
         public float startSpeed { get; set; } = 5f;
         public float gravityModifier { get; set; }
         public ParticleSystemScalingMode scalingMode { get; set; } = ParticleSystemScalingMode.Local;
+        public bool enableEmission { get; set; } = true;
         public ShapeModule shape => new ShapeModule { m_System = this };
         public bool isPlaying => m_Playing;
         public float time => m_Time;
@@ -429,6 +470,9 @@ namespace UnityEngine
         public void Play() => m_PlayedAt = Time.unscaledTime;
         public void Stop() => m_PlayedAt = -1f;
         public void Pause() => m_PlayedAt = -1f;
+        public void UnPause() { if (m_PlayedAt < 0f) m_PlayedAt = Time.unscaledTime; }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
@@ -438,6 +482,39 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+
+        // the ray against the collider's bounds (slab test)
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default(RaycastHit);
+            if (!enabled) return false;
+            Bounds b = bounds;
+            float tMin = 0f, tMax = maxDistance;
+            for (int i = 0; i < 3; i++)
+            {
+                float o = ray.origin[i], d = ray.direction[i], lo = b.min[i], hi = b.max[i];
+                if (Math.Abs(d) < 1e-9f) { if (o < lo || o > hi) return false; continue; }
+                float t1 = (lo - o) / d, t2 = (hi - o) / d;
+                if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+                tMin = Math.Max(tMin, t1); tMax = Math.Min(tMax, t2);
+                if (tMin > tMax) return false;
+            }
+            hitInfo = new RaycastHit { point = ray.GetPoint(tMin), distance = tMin, collider = this };
+            return true;
+        }
+    }
+
+    public sealed class CapsuleCollider : Collider
+    {
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public Vector3 center { get; set; }
+    }
+
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
     }
 
     public sealed class SphereCollider : Collider
@@ -587,6 +664,15 @@ namespace UnityEngine.AI
         PathInvalid = 2
     }
 
+    public enum ObstacleAvoidanceType
+    {
+        NoObstacleAvoidance = 0,
+        LowQualityObstacleAvoidance = 1,
+        MedQualityObstacleAvoidance = 2,
+        GoodQualityObstacleAvoidance = 3,
+        HighQualityObstacleAvoidance = 4
+    }
+
     public sealed class NavMeshPath
     {
         public Vector3[] corners { get; internal set; } = new Vector3[0];
@@ -616,6 +702,15 @@ namespace UnityEngine.AI
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
         public bool updateRotation { get; set; } = true;
+        public bool updatePosition { get; set; } = true;
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public float acceleration { get; set; } = 8f;
+        public int areaMask { get; set; } = -1;
+        public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
+
+        public void Stop() => isStopped = true;
+        public void Resume() => isStopped = false;
         public bool hasPath => m_HasPath;
         public Vector3 velocity { get; private set; }
 
@@ -652,7 +747,41 @@ namespace UnityEngine.AI
             Vector3 next = Vector3.MoveTowards(p, m_Destination, speed * Time.deltaTime);
             velocity = Time.deltaTime > 0f ? (next - p) / Time.deltaTime : Vector3.zero;
             if (updateRotation && d.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(d.x, 0f, d.z).sqrMagnitude > 1e-6f ? new Vector3(d.x, 0f, d.z) : d);
-            transform.position = next;
+            if (updatePosition) transform.position = next;
         }
+    }
+}
+
+namespace UnityEngine
+{
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    // Android's Java bridge: there is no Java here; calls go nowhere and answer nothing
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        internal string className { get; }
+        public void Call(string methodName, params object[] args) => Debug.Log("Android call " + className + "." + methodName + " (no Android: ignored)");
+        public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName);
+        public void CallStatic(string methodName, params object[] args) => Debug.Log("Android call " + className + "." + methodName + " (no Android: ignored)");
+        public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName);
+
+        T Answer<T>(string methodName)
+        {
+            Debug.Log("Android call " + className + "." + methodName + " (no Android: ignored)");
+            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)(object)new AndroidJavaObject(className + "." + methodName);
+            return default(T);
+        }
+
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
     }
 }

@@ -279,6 +279,7 @@ namespace UnityEngine.UI
         public Scrollbar verticalScrollbar { get => m_VerticalScrollbar; set => m_VerticalScrollbar = value; }
         public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public Vector2 velocity { get => m_Velocity; set => m_Velocity = value; }
+        public float decelerationRate { get; set; } = 0.135f;
 
         RectTransform ViewRect => m_Viewport != null ? m_Viewport : transform as RectTransform;
 

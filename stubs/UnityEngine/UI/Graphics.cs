@@ -22,6 +22,7 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform;
 
         public Canvas canvas => GetComponentInParent<Canvas>();
+        public virtual Texture mainTexture => null;
 
         // builds the mesh again through OnPopulateMesh (the geometry is only counted)
         public virtual void SetAllDirty()
@@ -62,6 +63,12 @@ namespace UnityEngine.UI
     public abstract class MaskableGraphic : Graphic
     {
         public bool maskable { get; set; } = true;
+    }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
+        public float matchWidthOrHeight { get; set; }
     }
 
     public class VertexHelper
@@ -235,6 +242,7 @@ namespace UnityEngine.UI
         public FillMethod fillMethod { get => m_FillMethod; set => m_FillMethod = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public bool preserveAspect { get => m_PreserveAspect; set => m_PreserveAspect = value; }
+        public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
 
         // the sprite's size becomes the rect's size
         public void SetNativeSize()
@@ -294,6 +302,7 @@ namespace UnityEngine
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100f;
         public float scaleFactor { get; set; } = 1f;
+        public bool pixelPerfect { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
     }
