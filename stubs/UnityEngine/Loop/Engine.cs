@@ -180,8 +180,8 @@ namespace UnityEngine
             s_PendingDestroy.Add((obj, Time.time + Math.Max(0f, delay)));
         }
 
-        // destroys what is due; at the end of a frame every Destroy(obj) without delay is due
-        internal static void ProcessDestroys(bool endOfFrame)
+        // at the end of a frame: destroys what is due (every Destroy(obj) without delay)
+        internal static void ProcessDestroys()
         {
             if (s_PendingDestroy.Count == 0) return;
             var due = new List<Object>();

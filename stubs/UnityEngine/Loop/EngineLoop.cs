@@ -8,7 +8,7 @@
 //   EngineLoop.ClickGUI("Connect"); EngineLoop.TypeGUI(0, "127.0.0.1"); EngineLoop.GUIControls  // IMGUI
 //   EngineLoop.ActiveObjects(); EngineLoop.Describe();   // what is on screen
 // One frame: scene loads, Start, Update, Invoke, coroutines, delayed Destroy, LateUpdate, OnGUI,
-// WaitForEndOfFrame coroutines, then the Destroy calls of the frame take effect.
+// WaitForEndOfFrame coroutines, then the Destroy calls of the frame (and delayed ones now due) take effect.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,15 +33,38 @@ namespace UnityEngine
         // Scene names in build order (Application.levelCount, loads by index). Empty: any name loads.
         public static readonly List<string> Scenes = new List<string>();
 
-        // Seconds one Frame() advances the clock.
+        // Frame() waits until this much real time has passed since the last frame, then advances the clock
+        // by the real time that passed (at most MaxFrameSeconds), as the engine does at a fixed frame rate.
         public static float FrameSeconds = 1f / 30f;
+        public static float MaxFrameSeconds = 1f / 3f;
 
         // Set by Application.Quit().
         public static bool QuitRequested { get; internal set; }
 
-        public static void Frame() => Frame(FrameSeconds);
+        internal static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
+        static double s_LastFrame = -1;
 
+        public static void Frame()
+        {
+            double now = s_Clock.Elapsed.TotalSeconds;
+            if (s_LastFrame >= 0)
+            {
+                double wait = s_LastFrame + FrameSeconds - now;
+                if (wait > 0) { System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait)); now = s_Clock.Elapsed.TotalSeconds; }
+            }
+            float dt = s_LastFrame < 0 ? FrameSeconds : (float)Math.Min(now - s_LastFrame, MaxFrameSeconds);
+            s_LastFrame = now;
+            Step(dt);
+        }
+
+        // One frame that advances the clock by exactly this many seconds, without waiting (for tests).
         public static void Frame(float seconds)
+        {
+            s_LastFrame = s_Clock.Elapsed.TotalSeconds;
+            Step(seconds);
+        }
+
+        static void Step(float seconds)
         {
             Time.Advance(seconds);
             SceneSystem.ProcessLoads();
@@ -49,14 +72,13 @@ namespace UnityEngine
             Engine.Broadcast("Update");
             Invokes.Run();
             Coroutines.StepAll(false);
-            Engine.ProcessDestroys(false);
             Engine.RunStarts();
             Engine.Broadcast("LateUpdate");
             GUI.BeginFrame();
             Engine.Broadcast("OnGUI");
             GUI.EndFrame();
             Coroutines.StepAll(true);
-            Engine.ProcessDestroys(true);
+            Engine.ProcessDestroys();
             SceneSystem.EndFrame();
             Input.EndFrame();
         }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Time. The clock is the frame loop's simulated clock (EngineLoop.Frame(dt)).
+// Stand-in for the Unity engine: Time. time/deltaTime/unscaled* follow the frames of EngineLoop (real time
+// with Frame(), exact steps with Frame(dt)); realtimeSinceStartup is the real clock.
 namespace UnityEngine
 {
     public static class Time
@@ -10,7 +11,8 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeSinceLevelLoad => time - LevelLoadTime;
-        public static float realtimeSinceStartup => unscaledTime;
+        // the real clock, also inside a frame
+        public static float realtimeSinceStartup => (float)EngineLoop.s_Clock.Elapsed.TotalSeconds;
         public static int frameCount { get; internal set; }
         public static int renderedFrameCount => frameCount;
         public static float fixedDeltaTime { get; set; } = 0.02f;
