@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: PlayerPrefs kept in <EngineLoop.RootFolder>/PlayerPrefs.txt
+// Stand-in for the Unity engine: PlayerPrefs kept in <EngineLoop.RootFolder>/PlayerPrefs.txt, written by
+// Save(), at the end of a frame with changes, and on exit
 // (one "key<TAB>type<TAB>value" line each; tabs, newlines and backslashes escaped).
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,7 @@ namespace UnityEngine
 
         internal static void Reload()
         {
-            lock (s_Lock) s_Values = null;
+            lock (s_Lock) { s_Values = null; s_Dirty = false; }
         }
 
         static Dictionary<string, (char type, string value)> Values
@@ -53,13 +54,26 @@ namespace UnityEngine
             return sb.ToString();
         }
 
+        static bool s_Dirty;
+
+        static PlayerPrefs()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => SaveIfDirty();
+        }
+
         static void Set(string key, char type, string value)
         {
             lock (s_Lock)
             {
                 Values[key] = (type, value);
-                Save();
+                s_Dirty = true;
             }
+        }
+
+        // the frame loop writes changed prefs at the end of each frame, and on exit
+        internal static void SaveIfDirty()
+        {
+            lock (s_Lock) { if (s_Dirty) Save(); }
         }
 
         static bool TryGet(string key, char type, out string value)
@@ -76,6 +90,7 @@ namespace UnityEngine
         {
             lock (s_Lock)
             {
+                s_Dirty = false;
                 Directory.CreateDirectory(EngineLoop.RootFolder);
                 var sb = new StringBuilder();
                 foreach (var kv in Values)
@@ -102,12 +117,12 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            lock (s_Lock) { if (Values.Remove(key)) Save(); }
+            lock (s_Lock) { if (Values.Remove(key)) s_Dirty = true; }
         }
 
         public static void DeleteAll()
         {
-            lock (s_Lock) { Values.Clear(); Save(); }
+            lock (s_Lock) { Values.Clear(); s_Dirty = true; }
         }
     }
 }

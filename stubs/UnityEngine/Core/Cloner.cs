@@ -46,6 +46,12 @@ namespace UnityEngine
                     rt.rotation = srcGo.m_Transform.rotation;
                 }
             }
+            else if (position == null)
+            {
+                // a copy with no parent keeps the original's place in the world
+                rt.position = srcGo.m_Transform.position;
+                rt.rotation = srcGo.m_Transform.rotation;
+            }
             if (position != null) rt.position = position.Value;
             if (rotation != null) rt.rotation = rotation.Value;
 

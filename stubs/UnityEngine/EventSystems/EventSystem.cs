@@ -210,10 +210,26 @@ namespace UnityEngine.EventSystems
             return h;
         }
 
+        // no enabled CanvasGroup above (up to one that ignores its parents) blocks raycasts
+        static bool Reachable(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                bool stop = false;
+                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+                {
+                    if (g.enabled && !g.blocksRaycasts) return false;
+                    if (g.ignoreParentGroups) stop = true;
+                }
+                if (stop) break;
+            }
+            return true;
+        }
+
         // the host's click: enter, down, up, click on the first handlers up the hierarchy, then exit
         internal static bool HostClick(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy) return false;
+            if (go == null || !go.activeInHierarchy || !Reachable(go)) return false;
             s_Pressing = go;
             try
             {

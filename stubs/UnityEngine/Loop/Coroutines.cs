@@ -125,7 +125,7 @@ namespace UnityEngine
             foreach (Coroutine co in s_Running.ToArray())
             {
                 if (co.m_Done) continue;
-                if (co.m_Owner == null || !co.m_Owner.m_GameObject.activeInHierarchy) { co.m_Done = true; continue; }
+                if (co.m_Owner == null || (co.m_Owner.m_GameObject != null && !co.m_Owner.m_GameObject.activeInHierarchy)) { co.m_Done = true; continue; }
                 if (Ready(co, endOfFrame)) Step(co, endOfFrame);
             }
             s_Running.RemoveAll(c => c.m_Done);

@@ -24,7 +24,7 @@ namespace UnityEngine
         public static string RootFolder
         {
             get => s_Root ?? (s_Root = Path.Combine(Directory.GetCurrentDirectory(), "UnityRun"));
-            set { s_Root = Path.GetFullPath(value); PlayerPrefs.Reload(); }
+            set { PlayerPrefs.SaveIfDirty(); s_Root = Path.GetFullPath(value); PlayerPrefs.Reload(); }
         }
 
         // Called with the scene's name when SceneManager/Application loads a scene (after the old objects are gone).
@@ -81,6 +81,7 @@ namespace UnityEngine
             Engine.ProcessDestroys();
             SceneSystem.EndFrame();
             Input.EndFrame();
+            PlayerPrefs.SaveIfDirty();
         }
 
         public static void Run(int frames)
