@@ -6,13 +6,13 @@ using System.Collections.Generic;
 /// </summary>
 public class ArenaStart_ACK : JClass.Structure
 {
-    public JArenaOtherInfo Attacker;
-    public JArenaOtherInfo Defender;
+    public JClass.JArenaOtherInfo Attacker;
+    public JClass.JArenaOtherInfo Defender;
 
     public ArenaStart_ACK()
     {
-        Attacker = new JArenaOtherInfo();
-        Defender = new JArenaOtherInfo();
+        Attacker = new JClass.JArenaOtherInfo();
+        Defender = new JClass.JArenaOtherInfo();
     }
 
     public override bool Serialize(JEvtSys.JEventBuff jEvt)

@@ -6,11 +6,11 @@ using System.Collections.Generic;
 /// </summary>
 public class GetAttendInfo_S2C : JClass.Structure
 {
-    public JAttendInfo AttendInfo;
+    public JClass.JAttendInfo AttendInfo;
 
     public GetAttendInfo_S2C()
     {
-        AttendInfo = new JAttendInfo();
+        AttendInfo = new JClass.JAttendInfo();
     }
 
     public override bool Serialize(JEvtSys.JEventBuff jEvt)

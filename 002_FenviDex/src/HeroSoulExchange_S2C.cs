@@ -7,12 +7,12 @@ using System.Collections.Generic;
 public class HeroSoulExchange_S2C : JClass.Structure
 {
     public BagItemInfo HeroSoul;
-    public JUnitPieceInfo HeroPieceInfo;
+    public JClass.JUnitPieceInfo HeroPieceInfo;
 
     public HeroSoulExchange_S2C()
     {
         HeroSoul = new BagItemInfo();
-        HeroPieceInfo = new JUnitPieceInfo();
+        HeroPieceInfo = new JClass.JUnitPieceInfo();
     }
 
     public override bool Serialize(JEvtSys.JEventBuff jEvt)
