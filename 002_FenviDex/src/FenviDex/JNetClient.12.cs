@@ -736,8 +736,9 @@ namespace FenviDex
 
 
         /// <summary>
-        /// Stops the send loop, waits up to 5 s for the thread to end, then aborts it. The queues
-        /// are replaced first, so pending requests are dropped.
+        /// Stops the send loop, waits up to 5 s for the thread to end, then closes the socket so a
+        /// blocked send or receive gives up. The queues are replaced first, so pending requests are
+        /// dropped.
         /// </summary>
         public void Shutdown()
         {
@@ -748,7 +749,7 @@ namespace FenviDex
             m_bLoopRun = false;
             if( m_thLoop.Join(5000) == false )
             {
-                m_thLoop.Abort();
+                SocketClose();
                 m_thLoop.Join(1000);
             }
 
