@@ -19,7 +19,6 @@ namespace UnityEngine
         public static string dataPath => Dir("Data");
         public static string persistentDataPath => Dir("Persistent");
         public static string streamingAssetsPath => Dir(Path.Combine("Data", "StreamingAssets"));
-        public static string temporaryCachePath => Dir("Cache");
 
         public static bool isPlaying => true;
         public static bool isEditor => false;
@@ -99,7 +98,6 @@ namespace UnityEngine
     {
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
-        public static bool fullScreen { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
@@ -109,7 +107,7 @@ namespace UnityEngine
 
         public static void SetResolution(int w, int h, bool full)
         {
-            width = w; height = h; fullScreen = full;
+            width = w; height = h;
         }
     }
 
@@ -133,10 +131,8 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_Level = 2;
         public static string[] names { get; } = { "Low", "Medium", "High" };
         public static float shadowDistance { get; set; } = 150f;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => s_Level = index;
-        public static int GetQualityLevel() => s_Level;
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
     }
 }

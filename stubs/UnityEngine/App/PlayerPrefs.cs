@@ -119,10 +119,5 @@ namespace UnityEngine
         {
             lock (s_Lock) { if (Values.Remove(key)) s_Dirty = true; }
         }
-
-        public static void DeleteAll()
-        {
-            lock (s_Lock) { Values.Clear(); s_Dirty = true; }
-        }
     }
 }

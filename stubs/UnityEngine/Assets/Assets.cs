@@ -117,11 +117,6 @@ namespace UnityEngine
         }
     }
 
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-    }
-
     public static class Resources
     {
         static string Folder => Path.Combine(Application.dataPath, "Resources");
@@ -139,17 +134,6 @@ namespace UnityEngine
             return AssetFiles.Make("res:" + file + ":" + systemTypeInstance?.Name, file, () => File.ReadAllBytes(file), systemTypeInstance, null);
         }
 
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { asset = Load(path, type) };
-            r.Finish();
-            return r;
-        }
-
         // every loaded object of the type, in the scene or not
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
@@ -164,17 +148,6 @@ namespace UnityEngine
             op.Finish();
             return op;
         }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        public AssetBundle assetBundle { get; internal set; }
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-        public Object[] allAssets { get; internal set; }
     }
 
     public sealed class AssetBundle : Object
@@ -221,13 +194,6 @@ namespace UnityEngine
         {
             if (binary == null) return null;
             return FromZip(new MemoryStream(binary, false));
-        }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            var r = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-            r.Finish();
-            return r;
         }
 
         static AssetBundle FromZip(Stream s)
@@ -296,15 +262,6 @@ namespace UnityEngine
             string p = Match(name);
             if (p == null) return null;
             return AssetFiles.Make("bundle" + m_Id + ":" + p + ":" + type?.Name, p, m_Entries[p], type, null);
-        }
-
-        public AssetBundleRequest LoadAssetAsync(string name, Type type)
-        {
-            var r = new AssetBundleRequest();
-            r.asset = LoadAsset(name, type);
-            r.allAssets = r.asset != null ? new[] { r.asset } : new Object[0];
-            r.Finish();
-            return r;
         }
 
         public Object[] LoadAllAssets()

@@ -44,7 +44,7 @@ namespace UnityEngine
             set => m_Tag = value ?? "Untagged";
         }
 
-        public bool CompareTag(string t) => m_Tag == t;
+        internal bool CompareTag(string t) => m_Tag == t;
 
         public bool activeSelf => m_ActiveSelf;
 
@@ -224,14 +224,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            foreach (GameObject go in m_Transform.Walk())
-                if (go.activeInHierarchy) go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
-
         // ---- static lookups ----
 
         public static GameObject Find(string name)
@@ -261,13 +253,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.activeInHierarchy && go.m_Tag == tag) list.Add(go);
-            return list.ToArray();
-        }
     }
 
     public enum SendMessageOptions

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => HostMousePosition;
         public static Touch[] touches => HostTouches.ToArray();
-        public static int touchCount => HostTouches.Count;
 
         internal static void EndFrame() => HostKeysDown.Clear();
     }

@@ -21,8 +21,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => m_InstanceId;
-
         static bool IsDead(Object o) => o is null || o.m_Destroyed;
 
         public static bool operator ==(Object a, Object b)

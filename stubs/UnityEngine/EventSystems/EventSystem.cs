@@ -17,25 +17,20 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         readonly EventSystem m_EventSystem;
-        bool m_Used;
 
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
 
-        public bool used => m_Used;
-        public void Use() => m_Used = true;
-        public void Reset() => m_Used = false;
         public GameObject selectedObject { get; set; }
     }
 
     public class AxisEventData : BaseEventData
     {
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 moveVector { get; set; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton
+        internal enum InputButton
         {
             Left = 0,
             Right = 1,
@@ -48,12 +43,8 @@ namespace UnityEngine.EventSystems
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
-        public int pointerId { get; set; } = -1;
-        public int clickCount { get; set; }
         public bool dragging { get; set; }
-        public InputButton button { get; set; }
+        internal InputButton button { get; set; }
         public Camera pressEventCamera { get; set; }
     }
 
@@ -102,10 +93,7 @@ namespace UnityEngine.EventSystems
             if (ExecuteEvents.s_Pressing != null) raycastResults.Add(new RaycastResult { gameObject = ExecuteEvents.s_Pressing });
         }
 
-        public GameObject currentSelectedGameObject { get; private set; }
         public int pixelDragThreshold { get; set; } = 10;
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
     }
 
     public enum EventTriggerType
@@ -164,17 +152,17 @@ namespace UnityEngine.EventSystems
         public virtual void OnEndDrag(PointerEventData eventData) => Execute(EventTriggerType.EndDrag, eventData);
     }
 
-    public static class ExecuteEvents
+    internal static class ExecuteEvents
     {
-        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+        internal delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
         internal static GameObject s_Pressing;
 
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
-        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
-        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick((PointerEventData)d);
+        internal static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
+        internal static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
+        internal static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown((PointerEventData)d);
+        internal static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
+        internal static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick((PointerEventData)d);
 
         static bool CanHandle<T>(GameObject go) where T : IEventSystemHandler
         {
@@ -184,7 +172,7 @@ namespace UnityEngine.EventSystems
             return false;
         }
 
-        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        internal static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             if (!CanHandle<T>(target)) return false;
             foreach (Component c in target.m_Components.ToArray())
@@ -196,33 +184,26 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        internal static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
         {
             for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
                 if (CanHandle<T>(t.gameObject)) return t.gameObject;
             return null;
         }
 
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        internal static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             GameObject h = GetEventHandler<T>(root);
             if (h != null) Execute(h, eventData, functor);
             return h;
         }
 
-        // no enabled CanvasGroup above (up to one that ignores its parents) blocks raycasts
+        // no enabled CanvasGroup above blocks raycasts
         static bool Reachable(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                bool stop = false;
                 foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
                     if (g.enabled && !g.blocksRaycasts) return false;
-                    if (g.ignoreParentGroups) stop = true;
-                }
-                if (stop) break;
-            }
             return true;
         }
 
@@ -233,7 +214,7 @@ namespace UnityEngine.EventSystems
             s_Pressing = go;
             try
             {
-                var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, clickCount = 1, pointerEnter = go };
+                var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerEnter = go };
                 ExecuteHierarchy(go, data, pointerEnterHandler);
                 GameObject down = ExecuteHierarchy(go, data, pointerDownHandler);
                 GameObject click = GetEventHandler<IPointerClickHandler>(go);

@@ -25,8 +25,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => m_Listeners.Clear();
 
-        public int GetPersistentEventCount() => 0;
-
         protected void Fire(Action<Delegate> call)
         {
             foreach (Delegate d in m_Listeners.ToArray())

@@ -18,7 +18,6 @@ namespace UnityEngine
     public class GUIStyleState
     {
         public Color textColor { get; set; } = Color.black;
-        public Texture2D background { get; set; }
     }
 
     public class GUIStyle
@@ -27,17 +26,11 @@ namespace UnityEngine
         public TextAnchor alignment { get; set; }
         public int fontSize { get; set; }
         public bool richText { get; set; }
-        public bool wordWrap { get; set; }
-        public FontStyle fontStyle { get; set; }
     }
 
     public sealed class GUISkin : Object
     {
         public GUIStyle label { get; set; } = new GUIStyle();
-        public GUIStyle button { get; set; } = new GUIStyle();
-        public GUIStyle box { get; set; } = new GUIStyle();
-        public GUIStyle textField { get; set; } = new GUIStyle();
-        public GUIStyle toggle { get; set; } = new GUIStyle();
     }
 
     public sealed class GUILayoutOption
@@ -56,8 +49,6 @@ namespace UnityEngine
         static int s_TextIndex;
 
         public static GUISkin skin { get; set; } = new GUISkin();
-        public static Color color { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
 
         internal static void BeginFrame()
         {
@@ -74,7 +65,7 @@ namespace UnityEngine
         static bool Clicked(string label)
         {
             int i = s_PendingClicks.IndexOf(label);
-            if (i < 0 || !enabled) return false;
+            if (i < 0) return false;
             s_PendingClicks.RemoveAt(i);
             return true;
         }
@@ -95,7 +86,7 @@ namespace UnityEngine
         internal static string DoTextField(string text)
         {
             int n = s_TextIndex++;
-            if (enabled && s_PendingText.TryGetValue(n, out string typed)) text = typed;
+            if (s_PendingText.TryGetValue(n, out string typed)) text = typed;
             s_Controls.Add("TextField#" + n + ":" + text);
             return text;
         }

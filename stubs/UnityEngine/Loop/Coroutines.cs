@@ -180,13 +180,6 @@ namespace UnityEngine
             s_Entries.RemoveAll(e => e.cancelled);
         }
 
-        internal static bool Has(MonoBehaviour owner, string method)
-        {
-            foreach (Entry e in s_Entries)
-                if (!e.cancelled && e.owner == (object)owner && (method == null || e.method == method)) return true;
-            return false;
-        }
-
         internal static void Run()
         {
             foreach (Entry e in s_Entries.ToArray())

@@ -178,14 +178,9 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public sealed class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data) { m_Data = data; }
-    }
-
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
+        internal UnityWebRequest webRequest { get; set; }
         public override bool isDone => webRequest.isDone;
         public override float progress => webRequest.downloadProgress;
     }
@@ -194,8 +189,6 @@ namespace UnityEngine.Networking
     {
         readonly System.Collections.Generic.Dictionary<string, string> m_Headers = new System.Collections.Generic.Dictionary<string, string>();
         HttpTransfer m_Transfer;
-
-        public UnityWebRequest() { }
 
         public UnityWebRequest(string url) : this(url, "GET", null, null) { }
 
@@ -207,22 +200,17 @@ namespace UnityEngine.Networking
             this.uploadHandler = uploadHandler;
         }
 
-        public string url { get; set; }
-        public string method { get; set; } = "GET";
-        public DownloadHandler downloadHandler { get; set; }
-        public UploadHandler uploadHandler { get; set; }
+        string url { get; }
+        string method { get; }
+        DownloadHandler downloadHandler { get; }
+        UploadHandler uploadHandler { get; }
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
-        public int timeout { get; set; }
 
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null);
-
-        public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
-
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (m_Transfer == null)
             {
-                m_Transfer = new HttpTransfer(url, method, uploadHandler?.data, m_Headers, timeout);
+                m_Transfer = new HttpTransfer(url, method, uploadHandler?.data, m_Headers, 0);
                 m_Transfer.Finished += () =>
                 {
                     if (downloadHandler != null)
@@ -240,12 +228,9 @@ namespace UnityEngine.Networking
 
         public bool isDone => m_Transfer != null && m_Transfer.Done;
         public string error => isDone ? m_Transfer.Error : null;
-        public bool isNetworkError => isDone && m_Transfer.Error != null && m_Transfer.Status == 0;
-        public bool isHttpError => isDone && m_Transfer.Status >= 400;
-        public long responseCode => m_Transfer?.Status ?? -1;
         public ulong downloadedBytes => m_Transfer != null ? (ulong)m_Transfer.Received : 0UL;
 
-        public float downloadProgress
+        internal float downloadProgress
         {
             get
             {
@@ -255,8 +240,6 @@ namespace UnityEngine.Networking
                 return len > 0 ? Math.Min(0.99f, (float)m_Transfer.Received / len.Value) : 0f;
             }
         }
-
-        public void Abort() => m_Transfer?.Abort();
 
         public void Dispose()
         {

@@ -46,10 +46,7 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
-        public Color GetPixel(int x, int y) => InRange(x, y) ? m_Pixels[y * width + x] : Color.clear;
-        public void SetPixel(int x, int y, Color c) { if (InRange(x, y)) m_Pixels[y * width + x] = c; }
-        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
-        public void SetPixels(Color[] colors) { if (colors.Length == m_Pixels.Length) m_Pixels = (Color[])colors.Clone(); }
+        void SetPixel(int x, int y, Color c) { if (InRange(x, y)) m_Pixels[y * width + x] = c; }
         public void Apply() { }
 
         // nothing is rendered: the pixels read from the screen are black
@@ -112,17 +109,7 @@ namespace UnityEngine
         bool InRange(int x, int y) => x >= 0 && y >= 0 && x < width && y < height;
 
         // image bytes are not decoded; the texture keeps its size
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
-
-        public static Texture2D whiteTexture
-        {
-            get
-            {
-                var t = new Texture2D(4, 4);
-                for (int i = 0; i < 16; i++) t.m_Pixels[i] = Color.white;
-                return t;
-            }
-        }
+        internal bool LoadImage(byte[] data) => data != null && data.Length > 0;
     }
 
     public enum RenderTextureFormat
@@ -140,9 +127,6 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public bool Create() => true;
         public void Release() { }
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public sealed class Sprite : Object
@@ -180,10 +164,10 @@ namespace UnityEngine
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
 
-        public void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST.offset"] = value;
-        public Vector2 GetTextureOffset(string name) => m_Props.TryGetValue(name + "_ST.offset", out object v) ? (Vector2)v : Vector2.zero;
+        void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST.offset"] = value;
+        Vector2 GetTextureOffset(string name) => m_Props.TryGetValue(name + "_ST.offset", out object v) ? (Vector2)v : Vector2.zero;
         public void SetTextureScale(string name, Vector2 value) => m_Props[name + "_ST.scale"] = value;
-        public Vector2 GetTextureScale(string name) => m_Props.TryGetValue(name + "_ST.scale", out object v) ? (Vector2)v : Vector2.one;
+        Vector2 GetTextureScale(string name) => m_Props.TryGetValue(name + "_ST.scale", out object v) ? (Vector2)v : Vector2.one;
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
@@ -191,7 +175,6 @@ namespace UnityEngine
             foreach (var kv in mat.m_Props) m_Props[kv.Key] = kv.Value;
         }
 
-        public bool HasProperty(string name) => m_Props.ContainsKey(name) || name == "_Color" || name == "_MainTex";
         public void SetFloat(string name, float value) => m_Props[name] = value;
         public float GetFloat(string name) => m_Props.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public void SetInt(string name, int value) => m_Props[name] = (float)value;
@@ -201,7 +184,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else m_Props[name] = value; }
         public Texture GetTexture(string name) => name == "_MainTex" ? mainTexture : m_Props.TryGetValue(name, out object v) ? v as Texture : null;
         public void SetVector(string name, Vector4 value) => m_Props[name] = value;
-        public Vector4 GetVector(string name) => m_Props.TryGetValue(name, out object v) && v is Vector4 x ? x : Vector4.zero;
         public void SetPass(int pass) { }
     }
 

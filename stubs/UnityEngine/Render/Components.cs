@@ -88,11 +88,8 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
-        public Vector3 GetPosition(int index) => m_Positions[index];
-        public void SetPositions(Vector3[] positions) => m_Positions = (Vector3[])positions.Clone();
         public void SetVertexCount(int count) => positionCount = count;
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
     public sealed class MeshFilter : Component
@@ -125,8 +122,8 @@ namespace UnityEngine
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
-        public int pixelWidth => (int)(Screen.width * rect.width);
-        public int pixelHeight => (int)(Screen.height * rect.height);
+        int pixelWidth => (int)(Screen.width * rect.width);
+        int pixelHeight => (int)(Screen.height * rect.height);
 
         void OnEnable() => s_All.Add(this);
         void OnDisable() => s_All.Remove(this);
@@ -137,14 +134,12 @@ namespace UnityEngine
             get
             {
                 foreach (Camera c in s_All)
-                    if (c != null && c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
+                    if (c != null && c.isActiveAndEnabled && c.gameObject.CompareTag("MainCamera")) return c;
                 return null;
             }
         }
 
         public static Camera current { get; internal set; }
-
-        public static Camera[] allCameras => s_All.FindAll(c => c != null && c.isActiveAndEnabled).ToArray();
 
         Matrix4x4 Projection()
         {
@@ -198,8 +193,7 @@ namespace UnityEngine
             return origin + dir * (along != 0f ? v.z / along : v.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new Vector3(p.x / Math.Max(1, pixelWidth), p.y / Math.Max(1, pixelHeight), p.z));
-        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Math.Max(1, pixelWidth), p.y / Math.Max(1, pixelHeight), p.z);
+        Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new Vector3(p.x / Math.Max(1, pixelWidth), p.y / Math.Max(1, pixelHeight), p.z));
 
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -238,7 +232,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
-        public float spotAngle { get; set; } = 30f;
         public int cullingMask { get; set; } = -1;
         public LightRenderMode renderMode { get; set; }
         public LightShadows shadows { get; set; }
@@ -256,7 +249,6 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
-        public float normalizedTime { get => clip != null && clip.length > 0f ? time / clip.length : 0f; set => time = value * (clip?.length ?? 0f); }
         public float length => clip?.length ?? 0f;
         public WrapMode wrapMode { get; set; }
         public bool enabled { get; set; }
@@ -297,8 +289,6 @@ namespace UnityEngine
             m_States.Add(new AnimationState { name = newName, clip = c, wrapMode = c.wrapMode });
         }
 
-        public void RemoveClip(string clipName) => m_States.RemoveAll(s => s.name == clipName);
-        public int GetClipCount() => m_States.Count;
         public AnimationClip GetClip(string name) => this[name]?.clip;
 
         public bool Play() => clip != null ? Play(clip.name) : m_States.Count > 0 && Play(m_States[0].name);
@@ -328,7 +318,6 @@ namespace UnityEngine
             if (m_Playing != null && m_Playing.name == name) Stop();
         }
 
-        public void Rewind() { if (m_Playing != null) m_StartedAt = Time.time; }
         public void Sample() { }
 
         public bool isPlaying
@@ -357,8 +346,6 @@ namespace UnityEngine
     {
         public string functionName { get; set; } = "";
         public int intParameter { get; set; }
-        public float floatParameter { get; set; }
-        public string stringParameter { get; set; } = "";
         public float time { get; set; }
     }
 
@@ -374,7 +361,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys { get; set; }
-        public WrapMode preWrapMode { get; set; }
         public WrapMode postWrapMode { get; set; }
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
@@ -461,7 +447,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
 
         // playing until the clip's length has passed (always, when looping)
@@ -473,8 +458,6 @@ namespace UnityEngine
         public void UnPause() { if (m_PlayedAt < 0f) m_PlayedAt = Time.unscaledTime; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     public class Collider : Component
@@ -593,9 +576,7 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Material skybox { get; set; }
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
         public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
     }
 
     public static class Gizmos
@@ -677,7 +658,6 @@ namespace UnityEngine.AI
     {
         public Vector3[] corners { get; internal set; } = new Vector3[0];
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
-        public void ClearCorners() { corners = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
     }
 
     // there is no baked mesh: every path is the straight line between the points
@@ -717,25 +697,7 @@ namespace UnityEngine.AI
         public Vector3 destination
         {
             get => m_Destination;
-            set => SetDestination(value);
-        }
-
-        public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
-
-        public bool SetDestination(Vector3 target)
-        {
-            m_Destination = target;
-            m_HasPath = true;
-            return true;
-        }
-
-        public void ResetPath() => m_HasPath = false;
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            m_HasPath = false;
-            return true;
+            set { m_Destination = value; m_HasPath = true; }
         }
 
         void Update()
@@ -757,7 +719,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     // Android's Java bridge: there is no Java here; calls go nowhere and answer nothing

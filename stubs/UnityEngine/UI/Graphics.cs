@@ -15,9 +15,8 @@ namespace UnityEngine.UI
         internal int m_VertexCount;
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public virtual Material material { get => m_Material ?? defaultMaterial; set => m_Material = value; }
-        public static Material defaultGraphicMaterial { get; } = new Material("UI/Default");
-        public virtual Material defaultMaterial => defaultGraphicMaterial;
+        public virtual Material material { get => m_Material ?? s_DefaultMaterial; set => m_Material = value; }
+        static readonly Material s_DefaultMaterial = new Material("UI/Default");
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public RectTransform rectTransform => transform as RectTransform;
 
@@ -29,12 +28,8 @@ namespace UnityEngine.UI
         {
             var vh = new VertexHelper();
             OnPopulateMesh(vh);
-            foreach (Component c in gameObject.m_Components)
-                if (c is BaseMeshEffect e && e.enabled) e.ModifyMesh(vh);
             m_VertexCount = vh.currentVertCount;
         }
-
-        public virtual void SetVerticesDirty() => SetAllDirty();
 
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
@@ -54,20 +49,14 @@ namespace UnityEngine.UI
             Color c = m_Color; c.a = alpha; m_Color = c;
         }
 
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            m_Color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, m_Color.a);
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
         public float matchWidthOrHeight { get; set; }
     }
 
@@ -78,8 +67,7 @@ namespace UnityEngine.UI
         readonly List<Vector2> m_Uv0s = new List<Vector2>();
         readonly List<int> m_Indices = new List<int>();
 
-        public int currentVertCount => m_Positions.Count;
-        public int currentIndexCount => m_Indices.Count;
+        internal int currentVertCount => m_Positions.Count;
 
         public void Clear()
         {
@@ -97,24 +85,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class BaseMeshEffect : UIBehaviour
-    {
-        public abstract void ModifyMesh(VertexHelper vh);
-    }
-
-    public class Shadow : BaseMeshEffect
+    public class Outline : UIBehaviour
     {
         [SerializeField] Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
         [SerializeField] Vector2 m_EffectDistance = new Vector2(1f, -1f);
 
         public Color effectColor { get => m_EffectColor; set => m_EffectColor = value; }
         public Vector2 effectDistance { get => m_EffectDistance; set => m_EffectDistance = value; }
-
-        public override void ModifyMesh(VertexHelper vh) { }
-    }
-
-    public class Outline : Shadow
-    {
     }
 
     public enum HorizontalWrapMode
@@ -134,7 +111,6 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] Font m_Font;
         [SerializeField] int m_FontSize = 14;
-        [SerializeField] FontStyle m_FontStyle;
         [SerializeField] TextAnchor m_Alignment = TextAnchor.UpperLeft;
         [SerializeField] bool m_RichText = true;
         [SerializeField] float m_LineSpacing = 1f;
@@ -152,10 +128,7 @@ namespace UnityEngine.UI
 
         public Font font { get => m_Font; set => m_Font = value; }
         public int fontSize { get => m_FontSize; set => m_FontSize = value; }
-        public FontStyle fontStyle { get => m_FontStyle; set => m_FontStyle = value; }
         public TextAnchor alignment { get => m_Alignment; set => m_Alignment = value; }
-        public bool supportRichText { get => m_RichText; set => m_RichText = value; }
-        public float lineSpacing { get => m_LineSpacing; set => m_LineSpacing = value; }
         public HorizontalWrapMode horizontalOverflow { get => m_HorizontalOverflow; set => m_HorizontalOverflow = value; }
         public VerticalWrapMode verticalOverflow { get => m_VerticalOverflow; set => m_VerticalOverflow = value; }
         public bool resizeTextForBestFit { get => m_BestFit; set => m_BestFit = value; }
@@ -220,28 +193,15 @@ namespace UnityEngine.UI
             Filled = 3
         }
 
-        public enum FillMethod
-        {
-            Horizontal = 0,
-            Vertical = 1,
-            Radial90 = 2,
-            Radial180 = 3,
-            Radial360 = 4
-        }
-
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Sprite m_OverrideSprite;
         [SerializeField] Type m_Type;
-        [SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
         [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] bool m_PreserveAspect;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public Sprite overrideSprite { get => m_OverrideSprite ?? m_Sprite; set => m_OverrideSprite = value; }
+        Sprite overrideSprite => m_OverrideSprite ?? m_Sprite;
         public Type type { get => m_Type; set => m_Type = value; }
-        public FillMethod fillMethod { get => m_FillMethod; set => m_FillMethod = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public bool preserveAspect { get => m_PreserveAspect; set => m_PreserveAspect = value; }
         public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
 
         // the sprite's size becomes the rect's size
@@ -257,10 +217,8 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         [SerializeField] Texture m_Texture;
-        [SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 
         public Texture texture { get => m_Texture; set => m_Texture = value; }
-        public Rect uvRect { get => m_UVRect; set => m_UVRect = value; }
     }
 }
 
@@ -279,14 +237,6 @@ namespace UnityEngine
         LowerRight = 8
     }
 
-    public enum FontStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
-    }
-
     public enum RenderMode
     {
         ScreenSpaceOverlay = 0,
@@ -298,13 +248,9 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
         public bool pixelPerfect { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -312,7 +258,6 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public static class RectTransformUtility
