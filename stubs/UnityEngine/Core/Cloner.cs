@@ -36,9 +36,11 @@ namespace UnityEngine
             Transform rt = root.m_Transform;
             if (parent != null)
             {
+                Vector2 anchored = srcGo.m_Transform is RectTransform srt ? srt.anchoredPosition : Vector2.zero;
                 rt.m_Parent = parent;
                 parent.m_Children.Add(rt);
                 root.m_Scene = parent.root.gameObject.m_Scene;
+                if (rt is RectTransform crt && !worldPositionStays) crt.anchoredPosition = anchored;
                 if (worldPositionStays && position == null)
                 {
                     // keep the original's world placement

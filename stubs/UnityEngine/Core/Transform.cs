@@ -45,6 +45,8 @@ namespace UnityEngine
             for (Transform t = p; t != null; t = t.m_Parent)
                 if (t == this) { Debug.LogError("SetParent would make a loop"); return; }
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
+            var rt = this as RectTransform;
+            Vector2 anchored = rt != null ? rt.anchoredPosition : Vector2.zero;
             bool before = m_GameObject.activeInHierarchy;
             m_Parent?.m_Children.Remove(this);
             m_Parent = p;
@@ -56,6 +58,7 @@ namespace UnityEngine
                 Vector3 ps = p != null ? p.lossyScale : Vector3.one;
                 m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
+            else if (rt != null) rt.anchoredPosition = anchored;   // a rect keeps its place relative to its anchors
             bool after = m_GameObject.activeInHierarchy;
             if (before != after) Engine.HierarchyActiveChanged(m_GameObject, after);
         }
