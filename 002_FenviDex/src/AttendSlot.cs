@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FastBuf;
-using Jewelry;
 
 /// <summary>
 /// One day cell of the check-in grid. Awake hides the attended and selected markers so only

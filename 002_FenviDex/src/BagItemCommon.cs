@@ -11,8 +11,6 @@ using FastBuf;
 using FenviDex;
 using Object = UnityEngine.Object;
 using UnityEngine.EventSystems;
-using DG.Tweening;
-using UnityEngine.Assertions;
 public class BagItemCommon : MonoBehaviour
 {
     Transform m_trItemInfo;

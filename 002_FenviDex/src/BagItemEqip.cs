@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCmd;
-using Config;
-using ClientDataModel;
 using FastBuf;
 
 /// <summary>

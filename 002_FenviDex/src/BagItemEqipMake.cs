@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCmd;
-using Config;
-using ClientDataModel;
 using FastBuf;
 
 /// <summary>

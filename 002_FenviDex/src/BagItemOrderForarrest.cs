@@ -1,10 +1,6 @@
 using XNet.Libs.Utility;
 using JClass;
-using JDefine;
-using JNetwork;
 using System.Collections.Generic;
-using fogs.proto.msg;
-using fogs.proto.config;
 using FastBuf;
 using LitJson;
 using UnityEngine.EventSystems;

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Data;
-using Common;
-using gx;
 using JClass;
 
 public class BannerElt : MonoBehaviour

@@ -6,7 +6,6 @@ using System;
 using JClass;
 using Proto;
 using FastBuf;
-using Mono.Xml.Schema;
 
 public class BloodBrotherDetailItem : MonoBehaviour
 {

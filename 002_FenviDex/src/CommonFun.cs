@@ -3,19 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ProtoDBLock;
-using ProtoAuction;
 using FenviDex;
 using JClass;
-using JConstValue;
 using JEvtSys;
-using config_proto;
 using FastBuf;
 using JDict;
-using PageFightTowerDefine;
 using Proto;
-using PageDefine;
-using JCommon;
 
 public class CommonFun
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UtilSys;
-using ConfigMgrModule;
-using ConfigMgrModule.ConfigStruct;
 using UnityEngine.UI;
 
 public class CountDown : PageTiny {

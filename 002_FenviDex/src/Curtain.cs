@@ -1,6 +1,5 @@
 using UnityEngine;
 using FastBuf;
-using ConfigMgrModule;
 using JClass;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using JDictCache;
 using JClass;
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using FastBuf;
 using Proto;
 using UnityEngine.UI;
-using EasyLocalization;
 using FenviDex;
 
 /// <summary>

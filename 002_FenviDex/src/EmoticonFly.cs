@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class EmoticonFly : MonoBehaviour
 {

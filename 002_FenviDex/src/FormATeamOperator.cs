@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using JDRTipMessage;
 using JClass;
 using FenviDex;
-using ClientPlugin;
-using DG.Tweening;
 
 /// <summary>
 /// Popup of actions for one selected team member, ranking entry or recommended guild. Each Init

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security;
 using FenviDex;
 using JClass;
-using JDG;
 using UnityEngine.UI;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Security;
 using FenviDex;
 using JClass;
-using JDG;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Md5Sys.Base;
 using UnityEngine.UI;
 using JClass;
 using System.Collections.Generic;

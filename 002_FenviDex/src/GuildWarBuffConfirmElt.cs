@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using BaseDefine;
 using FastBuf;
-using Proto.ServiceAgent;
 
 public class GuildWarBuffConfirmElt : MonoBehaviour
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using BaseDefine;
 using FastBuf;
 using ContainerSys;
-using Proto.ServiceAgent;
 
 public class GuildWarContributeElt : MonoBehaviour
 {

@@ -1,10 +1,7 @@
 using UnityEngine;
-using Any3D;
 using UnityEngine.UI;
-using Info;
 using Proto;
 using JClass;
-using JDialog;
 using JDict;
 
 public class GuildWarPositionElt : MonoBehaviour

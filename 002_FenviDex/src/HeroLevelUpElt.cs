@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FastBuf;
-using ProtoCSharp;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,9 +1,7 @@
 using System;
 using FastBuf;
-using ProtoCSharp;
 using UnityEngine;
 using UnityEngine.UI;
-using XNet.Libs.Proud;
 using Object = UnityEngine.Object;
 
 /// <summary>

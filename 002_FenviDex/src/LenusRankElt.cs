@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using JClass;
-using XEntity;
 
 public class LenusRankElt : MonoBehaviour
 {

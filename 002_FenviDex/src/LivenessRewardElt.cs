@@ -4,7 +4,6 @@ using System;
 using FastBuf;
 using JClass;
 using FenviDex;
-using XEntity;
 
 public class LivenessRewardElt : MonoBehaviour
 {

@@ -5,7 +5,6 @@ using ContainerSys;
 using UtilSys;
 using UnityEngine.UI;
 using FenviDex;
-using ARPG;
 
 /// <summary>
 /// 伤害排行

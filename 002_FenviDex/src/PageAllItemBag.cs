@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Data;
 using FastBuf;
 using JClass;
 using UnityEngine.EventSystems;
-using gx;
-using Common;
 using UnityEngine.Events;
 
 public class PageAllItemBag : PageTiny

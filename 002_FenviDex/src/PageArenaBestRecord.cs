@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using JClass;
-using StarUIParts;
-using Util;
 using UtilSys;
 
 /// <summary>

@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using JClass;
-using Master;
 using UtilSys;
 using FastBuf;
-using NetSys;
-using Util;
 using FenviDex;
 
 public class PageArenaChangeTeam : PageTiny

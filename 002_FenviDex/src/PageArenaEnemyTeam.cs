@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using JClass;
 using UtilSys;
-using Master;
 
 /// <summary>
 /// Preview of an opponent's team; only the first party row is built and filled.

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using JClass;
 using UtilSys;
 using System.Collections.Generic;
-using Util;
-using Util.GameSys;
 
 public class PageArenaList : PageTiny
 {

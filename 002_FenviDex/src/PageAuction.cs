@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using FastBuf;
-using Assets.Scripts.Info;
 using UnityEngine;
 using UnityEngine.UI;
 using XNet.Libs.Utility;
@@ -13,7 +12,6 @@ using UtilSys;
 using JClass;
 using JDict;
 using FenviDex;
-using JSerialization;
 
 /// <summary>
 /// 拍卖系统

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using NetProtocol;
 using ContainerSys;
 using JClass;
-using JWC;
-using UnitDefine;
-using Tooltip;
 using UtilSys;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ContainerSys;
 using FastBuf;
-using UnityUI.Timeline.Tween;
 using UnityEngine;
 using UnityEngine.UI;
 

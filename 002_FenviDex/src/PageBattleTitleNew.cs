@@ -8,7 +8,6 @@ using System.Collections;
 using System.Linq;
 using JClass;
 using JDict;
-using XNet.Libs.Proto;
 using XNet.Libs.Utility;
 using UnityEngine.Events;
 using UtilSys;

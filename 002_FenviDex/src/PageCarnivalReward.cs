@@ -12,7 +12,6 @@ using ContainerSys;
 using JDict;
 using JClass;
 using FastBuf;
-using NetBufSys;
 
 public class PageCarnivalReward : PageTiny {
 	public static PageCarnivalReward obj;

@@ -2,12 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using JClass;
-using ConfigMgrModule.ConfigStruct;
 using FastBuf;
-using JNetModule;
 using FenviDex;
 using XNet.Libs.Utility;
-using XNet.Libs.Common;
 
 /// <summary>
 /// Dialog that turns owned pieces of a foundry recipe into gift boxes, charging extra for the

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using JDict;
 using JClass;
 using UtilSys;
-using ConstDef;
 using FastBuf;
 
 public class PageDimensionReward : PageTiny

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System;
-using ProtoObject;
 using UnityEngine;
 using System.Linq;
 using System.Collections;
 using JClass;
 using FastBuf;
 using JDict;
-using contexttype;
 using UnityEngine.UI;
-using room;
 using UtilSys;
 using FenviDex;
 using UnityEngine.EventSystems;

@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using JClass;
-using DG.Tweening;
-using CSProto;
 using FastBuf;
 
 /// <summary>

@@ -1,7 +1,5 @@
-using DG.Tweening;
 using FastBuf;
 using JClass;
-using JEngineCore;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using FastBuf;
 using JClass;
 using System;

@@ -2,15 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using XNet.TimeSync;
 using Proto;
-using ProudNet;
 using JClass;
 using FastBuf;
-using JDRWorld;
-using JDRItemsSet;
 using TalnoTec;
-using FightResult;
 
 public class PageFightTower : PageTiny
 {

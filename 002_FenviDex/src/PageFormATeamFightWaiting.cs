@@ -1,4 +1,3 @@
-using ConfigLink;
 using ContainerSys;
 using FastBuf;
 using JClass;

@@ -1,13 +1,7 @@
-using SoyEngine;
 using UnityEngine;
 using UnityEngine.UI;
-using ArmyAnt;
-using XNetSys;
 using FastBuf;
-using MobileNotification;
-using tk2dRuntime.TileMap;
 using TalnoTec;
-using ArmyAnt.ChildQueue;
 using UnityEngine.Events;
 
 /// <summary>

@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
-using SoyEngine;
 using UnityEngine;
 using UnityEngine.UI;
-using ArmyAnt;
-using XNetSys;
 using FastBuf;
-using MobileNotification;
-using tk2dRuntime.TileMap;
 using TalnoTec;
-using ArmyAnt.ChildQueue;
 using UnityEngine.Events;
 using Proto;
 using UtilSys;

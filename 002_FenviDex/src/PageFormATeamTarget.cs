@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using FastBuf;
-using JDRWorld.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

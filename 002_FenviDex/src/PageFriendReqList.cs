@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using XNet.TimeSync;
 using Proto;
 using JClass;
 using UtilSys;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LuaInterface;
-using Md5Sys.Base;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using FastBuf;
 using ContainerSys;
-using EConvert = google.protobuf.EConvert;
 using UtilSys;
 
 /// <summary>

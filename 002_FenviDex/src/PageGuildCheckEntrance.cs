@@ -10,7 +10,6 @@ using FenviDex;
 using JClass;
 using FastBuf;
 using ContainerSys;
-using EConvert = google.protobuf.EConvert;
 
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using FastBuf;
-using JDefine;
 using UnityEngine;
 using UnityEngine.UI;
 using ContainerSys;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using ContainerSys;
 using JClass;
-using JDataSys;
 using FenviDex;
 using UtilSys;
 using JEvtSys;

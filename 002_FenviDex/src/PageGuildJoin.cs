@@ -1,5 +1,4 @@
 using FastBuf;
-using JDefine;
 using JClass;
 using FenviDex;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using FastBuf;
-using JDefine;
 using System.Collections.Generic;
 using ContainerSys;
 using UnityEngine;

@@ -4,11 +4,7 @@ using FastBuf;
 using JClass;
 using ContainerSys;
 using FenviDex;
-using JWeb;
 using UtilSys;
-using CommandSystem;
-using UISys;
-using JDefine;
 
 /// <summary>
 /// Card for one guild member; only the master viewing someone else sees the kick and hand-over

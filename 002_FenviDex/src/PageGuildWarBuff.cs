@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UtilSys;
 using ContainerSys;
 using FastBuf;
-using NetDefine;
 using JClass;
 
 /// <summary>

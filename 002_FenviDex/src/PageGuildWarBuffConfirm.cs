@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UtilSys;
 using ContainerSys;
 using FastBuf;
-using NetDefine;
 using JClass;
 
 /// <summary>
