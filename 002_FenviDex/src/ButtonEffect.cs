@@ -147,6 +147,55 @@ public partial class ButtonEffect : UIBehaviour, IPointerDownHandler, IPointerUp
 		scalingTarget.localScale = originalScale;
 	}
 
+	/// <summary>
+	/// Takes the scaling target (this object when none is set) and its resting scale, and builds the
+	/// additive shine copies of the shine targets, or of the toggle's graphic for a toggle.
+	/// </summary>
+	private void _MakeBigButton() {
+		if (scalingTarget == null) scalingTarget = transform;
+		originalScale = scalingTarget.localScale;
+		// A button smaller than MIN_BUTTON_SIZE on either side does not swell.
+		RectTransform rt = scalingTarget as RectTransform;
+		if (rt != null && (rt.rect.width < MIN_BUTTON_SIZE || rt.rect.height < MIN_BUTTON_SIZE)) scaling = false;
+		if (!shine) return;
+		if (shineTarget != null && shineTarget.Length > 0) {
+			objShine = new GameObject[shineTarget.Length];
+			for (int i = 0; i < shineTarget.Length; ++i) {
+				if (shineTarget[i] != null) _MakeShine(shineTarget[i].transform, ref objShine[i]);
+			}
+		}
+		tglShine = GetComponent<Toggle>();
+		if (tglShine != null && tglShine.graphic != null) {
+			_MakeShine(tglShine.graphic.transform, ref objShineToggle);
+		}
+	}
+
+	/// <summary>
+	/// The button swells and shines while it is held with the pointer over it, and falls back as
+	/// soon as the pointer leaves or lifts.
+	/// </summary>
+	private void _animating() {
+		bool on = down && inner;
+		if (scaling && scalingTarget != null) {
+			if (on && !animating) {
+				animating = true;
+				if (!isScale && gameObject.activeInHierarchy) StartCoroutine(update_scale());
+			}
+			else if (!on) {
+				animating = false;
+			}
+		}
+		else {
+			animating = on;
+		}
+		if (objShine != null) {
+			foreach (GameObject o in objShine) {
+				if (o != null) o.SetActive(on);
+			}
+		}
+		if (objShineToggle != null) objShineToggle.SetActive(on && tglShine.isOn);
+	}
+
 	protected override void OnDisable() {
 		base.OnDisable();
 	}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Command names CommandMgr.RunCommand knows, for AddAckCallBack.
+/// </summary>
+public static class CommandName
+{
+    public const string open_guild = "open_guild";
+}
