@@ -55,7 +55,7 @@ public class PageGem : PageTiny
     public void GemForgeSucced(LJGemstoneInfo gemInfo)
     {
         // 锻造成功 刷新背包
-        GemBag gemBag = Info.jGemBag;
+        JGemBagInfo gemBag = Info.jGemBag;
         System.Collections.Generic.List<LJGemstoneInfo> list = gemBag.GetBag();
         list.Add(gemInfo);
         gemBag.SetBagInfo(list);

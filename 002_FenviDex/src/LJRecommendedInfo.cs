@@ -1,0 +1,6 @@
+/// <summary>
+/// A player the server recommends as a friend.
+/// </summary>
+public class LJRecommendedInfo : LJAccountBaseInfo
+{
+}
