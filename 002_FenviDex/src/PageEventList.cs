@@ -39,11 +39,9 @@ public class PageEventList : Page
     {
         base.Awake();
         obj = this;
-        Smart.BeginSearch(this);
-        textTitle = Smart.CHILD<Text>("Board/Desc/Title");
-        textPeriod = Smart.CHILD<Text>("Board/Desc/Period");
-        textDesc = Smart.CHILD<Text>("Board/Desc/Content");
-        Smart.OUT();
+        textTitle = Any.CHILD<Text>(transform, "Board/Desc/Title");
+        textPeriod = Any.CHILD<Text>(transform, "Board/Desc/Period");
+        textDesc = Any.CHILD<Text>(transform, "Board/Desc/Content");
     }
 
     protected override void OnDestroy()
