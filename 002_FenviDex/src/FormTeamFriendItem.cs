@@ -81,13 +81,13 @@ public class FormTeamFriendItem : MonoBehaviour
 	void OnClickBtnCancelForCancelReq()
 	{
 		GameDebug.Log("OnClickBtnCancelForCancelReq");
-		JNetClient.Obj.RefuseApply_C2S(troopApplyInfo.AccountId);
+		FenviDex.JNetClient.Obj.RefuseApply_C2S(troopApplyInfo.AccountId);
 	}
 
 	void OnClickBtnConfirmForAcceptReq()
 	{
 		GameDebug.Log("OnClickBtnConfirmForAcceptReq");
-		JNetClient.Obj.AgreeApply_C2S(troopApplyInfo.AccountId);
+		FenviDex.JNetClient.Obj.AgreeApply_C2S(troopApplyInfo.AccountId);
 	}
 
     //组队邀请好友

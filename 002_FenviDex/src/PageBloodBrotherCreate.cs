@@ -116,6 +116,17 @@ public class PageBloodBrotherCreate : PageTiny
         ShowToggleInfo(showToggleInfo, toggleCnt);
     }
 
+    /// <summary>
+    /// Destroys every child of the list root.
+    /// </summary>
+    void ClearScroll(Transform root)
+    {
+        for (int i = root.childCount - 1; i >= 0; --i)
+        {
+            Destroy(root.GetChild(i).gameObject);
+        }
+    }
+
     void SetToggleList(int nCnt)
     {
         // The list is rebuilt from scratch so repeated calls do not stack toggles.
@@ -211,7 +222,7 @@ public class PageBloodBrotherCreate : PageTiny
             switch (type)
             {
                 case ToggleFunType.EnterScene:
-                    AddSystemMessage(STR.Get("UI25634"),string.Empty, string.Empty, string.Empty);
+                    PageMgr.AddSystemMessage(STR.Get("UI25634"),string.Empty, string.Empty, string.Empty);
                     StartCoroutine(LateQuit());
                     CommonFun.OpenBloodBrotherDetail();
                     break;
@@ -282,7 +293,7 @@ public class PageBloodBrotherCreate : PageTiny
             {
                 string str = STR.Get("UI21667");
                 str = STR.Get(str, num.ToString(), limitNum.ToString());
-                AddSystemMessage(str, string.Empty, string.Empty, string.Empty);
+                PageMgr.AddSystemMessage(str, string.Empty, string.Empty, string.Empty);
                 return;
             }
 
@@ -302,7 +313,7 @@ public class PageBloodBrotherCreate : PageTiny
         }
         else
         {
-            AddSystemMessage(STR.Get("UI25339"), string.Empty, string.Empty, string.Empty);
+            PageMgr.AddSystemMessage(STR.Get("UI25339"), string.Empty, string.Empty, string.Empty);
         }
     }
 

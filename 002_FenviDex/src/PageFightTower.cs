@@ -137,7 +137,7 @@ public class PageFightTower : PageTiny
 
         transform.FindChild("Board/Btn_Help").GetComponent<Button>().onClick.AddListener(delegate()
         {
-            Info.byHelpContent = (int)EnumHelpType.HELP_FIGHTTOWER;
+            Info.byHelpContent = (int)EHelpType.eFightTower;
             PageMgr.Add("PopupHelp");
         });
 
