@@ -1,9 +1,9 @@
 /// <summary>
-/// Drop table of a fight tour stage by its difficulty.
+/// Drop table of a fight tour stage by its difficulty, as the int codes the tower data carries.
 /// </summary>
-public enum FightTourDropType
+public static class FightTourDropType
 {
-    FightTour_Easy = 1,
-    FightTour_Hard = 2,
-    FightTour_Boss = 3,
+    public const int FightTour_Easy = 1;
+    public const int FightTour_Hard = 2;
+    public const int FightTour_Boss = 3;
 }

@@ -1,8 +1,8 @@
 /// <summary>
-/// Answer the player gives to a friend request.
+/// Answer the player gives to a friend request, as the int code the request carries.
 /// </summary>
-public enum FriendRequestResult
+public static class FriendRequestResult
 {
-    fReResult_Refuse = 0,
-    fReResult_Accept = 1,
+    public const int fReResult_Refuse = 0;
+    public const int fReResult_Accept = 1;
 }

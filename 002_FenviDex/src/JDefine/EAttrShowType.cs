@@ -1,11 +1,12 @@
 namespace JDefine
 {
     /// <summary>
-    /// How an equipment attribute value is shown: as a fixed number or as a percentage.
+    /// How an equipment attribute value is shown (the int ShowType of an attribute): as a fixed
+    /// number or as a percentage.
     /// </summary>
-    public enum EAttrShowType
+    public static class EAttrShowType
     {
-        eAttrFixible = 0,
-        eAttrPercent = 1,
+        public const int eAttrFixible = 0;
+        public const int eAttrPercent = 1;
     }
 }
