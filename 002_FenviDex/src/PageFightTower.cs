@@ -2,15 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using XNet.TimeSync;
 using Proto;
-using ProudNet;
 using JClass;
 using FastBuf;
-using JDRWorld;
-using JDRItemsSet;
 using TalnoTec;
-using FightResult;
 
 public class PageFightTower : PageTiny
 {
@@ -142,7 +137,7 @@ public class PageFightTower : PageTiny
 
         transform.FindChild("Board/Btn_Help").GetComponent<Button>().onClick.AddListener(delegate()
         {
-            Info.byHelpContent = (int)EnumHelpType.HELP_FIGHTTOWER;
+            Info.byHelpContent = (int)EHelpType.eFightTower;
             PageMgr.Add("PopupHelp");
         });
 
