@@ -1,5 +1,3 @@
-using JDefine;
-using JEvtDef;
 using JEvtSys;
 using Proto;
 using System;
@@ -21,8 +19,6 @@ namespace FenviDex
 		private static JNetClient m_jInstance;
 
 		public short m_nVersion = -1;
-
-		public long m_nAccountUID = -1L;
 
 		protected bool m_bLoopRun = true;
 
