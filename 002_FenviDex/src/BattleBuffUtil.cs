@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
-using Typedef;
 using FastBuf;
 using JClass;
 using System;

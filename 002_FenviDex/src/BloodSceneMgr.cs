@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using Nettention.Proud;
 using FenviDex;
 using JClass;
-using STNetProtocol;
-using DG.Tweening;
 
 //继承自非单例
 public class BloodSceneMgr : PageMgr

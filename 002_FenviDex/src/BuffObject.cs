@@ -1,6 +1,4 @@
 using UnityEngine;
-using Common;
-using Protocol;
 using FastBuf;
 using JClass;
 using EffectSys;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Data;
-using GameStruct;
 
 public class CameraGate : MonoBehaviour {
 	public Camera cameraHorizon;

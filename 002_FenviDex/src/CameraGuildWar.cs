@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections;
 using System.Collections.Generic;
-using BaseDefine;
-using ConfigSys;
 using FastBuf;
 
 /// <summary>

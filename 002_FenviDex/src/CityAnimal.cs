@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XNetwork;
 using Proto;
 using TalnoTec;
 

@@ -4,9 +4,7 @@ using UnityEngine.AI;
 using FastBuf;
 using UnityEngine.UI;
 using EffectSys;
-using ProtoTable;
 using System.Linq;
-using JDRebirth.BossRush;
 
 /// <summary>
 /// Wraps one avatar in the main town: its model, overhead info panel, navigation agent and

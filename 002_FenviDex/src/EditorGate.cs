@@ -5,17 +5,11 @@ using TalnoTec.IXRANOWorld;
 using TalnoTec.IXRANOWorld.CommonData;
 using TalnoTec.IXRANOWorld.Elements;
 using TalnoTec.IXRANOWorld.States;
-using ProtoCsharp;
-using ProtoCsharp.Cam;
-using ProtoCsharp.System;
-using ProtoCsharp.Transform;
-using SkillEditor;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UEASec;
 using EngineCore;
 using Proto;
 

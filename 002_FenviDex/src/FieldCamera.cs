@@ -1,6 +1,5 @@
 using UnityEngine;
 using Proto;
-using TypeDefine;
 
 /// <summary>
 /// Follows the target with a basic pitched view and blends into special shots (charge, exclusive,

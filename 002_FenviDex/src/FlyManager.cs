@@ -1,4 +1,3 @@
-using JDRProtoType;
 using UnityEngine;
 using System.Collections.Generic;
 

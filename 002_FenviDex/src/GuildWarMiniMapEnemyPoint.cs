@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
-using Any3D;
 using UnityEngine.UI;
-using Info;
 using Proto;
-using JDialog;
 using JDict;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Any3D;
 using UnityEngine.UI;
-using Info;
 using JClass;
 
 public class GuildWarSkillPing : MonoBehaviour

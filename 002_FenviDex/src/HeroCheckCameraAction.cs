@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JDRCommonEnum;
 using FastBuf;
 public class HeroCheckCameraAction : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using Proto;
 using XNet.Libs.Utility;
 using UnityEngine;
-using ManagedLZMA.LZMA;
 
 using TalnoTec.IXRANOWorld;
 using TalnoTec;

@@ -6,9 +6,7 @@ using EventSys;
 using FastBuf;
 using TalnoTec.IXRANOWorld;
 using TalnoTec.IXRANOWorld.Elements;
-using ConfigMgr = GameLogic.ConfigMgr;
 using ContainerSys;
-using JG;
 
 /// <summary>
 /// Plays the animation event of one skill for one unit; the timeline is measured from timeStartEvt

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 
 /// <summary>
 /// Fades every material of this object's renderer from col to transparent over timeLength seconds,

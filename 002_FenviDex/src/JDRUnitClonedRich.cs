@@ -1,5 +1,4 @@
 using UnityEngine;
-using Orient;
 using EffectSys;
 
 /// <summary>

@@ -1,6 +1,4 @@
-using EngineCore.Events;
 using EngineCore.Simulater;
-using JDREvents;
 using JDRModel;
 using Proto;
 using System.Collections.Generic;

@@ -1,24 +1,13 @@
 using EngineCore;
-using ExtendedScript;
-using JDREvents;
 using JDRModel;
-using JDRScene;
-using JDRShare;
 using TalnoTec;
-using ManagedLZMA;
 using Proto;
 using System;
 using System.Xml.Serialization;
 using UnityEngine;
 using EngineCore.Simulater;
 using CoreMath;
-using JDRModel.EffectSystem;
 using TalnoTec.IXRANOWorld.Elements;
-using EngineCore.Events;
-using ExtendedToolExtands;
-using ProtoDown;
-using Launch;
-using NWScript;
 using ToolExtands;
 
 

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using EngineCore.Simulater;
 using EngineCore;
-using EngineCore.Collider;
 using CoreMath;
 using System.Collections;
 using System.Xml.Serialization;

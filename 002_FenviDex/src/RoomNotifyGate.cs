@@ -6,10 +6,6 @@ using System.Collections;
 
 using System.Collections.Generic;
 
-using TalnoTec.IXRANOWorld.Data;
-using TalnoTec.IXRANOWorld.Session;
-using TalnoTec.IXRANOWorld.Skill;
-using TalnoTec.IXRANOWorld.Units;
 using TalnoTec.IXRANOWorld.States;
 
 using XNet.Libs.Net;
@@ -21,7 +17,6 @@ using XNet.Libs.Utility;
 using JDRModel;
 using System.Linq;
 using TalnoTec.IXRANOWorld.CommonData;
-using org.vxwo.csharp.json;
 
 /// <summary>
 /// Battle-room gate: owns the connection to one battle server, drives scene loading as a coroutine

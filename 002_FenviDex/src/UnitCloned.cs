@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnitySys;
 
 public class UnitCloned : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnitySys;
 using EffectSys;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using UnitySys;
 using UnityEngine;
 using EventSys;
 

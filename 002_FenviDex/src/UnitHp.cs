@@ -1,5 +1,4 @@
 using UnityEngine;
-using DownloadSys;
 using UnityEngine.UI;
 
 public class UnitHp : MonoBehaviour {

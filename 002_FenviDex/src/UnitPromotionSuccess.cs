@@ -2,21 +2,14 @@ using UnityEngine;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
-using JDataDefine;
 using JDict;
 using JClass;
-using JDBModel;
-using JEvt;
 
 using UnityEngine.UI;
 using UtilSys;
 
 using FastBuf;
 using FenviDex;
-using JDBCacheSys;
-using BuilderSys;
-using JDBSys;
-using ConfigSys;
 using ContainerSys;
 using EffectSys;
 /// <summary>

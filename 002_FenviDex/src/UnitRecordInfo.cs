@@ -3,10 +3,7 @@ using UtilSys;
 using JClass;
 using Proto;
 using FastBuf;
-using ClientDataModel;
-using ZNet;
 using UnityEngine;
-using JDefine;
 
 /// <summary>
 /// Snapshot of one unit for a battle replay, streamed and later rebuilt into a live unit.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ConfigSys;
 using FastBuf;
 
 public class WaitRoll : MonoBehaviour {

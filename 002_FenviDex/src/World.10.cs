@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ContainerSys;
 using UtilSys;
 
-using ClassDef;
 
 //////////////////////////////////////////////////////////////////////
 public partial class World : MonoBehaviour

@@ -4,18 +4,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using FastBuf;
-using JDefine;
-using JDataStructures;
 using JDictSys;
-using JDungeonSys;
 using FenviDex;
 using JClass;
-using CinemaSys;
-using ActionSys;
 using EffectSys;
-using JUnitSys;
-using JFreedomDungeon;
-using JClanHuntSys;
 using UnityEngine.UI;
 
 public partial class World : MonoBehaviour {

@@ -2,15 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx.Json;
 using FastBuf;
-using FastBufCSharp;
-using Google.ProtocolBuffers;
 using ContainerSys;
 using UtilSys;
-using PetaPoco;
-using GameStat;
-using LJLateUpdateSys;
 
 public partial class World : MonoBehaviour
 {

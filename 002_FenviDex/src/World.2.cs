@@ -7,7 +7,6 @@ using FastBuf;
 using JDict;
 using FenviDex;
 using UnityEngine;
-using UI;
 using UtilSys;
 using Random = UnityEngine.Random;
 

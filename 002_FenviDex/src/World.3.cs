@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using canvasScripts;
 using FastBuf;
 
 public partial class World : MonoBehaviour {

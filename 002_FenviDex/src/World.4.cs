@@ -5,13 +5,10 @@ using System.Collections.Generic;
 using EffectSys;
 using UtilSys;
 using ContainerSys;
-using ProtoBuf;
 
 using JDict;
 using UnityEngine;
 
-using Blight.Race;
-using Blight;
 
 public partial class World : MonoBehaviour
 {

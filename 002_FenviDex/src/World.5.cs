@@ -11,7 +11,6 @@ using UnityEngine;
 using JEvtSys;
 using Random = UnityEngine.Random;
 using FastBuf;
-using InfoBase;
 
 public partial class World : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using FastBuf;
 using Proto;
 using EffectSys;
-using JDRAI;
 
 public partial class World : MonoBehaviour
 {

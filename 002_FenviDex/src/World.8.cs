@@ -1,25 +1,18 @@
-using JsonFx.Json;
 using System;
 using System.Xml.XPath;
 using UnityEngine;
-using config_proto;
 
-using AssetPipeline;
 using TalnoTec;
 
 using JClass;
 using JDict;
-using PRoomRule_Define;
 using FastBuf;
 
 
 using System.Collections;
 using System.Collections.Generic;
-using ProudNetClient.Internal.Http;
-using ProudNetClient;
 using Object = UnityEngine.Object;
 
-using Assets.Script.Battle.System.Ability.Buff;
 
 public partial class World : MonoBehaviour
 {

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using JDefine;
 using JEvtSys;
 using FenviDex;
 using JClass;
-using TeamSys;
 using FastBuf;
 
 public partial class World : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ConfigSys;
 using FastBuf;
 using JClass;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JDefine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using EffectSys;
 using FenviDex;
-using HutongGames.PlayMaker;
 namespace ClientStage{
 	public class PageHome : PageMgr{
 		public static PageHome obj;

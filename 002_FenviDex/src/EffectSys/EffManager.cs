@@ -5,11 +5,8 @@ using System.Collections.Generic;
 using System.Xml;
 using EffectSys;
 
-using Base;
-using Effect;
 
 using FastBuf;
-using Entitys;
 
 namespace EffectSys
 {
