@@ -7,11 +7,13 @@ using JDRModel;
 using TalnoTec.IXRANOWorld;
 using TalnoTec.IXRANOWorld.Elements;
 using TalnoTec.IXRANOWorld.States;
+using JDRUtility;
 using FastBuf;
 using System.Net;
 using System.Net.Sockets;
 using EngineCore.Simulater;
 using ToolExtands;
+using org.vxwo.csharp.json;
 
 /// <summary>
 /// Base gate for a battle driven by a remote server: it turns player input into queued actions and

@@ -17,6 +17,7 @@ using XNet.Libs.Utility;
 using JDRModel;
 using System.Linq;
 using TalnoTec.IXRANOWorld.CommonData;
+using org.vxwo.csharp.json;
 
 /// <summary>
 /// Battle-room gate: owns the connection to one battle server, drives scene loading as a coroutine
