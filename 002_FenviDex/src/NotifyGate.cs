@@ -7,6 +7,7 @@ using JDRModel;
 using TalnoTec.IXRANOWorld;
 using TalnoTec.IXRANOWorld.Elements;
 using TalnoTec.IXRANOWorld.States;
+using XNet.Libs.Net;
 using JDRUtility;
 using FastBuf;
 using System.Net;

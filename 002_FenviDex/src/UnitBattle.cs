@@ -63,6 +63,10 @@ public class UnitBattle : UnitBase
         SkillC = 5,
         TagToA = 6,
         TagToB = 7,
+        Charge1,
+        Charge2,
+        Charge3,
+        Charge4,
         Max
     }
 

@@ -502,7 +502,7 @@ public partial class World : MonoBehaviour {
 
 			team_raid_first_scene_hero[i].transform.position = pos_heroes[i];
 			team_raid_first_scene_hero[i].RotateTo(pos_boss);
-			team_raid_first_scene_hero[i].ChangeState(UnitBase.State.Normal, -1);
+			team_raid_first_scene_hero[i].ChangeState(UnitBattle.State.Normal, -1);
 		}
 
 		// boss setting
@@ -511,11 +511,11 @@ public partial class World : MonoBehaviour {
 
 		if (listEnemy[0].IsExistAni(UnitBase.AniCat.Blitz))
 		{
-			listEnemy[0].ChangeState(UnitBase.State.Blitz, -1);
+			listEnemy[0].ChangeState(UnitBattle.State.Blitz, -1);
 		}
 		else
 		{
-			listEnemy[0].ChangeState(UnitBase.State.Normal, -1);
+			listEnemy[0].ChangeState(UnitBattle.State.Normal, -1);
 		}
 
 		// The boss animation is frozen on its first frame until the loading page closes, then

@@ -11,6 +11,7 @@ using EngineCore.Simulater;
 using Assets.Script.JDRGameView;
 
 using FastBuf;
+using TimerEvent = World.TimerEvent;
 
 public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
 {
