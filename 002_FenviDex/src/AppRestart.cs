@@ -1,4 +1,3 @@
-using System.Ext;
 using UnityEngine;
 
 public class AppRestart : MonoBehaviour

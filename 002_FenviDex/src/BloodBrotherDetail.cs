@@ -1,5 +1,3 @@
-using Config;
-using JNet.Lib.Common;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using System.Ext;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;

@@ -4,10 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
-using AssetBundles;
 using Proto;
-using XProtocal;
-using X;
 
 public class BundleHelper : MonoBehaviour
 {

@@ -6,11 +6,9 @@ using System.Linq;
 using System.IO;
 using System.Text;
 using UnityEngine.UI;
-using ProtoBuffer;
 using System.Runtime.InteropServices;
 using JClass;
 using FenviDex;
-using ConfigStruct;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using SeqLoader;
 
 /// <summary>
 /// Fades the health notice in and out over unscaled time, then loads the "Introduce" scene.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using AssetBundles;
-using X;
 
 public class JPackInfo
 {

@@ -3,13 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using JClass;
-using ProudNet;
-using ProudNet.Client;
-using ProudNet.Common;
-using JProudNetHelper;
-using JNet;
 using Proto;
-using Proto2;
 using FastBuf;
 
 public class JGuildInterface

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-using XNetClient;
-using ProtoTable;
 
 /// <summary>
 /// Chooses the interface language from the system language and derives the per-language sprite

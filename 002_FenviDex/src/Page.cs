@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ContainerSys;
-using WidgetSys;
 using UtilSys;
 using FenviDex;
 

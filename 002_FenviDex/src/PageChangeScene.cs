@@ -9,7 +9,6 @@ using UnityEngine.SceneManagement;
 using UtilSys;
 using ContainerSys;
 
-using SoundSys;
 
 public class PageChangeScene : Page
 {

@@ -4,10 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using FastBuf;
-using ConfigSys;
 using ContainerSys;
-using BaseDefine;
-using Proto.ServiceAgent;
 
 /// <summary>
 /// Hero creation screen: one pre-spawned model per entry of AllIDs, shown one at a time, with up to

@@ -4,8 +4,6 @@ using FastBuf;
 using FenviDex;
 using UnityEngine;
 using UnityEngine.UI;
-using XNetCmd;
-using XUtilSys;
 
 public class PageInputNick : PageTiny
 {

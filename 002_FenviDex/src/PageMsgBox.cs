@@ -5,14 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using Proud;
-using JDRCommon;
 using FenviDex;
 using JEvtSys;
 using JClass;
 using JDict;
 using FastBuf;
-using Tutorial;
 
 public class PageMsgBox : Page
 {

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
 using JClass;
-using JWrapper;
 using JDict;
-using SkillUpgradeStatus = JDefine.UpgradeStatus;
 using UtilSys;
-using JEvent.Ad;
 
 public class PageSelectZone : PageTiny
 {

@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using config;
 using JClass;
 using FenviDex;
 using ContainerSys;
-using GameSys;
-using ProtoBuf;
 using FastBuf;
 using XNet.Libs.Utility;
 using System;

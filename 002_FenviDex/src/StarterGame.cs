@@ -3,17 +3,10 @@ using System.Text;
 using System;
 using System.Linq;
 using XNet.Libs.Net;
-using GameLogic;
 using FastBuf;
-using ConfigMgr = GameLogic.ConfigMgr;
-using JG;
-
-using JProto;
 
 
-using JEncrypt;
-using IngameDebugConsole;
-using Mobile.DataAccessImpl;
+
 /// <summary>
 /// 前端测试用,没啥用
 /// </summary>

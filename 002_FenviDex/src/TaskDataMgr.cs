@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using FastBuf;
-using ProtoBuf;
 
 public class TaskDataMgr
 {

@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using USingleton;
-using UXml;
-using JStruct;
-using QuestType = JQuest.EQuestType;
 using FastBuf;
 using JDictSys;
 

@@ -7,8 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using JClass;
 using System.Text;
 using System.Linq;
-using Nobilitas;
-using Assets.Scripts.Client.Common.Data;
 using UtilSys;
 using Proto;
 
