@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using JClass;
 
 /// <summary>
 /// Drag handler that drops a hero onto one of the three team slots. State is shared through static
