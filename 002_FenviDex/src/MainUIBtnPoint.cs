@@ -1,5 +1,4 @@
 using UnityEngine;
-using JClient;
 using FastBuf;
 
 public class MainUIBtnPoint :MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using JDefine;
 using UtilSys;
 
 // 땅 하나의 데이터

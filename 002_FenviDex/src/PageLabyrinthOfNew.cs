@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using JClass;
 using JDict;
-using XEntity;
 using System;
 using System.Collections.Generic;
 using FastBuf;

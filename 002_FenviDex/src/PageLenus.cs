@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using FastBuf;
-using JDefine;
 using JClass;
 using FenviDex;
 using JDict;
 using UnityEngine.UI;
-using FastBufDefine;
 using ContainerSys;
 using UtilSys;
 

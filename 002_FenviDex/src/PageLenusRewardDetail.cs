@@ -1,7 +1,6 @@
 using UnityEngine;
 using UtilSys;
 using UnityEngine.UI;
-using JDefine;
 
 public class PageLenusRewardDetail : PageTiny {
     

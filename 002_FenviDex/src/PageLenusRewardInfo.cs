@@ -1,5 +1,4 @@
 using UnityEngine;
-using JDefine;
 using FastBuf;
 using UnityEngine.UI;
 using ContainerSys;

@@ -3,7 +3,6 @@ using FastBuf;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using JDRWorld;
 
 /// <summary>
 /// Page showing the player's own team: the member slots, the team target, and the leader-only

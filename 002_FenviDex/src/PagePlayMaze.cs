@@ -1,7 +1,5 @@
 using FastBuf;
-using GameTable;
 using System.Collections.Generic;
-using SmartAssert = UtilSys.SmartAssert;
 using UtilSys;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using ContainerSys;
 using FastBuf;
 using JClass;
-using JDefine;
 using FenviDex;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using FastBuf;
 using JClass;
-using JDefine;
 using FenviDex;
 using UtilSys;
 using System.Linq;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ProtoObject;
 using FastBuf;
 using JClass;
 

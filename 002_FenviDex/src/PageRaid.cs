@@ -1,13 +1,5 @@
 using FastBuf;
-using GameTable;
 using JClass;
-using Error = ProtoErrorCode;
-using SmartAssert = UtilSys.SmartAssert;
-using SPRewardInfo = JRaid.SPRewardInfo;
-using ExpRewardinfo = JRaid.ExpRewardinfo;
-using ItemRewardInfo = JRaid.ItemRewardInfo;
-using GoldRewardInfo = JRaid.GoldRewardInfo;
-using WorldRet = PageRaid_Resp.WorldRet;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using FastBuf;
-using BackEnd;
 
 /// <summary>
 /// Countdown page for team raid, duel invite and duel login matching. The static matchingType must

@@ -1,5 +1,4 @@
 using FastBuf;
-using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
 

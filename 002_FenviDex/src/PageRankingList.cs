@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using JClass;
-using JEvent;
-using DG.Tweening;
-using ContainerSys.ObjectPool;
-using Analytics;
 
 /// <summary>
 /// Row of the 3v3 ranking list; a click asks the server for that player's details.

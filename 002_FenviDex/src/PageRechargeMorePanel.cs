@@ -1,10 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Res;
 using JClass;
 using FastBuf;
 using System.Collections.Generic;
-using PlatformDefine;
+using static PlatformDefine;
 using ContainerSys;
 
 /// <summary>

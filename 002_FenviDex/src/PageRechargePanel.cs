@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Res;
 using JClass;
 using FastBuf;
 using System.Collections.Generic;

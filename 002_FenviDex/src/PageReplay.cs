@@ -1,11 +1,7 @@
 using UnityEngine;
-using SimpleSpawner;
 using UtilSys;
 using JClass;
-using LobbyVariables;
 using JDict;
-using TriggerNamespace;
-using BattleServer;
 
 public class PageReplay : PagePlay
 {

@@ -3,15 +3,8 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using XNet.Libs.Utility;
 using SNet = XNet.Libs.Net;
-using SLua;
-using XNetCustomType;
 using UtilSys;
 using ContainerSys;
-using CameraSys;
-using JDebug;
-using CHAR_EXP_RET = FenviDex.ClientCharExpChange.ExpRetType;
-using CTI = UIContainer.ctInfo;
-using CityInfoSys;
 
 public class PageRequestGuildWarMatch : PageTiny
 {

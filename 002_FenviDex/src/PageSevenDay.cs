@@ -1,4 +1,3 @@
-using Config;
 using ContainerSys;
 using FastBuf;
 using JClass;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using U3D;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using JEvtSys;
 using JClass;
-using ExternAccountLink;
 using UtilSys;
 
 /// <summary>

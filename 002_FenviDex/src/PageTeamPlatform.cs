@@ -1,21 +1,10 @@
-using common.raid;
 using JClass;
-using JDefine;
-using JPageDefine;
-using JProperty;
-using JUiUtility;
-using JWebConnect;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Sync_Proto;
-using JSONClass;
 using ContainerSys;
-using IconSys;
-using FxSys;
-using HeroesKeys;
 using UtilSys;
 using FenviDex;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using FastBuf;
 using UtilSys;
 using System;
-using NetPacket;
 using FenviDex;
 using JClass;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClassLibrary;
 using JClass;
 using FenviDex;
-using XNetwork;
 using FastBuf;
-using DataCenter;
 using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Logic;
 
 
 /// <summary>

@@ -1,17 +1,10 @@
 using System;
 using JClass;
-using JDG;
-using JDG.Common;
-using JDG.Runtime;
-using WeldaNix;
-using WeldaNix.ClientClass;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using FastBuf;
 using Object = UnityEngine.Object;
-using KGUI;
-using ClientServerCommon;
 
 /// <summary>
 /// Developer popup that previews a hero wearing a chosen weapon; unitId, unitGrade, unitWeaponId

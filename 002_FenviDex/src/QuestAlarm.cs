@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using JClass;
-using ContainerSys.ObjectPool;
 
 /// <summary>
 /// Pop-up shown when a quest step completes: scales and fades in, stays PLAY_TIME seconds after

@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using JClass;
-using JEvent;
-using ContainerSys.ObjectPool;
-using Message;
 
 // 编辑该单元.
 public class QuestElt : MonoBehaviour

@@ -1,8 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
-using ProtobufI;
 using FenviDex;
-using XEngineActor;
 
 public class StrengthMainUi : MonoBehaviour
 {

@@ -1,8 +1,5 @@
 using FastBuf;
 using JClass;
-using JDG;
-using JDG.Common;
-using WeldaNix;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JDG;
 using FastBuf;
 using JClass;
 using UnityEngine.UI;

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using UUI;
 using IndexList = System.Collections.Generic.List<int>;
-using config;
-using packet;
 
 /// <summary>
 /// One slot of the raid lobby: Fill shows a joined member, Empty shows an open or locked position

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FastBuf;
-using Net.ELBETIXProtocol;
 
 public class UIChangeBlack : PageTiny
 {

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using FastBuf;
 using JClass;
-using PlatformDefine;
-using Res;
+using static PlatformDefine;
 using UnityEngine;
 using UnityEngine.UI;
 using ContainerSys;
