@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageTeamRaid : PageMgr
+{
+    public static PageTeamRaid obj = null;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageTeamRaidDunList : PageMgr
+{
+    public static PageTeamRaidDunList obj = null;
+}

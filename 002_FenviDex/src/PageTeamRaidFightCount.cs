@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageTeamRaidFightCount : PageMgr
+{
+    public static PageTeamRaidFightCount obj = null;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageTeamRaidInviteList : PageMgr
+{
+    public static PageTeamRaidInviteList obj = null;
+}

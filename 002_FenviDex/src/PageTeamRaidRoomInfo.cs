@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageTeamRaidRoomInfo : PageMgr
+{
+    public static PageTeamRaidRoomInfo obj = null;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageUnitInfo : PageMgr
+{
+    public static PageUnitInfo obj = null;
+}

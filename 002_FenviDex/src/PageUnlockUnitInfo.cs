@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageUnlockUnitInfo : PageMgr
+{
+    public static PageUnlockUnitInfo obj = null;
+}
