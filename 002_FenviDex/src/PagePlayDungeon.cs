@@ -15,6 +15,16 @@ public class PagePlayDungeon : PagePlayAtk
     public static float[] HP_GAUGE_WIDTH = new float[2] { 174f, 174f };
     public static float HP_GAUGE_BOSS = 174f;
     public static float HP_GAUGE_RAID_PARTY = 135f;
+    private const int ZERO = 0;
+    private const int ONE = 1;
+    // Heroes in one group: the main hero and the two tag heroes.
+    private const int MAX_GROUP_UNIT = 3;
+    // magic_effects slots: the player's buffs, and the debuffs shown on the first enemy.
+    private enum BUFF_ID
+    {
+        MY_BUFF = 0,
+        MY_DEBUFF = 1,
+    }
     #endregion
 
     #region members

@@ -1321,6 +1321,38 @@ public partial class PageTalkBox : PageTiny
         listInteractable.Clear();
     }
 
+	/// <summary>
+	/// Records and turns off every T under root except those on or under except, so only the
+	/// tagged element stays usable; RollbackEnable restores them.
+	/// </summary>
+	private void BackupEnable<T>(Transform root, ref List<KeyValuePair<T, bool>> listEnable, Transform except) where T : Behaviour
+	{
+		T[] comps = root.GetComponentsInChildren<T>(true);
+		for (int i = 0; i < comps.Length; i++)
+		{
+			if (except != null && comps[i].transform.IsChildOf(except))
+			{
+				continue;
+			}
+			listEnable.Add(new KeyValuePair<T, bool>(comps[i], comps[i].enabled));
+			comps[i].enabled = false;
+		}
+	}
+
+	private void BackupInteractable<T>(Transform root, ref List<KeyValuePair<T, bool>> listInteractable, Transform except) where T : Selectable
+	{
+		T[] comps = root.GetComponentsInChildren<T>(true);
+		for (int i = 0; i < comps.Length; i++)
+		{
+			if (except != null && comps[i].transform.IsChildOf(except))
+			{
+				continue;
+			}
+			listInteractable.Add(new KeyValuePair<T, bool>(comps[i], comps[i].interactable));
+			comps[i].interactable = false;
+		}
+	}
+
 	private void SetBgImageOn(string background_name)
 	{
 		TexContainer.single.SetSprite(background_name, this.background);
