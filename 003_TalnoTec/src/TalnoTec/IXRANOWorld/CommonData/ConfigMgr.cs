@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using FastBuf;
-using ELBETIXModel;
+using JDRModel;
 
 namespace TalnoTec.IXRANOWorld.CommonData
 {
@@ -86,7 +86,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
                     // so the list never holds two records with one id.
                     if (configSet.ContainsKey(i.getEntry()))
                     {
-                        ELBETIXDebug.LogError(string.Format("id:{0} in {1} is exists!", i.getEntry(), T_Type.Name));
+                        JDRDebug.LogError(string.Format("id:{0} in {1} is exists!", i.getEntry(), T_Type.Name));
                         continue;
                     }
 
@@ -128,7 +128,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
                 {
                     if (configSet.ContainsKey(i.getStringEntry()))
                     {
-                        ELBETIXDebug.LogError(string.Format("id:{0} in {1} is exists!", i.getEntry(), T_Type.Name));
+                        JDRDebug.LogError(string.Format("id:{0} in {1} is exists!", i.getEntry(), T_Type.Name));
                         continue;
                     }
                     configSet.Add(i.getStringEntry(), i);
@@ -176,7 +176,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
             byte[] txt = LoadText(resourcePath: resultFileName);
             if (txt == null)
             {
-                ELBETIXDebug.LogError(string.Format("PathCan'tLoad:{0}", resultFileName));
+                JDRDebug.LogError(string.Format("PathCan'tLoad:{0}", resultFileName));
                 return null;
             }
             T[] data = LoadDataArrayFromMemery<T>(txt);
@@ -190,7 +190,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
             byte[] txt = LoadText(resourcePath: resultFileName);
             if (txt == null)
             {
-                ELBETIXDebug.LogError(string.Format("PathCan'tLoad:{0}", resultFileName));
+                JDRDebug.LogError(string.Format("PathCan'tLoad:{0}", resultFileName));
                 return null;
             }
             T[] data = LoadDataArrayFromMemeryStringKey<T>(txt);
@@ -200,7 +200,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
         private byte[] LoadText(string resourcePath)
         {
             // The resource is looked up with the .bytes extension added to the .tsv path.
-            return ELBETIXResourceManager.LoadBytes(resourcePath, ".bytes");
+            return JDRResourceManager.LoadBytes(resourcePath, ".bytes");
         }
 
         #endregion 加载

@@ -1,5 +1,4 @@
 using FastBuf;
-using GEngine;
 
 namespace TalnoTec.IXRANOWorld.CommonData
 {

@@ -1,10 +1,5 @@
-using Common.Config;
-using GEngine.Interactive;
 using TalnoTec.IXRANOWorld.CommonData;
 using System;
-using GEngine.Data.Component;
-using GEngine.Helper;
-using TalnoTec.IXRANOWorld.Component;
 using Proto;
 using FastBuf;
 

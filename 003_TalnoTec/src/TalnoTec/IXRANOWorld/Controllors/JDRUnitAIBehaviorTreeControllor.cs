@@ -1,7 +1,5 @@
-using TalnoTec.CoreFrameWork;
 using EngineCore.Simulater;
 using TalnoTec.IXRANOWorld.Elements;
-using TalnoTec.IXRANOWorld.ActionTable;
 using TalnoTec.IXRANOWorld.States;
 using FastBuf;
 using JDRModel;

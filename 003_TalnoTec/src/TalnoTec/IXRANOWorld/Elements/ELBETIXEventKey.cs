@@ -4,13 +4,13 @@ namespace TalnoTec.IXRANOWorld.Elements
     using System.Collections.Generic;
     using System.Xml;
     using EngineCore;
-    using ELBETIXModel;
+    using JDRModel;
 
     /// <summary>
     /// One timed effect step of a skill, parsed from an XML element. It names a runnable by key,
     /// carries indexed commands and values, named flags, and pass/ban filters.
     /// </summary>
-    public class ELBETIXEventKey
+    public class JDREventKey
     {
         private static int new_uid;
 
@@ -61,7 +61,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.time = time;
         }
 
-        public ELBETIXEventKey()
+        public JDREventKey()
         {
             // The parameterless constructor consumes a uid but then sets uid to -1. The XML
             // constructor assigns a fresh uid afterwards, so each parsed key skips one number.
@@ -77,7 +77,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.dicBool = new Dictionary<string, float>();
         }
 
-        public ELBETIXEventKey(XmlElement elt) : this()
+        public JDREventKey(XmlElement elt) : this()
         {
             this.uid = new_uid++;
             // First pass sizes the arrays from the highest index, so cmd0 and cmd3 give a length
@@ -229,7 +229,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// A filter matching a ban entry stops the run. If any pass entries exist, the filter must
         /// be non-empty and match one of them.
         /// </summary>
-        public void Run(ELBETIXSkillManager manager, ELBETIXUnit unit, EffectChild child, string filter, ELBETIXSkill skill, ELBETIXEffectTemplate.EffAni effAni = null)
+        public void Run(JDRSkillManager manager, JDRUnit unit, EffectChild child, string filter, JDRSkill skill, JDREffectTemplate.EffAni effAni = null)
         {
             if (!string.IsNullOrEmpty(filter))
             {
@@ -268,7 +268,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             {
                 if (this.key != "nothing")
                 {
-                    ELBETIXDebug.LogError("can not found runable '" + this.key + "'");
+                    JDRDebug.LogError("can not found runable '" + this.key + "'");
                 }
             }
             else if ((unit != null) && unit.Enabled)
@@ -281,7 +281,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// Compares by reference. Returns 0xff when not found, so the result only fits animations
         /// with under 255 keys.
         /// </summary>
-        public byte SelfIndexInAni(ELBETIXEffectTemplate.EffAni effAni)
+        public byte SelfIndexInAni(JDREffectTemplate.EffAni effAni)
         {
             int count = effAni.listKey.Count;
             for (int i = 0; i < count; i++)

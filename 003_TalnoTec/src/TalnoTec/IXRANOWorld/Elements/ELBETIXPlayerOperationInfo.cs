@@ -4,14 +4,14 @@ namespace TalnoTec.IXRANOWorld.Elements
     /// Tracks the player's current operation and the level time at which it was entered, so elapsed
     /// time is derived rather than accumulated.
     /// </summary>
-    public class ELBETIXPlayerOperationInfo
+    public class JDRPlayerOperationInfo
     {
-        private ELBETIXUnit.PlayerOperation _state = ELBETIXUnit.PlayerOperation.None;
+        private JDRUnit.PlayerOperation _state = JDRUnit.PlayerOperation.None;
         private float m_timeStateChange = 0f;
 
         public void Clear()
         {
-            this._state = ELBETIXUnit.PlayerOperation.None;
+            this._state = JDRUnit.PlayerOperation.None;
             this.m_timeStateChange = 0f;
         }
 
@@ -29,7 +29,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.m_timeStateChange = timeSinceLevelLoad - value;
         }
 
-        public ELBETIXUnit.PlayerOperation state
+        public JDRUnit.PlayerOperation state
         {
             get
             {

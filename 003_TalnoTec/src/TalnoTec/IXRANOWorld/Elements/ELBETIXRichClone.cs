@@ -8,12 +8,12 @@ namespace TalnoTec.IXRANOWorld.Elements
     /// Pooled afterimage. It drifts by a decaying push, and a real clone moves its owner's view. A
     /// fake target sets allies' fake_pos.
     /// </summary>
-    public class ELBETIXRichClone : ObjectPoolBase
+    public class JDRRichClone : ObjectPoolBase
     {
         private float timeLength = 0.5f;
         private float timeToStart = 0f;
         public bool fake_tar = false;
-        public ELBETIXUnit owner;
+        public JDRUnit owner;
         public GVector2 push;
         public bool real;
         private GVector3 localPosition;
@@ -26,7 +26,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                 && (TalnoTec.IXRANOWorld.CommonData.EDunType.eBossAdventure != this.owner._world.DunType)
                 && (TalnoTec.IXRANOWorld.CommonData.EDunType.eKingChallenge != this.owner._world.DunType))
             {
-                System.Collections.Generic.List<ELBETIXUnit> unitsCamp = this.owner._world.GetUnitsCamp(this.owner);
+                System.Collections.Generic.List<JDRUnit> unitsCamp = this.owner._world.GetUnitsCamp(this.owner);
                 if (unitsCamp != null)
                 {
                     int count = unitsCamp.Count;

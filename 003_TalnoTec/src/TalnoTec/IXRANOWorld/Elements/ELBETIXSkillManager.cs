@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using TalnoTec.IXRANOWorld.States;
 using EngineCore;
 using EngineCore.Simulater;
-using ELBETIXModel;
+using JDRModel;
 using CoreMath;
-using WCom;
 using FastBuf;
 using System.Linq;
 using TalnoTec.IXRANOWorld.CommonData;
@@ -17,7 +16,7 @@ namespace TalnoTec.IXRANOWorld.Elements
     /// one hit shape (slash or capsule) plus hitCenter and hitRadius. A set_* event must therefore
     /// run before the hit event that reads them.
     /// </summary>
-    public class ELBETIXSkillManager : ObjectPoolBase
+    public class JDRSkillManager : ObjectPoolBase
     {
         /// <summary>
         /// Registering the same name with the same delegate again is ignored. The same name with a
@@ -28,7 +27,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         {
             if (dicRunable.ContainsKey(name) && !dicRunable.ContainsValue(runable))
             {
-                ELBETIXDebug.LogError("Duplicated key used! " + name);
+                JDRDebug.LogError("Duplicated key used! " + name);
             }
             else if (!dicRunable.ContainsKey(name))
             {
@@ -52,7 +51,7 @@ namespace TalnoTec.IXRANOWorld.Elements
 
         public WorldPerception Per;
 
-        public ELBETIXSkillManager(WorldPerception per)
+        public JDRSkillManager(WorldPerception per)
         {
             this.Per = per;
             InitEvent();
@@ -60,7 +59,7 @@ namespace TalnoTec.IXRANOWorld.Elements
 
         public Dictionary<string, CallEvent> dicRunable = new Dictionary<string, CallEvent>();
         private List<string> event_keys = new List<string>();
-        private ELBETIXEffect recentEff = null;
+        private JDREffect recentEff = null;
 
 
         /// <summary>
@@ -114,9 +113,9 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// "from_eff" the effect spawns at the calling child and inherits its owner's unit and
         /// consume_uid. Otherwise it spawns on the unit and its consume_uid is its own Index.
         /// </summary>
-        public void EventMakeEffect(ELBETIXUnit u, EffectChild c, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventMakeEffect(JDRUnit u, EffectChild c, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
-            ELBETIXUnit unit = u;
+            JDRUnit unit = u;
 
             // cmds[0] is the effect name. The "others" flag appends a suffix to pick a variant.
             string effName = key.cmds[0];
@@ -136,7 +135,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                 }
             }
             bool bFromEff = key.Contains("from_eff");
-            ELBETIXEffect tempEff = null;
+            JDREffect tempEff = null;
             if (bFromEff)
             {
                 // "from_eff" needs the calling child, so without one nothing is spawned.
@@ -171,7 +170,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                 // group has more than one member.
                 if (unit != null && key.Contains("main"))
                 {
-                    ELBETIXUnit[] units = Per.GetUnitGroup(unit);
+                    JDRUnit[] units = Per.GetUnitGroup(unit);
                     if (units != null && units.Length > 1 && units[0] != null)
                         unit = units[0];
                 }
@@ -194,7 +193,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                 recentEff.consume_uid = recentEff.Index;
             }
 
-            ELBETIXUnit lockTar = null;
+            JDRUnit lockTar = null;
             // The locked target is also added to exeptTarget, so a later chain hop skips it.
             if (key.Contains("onetarget") && unit.tarBest != null)
             {
@@ -214,7 +213,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                         GObject.Destroy(recentEff);
                         return;
                     }
-                    ELBETIXUnit prev = tempEff.transUnit;
+                    JDRUnit prev = tempEff.transUnit;
                     lockTar = Per.FindNextTarget(prev, Mathf.CeilToInt(key.GetValue("chaintarget")), tempEff.exeptTarget, false);
                     if (lockTar == null)
                     {
@@ -286,7 +285,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             {
                 var homingTo = (int)key.GetValue("homing_to");
                 // With no target in range the effect is left unsteered.
-                ELBETIXUnit homingTar = Per.CollectTargets(unit, (int)key.GetValue("homing_to"), key.GetValue("dist_homing"), false);
+                JDRUnit homingTar = Per.CollectTargets(unit, (int)key.GetValue("homing_to"), key.GetValue("dist_homing"), false);
                 if (homingTar == null)
                 {
                     return;
@@ -300,7 +299,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             else if (key.Contains("forward_homing"))
             {
                 // Unlike tar_homing, a missing target is still passed on to the children.
-                ELBETIXUnit homingTar = Per.CollectTargets(unit, (int)key.GetValue("homing_to"), key.GetValue("dist_homing"), false);
+                JDRUnit homingTar = Per.CollectTargets(unit, (int)key.GetValue("homing_to"), key.GetValue("dist_homing"), false);
                 var mor_dist = key.GetValue("forward");
                 var homingSpd = key.GetValue("homing_spd");
                 foreach (var child in recentEff.listSpecialChild)
@@ -336,7 +335,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             else if (key.Contains("target_pos2"))
             {
                 // The search distance is fixed at 64 here rather than read from the key.
-                ELBETIXUnit tar = Per.CollectTargets(unit, (int)key.GetValue("homing_to"), 64f, false);
+                JDRUnit tar = Per.CollectTargets(unit, (int)key.GetValue("homing_to"), 64f, false);
                 foreach (var child in recentEff.listSpecialChild)
                     child.UtilTargetPos2(tar, key.GetValue("min_dist"), key.GetValue("max_dist"));
             }
@@ -347,7 +346,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// the radius is rounded up, e.g. hitRadius 2.3 gives a limit of 3, compared as squared
         /// distance against 9. A null unit counts as out of range.
         /// </summary>
-        private bool OutOfHitRadius(ELBETIXUnit unit)
+        private bool OutOfHitRadius(JDRUnit unit)
         {
             if (unit == null)
             {
@@ -361,7 +360,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// ProcessHit in one call. The shape comes from the last set_slash, set_sphere or
         /// set_cylinder event.
         /// </summary>
-        public void EventHit(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventHit(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             bool friendlyAtk = key.Contains("friendly");
             bool no_myself = key.Contains("no_myself");
@@ -370,10 +369,10 @@ namespace TalnoTec.IXRANOWorld.Elements
             byte hit_data_eff = 255, hit_data_flyto_ori_eff1 = 0, hit_data_flyto_ori_eff2 = 0, hit_data_quake = 0, hit_data_slow = 255;
             BuildHitChunk(key, out hit_chunk, out hit_data_eff, out hit_data_flyto_ori_eff1, out hit_data_flyto_ori_eff2, out hit_data_quake, out hit_data_slow);
 
-            Dictionary<ELBETIXUnit, List<HitPosInfo>> dictHitTargets = new Dictionary<ELBETIXUnit, List<HitPosInfo>>();
+            Dictionary<JDRUnit, List<HitPosInfo>> dictHitTargets = new Dictionary<JDRUnit, List<HitPosInfo>>();
             // The callback returns false for every unit. Units are only added to dictHitTargets,
             // one entry each, with a single hit position pair.
-            Per.State.Each<ELBETIXUnit>(delegate (ELBETIXUnit val)
+            Per.State.Each<JDRUnit>(delegate (JDRUnit val)
             {
                 if (OutOfHitRadius(val))
                 {
@@ -433,7 +432,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// Packs the key's flags into a bit mask plus byte parameters. Defaults: eff 255 and slow
         /// 255 stand for "not set", quake and flyto 0.
         /// </summary>
-        private void BuildHitChunk(ELBETIXEventKey key, out uint hit_chunk, out byte hit_data_eff, out byte hit_data_flyto_ori_eff1, out byte hit_data_flyto_ori_eff2, out byte hit_data_quake, out byte hit_data_slow)
+        private void BuildHitChunk(JDREventKey key, out uint hit_chunk, out byte hit_data_eff, out byte hit_data_flyto_ori_eff1, out byte hit_data_flyto_ori_eff2, out byte hit_data_quake, out byte hit_data_slow)
         {
             hit_chunk = 0;
             hit_data_eff = 255;
@@ -499,9 +498,9 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// Adds the buff for the magic effect at index values[0] of the skill's magic list.
         /// "from_eff" applies it to the unit owning the source effect.
         /// </summary>
-        public void EventAddBuff(ELBETIXUnit u, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventAddBuff(JDRUnit u, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
-            ELBETIXUnit unit = u;
+            JDRUnit unit = u;
             if (key.Contains("from_eff"))
             {
                 unit = child.owner.transUnit;
@@ -533,7 +532,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             // index 0.
             if (indxMagic < 0 || indxMagic > arrMagicIds.Count - 1)
             {
-                ELBETIXDebug.LogError("UnitID:" + unit.unitInfo.m_sUnitID + " unit.CurSkillId" + skill.TypeId + " Not found magic idx(" + indxMagic + ") from skill");
+                JDRDebug.LogError("UnitID:" + unit.unitInfo.m_sUnitID + " unit.CurSkillId" + skill.TypeId + " Not found magic idx(" + indxMagic + ") from skill");
                 return;
             }
             short magicID = arrMagicIds[indxMagic];
@@ -549,7 +548,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             unit._world.General_Add_Buff(magicID, magicLv, unitLv, unit, unit, magicEffect, (byte)indxMagic);
         }
 
-        public void EventCharge(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventCharge(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
@@ -560,13 +559,13 @@ namespace TalnoTec.IXRANOWorld.Elements
             unit.StartCharge(key.values[0], key.time + key.values[0], key.values[1] - 1);
         }
 
-        public void EventFreeMove(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventFreeMove(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             // Argument order is values[1] then values[0].
             unit.StartFreeMove(key.values[1], key.values[0]);
         }
 
-        public void EventLifeTime(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventLifeTime(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
@@ -581,7 +580,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// input changes, when an "exist_tar" target is lost, or when the life timer is full.
         /// Summoned units skip the input and target checks.
         /// </summary>
-        public void EventMaintain(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventMaintain(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
@@ -591,7 +590,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             {
                 if (!unit.summoned)
                 {
-                    if (unit.control_by == ELBETIXUnit.ControlBy.User)
+                    if (unit.control_by == JDRUnit.ControlBy.User)
                     {
                         if (unit.MaintainingAtk())
                         {
@@ -599,15 +598,15 @@ namespace TalnoTec.IXRANOWorld.Elements
                             {
                                 // "nor_refresh" exits only when attack is pressed again, and the
                                 // operator is then cleared so that press is not used twice.
-                                if (unit.myControl.GetOperator() == ELBETIXUnit.PlayerOperation.Atk)
+                                if (unit.myControl.GetOperator() == JDRUnit.PlayerOperation.Atk)
                                 {
                                     _ExitEventMaintain(unit, key);
-                                    unit.SetOperator(ELBETIXUnit.PlayerOperation.None, GVector3.zero, false);
+                                    unit.SetOperator(JDRUnit.PlayerOperation.None, GVector3.zero, false);
                                 }
                             }
                             else
                             {
-                                if (unit.myControl.GetOperator() != ELBETIXUnit.PlayerOperation.None)
+                                if (unit.myControl.GetOperator() != JDRUnit.PlayerOperation.None)
                                 {
                                     _ExitEventMaintain(unit, key);
                                 }
@@ -617,7 +616,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                         {
                             // The held skill must match the operator slot Skill1 plus the unit's
                             // skill index.
-                            if (unit.myControl.GetOperator() != (ELBETIXUnit.PlayerOperation.Skill1 + unit.SkillOpIndex(-1)))
+                            if (unit.myControl.GetOperator() != (JDRUnit.PlayerOperation.Skill1 + unit.SkillOpIndex(-1)))
                             {
                                 _ExitEventMaintain(unit, key);
                             }
@@ -663,7 +662,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// <summary>
         /// With "life_timer", also stops the life timer.
         /// </summary>
-        private void _ExitEventMaintain(ELBETIXUnit unit, ELBETIXEventKey key)
+        private void _ExitEventMaintain(JDRUnit unit, JDREventKey key)
         {
             if (key.Contains("life_timer"))
             {
@@ -672,11 +671,11 @@ namespace TalnoTec.IXRANOWorld.Elements
             unit.isMaintainAni = false;
         }
 
-        public void EventPush(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventPush(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
-                ELBETIXDebug.LogError("can not found unit!");
+                JDRDebug.LogError("can not found unit!");
                 return;
             }
             // "zero" clears the push even when no new push follows.
@@ -700,7 +699,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             }
         }
 
-        public void EventSetMode(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventSetMode(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
@@ -783,7 +782,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             {
                 // Turns toward a target found within a fixed distance of 8. Without one it keeps
                 // its angle.
-                ELBETIXUnit tar = Per.CollectTargets(unit, 0, 8f, false);
+                JDRUnit tar = Per.CollectTargets(unit, 0, 8f, false);
                 if (tar != null)
                 {
                     unit.AngleToTarget(tar.ElementView.GetPosistion(), -1f);
@@ -799,7 +798,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// values: [0] unit type id, [1] count, [2] spawn distance, [3] optional multiplier
         /// (default 1).
         /// </summary>
-        private void Summon(ELBETIXUnit unit, ELBETIXEventKey key)
+        private void Summon(JDRUnit unit, JDREventKey key)
         {
             short summonId = (short)key.values[0];
             int summonNum = (int)key.values[1];
@@ -825,12 +824,12 @@ namespace TalnoTec.IXRANOWorld.Elements
                 pos = new GVector3(newPos.x, pos.y, newPos.y);
                 // Summons share the summoner's account, camp, control and facing, and start
                 // enabled in the Normal state.
-                ELBETIXUnit summoned = Per.AddUnit(unit.AccountUID, (int)summonId, pos, unit.ElementView.GetDir(), unit.campType, unit.control_by, false, -1, multiple);
+                JDRUnit summoned = Per.AddUnit(unit.AccountUID, (int)summonId, pos, unit.ElementView.GetDir(), unit.campType, unit.control_by, false, -1, multiple);
                 summoned.zone = unit.zone;
                 summoned.structMove = true;
                 summoned.boss_summoned = true;
                 summoned.Enabled = true;
-                summoned.ChangeState(ELBETIXUnit.State.Normal, false);
+                summoned.ChangeState(JDRUnit.State.Normal, false);
             }
         }
 
@@ -839,7 +838,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// by the child's z scale, and the angle is values[1]. The coarse hit range equals the
         /// length.
         /// </summary>
-        public void EventSetSlash(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventSetSlash(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             float length = key.values[0] * child.transform.scale.z;
             float angle = key.values[1];
@@ -871,7 +870,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// A sphere is a capsule with a single centre. The coarse range is twice the radius, e.g.
         /// radius 1.5 gives 3.
         /// </summary>
-        public void EventSetSphere(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventSetSphere(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             hitCenter = child.transform.position;
             float radius = key.values[0];
@@ -902,7 +901,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// child's rotation. The coarse range is the largest offset component plus 2×radius. For
         /// example offset (3,0,-5) with radius 1 gives max(5, 2, 7) = 7.
         /// </summary>
-        public void EventSetCapsule(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventSetCapsule(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             hitCenter = child.transform.position;
             float radius = key.values[0];
@@ -934,7 +933,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// Records the child's owner effect for consumption. The skill also tracks it when one is
         /// given.
         /// </summary>
-        public void EventConsumeEffect(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventConsumeEffect(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (child == null || child.owner == null)
             {
@@ -944,7 +943,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             Per.listConsumeEff.Add(child.owner.Index);
         }
 
-        public void EventNextAttack(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventNextAttack(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit != null)
             {
@@ -953,14 +952,14 @@ namespace TalnoTec.IXRANOWorld.Elements
             }
         }
 
-        public void EventAddCtrl(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventAddCtrl(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
         /// <summary>
         /// Moves a named child of recentEff, the effect from the latest make_eff. If that effect is
         /// gone or the child is missing, it does nothing.
         /// </summary>
-        public void EventTransEffect(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventTransEffect(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (recentEff == null)
             {
@@ -986,15 +985,15 @@ namespace TalnoTec.IXRANOWorld.Elements
                 tran.transform.localScale = new GVector3(key.values[6], key.values[6], key.values[6]);
             }
         }
-        public void EventEnd(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventEnd(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
 
-        public void EventShowShadow(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventShowShadow(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
 
-        public void EventTrace(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventTrace(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
@@ -1007,7 +1006,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// Skips in PvP worlds when "not_pvp" is set. values[0..2] are passed on as the delay and
         /// timer parameters.
         /// </summary>
-        public void EventTimer(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventTimer(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
                 return;
@@ -1028,7 +1027,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// "remove" clears the life effects, of the group's first unit when "main" is set.
         /// Otherwise it registers the child's owner effect as a life effect of the unit.
         /// </summary>
-        public void EventLifeEffect(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventLifeEffect(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null)
             {
@@ -1036,10 +1035,10 @@ namespace TalnoTec.IXRANOWorld.Elements
             }
             if (key.Contains("remove"))
             {
-                ELBETIXUnit tmpUnit = unit;
+                JDRUnit tmpUnit = unit;
                 if (key.Contains("main"))
                 {
-                    ELBETIXUnit[] units = unit._world.GetUnitGroup(unit);
+                    JDRUnit[] units = unit._world.GetUnitGroup(unit);
                     if (units != null && units.Length > 1 && units[0] != null)
                         tmpUnit = units[0];
                 }
@@ -1054,22 +1053,22 @@ namespace TalnoTec.IXRANOWorld.Elements
                 unit.listLifeEff.Add(child.owner.Index);
             }
         }
-        public void EventAddLight(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventAddLight(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
 
-        public void EventAudio(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventAudio(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
 
-        public void EventCamMode(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventCamMode(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
         /// <summary>
         /// A "rich" clone is placed along the unit's facing at distance values[0]. Only x and z are
         /// used.
         /// </summary>
-        public void EventSnapShot(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventSnapShot(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
             if (unit == null) return;
             else if (key.Contains("rich"))
@@ -1079,14 +1078,14 @@ namespace TalnoTec.IXRANOWorld.Elements
                 unit.RichClone(new GVector2(vForward.x, vForward.z), key.Contains("real"), key.Contains("fake_tar"), key.GetValue("life"));
             }
         }
-        public void EventRecordEffect(ELBETIXUnit unit, EffectChild child, ELBETIXEventKey key, ELBETIXEffectTemplate.EffAni effAni, ELBETIXSkill skill)
+        public void EventRecordEffect(JDRUnit unit, EffectChild child, JDREventKey key, JDREffectTemplate.EffAni effAni, JDRSkill skill)
         {
         }
         /// <summary>
         /// Drops the stored recent effect when that same pooled effect is released, so trans_eff
         /// can't move an effect that has been reused elsewhere.
         /// </summary>
-        public void RemoveRecentEffect(ELBETIXEffect effect)
+        public void RemoveRecentEffect(JDREffect effect)
         {
             if (recentEff != null && recentEff.PoolId == effect.PoolId)
             {

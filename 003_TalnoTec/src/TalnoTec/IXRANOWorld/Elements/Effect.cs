@@ -1,4 +1,3 @@
-using ToolCore;
 using EngineCore;
 using EngineCore.Simulater;
 using CoreMath;

@@ -1,5 +1,5 @@
 using System;
-using ELBETIXModel;
+using JDRModel;
 using TalnoTec.IXRANOWorld.States;
 using EngineCore;
 using EngineCore.Simulater;
@@ -35,15 +35,15 @@ namespace TalnoTec.IXRANOWorld.Elements
 
         #region variables
 
-        public ELBETIXEffect owner;
+        public JDREffect owner;
         public CoreMath.GTransform transform { get { return ElementView.Transform; } }
         private WorldPerception per { get { return Controllor.Perception as WorldPerception; } }
         public string name = string.Empty;
-        public ELBETIXEffectTemplate.EffObj template = null;
+        public JDREffectTemplate.EffObj template = null;
         public bool link_effect = false;
         public GObject parent = null;
         private float rate_saved = 0f;
-        private ELBETIXUnit tranTarUnit = null;
+        private JDRUnit tranTarUnit = null;
         private float tarPosLimit = 0f;
         private float tarScaleXAdd = 0f;
         private float homingMaxSpeed = 0f;
@@ -108,7 +108,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         /// Binds the piece to its effect and template, then applies scale, rotation and start
         /// position in that order; SetScale reads template and owner, so both are assigned first.
         /// </summary>
-        public void Init(ELBETIXEffect o, ELBETIXEffectTemplate.EffObj t)
+        public void Init(JDREffect o, JDREffectTemplate.EffObj t)
         {
             this.owner = o;
             this.template = t;
@@ -140,7 +140,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             if (this.template.y_use_unit_top)
             {
                 float height = 1f;
-                ELBETIXUnit tran_unit = this.owner.transUnit;
+                JDRUnit tran_unit = this.owner.transUnit;
                 if (tran_unit != null)
                 {
                     height = tran_unit.Height;
@@ -158,15 +158,15 @@ namespace TalnoTec.IXRANOWorld.Elements
             // axis.
             if (euler.x == 365)
             {
-                euler.x = ELBETIXModel.Randomer.Range(0f, 360f);
+                euler.x = JDRModel.Randomer.Range(0f, 360f);
             }
             if (euler.y == 365)
             {
-                euler.y = ELBETIXModel.Randomer.Range(0f, 360f);
+                euler.y = JDRModel.Randomer.Range(0f, 360f);
             }
             if (euler.z == 365)
             {
-                euler.z = ELBETIXModel.Randomer.Range(0f, 360f);
+                euler.z = JDRModel.Randomer.Range(0f, 360f);
             }
             // A zero euler vector is skipped, so the rotation is left unchanged.
             if (euler.Length > 0.0000001f)
@@ -346,7 +346,7 @@ namespace TalnoTec.IXRANOWorld.Elements
                 {
                     if (this.owner.transUnit == null)
                         return;
-                    ELBETIXUnit transUnit = this.owner.transUnit;
+                    JDRUnit transUnit = this.owner.transUnit;
                     if (transUnit == null || transUnit.Died())
                     {
                         return;
@@ -443,7 +443,7 @@ namespace TalnoTec.IXRANOWorld.Elements
         {
         }
 
-        public void UtilTargetDistZ(ELBETIXUnit trTar)
+        public void UtilTargetDistZ(JDRUnit trTar)
         {
             if (trTar == null)
             {
@@ -453,7 +453,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.tranTarUnit = trTar;
         }
 
-        public void UtilTargetPos(ELBETIXUnit trTar, float limit)
+        public void UtilTargetPos(JDRUnit trTar, float limit)
         {
             if (trTar == null)
             {
@@ -464,7 +464,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.utilType = UtilPosType.UtilTargetPos;
         }
 
-        public void UtilTargetScaleX(ELBETIXUnit trTar, float additional)
+        public void UtilTargetScaleX(JDRUnit trTar, float additional)
         {
             if (trTar == null)
             {
@@ -475,7 +475,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.utilType = UtilPosType.UtilTargetScaleX;
         }
 
-        public void UtilHoming(ELBETIXUnit trTar, float maxSpeed)
+        public void UtilHoming(JDRUnit trTar, float maxSpeed)
         {
             if (trTar == null)
             {
@@ -486,7 +486,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.utilType = UtilPosType.UtilHoming;
         }
 
-        public void UtilForwardHoming(ELBETIXUnit trTar, float forward, float spd)
+        public void UtilForwardHoming(JDRUnit trTar, float forward, float spd)
         {
             if (trTar == null)
             {
@@ -503,7 +503,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.utilType = UtilPosType.UtilLinkMe;
         }
 
-        public void UtilTargetPos2(ELBETIXUnit trTar, float min_dist, float max_dist)
+        public void UtilTargetPos2(JDRUnit trTar, float min_dist, float max_dist)
         {
             if (trTar == null)
             {
@@ -526,7 +526,7 @@ namespace TalnoTec.IXRANOWorld.Elements
             this.utilType = UtilPosType.UtilCenterHoming;
         }
 
-        public void UtilAim(ELBETIXUnit trTar, float front)
+        public void UtilAim(JDRUnit trTar, float front)
         {
             if (trTar == null)
             {

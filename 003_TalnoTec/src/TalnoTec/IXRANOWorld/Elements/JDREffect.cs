@@ -4,7 +4,6 @@ using EngineCore.Simulater;
 using EngineCore;
 using CoreMath;
 using JDRModel;
-using TalnoTec.IXRANOWorld.Skills;
 using TalnoTec.IXRANOWorld.States;
 
 namespace TalnoTec.IXRANOWorld.Elements

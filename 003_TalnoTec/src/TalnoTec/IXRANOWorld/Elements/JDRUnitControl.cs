@@ -7,8 +7,6 @@ using FastBuf;
 
 using Proto;
 using TalnoTec.IXRANOWorld.States;
-using TalnoTec.IXRANOWorld.ActionTable;
-using TalnoTec.IXRANOWorld.Question;
 using EngineCore;
 
 namespace TalnoTec.IXRANOWorld.Elements

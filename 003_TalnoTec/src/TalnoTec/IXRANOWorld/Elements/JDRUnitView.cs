@@ -6,7 +6,6 @@ using Proto;
 using CoreMath;
 using EngineCore.Simulater;
 using TalnoTec.IXRANOWorld.CommonData;
-using AssetPipeline;
 using FastBuf;
 using EngineCore;
 

@@ -3,9 +3,6 @@ using FastBuf;
 using TalnoTec.IXRANOWorld.AIBehaviorTree;
 using TalnoTec.IXRANOWorld.CommonData;
 using TalnoTec.IXRANOWorld.Elements;
-using TalnoTec.IXRANOWorld.Entitys;
-using TalnoTec.IXRANOWorld.Skill;
-using TalnoTec.IXRANOWorld.States.BaseStates;
 using Proto;
 using System.Collections.Generic;
 

@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using Proto;
-using TalnoTec.IXRANOWorld.States.BaseStates;
 using TalnoTec.IXRANOWorld.Elements;
-using TalnoTec.IXRANOWorld.States.SkillStates;
-using TalnoTec.IXRANOWorld.Skill;
-using TalnoTec.IXRANOWorld.Entitys;
 using EngineCore;
 using EngineCore.Simulater;
 using FastBuf;
-using EngineCore.Simulater.FrameSaver;
 
 namespace TalnoTec.IXRANOWorld.States
 {

@@ -7,8 +7,6 @@ using TalnoTec.IXRANOWorld.AIBehaviorTree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI;
 using CoreMath;
 using TalnoTec.IXRANOWorld.Elements;
-using ProtoBuf;
-using XEngineActor;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 {    

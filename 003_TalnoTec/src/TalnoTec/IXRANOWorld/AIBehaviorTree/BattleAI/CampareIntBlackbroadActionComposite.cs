@@ -7,12 +7,7 @@ using JDRModel;
 using JDRModel.AITree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI;
-using TalnoTec.IXRANOWorld.Attribute;
 using TalnoTec.IXRANOWorld.Elements;
-using ProtoBuf;
-using XEngineActor;
-using XEngineActor.Utils;
-using XEngineActor.Utils.Extensions;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 {    

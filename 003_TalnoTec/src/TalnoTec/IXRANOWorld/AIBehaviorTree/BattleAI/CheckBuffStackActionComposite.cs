@@ -6,11 +6,8 @@ using BehaviorTree;
 using JDRModel.AITree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI;
-using TalnoTec.IXRANOWorld.Attribute;
 using CoreMath;
 using TalnoTec.IXRANOWorld.Elements;
-using ProtoBuf;
-using XEngineActor;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 {    

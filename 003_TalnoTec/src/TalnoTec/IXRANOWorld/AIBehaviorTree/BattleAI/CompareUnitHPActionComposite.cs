@@ -5,10 +5,7 @@ using CoreMath;
 using JDRModel.AITree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree;
 using TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI;
-using TalnoTec.IXRANOWorld.Attribute;
 using TalnoTec.IXRANOWorld.Elements;
-using ProtoBuf;
-using XEngineActor;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 {    

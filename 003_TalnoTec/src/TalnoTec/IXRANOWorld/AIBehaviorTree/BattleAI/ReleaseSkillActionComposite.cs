@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using BehaviorTree;
 using CoreMath;
 using EngineCore;
-using ELBETIXModel;
-using ELBETIXModel.AITree;
+using JDRModel;
+using JDRModel.AITree;
 using TalnoTec.IXRANOWorld.Elements;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
@@ -20,7 +20,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
         /// StopMove is owed; cleared whenever movement is stopped.
         /// </summary>
         private bool haveMove = false;
-        ELBETIXSkill current;
+        JDRSkill current;
         /// <summary>
         /// A coroutine that yields Failure at once on any precondition miss, Running while it waits
         /// on cooldown, cast time or skill end, and Success when the skill is over.
@@ -51,7 +51,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 
 
 
-            ELBETIXUnit target = null;
+            JDRUnit target = null;
             GVector3 hidr = GVector3.zero;
             // A target is only needed when the node faces or chases it; otherwise target stays
             // null and the skill is cast without one.
@@ -65,7 +65,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                     yield return RunStatus.Failure;
                     yield break;
                 }
-                target = ai.Perception.State[targetId] as ELBETIXUnit;
+                target = ai.Perception.State[targetId] as JDRUnit;
                 if (target == null || !target.Enable || target.Died() || target.UnTargetable(owner))
                 {
                     if (context.EnableDebug) Attach("failure", "target no enable!");

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BehaviorTree;
-using ELBETIXModel;
-using ELBETIXModel.AITree;
+using JDRModel;
+using JDRModel.AITree;
 using CoreMath;
 using TalnoTec.IXRANOWorld.Elements;
 using Proto;
@@ -33,7 +33,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                         yield return RunStatus.Failure;
                         yield break;
                     }
-                    var target = ai.Perception.State.Get<ELBETIXUnit>(targetpos);
+                    var target = ai.Perception.State.Get<JDRUnit>(targetpos);
                     if (target == null || !target.Enable || target.Died() || target.UnTargetable(owner))
                     {
                         yield return RunStatus.Failure;
@@ -55,7 +55,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                         yield return RunStatus.Failure;
                         yield break;
                     }
-                    var target1 = ai.Perception.State.Get<ELBETIXUnit>(targetpos1);
+                    var target1 = ai.Perception.State.Get<JDRUnit>(targetpos1);
                     if (target1 == null || !target1.Enable || target1.Died() || target1.UnTargetable(owner))
                     {
                         yield return RunStatus.Failure;
@@ -68,7 +68,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                     target1 = null;
                     break;
             }
-            owner.SetOperator(ELBETIXUnit.PlayerOperation.Roll, forward);
+            owner.SetOperator(JDRUnit.PlayerOperation.Roll, forward);
             // The roll operator is held for three ticks so the unit has time to take it in before
             // the input is cleared.
             yield return RunStatus.Running;
@@ -76,8 +76,8 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
             yield return RunStatus.Running;
             // The input is cleared after three ticks, but the node stays Running until the unit
             // leaves the Roll state.
-            owner.SetOperator(ELBETIXUnit.PlayerOperation.None, GVector3.zero, false);
-            while (owner.state == ELBETIXUnit.State.Roll)
+            owner.SetOperator(JDRUnit.PlayerOperation.None, GVector3.zero, false);
+            while (owner.state == JDRUnit.State.Roll)
             {
                 yield return RunStatus.Running;
             }
@@ -92,7 +92,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                 var owner = ai.Character;
                 // Clears the roll input when the node is interrupted, so the unit is not left with
                 // a pending roll.
-                owner.SetOperator(ELBETIXUnit.PlayerOperation.None, GVector3.zero, false);
+                owner.SetOperator(JDRUnit.PlayerOperation.None, GVector3.zero, false);
             }
             base.Stop(context);
         }

@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using BehaviorTree;
-using ELBETIXModel;
-using ELBETIXModel.AITree;
+using JDRModel;
+using JDRModel.AITree;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 {
@@ -14,12 +14,12 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
             int val = -1;
             switch (Node.RollValue.type)
             {
-                case ELBETIXModel.AITree.ValueField.ValueType.Fixed:
+                case JDRModel.AITree.ValueField.ValueType.Fixed:
                     // Fixed rolls from 0 to min; whether min itself can come up depends on
                     // Randomer.Range.
-                    val = ELBETIXModel.Randomer.Range(0, Node.RollValue.min);
+                    val = JDRModel.Randomer.Range(0, Node.RollValue.min);
                     break;
-                case ELBETIXModel.AITree.ValueField.ValueType.RandomMinAndMax:
+                case JDRModel.AITree.ValueField.ValueType.RandomMinAndMax:
                     val = Node.RollValue.GetValue();
                     break;
             }
@@ -28,13 +28,13 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
             // result and Less when it falls below it. An unmatched compare type yields nothing.
             switch (Node.campareType)
             {
-                case ELBETIXModel.AITree.CampareType.Equal:
+                case JDRModel.AITree.CampareType.Equal:
                     yield return Node.result == val ? RunStatus.Success : RunStatus.Failure;
                     break;
-                case ELBETIXModel.AITree.CampareType.Geater:
+                case JDRModel.AITree.CampareType.Geater:
                     yield return Node.result < val ? RunStatus.Success : RunStatus.Failure;
                     break;
-                case ELBETIXModel.AITree.CampareType.Less:
+                case JDRModel.AITree.CampareType.Less:
                     yield return Node.result > val ? RunStatus.Success : RunStatus.Failure;
                     break;
             }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BehaviorTree;
-using ELBETIXModel;
-using ELBETIXModel.AITree;
+using JDRModel;
+using JDRModel.AITree;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
 {
@@ -13,7 +13,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
             var ai = context as AITreeRoot;
             switch (Node.OperatMode)
             {
-                case ELBETIXModel.AITree.OperatValueMode.Add:
+                case JDRModel.AITree.OperatValueMode.Add:
                     // Add and Sub read the current value first; for example, a stored 3 with a set
                     // value of 2 becomes 5 or 1. Reset overwrites it.
                     int ad = ai.GetInt(Node.KeyOfBlackbroad);
@@ -21,10 +21,10 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                     // amount each time.
                     ai.SetValue(Node.KeyOfBlackbroad, ad + Node.valueOfSet.GetValue());
                     break;
-                case ELBETIXModel.AITree.OperatValueMode.Reset:
+                case JDRModel.AITree.OperatValueMode.Reset:
                     ai.SetValue(Node.KeyOfBlackbroad, Node.valueOfSet.GetValue());
                     break;
-                case ELBETIXModel.AITree.OperatValueMode.Sub:
+                case JDRModel.AITree.OperatValueMode.Sub:
                     int sb = ai.GetInt(Node.KeyOfBlackbroad);
                     ai.SetValue(Node.KeyOfBlackbroad, sb - Node.valueOfSet.GetValue());
                     break;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BehaviorTree;
-using ELBETIXModel;
-using ELBETIXModel.AITree;
+using JDRModel;
+using JDRModel.AITree;
 using TalnoTec.IXRANOWorld.Elements;
 
 namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
