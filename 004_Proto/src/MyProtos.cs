@@ -49,7 +49,12 @@ namespace Proto
 		/// <summary>
 		/// 创建NPC, Param1: 输序
 		/// </summary>
-		StartNPC = 13
+		StartNPC = 13,
+		// The names the battle logic spawns by: the same kinds as above.
+		Enemy = StartEnemy,
+		EnemyTrigger = EnemyBlitzNear,
+		EnemyDelay = EnemyBlitzTimer,
+		NPCGroup = StartNPC
 	}
 	/// <summary>
 	/// 错误码

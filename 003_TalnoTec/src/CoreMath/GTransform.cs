@@ -12,6 +12,8 @@ namespace CoreMath
 
 		GTransform _parent;
 
+		public string Name;
+
 		/// <summary>
 		/// Setting a parent keeps the local values, so the world position moves with the parent.
 		/// </summary>
@@ -50,6 +52,32 @@ namespace CoreMath
 		public GVector3 forward
 		{
 			get { return rotation * GVector3.forward; }
+		}
+
+		/// <summary>
+		/// With worldPositionStays the world position and rotation are kept; otherwise the local
+		/// values are kept.
+		/// </summary>
+		public void SetParent(GTransform p, bool worldPositionStays)
+		{
+			GVector3 pos = position;
+			GQuaternion rot = rotation;
+			_parent = p;
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+			}
+		}
+
+		/// <summary>
+		/// Turns forward toward the world point, up kept up.
+		/// </summary>
+		public void LookAt(GVector3 worldPosition)
+		{
+			GVector3 dir = worldPosition - position;
+			if (dir.sqrMagnitude > 1E-10f)
+				rotation = GQuaternion.LookRotation(dir, GVector3.up);
 		}
 
 		/// <summary>

@@ -83,6 +83,11 @@ namespace CoreMath
 			z = v.z;
 		}
 
+		public void SetVal(GVector3 v)
+		{
+			Set(ref v);
+		}
+
 		public void Set(float x, float y, float z)
 		{
 			this.x = x;
@@ -187,7 +192,7 @@ namespace CoreMath
 		/// <summary>
 		/// Keeps the ground-plane part: x stays x, z becomes y.
 		/// </summary>
-		public static explicit operator Proto.PVector2(GVector3 v)
+		public static implicit operator Proto.PVector2(GVector3 v)
 		{
 			return new Proto.PVector2() { x = v.x, y = v.z };
 		}

@@ -22,12 +22,29 @@ namespace TalnoTec
             PoolId = id;
         }
 
+        /// <summary>
+        /// True while the object waits in its pool.
+        /// </summary>
+        public bool idle { get; private set; }
+
+        /// <summary>
+        /// True from PoolClear until the next PoolInit, and for a new object.
+        /// </summary>
+        protected bool isClear = true;
+
+        public void ChangeIdle(bool value)
+        {
+            idle = value;
+        }
+
         public virtual void PoolInit(params object[] paras)
         {
+            isClear = false;
         }
 
         public virtual void PoolClear()
         {
+            isClear = true;
         }
     }
 

@@ -39,6 +39,14 @@ namespace EngineCore.Simulater
             Controllor = controllor;
         }
 
+        /// <summary>
+        /// An object counts as true while it exists, is not destroyed and is not back in its pool.
+        /// </summary>
+        public static implicit operator bool(GObject obj)
+        {
+            return !ReferenceEquals(obj, null) && !obj.IsDestroyed && !obj.idle;
+        }
+
         public void SetControllor(GControllor controllor)
         {
             Controllor = controllor;

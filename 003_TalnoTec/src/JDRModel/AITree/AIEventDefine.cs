@@ -107,7 +107,8 @@ namespace JDRModel.AITree
     }
     public enum RangeValueType
     {
-        TreeNodeConfigValue
+        TreeNodeConfigValue,
+        Value
     }
     public enum SkillIDValueOf
     {

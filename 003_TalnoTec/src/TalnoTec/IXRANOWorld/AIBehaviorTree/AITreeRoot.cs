@@ -194,7 +194,7 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree
         /// <summary>
         /// With remove, the target is taken off the blackboard as it is read.
         /// </summary>
-        public static bool TryGetTarget(ITreeRoot root, out int target, bool remove)
+        public static bool TryGetTarget(ITreeRoot root, out int target, bool remove = false)
         {
             return TryGetKey(root, TARGET_KEY, out target, remove);
         }

@@ -141,11 +141,31 @@ namespace TalnoTec.IXRANOWorld.CommonData
         CoolByCnt = 128,//根据次数计算伤害
         NoDamage = 129,//不受任何物理伤害或者魔法伤害
         WomanReduce = 130,//女性伤害降低
+        FineLoyaltyterms = 131,//对目标增伤开关（EnhanceDamageRatio）
+        Knockdown = 132,//击倒值
+
+        // Names the battle code uses for the attributes above.
+        MaxHp = MaxHP,
+        Pow = AtkAll,
+        DefPhy = DefencePhysic,
+        DefMag = DefenceMagic,
+        Parry = Parry_Ratio,
+        Stun = StopMotion,
+        Ghost = Hiding,
+        DisableTagOut = DisableTag,
+        CoolDown = SkCDReduce_Ratio,
+        CoolDown_CarendDown = RollCDReduce_Ratio,
+        CoolDown_ChasingDown = PerfectDefenceCDReduce_Ratio,
+        ChangeHpByHit = DrainHP_Ratio,
+        ChangeHpBySkill = DrainDmg,
+        ChangeHpByAttacked = ReflectDmg_Ratio,
+        ChangeHpBySkillAttacked = ReflectDmg,
+        ChangeHpAtker = SelfDamageByHit_Ratio,
         /// <summary>
-        /// ClientMax ends the 1-130 block. Later members take explicit numbers from 1001 up, so new
+        /// ClientMax ends the 1-132 block. Later members take explicit numbers from 1001 up, so new
         /// client kinds go before ClientMax.
         /// </summary>
-        ClientMax,
+        ClientMax = 133,
 
         // 军师属性
         STRRatio = 1001,// 基础属性加成

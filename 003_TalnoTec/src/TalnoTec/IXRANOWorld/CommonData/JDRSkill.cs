@@ -8,6 +8,9 @@ namespace TalnoTec.IXRANOWorld.CommonData
         None = 0,
         Physic,     //物理
         Magic,      //魔法
+        AttackAddHP,     //按攻击回复
+        MagicAddHP,      //按魔攻回复
+        PhysicalAddHP,   //按物攻回复
     }
 
     public enum SkillRangeType
