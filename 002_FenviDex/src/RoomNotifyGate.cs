@@ -6,10 +6,6 @@ using System.Collections;
 
 using System.Collections.Generic;
 
-using TalnoTec.IXRANOWorld.Data;
-using TalnoTec.IXRANOWorld.Session;
-using TalnoTec.IXRANOWorld.Skill;
-using TalnoTec.IXRANOWorld.Units;
 using TalnoTec.IXRANOWorld.States;
 
 using XNet.Libs.Net;
