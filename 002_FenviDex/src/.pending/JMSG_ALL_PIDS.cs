@@ -46,7 +46,7 @@ public static class JMSG_ALL_PIDS
     public const int ChargeGrowthPackStart_ACK = (int)EEventID.eChargeGrowthPackStart_ACK;
     public const int ChargeGrowthPack_REQ_ACK = (int)EEventID.LJChargeGrowthPack_S2C;
     public const int ClearApplyList_S2C = (int)EEventID.LJClearApplyList_S2C;
-    public const int ClearRefeshTokenInMarketCD_ACK = (int)EEventID.eClearRefeshTokenInMarketCD_ACK;
+    public const int ClearRefeshTokenInMarketCD_ACK = (int)EEventID.LJCancelMarketClearCd_S2C;
     public const int ConsignSaleAttention_ACK = (int)EEventID.LJConsignSaleAttention_S2C;
     public const int ConsignSaleCancleAttention_ACK = (int)EEventID.LJConsignSaleCancleAttention_S2C;
     public const int ConsignSaleGetInfo_ACK = (int)EEventID.LJConsignSaleGetInfo_S2C;
@@ -100,12 +100,12 @@ public static class JMSG_ALL_PIDS
     public const int FriendPresentGogi_ACK = (int)EEventID.LJFriendPresentGogi_S2C;
     public const int FriendRequestAcceptOrRefuse_ACK = (int)EEventID.LJFriendRequestAcceptOrRefuse_S2C;
     public const int FrontADList_ACK = (int)EEventID.eFrontADList_ACK;
-    public const int GemBagInfoGet_ACK = (int)EEventID.eGemBagInfoGet_ACK;
-    public const int GemEquipDone_ACK = (int)EEventID.eGemEquipDone_ACK;
-    public const int GemForge_ACK = (int)EEventID.eGemForge_ACK;
-    public const int GemInfoGet_ACK = (int)EEventID.eGemInfoGet_ACK;
-    public const int GemRecycle_ACK = (int)EEventID.eGemRecycle_ACK;
-    public const int GemUnequipDone_ACK = (int)EEventID.eGemUnequipDone_ACK;
+    public const int GemBagInfoGet_ACK = (int)EEventID.LJGemstoneGetBagDetail_S2C;
+    public const int GemEquipDone_ACK = (int)EEventID.LJGemstoneInlayOrReplace_S2C;
+    public const int GemForge_ACK = (int)EEventID.LJGemstoneMake_S2C;
+    public const int GemInfoGet_ACK = (int)EEventID.LJGemstoneGetInfos_S2C;
+    public const int GemRecycle_ACK = (int)EEventID.LJGemstoneResolve_S2C;
+    public const int GemUnequipDone_ACK = (int)EEventID.LJGemstoneGetOff_S2C;
     public const int GetAccountNobilityDonate_ACK = (int)EEventID.LJAccountNobilityNormalDonate_S2C;
     public const int GetAccountNobilityInfo_ACK = (int)EEventID.LJGetAccountNobilityInfo_S2C;
     public const int GetAccountNobility_UP_ACK = (int)EEventID.LJAccountNobility_UP_S2C;
@@ -114,9 +114,9 @@ public static class JMSG_ALL_PIDS
     public const int GetAccountTitleUpdate_ACK = (int)EEventID.LJAccountTitleUpdate_S2C;
     public const int GetApplyList_S2C = (int)EEventID.LJGetApplyList_S2C;
     public const int GetBloodTeamInfos_S2C = (int)EEventID.LJGetBloodTeamInfos_S2C;
-    public const int GetChangeFightTeamResult_ACK = (int)EEventID.eGetChangeFightTeamResult_ACK;
+    public const int GetChangeFightTeamResult_ACK = (int)EEventID.LJHeroFightTeamSet_S2C;
     public const int GetChargeInfo_S2C_ACK = (int)EEventID.LJGetChargeInfo_S2C;
-    public const int GetDailySignInfo_ACK = (int)EEventID.eGetDailySignInfo_ACK;
+    public const int GetDailySignInfo_ACK = (int)EEventID.LJGetAttendInfo_S2C;
     public const int GetEquipList_ACK = (int)EEventID.eGetEquipList_S2C;
     public const int GetEquipStarsInfo_ACK = (int)EEventID.eGetEquipStarsInfo_S2C;
     public const int GetFightTourBattleEnd_ACK = (int)EEventID.LJTowerFightEnd_S2C;
@@ -139,7 +139,7 @@ public static class JMSG_ALL_PIDS
     public const int GetTargetDetailInfo_S2C = (int)EEventID.LJGetTargetDetailInfo_S2C;
     public const int GetTroopInfo_S2C = (int)EEventID.LJGetTroopInfo_S2C;
     public const int GetTroopList_S2C = (int)EEventID.LJGetTroopList_S2C;
-    public const int GetUnitExploreList_ACK = (int)EEventID.eGetUnitExploreList_ACK;
+    public const int GetUnitExploreList_ACK = (int)EEventID.LJHeroGetRecruitList_S2C;
     public const int GogiBuy_ACK = (int)EEventID.eGogiBuy_ACK;
     public const int GoldBuy_ACK = (int)EEventID.eGoldBuy_ACK;
     public const int GuardianGoddessInfo_ACK = (int)EEventID.eGuardianGoddessInfo_S2C;
@@ -194,7 +194,7 @@ public static class JMSG_ALL_PIDS
     public const int HeroDestiniyUpLevel_ACK = (int)EEventID.LJHeroDestiniyUpLevel_S2C;
     public const int HeroGetDestiniyInfo_ACK = (int)EEventID.LJHeroGetDestiniyInfo_S2C;
     public const int HeroUpGrade_S2C = (int)EEventID.LJHeroUpGrade_S2C;
-    public const int InheritagePersonalEquip_ACK = (int)EEventID.eInheritagePersonalEquip_ACK;
+    public const int InheritagePersonalEquip_ACK = (int)EEventID.eInheritPersonalEquip_S2C;
     public const int ItemCombining_S2C = (int)EEventID.eItemCombining_S2C;
     public const int ItemCompose_ACK = (int)EEventID.eItemCompose_ACK;
     public const int ItemMake_S2C = (int)EEventID.LJItemMake_S2C;
@@ -224,14 +224,14 @@ public static class JMSG_ALL_PIDS
     public const int MineRobHistoryGet_ACK = (int)EEventID.eMineRobHistoryGet_ACK;
     public const int MineRobSearch_ACK = (int)EEventID.eMineRobSearch_ACK;
     public const int MineRobStart_ACK = (int)EEventID.eMineRobStart_ACK;
-    public const int NewActivityList_ACK = (int)EEventID.eNewActivityList_ACK;
-    public const int NewGetActivityReward_ACK = (int)EEventID.eNewGetActivityReward_ACK;
+    public const int NewActivityList_ACK = (int)EEventID.LJActivityGetList_S2C;
+    public const int NewGetActivityReward_ACK = (int)EEventID.LJActivityGetReward_S2C;
     public const int OneEquipPromotion_ACK = (int)EEventID.eOneEquipPromotion_ACK;
-    public const int OneKeyLoadEquip_ACK = (int)EEventID.eOneKeyLoadEquip_ACK;
-    public const int OneKeyUnloadEquip_ACK = (int)EEventID.eOneKeyUnloadEquip_ACK;
+    public const int OneKeyLoadEquip_ACK = (int)EEventID.LJGemstoneAllUpdate_S2C;
+    public const int OneKeyUnloadEquip_ACK = (int)EEventID.LJGemstoneAllDown_S2C;
     public const int OneUnitPromotion_ACK = (int)EEventID.eOneUnitPromotion_ACK;
     public const int PersonalEquipBag_ACK = (int)EEventID.ePersonalEquipBag_ACK;
-    public const int PersonalEquipExclusive_ACK = (int)EEventID.ePersonalEquipExclusive_ACK;
+    public const int PersonalEquipExclusive_ACK = (int)EEventID.eUsePersonalEquip_S2C;
     public const int PostDetail_ACK = (int)EEventID.ePostDetail_ACK;
     public const int PostListReceipt_ACK = (int)EEventID.ePostListReceipt_ACK;
     public const int PostList_ACK = (int)EEventID.ePostList_ACK;
@@ -260,7 +260,7 @@ public static class JMSG_ALL_PIDS
     public const int TakeSevenReward_ACK = (int)EEventID.LJTakeSevenReward_S2C;
     public const int TeamBossGetInfos_ACK = (int)EEventID.LJTeamBossGetInfos_S2C;
     public const int TeamBossGetRandomAward_ACK = (int)EEventID.LJTeamBossGetRandomAward_S2C;
-    public const int TokenListInMarket_ACK = (int)EEventID.eTokenListInMarket_ACK;
+    public const int TokenListInMarket_ACK = (int)EEventID.LJCancelMarketGetInfo_S2C;
     public const int TopbarNewCheck_ACK = (int)EEventID.eTopbarNewCheck_ACK;
     public const int TroopFightAgree_S2C = (int)EEventID.LJTroopFightAgree_S2C;
     public const int TroopFightRefuse_S2C = (int)EEventID.LJTroopFightRefuse_S2C;
@@ -270,7 +270,7 @@ public static class JMSG_ALL_PIDS
     public const int UnitExpPotion_ACK = (int)EEventID.eUnitExpPotion_ACK;
     public const int UnitGrowth_ACK = (int)EEventID.eUnitGrowth_ACK;
     public const int UnitPromotion_ACK = (int)EEventID.eUnitPromotion_ACK;
-    public const int UnitSoulExchange_ACK = (int)EEventID.eUnitSoulExchange_ACK;
+    public const int UnitSoulExchange_ACK = (int)EEventID.LJHeroSoulExchange_S2C;
     public const int UpEquipStars_ACK = (int)EEventID.eUpEquipStars_S2C;
     public const int UpPersonalEquipControlLv_S2C = (int)EEventID.LJHeroUpPersonalEquipControlLv_S2C;
     public const int UpdateTroopInfo_S2C = (int)EEventID.LJUpdateTroopInfo_S2C;
@@ -296,7 +296,7 @@ public static class JMSG_ALL_PIDS_RANK
 /// </summary>
 public static class JMSG_ALL_PIDS_NOTICE
 {
-    public const int DimensionBroadcastList_ACK = (int)EEventID.eDimensionBroadcastList_ACK;
+    public const int DimensionBroadcastList_ACK = (int)EEventID.eDimensionPullInfos_S2C;
 }
 
 /// <summary>
