@@ -214,7 +214,7 @@ public class BossMatchClient : JDRMatchClient
                         Debug.Log("Receive IP_Port : " + ack.RemoteInfo + " RoomUID : " + ack.FightRoomId + "ack.DunId: " + ack.DunId);
                         XSingleton<JDRAppliaction>.S.PrepareBattle(strSplit[0], iPort, ack.DunId, ack.FightRoomId, ack.SessionKey, ack.LoginKey);
                         // Any Type other than eKinght starts a tyrant party.
-                        Info.StartBattle(Type == EDunType.eKinght ? PartyType.eKinght : PartyType.eTyrant, null);
+                        Info.StartBattle(Type == EDunType.eKinght ? PartyType.TeamTrialBattle : PartyType.TeamTyrantBattle, null);
                     }
 
                     break;

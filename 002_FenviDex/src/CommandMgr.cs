@@ -335,7 +335,7 @@ public class CommandMgr
                 {
                     // PageMgr.Add is expected to return a GameObject that has a PageTeamDungeon;
                     // if it lacks one, tP is null and ChangeTab throws.
-                    GameObject tPanel = PageMgr.Add("PopupTeamDungeon");
+                    GameObject tPanel = PageMgr.Add("PopupTeamDungeon").gameObject;
                     PageTeamDungeon tP = tPanel.GetComponent<PageTeamDungeon>();
                     tP.ChangeTab(0);
                 }

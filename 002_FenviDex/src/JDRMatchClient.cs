@@ -15,7 +15,7 @@ using UnityEngine;
 /// </summary>
 public abstract class JDRMatchClient
 {
-    public JDict.EDunType Type = JDict.EDunType.None;
+    public JDict.EDunType Type = JDict.EDunType.eNone;
 
     private string ip;
     private int port;

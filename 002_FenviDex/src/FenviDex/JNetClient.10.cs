@@ -19,7 +19,7 @@ namespace FenviDex
             // The dictionary is written after the three scalar fields. Its entries are serialized
             // as long keys with float values, so the key and value types must match what the
             // server expects.
-            objEvent.Write().Put(bSuccess).Put(sDunID).Put(byIdx).Put<long, float>(dictUnit);
+            objEvent.Write().Put(bSuccess).Put(sDunID).Put(byIdx).Put(dictUnit);
             PushSendEvt(objEvent);
         }
 
@@ -138,7 +138,7 @@ namespace FenviDex
             JEvent objEvent = new JEvent(EEventID.eMineGatherChangeUnit_REQ);
             // The unit list follows the mine id and the type byte. An empty list is still written
             // as a list, and the server decides whether an empty list is valid.
-            objEvent.Write().Put(nMineUID).Put(byType).Put<long>(listUnitUID);
+            objEvent.Write().Put(nMineUID).Put(byType).Put(listUnitUID);
             PushSendEvt(objEvent);
         }
         public void MineGatherDelete_REQ(long nDelMineUID)

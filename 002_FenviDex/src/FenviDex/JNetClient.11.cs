@@ -519,7 +519,7 @@ namespace FenviDex
             info.Serialize(jEvt.m_jBuff);
             PushSendEvt(jEvt);
         }
-        public void GetTroopInfo_C2S(bool isOpenUi)
+        public void GetTroopInfo_C2S(bool isOpenUi = false)
         {
             JEvtSys.JEvent evt = new JEvtSys.JEvent(JEvtSys.EEventID.LJGetTroopInfo_C2S);
             GetTroopInfo_C2S info = new GetTroopInfo_C2S();

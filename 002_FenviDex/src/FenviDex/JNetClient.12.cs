@@ -230,9 +230,9 @@ namespace FenviDex
             Evt.ChallengeFloor = tourId;
             // Only team members whose unit info is found locally are sent; their ids are cut to
             // short.
-            foreach (long unitInfo in JClass.Info.jAccountInfo.FightTeams)
+            foreach (long unitInfo in Info.jAccountInfo.FightTeams)
             {
-                JUnitInfo jSelInfo = JClass.Info.GetUnitInfo(unitInfo, false);
+                JUnitInfo jSelInfo = Info.GetUnitInfo(unitInfo, false);
                 if (jSelInfo != null)
                 {
                     Evt.Units.Add((short)jSelInfo.m_sUnitID);
@@ -1094,7 +1094,7 @@ namespace FenviDex
             // Random.Range with int bounds excludes the upper one, so the last server in the list
             // is never picked; with one server it is index 0.
             int idx = UnityEngine.Random.Range( 0, ( Info.listServers.Count - 1 ) );
-            Info.ServerInfo pInfo = JClass.Info.GetServerInfoByID(Info.listServers[idx]);
+            Info.ServerInfo pInfo = Info.GetServerInfoByID(Info.listServers[idx]);
 
             IPAddress hostAdd = IPAddress.Parse(pInfo.IP);
             m_ipEndPoint = new IPEndPoint(hostAdd, (int)pInfo.Port);

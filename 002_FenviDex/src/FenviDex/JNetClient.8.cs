@@ -534,7 +534,7 @@ namespace FenviDex
 										// The old master is demoted only if they still hold the
 										// master grade, so a duplicate reply does not overwrite a
 										// grade that has already changed.
-										if (gui.m_byGrade == (byte)JAttrComGuild.Grade.eMaster) {
+										if (gui.m_byGrade == (byte)JDict.EGuildGrade.eGuildMaster) {
 												gui.m_byGrade = 2;
 										}
 								}
@@ -871,7 +871,7 @@ namespace FenviDex
 						if (jEvt.IsOK ()) {
 								TowerSweep_S2C _Return = new TowerSweep_S2C ();
 								_Return.Deserialize (jEvt.m_jBuff);
-								List<JClass.JDropInfo> dropInfoList = new List<JDropInfo> ();
+								List<JDropInfo> dropInfoList = new List<JDropInfo> ();
 								List<List<JClass.JMoneyInfo>> moneyInfoList = new List<List<JClass.JMoneyInfo>> ();
 								// Builds matching lists of drops and money, one entry per sweep,
 								// to drive the reward effect.

@@ -17,6 +17,7 @@ namespace FenviDex
         private static JPKClient m_jInstance;
         private PKC2C.Proxy m_jPKC2Cproxy;
         private PKC2S.Proxy m_jPKC2Sproxy;
+        private HostID m_HostIDServer = HostID.HostID_Server;
 
         /// <summary>
         /// Lazily creates one shared client on first access; the check is not locked, so first
