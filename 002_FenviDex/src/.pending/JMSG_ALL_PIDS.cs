@@ -91,9 +91,9 @@ public static class JMSG_ALL_PIDS
     public const int EventRewardRecipt_ACK = (int)EEventID.eEventRewardRecipt_ACK;
     public const int ExitTroop_S2C = (int)EEventID.LJExitTroop_S2C;
     public const int ExperienceExplore_ACK = (int)EEventID.LJExperienceExplore_S2C;
-    public const int ExperienceFinish_ACK = (int)EEventID.eExperienceFinish_ACK;
+    public const int ExperienceFinish_ACK = (int)EEventID.LJExperienceBossEnd_S2C;
     public const int ExperienceGetInfo_ACK = (int)EEventID.LJExperienceGetInfo_S2C;
-    public const int ExperienceStart_ACK = (int)EEventID.eExperienceStart_ACK;
+    public const int ExperienceStart_ACK = (int)EEventID.LJExperienceBossStart_S2C;
     public const int FinishBattleAboutLabyrinth_S2C = (int)EEventID.LJLabyrinthFinishBattle_S2C;
     public const int FriendAgree_S2C = (int)EEventID.LJFriendAgree_S2C;
     public const int FriendGetGogi_ACK = (int)EEventID.LJFriendGetGogi_S2C;
@@ -226,10 +226,10 @@ public static class JMSG_ALL_PIDS
     public const int MineRobStart_ACK = (int)EEventID.eMineRobStart_ACK;
     public const int NewActivityList_ACK = (int)EEventID.LJActivityGetList_S2C;
     public const int NewGetActivityReward_ACK = (int)EEventID.LJActivityGetReward_S2C;
-    public const int OneEquipPromotion_ACK = (int)EEventID.eOneEquipPromotion_ACK;
+    public const int OneEquipPromotion_ACK = (int)EEventID.eEquipPromotion_ACK;
     public const int OneKeyLoadEquip_ACK = (int)EEventID.LJGemstoneAllUpdate_S2C;
     public const int OneKeyUnloadEquip_ACK = (int)EEventID.LJGemstoneAllDown_S2C;
-    public const int OneUnitPromotion_ACK = (int)EEventID.eOneUnitPromotion_ACK;
+    public const int OneUnitPromotion_ACK = (int)EEventID.eUnitPromotion_ACK;
     public const int PersonalEquipBag_ACK = (int)EEventID.ePersonalEquipBag_ACK;
     public const int PersonalEquipExclusive_ACK = (int)EEventID.eUsePersonalEquip_S2C;
     public const int PostDetail_ACK = (int)EEventID.ePostDetail_ACK;
@@ -269,7 +269,7 @@ public static class JMSG_ALL_PIDS
     public const int UnitCreate_ACK = (int)EEventID.eUnitCreate_ACK;
     public const int UnitExpPotion_ACK = (int)EEventID.eUnitExpPotion_ACK;
     public const int UnitGrowth_ACK = (int)EEventID.eUnitGrowth_ACK;
-    public const int UnitPromotion_ACK = (int)EEventID.eUnitPromotion_ACK;
+    public const int UnitPromotion_ACK = (int)EEventID.LJHeroUpStar_S2C;
     public const int UnitSoulExchange_ACK = (int)EEventID.LJHeroSoulExchange_S2C;
     public const int UpEquipStars_ACK = (int)EEventID.eUpEquipStars_S2C;
     public const int UpPersonalEquipControlLv_S2C = (int)EEventID.LJHeroUpPersonalEquipControlLv_S2C;
