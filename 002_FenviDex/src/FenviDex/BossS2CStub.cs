@@ -91,7 +91,7 @@ namespace FenviDex
 
                 if (null != PageWaiting.obj) PageMgr.RemoveTop(PageWaiting.obj);
 
-                if (nRet == (int)JError.eRET_OK)
+                if (nRet == (int)JError.eFRET_OK)
                 {
                     List<JBossUserInfo> jInfo = new List<JBossUserInfo>();
                     // The user list is appended, not replaced, so raidUsers keeps any entries
@@ -228,7 +228,7 @@ namespace FenviDex
             if (null != PageWaiting.obj) PageMgr.RemoveTop(PageWaiting.obj);
             GameDebug.LogWarning("Recv RoomCreate_ACK Error: " + (JEvtSys.JError)nRet);
 
-            if (nRet != (int)JError.eRET_OK)
+            if (nRet != (int)JError.eFRET_OK)
             {
                 PageMgr.AddSystemMessage("Error " + nRet.ToString(), string.Empty, string.Empty, string.Empty);
                 return true;
@@ -333,7 +333,7 @@ namespace FenviDex
             if (null != PageWaiting.obj) PageMgr.RemoveTop(PageWaiting.obj);
             GameDebug.Log("<color='#ffff00'>[Boss] Recv RoomEnter_NOT result " + (JError)nRet + "</color>");
 
-            if (nRet == (int)JError.eRET_OK)
+            if (nRet == (int)JError.eFRET_OK)
             {
                 JBossClient.Obj.SetAdminID(nAdminHostID);
 
@@ -402,7 +402,7 @@ namespace FenviDex
 
             GameDebug.Log("Recv RoomStart_NOT");
 
-            if (nRet == (int)JError.eRET_OK)
+            if (nRet == (int)JError.eFRET_OK)
             {
                 JBossClient.Obj.SetAdminID(nAdminHostID);
                 PageTeamRaid.SelectDunID = sDunID;
@@ -575,7 +575,7 @@ namespace FenviDex
                 listFightCountAddRandomBoxInfo.Add(tempResult);
             }
 
-            if (ret == (int)JError.eRET_OK)
+            if (ret == (int)JError.eFRET_OK)
             {
                 if (teamfightResult == (byte)JClass.GroupWarBattelEndState.VICTORY)
                 {
@@ -755,7 +755,7 @@ namespace FenviDex
             // reward flag, crack flag must hold even on error replies.
             jBuff.Get(ref getDropInfo).Get(ref nGold).Get(ref canGiveReward).Get(ref isCrack);
 
-            if (nRet == (int)JError.eRET_OK)
+            if (nRet == (int)JError.eFRET_OK)
             {
                 if (PageRessurection.obj)
                     PageMgr.RemoveTop(PageRessurection.obj);
@@ -802,7 +802,7 @@ namespace FenviDex
             // after a failure.
             if (PageRessurection.obj)
                 PageRessurection.obj.wait_ACK = false;
-            if (nRet == (int)JError.eRET_OK)
+            if (nRet == (int)JError.eFRET_OK)
             {
                 if (PageRessurection.obj)
                     PageMgr.RemoveTop(PageRessurection.obj);
@@ -842,7 +842,7 @@ namespace FenviDex
             if (null != PageWaiting.obj) PageMgr.RemoveTop(PageWaiting.obj);
 
             GameDebug.Log("BossRaidStart_NOT sRaidID: " + sRaidID + ", nRet: " + nRet);
-            if (nRet == (int)JError.eRET_OK)
+            if (nRet == (int)JError.eFRET_OK)
             {
                 if(JBossClient.Obj.IsAdmin())
                 {

@@ -595,7 +595,7 @@ namespace FenviDex
 			// On success the result popup is shown only once all players have finished loading.
 			// Otherwise, inside a battle, the scene is left and the PK client is shut down two
 			// seconds later.
-			if (ret == (Int32)JEvtSys.JError.Success)
+			if (ret == (Int32)JEvtSys.JError.eFRET_OK)
             {
                 if (true == JPKClient.Obj.isAllLoading)
                 {
