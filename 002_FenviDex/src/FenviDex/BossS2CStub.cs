@@ -577,7 +577,7 @@ namespace FenviDex
 
             if (ret == (int)JError.eFRET_OK)
             {
-                if (teamfightResult == (byte)JClass.GroupWarBattelEndState.VICTORY)
+                if (teamfightResult == (byte)JClass.GroupWarBattelEndState.Success)
                 {
                     // When the server sends zero total exp, the popup is given the locally tracked
                     // exp instead, so the reward screen never shows an empty exp bar.
@@ -595,7 +595,7 @@ namespace FenviDex
                     // A won fight count opens the fight-count page with the converted random
                     // boxes; otherwise the regular reward popup is shown and the level-up page is
                     // only flagged for later.
-                    if (fightCountResult == (byte)JClass.FightCountEndState.VICTORY)
+                    if (fightCountResult == (byte)JClass.GroupWarBattelEndState.Success)
                     {
 
                         Info.listTeamRaidRandomBoxInfo = listFightCountAddRandomBoxInfo;
