@@ -1,0 +1,166 @@
+// The host's console: starts the client through its own start chain (or the test panel) and reads
+// plain commands from standard input, one a line, running frames while it waits:
+//   screen            the active UI: each object's path with its text, and which are buttons,
+//                     toggles and inputs; then the test panel's IMGUI controls, if any
+//   click PATH        clicks the object at PATH (or the IMGUI button/toggle with that label)
+//   type PATH TEXT    types TEXT into the input at PATH (or into IMGUI text field #n for PATH "#n")
+//   frames N          runs N frames
+//   quit              stops (so does the end of the input)
+// Options: --test-panel (StarterGame instead of the chain), --no-server-list (the server list
+// stand-in is not started), --fresh (a new run folder), --run DIR (default run/ in the repository).
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            bool testPanel = Array.IndexOf(args, "--test-panel") >= 0;
+            bool serverList = Array.IndexOf(args, "--no-server-list") < 0;
+            int at = Array.IndexOf(args, "--run");
+            string run = at >= 0 && at + 1 < args.Length ? args[at + 1] : Path.Combine(Run.Repo, "run");
+
+            Run.Prepare(run, Array.IndexOf(args, "--fresh") >= 0);
+            ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
+            try
+            {
+                if (testPanel) Scenes.TestPanel();
+                else Scenes.HealthyPrompt();
+
+                var input = new BlockingCollection<string>();
+                var reader = new Thread(() =>
+                {
+                    string line;
+                    while ((line = Console.ReadLine()) != null) input.Add(line);
+                    input.CompleteAdding();
+                }) { IsBackground = true };
+                reader.Start();
+
+                while (!EngineLoop.QuitRequested)
+                {
+                    string line;
+                    if (input.TryTake(out line))
+                    {
+                        if (!Command(line)) break;
+                    }
+                    else if (input.IsCompleted) break;
+                    else Run.Frame();
+                }
+            }
+            finally
+            {
+                server?.Dispose();
+                PlayerPrefs.Save();
+            }
+            return 0;
+        }
+
+        /// <summary>Runs one command line; false for quit.</summary>
+        public static bool Command(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0) return true;
+            string[] p = line.Split(new[] { ' ' }, 2);
+            string rest = p.Length > 1 ? p[1].Trim() : string.Empty;
+            switch (p[0])
+            {
+                case "quit":
+                    return false;
+                case "frames":
+                    int n;
+                    Run.Frames(int.TryParse(rest, out n) ? n : 1);
+                    break;
+                case "screen":
+                    Console.Write(Screen());
+                    break;
+                case "click":
+                    GameObject go = Find(rest);
+                    if (go != null) Console.WriteLine(EngineLoop.Click(go) ? "clicked " + rest : "nothing takes a click at " + rest);
+                    else { EngineLoop.ClickGUI(rest); Console.WriteLine("GUI click " + rest); }
+                    Run.Frame();
+                    break;
+                case "type":
+                    Type(rest);
+                    Run.Frame();
+                    break;
+                default:
+                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | frames N | quit");
+                    break;
+            }
+            return true;
+        }
+
+        // PATH may hold spaces: the longest leading part that names an input wins
+        static void Type(string rest)
+        {
+            for (int i = rest.Length; i > 0; i--)
+            {
+                if (i < rest.Length && rest[i] != ' ') continue;
+                string path = rest.Substring(0, i);
+                string text = i < rest.Length ? rest.Substring(i + 1) : string.Empty;
+                int index;
+                if (path.StartsWith("#") && int.TryParse(path.Substring(1), out index))
+                {
+                    EngineLoop.TypeGUI(index, text);
+                    Console.WriteLine("GUI text field #" + index + " = " + text);
+                    return;
+                }
+                GameObject go = Find(path);
+                if (go != null && go.GetComponent<InputField>() != null)
+                {
+                    EngineLoop.Type(go, text);
+                    Console.WriteLine("typed into " + path);
+                    return;
+                }
+            }
+            Console.WriteLine("no input at " + rest);
+        }
+
+        /// <summary>
+        /// The active object at this path. A root's name may itself hold '/' (pages loaded from a
+        /// bundle take the bundle's name), so every root whose name starts the path is tried.
+        /// </summary>
+        public static GameObject Find(string path)
+        {
+            path = path.Trim('/');
+            foreach (GameObject go in EngineLoop.ActiveObjects())
+            {
+                if (go.transform.parent != null) continue;
+                if (path == go.name) return go;
+                if (!path.StartsWith(go.name + "/")) continue;
+                Transform t = go.transform.Find(path.Substring(go.name.Length + 1));
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+
+        /// <summary>One line per active UI object: path, its text, and [button] [toggle on/off] [input].</summary>
+        public static string Screen()
+        {
+            var sb = new StringBuilder();
+            foreach (GameObject go in EngineLoop.ActiveObjects())
+            {
+                var text = go.GetComponent<Text>();
+                var button = go.GetComponent<Button>();
+                var toggle = go.GetComponent<Toggle>();
+                var input = go.GetComponent<InputField>();
+                if (text == null && button == null && toggle == null && input == null) continue;
+                sb.Append(EngineLoop.PathOf(go));
+                if (button != null) sb.Append(button.enabled && button.interactable ? " [button]" : " [button off]");
+                if (toggle != null) sb.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
+                if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
+                if (text != null && input == null && !string.IsNullOrEmpty(text.text)) sb.Append(" \"").Append(text.text).Append('"');
+                sb.Append('\n');
+            }
+            foreach (string control in EngineLoop.GUIControls) sb.Append("GUI ").Append(control).Append('\n');
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// The host: plays Unity's part for the client. It sets the engine stand-in's run folder, copies the
+// data the project ships (002_FenviDex/Data) into it, creates the root objects of each scene the
+// code loads (Scenes.cs), plays the native sign-in SDK (NativeSdk.cs) and runs the frame loop.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using ServerList;
+
+namespace Host
+{
+    public static class Run
+    {
+        // the repository: the folder holding Client.slnx, above the program or the working folder
+        public static string Repo
+        {
+            get
+            {
+                foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+                    for (string d = Path.GetFullPath(start); d != null; d = Path.GetDirectoryName(d))
+                        if (File.Exists(Path.Combine(d, "Client.slnx"))) return d;
+                throw new DirectoryNotFoundException("Client.slnx not found above " + AppContext.BaseDirectory);
+            }
+        }
+
+        public static string ShippedData => Path.Combine(Repo, "002_FenviDex", "Data");
+        public static string Settings => Path.Combine(Application.streamingAssetsPath, "server_config.txt");
+
+        /// <summary>Seconds a frame advances; 0: frames follow the real clock (EngineLoop.Frame()).</summary>
+        public static float Step;
+
+        /// <summary>
+        /// Makes the run folder: Data/ is a fresh copy of the shipped data (dataPath, Resources,
+        /// StreamingAssets), Persistent/ and PlayerPrefs stay from earlier runs unless fresh.
+        /// </summary>
+        public static void Prepare(string runFolder, bool fresh)
+        {
+            runFolder = Path.GetFullPath(runFolder);
+            if (fresh && Directory.Exists(runFolder)) Directory.Delete(runFolder, true);
+            string data = Path.Combine(runFolder, "Data");
+            if (Directory.Exists(data)) Directory.Delete(data, true);
+            Copy(ShippedData, data, "Bundles");
+            EngineLoop.RootFolder = runFolder;
+            EngineLoop.SceneLoaded = Scenes.Create;
+            NativeSdk.Attach();
+        }
+
+        static void Copy(string from, string to, string skip)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
+            foreach (string d in Directory.GetDirectories(from))
+                if (Path.GetFileName(d) != skip) Copy(d, Path.Combine(to, Path.GetFileName(d)), null);
+        }
+
+        /// <summary>
+        /// The bundles as the player ships them, for a run without the update step (the test
+        /// panel): Build/Android/AssetBundleBuild/ beside Data/, one folder per bundle.
+        /// </summary>
+        public static void ShipBundles()
+        {
+            string to = Path.Combine(EngineLoop.RootFolder, "Build", "Android", "AssetBundleBuild");
+            if (Directory.Exists(to)) Directory.Delete(to, true);
+            Copy(Path.Combine(ShippedData, "Bundles"), to, null);
+        }
+
+        /// <summary>The server list stand-in on the port of the SERVER address in the run's settings file.</summary>
+        public static ServerListServer StartServerList()
+        {
+            var server = new ServerListServer(Path.Combine(Repo, "stubs", "ServerList", "www"),
+                Path.Combine(ShippedData, "Bundles"), ServerList.Program.PortOf(Settings));
+            server.Start();
+            return server;
+        }
+
+        /// <summary>Points the settings file at another server list port (SERVER and PATCHURL).</summary>
+        public static void SetServerListPort(int port)
+        {
+            var lines = new List<string>();
+            foreach (string line in File.ReadAllLines(Settings))
+            {
+                int eq = line.IndexOf('=');
+                if (eq > 0 && line.Contains("http://127.0.0.1:"))
+                {
+                    var u = new UriBuilder(line.Substring(eq + 1).Trim()) { Port = port };
+                    lines.Add(line.Substring(0, eq + 1) + u.Uri);
+                }
+                else lines.Add(line);
+            }
+            File.WriteAllLines(Settings, lines);
+        }
+
+        public static void Frame()
+        {
+            if (Step > 0)
+            {
+                EngineLoop.Frame(Step);
+                Thread.Sleep(1);
+            }
+            else EngineLoop.Frame();
+            NativeSdk.Deliver();
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n && !EngineLoop.QuitRequested; i++) Frame();
+        }
+
+        /// <summary>Runs frames until the condition holds (true) or the real time runs out (false).</summary>
+        public static bool Until(Func<bool> condition, TimeSpan timeout)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed > timeout || EngineLoop.QuitRequested) return false;
+                Frame();
+            }
+            return true;
+        }
+    }
+}
