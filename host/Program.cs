@@ -7,7 +7,8 @@
 //   frames N          runs N frames
 //   quit              stops (so does the end of the input)
 // Options: --test-panel (StarterGame instead of the chain), --no-server-list (the server list
-// stand-in is not started), --fresh (a new run folder), --run DIR (default run/ in the repository).
+// stand-in is not started), --server-list-only (only the stand-in, until Enter), --fresh (a new
+// run folder), --run DIR (default run/ in the repository).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -28,6 +29,15 @@ namespace Host
             string run = at >= 0 && at + 1 < args.Length ? args[at + 1] : Path.Combine(Run.Repo, "run");
 
             Run.Prepare(run, Array.IndexOf(args, "--fresh") >= 0);
+            if (Array.IndexOf(args, "--server-list-only") >= 0)
+            {
+                using (var alone = Run.StartServerList())
+                {
+                    Console.WriteLine("server list stand-in on " + alone.Host + " (Enter stops it)");
+                    Console.ReadLine();
+                }
+                return 0;
+            }
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             try
             {

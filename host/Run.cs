@@ -69,7 +69,7 @@ namespace Host
         public static ServerListServer StartServerList()
         {
             var server = new ServerListServer(Path.Combine(Repo, "stubs", "ServerList", "www"),
-                Path.Combine(ShippedData, "Bundles"), ServerList.Program.PortOf(Settings));
+                Path.Combine(ShippedData, "Bundles"), ServerListServer.PortOf(Settings));
             server.Start();
             return server;
         }

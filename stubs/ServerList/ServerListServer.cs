@@ -153,6 +153,18 @@ namespace ServerList
             return null;
         }
 
+        /// <summary>The port of the SERVER address in the client's settings file (server_config.txt).</summary>
+        public static int PortOf(string serverConfig)
+        {
+            foreach (string raw in File.ReadAllLines(serverConfig))
+            {
+                string line = raw.Trim();
+                if (line.StartsWith("SERVER", StringComparison.OrdinalIgnoreCase) && line.Contains("="))
+                    return new Uri(line.Substring(line.IndexOf('=') + 1).Trim()).Port;
+            }
+            throw new InvalidDataException("no SERVER address in " + serverConfig);
+        }
+
         byte[] Template(string file)
         {
             string f = Path.Combine(m_Www, file);
