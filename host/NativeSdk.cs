@@ -1,6 +1,6 @@
 // The host's part of the native side: the Android sign-in SDK that PlatformInterface calls by Java
-// class name (init, login, logout). The engine stand-in's Android bridge only logs such calls, so
-// the host reads that log line and answers as the native SDK does, one frame later, by a message to
+// class name (init, login, logout). The engine stand-in's Android bridge hands such calls to the
+// host (EngineLoop.AndroidCall), which answers as the native SDK does, one frame later, by a message to
 // the "PlatformInterface" object: init answers initCb_Hw, and sign-in goes through the plain
 // sign-in stand-in (stubs/GameSDK: a local guest account, no key), which answers loginCb_Hw.
 using System;
@@ -12,7 +12,6 @@ namespace Host
     public static class NativeSdk
     {
         const string SdkClass = "com.cymevel.sdk.CymevelSDK";
-        const string Call = "Android call " + SdkClass + ".";
 
         static readonly Queue<Action> s_Answers = new Queue<Action>();
         static bool s_Attached;
@@ -24,13 +23,12 @@ namespace Host
         {
             if (s_Attached) return;
             s_Attached = true;
-            Application.logMessageReceived += OnLog;
+            EngineLoop.AndroidCall = OnCall;
         }
 
-        static void OnLog(string condition, string stackTrace, LogType type)
+        static object OnCall(string javaClass, string method, object[] args)
         {
-            if (!condition.StartsWith(Call)) return;
-            string method = condition.Substring(Call.Length).Split(' ')[0];
+            if (javaClass != SdkClass) return null;
             Calls.Add(method);
             switch (method)
             {
@@ -46,6 +44,7 @@ namespace Host
                     s_Answers.Enqueue(GameSDK.Logout);
                     break;
             }
+            return null;
         }
 
         static void Send(string method, string msg)

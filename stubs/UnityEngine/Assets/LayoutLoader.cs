@@ -21,6 +21,17 @@
 //   "@path" is an object of this prefab by its path from the root ("@" is the root); "@path:Type" picks
 //   that component; for a component-typed member the member's type is taken from that object;
 //   "res:Path/In/Resources" loads Resources.Load(path, member type). "@@text" is the plain text "@text".
+// A UnityEvent member (Button "onClick", Toggle "onValueChanged", EventTrigger entries' "callback", ...)
+// takes a JSON array of persistent calls, the listeners Unity's inspector sets:
+//   "onClick": [ "@:ClientStage.PageHome.Login",                      no argument
+//                "@Panel:GameObject.SetActive" ... ]                  on a UnityEvent<T>: the event's value
+//   "onClick": [ { "call": "@Panel:GameObject.SetActive", "arg": false } ]   a fixed argument
+// "@path:Type.Method" is the method Method (public or not) of component Type (full or simple name;
+// "GameObject" for the object itself) on the object at path ("" is the root). With no "arg", a method
+// with no parameters is taken, else one taking the event's parameters; with "arg", a one-parameter
+// method and the argument given as any value above (an "@path" too). Instantiate points targets and
+// object arguments inside the prefab into the copy. Invoke calls them in order, before the runtime
+// listeners (AddListener), as the engine does; RemoveAllListeners leaves them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -156,6 +167,7 @@ namespace UnityEngine
             }
             if (v.ValueKind == JsonValueKind.Array)
             {
+                if (typeof(Events.UnityEventBase).IsAssignableFrom(type)) return MakeEvent(v, type, root);
                 if (type == typeof(Vector2)) return new Vector2(F(v, 0), F(v, 1));
                 if (type == typeof(Vector3)) return new Vector3(F(v, 0), F(v, 1), F(v, 2));
                 if (type == typeof(Vector4)) return new Vector4(F(v, 0), F(v, 1), F(v, 2), F(v, 3));
@@ -187,6 +199,46 @@ namespace UnityEngine
                 return o;
             }
             throw new FormatException("layout: cannot make a " + type.Name + " from " + v.GetRawText());
+        }
+
+        // a UnityEvent with the persistent calls of this array (see the top)
+        static Events.UnityEventBase MakeEvent(JsonElement v, Type type, GameObject root)
+        {
+            var ev = (Events.UnityEventBase)Activator.CreateInstance(type, true);
+            Type[] eventParams = ev.EventParameters();
+            foreach (JsonElement call in v.EnumerateArray())
+            {
+                string spec = call.ValueKind == JsonValueKind.String ? call.GetString() : Str(call, "call");
+                bool fixedArg = call.ValueKind == JsonValueKind.Object && call.TryGetProperty("arg", out _);
+                int colon = spec == null ? -1 : spec.LastIndexOf(':');
+                int dot = spec == null ? -1 : spec.LastIndexOf('.');
+                if (spec == null || !spec.StartsWith("@") || colon < 0 || dot < colon)
+                    throw new FormatException("layout: a persistent call is \"@path:Type.Method\", not " + call.GetRawText());
+                string path = spec.Substring(1, colon - 1), comp = spec.Substring(colon + 1, dot - colon - 1), name = spec.Substring(dot + 1);
+                var target = (Object)(comp == "GameObject" ? Reference(path, typeof(GameObject), root) : Reference(path + ":" + comp, typeof(Component), root));
+
+                MethodInfo method = null;
+                object[] args = null;
+                for (Type t = target.GetType(); t != null && method == null; t = t.BaseType)
+                    foreach (MethodInfo m in t.GetMethods(Members | BindingFlags.DeclaredOnly))
+                    {
+                        if (m.Name != name || (fixedArg && method != null)) continue;
+                        ParameterInfo[] ps = m.GetParameters();
+                        if (fixedArg)
+                        {
+                            if (ps.Length != 1) continue;
+                            args = new[] { Convert(call.GetProperty("arg"), ps[0].ParameterType, root) };
+                        }
+                        else if (ps.Length != 0 && (ps.Length != eventParams.Length ||
+                                 !Array.TrueForAll(ps, p => p.ParameterType.IsAssignableFrom(eventParams[p.Position]))))
+                            continue;
+                        if (method == null || ps.Length == 0) method = m;
+                    }
+                if (method == null)
+                    throw new FormatException("layout: " + target.GetType().Name + " has no method " + name + " for " + call.GetRawText());
+                ev.m_PersistentCalls.Add(new Events.PersistentCall(target, method, fixedArg ? args : null));
+            }
+            return ev;
         }
 
         static object Reference(string spec, Type type, GameObject root)

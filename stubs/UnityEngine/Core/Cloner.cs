@@ -3,7 +3,8 @@
 // references are shared. Like the engine's serializer, user components copy their serialized fields
 // (public or [SerializeField], not static/readonly/[NonSerialized]; values, strings, enums, engine
 // structs, UnityEngine.Object references, arrays and List<> of those, [Serializable] classes); the
-// stand-in's own components copy all their fields.
+// stand-in's own components copy all their fields. A UnityEvent copies its persistent calls (targets and
+// object arguments inside the tree point into the copy), not its runtime listeners.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -153,7 +154,7 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
             Type t = v.GetType();
-            if (v is Events.UnityEventBase) return Activator.CreateInstance(t, true);
+            if (v is Events.UnityEventBase ev) return ev.CopyPersistent(x => map.TryGetValue(x, out Object mx) ? mx : x);
             if (t.IsPrimitive || t.IsEnum || v is string || (t.IsValueType && t.Assembly == s_Engine)) return v;
             if (v is Array a)
             {

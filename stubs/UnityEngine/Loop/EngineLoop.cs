@@ -7,6 +7,7 @@
 //   EngineLoop.Click(go); EngineLoop.Type(go, "text");   // UGUI input (keys: Input.Host*)
 //   EngineLoop.ClickGUI("Connect"); EngineLoop.TypeGUI(0, "127.0.0.1"); EngineLoop.GUIControls  // IMGUI
 //   EngineLoop.ActiveObjects(); EngineLoop.Describe();   // what is on screen
+//   EngineLoop.AndroidCall = (javaClass, method, args) => answer;   // plays the Android/Java side
 // One frame: scene loads, Start, Update, Invoke, coroutines, delayed Destroy, LateUpdate, OnGUI,
 // WaitForEndOfFrame coroutines, then the Destroy calls of the frame (and delayed ones now due) take effect.
 using System;
@@ -37,6 +38,11 @@ namespace UnityEngine
         // by the real time that passed (at most MaxFrameSeconds), as the engine does at a fixed frame rate.
         public static float FrameSeconds = 1f / 30f;
         public static float MaxFrameSeconds = 1f / 3f;
+
+        // Android's Java side: every AndroidJavaObject/AndroidJavaClass Call and CallStatic comes here with
+        // the Java class name, the method and the arguments; the answer is the call's result (null: none).
+        // Unset: the call is logged and answers nothing.
+        public static Func<string, string, object[], object> AndroidCall;
 
         // Set by Application.Quit().
         public static bool QuitRequested { get; internal set; }

@@ -721,20 +721,30 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    // Android's Java bridge: there is no Java here; calls go nowhere and answer nothing
+    // Android's Java bridge: there is no Java here; every Call/CallStatic goes to the host's
+    // EngineLoop.AndroidCall (unset: logged, no answer). An object-typed call with no answer gives an
+    // empty object named className.method, so calls on it go on.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         internal string className { get; }
-        public void Call(string methodName, params object[] args) => Debug.Log("Android call " + className + "." + methodName + " (no Android: ignored)");
-        public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName);
-        public void CallStatic(string methodName, params object[] args) => Debug.Log("Android call " + className + "." + methodName + " (no Android: ignored)");
-        public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName);
+        public void Call(string methodName, params object[] args) => Native(methodName, args);
+        public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
+        public void CallStatic(string methodName, params object[] args) => Native(methodName, args);
+        public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
 
-        T Answer<T>(string methodName)
+        object Native(string methodName, object[] args)
         {
+            if (EngineLoop.AndroidCall != null) return EngineLoop.AndroidCall(className, methodName, args);
             Debug.Log("Android call " + className + "." + methodName + " (no Android: ignored)");
-            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)(object)new AndroidJavaObject(className + "." + methodName);
+            return null;
+        }
+
+        T Answer<T>(string methodName, object[] args)
+        {
+            object answer = Native(methodName, args);
+            if (answer is T t) return t;
+            if (answer == null && typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)(object)new AndroidJavaObject(className + "." + methodName);
             return default(T);
         }
 
