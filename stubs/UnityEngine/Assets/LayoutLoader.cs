@@ -23,9 +23,9 @@
 //   "res:Path/In/Resources" loads Resources.Load(path, member type). "@@text" is the plain text "@text".
 // A UnityEvent member (Button "onClick", Toggle "onValueChanged", EventTrigger entries' "callback", ...)
 // takes a JSON array of persistent calls, the listeners Unity's inspector sets:
-//   "onClick": [ "@:ClientStage.PageHome.Login",                      no argument
-//                "@Panel:GameObject.SetActive" ... ]                  on a UnityEvent<T>: the event's value
-//   "onClick": [ { "call": "@Panel:GameObject.SetActive", "arg": false } ]   a fixed argument
+//   "onClick": [ "@:ClientStage.PageHome.Login" ]                           no argument
+//   "onValueChanged": [ "@Panel:GameObject.SetActive" ]                     a Toggle's: the event's value
+//   "onClick": [ { "call": "@Panel:GameObject.SetActive", "arg": false } ]  a fixed argument
 // "@path:Type.Method" is the method Method (public or not) of component Type (full or simple name;
 // "GameObject" for the object itself) on the object at path ("" is the root). With no "arg", a method
 // with no parameters is taken, else one taking the event's parameters; with "arg", a one-parameter
