@@ -8,6 +8,7 @@ using JDRModel.AITree;
 using ToolExtands;
 using EffectSys;
 using EventSys;
+using CallEvent = EventSys.CallEvent;
 using TalnoTec.IXRANOWorld.States;
 using static JDRWorldLight;
 using TalnoTec;
@@ -1313,9 +1314,9 @@ public class JDRWorldPerceptionView : IWorldPerceptionView
         return new TalnoTec.IXRANOWorld.Elements.EffectChild();
     }
 
-    public List<MagicEffectInfo> GetMagicEffectInfo(MagicEffect_config cfg)
+    public List<TalnoTec.IXRANOWorld.CommonData.MagicEffectInfo> GetMagicEffectInfo(MagicEffect_config cfg)
     {
-        return ConfigMgrHelper.GetMagicEffectInfo(cfg);
+        return ConfigMgrHelper.GetMagicEffectInfo(cfg).ConvertAll(e => new TalnoTec.IXRANOWorld.CommonData.MagicEffectInfo(e.m_byType, e.m_byAttrType, e.m_fGrowth, e.m_fInterval, e.m_fValue, e.m_fBaseRatio, e.m_fGrowthRatio, e.m_fDamageRate, e.m_strDesc, e.m_nAffectEffectID));
     }
 
     public JDRSkill GetSkill(int id, JDRUnit unit, int type, GControllor controllor, JDRSkillManager manager)
