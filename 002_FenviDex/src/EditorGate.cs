@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using EngineCore;
 using Proto;
+using ToolExtands;
 
 public class EditorGate : JDRGate, IAIDebuger, IStateLoader
 {
@@ -119,7 +120,7 @@ public class EditorGate : JDRGate, IAIDebuger, IStateLoader
         if (state != null)
         {
             WorldView.S.TickTime(Time.deltaTime);
-            GState.Tick(state, WorldView.S.Now);
+            GState.Tick(state, WorldView.S.now);
         }
         WorldView.S.Tick();
         UpdateVisualCollision();
@@ -129,7 +130,7 @@ public class EditorGate : JDRGate, IAIDebuger, IStateLoader
     {
         if (state != null)
         {
-            state.Stop(WorldView.S.Now);
+            state.Stop(WorldView.S.now);
             WorldView.S.OnExit();
         }
         // The shadow quality is always restored on exit, even when loading never got to cache it.
@@ -339,7 +340,7 @@ public class EditorGate : JDRGate, IAIDebuger, IStateLoader
         WorldView.S.InitAfterLoadScene(DunID > 0 ? DunID : 7000);
         state = new WorldState(WorldView.S, this);
         state.Init();
-        state.Start(WorldView.S.Now);
+        state.Start(WorldView.S.now);
         per = state.Perception as WorldPerception;
         yield return null;
 

@@ -1199,7 +1199,7 @@ public class JDRUnitView : JDRVisableElement, IJDRUnitView, IVisableElementView
     private Transform trEffDir;
     private Transform trEffDirDist;
     private Vector3? posMoveToFinal = null;
-    public void ShowTargetPos(Vector3? pos)
+    public void ShowTargetPos(Vector3? pos = null)
     {
         posMoveToFinal = pos;
     }

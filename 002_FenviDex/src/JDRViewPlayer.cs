@@ -8,6 +8,7 @@ using EngineCore;
 using TalnoTec.IXRANOWorld.Elements;
 using TalnoTec;
 using XNet.Libs.Utility;
+using Mathf = UnityEngine.Mathf;
 
 public class JDRViewPlayer
 {

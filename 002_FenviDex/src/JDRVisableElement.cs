@@ -9,6 +9,7 @@ using EngineCore.Simulater;
 using CoreMath;
 using TalnoTec.IXRANOWorld.Elements;
 using ToolExtands;
+using Mathf = UnityEngine.Mathf;
 
 
 public class JDRVisableElement : MonoBehaviour, IVisableElementView

@@ -22,7 +22,7 @@ public class JDRWorldLight
         listLightEvt.Add(ltEvt);
     }
 
-    public void StartDark(float timeLength, bool use_optimize)
+    public void StartDark(float timeLength, bool use_optimize = false)
     {
         if(use_optimize && XSingleton<WorldView>.Singleton.enable_optimize)
         {

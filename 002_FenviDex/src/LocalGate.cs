@@ -23,6 +23,7 @@ using TalnoTec.IXRANOWorld.CommonData;
 using ToolExtands;
 using XNet.Libs.Utility;
 using FastBuf;
+using JUnit = TalnoTec.IXRANOWorld.Elements.JDRUnit;
 
 public class LocalGate : JDRGate, IAIDebuger, IStateLoader
 {
@@ -595,7 +596,7 @@ public class LocalGate : JDRGate, IAIDebuger, IStateLoader
     }
 
 
-    public static void DrawDebugCapsule(Capsule cap, string id)
+    public static void DrawDebugCapsule(EngineCore.Capsule cap, string id)
     {
         var lines = Lines.single;
         if (lines == null)
@@ -713,7 +714,7 @@ public class LocalGate : JDRGate, IAIDebuger, IStateLoader
         lines.Unlock();
     }
 
-    public static void DrawDebugSlash(Slash slash, string id)
+    public static void DrawDebugSlash(EngineCore.Slash slash, string id)
     {
         var lines = Lines.single;
         if (lines == null)

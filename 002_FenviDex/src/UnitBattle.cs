@@ -41,7 +41,11 @@ public class UnitBattle : UnitBase
         UserOnlyMove = 1,
         AI = 2,
         LbyField = 3,
-        Replay = 4
+        Replay = 4,
+        Null = None,
+        PLAYER = User,
+        Player = User,
+        Admin = User
     }
 
     public enum FearState

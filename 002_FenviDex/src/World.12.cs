@@ -457,6 +457,8 @@ public partial class World : MonoBehaviour
         PK,
         Combat,
         Tutorial,
+        Dungeon,
+        Field,
 
         Max,
     }

@@ -432,8 +432,6 @@ public partial class World : MonoBehaviour
 
 	[HideInInspector]
 	public List<UnitBattle[]>	   heroesEx = new List<UnitBattle[]>();
-	/// <summary>HP scale of this kind of battle (a config value per mode, 1 elsewhere); a replay takes the recorded one.</summary>
-	public float				   battletype_hpRatio = 1f;
 	public static int			   hit_real_col;
 	public static float		   hit_real_push;
 	public static float		   hit_real_quake;

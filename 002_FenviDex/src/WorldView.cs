@@ -11,6 +11,7 @@ using EngineCore.Simulater;
 using Assets.Script.JDRGameView;
 
 using FastBuf;
+using ToolExtands;
 using TimerEvent = World.TimerEvent;
 
 public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
@@ -88,12 +89,12 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
 
     void AddTimerEventDelay(float scaleTime,float delay, float timeMainTain, float timeFade)
     {
-        listTimerEvt.Add(new TimerEvent(this, scaleTime, delay, timeMainTain, timeFade));
+        listTimerEvt.Add(new TimerEvent(scaleTime, delay, timeMainTain, timeFade));
     }
 
     public void AddTimerEventDelay(float scaleTime, float timeMainTain, string reason)
     {
-        listTimerEvt.Add(new TimerEvent(this, scaleTime, timeMainTain, reason));
+        listTimerEvt.Add(new TimerEvent(scaleTime, timeMainTain, reason));
     }
 
     /// <summary>
@@ -115,7 +116,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
     void ZeroTimer(string reason)
     {
         //1.到達結束reason
-        listTimerEvt.Add(new TimerEvent(this, reason));
+        listTimerEvt.Add(new TimerEvent(reason));
     }
 
 
@@ -1385,7 +1386,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
         blocking_sound_ex = !blocking_sound_ex;
         ContainerSys.MusicContainer.single.FadeMute(2.3f, false);
 
-        painer.PlayAnimation(TalnoTec.IXRANOWorld.CommonData.AniCat.Blocking, null);
+        painer.PlayAnimation(AniCat.Blocking, null);
         painer.ChangeLocalState(TalnoTec.IXRANOWorld.Elements.JDRUnit.State.TempBlocking);
 
         // The camera, darkening and saturation effects play only when the camera follows the
@@ -1474,7 +1475,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
         if (!XSingleton<WorldView>.S.use_full_party)
         {
             // Outside full-party modes the incoming unit appears where the outgoing one stood.
-            view_tag_in.SetPos(view_tag_out.GetPosistion());
+            ((TalnoTec.IXRANOWorld.Elements.IJDRUnitView)view_tag_in).SetPos(view_tag_out.GetPosistion());
         }
 		if (!summon)
 		{
@@ -1843,7 +1844,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
         }
         mainEnemyUnitView.transform.position = pos_boss;
         mainEnemyUnitView.RotateTo(pos_heroes[0]);
-        if (mainEnemyUnitView.IsExistAni(TalnoTec.IXRANOWorld.CommonData.AniCat.Blitz))
+        if (mainEnemyUnitView.IsExistAni(AniCat.Blitz))
         {
             mainEnemyUnitView.ChangeLocalState(TalnoTec.IXRANOWorld.Elements.JDRUnit.State.Warming);
         }
@@ -1959,7 +1960,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
 
              first_scene_hero[i].ChangeLocalState(TalnoTec.IXRANOWorld.Elements.JDRUnit.State.Warming);
 
-            first_scene_hero[i].PlayAnimation(TalnoTec.IXRANOWorld.CommonData.AniCat.Warming, null);
+            first_scene_hero[i].PlayAnimation(AniCat.Warming, null);
              first_scene_hero[i].SetAniPos(0.3f);
 
             cam.ex_target=first_scene_hero[i].transform;

@@ -50,7 +50,7 @@ public class RecordInfo
         version = VERSION_CURRENT;
         World world = World.single;
         map = world.cur_dungeon_name;
-        hpRatio_battleType = world.battletype_hpRatio;
+        hpRatio_battleType = (float)world.battletype_hpRatio;
 
         heroes.Clear();
         if (World.mainHero)

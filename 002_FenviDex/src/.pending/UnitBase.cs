@@ -146,9 +146,11 @@ public class UnitBase : MonoBehaviour
     float aniSpeed = 1f;
     bool aniPaused;
     bool aniLoop;
+    /// <summary>Time stop: the clock and the pose hold until the motion is resumed.</summary>
+    protected bool motionStopped;
 
     // look
-    Renderer[] renderers = new Renderer[0];
+    protected Renderer[] renderers = new Renderer[0];
     Dictionary<Material, Shader> shaderOrigin = new Dictionary<Material, Shader>();
     float twinkleLength;
     int twinkleCol = -1;
@@ -362,30 +364,41 @@ public class UnitBase : MonoBehaviour
     public virtual void PlayAnimation(AniCat catTo)
     {
         cat = catTo;
-        int idx = (int)catTo;
         bool exist = IsExistAni(catTo);
-        nowEvt = exist ? aniEvt[idx] : null;
+        nowEvt = exist ? aniEvt[(int)catTo] : null;
+        _play_clip(exist ? ani_names[(int)catTo] : null,
+            catTo == AniCat.Nor || catTo == AniCat.Step || catTo == AniCat.StepBack || catTo == AniCat.Idle);
+    }
+
+    /// <summary>
+    /// Restarts the animation clock on the clip named clipName (null: no clip, so nothing shows
+    /// and the clip counts as over at once) and shows it, cross fading over timeAniBlend.
+    /// </summary>
+    protected void _play_clip(string clipName, bool loop)
+    {
         timeStartEvt = Time.timeSinceLevelLoad;
         aniTime = 0f;
         aniPaused = false;
-        aniLoop = catTo == AniCat.Nor || catTo == AniCat.Step || catTo == AniCat.StepBack || catTo == AniCat.Idle;
-        if (!exist)
-        {
-            aniLength = 0f;
-            return;
-        }
-
-        AnimationClip clip = myAnim.GetClip(ani_names[idx]);
+        aniLoop = loop;
+        AnimationClip clip = string.IsNullOrEmpty(clipName) ? null : myAnim.GetClip(clipName);
         aniLength = clip != null ? clip.length : 0f;
+        if (clip == null)
+            return;
         if (timeAniBlend > 0f)
-            myAnim.CrossFade(ani_names[idx], timeAniBlend);
+            myAnim.CrossFade(clipName, timeAniBlend);
         else
-            myAnim.Play(ani_names[idx]);
+            myAnim.Play(clipName);
+    }
+
+    /// <summary>Whether the clip on the clock has not reached its end (a looping clip never does).</summary>
+    protected bool _clip_playing()
+    {
+        return aniLoop || aniTime < aniLength;
     }
 
     void _update_ani()
     {
-        if (cat == AniCat.None || aniPaused)
+        if (aniPaused || motionStopped)
             return;
         aniTime += Time.deltaTime * aniSpeed;
         if (aniLoop && aniLength > 0f)
@@ -407,7 +420,7 @@ public class UnitBase : MonoBehaviour
             return false;
         if (cat == AniCat.None)
             return false;
-        return aniLoop || aniTime < aniLength;
+        return _clip_playing();
     }
 
     public bool IsAniLoop()
@@ -534,7 +547,7 @@ public class UnitBase : MonoBehaviour
     }
 
     /// <summary>Puts back every shader _change_shader replaced and clears the body colour.</summary>
-    protected void _recover_shader()
+    public void _recover_shader()
     {
         foreach (var pair in shaderOrigin)
             pair.Key.shader = pair.Value;
@@ -641,7 +654,7 @@ public class UnitBase : MonoBehaviour
         _change_shader(Info.DicReplacerDistortion);
     }
 
-    public void EndGhost()
+    public virtual void EndGhost()
     {
         isGhosting = false;
         _recover_shader();
@@ -655,7 +668,7 @@ public class UnitBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves an after-image of the body in its present pose, tinted col, that fades out
+    /// Leaves an after-image of the body where it stands, tinted col, that fades out
     /// (UnitCloned).
     /// </summary>
     public void SnapShot(Color col)
@@ -673,7 +686,7 @@ public class UnitBase : MonoBehaviour
     /// clone ends; fakeTar makes the other side aim at the clone; life, when above 0, is how
     /// long it lasts.
     /// </summary>
-    public void RichClone(Vector2 offset, bool real, bool fakeTar, float life)
+    public virtual void RichClone(Vector2 offset, bool real, bool fakeTar, float life)
     {
         if (Smr == null)
             return;
@@ -689,16 +702,14 @@ public class UnitBase : MonoBehaviour
             SetSmrEnable(false);
     }
 
-    GameObject _bake_body(string name)
+    protected GameObject _bake_body(string name)
     {
         GameObject obj = new GameObject(name);
         obj.transform.parent = transform.parent;
         obj.transform.localPosition = transform.localPosition;
         obj.transform.localRotation = transform.localRotation;
         obj.transform.localScale = transform.localScale;
-        Mesh mesh = new Mesh();
-        Smr.BakeMesh(mesh);
-        obj.AddComponent<MeshFilter>().mesh = mesh;
+        obj.AddComponent<MeshFilter>().mesh = Smr.sharedMesh;
         obj.AddComponent<MeshRenderer>().materials = Smr.materials;
         return obj;
     }
