@@ -716,6 +716,7 @@ public class FieldCamera : MonoBehaviour
 		Static,
 		// one time action
 		Finalize,
-		Introduce
+		Introduce,
+		Idle
 	}
 }

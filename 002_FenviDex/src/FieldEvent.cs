@@ -24,6 +24,7 @@ public class FieldEvent : MonoBehaviour
 		EnemyBlitzRound,
 		WorldObject,
 		StartNPC,
+		Null,
 	}
 	public enum Enemy {
 		Weak,

@@ -360,6 +360,52 @@ public partial class FieldUtil {
   /// </summary>
   static float maxRedius = float.MaxValue;
   public static int obsIdx = 0;
+
+  /// <summary>
+  /// Keeps a walker of the given radius, going from posNow along vDir to target, out of the
+  /// obstacle cap (seen from above). When the target comes closer to the capsule's axis than the
+  /// two radii, pushTo is moved out to that distance, straight away from the axis, and obsIdx is
+  /// 1; when the walker already stands inside, it cannot cross and obsIdx is -1; else obsIdx stays
+  /// 0 and pushTo keeps target.
+  /// </summary>
+  static void CheckHitObstacle(Vector3 vDir, Vector3 posNow, Vector2 target, Capsule cap, ref Vector2 pushTo, float radius) {
+    Vector2 s = new Vector2(cap.s.x, cap.s.z);
+    Vector2 e = new Vector2(cap.e.x, cap.e.z);
+    float reach = cap.r + radius;
+
+    Vector2 now = new Vector2(posNow.x, posNow.z);
+    if ((now - _closest_on_segment(s, e, now)).magnitude < reach) {
+      // Only blocked when walking further in; walking out is let through.
+      Vector2 away = now - _closest_on_segment(s, e, now);
+      if (Vector2.Dot(away, new Vector2(vDir.x, vDir.z)) < 0f) {
+        obsIdx = -1;
+        pushTo = now;
+      }
+      return;
+    }
+
+    Vector2 closest = _closest_on_segment(s, e, target);
+    Vector2 off = target - closest;
+    if (off.magnitude >= reach) {
+      return;
+    }
+    if (off.sqrMagnitude < 0.000001f) {
+      // Aimed at the axis itself: back out the way the walker came.
+      off = -new Vector2(vDir.x, vDir.z);
+    }
+    pushTo = closest + off.normalized * reach;
+    obsIdx = 1;
+  }
+
+  static Vector2 _closest_on_segment(Vector2 a, Vector2 b, Vector2 p) {
+    Vector2 ab = b - a;
+    float len = ab.sqrMagnitude;
+    if (len < 0.000001f) {
+      return a;
+    }
+    float t = Mathf.Clamp01(Vector2.Dot(p - a, ab) / len);
+    return a + ab * t;
+  }
   /// <summary>
   /// Picks a target near the road on the way from pos toward final. Returns final unchanged when no
   /// road segment lies ahead or the road is beyond final.

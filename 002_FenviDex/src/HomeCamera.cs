@@ -1,4 +1,5 @@
 using UnityEngine;
+using ContainerSys;
 
 /// <summary>
 /// 主界面镜头

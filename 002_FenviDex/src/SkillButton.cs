@@ -15,6 +15,9 @@ public class SkillButton : MonoBehaviour
         SkillA,
         SkillB,
         SkillC,
+        Skill0 = SkillA,
+        Attack1 = SkillA,
+        LNor = SkillA,
     }
 
     public Type type;

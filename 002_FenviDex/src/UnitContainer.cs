@@ -66,7 +66,7 @@ public class UnitContainer : CommonContainer
     /// otherwise name_step. New units use name_role_grade. A grade of 0 or below counts as 1.
     /// Either way a shadow circle is attached 0.1 above the origin.
     /// </summary>
-    public GameObject Get(string nameUnit, int unitGrade,bool isNew=false)
+    public GameObject Get(string nameUnit, int unitGrade = 1,bool isNew=false)
     {
         string res;
         string path;

@@ -690,8 +690,8 @@ public partial class World : MonoBehaviour
 	/// </summary>
 	public UnitBattle AddNPC(int id, Transform tr, int unitStep = 1)
 	{
-		FastBuf.Unit_config uConfig;
-		FastBuf.Monster_config monsterConfig = ConfigMgrHelper.GetMonsterInfo(id,out uConfig);
+		FastBuf.Unit_config uConfig = null;
+		FastBuf.Monster_config monsterConfig = ConfigMgrHelper.GetMonsterInfo(id,ref uConfig);
 
 		GameObject model = UnitContainer.single.Get(uConfig.Res, unitStep, false);
 				
@@ -763,7 +763,7 @@ public partial class World : MonoBehaviour
 		FastBuf.Unit_config uConfig = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)unitInfo.m_sUnitID);
 		if (uConfig == null)
 		{
-			monsterConfig = ConfigMgrHelper.GetMonsterInfo( (short)unitInfo.m_sUnitID,out uConfig);
+			monsterConfig = ConfigMgrHelper.GetMonsterInfo( (short)unitInfo.m_sUnitID,ref uConfig);
 			step = 1;
 		}
 		

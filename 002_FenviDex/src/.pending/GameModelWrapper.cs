@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using FastBuf;
-using JClass;
 using ABNormal = TalnoTec.IXRANOWorld.CommonData.AbnormalState;
 
 /// <summary>
@@ -36,9 +35,9 @@ public class GameModelWrapper : UnitBase
     /// The basic clips are loaded in Start; the view adds the skill clips itself (over several
     /// frames when delayCreate).
     /// </summary>
-    public static GameModelWrapper CreateModel(JUnitInfo unitInfo, Unit_config info, Transform parent, bool delayCreate)
+    public static GameModelWrapper CreateModel(TalnoTec.IXRANOWorld.CommonData.JUnitInfo unitInfo, Unit_config info, Transform parent, bool delayCreate)
     {
-        int grade = unitInfo != null ? (int)unitInfo.m_byUnitGrade : 1;
+        int grade = unitInfo != null ? (int)(byte)unitInfo.m_byUnitGrade : 1;
         GameObject model = UnitContainer.single.Get(info.Res, grade, info.IsNew == 1);
         model.transform.parent = parent;
         UtilSys.JUtil.InitTransform(model.transform);
@@ -46,7 +45,6 @@ public class GameModelWrapper : UnitBase
 
         GameModelWrapper wrapper = model.AddComponent<GameModelWrapper>();
         wrapper.info = info;
-        wrapper.unitInfo = unitInfo;
         wrapper.resUnit = info.Res;
         return wrapper;
     }

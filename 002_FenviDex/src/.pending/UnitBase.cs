@@ -73,6 +73,7 @@ public class UnitBase : MonoBehaviour
     const string SHADER_BODY = "_BodyColor";
     const int SKILL_TYPE_NOR = 1;
     const int SKILL_TYPE_BUFF = 2;
+    const int SKILL_TYPE_PASSIVE = 3;
     const int SKILL_TYPE_TAG = 4;
 
     /// <summary>Rim light colour of every unit model; each scene sets its own before units start.</summary>
@@ -100,15 +101,19 @@ public class UnitBase : MonoBehaviour
     public List<UnitSkill_config> atk_info = new List<UnitSkill_config>();
     public List<UnitSkill_config> skill_info = new List<UnitSkill_config>();
     public UnitSkill_config tag_skill_info;
+    public List<UnitSkill_config> passive_skill = new List<UnitSkill_config>();
     public List<UnitSkill_config> additional_passive_skill = new List<UnitSkill_config>();
     /// <summary>Trigger skills by JDict.TriggerSkillType; a type without any is null.</summary>
     public List<JDict.TriggerSkillInfo>[] triggerSkillInfos = new List<JDict.TriggerSkillInfo>[(int)JDict.TriggerSkillType.Max];
 
-    public bool sheep;
+    /// <summary>The sheep the unit is turned into, null when it is itself.</summary>
+    public Sheep sheep;
     public float scale = 1f;
     public float height = 1f;
     public float radiusHit = 0.5f;
     public float radiusRoad = 0.5f;
+    /// <summary>Body volume (hit radius squared times height), set with the bounds.</summary>
+    public float volume;
 
     public bool IsHero { get { return monsterInfo == null; } }
 
@@ -118,6 +123,8 @@ public class UnitBase : MonoBehaviour
     public AniCat AIPlayingAni = AniCat.None;
     public string[] ani_names = new string[(int)AniCat.Max];
     public AniEvent[] aniEvt = new AniEvent[(int)AniCat.Max];
+    /// <summary>Event timeline name of each category, null when it has none.</summary>
+    public string[] evt_names = new string[(int)AniCat.Max];
     /// <summary>Event timeline of the clip now playing, null when it has none.</summary>
     public AniEvent nowEvt;
     /// <summary>Time.timeSinceLevelLoad at which the clip now playing started.</summary>
@@ -203,7 +210,7 @@ public class UnitBase : MonoBehaviour
     /// <summary>
     /// Splits the unit's skills: normal attacks from AtkId; active and buff skills into
     /// skill_info in config order; the tag skill; trigger skills by trigger type; and the extra
-    /// passives the unit owns through unitInfo.
+    /// passives the unit owns through unitInfo; passive skills of its own go to passive_skill.
     /// </summary>
     void _init_skill_info()
     {
@@ -216,6 +223,7 @@ public class UnitBase : MonoBehaviour
         }
 
         skill_info.Clear();
+        passive_skill.Clear();
         foreach (int id in ConfigMgrHelper.GetUnitSKill(info))
         {
             var cfg = ConfigMgr.getInstance().getByEntry<UnitSkill_config>(id);
@@ -225,6 +233,8 @@ public class UnitBase : MonoBehaviour
                 skill_info.Add(cfg);
             else if (cfg.Type == SKILL_TYPE_TAG)
                 tag_skill_info = cfg;
+            else if (cfg.Type == SKILL_TYPE_PASSIVE)
+                passive_skill.Add(cfg);
 
             if (cfg.TriggerType > (int)JDict.TriggerSkillType.None && cfg.TriggerType < (int)JDict.TriggerSkillType.Max)
             {
@@ -312,7 +322,8 @@ public class UnitBase : MonoBehaviour
             return;
         }
         myAnim.AddClip(clip, res);
-        aniEvt[idx] = string.IsNullOrEmpty(resEvt) ? null : ContainerSys.EventContainer.single.GetAniEvents(resEvt);
+        evt_names[idx] = string.IsNullOrEmpty(resEvt) ? null : resEvt;
+        aniEvt[idx] = evt_names[idx] == null ? null : ContainerSys.EventContainer.single.GetAniEvents(resEvt);
     }
 
     /// <summary>Clip name for cat: the registered one, else the one made from resUnit.</summary>
@@ -525,7 +536,7 @@ public class UnitBase : MonoBehaviour
     public void SetSmrEnable(bool enable)
     {
         if (Smr != null)
-            Smr.enabled = enable;
+            Smr.enabled = enable && !sheep;
     }
 
     /// <summary>Switches each material to the shader that replacer gives for its own shader's name.</summary>
