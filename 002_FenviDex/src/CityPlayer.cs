@@ -410,7 +410,7 @@ public class CityPlayer
         Nagent.obstacleAvoidanceType = ObstacleAvoidanceType.NoObstacleAvoidance;
         // Town walking runs 1.3 times the unit's configured move speed; acceleration of 400 times
         // the speed reaches full speed almost at once, e.g. speed 4 gives acceleration 1600.
-        Nagent.speed = TalnoTec.ActionInfo.single.GetUnit(info.ActionID).move * 1.3f;
+        Nagent.speed = ActionInfo.single.GetUnit(info.ActionID).move * 1.3f;
         Nagent.acceleration = 400.0f * Nagent.speed;
         // Restricts the agent to navigation area 0 only.
         Nagent.areaMask = 1 << 0;
@@ -517,7 +517,7 @@ public class CityPlayer
 
         if (null != config)
         {
-            var actionUnitInfo = TalnoTec.ActionInfo.single.GetUnit(config.ActionID);
+            var actionUnitInfo = ActionInfo.single.GetUnit(config.ActionID);
 
             if (null != actionUnitInfo)
             {
@@ -574,7 +574,7 @@ public class CityPlayer
         float rotateYAngle = angle * Mathf.Deg2Rad;
         Vector3 moveDirection = new Vector3(Mathf.Sin(rotateYAngle), 0, Mathf.Cos(rotateYAngle));
         FastBuf.Unit_config info = ConfigMgrHelper.GetUnitOrMonsterInfo(UnitID);
-        float movementSpeed = TalnoTec.ActionInfo.single.GetUnit(info.ActionID).move;
+        float movementSpeed = ActionInfo.single.GetUnit(info.ActionID).move;
         // Each call aims just 0.4 units ahead in the facing direction, so manual steering must
         // keep calling this every frame.
         Vector3 movePosition = PlayerObj.transform.position + 0.4f * moveDirection;

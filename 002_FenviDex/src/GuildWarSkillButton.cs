@@ -89,7 +89,7 @@ public class GuildWarSkillButton : MonoBehaviour
                 }
             }
 
-            var skillConfig = ConfigMgrHelper.GetGuildWarBuffConfigInfo((int)type);
+            var skillConfig = ConfigMgrHelper.GetGuildWarBuffConfigInfo((byte)type);
             if(skillConfig != null)
             {
                 // Stores the buff's MaintainTime as the haste use count.

@@ -455,15 +455,15 @@ public class JDRPagePlay : PageMgr
     base.Awake();
     // Smart searches are scoped: IN narrows the root for CHILD lookups, and OUT must follow before
     // the next IN.
-    this.Smart.BeginSearch((MonoBehaviour) this);
-    this.Smart.IN("Info/ClipRU");
-    this.txtCombo = this.Smart.CHILD<Text>("Count");
-    this.Smart.OUT();
-    this.Smart.IN("Info/ClipLD");
-    this.imgMoving = this.Smart.CHILD<Image>("Pad");
+    Smart.BeginSearch((MonoBehaviour) this);
+    Smart.IN("Info/ClipRU");
+    this.txtCombo = Smart.CHILD<Text>("Count");
+    Smart.OUT();
+    Smart.IN("Info/ClipLD");
+    this.imgMoving = Smart.CHILD<Image>("Pad");
     this.trMoving = this.imgMoving.GetComponent<RectTransform>();
-    this.trPoint = this.Smart.CHILD<Image>("Pad/Point").GetComponent<RectTransform>();
-    this.Smart.OUT();
+    this.trPoint = Smart.CHILD<Image>("Pad/Point").GetComponent<RectTransform>();
+    Smart.OUT();
     this.m_imgFullScr = this.transform.Find("FullScr").GetComponent<Image>();
     this.m_objAllInfo = this.transform.Find("Info").gameObject;
     this.m_txtTimeCount = this.transform.Find("Info/ClipCU/FrameTime/Time").GetComponent<Text>();

@@ -699,12 +699,12 @@ public partial class World : MonoBehaviour
             return false;
         }
 
-        GameObject asset = ContainerSys.UnitContainer.single.Get(infoUnit.Res, info.m_byUnitGrade, infoUnit.IsNew == 1);
+        GameObject asset = UnitContainer.single.Get(infoUnit.Res, info.m_byUnitGrade, infoUnit.IsNew == 1);
 
         // 개인무기 중 신규황은
         if (infoUnit.IsNew == 1 && info.PersonalEquipId > 0 && info.PersonalEquipScore > 0)
         {
-            ContainerSys.UnitContainer.single.AddPersonaWeaponForHeroByIdAndScore(asset, info.PersonalEquipId, info.PersonalEquipScore);
+            UnitContainer.single.AddPersonaWeaponForHeroByIdAndScore(asset, info.PersonalEquipId, info.PersonalEquipScore);
         }
 
         if (asset)
@@ -740,7 +740,7 @@ public partial class World : MonoBehaviour
         {
             return false;
         }
-        GameObject asset = ContainerSys.UnitContainer.single.Get(dict.Res, 1, dict.IsNew == 1);
+        GameObject asset = UnitContainer.single.Get(dict.Res, 1, dict.IsNew == 1);
         if (asset)
         {
             listPreload.Add(asset);

@@ -962,7 +962,7 @@ public partial class World : MonoBehaviour {
 	/// <summary>
 	/// 质能运损之buff系数:`dur_ratio`是关于时间长短，`val_ratio`是关于数值大小。
 	/// </summary>
-	public int AddBuffWithAllRatio(short id, UnitBattle unitFrom, UnitBattle unitTo, byte lv, byte grade, bool show_icon, bool net_sync, float dur_ratio, float val_ratio, int dupl_idx) {
+	public int AddBuffWithAllRatio(short id, UnitBattle unitFrom, UnitBattle unitTo, byte lv, byte grade, bool show_icon, bool net_sync, float dur_ratio, float val_ratio, int dupl_idx = 0) {
 		// dur_ratio is clamped to 0–1, so duration can only shrink. val_ratio only loses
 		// negatives.
 		return _add_buff(id, unitFrom, unitTo, lv, grade, show_icon, net_sync, Mathf.Clamp(dur_ratio, 0f, 1f), Mathf.Max(0f, val_ratio), dupl_idx);
@@ -970,7 +970,7 @@ public partial class World : MonoBehaviour {
 	/// <summary>
 	/// 质能运损之持续时间系数
 	/// </summary>
-	public int AddBuffWithDurationRatio(short id, UnitBattle unitFrom, UnitBattle unitTo, byte lv, byte grade, bool show_icon, bool net_sync, float dur_ratio, int dupl_idx) {
+	public int AddBuffWithDurationRatio(short id, UnitBattle unitFrom, UnitBattle unitTo, byte lv, byte grade, bool show_icon, bool net_sync, float dur_ratio, int dupl_idx = 0) {
 		return _add_buff(id, unitFrom, unitTo, lv, grade, show_icon, net_sync, Mathf.Clamp(dur_ratio, 0f, 1f), 1f, dupl_idx);
 	}
 	/// <summary>

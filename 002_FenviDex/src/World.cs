@@ -883,7 +883,7 @@ public partial class World : MonoBehaviour
 	/// grade, but a valid selected dungeon overrides them with its level, grade 3 and its stat
 	/// ratios.
 	/// </summary>
-	public UnitBattle AddUnit(short id, Transform tr, bool friendly, UnitBattle.ControlBy ctrl, JClass.JGuildSkillInfo guildSkillInfo = null,
+	public UnitBattle AddUnit(short id, Transform tr, bool friendly, UnitBattle.ControlBy ctrl = UnitBattle.ControlBy.AI, JClass.JGuildSkillInfo guildSkillInfo = null,
 	                          Dictionary<short, byte> dictAccountSkill = null, Dictionary<short, float> dictUnitScore = null)
 	{
 		int lv = 1;
