@@ -403,7 +403,7 @@ public partial class FieldUtil {
     if (len < 0.000001f) {
       return a;
     }
-    float t = Mathf.Clamp01(Vector2.Dot(p - a, ab) / len);
+    float t = Mathf.Clamp(Vector2.Dot(p - a, ab) / len, 0f, 1f);
     return a + ab * t;
   }
   /// <summary>

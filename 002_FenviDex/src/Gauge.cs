@@ -27,7 +27,7 @@ public class Gauge : MonoBehaviour
     public void SetRate(float rate)
     {
         Vector3 scale = bar.localScale;
-        scale.x = fullScaleX * Mathf.Clamp01(rate);
+        scale.x = fullScaleX * Mathf.Clamp(rate, 0f, 1f);
         bar.localScale = scale;
     }
 }

@@ -16,7 +16,7 @@ public class Saturation : MonoBehaviour
     public void StartSaturation(float timeLength, bool blue, float power = 1f)
     {
         this.blue = blue;
-        this.power = Mathf.Clamp01(power);
+        this.power = Mathf.Clamp(power, 0f, 1f);
         timeEnd = Time.unscaledTime + timeLength;
         enabled = true;
     }

@@ -655,7 +655,7 @@ public class UnitBase : MonoBehaviour
             return;
         }
         twinkle -= Time.deltaTime;
-        _set_shader_col(SHADER_BODY, colBody[twinkleCol] * Mathf.Clamp01(twinkle / twinkleLength));
+        _set_shader_col(SHADER_BODY, colBody[twinkleCol] * Mathf.Clamp(twinkle / twinkleLength, 0f, 1f));
     }
 
     /// <summary>Ghost look (distortion shader) while the unit is hidden.</summary>

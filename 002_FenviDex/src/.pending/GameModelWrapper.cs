@@ -96,7 +96,7 @@ public class GameModelWrapper : UnitBase
         }
 
         if (dead && timeDissolveLength > 0f)
-            _set_shader_float("_DissolvePower", Mathf.Clamp01((Time.timeSinceLevelLoad - timeDissolveStart) / timeDissolveLength));
+            _set_shader_float("_DissolvePower", Mathf.Clamp((Time.timeSinceLevelLoad - timeDissolveStart) / timeDissolveLength, 0f, 1f));
     }
 
     #region Animation
