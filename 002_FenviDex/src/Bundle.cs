@@ -141,7 +141,7 @@ public class Bundle : MonoBehaviour
         }
     }
 
-    public void UnloadAssetBundleRes(string fullObjName, GameObject linkObj)
+    public void UnloadAssetBundleRes(string fullObjName, GameObject linkObj = null)
     {
         if (GIsUseBundle)
         {

@@ -108,6 +108,7 @@ public enum AlarmIconType
     StarMap,
     UnitPersonalWeaponControlBtnStrenth,
     PersonalWeaponBtnReplace,
+    GuideTxt,
 }
 
 public enum AniCat
@@ -150,6 +151,10 @@ public enum AniCat
     Tagout,
     Idle,
     Max,
+    Atk00,
+    Attack1,
+    Attack_8,
+    Attack_Max,
 }
 
 internal enum AnimalState
@@ -239,6 +244,7 @@ public enum EConsumeItemType
     eFoundry,
     eEquipMat,
     eMax,
+    eTicketCompleteDungeon,
 }
 
 public enum ECurtainClickWaitType
@@ -334,6 +340,8 @@ public enum EPotEff
     None = 0,
     DotDmg,
     Heal,
+    Damage,
+    Recover,
 }
 
 public enum EQuestGoalType
@@ -396,6 +404,7 @@ public enum EQuestProgType
     eQuest_GuildTask,
     eQuest_GuildDonate,
     eQuest_NobilityDonate,
+    EQPT_DEATH,
 }
 
 public enum ETalkBoxAction
@@ -445,6 +454,8 @@ public enum ETalkBoxAction
     eNextStep,
     eSelectSubDialog,
     eQuestTalk,
+    eAssist,
+    eDialog,
 }
 
 public enum EnumDamage
@@ -539,6 +550,7 @@ public enum MainUiFunEltState
     eStrength,
     eThrink,
     eEnd,
+    eNon = eNone,
 }
 
 public enum MainUiFunc
@@ -623,6 +635,12 @@ public enum PartyType
     /// Set apart at 199 so test parties stay clear of the sequential range.
     /// </summary>
     TestTeamRaid = 199,
+    LenusBoss = 200,
+    CommonBoss,
+    AdvancedBoss,
+    TeamDoom,
+    eKinght,
+    eTyrant,
 }
 
 public enum RefeshTimeType
@@ -660,6 +678,7 @@ public enum ServerTabType
     MyServer,
     RecommendServer,
     ServerList,
+    Invalid = -1,
 }
 
 public enum SignState
@@ -689,6 +708,8 @@ public enum TeamViewType
     Ex3,
     Ex4,
     Boss,
+    Team1,
+    Team2,
 }
 
 internal enum TrapTarget
@@ -696,6 +717,7 @@ internal enum TrapTarget
     Monster = 0,
     Player,
     Both,
+    Enemy,
 }
 
 internal enum TrapType

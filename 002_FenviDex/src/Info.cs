@@ -29,7 +29,9 @@ public class Info
 		System = 3,
 		SystemError = 4,
 		Team = 5,
-		Max = 6
+		Max = 6,
+		Darenian = 7,
+		Gm = 8,
 	}
 
 	public enum ChatTabType
@@ -40,7 +42,8 @@ public class Info
 		Guild,
 		Team,
 		Private,
-		PKInvitation
+		PKInvitation,
+		Invalid = -1,
 	}
 
 	public class ChatContent
@@ -264,6 +267,8 @@ public class Info
 	public static bool failToGameCenterLogin = false;
 
 	public const int ELITE_DUN_LEVEL = 5;
+	public const int C_SEC_IN_DAY = 24 * 60 * 60;
+	public const ChatFrom FROM_SYSTEM = ChatFrom.System;
 	public const int BASIC_SKILL_POINT_MAX = 10;
 	public const int EXTEND_SKILL_POINT_MAX = 20;
 

@@ -20,6 +20,7 @@ public class Page : MonoBehaviour
 		Combine,
 		Duplicate,
 		Top,
+		Replace,
 	}
 	/// <summary>
 	/// The child order set up in Awake is Shadow at index 0 when shadow is set, then the page frame

@@ -874,7 +874,7 @@ public class PageMsgBox : Page
     /// Showing the No button mirrors the Yes button across the centre. If No sits at (150, -80),
     /// Yes moves to (-150, -80).
     /// </summary>
-    public void SetBtnNo(string str, string cmd)
+    public void SetBtnNo(string str, string cmd = null)
     {
         m_rtrBtnNoRoot.gameObject.SetActive(true);
         var temp = m_rtrBtnNoRoot.transform.GetComponent<RectTransform>().anchoredPosition;
@@ -1074,7 +1074,7 @@ public class PageMsgBox : Page
     /// The title and button labels are fixed. onlyConfirm hides Yes/No and shows a single centred
     /// confirm button, and all three buttons run cmd.
     /// </summary>
-    public void SetConfirm(string desc, string cmd, bool onlyConfirm = false)
+    public void SetConfirm(string desc, string cmd = null, bool onlyConfirm = false)
     {
         m_txtTitleName.text = STR.Get("UI0116");
         m_txtInfo.text = STR.Get(desc);

@@ -13,7 +13,7 @@ public class ServerTabElt : MonoBehaviour
     private ServerTabType m_tabType;
     private int m_nSecIndex;
 
-    public void SetTab(ServerTabType type, int nServerSec)
+    public void SetTab(ServerTabType type, int nServerSec = 0)
     {
         m_tabType = type;
         m_nSecIndex = nServerSec;

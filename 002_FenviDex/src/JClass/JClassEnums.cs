@@ -15,6 +15,7 @@ namespace JClass
         eLogin = 0,
         eUnFormATeam,
         eFormATeam,
+        eKnown,
     }
 
     public enum EFormATeamFightWaitState
@@ -159,6 +160,11 @@ namespace JClass
         eRenownExp,
         eRenownWealth,
         eMaxMoney,
+        eCash = eCubic,
+        eBlackPearl,
+        eGuildDungeonChange,
+        ePreset,
+        eUnitCoin,
     }
 
     public enum EOSType

@@ -606,6 +606,17 @@ namespace JClass
     //-------------------------------------------------------------
     public class JRewardInfo
     {
+        /// <summary>The kinds m_byRewardType holds; the values are EMoneyType's.</summary>
+        public enum RewardType : byte
+        {
+            eUnit = (byte)EMoneyType.eUnit,
+            eUnitPiece = (byte)EMoneyType.eUnitPiece,
+            eItem = (byte)EMoneyType.eItem,
+            eEquip = (byte)EMoneyType.eItem,
+            eItemBox = (byte)EMoneyType.eConsumeItem,
+            eStar = (byte)EMoneyType.eConsumeItem,
+        }
+
         public byte m_byRewardType;
         public int m_sRewardID;
         public int m_nRewardValue;
@@ -1318,6 +1329,7 @@ namespace JClass
             eGuild,
             eNotice,
             ePrivate,
+            eCommon,
         }
     }
     //-------------------------------------------------------------

@@ -28,6 +28,7 @@ namespace JClass
         /// 房间主人主动离开
         /// </summary>
         RoomMasterLeave     = 3,
+        VICTORY = Success,
 
     }
     /// <summary>
@@ -88,6 +89,7 @@ namespace JClass
         eDescribe = 5,//描述
         eTowerCount = 6,//闯塔活动
         eTotalLogin = 7,//累计登陆领取超值大礼包
+        eOpenServerAtSpecifiedTime = 8,
     }
     /// <summary>
     /// The values are implicit, from Default = 0 to EquipStar = 5. Keep new members at the end so
@@ -231,6 +233,20 @@ namespace JClass
         AttackPhysicRatio = 1059,
         AttackMagicRatio = 1060,
         ImmuneCriticalRatio = 1061,
+        None = 0,
+        Attack = AtkAll,
+        PhysicAttack = AtkPhysic,
+        MagicAttack = AtkMagic,
+        PhysicDefence = DefencePhysic,
+        MagicDefence = DefenceMagic,
+        ImmuneAbnormal = 300,
+        ImmunePerfectBlock,
+        ImmunePerfectStun,
+        Invisible,
+        Polymorph,
+        Sleep,
+        Stun,
+        TimeStop,
     }
     
 
@@ -393,5 +409,7 @@ namespace JClass
         RechargeActivity = 47,
 
         eMax = 47,
+        Max = eMax,
+        NO_CONTROL = 48,
     }
 }

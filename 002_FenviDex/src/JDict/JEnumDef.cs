@@ -41,6 +41,11 @@ namespace JDict
         /// it moves eMax.
         /// </summary>
         eMax,
+        None = eNone,
+        ENormal = eDunNomal,
+        EElite = eDunElite,
+        EDUN_TEAM = 200,
+        EDUN_TEAM_ADVANCE,
 
     }
 
@@ -71,7 +76,8 @@ namespace JDict
         eExp = 9,
         eGold = 10,//代币
 
-        eMax
+        eMax,
+        Gold = eGold,
     }
 
     /// <summary>
@@ -173,6 +179,7 @@ namespace JDict
         eGuildMaster   = 1,
         eGuildUser     = 2,
         viceChairman   = 3,
+        confirm_eGuildMaster,
 
     }
 
@@ -290,6 +297,7 @@ namespace JDict
         eCommander    = 3,
 
         eMax,
+        eWatcher,
     }
 
     public enum EGWarResult
@@ -362,6 +370,8 @@ namespace JDict
         eEliteDunClearCount,
         eRaidClearCount,
         eTrainingCount,
+        eNewFairy,
+        eUnitPackBuy,
     }
 
     public enum MonType
@@ -387,7 +397,8 @@ namespace JDict
         Passive = 3,    //被动技能
         Tag = 4,        //选中时的攻击朝向技能
         Trigger_ToSelf = 5, //给自己添加的触发技能
-        Trigger_ToEnemy = 6 //给对方添加的触发技能
+        Trigger_ToEnemy = 6, //给对方添加的触发技能
+        Normal = 0,
     }
 
 

@@ -483,5 +483,14 @@ namespace JEvtSys
 	    /// </summary>
 	    eFRET_RE_LOGIN                              = 7301, 		// 대화 종료, 다시 접속 바랍니다.
 	    eFRET_USER_SPEECHING                        = 7302,			// 타인 대화중
+
+	    // the names the boss and P2P servers' answers use
+	    eRET_OK                                     = eFRET_OK,
+	    Success                                     = eFRET_OK,
+	    eRET_ALREADY_DOIN                           = 7401,
+	    eHTTP_HANDLER                               = 7402,
+	    eRET_TEAM_MATCHING_NOT_FOUND                = 7403,
+	    DB_ERROR                                    = 7404,
+	    eRET_INVAILD_USER_CLASS                     = 7405,
     }
 }
