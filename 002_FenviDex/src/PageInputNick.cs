@@ -4,6 +4,7 @@ using FastBuf;
 using FenviDex;
 using UnityEngine;
 using UnityEngine.UI;
+using ClientStage;
 
 public class PageInputNick : PageTiny
 {

@@ -10,6 +10,7 @@ using JEvtSys;
 using JClass;
 using JDict;
 using FastBuf;
+using ClientStage;
 
 public class PageMsgBox : Page
 {

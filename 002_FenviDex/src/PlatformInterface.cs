@@ -5,6 +5,8 @@ using System.Collections;
 using System.Text.RegularExpressions;
 using System.Net.Sockets;
 using UnityEngine;
+using ClientStage;
+using LitJson;
 
 /// <summary>
 /// Bridge from Unity to the native Android side. Static calls go to Java classes by fully qualified

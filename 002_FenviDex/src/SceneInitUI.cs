@@ -1,4 +1,5 @@
 using UnityEngine;
+using ClientStage;
 
 public class SceneInitUI : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ClientStage;
 
 /// <summary>
 /// List entry for one game server; SetServerUID fills it, and SelectServer makes it the chosen

@@ -23,3 +23,20 @@ public class VBPlugin
     public void IgaActivity(string activity) { Keep("IgaActivity " + activity); }
     public void IgaDungeonTracking(int dungeonId) { Keep("IgaDungeonTracking " + dungeonId); }
 }
+
+/// <summary>
+/// Stand-in for the plugin's Android half: there is no Android package installer here, so an
+/// APK install is only kept in Requested (folder and file name).
+/// </summary>
+public class VBPluginAndroid
+{
+    public static readonly VBPluginAndroid Obj = new VBPluginAndroid();
+
+    public readonly System.Collections.Generic.List<string> Requested = new System.Collections.Generic.List<string>();
+
+    public void InstallAPK(string folder, string fileName)
+    {
+        lock (Requested)
+            Requested.Add(System.IO.Path.Combine(folder, fileName));
+    }
+}
