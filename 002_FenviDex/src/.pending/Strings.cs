@@ -102,7 +102,7 @@ public class Strings
     /// <summary>The text of key, or key itself (hit false) when no table has it.</summary>
     public string Get_Out(string key, out bool hit)
     {
-        string value;
+        string value = null;
         hit = key != null && dicString.TryGetValue(key, out value);
         return hit ? value : key;
     }
