@@ -3770,7 +3770,7 @@ public class ConfigMgrHelper
             return bRet;
         }
         foreach (var cur in data.ItemInfos) {
-            if (cur != null && cur.RewardStat == (byte)LJActivityConst.LJActivityRewardState.eRewardCanGet) {
+            if (cur != null && cur.RewardStat == (byte)JClass.LJActivityRewardState.UnDrawn) {
                 bRet = true;
                 break;
             }
@@ -4736,8 +4736,8 @@ public class ConfigMgrHelper
             FightValue = towerBot.GSNum,
             AccountID = -1,
             AccountLv = (byte)towerBot.Lv,
-            CampType = (byte)BattleCampType.eCampType_Monster,
-            ControlBy = (byte)UnitControlBy.eControlByAI,
+            CampType = (byte)TalnoTec.IXRANOWorld.Elements.JDRUnit.CampType.Monster,
+            ControlBy = (byte)TalnoTec.IXRANOWorld.Elements.JDRUnit.ControlBy.AI,
             dictAccountSkill = null
         };
     }

@@ -145,7 +145,7 @@ public class EventListDailyChargeCubic : MonoBehaviour
                 if (elist[j].Step != step)
                     continue;
 
-                JDictRewardInfo rinfo = ConfigMgrHelper.GetEventRewards(elist[j]);
+                List<JRewardInfo> rinfo = ConfigMgrHelper.GetEventRewards(elist[j]);
                 // The cap check returns from the whole method, so the request below is skipped for
                 // this and every later entry.
                 if (Info.CheckMoneyMaxAmount(rinfo))
@@ -190,7 +190,7 @@ public class EventListDailyChargeCubic : MonoBehaviour
                 if (elist[j].Step != byStep)
                     continue;
 
-                JDictRewardInfo rinfo = ConfigMgrHelper.GetEventRewards(elist[j]);
+                List<JRewardInfo> rinfo = ConfigMgrHelper.GetEventRewards(elist[j]);
                 if (Info.CheckMoneyMaxAmount(rinfo))
                     return;
             }

@@ -203,7 +203,7 @@ public class PageEditor : PageMgr
 		this.txtField = Smart.CHILD<Text>("BtnSelField/Text");
 		this.txtSkillName = Smart.CHILD<Text>("MenuBase/Skill/Text");
 		this.txtId = Smart.CHILD<Text>("MenuBase/BtnSelChar/Text");
-		this.trCharNameList = Smart.IN("CharNameList");
+		this.trCharNameList = (RectTransform)Smart.IN("CharNameList");
 		Smart.OUT();
 		Smart.IN("MenuEffect");
 

@@ -818,7 +818,7 @@ public abstract class PageMgr : Page
     /// <param name="remove">剧情播放后是否会将剧情从列表移除</param>
     /// <param name="action">播放后的方法</param>
     /// <returns>是否符合条件的剧情（符合会开启剧情）</returns>
-    public static bool CheckAutoStartTalkBox(EAutoStartType checkType, string checkParam, bool remove = false, Action action = null)
+    public static bool CheckAutoStartTalkBox(EAutoStartType checkType, string checkParam = "", bool remove = false, Action action = null)
     {
         bool isDialogPlay = false;
         ArrayList questConfigList = ConfigMgr.getInstance().getList<Quest_config>();

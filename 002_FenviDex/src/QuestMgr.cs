@@ -292,7 +292,7 @@ public class QuestMgr
     {
         randomQuest = randomQuestInfo;
         listQuestInfo.Clear();
-        foreach (KeyValuePair<short, JClass.JDictQuestInfo> kv in getInstance().m_dictQuest)
+        foreach (KeyValuePair<short, JDictQuestInfo> kv in getInstance().m_dictQuest)
         {
             // Quests above the account level are hidden, except the current main-line quest.
             if (kv.Value.m_sLimitLv > Info.accountLv && getInstance().CurMainLineQuest.QuestId != kv.Value.m_sQuestID)

@@ -37,6 +37,11 @@ public class STR : MonoBehaviour
         // The fallback bundle path never sets hit, so it also returns the raw key.
         return hit ? ret : key;
     }
+    /// <summary>A key kept as a number in a table (e.g. AccountTitle_config's texts).</summary>
+    static public string Get(int key)
+    {
+        return Get(key.ToString());
+    }
     static public string Get(string key, string param)
     {
         // Placeholders are "_1_" to "_7_", and they are replaced in order, so a parameter that

@@ -49,9 +49,9 @@ public static class StrParser
         return ParseDecIntList(str, 0, separator);
     }
 
-    public static List<int> ParseDecIntListEx(string str, int defaultValue)
+    public static List<int> ParseDecIntListEx(string str, int defaultValue, char separator = '|')
     {
-        return ParseDecIntList(str, defaultValue, '|');
+        return ParseDecIntList(str, defaultValue, separator);
     }
 
     public static List<short> ParseDecShortList(string str, short defaultValue = 0, char separator = '|')

@@ -239,7 +239,7 @@ namespace JClass
         MagicAttack = AtkMagic,
         PhysicDefence = DefencePhysic,
         MagicDefence = DefenceMagic,
-        ImmuneAbnormal = 300,
+        ImmuneAbnormal = 200,
         ImmunePerfectBlock,
         ImmunePerfectStun,
         Invisible,

@@ -137,7 +137,7 @@ namespace JDict
             m_strDesc = elt.m_strDesc;
         }
 
-        public JClass.LJAttrTypeEnum m_eType { get { return (JClass.LJAttrTypeEnum)m_byType; } }
+        public JClass.LJAttrTypeEnum m_eType { get { return (JClass.LJAttrTypeEnum)(byte)m_byType; } }
         /// <summary>
         /// Linear in level starting from level 1. Example: value 5 and growth 1.5 at level 3 give 5
         /// + 2 × 1.5 = 8.
