@@ -315,6 +315,15 @@ namespace FastBuf
 
 	public class Event_config : ConfigExtensible
 	{
+		/// <summary>
+		/// The event types (EventType) the client names: the daily total charge event, under both
+		/// names its callers use.
+		/// </summary>
+		public static class GameEvent
+		{
+			public const byte W_DailyTotalCharge = 21;
+			public const byte DailyTotleCharge = W_DailyTotalCharge;
+		}
 		public int iD;
 		public int GroupID;
 		public int EventType;
