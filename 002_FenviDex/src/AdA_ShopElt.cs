@@ -52,7 +52,7 @@ public class AdA_ShopElt : MonoBehaviour
         objSale.SetActive(false);
 
         // Sale marker appears on AdA-shop resources and on revive items only.
-        if (info.m_byShopType == (byte)EShopType.eShop_AdA)
+        if (info.m_byShopType == (byte)JDict.EShopType.eShop_AdA)
         {
             if (info.m_byProductType == (byte)EShopProductType.T_RESOURCE)
                 objSale.SetActive(true);

@@ -724,7 +724,7 @@ public class AlarmIcon : MonoBehaviour
         ArrayList list = ConfigMgr.getInstance().getList<MainUiFunClient_config>();
         foreach (MainUiFunClient_config mainUiFunClient_config in list)
         {
-            byte type = mainUiFunClient_config.Type;
+            byte type = (byte)mainUiFunClient_config.Type;
             int alarmType = mainUiFunClient_config.AlarmType;
             if (mainUiFuncType == type && alarmType != -1)
             {

@@ -6,6 +6,7 @@ using UtilSys;
 using System.Collections.Generic;
 using FastBuf;
 using JClass;
+using MiniJSON;
 
 /// <summary>
 /// 有关游戏的功能

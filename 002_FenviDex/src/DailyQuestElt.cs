@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using JClass;
+using FastBuf;
 
 
 public class DailyQuestElt : MonoBehaviour {
@@ -59,7 +60,7 @@ public class DailyQuestElt : MonoBehaviour {
 
             // allStep is still 0 here, so the name, the description and the "cur/all" text below
             // get 0 for the totals.
-            Info.GetQuestNameAndDesc(dict_info, vStep, allStep, out vName, out vDesc);
+            Info.GetQuestNameAndDesc(dict_info, vStep, allStep, ref vName, ref vDesc);
 
             textDesc.text = vDesc;
             string stepStr = string.Empty;

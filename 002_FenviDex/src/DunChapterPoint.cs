@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using FastBuf;
 
 //副本章节
 public class DunChapterPoint : MonoBehaviour 

@@ -1726,7 +1726,7 @@ public class DynamicSlot : SwapResizable
             desc += " <color=#ffffff>(" + STR.Get("UI0035",nHasItem.ToString()) + ")</color>";
             desc += "\n<color=#aaccff>";
             desc += STR.Get("UI0798") +
-                " : " + Info.GetGradeColor(fb);
+                " : " + Info.GetGradeColor(fb, string.Empty, true);
             desc += "\n" + STR.Get(m_dictItem.EffDesc);
             if (m_bShowPiece)
             {

@@ -74,7 +74,7 @@ public class EquipItem : MonoBehaviour {
                     } else {
                         GameDebug.LogWarning("m_sConsumeItemID is not in word!!!________________:" + item.Value.m_sConsumeItemID);
                     }
-                    if(type == (int)JDict.EConsumeItemType.eSpirit)
+                    if(type == (int)EConsumeItemType.eSpirit)
                         count += tmpConsumeCfg.Value * item.Value.m_nConsumeItemCnt;
                 }
             }

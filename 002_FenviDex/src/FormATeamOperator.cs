@@ -660,7 +660,7 @@ public class FormATeamOperator : MonoBehaviour
 		GameDebug.Log ("ReqInGuild");
 		// Stops here, with a tip shown, when the guild feature is not unlocked at the player's
 		// level.
-		if (!CommonFun.CheckFunLevelIsCanOpenWithTips((int)JClass.EnumFunctionKey.Guild))
+		if (!CommonFun.CheckFunLevelIsCanOpenWithTips((int)JClass.LJFunType.Guild))
 		{
 			return;
 		}

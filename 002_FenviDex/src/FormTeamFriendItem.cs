@@ -66,7 +66,7 @@ public class FormTeamFriendItem : MonoBehaviour
 	{
 		switch (type)
 		{
-		case PageFormATeamFriendList.FriendType.Invent:
+		case PageFormATeamFriendList.FriendType.OnLine:
 			m_btnCancel.onClick.AddListener(()=>OnClickBtnCancelForInvent());
             m_btnConfirm.onClick.AddListener(() => OnClickBtnConfirmForInvent());
 		    break;
@@ -135,7 +135,7 @@ public class FormTeamFriendItem : MonoBehaviour
                 return;
             }
             string sendInviteContent = string.Format(STR.Get("UI25468"), Info.jAccountInfo.m_strNick, ljFriendInfo.CharName);
-            JDRChatClient.single.TroopInvite_REQ(ljFriendInfo.AccountId,
+            FenviDex.JDRChatClient.single.TroopInvite_REQ(ljFriendInfo.AccountId,
 				    Info.mySelfTroopInfo.TroopId,
 				    Info.mySelfTroopInfo.TroopType,sendInviteContent);   
 		}
@@ -175,7 +175,7 @@ public class FormTeamFriendItem : MonoBehaviour
 
     void Update()
     {
-        if (curFriendType == PageFormATeamFriendList.FriendType.Invent)
+        if (curFriendType == PageFormATeamFriendList.FriendType.OnLine)
         {
             m_fTimeCheck += Time.deltaTime;
             if (m_fTimeCheck >= m_fCDInterval)

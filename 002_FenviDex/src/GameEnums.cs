@@ -108,6 +108,7 @@ public enum AlarmIconType
     StarMap,
     UnitPersonalWeaponControlBtnStrenth,
     PersonalWeaponBtnReplace,
+    GuideTxt,
 }
 
 public enum AniCat
@@ -239,6 +240,9 @@ public enum EConsumeItemType
     eFoundry,
     eEquipMat,
     eMax,
+    // Used by callers only; their numbers in the item table are not known from the code.
+    eSpirit,
+    eTicketCompleteDungeon,
 }
 
 public enum ECurtainClickWaitType

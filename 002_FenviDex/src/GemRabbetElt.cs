@@ -63,7 +63,7 @@ public class GemRabbetElt : MonoBehaviour {
                 if(gemImplantType == cfg.GemType)
                 {
                     gemObjActive = true;
-                    slotGem.SetNewCommonID(JDict.ERandomBoxRewardType.eGemstone, (short)gemInfo.ConfigId);
+                    slotGem.SetNewCommonID(JDict.ERandomBoxRewardType.eGemstone, (short)gemInfo.ConfigId, 1);
                 }
             }
         }

@@ -24,7 +24,7 @@ public class HelpRankRewardElt : HelpElt
                 rewards = ConfigMgrHelper.GetArenaRewards(PageArena.obj.GetCurRank());
                 break;
             case EHelpType.eLenus:
-                rewards = ConfigMgrHelper.GetRewardLenus(ConfigMgrHelper.GetLenusLeague((int)Info.lenusMyRankInfo.m_byLeague, (int)Info.lenusMyRankInfo.m_nRank));
+                rewards = ConfigMgrHelper.GetRewardLenus(ConfigMgrHelper.GetLenusLeague(Info.lenusMyRankInfo.m_byLeague, (int)Info.lenusMyRankInfo.m_nRank));
                 break;
             default:
                 {

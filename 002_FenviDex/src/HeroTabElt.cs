@@ -107,7 +107,7 @@ public class HeroTabElt : MonoBehaviour
             _imgUnSelected.gameObject.SetActive(!_isSelected);
             _imgSelected.gameObject.SetActive(_isSelected);
 
-            LJHeroRecruitInfo heroInfo = ConfigMgrHelper.GetCanExploreUnit(unitConfig.UnitID);
+            LJHeroRecruitInfo heroInfo = ConfigMgrHelper.GetCanExploreUnit((short)unitConfig.UnitID);
             bool isCanRecruit = heroInfo == null ? false : heroInfo.IsRecruit;
             // The explore marker shows only on unselected tabs.
             _imgExplore.gameObject.SetActive(isCanRecruit && !_isSelected);

@@ -29,7 +29,8 @@ public class Info
 		System = 3,
 		SystemError = 4,
 		Team = 5,
-		Max = 6
+		Max = 6,
+		Darenian = 7
 	}
 
 	public enum ChatTabType

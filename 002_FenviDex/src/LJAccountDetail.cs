@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class LJAccountDetail : LJAccountBaseInfo
 {
-    public long GuildId;
+    public int GuildId;
     public int HeroNum;
     public int LenusLeague;
     public int LenusScore;

@@ -220,7 +220,7 @@ public class PageAchievement : PageTiny
         }
 
 
-        scrollRectTra.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, h);
+        scrollRectTra.AsRect().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, h);
         // The scroll jumps to the top after a zero-second delay, so it happens after the layout
         // has taken the new size.
         PerformAfterSeconds(0f, ()=> { scrollRect.verticalNormalizedPosition = 1f; });

@@ -182,7 +182,7 @@ public class PageArenaSetParty : PageTiny
         // "UI0207" label three times, numbered 1 to 3.
         for (int j = 0; j < 3; j++)
         {
-            this.Info.partyList.SetCurPartyType(PartyType.Arena_1);
+            Info.partyList.SetCurPartyType(PartyType.Arena_1);
             bool flag2 = false;
             Dictionary<int, long> curPartyList = Info.partyList.GetCurPartyList();
             foreach (KeyValuePair<int, long> current in curPartyList)
@@ -477,7 +477,7 @@ public class PageArenaSetParty : PageTiny
     {
         int num = 0;
         int num2 = 0;
-        this.Info.partyList.Clear();
+        Info.partyList.Clear();
         JArenaTeamInfo jArenaTeamInfo = new JArenaTeamInfo();
         for (int i = 0; i < this.listPartySlot.Length; i++)
         {
@@ -496,11 +496,11 @@ public class PageArenaSetParty : PageTiny
             }
             if (slotUID != -1L)
             {
-                this.Info.partyList.Set(i, slotUID);
-                JUnitInfo unitInfo = this.Info.GetUnitInfo(slotUID, false);
+                Info.partyList.Set(i, slotUID);
+                JUnitInfo unitInfo = Info.GetUnitInfo(slotUID, false);
                 if (unitInfo != null)
                 {
-                    num += this.Info.Dict.GetUnitBattleScore(unitInfo);
+                    num += Info.Dict.GetUnitBattleScore(unitInfo);
                 }
                 num2++;
             }
@@ -508,7 +508,7 @@ public class PageArenaSetParty : PageTiny
 
         this.dictPartyInfo[0] = jArenaTeamInfo;
         this.curPartyTeamInfo = jArenaTeamInfo;
-        this.Info.partyList.SaveToPlayerPrefs();
+        Info.partyList.SaveToPlayerPrefs();
         this.textAtk.text = num.ToString();
     }
     private void _clear_inven_list()
@@ -638,10 +638,10 @@ public class PageArenaSetParty : PageTiny
 
     private void SetInvenSlotChecked()
     {
-        this.Info.partyList.SetCurPartyType(PartyType.Arena_1);
+        Info.partyList.SetCurPartyType(PartyType.Arena_1);
         for (int i = 0; i < 3; i++)
         {
-            long unitUID = this.Info.partyList.GetUnitUID(i);
+            long unitUID = Info.partyList.GetUnitUID(i);
             using (List<DynamicSlot>.Enumerator enumerator = this.listInvenSlot.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -662,7 +662,7 @@ public class PageArenaSetParty : PageTiny
         JArenaTeamInfo info = new JArenaTeamInfo();
         for (int i = 0; i < 3; i++)
         {
-            long unitUID = this.Info.partyList.GetUnitUID(i);
+            long unitUID = Info.partyList.GetUnitUID(i);
             if (i == 0)
             {
                 info.m_nUnitUID1 = unitUID;

@@ -140,7 +140,7 @@ public class PageAssistant : PageTiny
         //升星
         var nstarline = statisticsCfg.StarImageLv / 100;
         var nstarOrder = statisticsCfg.StarImageLv % 100;
-        foreach(var item in ConfigMgr.getInstance().getList<StarImage_config>())
+        foreach(StarImage_config item in ConfigMgr.getInstance().getList<StarImage_config>())
         {
             if(item.StarLineType == nstarline && item.OrderInStar == nstarOrder)
             {

@@ -236,8 +236,8 @@ public class PageAttend : PageTiny
     {
         // The button reads "UI0453" once claimed or past 28 days. It is disabled only when today's
         // reward has been taken.
-        this.textBtnAttend.text = ((this.Info.jAccountInfo.m_jAttendinfo.m_bIsReward || this.Info.jAccountInfo.m_jAttendinfo.m_byAttendDay > NUM_OF_DAYS) ? STR.Get("UI0453") : STR.Get("UI0452"));
-        this.btnAttend.enabled = !this.Info.jAccountInfo.m_jAttendinfo.m_bIsReward;
-        this.btnAttend.GetComponent<Image>().material = (this.Info.jAccountInfo.m_jAttendinfo.m_bIsReward || this.Info.jAccountInfo.m_jAttendinfo.m_byAttendDay > NUM_OF_DAYS) ? new Material(Bundle.single.UiGreyShader) : null;
+        this.textBtnAttend.text = ((Info.jAccountInfo.m_jAttendinfo.m_bIsReward || Info.jAccountInfo.m_jAttendinfo.m_byAttendDay > NUM_OF_DAYS) ? STR.Get("UI0453") : STR.Get("UI0452"));
+        this.btnAttend.enabled = !Info.jAccountInfo.m_jAttendinfo.m_bIsReward;
+        this.btnAttend.GetComponent<Image>().material = (Info.jAccountInfo.m_jAttendinfo.m_bIsReward || Info.jAccountInfo.m_jAttendinfo.m_byAttendDay > NUM_OF_DAYS) ? new Material(Bundle.single.UiGreyShader) : null;
     }
 }

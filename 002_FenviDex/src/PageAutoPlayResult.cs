@@ -68,7 +68,7 @@ public class PageAutoPlayResult : PageTiny
 
 		foreach( JMoneyInfo mInfo in rewardOtherMoney )
 		{
-			if ( mInfo.m_byRewardType == (byte)JDict.ERandomBoxRewardType.Gold )
+			if ( mInfo.m_byRewardType == (byte)JDict.ERandomBoxRewardType.eGold )
 			{
 				SetDropMoney( mInfo );
 			}

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ContainerSys;
 using FastBuf;
+using JDict;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -1608,7 +1609,7 @@ public class PageBattleTitle : Page
         tw_upos.algType = TweenUI.Alg.Faster;
         tw_upos.BeginTween();
         yield return new WaitForSeconds(0.6f);
-        Transform trStart = new RectTransform();
+        Transform trStart = null;
         if (index == 0)
         {
             trStart = trTitleStart;

@@ -662,12 +662,12 @@ public class PageBattleTitleNew : PageTiny
 			FastBuf.RewardLenus_config config = null;
 			if(slotIdx == 0)
 			{
-				config = ConfigMgrHelper.GetLenusLeague(Info.lenusMyRankInfo.m_byLeague);
+				config = ConfigMgrHelper.GetLenusLeague(Info.lenusMyRankInfo.m_byLeague, 0);
 				slot.SetUnitLv( (short)Info.accountLv );
 			}
 			else
 			{
-				config = ConfigMgrHelper.GetLenusLeague(Info.lenusMachingInfo.m_byLeague);
+				config = ConfigMgrHelper.GetLenusLeague(Info.lenusMachingInfo.m_byLeague, 0);
 				slot.SetUnitLv( (short)enemy_level );
 			}
 

@@ -62,7 +62,7 @@ public class PageCarnivalReward : PageTiny {
 		msg.SetWidth (750);
 		string strCmd = "recipt_carnival_evt_reward," + sGroupID.ToString () + "," + byEventType.ToString () + "," + byStep.ToString ();
 		msg.SetBtnYes ("UI0004", strCmd);
-		msg.SetBtnNo ("UI0005");
+		msg.SetBtnNo ("UI0005", null);
 	}
 
 	/// <summary>

@@ -42,13 +42,13 @@ public class PageConfirmCharge : PageTiny
             PageWaiting pageW = PageMgr.OperateWattingPage(true);
             pageW.use_time_limit = false;
             pageW.timeout_cmd = "nothing";
-            FenviDex.JNetClient.Obj.ChargeCubicStart_REQ((Int32)chargeInfo.ProductID);
+            FenviDex.JNetClient.Obj.ChargeCubicStart_REQ(chargeInfo.ProductID);
         }
     }
 
     public void OnCharge()
     {
-        GameSDK.Pay((Int32)chargeInfo.ProductID, chargeInfo.RequirePrice.ToString());
+        GameSDK.Pay(chargeInfo.ProductID, chargeInfo.RequirePrice.ToString());
     }
 
     public void SetInfo(FastBuf.ReCharge_config info)
@@ -61,7 +61,7 @@ public class PageConfirmCharge : PageTiny
         ContainerSys.TexContainer.single.SetSprite(info.Icon, imgIcon);
         // The first-buy marker shows only for products not yet in the account's first-buy list and
         // not of ProductType 1; the description follows it.
-        objEventIcon.SetActive((!Info.jAccountInfo.m_listFirstBuy.Contains((Int32)info.ProductID)) && info.ProductType != 1);
+        objEventIcon.SetActive((!Info.jAccountInfo.m_listFirstBuy.Contains(info.ProductID)) && info.ProductType != 1);
 		
 		objFirstDesc.SetActive (objEventIcon.activeSelf);
     }

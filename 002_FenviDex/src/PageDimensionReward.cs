@@ -231,9 +231,9 @@ public class PageDimensionReward : PageTiny
 
     public void RefreshPrice()
     {
-        int nTicket = JClass.Info.GetTicketNum();
+        int nTicket = Info.GetTicketNum();
         textTicket.text = nTicket.ToString();
-        TextCubic.text  = JClass.Info.jAccountInfo.m_nCubic.ToString("n0");
+        TextCubic.text  = Info.jAccountInfo.m_nCubic.ToString("n0");
 
         // The value stays -1 when the first static config entry is not a static_var_config.
         int ticketID = -1;

@@ -232,7 +232,7 @@ public class PageDwarvenMine : PageTiny
 		pageMsgBox.SetBtnEvent("UI0004", delegate
 		{
 			FenviDex.JNetClient.Obj.MineBuyRobNum_C2S();
-		}, "UI0005");
+		}, "UI0005", null);
 	}
 
 	protected override void OnDestroy()
@@ -280,7 +280,7 @@ public class PageDwarvenMine : PageTiny
 	private void _update_candle_charge_sec()
 	{
 		string text = string.Empty;
-		int num = ConfigMgrHelper.GetOldStaticConfig("MineMaxCandle");
+		int num = (int)ConfigMgrHelper.GetOldStaticConfig("MineMaxCandle");
 		if (Info.jAccountInfo.m_sCandleCnt < (short)num)
 		{
 			Info.jAccountInfo.m_sCandleCnt += (short)RemainTime.GetLoop(RemainTime.EType.eLoop_MineCandle);

@@ -109,9 +109,9 @@ public class PageFightTourInfo : PageTiny
     /// <summary>
     /// 开始战斗
     /// </summary>
-    public void StartBattle(Proto.TowerFightStart_S2C result)
+    public void StartBattle(TowerFightStart_S2C result)
     {
-        short challengeFloor = result.ChallengeFloor;
+        short challengeFloor = (short)result.ChallengeFloor;
         TowerDun_config tourInfo = ConfigMgr.getInstance().getByEntry<TowerDun_config>((int)challengeFloor);
         if (tourInfo == null)
         {

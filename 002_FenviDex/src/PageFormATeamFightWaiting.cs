@@ -175,7 +175,7 @@ public class PageFormATeamFightWaiting : PageTiny
 	protected override void Awake()
 	{
 		base.Awake();
-		ShowConmonFrame(isShow: false);
+		ShowConmonFrame(show: false);
 		Smart.BeginSearch(this);
 		Smart.IN("obj_board");
 		m_commonFrameMini = Smart.CHILD<CommonFrameMini>("obj_common_frame_mini");
@@ -469,7 +469,7 @@ public class PageFormATeamFightWaiting : PageTiny
 				TroopFightState memberStateByAccountId = GetMemberStateByAccountId(fightStateList, ownTeamDetailItem.GetMemberInfo().AccountId);
 				if (memberStateByAccountId != null)
 				{
-					ownTeamDetailItem.SetPlayerFightWaitState(isShow: true, (EFormATeamFightWaitState)memberStateByAccountId.state);
+					ownTeamDetailItem.SetPlayerFightWaitState(bShow: true, (EFormATeamFightWaitState)memberStateByAccountId.state);
 				}
 			}
 		}

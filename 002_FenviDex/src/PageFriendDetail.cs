@@ -37,7 +37,7 @@ public class PageFriendDetail : PageTiny
 
         // When a league config exists, its name plus score replaces the plain score set above.
         // Otherwise a fallback text replaces the plain score.
-        var conf = ConfigMgrHelper.GetLenusLeague((byte)info.LenusLeague);
+        var conf = ConfigMgrHelper.GetLenusLeague((byte)info.LenusLeague, 0);
         if (conf != null)
         {
             m_txtArenaScore.text = STR.Get(conf.LeagueName) + " " + info.LenusScore + STR.Get("UI0173");

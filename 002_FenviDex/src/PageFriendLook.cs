@@ -81,7 +81,7 @@ public class PageFriendLook : PageTiny
         msgbox.SetText(STR.Get("UI21694", infoFriend.CharName));
         // Removal request goes out only from the confirm button; the second button just closes the
         // box.
-        msgbox.SetBtnEvent("UI0004", delegate(GameObject go) { JNetClient.Obj.DeleteFriend_C2S(infoFriend.AccountId); }, "UI0005");
+        msgbox.SetBtnEvent("UI0004", delegate(GameObject go) { JNetClient.Obj.DeleteFriend_C2S(infoFriend.AccountId); }, "UI0005", null);
     }
 
     void OnClickBtnClose()

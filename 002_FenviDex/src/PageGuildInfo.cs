@@ -180,7 +180,7 @@ public class PageGuildInfo : Page
 		float currYpos = 0f;
 		for (int i = 0; i < listMember.Count; i++)
 		{
-			GameObject eltGuildPerson = ContainerMonitor.Instantiate<GameObject>((UnityEngine.Object)UIContainer.single.Get("obj_guildpeson_item"));
+			GameObject eltGuildPerson = ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("obj_guildpeson_item"));
 			eltGuildPerson.name = "GuildPersonElt_" + i;
 			RectTransform eltTr = (RectTransform)eltGuildPerson.transform;
 			eltTr.SetParent(m_trScrollRect);
@@ -384,7 +384,7 @@ public class PageGuildInfo : Page
 		int cnt = 0;
 		foreach(ActionData data in actionDataList)
 		{
-			GameObject eltGuildAction = ContainerMonitor.Instantiate<GameObject>((UnityEngine.Object)UIContainer.single.Get("obj_guildaction_item"));
+			GameObject eltGuildAction = ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("obj_guildaction_item"));
 			eltGuildAction.name = "obj_guildaction_item_" + cnt.ToString();
 			RectTransform eltTr = (RectTransform)eltGuildAction.transform;
 			eltTr.SetParent(m_trActionScrollRect);
@@ -639,7 +639,7 @@ public class PageGuildInfo : Page
 			int index = i;
 			JGuildRecommendInfo eltInfo = listRecom[index];
 			
-			GameObject recomElt = ContainerMonitor.Instantiate<GameObject>((UnityEngine.Object)UIContainer.single.Get("GuildRecommendElt"));
+			GameObject recomElt = ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("GuildRecommendElt"));
 			recomElt.name = "GuildRecommendElt_" + cnt;
 			RectTransform eltTr = (RectTransform)recomElt.transform;
 			eltTr.SetParent(m_trRecomScroll);
@@ -728,7 +728,7 @@ public class PageGuildInfo : Page
 			
 			JGuildRecommendInfo eltInfo = listPage[i];
 			
-			GameObject recomElt = ContainerMonitor.Instantiate<GameObject>((UnityEngine.Object)UIContainer.single.Get("GuildRecommendElt"));
+			GameObject recomElt = ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("GuildRecommendElt"));
 			recomElt.name = "GuildRecommendElt_" + cnt;
 			RectTransform eltTr = (RectTransform)recomElt.transform;
 			eltTr.SetParent(m_trSeacrhScrollRect);

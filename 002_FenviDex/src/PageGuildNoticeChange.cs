@@ -90,7 +90,7 @@ public class PageGuildNoticeChange : PageTiny
 		if(m_input.text.Length > 30)
 		{
 			PageMsgBox pageMsgBox = PageMgr.AddMsgBox();
-			pageMsgBox.SetConfirm("MAX LENGTH");
+			pageMsgBox.SetConfirm("MAX LENGTH", null);
 			return;
 		}
 

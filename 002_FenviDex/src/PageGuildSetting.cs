@@ -88,7 +88,7 @@ public class PageGuildSetting : PageTiny
                 pageMsgBox.SetTitle(STR.Get("UI0000")); //공지사항
                 pageMsgBox.SetText(STR.Get("UI1009")); //길드를 해체하시겠습니까? 길드 해체는 마스터만 사용 가능합니다.
                 pageMsgBox.SetBtnYes(STR.Get("UI0004"), "guild_disperse_confirm"); // 예
-                pageMsgBox.SetBtnNo("UI0005"); //아니요
+                pageMsgBox.SetBtnNo("UI0005", null); //아니요
             }
                 break;
 
@@ -102,7 +102,7 @@ public class PageGuildSetting : PageTiny
                     PageMsgBox m_msgbox = PageMgr.AddMsgBox();
                     m_msgbox.SetText("UI0279");
                     m_msgbox.SetBtnYes("UI0004", "close_page");
-                    m_msgbox.SetBtnNo("UI0005");
+                    m_msgbox.SetBtnNo("UI0005", null);
                     // Returns before the base call so the page stays open; the Yes button re-sends
                     // "close_page" to close it.
                     return;

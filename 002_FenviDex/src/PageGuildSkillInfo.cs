@@ -60,7 +60,7 @@ public class PageGuildSkillInfo : PageTiny
                 // The skill id goes into the Yes command after a comma, e.g.
                 // "guild_skill_lv_up,3".
                 msgbox.SetBtnYes(STR.Get("UI0004"), "guild_skill_lv_up," + CurGuildSkilldata.id.ToString()); //예
-                msgbox.SetBtnNo(STR.Get("UI0005")); //아니요
+                msgbox.SetBtnNo(STR.Get("UI0005"), null); //아니요
             }
                 break;
         }

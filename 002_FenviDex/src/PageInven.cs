@@ -142,7 +142,7 @@ public class PageInven : PageTiny
                 }
             case DynamicSlot.ESlotType.UnitInven:
                 {
-                    this.slotInfo.SetUnitID(sID, 0, (long)0);
+                    this.slotInfo.SetUnitID(sID, 0, (byte)0);
                     num1 = Info.Dict.GetSellPrice(JClass.EMoneyType.eUnitPiece, (short)sID);
                     break;
                 }
@@ -371,7 +371,7 @@ public class PageInven : PageTiny
             }
             else
             {
-                component1.SetUnitID(sID, nAmount, (long)0);
+                component1.SetUnitID(sID, nAmount, (byte)0);
             }
             this.listInvenSlot.Add(component1);
             // The first slot of a fresh list fills the detail panel. Fillers are created after all
@@ -530,7 +530,7 @@ public class PageInven : PageTiny
                     }
                 case DynamicSlot.ESlotCategory.Unit:
                     {
-                        listInvenSlot.SetUnitID(sItemID, nCnt, (long)0);
+                        listInvenSlot.SetUnitID(sItemID, nCnt, (byte)0);
                         break;
                     }
             }

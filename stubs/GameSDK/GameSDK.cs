@@ -66,7 +66,7 @@ public class GameSDK
     }
 
     /// <summary>No store here: every payment answers "0,productId" (not paid) to payCb_Hw.</summary>
-    public static void Pay(int productId, string price)
+    public static void Pay(string productId, string price)
     {
         Answer("payCb_Hw", "0," + productId);
     }

@@ -88,6 +88,7 @@ namespace JClass
         eDescribe = 5,//描述
         eTowerCount = 6,//闯塔活动
         eTotalLogin = 7,//累计登陆领取超值大礼包
+        eOpenServerAtSpecifiedTime = 8,
     }
     /// <summary>
     /// The values are implicit, from Default = 0 to EquipStar = 5. Keep new members at the end so

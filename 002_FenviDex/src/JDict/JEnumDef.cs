@@ -42,6 +42,10 @@ namespace JDict
         /// </summary>
         eMax,
 
+        // Stage id ranges: adventure ids run up to 1000 with no offset, elite ids start at 1001.
+        STAGE_MASK_ADV = 0,
+        STAGE_MAX_ID_ADV = 1000,
+        STAGE_FIRST_ID_ELITE = 1001,
     }
 
     public enum EGuildBuffSkillIdx
@@ -124,6 +128,7 @@ namespace JDict
         eShopMall           = 13,
         eBlackShopMall      = 14,
         eMax                = 15,
+        eShop_AdA           = 12,   // the adventure (AdA) rooms' shop, in the gap between eShopFriend and eShopMall
     }
 
     public enum EBuffAddType
@@ -173,7 +178,7 @@ namespace JDict
         eGuildMaster   = 1,
         eGuildUser     = 2,
         viceChairman   = 3,
-
+        confirm_eGuildMaster = 4,
     }
 
     /// <summary>
@@ -362,6 +367,8 @@ namespace JDict
         eEliteDunClearCount,
         eRaidClearCount,
         eTrainingCount,
+        eNewFairy,
+        eUnitPackBuy,
     }
 
     public enum MonType
