@@ -6,13 +6,6 @@ using UnityEngine.EventSystems;
 using FastBuf;
 
 
-public enum MainUiFuncEltMoveDirection
-{
-    ENone,
-    EHor,
-    EVir
-}
-
 /// <summary>
 /// 底部功能菜单元素
 /// </summary>

@@ -197,7 +197,7 @@ public class NpcPanelController : MonoBehaviour
         // Does nothing while the zone selection page is already open.
         if (PageSelectZone.obj == null)
         {
-            CommonFun.AotuRoadOrOpenFun(true, (int)EOpenFun.eDungeon);
+            CommonFun.AotuRoadOrOpenFun(true, (int)JClass.LJFunType.Dup);
             return;
         }
     }
