@@ -244,6 +244,8 @@ public enum EConsumeItemType
     eFoundry,
     eEquipMat,
     eMax,
+    // Used by callers only; their numbers in the item table are not known from the code.
+    eSpirit,
     eTicketCompleteDungeon,
 }
 

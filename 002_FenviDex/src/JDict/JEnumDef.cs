@@ -47,6 +47,10 @@ namespace JDict
         EDUN_TEAM = 200,
         EDUN_TEAM_ADVANCE,
 
+        // Stage id ranges: adventure ids run up to 1000 with no offset, elite ids start at 1001.
+        STAGE_MASK_ADV = 0,
+        STAGE_MAX_ID_ADV = 1000,
+        STAGE_FIRST_ID_ELITE = 1001,
     }
 
     public enum EGuildBuffSkillIdx
@@ -130,6 +134,7 @@ namespace JDict
         eShopMall           = 13,
         eBlackShopMall      = 14,
         eMax                = 15,
+        eShop_AdA           = 12,   // the adventure (AdA) rooms' shop, in the gap between eShopFriend and eShopMall
     }
 
     public enum EBuffAddType
