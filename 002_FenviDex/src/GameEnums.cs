@@ -108,6 +108,7 @@ public enum AlarmIconType
     StarMap,
     UnitPersonalWeaponControlBtnStrenth,
     PersonalWeaponBtnReplace,
+    GuideTxt,
 }
 
 public enum AniCat
@@ -150,6 +151,10 @@ public enum AniCat
     Tagout,
     Idle,
     Max,
+    Atk00,
+    Attack1,
+    Attack_8,
+    Attack_Max,
 }
 
 internal enum AnimalState
@@ -239,6 +244,9 @@ public enum EConsumeItemType
     eFoundry,
     eEquipMat,
     eMax,
+    // Used by callers only; their numbers in the item table are not known from the code.
+    eSpirit,
+    eTicketCompleteDungeon,
 }
 
 public enum ECurtainClickWaitType
@@ -334,6 +342,8 @@ public enum EPotEff
     None = 0,
     DotDmg,
     Heal,
+    Damage,
+    Recover,
 }
 
 public enum EQuestGoalType
@@ -396,6 +406,7 @@ public enum EQuestProgType
     eQuest_GuildTask,
     eQuest_GuildDonate,
     eQuest_NobilityDonate,
+    EQPT_DEATH,
 }
 
 public enum ETalkBoxAction
@@ -445,6 +456,8 @@ public enum ETalkBoxAction
     eNextStep,
     eSelectSubDialog,
     eQuestTalk,
+    eAssist,
+    eDialog,
 }
 
 public enum EnumDamage
@@ -539,6 +552,7 @@ public enum MainUiFunEltState
     eStrength,
     eThrink,
     eEnd,
+    eNon = eNone,
 }
 
 public enum MainUiFunc
@@ -623,6 +637,12 @@ public enum PartyType
     /// Set apart at 199 so test parties stay clear of the sequential range.
     /// </summary>
     TestTeamRaid = 199,
+    LenusBoss = 200,
+    CommonBoss,
+    AdvancedBoss,
+    TeamDoom,
+    eKinght,
+    eTyrant,
 }
 
 public enum RefeshTimeType
@@ -660,6 +680,7 @@ public enum ServerTabType
     MyServer,
     RecommendServer,
     ServerList,
+    Invalid = -1,
 }
 
 public enum SignState
@@ -689,6 +710,8 @@ public enum TeamViewType
     Ex3,
     Ex4,
     Boss,
+    Team1,
+    Team2,
 }
 
 internal enum TrapTarget
@@ -696,6 +719,7 @@ internal enum TrapTarget
     Monster = 0,
     Player,
     Both,
+    Enemy,
 }
 
 internal enum TrapType
