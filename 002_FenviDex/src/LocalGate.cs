@@ -485,7 +485,7 @@ public class LocalGate : JDRGate, IAIDebuger, IStateLoader
         var per = world.Perception as WorldPerception;
 
         // The loaded "DefaultTree" AI tree is parsed, but the resulting node is not used below.
-        var assetRet = (TextAsset)Bundle.single.LoadObject("DefaultTree", "AITrees_package", string.Empty);
+        var assetRet = (TextAsset)Bundle.single.LoadObject("DefaultTree", "AITrees_package", string.Empty, false, false);
         
         var node = JDRModel.XmlParser.DeSerialize<JDRModel.AITree.TreeNode>(assetRet.text);
 

@@ -29,7 +29,7 @@ public partial class World : MonoBehaviour {
             case JDict.EDunType.eDunGuild:
                 PageMgr.obj.ExcuteCommand("back_scene");
                 CommandMgr.sharedMgr().AddSceneLoadCallBack(PageMgr.GateScene, "request_guild");
-                CommandMgr.sharedMgr().AddAckCallBack(JEvtSys.EEventID.eDunEnterGuildFinish_ACK, "open_guild_dun");
+                CommandMgr.sharedMgr().AddAckCallBack((int)JEvtSys.EEventID.eDunEnterGuildFinish_ACK, "open_guild_dun");
                 CommandMgr.sharedMgr().AddPageLoadCallBack("GuildDungeonList", "check_guild_dun," + Info.curSelectedDunID);
                 break;
         }
