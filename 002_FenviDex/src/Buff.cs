@@ -44,7 +44,7 @@ public class Buff
         }
         else
         {
-            info = GameStat.ConfigMgr.getInstance().getByEntry<FastBuf.MagicEffect_config>(id);
+            info = ConfigMgr.getInstance().getByEntry<FastBuf.MagicEffect_config>(id);
         }
 
 	    if( null == info)
@@ -200,7 +200,7 @@ public class Buff
 		{
 			if( signID == sID)
 			{				
-		        FastBuf.MagicSign_config triggerInfo = GameStat.ConfigMgr.getInstance().getByEntry<FastBuf.MagicSign_config>(signID);
+		        FastBuf.MagicSign_config triggerInfo = ConfigMgr.getInstance().getByEntry<FastBuf.MagicSign_config>(signID);
 		        if ( triggerInfo.Type == 1) return triggerInfo.DMG;
                 else if ( triggerInfo.Type == 2)
                 {

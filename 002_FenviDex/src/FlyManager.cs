@@ -179,7 +179,7 @@ public class FlyManager : MonoBehaviour
     {
         // The manager survives only in single-type worlds outside lobby battles while the dungeon
         // page exists. Otherwise it destroys itself, and OnDestroy clears single.
-        bool keep = !World.single.isLbyBattle && World.single.eWorldType == EWorldType.Single;
+        bool keep = !World.single.isLbyBattle && World.single.eWorldType == World.Type.Battle;
         keep &= PagePlayDungeon.obj != null;
 
         if (!keep)

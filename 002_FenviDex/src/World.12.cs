@@ -889,7 +889,7 @@ public partial class World : MonoBehaviour
 	{
 		int tmpId = 0;
 		// 아군이 될 monster id
-		string body = GameStat.ConfigMgr.getInstance().getByEntry<FastBuf.Monster_config>(id).Body;
+		string body = ConfigMgr.getInstance().getByEntry<FastBuf.Monster_config>(id).Body;
 		ArrayList list2 =ConfigMgr.getInstance().getList<FastBuf.Unit_config>();
 		FastBuf.Unit_config monConfig = null;
 		// unit_config list, monster body의 캐릭터가 있다면 아군이 되는 monster와 해당 unit의 Body를 체크

@@ -366,7 +366,7 @@ public partial class World : MonoBehaviour
                     {
                         unitTo.ChangeHP(
                             type == (int)(JClass.LJAttrTypeEnum.ChangeHpByRatio) ?
-                            Blight.Etc.BattleBuffUtil.RealBuffVal(fv) * unitTo.hpMax : fv, true);
+                            BattleBuffUtil.RealBuffVal(fv) * unitTo.hpMax : fv, true);
                     }
                 }
                 else
