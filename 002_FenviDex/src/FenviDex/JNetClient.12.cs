@@ -230,9 +230,9 @@ namespace FenviDex
             Evt.ChallengeFloor = tourId;
             // Only team members whose unit info is found locally are sent; their ids are cut to
             // short.
-            foreach (long unitInfo in JClass.Info.jAccountInfo.FightTeams)
+            foreach (long unitInfo in Info.jAccountInfo.FightTeams)
             {
-                JUnitInfo jSelInfo = JClass.Info.GetUnitInfo(unitInfo, false);
+                JUnitInfo jSelInfo = Info.GetUnitInfo(unitInfo, false);
                 if (jSelInfo != null)
                 {
                     Evt.Units.Add((short)jSelInfo.m_sUnitID);
@@ -736,8 +736,9 @@ namespace FenviDex
 
 
         /// <summary>
-        /// Stops the send loop, waits up to 5 s for the thread to end, then aborts it. The queues
-        /// are replaced first, so pending requests are dropped.
+        /// Stops the send loop, waits up to 5 s for the thread to end, then closes the socket so a
+        /// blocked send or receive gives up. The queues are replaced first, so pending requests are
+        /// dropped.
         /// </summary>
         public void Shutdown()
         {
@@ -748,7 +749,7 @@ namespace FenviDex
             m_bLoopRun = false;
             if( m_thLoop.Join(5000) == false )
             {
-                m_thLoop.Abort();
+                SocketClose();
                 m_thLoop.Join(1000);
             }
 
@@ -1093,7 +1094,7 @@ namespace FenviDex
             // Random.Range with int bounds excludes the upper one, so the last server in the list
             // is never picked; with one server it is index 0.
             int idx = UnityEngine.Random.Range( 0, ( Info.listServers.Count - 1 ) );
-            Info.ServerInfo pInfo = JClass.Info.GetServerInfoByID(Info.listServers[idx]);
+            Info.ServerInfo pInfo = Info.GetServerInfoByID(Info.listServers[idx]);
 
             IPAddress hostAdd = IPAddress.Parse(pInfo.IP);
             m_ipEndPoint = new IPEndPoint(hostAdd, (int)pInfo.Port);
