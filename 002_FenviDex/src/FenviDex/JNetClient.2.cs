@@ -528,7 +528,7 @@ namespace FenviDex
 				// The server buff ID is mapped into the range 1..count of the FieldEffect config
 				// list. For example, with 5 entries, -7 gives 7 % 5 + 1 = 3.
 				PageRaid.fieldBuffID = (short)(Mathf.Abs(field_buffID) % count + 1);
-				PageRaid.remainPlayCnt = (int)remainCnt;
+				PageRaid.remainPlayCnt = remainCnt;
 				PageRaid.remainOpenSec = remainOpenSec;
 				PageRaid.todayRaidIDs.Clear();
 				PageRaid.todayRaidIDs.AddRange(today_raid_ids);

@@ -114,7 +114,8 @@ namespace FenviDex
 					-nChangeScore,
 					bWin ? 0 : Mathf.Min(Info.lenusMachingInfo.m_byStreakWin, 5),
 					Info.lenusMachingInfo.m_strNick,
-					Info.lenusMachingInfo.m_sAccountLv
+					Info.lenusMachingInfo.m_sAccountLv,
+					null
 				);
 
 				//필드클리어
