@@ -11,6 +11,7 @@ using UtilSys;
 using JEvtSys;
 using JClass;
 using XNet.Libs.Net;
+using ClientStage;
 
 namespace FenviDex
 {

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Xml.Serialization;
 using UnityEngine;
 using UtilSys;
+using ClientStage;
 
 namespace FenviDex
 {
