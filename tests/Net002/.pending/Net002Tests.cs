@@ -11,7 +11,7 @@ using Xunit;
 // JNetClient's game-server path on 127.0.0.1: a request queued by its own request method is sealed
 // by Send (compressed over 100 bytes, AES with the placeholder key in JUtil) and a reply sealed the
 // same way is read back by Receive into the queue Dispatch drains. JNetClient is one instance with
-// one send thread, so these tests run in one class, one after the other.
+// one send thread; each test takes a fresh one (Obj) and shuts it down (its loop thread ends).
 public class Net002Tests
 {
     static byte[] ReadFrame(NetworkStream s)
@@ -53,10 +53,9 @@ public class Net002Tests
     {
         TcpListener server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
+        JNetClient client = JNetClient.Obj;
         try
         {
-            JNetClient client = JNetClient.Obj;
-            client.SetCanSendMsg(true);
             client.SetServerIPPort("127.0.0.1", (ushort)((IPEndPoint)server.LocalEndpoint).Port);
             string orderId = new string('7', 150);
             client.RequestChargeCubicFinish_REQ(orderId);
@@ -107,6 +106,7 @@ public class Net002Tests
         }
         finally
         {
+            client.Shutdown();
             server.Stop();
         }
     }
@@ -120,20 +120,25 @@ public class Net002Tests
         closed.Stop();
 
         JNetClient client = JNetClient.Obj;
-        client.SetCanSendMsg(true);
-        client.SetServerIPPort("127.0.0.1", (ushort)port);
-        client.ShopList_REQ(1);
-
-        bool failed = false;
-        for (int i = 0; i < 400 && !failed; i++)
+        try
         {
-            Thread.Sleep(50);
-            failed = client.CheckSendFailed(EEventID.eShopList_REQ);
+            client.SetServerIPPort("127.0.0.1", (ushort)port);
+            client.ShopList_REQ(1);
+
+            bool failed = false;
+            for (int i = 0; i < 400 && !failed; i++)
+            {
+                Thread.Sleep(50);
+                failed = client.CheckSendFailed(EEventID.eShopList_REQ);
+            }
+            Assert.True(failed);
+            Assert.False(client.IsCanSendMsg());
+            Assert.False(client.CheckSendFailed(EEventID.eShopList_REQ));
         }
-        Assert.True(failed);
-        Assert.False(client.IsCanSendMsg());
-        Assert.False(client.CheckSendFailed(EEventID.eShopList_REQ));
-        client.ReSetNetState();
+        finally
+        {
+            client.Shutdown();
+        }
     }
 
     [Fact]
@@ -158,10 +163,9 @@ public class Net002Tests
         });
         closer.IsBackground = true;
         closer.Start();
+        JNetClient client = JNetClient.Obj;
         try
         {
-            JNetClient client = JNetClient.Obj;
-            client.SetCanSendMsg(true);
             client.SetServerIPPort("127.0.0.1", (ushort)((IPEndPoint)server.LocalEndpoint).Port);
             client.ShopList_REQ(2);
 
@@ -174,10 +178,10 @@ public class Net002Tests
             Assert.True(failed);
             Assert.False(client.IsCanSendMsg());
             Assert.Empty(TakeReplies(client));
-            client.ReSetNetState();
         }
         finally
         {
+            client.Shutdown();
             server.Stop();
         }
     }
