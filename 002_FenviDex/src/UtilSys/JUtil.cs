@@ -77,7 +77,7 @@ namespace UtilSys
             MemoryStream msDecrypto = new MemoryStream(arEncryptedData);
             CryptoStream csDecrypto = new CryptoStream(msDecrypto, ctTransform, CryptoStreamMode.Read);
             arOriData = new byte[arEncryptedData.Length];
-            int nSize = csDecrypto.Read(arOriData, 0, arOriData.Length);
+            int nSize = csDecrypto.ReadAtLeast(arOriData, arOriData.Length, false);
             Array.Resize(ref arOriData, nSize);
             msDecrypto.Close();
             csDecrypto.Close();
