@@ -152,9 +152,13 @@ public enum AniCat
     Idle,
     Max,
     Atk00,
+    /// <summary>
+    /// The battle view's clip slots: normal attack i plays Attack1 + i (seven of them), skill i
+    /// plays Attack_8 + i; Attack1 to Attack_Max are all attacks.
+    /// </summary>
     Attack1,
-    Attack_8,
-    Attack_Max,
+    Attack_8 = Attack1 + 7,
+    Attack_Max = Attack_8 + 15,
 }
 
 internal enum AnimalState

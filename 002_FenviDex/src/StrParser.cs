@@ -78,6 +78,13 @@ public static class StrParser
         return new List<string>(Split(str, separator));
     }
 
+    /// <summary>"x,y,z" (talk box and assist unit positions); a missing or bad part is 0.</summary>
+    public static UnityEngine.Vector3 ParseVec3(string str)
+    {
+        List<float> v = ParseFloatList(str, 0f, ',');
+        return new UnityEngine.Vector3(v.Count > 0 ? v[0] : 0f, v.Count > 1 ? v[1] : 0f, v.Count > 2 ? v[2] : 0f);
+    }
+
     public static List<string> ParseStringList(string str, string separator)
     {
         if (string.IsNullOrEmpty(str))

@@ -88,7 +88,19 @@ namespace Proto
 		/// <summary>
 		/// 发送的玩家的UserKey和服务器不同
 		/// </summary>
-		UserKeyError = 5
+		UserKeyError = 5,
+		/// <summary>
+		/// The account is on the room's black list.
+		/// </summary>
+		ERR_InBlackList,
+		// The gates' names for the codes above.
+		Success = OK,
+		ERR_None = Error,
+		ERR_RoomLogin_Success = OK,
+		ERR_RoomLogin_Failed = LoginFailure,
+		ERR_RoomLogin_NotRegist = JoinSimulater,
+		ERR_Not_InRoomSimulater = NoFoundSimluaterIndex,
+		ERR_RoomLogin_LoginKeyInvalid = UserKeyError
 	}
 	/// <summary>
 	/// 游戏版本

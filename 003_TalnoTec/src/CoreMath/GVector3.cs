@@ -197,6 +197,14 @@ namespace CoreMath
 			return new Proto.PVector2() { x = v.x, y = v.z };
 		}
 
+		/// <summary>
+		/// The whole vector, for the room messages.
+		/// </summary>
+		public static implicit operator Proto.PVector3(GVector3 v)
+		{
+			return new Proto.PVector3() { x = v.x, y = v.y, z = v.z };
+		}
+
 		public override string ToString()
 		{
 			return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);

@@ -93,7 +93,8 @@ namespace JDRModel
             Debug,
             Log,
             Warning,
-            Error
+            Error,
+            Infomation = Log
         }
 
         public LogType Type { get; set; }

@@ -25,5 +25,9 @@ namespace TalnoTec.IXRANOWorld.CommonData
         /// LJUnitData adds 50 to these values, so ParryReduceDmg reads attribute 75 and ratio 1075.
         /// </summary>
         ParryReduceDmg = 25,
+        /// <summary>
+        /// Healing received lowered. Test units leave it out of their attributes.
+        /// </summary>
+        HealDec,
     }
 }

@@ -11,6 +11,10 @@ namespace TalnoTec.IXRANOWorld.CommonData
     {
         None = 0,
         /// <summary>
+        /// No ailment: the unit view's name for None.
+        /// </summary>
+        AS_Normal = None,
+        /// <summary>
         /// 恐惧
         /// </summary>
         Fear = 1,

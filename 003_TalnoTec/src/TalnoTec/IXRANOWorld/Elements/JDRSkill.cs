@@ -317,7 +317,9 @@ namespace TalnoTec.IXRANOWorld.Elements
 
         public enum JDRSkillType
         {
-            Normal, Roll, Def, TagIn, TagOut
+            Normal, Roll, Def, TagIn, TagOut,
+            // The unit and skill views name the same kinds in their own words.
+            Soldier = Normal, Avoid = Roll, Dodge = Roll, Defence = Def, Defend = Def, Tagin = TagIn, Transform = TagOut
         }
     }
 

@@ -47,55 +47,70 @@ namespace TalnoTec.IXRANOWorld.Elements
 
         /// <summary>
         /// SkillA..SkillC and Skill1..Skill5 are each consecutive: the control and the skill
-        /// manager count from the first of them.
+        /// manager count from the first of them, and the unit view counts the skill slots from 3
+        /// (values 0 to 2 are no skill). The screen buttons, the keys and the view name the same
+        /// operations in their own words; those names are the same values.
         /// </summary>
         public enum PlayerOperation
         {
             None = 0,
             Atk,
+            Roll,
             SkillA,
             SkillB,
             SkillC,
-            Roll,
             Def,
             TagToA,
             TagToB,
             Jump,
-            Evade,
             Skill1,
             Skill2,
             Skill3,
             Skill4,
             Skill5,
-            Operaion0,
-            Operaion1,
-            Operaion2,
-            Operaion3,
-            _attack,
-            e_Normal_attack,
-            e_AVOID,
-            e_Skill_X,
-            e_Skill_C,
-            e_Skill_V,
-            e_World_Operate,
             switch_auto,
+            _tagout,
+            _None = None,
+            _attack = Atk,
+            _defence = Def,
+            Evade = Roll,
+            Operaion0 = Atk,
+            Operaion1 = SkillA,
+            Operaion2 = SkillB,
+            Operaion3 = SkillC,
+            e_Normal_attack = Atk,
+            e_AVOID = Roll,
+            e_Skill_X = SkillA,
+            e_Skill_C = SkillB,
+            e_Skill_V = SkillC,
+            e_World_Operate = Jump,
         }
 
+        /// <summary>
+        /// The unit view keeps one handler per value, 0 to 10. The battle code and the view name
+        /// the same states in their own words; those names are the same values.
+        /// </summary>
         public enum State : byte
         {
             Normal = 0,
             Attack,
             Pain,
-            Roll,
-            Def,
+            StageIn,
+            Tagout,
+            Blitz,
+            Defence,
             Blocking,
+            Avoid,
+            Dead,
             TempBlocking,
-            TagIn,
-            TagOut,
-            Die,
-            DIED,
-            Locomotion,
-            Warming,
+            Locomotion = Normal,
+            TagIn = StageIn,
+            TagOut = Tagout,
+            Warming = Blitz,
+            Def = Defence,
+            Roll = Avoid,
+            Die = Dead,
+            DIED = Dead,
         }
 
         public enum eSetTar : byte

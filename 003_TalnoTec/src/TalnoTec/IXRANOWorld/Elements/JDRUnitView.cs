@@ -56,6 +56,6 @@ namespace TalnoTec.IXRANOWorld.Elements
 		/// </summary>
 		bool SetMoveDirOwner(PVector2 dir, PVector2 position);
 		void StopMoveOwner(PVector2 forward, PVector2 postion);
-		void SetInitData(UnitBaseData initData, List<int> listSkillID, Dictionary<int, float> dictCoolStart);
+		void SetInitData(UnitBaseData initData, List<int> listSkillID = null, Dictionary<int, float> dictCoolStart = null);
 	}
 }
