@@ -346,8 +346,8 @@ public enum EPotEff
     None = 0,
     DotDmg,
     Heal,
-    Damage,
-    Recover,
+    Damage = DotDmg,
+    Recover = Heal,
 }
 
 public enum EQuestGoalType
@@ -723,7 +723,7 @@ internal enum TrapTarget
     Monster = 0,
     Player,
     Both,
-    Enemy,
+    Enemy = Monster,
 }
 
 internal enum TrapType

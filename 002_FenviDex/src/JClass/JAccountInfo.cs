@@ -316,7 +316,7 @@ namespace JClass
         /// Looks up a stack by config ID, not by UID, and returns the first match. If nothing
         /// matches, or the type is not handled here, the result is 0.
         /// </summary>
-        public int GetAmount(EMoneyType type, int id)
+        public int GetAmount(EMoneyType type, int id = 0)
         {
             switch (type)
             {

@@ -33,6 +33,14 @@ namespace UnityEngine
             }
         }
 
+        // true for this transform itself and for any transform below it
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform t = this; t != null; t = t.m_Parent)
+                if (t == p) return true;
+            return false;
+        }
+
         public int childCount => m_Children.Count;
 
         public Transform GetChild(int index) => m_Children[index];

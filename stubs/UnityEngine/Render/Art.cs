@@ -164,7 +164,7 @@ namespace UnityEngine
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
 
-        void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST.offset"] = value;
+        public void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST.offset"] = value;
         Vector2 GetTextureOffset(string name) => m_Props.TryGetValue(name + "_ST.offset", out object v) ? (Vector2)v : Vector2.zero;
         public void SetTextureScale(string name, Vector2 value) => m_Props[name + "_ST.scale"] = value;
         Vector2 GetTextureScale(string name) => m_Props.TryGetValue(name + "_ST.scale", out object v) ? (Vector2)v : Vector2.one;
