@@ -10,7 +10,7 @@ using UtilSys;
 /// account experience and gold gained, the experience each fighting unit gained and the dropped
 /// rewards. It is filled before the account values are updated, so gains are worked out against
 /// the values the account still holds. The confirm button leaves the battle the way the dungeon
-/// type asks (World.Restart).
+/// type asks.
 /// </summary>
 public class PageBattleResultNew : PageTiny
 {
@@ -137,9 +137,22 @@ public class PageBattleResultNew : PageTiny
     void OnClickOk()
     {
         PageMgr.RemoveTop(this);
-        if (World.single != null)
+        if (World.single == null)
         {
-            World.single.Restart();
+            return;
+        }
+        switch (World.single.curDunType)
+        {
+            // These dungeons leave through World.Restart, which reopens the page they came from.
+            case JDict.EDunType.eDunNomal:
+            case JDict.EDunType.eDunElite:
+            case JDict.EDunType.eDunLabyrinth:
+                World.single.Restart();
+                break;
+            // The others (the experience boss, the new labyrinth) go back to the previous scene.
+            default:
+                PageMgr.obj.ExcuteCommand("back_scene");
+                break;
         }
     }
 
