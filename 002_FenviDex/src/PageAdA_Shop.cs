@@ -10,7 +10,7 @@ using UtilSys;
 /// account's adventure points and the price of a paid refresh. The rows open the buy popup
 /// themselves; the refresh button asks first and the Yes of that box comes back in FinishRefresh.
 /// </summary>
-public class PageAdA_Shop : PageTiny
+public class PageAdA_Shop : Page
 {
     public static PageAdA_Shop obj = null;
 

@@ -11,7 +11,7 @@ using UtilSys;
 /// (Info.listGuildDunTopInfo), the account's own damage and rank, and a second tab with the rank
 /// rewards of DamageBonus_config.
 /// </summary>
-public class PageGuildDungeonDamageRank : PageTiny
+public class PageGuildDungeonDamageRank : Page
 {
     public static PageGuildDungeonDamageRank obj = null;
 

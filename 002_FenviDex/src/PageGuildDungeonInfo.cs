@@ -8,7 +8,7 @@ using FenviDex;
 /// boss, the boss's HP left and the number of fights already made on it. Enter asks the server to
 /// enter; its reply opens the party setup.
 /// </summary>
-public class PageGuildDungeonInfo : PageTiny
+public class PageGuildDungeonInfo : Page
 {
     public static PageGuildDungeonInfo obj = null;
 
