@@ -26,6 +26,8 @@ public class PageBattleResultNew : PageTiny
     GameObject m_objLose;
     GameObject[] m_objStars = new GameObject[MAX_STAR];
     Text m_txtExp;
+    Text m_txtLevel;
+    Image m_imgExpBar;
     Text m_txtGold;
     RectTransform m_rtReward;
     GameObject m_objRewardEmpty;
@@ -34,13 +36,13 @@ public class PageBattleResultNew : PageTiny
     Button m_btnOk;
 
     /// <summary>
-    /// bDungeon is true for the dungeon and experience-boss replies: nAddValue is the bonus cubic
-    /// of a sweep item (shown as a reward when above 0), nNewGold is the account's new gold total and
-    /// the experience is the server's added experience. It is false for the labyrinth reply, which
-    /// passes the experience to show in nAddValue and the gold gained in nNewGold.
+    /// nGetExp is the account experience gained, shown as it is (the labyrinth reply works it out
+    /// from the server's values). bGoldIsTotal tells that nGold is the account's new gold total, so
+    /// the gain shown is its difference from the gold the account still holds (1500 - 1200 shows
+    /// 300); otherwise nGold is shown as it is. expInfo gives the level bar after the fight.
     /// dicUnitExp holds each unit's new total experience by unit UID.
     /// </summary>
-    public void InitData(bool isWin, byte byStar, JAccountExpGogiInfo expInfo, int nAddValue, int nNewGold, JDropInfo jDrop, Dictionary<long, int> dicUnitExp, bool bDungeon)
+    public void InitData(bool isWin, byte byStar, JAccountExpGogiInfo expInfo, int nGetExp, int nGold, JDropInfo jDrop, Dictionary<long, int> dicUnitExp, bool bGoldIsTotal)
     {
         m_objWin.SetActive(isWin);
         m_objLose.SetActive(!isWin);
@@ -50,11 +52,16 @@ public class PageBattleResultNew : PageTiny
             m_objStars[i].SetActive(isWin && i < byStar);
         }
 
-        int nExp = bDungeon ? expInfo.AccountAddExp : nAddValue;
-        int nGold = bDungeon ? nNewGold - Info.jAccountInfo.m_nGold : nNewGold;
-        m_txtExp.text = Mathf.Max(0, nExp).ToString();
+        m_txtExp.text = Mathf.Max(0, nGetExp).ToString();
+        int nCurExp;
+        int nCurMaxExp;
+        float rate = Info.GetAccountExpRatio(expInfo.m_nAccountExp, out nCurExp, out nCurMaxExp);
+        m_txtLevel.text = ConfigMgrHelper.GetAccountLv(expInfo.m_nAccountExp).ToString();
+        m_imgExpBar.fillAmount = Mathf.Clamp(rate, 0f, 1f);
+
+        int nGainGold = bGoldIsTotal ? nGold - Info.jAccountInfo.m_nGold : nGold;
         // Gold is only credited on a win, so a loss shows no gain.
-        m_txtGold.text = (isWin ? Mathf.Max(0, nGold) : 0).ToString();
+        m_txtGold.text = (isWin ? Mathf.Max(0, nGainGold) : 0).ToString();
 
         SetUnitExp(isWin ? dicUnitExp : null);
 
@@ -62,13 +69,6 @@ public class PageBattleResultNew : PageTiny
         if (isWin && jDrop != null)
         {
             rewards = CommonFun.GetJRewardListByDropInfoOrJMoneyInfos(jDrop);
-        }
-        if (bDungeon && nAddValue > 0)
-        {
-            JRewardInfo cubic = new JRewardInfo();
-            cubic.m_eMoneyType = EMoneyType.eCubic;
-            cubic.m_nRewardValue = nAddValue;
-            rewards.Add(cubic);
         }
         m_objRewardEmpty.SetActive(rewards.Count == 0);
         FillRewardSlots(m_rtReward, rewards);
@@ -170,6 +170,8 @@ public class PageBattleResultNew : PageTiny
             m_objStars[i] = Smart.CHILD("Stars/Star" + (i + 1).ToString()).gameObject;
         }
         m_txtExp = Smart.CHILD<Text>("Exp/Value");
+        m_txtLevel = Smart.CHILD<Text>("Exp/Level");
+        m_imgExpBar = Smart.CHILD<Image>("Exp/Bar");
         m_txtGold = Smart.CHILD<Text>("Gold/Value");
         m_rtReward = Smart.CHILD<RectTransform>("Reward/List");
         m_objRewardEmpty = Smart.CHILD("Reward/Empty").gameObject;
