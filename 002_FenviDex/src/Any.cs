@@ -87,7 +87,7 @@ public class Any
     /// </summary>
     /// <param name="name">新创建对象的名字</param>
     /// <param name="parent">父节点</param>
-    public static GameObject NewGameObject(string name, Transform parent)
+    public static GameObject NewGameObject(string name, Transform parent = null)
     {
         GameObject newobj = new GameObject(name);
         // With a null parent the object stays at the scene root.

@@ -652,7 +652,7 @@ public class JDRPagePlay : PageMgr
       PageMsgBox pageMsgBox = PageMgr.AddMsgBox();
       pageMsgBox.SetTitle(STR.Get("UI0000"));
       pageMsgBox.SetConfirm(STR.Get("UI0002"), "QuitBattleNew");
-      pageMsgBox.SetBtnX((VoidDelegate) null);
+      pageMsgBox.SetBtnX((string) null);
     }
     else
       PageMgr.AddSystemMessage("UI25487", string.Empty);

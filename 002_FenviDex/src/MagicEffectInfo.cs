@@ -38,7 +38,7 @@ public class MagicEffectInfo
         return ratio;
     }
 
-    public float GetLvValue(byte lv, byte grade)
+    public float GetLvValue(byte lv, byte grade = 1)
     {
         float fValue = m_fValue + (lv - 1) * m_fGrowth;
 

@@ -102,7 +102,7 @@ public partial class World : MonoBehaviour
 				this.abStateRatio_enemy = dungeon_config.abStateRatio;
 				if (curDunType == EDunType.eDunLabyrinth)
 				{
-					ClientLabyrinthData cur_labyrinth_data = ConfigMgrHelper.GetClientLabyrinthData(ConfigMgrHelper.nCurSelLabytype);
+					LabyrinthData cur_labyrinth_data = ConfigMgrHelper.GetClientLabyrinthData(ConfigMgrHelper.nCurSelLabytype);
 					int dif_id = ConfigMgrHelper.GetLabyrinthConfig(ConfigMgrHelper.nCurSelLabytype, cur_labyrinth_data.CurSelFightDiff).LbyID;
 					infoLabyrinth = ConfigMgrHelper.GetLabyrinthInfo((short)dif_id);
 				}
@@ -112,7 +112,7 @@ public partial class World : MonoBehaviour
 		case Type.LabyrinthField:
 		{
 			{
-				ClientLabyrinthData cur_labyrinth_data = ConfigMgrHelper.GetClientLabyrinthData(ConfigMgrHelper.nCurSelLabytype);
+				LabyrinthData cur_labyrinth_data = ConfigMgrHelper.GetClientLabyrinthData(ConfigMgrHelper.nCurSelLabytype);
 				int dif_id = ConfigMgrHelper.GetLabyrinthConfig(ConfigMgrHelper.nCurSelLabytype, cur_labyrinth_data.CurSelFightDiff).LbyID;
 				infoLabyrinth = ConfigMgrHelper.GetLabyrinthInfo((short)dif_id);
 			}

@@ -720,7 +720,7 @@ public partial class World : MonoBehaviour
         UnitBattle attacker, UnitBattle unit, 
         FastBuf.UnitSkill_config dictskill, 
         byte skill_lv, byte grade,
-        bool buff_net_sync)
+        bool buff_net_sync = true)
     {
         if (null == unit
             || null == unit._world)

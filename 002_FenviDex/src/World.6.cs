@@ -204,7 +204,7 @@ public partial class World : MonoBehaviour
       Vector3 pos = battleAtk.transform.localPosition;
       pos.y += battleAtk.height * 0.5f;
       // Damage and heal are added before rounding up, so 3.2 damage with 0 heal shows as 4.
-      PagePlay.obj.AddDamage(pos, Mathf.CeilToInt(hrt_dmg + hrt_heal), battleAtk.friendly);
+      PagePlay.obj.AddDamage(pos, Mathf.CeilToInt(hrt_dmg + hrt_heal), battleAtk.friendly, false, false, false, false);
     }
 
     if (listPainer.Count <= 0)

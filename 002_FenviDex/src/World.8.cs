@@ -731,7 +731,7 @@ public partial class World : MonoBehaviour
                 {
                     var pos = m.transform.localPosition;
                     pos.y += m.height * 0.5f;
-                    PagePlay.obj.AddDamage(pos, (int)recoversHp, true);
+                    PagePlay.obj.AddDamage(pos, (int)recoversHp, true, false, false, false, false);
                 }
             }
 
