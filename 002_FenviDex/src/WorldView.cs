@@ -1068,7 +1068,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
 
         if (null != idres)
         {
-            idres.SetInitData(data.initData, null, null);
+            idres.SetInitData(data.initData);
             idres.ShowMesh(true);
         }
     }
