@@ -151,6 +151,10 @@ public enum AniCat
     Tagout,
     Idle,
     Max,
+    Atk00,
+    Attack1,
+    Attack_8,
+    Attack_Max,
 }
 
 internal enum AnimalState
@@ -338,6 +342,8 @@ public enum EPotEff
     None = 0,
     DotDmg,
     Heal,
+    Damage,
+    Recover,
 }
 
 public enum EQuestGoalType
@@ -400,6 +406,7 @@ public enum EQuestProgType
     eQuest_GuildTask,
     eQuest_GuildDonate,
     eQuest_NobilityDonate,
+    EQPT_DEATH,
 }
 
 public enum ETalkBoxAction
@@ -449,6 +456,8 @@ public enum ETalkBoxAction
     eNextStep,
     eSelectSubDialog,
     eQuestTalk,
+    eAssist,
+    eDialog,
 }
 
 public enum EnumDamage
@@ -543,6 +552,7 @@ public enum MainUiFunEltState
     eStrength,
     eThrink,
     eEnd,
+    eNon = eNone,
 }
 
 public enum MainUiFunc
@@ -627,6 +637,12 @@ public enum PartyType
     /// Set apart at 199 so test parties stay clear of the sequential range.
     /// </summary>
     TestTeamRaid = 199,
+    LenusBoss = 200,
+    CommonBoss,
+    AdvancedBoss,
+    TeamDoom,
+    eKinght,
+    eTyrant,
 }
 
 public enum RefeshTimeType
@@ -664,6 +680,7 @@ public enum ServerTabType
     MyServer,
     RecommendServer,
     ServerList,
+    Invalid = -1,
 }
 
 public enum SignState
@@ -693,6 +710,8 @@ public enum TeamViewType
     Ex3,
     Ex4,
     Boss,
+    Team1,
+    Team2,
 }
 
 internal enum TrapTarget
@@ -700,6 +719,7 @@ internal enum TrapTarget
     Monster = 0,
     Player,
     Both,
+    Enemy,
 }
 
 internal enum TrapType

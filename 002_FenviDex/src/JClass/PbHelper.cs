@@ -28,6 +28,7 @@ namespace JClass
         /// 房间主人主动离开
         /// </summary>
         RoomMasterLeave     = 3,
+        VICTORY = Success,
 
     }
     /// <summary>
@@ -232,6 +233,20 @@ namespace JClass
         AttackPhysicRatio = 1059,
         AttackMagicRatio = 1060,
         ImmuneCriticalRatio = 1061,
+        None = 0,
+        Attack = AtkAll,
+        PhysicAttack = AtkPhysic,
+        MagicAttack = AtkMagic,
+        PhysicDefence = DefencePhysic,
+        MagicDefence = DefenceMagic,
+        ImmuneAbnormal = 200,
+        ImmunePerfectBlock,
+        ImmunePerfectStun,
+        Invisible,
+        Polymorph,
+        Sleep,
+        Stun,
+        TimeStop,
     }
     
 
@@ -394,5 +409,7 @@ namespace JClass
         RechargeActivity = 47,
 
         eMax = 47,
+        Max = eMax,
+        NO_CONTROL = 48,
     }
 }

@@ -41,6 +41,11 @@ namespace JDict
         /// it moves eMax.
         /// </summary>
         eMax,
+        None = eNone,
+        ENormal = eDunNomal,
+        EElite = eDunElite,
+        EDUN_TEAM = 200,
+        EDUN_TEAM_ADVANCE,
 
         // Stage id ranges: adventure ids run up to 1000 with no offset, elite ids start at 1001.
         STAGE_MASK_ADV = 0,
@@ -75,7 +80,8 @@ namespace JDict
         eExp = 9,
         eGold = 10,//代币
 
-        eMax
+        eMax,
+        Gold = eGold,
     }
 
     /// <summary>
@@ -178,7 +184,8 @@ namespace JDict
         eGuildMaster   = 1,
         eGuildUser     = 2,
         viceChairman   = 3,
-        confirm_eGuildMaster = 4,
+        confirm_eGuildMaster,
+
     }
 
     /// <summary>
@@ -295,6 +302,7 @@ namespace JDict
         eCommander    = 3,
 
         eMax,
+        eWatcher,
     }
 
     public enum EGWarResult
@@ -394,7 +402,8 @@ namespace JDict
         Passive = 3,    //被动技能
         Tag = 4,        //选中时的攻击朝向技能
         Trigger_ToSelf = 5, //给自己添加的触发技能
-        Trigger_ToEnemy = 6 //给对方添加的触发技能
+        Trigger_ToEnemy = 6, //给对方添加的触发技能
+        Normal = 0,
     }
 
 
