@@ -11,6 +11,8 @@ using UnityEngine.UI;
 [RequireComponent(typeof(ScrollRect))]
 public class JDRFishEyeScrollControl : MonoBehaviour
 {
+    /// <summary>The list runs along x when set (the equipment page's hero list), else along y.</summary>
+    public bool horizontal = true;
     public float spacing = 0f;
     public float minScale = 0.8f;
     public float maxScale = 1f;
@@ -52,7 +54,6 @@ public class JDRFishEyeScrollControl : MonoBehaviour
     {
         if (scroll == null) scroll = GetComponent<ScrollRect>();
         RectTransform content = scroll.content;
-        bool horizontal = scroll.horizontal;
         float pos = 0f;
         foreach (RectTransform rt in elts)
         {
@@ -67,7 +68,11 @@ public class JDRFishEyeScrollControl : MonoBehaviour
         if (horizontal) sd.x = pos; else sd.y = pos;
         content.sizeDelta = sd;
         if (recreation) content.anchoredPosition = Vector2.zero;
-        if (resetPos) scroll.normalizedPosition = horizontal ? new Vector2(0f, scroll.normalizedPosition.y) : new Vector2(scroll.normalizedPosition.x, 1f);
+        if (resetPos)
+        {
+            if (horizontal) scroll.horizontalNormalizedPosition = 0f;
+            else scroll.verticalNormalizedPosition = 1f;
+        }
         _scaleElts();
     }
 
@@ -79,16 +84,16 @@ public class JDRFishEyeScrollControl : MonoBehaviour
     private void _scaleElts()
     {
         if (scroll == null) return;
-        RectTransform view = scroll.viewport != null ? scroll.viewport : (RectTransform)scroll.transform;
+        RectTransform view = (RectTransform)scroll.transform;
         Vector3 centre = view.TransformPoint(view.rect.center);
-        float half = (scroll.horizontal ? view.rect.width : view.rect.height) * 0.5f;
+        float half = (horizontal ? view.rect.width : view.rect.height) * 0.5f;
         if (half <= 0f) return;
         foreach (RectTransform rt in elts)
         {
             if (rt == null) continue;
             Vector3 local = view.InverseTransformPoint(rt.position) - view.InverseTransformPoint(centre);
-            float dist = Mathf.Abs(scroll.horizontal ? local.x : local.y) / half;
-            float s = Mathf.Lerp(maxScale, minScale, Mathf.Clamp01(dist));
+            float dist = Mathf.Abs(horizontal ? local.x : local.y) / half;
+            float s = Mathf.Lerp(maxScale, minScale, Mathf.Clamp(dist, 0f, 1f));
             rt.localScale = new Vector3(s, s, 1f);
         }
     }
