@@ -173,7 +173,7 @@ public class PageLenus : PageTiny
                 {
                     // Both matching commands are refused outside the module's open time, before
                     // any battle flag or party state is changed.
-                    if (!CommonFun.JudgeModuleIsInOpenTime((int)EModule.ePVP_Lenus))
+                    if (!CommonFun.JudgeModuleIsInOpenTime((int)LJFunType.Lenus))
                     {
                         PageMgr.AddSystemMessage(STR.Get("UI25485"), string.Empty, string.Empty);
                         return;
@@ -195,7 +195,7 @@ public class PageLenus : PageTiny
                 
             case "lenus_start_matching_new":
                 {
-                    if (!CommonFun.JudgeModuleIsInOpenTime((int)EModule.ePVP_Lenus))
+                    if (!CommonFun.JudgeModuleIsInOpenTime((int)LJFunType.Lenus))
                     {
                         PageMgr.AddSystemMessage(STR.Get("UI25485"), string.Empty, string.Empty);
                         return;

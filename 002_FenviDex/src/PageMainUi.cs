@@ -2081,7 +2081,7 @@ public class PageMainUi : MonoBehaviour
         if (PageMgr.IsNewAccount && !PageMgr.IsHaveShowGc)
         {
             PageMgr.IsHaveShowGc = true;
-            ArrayList _config = FastBuf.ConfigMgr.getInstance().getList<static_var_config>();
+            ArrayList _config = ConfigMgr.getInstance().getList<static_var_config>();
             float totalTime = (_config[0] as static_var_config).CG_LagTime;
             StartCoroutine(WaittingToDoThing(StartShowGC, totalTime));
         }

@@ -259,7 +259,7 @@ public class PagePlayGuildWar : PageMgr
 	{
 		if ((JDict.EGWarJob)Info.GuildWarManager.ownUser.m_byJob != JDict.EGWarJob.eWatcher)
 		{
-			bool isDie = (JDict.EGWarState)Info.GuildWarManager.ownUser.m_byState == JDict.EGWarState.eDie ? true : false;
+			bool isDie = (JDict.EGuildWarUserState)Info.GuildWarManager.ownUser.m_byState == JDict.EGuildWarUserState.eDie ? true : false;
 
 			for (int i = 0; i < slotParty.Length; ++i)
 			{
@@ -313,7 +313,7 @@ public class PagePlayGuildWar : PageMgr
 	{
 		textSystemMsg.text = string.Empty;
 
-		if ((JDict.EGWarState)Info.GuildWarManager.ownUser.m_byState == JDict.EGWarState.eNormal)
+		if ((JDict.EGuildWarUserState)Info.GuildWarManager.ownUser.m_byState == JDict.EGuildWarUserState.eNormal)
 		{
 			if (GuildWarWorld.obj)
 			{
@@ -326,7 +326,7 @@ public class PagePlayGuildWar : PageMgr
 				}
 			}
 		}
-		else if ((JDict.EGWarState)Info.GuildWarManager.ownUser.m_byState == JDict.EGWarState.eDie)
+		else if ((JDict.EGuildWarUserState)Info.GuildWarManager.ownUser.m_byState == JDict.EGuildWarUserState.eDie)
 		{
 			int nCoolTime = Info.GuildWarManager.ownUser.m_nCoolTime;
 			textSystemMsg.text = STR.Get("UI0812", nCoolTime.ToString());

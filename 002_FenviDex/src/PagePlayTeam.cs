@@ -279,7 +279,7 @@ public class PagePlayTeam : PagePlay
         {
             // The camera is retargeted only in Free mode, but the portrait markers switch
             // regardless.
-            if (h != null && h.uid == arrMyUnit[idx].uid && World.cam.mode == GameMain.CAMERA_MODE.Free)
+            if (h != null && h.uid == arrMyUnit[idx].uid && World.cam.mode == FieldCamera.Mode.None)
             {
                 World.cam.SetTarget(h.transform, true);
                 break;

@@ -50,7 +50,7 @@ public class PagePresentRewardItem : MonoBehaviour
         }
 
         SetRewardInfoName(reward);
-        m_txtPreCount.text = strValue.ChangeToNewShowValue().ToString();
+        m_txtPreCount.text = CommonFun.ChangeToNewShowValue(strValue).ToString();
 
         m_imageGet.gameObject.SetActive(isShowGet);
     }

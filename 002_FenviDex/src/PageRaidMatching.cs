@@ -61,7 +61,7 @@ public class PageRaidMatching : Page
             }
             break;
 		case MatchingType.PKInvite:
-			BackEnd.FenviDex.JDRChatClient.single.PKInviteCancel_REQ(Info.PKInviteAccountUID);
+			FenviDex.JDRChatClient.single.PKInviteCancel_REQ(Info.PKInviteAccountUID);
 			break;
 		default:
 			break;

@@ -35,7 +35,7 @@ public class PageRechargePanel : PageTiny
     {
         base.Start();
         // Checks for purchases still pending with the store when the page opens.
-        PlatformDefine.PlatformInterface.Instance.CheckOnGoingPurchases_Hw();
+        PlatformInterface.Instance.CheckOnGoingPurchases_Hw();
 	}
     public void OnEnable()
     {

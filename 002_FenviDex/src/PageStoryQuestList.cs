@@ -299,7 +299,7 @@ public class PageStoryQuestList : PageTiny
 
 		// Takes the level limit of the first config row matching quest and step; with no row the
 		// limit stays 0 and no warning shows.
-		foreach (var it in ConfigMgr.getInstance().getList<Quest_config>())
+		foreach (Quest_config it in ConfigMgr.getInstance().getList<Quest_config>())
 		{
 			if (it.QuestID == dict_info.m_sQuestID && it.QuestStep == view_step)
 			{

@@ -259,7 +259,7 @@ public class PageTeamLenusCombatPre : PageTiny
             {
                 // In test mode the opposing side reuses the player's own fight team in reverse
                 // order.
-                int indexEventID = Info.jAccountInfo.RealyFightTeam[2 - i];
+                long indexEventID = Info.jAccountInfo.RealyFightTeam[2 - i];
                 var jUnitInfo = Info.GetUnitInfo(indexEventID);
                 RefHeroCameraForTest(jUnitInfo, index);
                 index += 1;

@@ -32,7 +32,7 @@ public class RankReward
         // an earlier Set stay visible, because Set never hides them.
         for (int i = 0; i < listRewards.Count; ++i)
         {
-            if (i < m_rewards.Length && listRewards[i].m_eMoneyType != JDict.EMoneyType.none)
+            if (i < m_rewards.Length && listRewards[i].m_eMoneyType != JClass.EMoneyType.eNone)
             {
                 m_rewards[i].gameObject.SetActive(true);
                 m_rewards[i].Set(listRewards[i]);

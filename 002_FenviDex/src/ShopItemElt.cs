@@ -192,7 +192,7 @@ public class ShopItemElt : MonoBehaviour
             }
             else if ( info.m_byProductType == (UInt32)JClass.EMoneyType.eConsumeItem)
             { 
-                 ConsumeItem_config itemCfg = ConfigMgr.getInstance().getByEntry<ConsumeItem_config>(info.m_sProductID);
+                 FastBuf.ConsumeItem_config itemCfg = ConfigMgr.getInstance().getByEntry<FastBuf.ConsumeItem_config>(info.m_sProductID);
                 
                 if ( itemCfg.Type == (UInt32)JClass.ItemInventoryType.Inventory)
                 {       

@@ -25,7 +25,7 @@ public class SweepResultElt : MonoBehaviour {
 		trInner = transform.FindChild("Inner");
 	}
 
-    public void SetItemInfo(JDropInfo jDropInfo, int nTurn, int nExp, int nGold) {
+    public void SetItemInfo(JDropInfo jDropInfo, int nTurn, int nExp = 0, int nGold = 0) {
 
         int idx = 0;
         // The count includes gold and exp so the centring matches the slots actually made. Skipped
