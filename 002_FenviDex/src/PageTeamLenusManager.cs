@@ -213,7 +213,7 @@ using FenviDex;
             }
             else
             {
-                PageTeamLenus mPageTeamLenus = PageMgr.Add<PageTeamLenus>("PopupTeamLenus");
+                PageTeamLenus mPageTeamLenus = (PageTeamLenus)PageMgr.Add("PopupTeamLenus");
                 mPageTeamLenus.ShowInfoPanel();
             }
         }
@@ -227,7 +227,7 @@ using FenviDex;
             }
             else
             {
-                PageTeamLenus mPageTeamLenus = PageMgr.Add<PageTeamLenus>("PopupTeamLenus");
+                PageTeamLenus mPageTeamLenus = (PageTeamLenus)PageMgr.Add("PopupTeamLenus");
                 mPageTeamLenus.ShowInfoPanel();
                 mPageTeamLenus.OnClickBtnMatch();
             }
@@ -241,12 +241,12 @@ using FenviDex;
             }
             else
             {
-                PageTeamLenus mPageTeamLenus = PageMgr.Add<PageTeamLenus>("PopupTeamLenus");
+                PageTeamLenus mPageTeamLenus = (PageTeamLenus)PageMgr.Add("PopupTeamLenus");
                 mPageTeamLenus.ShowInfoPanel();
             }
             if (PageFormATeamFightWaiting.obj == null)
             {
-                PageFormATeamFightWaiting mPageFormATeamFightWaiting = PageMgr.Add<PageFormATeamFightWaiting>("PopupFormATeamFightWaiting");
+                PageFormATeamFightWaiting mPageFormATeamFightWaiting = (PageFormATeamFightWaiting)PageMgr.Add("PopupFormATeamFightWaiting");
                 mPageFormATeamFightWaiting.OpenUiOfNew(Info.mySelfTroopInfo, Info.troopFightStateList, PageFormATeamFightWaiting.PageEnterType.TeamLenus, 0);
             }
         }
@@ -343,7 +343,7 @@ using FenviDex;
             // The top page is removed before this one is added, so the pre-battle page becomes the
             // top page that RealStartBattle removes in test mode.
             CommonFun.RemoveTopBreak();
-            PageTeamLenusCombatPre temLenusState = PageMgr.Add<PageTeamLenusCombatPre>("PopupTeamLenusCombatPre");
+            PageTeamLenusCombatPre temLenusState = (PageTeamLenusCombatPre)PageMgr.Add("PopupTeamLenusCombatPre");
             temLenusState.isTest = false;
             temLenusState.testType = -1;
             temLenusState.ShowAllTeamHeroModel();
@@ -355,7 +355,7 @@ using FenviDex;
         public void OpenTeamLenusCombatPreForTest()
         {
             CommonFun.RemoveTopBreak();
-            PageTeamLenusCombatPre temLenusState = PageMgr.Add<PageTeamLenusCombatPre>("PopupTeamLenusCombatPre");
+            PageTeamLenusCombatPre temLenusState = (PageTeamLenusCombatPre)PageMgr.Add("PopupTeamLenusCombatPre");
             temLenusState.isTest = true;
             temLenusState.testType = 1;
             temLenusState.ShowAllTeamHeroModel();

@@ -308,7 +308,7 @@ public class RewardCardElt : MonoBehaviour
     protected void TurnCard()
     {
         // Checked on the client before any request is sent; shortage only shows a message.
-        if (Info.jAccountInfo.GetAmount((EMoneyType)m_nCostMoneyType) < m_nCost)
+        if (Info.jAccountInfo.GetAmount((EMoneyType)m_nCostMoneyType, -1) < m_nCost)
         {
             string str = STR.Get("UI25522");
             str = STR.Get(str, MoneyInfo.GetTypeName((EMoneyType)m_nCostMoneyType));
