@@ -73,6 +73,7 @@ public class UnitBase : MonoBehaviour
     const string SHADER_BODY = "_BodyColor";
     const int SKILL_TYPE_NOR = 1;
     const int SKILL_TYPE_BUFF = 2;
+    const int SKILL_TYPE_PASSIVE = 3;
     const int SKILL_TYPE_TAG = 4;
 
     /// <summary>Rim light colour of every unit model; each scene sets its own before units start.</summary>
@@ -100,15 +101,19 @@ public class UnitBase : MonoBehaviour
     public List<UnitSkill_config> atk_info = new List<UnitSkill_config>();
     public List<UnitSkill_config> skill_info = new List<UnitSkill_config>();
     public UnitSkill_config tag_skill_info;
+    public List<UnitSkill_config> passive_skill = new List<UnitSkill_config>();
     public List<UnitSkill_config> additional_passive_skill = new List<UnitSkill_config>();
     /// <summary>Trigger skills by JDict.TriggerSkillType; a type without any is null.</summary>
     public List<JDict.TriggerSkillInfo>[] triggerSkillInfos = new List<JDict.TriggerSkillInfo>[(int)JDict.TriggerSkillType.Max];
 
-    public bool sheep;
+    /// <summary>The sheep the unit is turned into, null when it is itself.</summary>
+    public Sheep sheep;
     public float scale = 1f;
     public float height = 1f;
     public float radiusHit = 0.5f;
     public float radiusRoad = 0.5f;
+    /// <summary>Body volume (hit radius squared times height), set with the bounds.</summary>
+    public float volume;
 
     public bool IsHero { get { return monsterInfo == null; } }
 
@@ -118,6 +123,8 @@ public class UnitBase : MonoBehaviour
     public AniCat AIPlayingAni = AniCat.None;
     public string[] ani_names = new string[(int)AniCat.Max];
     public AniEvent[] aniEvt = new AniEvent[(int)AniCat.Max];
+    /// <summary>Event timeline name of each category, null when it has none.</summary>
+    public string[] evt_names = new string[(int)AniCat.Max];
     /// <summary>Event timeline of the clip now playing, null when it has none.</summary>
     public AniEvent nowEvt;
     /// <summary>Time.timeSinceLevelLoad at which the clip now playing started.</summary>
@@ -146,9 +153,11 @@ public class UnitBase : MonoBehaviour
     float aniSpeed = 1f;
     bool aniPaused;
     bool aniLoop;
+    /// <summary>Time stop: the clock and the pose hold until the motion is resumed.</summary>
+    protected bool motionStopped;
 
     // look
-    Renderer[] renderers = new Renderer[0];
+    protected Renderer[] renderers = new Renderer[0];
     Dictionary<Material, Shader> shaderOrigin = new Dictionary<Material, Shader>();
     float twinkleLength;
     int twinkleCol = -1;
@@ -201,7 +210,7 @@ public class UnitBase : MonoBehaviour
     /// <summary>
     /// Splits the unit's skills: normal attacks from AtkId; active and buff skills into
     /// skill_info in config order; the tag skill; trigger skills by trigger type; and the extra
-    /// passives the unit owns through unitInfo.
+    /// passives the unit owns through unitInfo; passive skills of its own go to passive_skill.
     /// </summary>
     void _init_skill_info()
     {
@@ -214,6 +223,7 @@ public class UnitBase : MonoBehaviour
         }
 
         skill_info.Clear();
+        passive_skill.Clear();
         foreach (int id in ConfigMgrHelper.GetUnitSKill(info))
         {
             var cfg = ConfigMgr.getInstance().getByEntry<UnitSkill_config>(id);
@@ -223,6 +233,8 @@ public class UnitBase : MonoBehaviour
                 skill_info.Add(cfg);
             else if (cfg.Type == SKILL_TYPE_TAG)
                 tag_skill_info = cfg;
+            else if (cfg.Type == SKILL_TYPE_PASSIVE)
+                passive_skill.Add(cfg);
 
             if (cfg.TriggerType > (int)JDict.TriggerSkillType.None && cfg.TriggerType < (int)JDict.TriggerSkillType.Max)
             {
@@ -310,7 +322,8 @@ public class UnitBase : MonoBehaviour
             return;
         }
         myAnim.AddClip(clip, res);
-        aniEvt[idx] = string.IsNullOrEmpty(resEvt) ? null : ContainerSys.EventContainer.single.GetAniEvents(resEvt);
+        evt_names[idx] = string.IsNullOrEmpty(resEvt) ? null : resEvt;
+        aniEvt[idx] = evt_names[idx] == null ? null : ContainerSys.EventContainer.single.GetAniEvents(resEvt);
     }
 
     /// <summary>Clip name for cat: the registered one, else the one made from resUnit.</summary>
@@ -362,30 +375,41 @@ public class UnitBase : MonoBehaviour
     public virtual void PlayAnimation(AniCat catTo)
     {
         cat = catTo;
-        int idx = (int)catTo;
         bool exist = IsExistAni(catTo);
-        nowEvt = exist ? aniEvt[idx] : null;
+        nowEvt = exist ? aniEvt[(int)catTo] : null;
+        _play_clip(exist ? ani_names[(int)catTo] : null,
+            catTo == AniCat.Nor || catTo == AniCat.Step || catTo == AniCat.StepBack || catTo == AniCat.Idle);
+    }
+
+    /// <summary>
+    /// Restarts the animation clock on the clip named clipName (null: no clip, so nothing shows
+    /// and the clip counts as over at once) and shows it, cross fading over timeAniBlend.
+    /// </summary>
+    protected void _play_clip(string clipName, bool loop)
+    {
         timeStartEvt = Time.timeSinceLevelLoad;
         aniTime = 0f;
         aniPaused = false;
-        aniLoop = catTo == AniCat.Nor || catTo == AniCat.Step || catTo == AniCat.StepBack || catTo == AniCat.Idle;
-        if (!exist)
-        {
-            aniLength = 0f;
-            return;
-        }
-
-        AnimationClip clip = myAnim.GetClip(ani_names[idx]);
+        aniLoop = loop;
+        AnimationClip clip = string.IsNullOrEmpty(clipName) ? null : myAnim.GetClip(clipName);
         aniLength = clip != null ? clip.length : 0f;
+        if (clip == null)
+            return;
         if (timeAniBlend > 0f)
-            myAnim.CrossFade(ani_names[idx], timeAniBlend);
+            myAnim.CrossFade(clipName, timeAniBlend);
         else
-            myAnim.Play(ani_names[idx]);
+            myAnim.Play(clipName);
+    }
+
+    /// <summary>Whether the clip on the clock has not reached its end (a looping clip never does).</summary>
+    protected bool _clip_playing()
+    {
+        return aniLoop || aniTime < aniLength;
     }
 
     void _update_ani()
     {
-        if (cat == AniCat.None || aniPaused)
+        if (aniPaused || motionStopped)
             return;
         aniTime += Time.deltaTime * aniSpeed;
         if (aniLoop && aniLength > 0f)
@@ -407,7 +431,7 @@ public class UnitBase : MonoBehaviour
             return false;
         if (cat == AniCat.None)
             return false;
-        return aniLoop || aniTime < aniLength;
+        return _clip_playing();
     }
 
     public bool IsAniLoop()
@@ -512,7 +536,7 @@ public class UnitBase : MonoBehaviour
     public void SetSmrEnable(bool enable)
     {
         if (Smr != null)
-            Smr.enabled = enable;
+            Smr.enabled = enable && !sheep;
     }
 
     /// <summary>Switches each material to the shader that replacer gives for its own shader's name.</summary>
@@ -534,7 +558,7 @@ public class UnitBase : MonoBehaviour
     }
 
     /// <summary>Puts back every shader _change_shader replaced and clears the body colour.</summary>
-    protected void _recover_shader()
+    public void _recover_shader()
     {
         foreach (var pair in shaderOrigin)
             pair.Key.shader = pair.Value;
@@ -631,7 +655,7 @@ public class UnitBase : MonoBehaviour
             return;
         }
         twinkle -= Time.deltaTime;
-        _set_shader_col(SHADER_BODY, colBody[twinkleCol] * Mathf.Clamp01(twinkle / twinkleLength));
+        _set_shader_col(SHADER_BODY, colBody[twinkleCol] * Mathf.Clamp(twinkle / twinkleLength, 0f, 1f));
     }
 
     /// <summary>Ghost look (distortion shader) while the unit is hidden.</summary>
@@ -641,7 +665,7 @@ public class UnitBase : MonoBehaviour
         _change_shader(Info.DicReplacerDistortion);
     }
 
-    public void EndGhost()
+    public virtual void EndGhost()
     {
         isGhosting = false;
         _recover_shader();
@@ -655,7 +679,7 @@ public class UnitBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves an after-image of the body in its present pose, tinted col, that fades out
+    /// Leaves an after-image of the body where it stands, tinted col, that fades out
     /// (UnitCloned).
     /// </summary>
     public void SnapShot(Color col)
@@ -673,7 +697,7 @@ public class UnitBase : MonoBehaviour
     /// clone ends; fakeTar makes the other side aim at the clone; life, when above 0, is how
     /// long it lasts.
     /// </summary>
-    public void RichClone(Vector2 offset, bool real, bool fakeTar, float life)
+    public virtual void RichClone(Vector2 offset, bool real, bool fakeTar, float life)
     {
         if (Smr == null)
             return;
@@ -689,16 +713,14 @@ public class UnitBase : MonoBehaviour
             SetSmrEnable(false);
     }
 
-    GameObject _bake_body(string name)
+    protected GameObject _bake_body(string name)
     {
         GameObject obj = new GameObject(name);
         obj.transform.parent = transform.parent;
         obj.transform.localPosition = transform.localPosition;
         obj.transform.localRotation = transform.localRotation;
         obj.transform.localScale = transform.localScale;
-        Mesh mesh = new Mesh();
-        Smr.BakeMesh(mesh);
-        obj.AddComponent<MeshFilter>().mesh = mesh;
+        obj.AddComponent<MeshFilter>().mesh = Smr.sharedMesh;
         obj.AddComponent<MeshRenderer>().materials = Smr.materials;
         return obj;
     }

@@ -690,8 +690,8 @@ public partial class World : MonoBehaviour
 	/// </summary>
 	public UnitBattle AddNPC(int id, Transform tr, int unitStep = 1)
 	{
-		FastBuf.Unit_config uConfig;
-		FastBuf.Monster_config monsterConfig = ConfigMgrHelper.GetMonsterInfo(id,out uConfig);
+		FastBuf.Unit_config uConfig = null;
+		FastBuf.Monster_config monsterConfig = ConfigMgrHelper.GetMonsterInfo(id,ref uConfig);
 
 		GameObject model = UnitContainer.single.Get(uConfig.Res, unitStep, false);
 				
@@ -763,7 +763,7 @@ public partial class World : MonoBehaviour
 		FastBuf.Unit_config uConfig = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)unitInfo.m_sUnitID);
 		if (uConfig == null)
 		{
-			monsterConfig = ConfigMgrHelper.GetMonsterInfo( (short)unitInfo.m_sUnitID,out uConfig);
+			monsterConfig = ConfigMgrHelper.GetMonsterInfo( (short)unitInfo.m_sUnitID,ref uConfig);
 			step = 1;
 		}
 		
@@ -883,7 +883,7 @@ public partial class World : MonoBehaviour
 	/// grade, but a valid selected dungeon overrides them with its level, grade 3 and its stat
 	/// ratios.
 	/// </summary>
-	public UnitBattle AddUnit(short id, Transform tr, bool friendly, UnitBattle.ControlBy ctrl, JClass.JGuildSkillInfo guildSkillInfo = null,
+	public UnitBattle AddUnit(short id, Transform tr, bool friendly, UnitBattle.ControlBy ctrl = UnitBattle.ControlBy.AI, JClass.JGuildSkillInfo guildSkillInfo = null,
 	                          Dictionary<short, byte> dictAccountSkill = null, Dictionary<short, float> dictUnitScore = null)
 	{
 		int lv = 1;
