@@ -181,7 +181,11 @@ public class PageGate : PageMgr
                 continue;
             if (ChangeSceneToBloodBrother && npc.isShowInBlood != 1)
                 continue;
+            // NpcCreator builds a model for types 0 and 2 (by resource name) and 1 (by unit), and the
+            // player's walk checks need that model.
             Unit_config uc = ConfigMgrHelper.GetUnitOrMonsterInfo(npc.card_entry);
+            if (npc.Type < 0 || npc.Type > 2 || (npc.Type == 1 && ConfigMgr.getInstance().getByEntry<Unit_config>(npc.card_entry) == null))
+                continue;
             string res = uc != null ? uc.Res : string.Empty;
             Npcs[npc.ID] = new NpcCreator(npc.card_entry, res, npc.cardQuality, new Vector3(npc.PosX, npc.PosY, npc.PosZ), STR.Get(npc.Name), npc.Axis, npc.Type, npc.ResName, npc);
         }
