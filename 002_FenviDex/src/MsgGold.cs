@@ -30,7 +30,7 @@ public class MsgGold : Damage
         // The last FADE_TIME seconds fade the text out.
         if (delta > LIFE_TIME - FADE_TIME)
         {
-            color.a = Mathf.Clamp01((LIFE_TIME - delta) / FADE_TIME);
+            color.a = Mathf.Clamp((LIFE_TIME - delta) / FADE_TIME, 0f, 1f);
             text.color = color;
         }
         if (delta > LIFE_TIME)
