@@ -92,6 +92,15 @@ public class STR : MonoBehaviour
         return strings.Get(key).Replace("_1_", param1).Replace("_2_", param2).Replace("_3_", param3).Replace("_4_", param4).Replace("_5_", param5).Replace("_6_", param6).Replace("_7_", param7);
     }
 
+    /// <summary>Any number of parameters, given as an array: the i-th fills "_i_".</summary>
+    static public string Get(string key, params object[] args)
+    {
+        string ret = strings.Get(key);
+        for (int i = 0; i < args.Length; i++)
+            ret = ret.Replace("_" + (i + 1) + "_", args[i] == null ? string.Empty : args[i].ToString());
+        return ret;
+    }
+
     static public bool IsBanChat(string str)
     {
         return strings.IsBanChat(str);
