@@ -152,6 +152,20 @@ public class TalnoTecTests
     }
 
     [Fact]
+    public void AttackKeyOperationOfThePlayPageAttacksThroughTheControl()
+    {
+        // Unit 2 runs an idle tree, so only the requested operation (the Z key's) can make it attack.
+        var b = NewBattle().Unit(1, 2, 0f, JDRUnit.CampType.Camp1).Unit(2, 2, 1.5f, JDRUnit.CampType.Camp2).Start();
+        var attacker = b.Loader.Units[0];
+        b.Per.RequestOperation(attacker.Index, JDRUnit.PlayerOperation.e_Normal_attack, GVector3.forward);
+        for (int i = 0; i < 100 && b.View.HitDamage.Count == 0; i++)
+            b.Tick();
+
+        Assert.NotEmpty(b.View.HitDamage);
+        Assert.Equal(JDRUnit.State.Pain, b.Loader.Units[1].state);
+    }
+
+    [Fact]
     public void BuffStacksToItsLimitAndExpires()
     {
         var b = NewBattle().Unit(2, 2, 0f, JDRUnit.CampType.Camp1).Start();
