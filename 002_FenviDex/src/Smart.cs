@@ -72,6 +72,13 @@ public class Smart
             return tr;
         }
     }
+    /// <summary>
+    /// 结束搜索: empties the stack, so the nodes it held are not kept alive.
+    /// </summary>
+    public static void EndSearch()
+    {
+        deepSmart.Clear();
+    }
     public static void OUT()
     {
         if (deepSmart.Count == 0)

@@ -459,6 +459,8 @@ public partial class World : MonoBehaviour
         Tutorial,
         Dungeon,
         Field,
+        LocalTreasure,
+        Campaign,
 
         Max,
     }
