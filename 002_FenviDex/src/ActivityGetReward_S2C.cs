@@ -8,6 +8,7 @@ public class ActivityGetReward_S2C : JClass.Structure
 {
     public int ActivityId;
     public int Index;
+    public byte RewardStat;
     public JDropInfo DropInfo;
     public List<JClass.JMoneyInfo> MoneyInfos;
 
@@ -23,6 +24,7 @@ public class ActivityGetReward_S2C : JClass.Structure
     {
         jEvt.Put(ActivityId);
         jEvt.Put(Index);
+        jEvt.Put(RewardStat);
         jEvt.Put(DropInfo);
         jEvt.Put(Convert.ToInt16(MoneyInfos.Count));
         foreach (var n in MoneyInfos)
@@ -36,6 +38,7 @@ public class ActivityGetReward_S2C : JClass.Structure
     {
         jEvt.Get(ref ActivityId);
         jEvt.Get(ref Index);
+        jEvt.Get(ref RewardStat);
         JClass.Structure item3 = DropInfo;
         jEvt.Get(ref item3);
         short count4 = 0;

@@ -215,7 +215,7 @@ public class PageMsgBox : Page
                 }
             case "guild_war_change_position":
                 {
-                    JGuildClient.Obj.GWarJobChange_REQ(int.Parse(temp[1]), byte.Parse(temp[2]));
+                    JNetClient.Obj.GWarJobChange_REQ(int.Parse(temp[1]), byte.Parse(temp[2]));
 
                     return;
                 }

@@ -44,7 +44,7 @@ public class PageTiny : Page {
     /// destroy true removes the page when the fade ends; false only deactivates it. Raycasts are
     /// turned off at once so the page takes no input while it hides.
     /// </summary>
-    public virtual void Hide(bool destroy)
+    public virtual void Hide(bool destroy = false)
     {
         if (destroy)
         {

@@ -155,7 +155,7 @@ public class TalkBoxMgr
     /// <summary>
     /// Returns null when either the group or the index is absent.
     /// </summary>
-    public JTalkInfo GetTalkInfo(short groupID, short index)
+    public JTalkInfo GetTalkInfo(short groupID, short index = 1)
     {
         Dictionary<short, JTalkInfo> talkGroup;
         JTalkInfo info;

@@ -497,7 +497,7 @@ namespace FenviDex
            info.Serialize(jEvt.m_jBuff);
            PushSendEvt(jEvt);
        }
-       public void RequestHeroFightTeam(short heroId, short location, bool isChangeEquip)
+       public void RequestHeroFightTeam(short heroId, short location, bool isChangeEquip = false)
         {
             JEvtSys.JEvent jEvt = new JEvtSys.JEvent(JEvtSys.EEventID.LJHeroFightTeamSet_C2S);
             HeroFightTeamSet_C2S info = new HeroFightTeamSet_C2S();
