@@ -11,8 +11,6 @@ using UnityEngine.UI;
 [RequireComponent(typeof(ScrollRect))]
 public class JDRFishEyeScrollControl : MonoBehaviour
 {
-    /// <summary>The list runs along x when set (the equipment page's hero list), else along y.</summary>
-    public bool horizontal = true;
     public float spacing = 0f;
     public float minScale = 0.8f;
     public float maxScale = 1f;
@@ -54,6 +52,7 @@ public class JDRFishEyeScrollControl : MonoBehaviour
     {
         if (scroll == null) scroll = GetComponent<ScrollRect>();
         RectTransform content = scroll.content;
+        bool horizontal = scroll.horizontal;
         float pos = 0f;
         foreach (RectTransform rt in elts)
         {
@@ -68,11 +67,7 @@ public class JDRFishEyeScrollControl : MonoBehaviour
         if (horizontal) sd.x = pos; else sd.y = pos;
         content.sizeDelta = sd;
         if (recreation) content.anchoredPosition = Vector2.zero;
-        if (resetPos)
-        {
-            if (horizontal) scroll.horizontalNormalizedPosition = 0f;
-            else scroll.verticalNormalizedPosition = 1f;
-        }
+        if (resetPos) scroll.normalizedPosition = horizontal ? new Vector2(0f, scroll.normalizedPosition.y) : new Vector2(scroll.normalizedPosition.x, 1f);
         _scaleElts();
     }
 
@@ -84,16 +79,16 @@ public class JDRFishEyeScrollControl : MonoBehaviour
     private void _scaleElts()
     {
         if (scroll == null) return;
-        RectTransform view = (RectTransform)scroll.transform;
+        RectTransform view = scroll.viewport != null ? scroll.viewport : (RectTransform)scroll.transform;
         Vector3 centre = view.TransformPoint(view.rect.center);
-        float half = (horizontal ? view.rect.width : view.rect.height) * 0.5f;
+        float half = (scroll.horizontal ? view.rect.width : view.rect.height) * 0.5f;
         if (half <= 0f) return;
         foreach (RectTransform rt in elts)
         {
             if (rt == null) continue;
             Vector3 local = view.InverseTransformPoint(rt.position) - view.InverseTransformPoint(centre);
-            float dist = Mathf.Abs(horizontal ? local.x : local.y) / half;
-            float s = Mathf.Lerp(maxScale, minScale, Mathf.Clamp(dist, 0f, 1f));
+            float dist = Mathf.Abs(scroll.horizontal ? local.x : local.y) / half;
+            float s = Mathf.Lerp(maxScale, minScale, Mathf.Clamp01(dist));
             rt.localScale = new Vector3(s, s, 1f);
         }
     }
