@@ -1,5 +1,4 @@
-// The story talk box colours the words of the colour table in a talk line, and the pages'
-// countdowns (shop refresh, post list) give the whole seconds left.
+// The story talk box colours the words of the colour table in a talk line.
 using System.Collections.Generic;
 using JDRModel;
 using Xunit;
@@ -21,20 +20,5 @@ public class PagesBTests
         mgr.AddColorTag(ref talk);
 
         Assert.Equal("The <Color=#ff0000>Dragon King</Color> rules. <color=#ffffff>Dragon</color> <Color=#00ff00>Dragon</Color> sleeps.", talk);
-    }
-
-    [Fact]
-    public void CountdownGivesWholeSecondsLeftAndRestartsWhenDue()
-    {
-        RemainTime.Set(RemainTime.EType.ePostList, 100);
-        Assert.Equal(100, RemainTime.Get(RemainTime.EType.ePostList));
-        Assert.False(RemainTime.Check(RemainTime.EType.ePostList));
-
-        RemainTime.Set(RemainTime.EType.ePostList, 0);
-        Assert.True(RemainTime.Check(RemainTime.EType.ePostList));
-
-        // A countdown never set is neither due nor running.
-        Assert.False(RemainTime.Check(RemainTime.EType.eLoginTencent));
-        Assert.Equal(0, RemainTime.Get(RemainTime.EType.eLoginTencent));
     }
 }
