@@ -39,6 +39,7 @@ public class Data002Tests : IDisposable
     public void Dispose()
     {
         UnityEngine.Object.DestroyImmediate(app);
+        Bundle.GIsUseBundle = true;
         EngineLoop.RootFolder = previousRoot;
         Directory.Delete(root, true);
     }
