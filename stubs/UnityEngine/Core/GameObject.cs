@@ -142,11 +142,12 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
+        // includeInactive picks the children searched; the object it is called on is always searched
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             foreach (GameObject go in m_Transform.Walk())
             {
-                if (!includeInactive && !go.activeInHierarchy) continue;
+                if (!includeInactive && go != this && !go.activeInHierarchy) continue;
                 T t = go.GetComponent<T>();
                 if (t != null) return t;
             }
@@ -159,7 +160,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in m_Transform.Walk())
             {
-                if (!includeInactive && !go.activeInHierarchy) continue;
+                if (!includeInactive && go != this && !go.activeInHierarchy) continue;
                 Component c = go.GetComponent(type);
                 if (c != null) return c;
             }
