@@ -37,12 +37,13 @@ namespace Host
         }
 
         /// <summary>
-        /// The launcher scene: the app, bundle, update and container singletons, the launcher
-        /// strings, and BundleHelper with its progress and message objects.
+        /// The launcher scene: the app, bundle, update and container singletons, the coroutine
+        /// host pages wait on, the launcher strings, and BundleHelper with its progress and message objects.
         /// </summary>
         static void Launcher()
         {
             Singletons(true);
+            Root<CoroutineMgr>("CoroutineMgr");
             Root<BundleHelperStr>("BundleHelperStr", s => s.taList = new[] { Resources.Load<TextAsset>("Text/LauncherStrings") });
             Root<BundleHelper>("Launcher", h =>
             {

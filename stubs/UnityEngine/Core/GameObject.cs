@@ -142,12 +142,13 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
-        // includeInactive picks the children searched; the object it is called on is always searched
+        // includeInactive picks the children searched: without it, those active under this object
+        // (as its callers need: they look into an object they have just hidden); this one always
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             foreach (GameObject go in m_Transform.Walk())
             {
-                if (!includeInactive && go != this && !go.activeInHierarchy) continue;
+                if (!includeInactive && !ActiveBelow(go)) continue;
                 T t = go.GetComponent<T>();
                 if (t != null) return t;
             }
@@ -156,11 +157,18 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 
+        bool ActiveBelow(GameObject go)
+        {
+            for (Transform t = go.m_Transform; t != m_Transform; t = t.m_Parent)
+                if (!t.m_GameObject.m_ActiveSelf) return false;
+            return !go.m_Destroyed;
+        }
+
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             foreach (GameObject go in m_Transform.Walk())
             {
-                if (!includeInactive && go != this && !go.activeInHierarchy) continue;
+                if (!includeInactive && !ActiveBelow(go)) continue;
                 Component c = go.GetComponent(type);
                 if (c != null) return c;
             }
