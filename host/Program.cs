@@ -8,7 +8,8 @@
 //   quit              stops (so does the end of the input)
 // Options: --test-panel (StarterGame instead of the chain), --no-server-list (the server list
 // stand-in is not started), --server-list-only (only the stand-in, until Enter), --fresh (a new
-// run folder), --run DIR (default run/ in the repository).
+// run folder), --run DIR (default run/ in the repository), --port N (the server list stand-in's
+// port in the run's settings file; default that of the shipped settings, 18090).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -29,6 +30,8 @@ namespace Host
             string run = at >= 0 && at + 1 < args.Length ? args[at + 1] : Path.Combine(Run.Repo, "run");
 
             Run.Prepare(run, Array.IndexOf(args, "--fresh") >= 0);
+            int port = Array.IndexOf(args, "--port");
+            if (port >= 0 && port + 1 < args.Length) Run.SetServerListPort(int.Parse(args[port + 1]));
             if (Array.IndexOf(args, "--server-list-only") >= 0)
             {
                 using (var alone = Run.StartServerList())
@@ -67,8 +70,11 @@ namespace Host
             finally
             {
                 server?.Dispose();
+                EngineLoop.Quit();
                 PlayerPrefs.Save();
             }
+            // the process ends with the application, as the player's does, whatever threads the client left running
+            Environment.Exit(0);
             return 0;
         }
 

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using ClientStage;
+using System.Threading;
 using Host;
-using UnityEngine;
+using ServerList;
 using Xunit;
 
 namespace Tests.Host
@@ -20,43 +22,73 @@ namespace Tests.Host
             return port;
         }
 
-        // The chain from HealthyPrompt: while the server list is missing, the launcher keeps asking
-        // for it and goes no further; once the stand-in answers, the update step, Bundle.Init, the
-        // configs, the guest sign-in, the login record and the server list bring PageHome up with
-        // the recommended server of the stand-in's list selected; the server list popup shows the
-        // others, and picking one selects it.
-        [Fact]
-        public void StartChain_WaitsForTheServerList_ThenShowsPageHomeWithItsServer()
+        static bool Until(Func<bool> condition, int seconds)
         {
-            Run.Prepare(Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N")), true);
-            Run.SetServerListPort(FreePort());
-            Run.Step = 1f / 30f;
-            int failures = 0;
-            LogCallback count = (text, stack, type) => { if (text.Contains("RecommendServer www")) failures++; };
-            Application.logMessageReceived += count;
-
-            Scenes.HealthyPrompt();
-            Assert.True(Run.Until(() => failures >= 3, TimeSpan.FromSeconds(60)));
-            Application.logMessageReceived -= count;
-            Assert.Equal("Launcher", Application.loadedLevelName);
-            Assert.Null(PageHome.obj);
-
-            using (var server = Run.StartServerList())
+            var clock = Stopwatch.StartNew();
+            while (!condition())
             {
-                Assert.True(Run.Until(() => PageHome.obj != null && PageHome.obj.objAfter.activeInHierarchy, TimeSpan.FromSeconds(60)));
-                Assert.Contains("SelectedServer/Name \"Local One\"", global::Host.Program.Screen());
-                Assert.Contains("/record/get", server.Requests);
-                Assert.Contains("/Build/Android/1/AssetBundleBuild/resources/uiprefabs/prefabs/pagehome.prefab", server.Requests);
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Thread.Sleep(50);
+            }
+            return true;
+        }
 
-                // the server selector opens the list; its page of servers shows them all, and a pick becomes the selected server
-                const string home = "resources/uiprefabs/prefabs/pagehome.prefab/obj_board/After/SelectedServer";
-                const string list = "resources/uiprefabs/prefabs/popupserverlist.prefab/Board/";
-                global::Host.Program.Command("click " + home);
-                global::Host.Program.Command("click " + list + "TableControl/ScrollGroup/ScrollRect/ServerTabElt_3");
-                Assert.Contains("ServerElt_3/ServerName \"Local Closed\"", global::Host.Program.Screen());
-                global::Host.Program.Command("click " + list + "ServerList/ScrollGroup/ScrollRect/ServerElt_2/ButtonBg");
-                Assert.Null(PageServerList.obj);
-                Assert.Contains("SelectedServer/Name \"Local Two\"", global::Host.Program.Screen());
+        // The host as README starts it, in its own process (the client's singletons live once a
+        // process, as in the player), driven through its console. The chain from HealthyPrompt:
+        // while the server list is missing, the launcher keeps asking for it and goes no further;
+        // once the stand-in answers, the update step, Bundle.Init, the configs, the guest sign-in,
+        // the login record and the server list bring PageHome up with the recommended server of
+        // the stand-in's list selected; the server list popup shows the others, and a pick
+        // becomes the selected server.
+        [Fact]
+        public void StartChain_WaitsForTheServerList_ThenShowsPageHomeWithItsServers()
+        {
+            int port = FreePort();
+            string run = Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
+            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+            };
+            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--run", run, "--fresh", "--no-server-list", "--port", port.ToString() })
+                psi.ArgumentList.Add(a);
+            var lines = new List<string>();
+            Func<string, int> count = text => { lock (lines) return lines.FindAll(l => l.Contains(text)).Count; };
+            Process host = null;
+            Action<string> send = command => { host.StandardInput.WriteLine(command); Thread.Sleep(100); };
+            Func<string, bool> screenShows = text => { send("screen"); return count(text) > 0; };
+
+            using (host = Process.Start(psi))
+            using (var server = new ServerListServer(Path.Combine(Run.Repo, "stubs", "ServerList", "www"), Path.Combine(Run.ShippedData, "Bundles"), port))
+            {
+                DataReceivedEventHandler take = (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+                host.OutputDataReceived += take;
+                host.ErrorDataReceived += take;
+                host.BeginOutputReadLine();
+                host.BeginErrorReadLine();
+                try
+                {
+                    Assert.True(Until(() => count("RecommendServer www") >= 3, 40));
+                    Assert.True(Until(() => screenShows("Launcher/Progress/Text"), 10));
+                    Assert.Equal(0, count("pagehome.prefab/"));
+
+                    server.Start();
+                    Assert.True(Until(() => screenShows("SelectedServer/Name \"Local One\""), 40));
+                    Assert.Contains("/record/get", server.Requests);
+
+                    const string list = "resources/uiprefabs/prefabs/popupserverlist.prefab/Board/";
+                    send("click resources/uiprefabs/prefabs/pagehome.prefab/obj_board/After/SelectedServer");
+                    send("click " + list + "TableControl/ScrollGroup/ScrollRect/ServerTabElt_3");
+                    Assert.True(Until(() => screenShows("ServerElt_3/ServerName \"Local Closed\""), 10));
+                    send("click " + list + "ServerList/ScrollGroup/ScrollRect/ServerElt_2/ButtonBg");
+                    Assert.True(Until(() => screenShows("SelectedServer/Name \"Local Two\""), 10));
+
+                    send("quit");
+                    Assert.True(host.WaitForExit(10000));
+                }
+                finally
+                {
+                    if (!host.HasExited) host.Kill();
+                }
             }
         }
     }

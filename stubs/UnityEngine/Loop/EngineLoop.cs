@@ -8,6 +8,7 @@
 //   EngineLoop.ClickGUI("Connect"); EngineLoop.TypeGUI(0, "127.0.0.1"); EngineLoop.GUIControls  // IMGUI
 //   EngineLoop.ActiveObjects(); EngineLoop.Describe();   // what is on screen
 //   EngineLoop.AndroidCall = (javaClass, method, args) => answer;   // plays the Android/Java side
+//   EngineLoop.Quit();                                  // the application's end: OnApplicationQuit, all destroyed
 // One frame: scene loads, Start, Update, Invoke, coroutines, delayed Destroy, LateUpdate, OnGUI,
 // WaitForEndOfFrame coroutines, then the Destroy calls of the frame (and delayed ones now due) take effect.
 using System;
@@ -88,6 +89,16 @@ namespace UnityEngine
             SceneSystem.EndFrame();
             Input.EndFrame();
             PlayerPrefs.SaveIfDirty();
+        }
+
+        // The application's end as the engine plays it: OnApplicationQuit to every active behaviour, then
+        // every object destroyed (OnDisable, OnDestroy).
+        public static void Quit()
+        {
+            QuitRequested = true;
+            Engine.Broadcast("OnApplicationQuit");
+            foreach (GameObject go in Engine.AllObjects())
+                if (go.m_Transform.m_Parent == null) Engine.DestroyNow(go);
         }
 
         public static void Run(int frames)
