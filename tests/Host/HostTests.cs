@@ -88,6 +88,8 @@ namespace Tests.Host
                 finally
                 {
                     if (!host.HasExited) host.Kill();
+                    host.WaitForExit();
+                    Directory.Delete(run, true);
                 }
             }
         }
