@@ -21,6 +21,7 @@ namespace Host
                 case "Introduce": Root<Introduce>("Introduce"); break;
                 case "Launcher": Launcher(); break;
                 case "Home": Root<SceneInitUI>("SceneInitUI", s => s.EScene = SceneInitUI.EnumSceneName.Home); break;
+                case "PackCoroutine": Root<CoroutineMgr>("CoroutineMgr"); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
             }
         }
@@ -80,7 +81,8 @@ namespace Host
             Root<SoundContainer>("SoundContainer");
             Root<TexContainer>("TexContainer");
             Root<AniContainer>("AniContainer");
-            Root<EventContainer>("EventContainer");
+            Root<EventContainer>("EventContainer", e => e.gameObject.AddComponent<ActionInfo>().unit_xml = Resources.Load<TextAsset>("Unit/ActionInfo"));
+            Root<UnitContainer>("UnitContainer");
         }
 
         /// <summary>The test panel (StarterGame) with the app and bundle objects it expects, and no start chain.</summary>

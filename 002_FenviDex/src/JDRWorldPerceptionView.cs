@@ -1195,7 +1195,7 @@ public class JDRWorldPerceptionView : IWorldPerceptionView
         view.AccountID = AccountID;
         view.Index = uIndex;
         //单独运行创建模型
-        if (XSingleton<JDRAppliaction>.S.Current is LocalGate)
+        if (XSingleton<JDRAppliaction>.S.Current is LocalGate || XSingleton<JDRAppliaction>.S.Current is EditorGate)
         {
             this.View.CreateUnitModel(new Proto.Notify_CreateUnit()
             {
