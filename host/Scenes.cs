@@ -22,6 +22,9 @@ namespace Host
                 case "Launcher": Launcher(); break;
                 case "Home": Root<SceneInitUI>("SceneInitUI", s => s.EScene = SceneInitUI.EnumSceneName.Home); break;
                 case "PackCoroutine": Root<CoroutineMgr>("CoroutineMgr"); break;
+                case "FieldForestRaid3": Field(); break;
+                case "FieldCamera":
+                case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
             }
         }
@@ -91,6 +94,32 @@ namespace Host
             Run.ShipBundles();
             Singletons(false);
             Root<StarterGame>("StarterGame");
+        }
+
+        /// <summary>
+        /// A level: its light, 16 m of flat field whose road (the walkable edge) is a clockwise
+        /// square with a point a metre from (1,1) to (15,15), its detail groups, and a hero and an
+        /// enemy start point.
+        /// </summary>
+        public static FieldGrid Field()
+        {
+            Root<FieldLight>("Light", l => l.gameObject.AddComponent<Light>());
+            FieldGrid grid = Root<FieldGrid>("Field", g =>
+            {
+                g.sizeX = g.sizeY = 32;
+                g.vertices = new Vector3[32 * 32];
+                var road = new System.Collections.Generic.List<Vector2>();
+                for (int i = 1; i < 15; i++) road.Add(new Vector2(1, i));
+                for (int i = 1; i < 15; i++) road.Add(new Vector2(i, 15));
+                for (int i = 15; i > 1; i--) road.Add(new Vector2(15, i));
+                for (int i = 15; i > 1; i--) road.Add(new Vector2(i, 1));
+                g.roads = road.ToArray();
+                new GameObject("ObjLow").transform.SetParent(g.transform, false);
+                new GameObject("ObjHigh").transform.SetParent(g.transform, false);
+            });
+            Root<FieldEvent>("StartHero", e => { e.event_category = FieldEvent.Category.StartHero; e.transform.position = new Vector3(4, 0, 8); });
+            Root<FieldEvent>("StartEnemy", e => { e.event_category = FieldEvent.Category.StartEnemy; e.transform.position = new Vector3(10, 0, 8); });
+            return grid;
         }
 
         public static T Root<T>(string name, Action<T> set = null) where T : Component
