@@ -109,7 +109,7 @@ public class TalnoTecTests
 
     static Battle NewBattle()
     {
-        ConfigMgr.getInstance().Reset();
+        TalnoTec.IXRANOWorld.CommonData.ConfigMgr.getInstance().Reset();
         JDRResourceManager.SetLoader(Loader);
         return new Battle();
     }
