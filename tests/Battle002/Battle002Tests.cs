@@ -34,6 +34,11 @@ namespace Tests.Battle002
 
             Assert.True(Run.Until(() => WorldView.S.Per.Skills.Values.Any(s => s.ownerIndex == hero.Index), TimeSpan.FromSeconds(30)));
             Assert.True(Vector3.Dot(hero.transform.position - start, toEnemy) > 1f);
+
+            // its hit (hero_atk's timeline makes the hit effect) lowers the enemy's HP
+            JDRUnitView enemy = hero.TargetBest;
+            int hp = enemy.HP;
+            Assert.True(Run.Until(() => enemy.HP < hp, TimeSpan.FromSeconds(10)));
         }
 
         // The road is the field's walkable edge: a unit whose radius crosses it is pushed back
