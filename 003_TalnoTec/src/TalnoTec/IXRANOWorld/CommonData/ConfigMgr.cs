@@ -152,6 +152,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
             _configTypeMap.Clear();
             _configMap.Clear();
             _configMapStringKey.Clear();
+            ConfigMgrHelper.ClearStaticValues();
         }
 
         /// <summary>

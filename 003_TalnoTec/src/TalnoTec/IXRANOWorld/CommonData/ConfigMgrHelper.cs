@@ -251,6 +251,13 @@ namespace TalnoTec.IXRANOWorld.CommonData
         /// <summary>
         /// A named value of the StaticInfo table; 0 for an unknown name. The table is read once.
         /// </summary>
+        // the values are read from StaticInfo_config again after the tables are reset
+        internal static void ClearStaticValues()
+        {
+            lock (staticValues)
+                staticValues.Clear();
+        }
+
         public static float GetOldStaticConfig(string name)
         {
             lock (staticValues)
