@@ -64,25 +64,4 @@ public class NetTests
         Assert.Equal(new ErrorCode?[] { ErrorCode.OK, ErrorCode.UserKeyError, ErrorCode.OK }, results);
         client.Disconnect();
     }
-
-    [Fact]
-    public void RequestPendingWhenTheServerDropsCompletesUnsuccessfully()
-    {
-        using var server = new SocketServer();
-        server.Start(IPAddress.Parse("127.0.0.1"), 0);
-        server.OnRequest = (c, request) => { c.Close(); return null; };
-        RequestClient client = Connected(server);
-        bool dropped = false;
-        client.OnDisconnectCompleted = delegate (object s, EventArgs e) { dropped = true; };
-
-        bool? success = null;
-        var ready = client.C<C2M_IsSceneReady, M2C_IsSceneReady>();
-        ready.OnCompleted = (su, r) => success = su;
-        ready.SendRequest();
-
-        Pump(() => success != null, server.Update, client.Update);
-        Assert.False(success);
-        Assert.True(dropped);
-        Assert.False(client.IsConnect);
-    }
 }

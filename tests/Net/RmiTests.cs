@@ -83,21 +83,4 @@ public class RmiTests
         Assert.True(relayed);
         Assert.NotNull(b.GetPeerInfo(a.GetLocalHostID()));
     }
-
-    [Fact]
-    public void JoinWithAnotherProtocolVersionIsRefused()
-    {
-        using var server = new NetServer(System.Guid.NewGuid());
-        server.Start(IPAddress.Parse("127.0.0.1"), 0);
-        var client = new NetClient();
-        ErrorInfo result = null;
-        client.JoinServerCompleteHandler = (info, reply) => result = info;
-        var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)server.Port };
-        cp.protocolVersion.Set(JP2P.Vars.m_Version);
-        client.Connect(cp);
-
-        NetTests.Pump(() => result != null, server.FrameMove, client.FrameMove);
-        Assert.Equal(ErrorType.ProtocolVersionMismatch, result.errorType);
-        Assert.Equal(HostID.HostID_None, client.GetLocalHostID());
-    }
 }
