@@ -26,17 +26,14 @@ namespace FastBuf
         }
 
         /// <summary>
-        /// numeric: the cell holds a number, and any number but 0 is true; otherwise the cell
-        /// holds the words true/false.
+        /// A bool cell holds a number (any but 0 is true) or the words true/false. Every table
+        /// passes true as the second argument.
         /// </summary>
         public static bool ParseBool(string cell, bool numeric)
         {
-            if (numeric)
-            {
-                int value;
-                if (int.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-                    return value != 0;
-            }
+            int value;
+            if (int.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
+                return value != 0;
             bool b;
             return bool.TryParse(cell == null ? null : cell.Trim(), out b) && b;
         }

@@ -12,16 +12,8 @@ public class GameSDK
     const string GuestKey = "GameSDK_GuestId";
     const string Receiver = "PlatformInterface";
 
-    public static bool Inited { get; private set; }
-    public static bool LoggedIn { get; private set; }
-    /// <summary>The guest account id of the last sign-in, empty when signed out.</summary>
-    public static string UserId { get; private set; } = string.Empty;
-    /// <summary>What LoginSuccess last reported: account uid, nick, server id and name, level, VIP.</summary>
-    public static string LastReport { get; private set; } = string.Empty;
-
     public static void Init()
     {
-        Inited = true;
     }
 
     public static void FlyTekInit()
@@ -42,27 +34,20 @@ public class GameSDK
             PlayerPrefs.SetString(GuestKey, id);
             PlayerPrefs.Save();
         }
-        UserId = id;
-        LoggedIn = true;
         Answer("loginCb_Hw", "1,guest," + id + "," + (isNew ? "1" : "0") + "," + id + "," + id);
     }
 
+    /// <summary>No account service here: the report of the chosen server goes nowhere.</summary>
     public static void LoginSuccess(string accountUid, string nick, string serverId, string serverName, int level, int vip)
     {
-        LastReport = accountUid + "," + nick + "," + serverId + "," + serverName + "," + level + "," + vip;
     }
 
     public static void Logout()
     {
-        LoggedIn = false;
-        UserId = string.Empty;
     }
 
     public static void Reset()
     {
-        LoggedIn = false;
-        UserId = string.Empty;
-        LastReport = string.Empty;
     }
 
     /// <summary>No store here: every payment answers "0,productId" (not paid) to payCb_Hw.</summary>

@@ -33,8 +33,6 @@ namespace Nettention.Proud
 
 		/// <summary>How long a dropped client that asked for recovery keeps its HostID.</summary>
 		public long RecoveryTimeoutMs = 10000;
-		public Action<HostID> ClientJoinHandler;
-		public Action<HostID> ClientLeaveHandler;
 		public ErrorDelegate ErrorHandler;
 
 		public NetServer(System.Guid protocolVersion)
@@ -182,8 +180,6 @@ namespace Nettention.Proud
 				foreach (HostID peer in PeersOf(remote.id))
 					SendTo(peer, FrameKind.PeerOnline, Frame.Build(w => w.Write((int)remote.id)));
 			}
-			else if (ClientJoinHandler != null)
-				ClientJoinHandler(remote.id);
 		}
 
 		void RemoveRemote(HostID id)
@@ -202,8 +198,6 @@ namespace Nettention.Proud
 				if (g.Value.Count == 0)
 					m_groups.Remove(g.Key);
 			}
-			if (ClientLeaveHandler != null)
-				ClientLeaveHandler(id);
 		}
 
 		IEnumerable<HostID> PeersOf(HostID id)

@@ -28,9 +28,12 @@ public class ConfigRowTests
     [Fact]
     public void BoolCellsReadAsNumbersOrWords()
     {
-        Assert.True(ConfigExtensible.ParseBool("1", true));
-        Assert.False(ConfigExtensible.ParseBool("0", true));
-        Assert.True(ConfigExtensible.ParseBool("True", true));
-        Assert.False(ConfigExtensible.ParseBool("1", false));
+        var row = new TutoTalkBox_config();
+        row.Deserialize("5\t1\t1\t1\t1\t3\t0\tD1\t2\t0.5\t0\tS\tA\tP\tTrue");
+        Assert.True(row.Tutorial);
+        Assert.True(row.IsCanReplay);
+        row.Deserialize("5\t1\t1\t1\t0\t3\t0\tD1\t2\t0.5\t0\tS\tA\tP\tno");
+        Assert.False(row.Tutorial);
+        Assert.False(row.IsCanReplay);
     }
 }

@@ -3,10 +3,10 @@
 //   EngineLoop.RootFolder = "<run folder>";       // Application paths, PlayerPrefs file, Resources/bundles live here
 //   EngineLoop.SceneLoaded = name => { ... };      // creates the root objects of each scene the code loads
 //   new GameObject("Start").AddComponent<X>();     // the start objects
-//   EngineLoop.Run(100);  /  EngineLoop.Frame();  /  EngineLoop.RunUntil(() => cond, 1000);
+//   EngineLoop.Run(100);  /  EngineLoop.Frame();
 //   EngineLoop.Click(go); EngineLoop.Type(go, "text");   // UGUI input (keys: Input.Host*)
 //   EngineLoop.ClickGUI("Connect"); EngineLoop.TypeGUI(0, "127.0.0.1"); EngineLoop.GUIControls  // IMGUI
-//   EngineLoop.ActiveObjects(); EngineLoop.Describe();   // what is on screen
+//   EngineLoop.ActiveObjects(); EngineLoop.PathOf(go);   // what is on screen
 //   EngineLoop.AndroidCall = (javaClass, method, args) => answer;   // plays the Android/Java side
 //   EngineLoop.Quit();                                  // the application's end: OnApplicationQuit, all destroyed
 // One frame: scene loads, Start, Update, Invoke, coroutines, delayed Destroy, LateUpdate, OnGUI,
@@ -106,17 +106,6 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++) Frame();
         }
 
-        // runs frames until the condition holds (true) or maxFrames ran (false)
-        public static bool RunUntil(Func<bool> condition, int maxFrames)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (condition()) return true;
-                Frame();
-            }
-            return condition();
-        }
-
         // ---- UGUI input from the host ----
 
         // A click (pointer down, up, click) on the object: reaches the first handler up its hierarchy,
@@ -176,34 +165,6 @@ namespace UnityEngine
         {
             var sb = new StringBuilder(go.name);
             for (Transform t = go.m_Transform.m_Parent; t != null; t = t.m_Parent) sb.Insert(0, t.gameObject.name + "/");
-            return sb.ToString();
-        }
-
-        // One line per active object: path, component types, and the text of a Text/InputField/Toggle.
-        public static string Describe()
-        {
-            var sb = new StringBuilder();
-            foreach (GameObject go in ActiveObjects())
-            {
-                sb.Append(PathOf(go)).Append(" [");
-                bool first = true;
-                foreach (Component c in go.m_Components)
-                {
-                    if (c is Transform) continue;
-                    if (!first) sb.Append(", ");
-                    first = false;
-                    sb.Append(c.GetType().Name);
-                    if (c is Behaviour b && !b.enabled) sb.Append("(off)");
-                }
-                sb.Append(']');
-                var text = go.GetComponent<UI.Text>();
-                if (text != null) sb.Append(" \"").Append(text.text).Append('"');
-                var input = go.GetComponent<UI.InputField>();
-                if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
-                var toggle = go.GetComponent<UI.Toggle>();
-                if (toggle != null) sb.Append(" isOn=").Append(toggle.isOn);
-                sb.Append('\n');
-            }
             return sb.ToString();
         }
     }
