@@ -11,7 +11,7 @@ using ContainerSys;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         // one line a scene
         public static void Create(string scene)
