@@ -19,5 +19,46 @@ namespace Host
             new GameObject("StartHero");
             Root<SceneInitUI>("SceneInitUI", s => s.EScene = SceneInitUI.EnumSceneName.CreateAccount);
         }
+
+        /// <summary>
+        /// The battle scene: the unit HP bar and damage word canvases the HUD finds by name, the
+        /// HUD (SceneInitUI: PageBattle) and the World, which loads the field camera and the
+        /// dungeon's field (its Background) and runs the battle.
+        /// </summary>
+        static void BattleScene()
+        {
+            Root<Canvas>("HpCanvas");
+            Root<Canvas>("DamageCanvas");
+            Root<SceneInitUI>("SceneInitUI", s => s.EScene = SceneInitUI.EnumSceneName.BattleScene);
+            Root<World>("World");
+        }
+    
+        /// <summary>
+        /// The tutorial dungeon's field (Dungeon 8001's Background): the level of Field() as one zone
+        /// with no gates, its two weak enemies waiting on the road and the boss whose death ends it.
+        /// </summary>
+        static void FieldTutorial()
+        {
+            FieldGrid grid = Field();
+            grid.idx_zone = new[] { -1, -1, -1, -1 };
+            foreach (FieldEvent e in Object.FindObjectsOfType<FieldEvent>())
+                if (e.event_category == FieldEvent.Category.StartHero) e.zone = 0;
+                else Object.Destroy(e.gameObject);
+            Enemy("Weak_0", FieldEvent.Enemy.Weak, new Vector3(8, 0, 6), false);
+            Enemy("Weak_1", FieldEvent.Enemy.Weak, new Vector3(8, 0, 10), false);
+            Enemy("Boss", FieldEvent.Enemy.Boss, new Vector3(11, 0, 8), true);
+        }
+
+        static void Enemy(string name, FieldEvent.Enemy enemy, Vector3 at, bool dieForFinish)
+        {
+            Root<FieldEvent>(name, e =>
+            {
+                e.event_category = FieldEvent.Category.EnemyWait;
+                e.enemy = enemy;
+                e.zone = 0;
+                e.die_for_finish = dieForFinish;
+                e.transform.position = at;
+            });
+        }
     }
 }

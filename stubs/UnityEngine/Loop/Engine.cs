@@ -41,7 +41,6 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components.ToArray())
                 {
                     if (c.m_Destroyed || !type.IsInstanceOfType(c)) continue;
-                    if (!includeInactive && c is Behaviour b && !b.m_Enabled) continue;
                     yield return c;
                 }
             }
