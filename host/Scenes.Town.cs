@@ -43,7 +43,7 @@ namespace Host
             grid.idx_zone = new[] { -1, -1, -1, -1 };
             foreach (FieldEvent e in Object.FindObjectsOfType<FieldEvent>())
                 if (e.event_category == FieldEvent.Category.StartHero) e.zone = 0;
-                else Object.Destroy(e.gameObject);
+                else Object.DestroyImmediate(e.gameObject);
             Enemy("Weak_0", FieldEvent.Enemy.Weak, new Vector3(8, 0, 6), false);
             Enemy("Weak_1", FieldEvent.Enemy.Weak, new Vector3(8, 0, 10), false);
             Enemy("Boss", FieldEvent.Enemy.Boss, new Vector3(11, 0, 8), true);
