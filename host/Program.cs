@@ -6,10 +6,11 @@
 //   type PATH TEXT    types TEXT into the input at PATH (or into IMGUI text field #n for PATH "#n")
 //   frames N          runs N frames
 //   quit              stops (so does the end of the input)
-// Options: --test-panel (StarterGame instead of the chain), --no-server-list (the server list
-// stand-in is not started), --server-list-only (only the stand-in, until Enter), --fresh (a new
-// run folder), --run DIR (default run/ in the repository), --port N (the server list stand-in's
-// port in the run's settings file; default that of the shipped settings, 18090).
+// Options: --test-panel (StarterGame instead of the chain), --no-server-list (no stand-in server is
+// started: neither the server list nor the game servers), --server-list-only (only the server list,
+// until Enter), --fresh (a new run folder), --run DIR (default run/ in the repository), --port N
+// (the server list stand-in's port in the run's settings file, default that of the shipped
+// settings, 18090; every port of the served list moves with it, see Run.Shift).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -42,6 +43,7 @@ namespace Host
                 return 0;
             }
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
+            var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
             try
             {
                 if (testPanel) Scenes.TestPanel();
@@ -70,6 +72,7 @@ namespace Host
             finally
             {
                 server?.Dispose();
+                foreach (var g in gameServers) g.Dispose();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();
             }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using ServerList;
 
@@ -68,15 +69,74 @@ namespace Host
         /// <summary>The server list stand-in on the port of the SERVER address in the run's settings file.</summary>
         public static ServerListServer StartServerList()
         {
-            var server = new ServerListServer(Path.Combine(Repo, "stubs", "ServerList", "www"),
+            var server = new ServerListServer(Www(),
                 Path.Combine(ShippedData, "Bundles"), ServerListServer.PortOf(Settings));
             server.Start();
             return server;
         }
 
+        // --port N moves every stand-in by Shift = N - the shipped list's port (18090): the server
+        // list listens at N and serves the run folder's www/, the shipped one with each "T" and "B"
+        // port of index.html shifted; the game servers start at the shifted "T" ports. Proud/XNet
+        // servers take their addresses from the same list: Run.BAddresses(serverId) gives the
+        // shifted "B" addresses of a server ("127.0.0.1:27011", ... for server 1 with no shift).
+        public static int Shift;
+        static int ShippedListPort => ServerListServer.PortOf(Path.Combine(ShippedData, "StreamingAssets", "server_config.txt"));
+
+        /// <summary>The served www folder: the shipped one with the list's ports shifted by Shift.</summary>
+        public static string Www()
+        {
+            string from = Path.Combine(Repo, "stubs", "ServerList", "www");
+            string to = Path.Combine(EngineLoop.RootFolder, "www");
+            Copy(from, to, null);
+            JsonNode list = JsonNode.Parse(File.ReadAllText(Path.Combine(from, "index.html")));
+            foreach (JsonNode s in list["GameServerInfo"].AsArray())
+            {
+                s["T"] = (int)s["T"] + Shift;
+                var b = new List<string>();
+                foreach (string a in ((string)s["B"]).Split('|', StringSplitOptions.RemoveEmptyEntries))
+                    b.Add(a.Substring(0, a.LastIndexOf(':') + 1) + (int.Parse(a.Substring(a.LastIndexOf(':') + 1)) + Shift));
+                s["B"] = string.Join("|", b);
+            }
+            File.WriteAllText(Path.Combine(to, "index.html"), list.ToJsonString(new System.Text.Json.JsonSerializerOptions { WriteIndented = true }));
+            return to;
+        }
+
+        /// <summary>The served list's servers: id ("D"), game server port ("T"), the "B" addresses.</summary>
+        public static List<(int Id, int Port, string[] B)> Servers()
+        {
+            var servers = new List<(int, int, string[])>();
+            JsonNode list = JsonNode.Parse(File.ReadAllText(Path.Combine(EngineLoop.RootFolder, "www", "index.html")));
+            foreach (JsonNode s in list["GameServerInfo"].AsArray())
+                servers.Add(((int)s["D"], (int)s["T"], ((string)s["B"]).Split('|', StringSplitOptions.RemoveEmptyEntries)));
+            return servers;
+        }
+
+        /// <summary>The shifted "B" addresses of server D (chat, PVP, guild war, boss, PK, ...), as the client reads them.</summary>
+        public static string[] BAddresses(int serverId)
+        {
+            foreach (var s in Servers()) if (s.Id == serverId) return s.B;
+            return new string[0];
+        }
+
+        /// <summary>The game server stand-in at each served "T" port; one account store in the run folder.</summary>
+        public static List<GameServer.Server> StartGameServers()
+        {
+            var accounts = GameServer.Accounts.Load(GameServer.Accounts.FileIn(EngineLoop.RootFolder));
+            var started = new List<GameServer.Server>();
+            foreach (var s in Servers())
+            {
+                var server = new GameServer.Server(s.Port, accounts);
+                server.Start();
+                started.Add(server);
+            }
+            return started;
+        }
+
         /// <summary>Points the settings file at another server list port (SERVER and PATCHURL).</summary>
         public static void SetServerListPort(int port)
         {
+            Shift = port - ShippedListPort;
             var lines = new List<string>();
             foreach (string line in File.ReadAllLines(Settings))
             {

@@ -201,7 +201,7 @@ public class JCommonFunctions : MonoBehaviour
                 serverInfo.Area = System.Convert.ToString(info["A"]);
                 serverInfo.Name = System.Convert.ToString(info["N"]);
                 serverInfo.IP = System.Convert.ToString(info["P"]);
-                serverInfo.Port = (ushort)System.Convert.ToInt16(info["T"]);
+                serverInfo.Port = (ushort)System.Convert.ToUInt16(info["T"]);
                 serverInfo.State = (Info.ServerState)System.Convert.ToInt32(info["S"]);
                 // 解析  服务器信息 
                 Info.AddServerInfo(serverInfo);

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using JClass;
+using JEvtSys;
 
 namespace GameServer
 {
@@ -17,9 +18,23 @@ namespace GameServer
         public long UID;
         public short Id;            // Unit_config entry
         public byte Grade;
-        public byte UpgStep;
+        public byte UpgStep = 1;
         public int Exp;
+        /// <summary>The level of each of the unit's skills (Unit_config SkillID1..10), in order.</summary>
         public List<byte> SkillLv = new List<byte>();
+
+        /// <summary>The unit as the client reads it.</summary>
+        public JUnitInfo Info()
+        {
+            var info = new JUnitInfo();
+            info.m_nUnitUID = UID;
+            info.m_sUnitID = Id;
+            info.m_nUnitExp = Exp;
+            info.m_byUnitGrade = Grade;
+            info.m_byUpgStep = UpgStep;
+            info.m_listSkillLv = new List<byte>(SkillLv);
+            return info;
+        }
     }
 
     public partial class Account
@@ -87,8 +102,65 @@ namespace GameServer
         {
             var cfg = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>(unitId) as FastBuf.Unit_config;
             var u = new Unit { UID = NewUid(), Id = unitId, Grade = cfg == null ? (byte)1 : (byte)cfg.CreateGrade };
+            if (cfg != null)
+                foreach (int skill in new[] { cfg.SkillID1, cfg.SkillID2, cfg.SkillID3, cfg.SkillID4, cfg.SkillID5, cfg.SkillID6, cfg.SkillID7, cfg.SkillID8, cfg.SkillID9, cfg.SkillID10 })
+                    if (skill != 0) u.SkillLv.Add(1);
             Units[u.UID] = u;
             return u;
+        }
+
+        /// <summary>The units by UID as the client reads them (m_dictUnit).</summary>
+        public Dictionary<long, JUnitInfo> UnitInfos()
+        {
+            var d = new Dictionary<long, JUnitInfo>();
+            foreach (Unit u in Units.Values) d[u.UID] = u.Info();
+            return d;
+        }
+
+        /// <summary>
+        /// The bag as the client reads it (CommonItemDetails): one stack an item id, its kind from
+        /// the config row that holds the id (ConsumeItem_config: 5, Item_config: 3), the id as its UID.
+        /// </summary>
+        public List<BagItemDetail> BagDetails()
+        {
+            var list = new List<BagItemDetail>();
+            foreach (var kv in Bag)
+                list.Add(new BagItemDetail { Type = (int)BagKind(kv.Key), ConfigId = (int)kv.Key, Num = (int)kv.Value, ChangeNum = (int)kv.Value, Id = kv.Key });
+            return list;
+        }
+
+        public static EMoneyType BagKind(long itemId) =>
+            ConfigMgr.getInstance().getByEntry<FastBuf.ConsumeItem_config>((int)itemId) != null ? EMoneyType.eConsumeItem : EMoneyType.eItem;
+
+        /// <summary>The account as the login reply carries it (JAccountInfo).</summary>
+        public JAccountInfo Info()
+        {
+            var info = new JAccountInfo();
+            info.m_nAccountUID = UID;
+            info.m_strMail = PlatformId;
+            info.m_strNick = Nick;
+            info.m_nExp = Exp;
+            info.m_nGold = Gold;
+            info.m_nCubic = Cubic;
+            info.m_sGogi = Gogi;
+            info.m_nArenaPoint = (int)Get(EMoneyType.eArenaPoint);
+            info.m_nUserDonatePoint = (int)Get(EMoneyType.eUserDonatePoint);
+            info.m_nAbyssPoint = (int)Get(EMoneyType.eAbyssPoint);
+            info.m_nLenusPoint = (int)Get(EMoneyType.eLenusPoint);
+            info.m_nLabyrinthPoint = (int)Get(EMoneyType.eLabyrinthPoint);
+            info.m_sCandleCnt = (short)Get(EMoneyType.eMineCandle);
+            info.m_nCurRestPoint = (int)Get(EMoneyType.eRestPoint);
+            info.m_nGuildWarPoint = (int)Get(EMoneyType.eGuildWarPoint);
+            info.m_GroupWarHonorPoint = (int)Get(EMoneyType.eGroupWarPoint);
+            info.m_nGemCrystal = (int)Get(EMoneyType.eGemCrystal);
+            info.m_nDragonCoin = (int)Get(EMoneyType.eDragonCoin);
+            info.m_FriendshipPoint = (int)Get(EMoneyType.eFriendshipPoint);
+            info.m_dictUnit = UnitInfos();
+            info.CommonItemDetails = BagDetails();
+            info.m_sAuthCode = AuthCode;
+            info.FightTeams = new List<long>(FightTeam);
+            info.m_sUnitID = FightTeam.Count > 0 && Units.ContainsKey(FightTeam[0]) ? Units[FightTeam[0]].Id : (short)-1;
+            return info;
         }
 
         /// <summary>A reward as config rows give it: kind (EMoneyType), id, count.</summary>

@@ -1,8 +1,11 @@
 // The game server stand-in run alone: dotnet run --project stubs/GameServer -- [--port N] [--run DIR]
 // serves one game server at port N (default 27001, the shipped list's first "T") with the account
-// store DIR/GameServer/accounts.json (default run/), until Enter or the end of input.
+// store DIR/GameServer/accounts.json (default run/ in the repository), until Enter or the end of
+// input. The config rows come from the shipped bundles (002_FenviDex/Data/Bundles), read by the
+// client's own ConfigMgr.
 using System;
 using System.IO;
+using JDRModel;
 
 namespace GameServer
 {
@@ -11,17 +14,44 @@ namespace GameServer
         static void Main(string[] args)
         {
             int port = 27001;
-            string run = "run";
+            string run = Path.Combine(Repo, "run");
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port") port = int.Parse(args[++i]);
                 else if (args[i] == "--run") run = args[++i];
             }
+            JDRResourceManager.SetLoader(new ConfigFiles());
             var server = new Server(port, Accounts.Load(Accounts.FileIn(run)));
             server.Start();
             Console.WriteLine("GameServer at 127.0.0.1:" + port + ", accounts in " + Path.GetFullPath(Accounts.FileIn(run)));
             Console.ReadLine();
             server.Dispose();
+        }
+
+        // the folder holding Client.slnx, above the program or the working folder
+        static string Repo
+        {
+            get
+            {
+                foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+                    for (string d = Path.GetFullPath(start); d != null; d = Path.GetDirectoryName(d))
+                        if (File.Exists(Path.Combine(d, "Client.slnx"))) return d;
+                throw new DirectoryNotFoundException("Client.slnx not found above " + AppContext.BaseDirectory);
+            }
+        }
+
+        // ConfigMgr's "Configs/<Name>_config.tsv" as the bundle file resources/configs/<name>_config.bytes/<Name>_config.bytes
+        sealed class ConfigFiles : IResousceLoader
+        {
+            public byte[] LoadBytes(string path, string ex)
+            {
+                string name = Path.GetFileNameWithoutExtension(path);
+                string f = Path.Combine(Repo, "002_FenviDex", "Data", "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
+                return File.Exists(f) ? File.ReadAllBytes(f) : null;
+            }
+
+            public string LoadText(string path, string ex) => null;
+            public string LoadFromDataPath(string path, string ex) => null;
         }
     }
 }
