@@ -52,6 +52,8 @@ namespace GameServer
         public List<long> FightTeam = new List<long>();
         /// <summary>The bag: item id (Item/ConsumeItem entry) -> count.</summary>
         public Dictionary<long, long> Bag = new Dictionary<long, long>();
+        /// <summary>Skill points (JAccountInfo.m_nSkillPoint), spent on skill level-ups.</summary>
+        public int SkillPoint;
         /// <summary>The last UID given out to a unit or item of this account.</summary>
         public long LastUid;
 
@@ -143,6 +145,7 @@ namespace GameServer
             info.m_nGold = Gold;
             info.m_nCubic = Cubic;
             info.m_sGogi = Gogi;
+            info.m_nSkillPoint = SkillPoint;
             info.m_nArenaPoint = (int)Get(EMoneyType.eArenaPoint);
             info.m_nUserDonatePoint = (int)Get(EMoneyType.eUserDonatePoint);
             info.m_nAbyssPoint = (int)Get(EMoneyType.eAbyssPoint);

@@ -48,6 +48,7 @@ namespace GameServer
 
     public sealed class Server : IDisposable
     {
+        public static Action<string> Log = s => Console.WriteLine(s);
         static readonly Dictionary<EEventID, Action<Request>> s_Handlers = FindHandlers();
 
         readonly TcpListener m_Listener;
@@ -59,7 +60,6 @@ namespace GameServer
         public readonly Accounts Accounts;
         /// <summary>Every request id handled, in order (for the console log and tests).</summary>
         public readonly List<EEventID> Requests = new List<EEventID>();
-        public static Action<string> Log = s => Console.WriteLine(s);
 
         /// <summary>A server at the port, keeping its accounts in the store (shared by servers of one run).</summary>
         public Server(int port, Accounts accounts)
@@ -88,7 +88,10 @@ namespace GameServer
             var map = new Dictionary<EEventID, Action<Request>>();
             foreach (MethodInfo m in typeof(Handlers).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 foreach (HandlesAttribute h in m.GetCustomAttributes<HandlesAttribute>())
+                {
+                    if (map.ContainsKey(h.Id)) Log("GameServer: two handlers for " + h.Id + ": " + map[h.Id].Method.Name + " and " + m.Name + " (the last is kept)");
                     map[h.Id] = (Action<Request>)Delegate.CreateDelegate(typeof(Action<Request>), m);
+                }
             return map;
         }
 
@@ -190,26 +193,60 @@ namespace GameServer
             return frame;
         }
 
-        /// <summary>The reply id of a request: the client's own pairing, then the few the naming misses.</summary>
+        /// <summary>
+        /// The reply id of a request: the reply the client's own code pairs with it (JEventAck's
+        /// table, or the naming X_REQ -> X_ACK, X_C2S -> X_S2C, XCmd -> XResultCmd) among the ids
+        /// it registers handlers under (JMSG_ALL_PIDS), else the few pairs that naming misses.
+        /// </summary>
         public static EEventID ReplyOf(EEventID request)
         {
             if (s_Misses.TryGetValue(request, out EEventID known)) return known;
+            EEventID pair = JEventAck.GetAckID(request);
             string name = request.ToString();
-            string reply = name.EndsWith("_REQ") ? name.Substring(0, name.Length - 4) + "_ACK"
-                : name.EndsWith("_C2S") ? name.Substring(0, name.Length - 4) + "_S2C" : null;
-            if (reply != null && Enum.TryParse(reply, out EEventID id) && s_ClientReplies.Contains((int)id)) return id;
-            return request;
+            string named = name.EndsWith("_REQ") ? name.Substring(0, name.Length - 4) + "_ACK"
+                : name.EndsWith("_C2S") ? name.Substring(0, name.Length - 4) + "_S2C"
+                : name.EndsWith("Cmd") ? name.Substring(0, name.Length - 3) + "ResultCmd" : null;
+            EEventID byName = EEventID.eDefault;
+            bool hasNamed = named != null && Enum.TryParse(named, out byName);
+            if (pair != EEventID.eDefault && s_ClientReplies.Contains((int)pair)) return pair;
+            if (hasNamed && s_ClientReplies.Contains((int)byName)) return byName;
+            if (pair != EEventID.eDefault) return pair;
+            return hasNamed ? byName : request;
         }
 
-        // the reply ids the client registers handlers under (JMSG_ALL_PIDS)
-        static readonly HashSet<int> s_ClientReplies = new HashSet<int>(typeof(JMSG_ALL_PIDS)
-            .GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (int)f.GetValue(null)));
+        // the reply ids the client registers handlers under (JMSG_ALL_PIDS and its JMSG_ALL_PIDS_* groups)
+        static readonly HashSet<int> s_ClientReplies = new HashSet<int>(typeof(JMSG_ALL_PIDS).Assembly.GetTypes()
+            .Where(t => t.Name.StartsWith("JMSG_ALL_PIDS"))
+            .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Select(f => (int)f.GetValue(null)));
 
-        // pairs the naming misses: request -> the reply the client waits for
+        // pairs the naming misses: request -> the reply the client registers a handler for
         static readonly Dictionary<EEventID, EEventID> s_Misses = new Dictionary<EEventID, EEventID>
         {
             { EEventID.LJQuestGetInfo_C2S, EEventID.eQuestList_ACK },
+            { EEventID.LJQuestGetAward_C2S, EEventID.eQuestReward_ACK },
+            { EEventID.LJQuestGuide_C2S, EEventID.eQuestGuideFinish_ACK },
+            { EEventID.LJStoryChoose_C2S, EEventID.eQuestStoryChoose_S2C },
             { EEventID.eEventList_REQ, EEventID.eActivityList_ACK },
+            { EEventID.e3V3_GetInfo_C2S, EEventID.eLJGet3v3Info_S2C_ACK },
+            { EEventID.eDunDevilRemainSec_C2S, EEventID.eDunEvilGetRemainSec_ACK },
+            { EEventID.eDunKillDevilStart_REQ, EEventID.eDunDevilStart_ACK },
+            { EEventID.eDunKillDevilFinish_REQ, EEventID.eDunDevilFinish_ACK },
+            { EEventID.eDunKillDevilInfo_C2S, EEventID.eDunEvilHarmRankList_ACK },
+            { EEventID.eDunKillDevilRankList_REQ, EEventID.eDunEvilRankList_ACK },
+            { EEventID.eDunGoddessRankList_C2S, EEventID.eGetGodnessRankInfo_ACK },
+            { EEventID.eDunGoddessGetReward_C2S, EEventID.eGetGodnessRankReward_ACK },
+            { EEventID.eGetPersonalEquipList_C2S, EEventID.ePersonalEquipBag_ACK },
+            { EEventID.eSellPersonalEquip_C2S, EEventID.eSellExclusiveEquip_ACK },
+            { EEventID.eGuildUpViceChairman_REQ, EEventID.eGuildUpVoiceChairman_ACK },
+            { EEventID.LJGuildSignCmd, EEventID.eGuildSignOn_ACK },
+            { EEventID.LJGuildGetInfoById_C2S, EEventID.eGetGuildInfoById_ACK },
+            { EEventID.LJAccountGradeLevelUp_C2S, EEventID.eAccountGradeUp_ACK },
+            { EEventID.LJGetAccountGradeInfo_C2S, EEventID.eAccountGradeInfoGet_ACK },
+            { EEventID.LJGetAccountDetail_C2S, EEventID.eGetFriendDetail_ACK },
+            { EEventID.LJBloodBrotherDissolve_C2S, EEventID.eDissolveBloodTeam_S2C },
+            { EEventID.eBoss_KinghtInfo_C2S, EEventID.eRequestKinghtInfo_ACK },
+            { EEventID.eBoss_TyrantInfo_C2S, EEventID.eRequestTyrantInfo_ACK },
+            { EEventID.TestAddItem_C2S, EEventID.eALL_GM },
         };
     }
 }

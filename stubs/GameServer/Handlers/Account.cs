@@ -55,5 +55,87 @@ namespace GameServer
             Server.Log("GameServer: account " + a.UID + " named \"" + nick + "\"");
             r.Out.Put(a.Nick).Put(a.FightTeam).Put(a.UnitInfos());
         }
+    
+        // --- the gate-entry burst of EnterContentsGate and PageMainUi's polls (the others of the
+        // burst are answered in their groups' files: gems, equipment, friends, guild, attend, troop)
+
+        // TopbarNewCheck_REQ (at gate entry and PageMainUi's poll): the town's alarm flags, in the
+        // order OnTopbarNewCheck_ACK reads them
+        [Handles(EEventID.eTopbarNewCheck_REQ)]
+        static void TopbarNewCheck(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            // no group keeps mail, quest rewards, events, guild quests or guild war on the account
+            // yet: nothing of them is there to show
+            bool newMail = false, mailExist = false, getQuest = false, dayEvent = false, eventExist = false,
+                achieveEvent = false, guildQuestNew = false, accrueExist = false, accrueNew = false, accListRead = false, guildWar = false;
+            int teamBossRemain = -1;    // no team boss open
+            r.Out.Put(newMail).Put(mailExist).Put(getQuest).Put(dayEvent).Put(eventExist).Put(achieveEvent).Put(guildQuestNew)
+                .Put(accrueExist).Put(accrueNew).Put(accListRead).Put(teamBossRemain).Put(guildWar);
+        }
+
+        // DynamicDataUpdate_REQ (PageMainUi's poll): stamina and skill points with their refill timers
+        [Handles(EEventID.eDynamicDataUpdate_REQ)]
+        static void DynamicDataUpdate(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            r.Out.Put(a.Gogi).Put(0).Put(a.SkillPoint).Put(0);
+        }
+
+        // GetStrongestForce: the best fight power of the account's fight team so far, by the
+        // client's own rule (Info.Dict.GetUnitBattleScore)
+        [Handles(EEventID.LJGetStrongestForce_C2S)]
+        static void GetStrongestForce(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var team = new List<JUnitInfo>();
+            foreach (long uid in a.FightTeam)
+                if (a.Units.TryGetValue(uid, out Unit u)) team.Add(u.Info());
+            a.StrongestForce = Math.Max(a.StrongestForce, Info.Dict.GetUnitBattleScore(team));
+            new GetStrongestForce_S2C { force = a.StrongestForce }.Serialize(r.Out);
+        }
+
+        // Top100AvgLv: the world level, the average level of the (at most) 100 highest accounts
+        [Handles(EEventID.eTop100AvgLv_C2S)]
+        static void Top100AvgLv(Request r)
+        {
+            var levels = new List<int>();
+            foreach (Account a in r.Accounts.All) if (!string.IsNullOrEmpty(a.Nick)) levels.Add(a.Level);
+            levels.Sort((x, y) => y.CompareTo(x));
+            if (levels.Count > 100) levels.RemoveRange(100, levels.Count - 100);
+            int sum = 0;
+            foreach (int lv in levels) sum += lv;
+            new LJTop100AvgLv_S2C { Lv = levels.Count == 0 ? 0 : sum / levels.Count }.Serialize(r.Out);
+        }
+
+        // TowerGetInfo: the account's tower record (top floor cleared, sweeps and challenges used)
+        [Handles(EEventID.LJTowerGetInfo_C2S)]
+        static void TowerGetInfo(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            new TowerGetInfo_S2C { TopFloor = a.TowerTopFloor, SweepNum = a.TowerSweepNum, ChallengeNum = a.TowerChallengeNum }.Serialize(r.Out);
+        }
+
+        // ActivityGetList: the activities running on this server with the account's progress in
+        // each; no activity rows are configured here, so the list holds none
+        [Handles(EEventID.LJActivityGetList_C2S)]
+        static void ActivityGetList(Request r)
+        {
+            if (r.Account == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            new ActivityGetList_S2C().Serialize(r.Out);
+        }
+    }
+
+    public partial class Account
+    {
+        /// <summary>The best fight power the fight team has had (GetStrongestForce).</summary>
+        public int StrongestForce;
+        public int TowerTopFloor;
+        public int TowerSweepNum;
+        public int TowerChallengeNum;
     }
 }
