@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using FenviDex;
+using GameServer;
+using JClass;
+using JEvtSys;
+using Xunit;
+
+namespace Tests.GameServer
+{
+    public class GameServerTests
+    {
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        // the next reply JNetClient's Receive queued (Dispatch's queue, taken before the handlers run)
+        static JEvent NextReply(JNetClient client)
+        {
+            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 200; i++)
+            {
+                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
+                if (q.Count > 0) return q.Dequeue();
+                Thread.Sleep(50);
+            }
+            return null;
+        }
+
+        // The client's own requests through JNetClient to the game server stand-in: a new guest
+        // logs in (an account with no nick), then asks for a nick another account holds; the
+        // server refuses it with the error PageInputNick.ErrorMessage shows, and the nick stays
+        // the other's.
+        [Fact]
+        public void A_nick_another_account_holds_is_refused()
+        {
+            string run = Path.Combine(Path.GetTempPath(), "gs-test-" + Guid.NewGuid().ToString("N"));
+            var accounts = new Accounts(Accounts.FileIn(run));
+            accounts.Create("guest-holder").Nick = "Taken";
+            var server = new Server(FreePort(), accounts);
+            server.Start();
+            JNetClient client = JNetClient.Obj;
+            try
+            {
+                client.SetServerIPPort("127.0.0.1", (ushort)server.Port);
+                client.AccountLogin_REQ("guest-new", ELoginType.eHaiWai, "", "local", EOSType.eAndroid, "", "", "");
+                JEvent login = NextReply(client);
+                Assert.Equal(EEventID.eAccountLogin_ACK, login.m_eEventID);
+                var info = new JAccountInfo();
+                long time = 0;
+                login.Read().Get(ref info).Get(ref time);
+                Assert.Equal(string.Empty, info.m_strNick);
+
+                // what OnAccountLogin_ACK keeps for the next requests' header, and the picked hero
+                client.m_nAccountUID = info.m_nAccountUID;
+                typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, info.m_sAuthCode);
+                info.m_sUnitID = 1;
+                Info.jAccountInfo = info;
+                client.AccountNickCreate_REQ("Taken");
+                JEvent nick = NextReply(client);
+                Assert.Equal(EEventID.eAccountNickCreate_ACK, nick.m_eEventID);
+                Assert.Equal(JError.eFRET_ACCOUNT_NICK_CREATE_OVERLAP, nick.m_eRetValue);
+                Assert.Equal(string.Empty, accounts.ByPlatform("guest-new").Nick);
+                Assert.Equal("guest-holder", accounts.ByNick("Taken").PlatformId);
+            }
+            finally
+            {
+                client.Shutdown();
+                server.Dispose();
+                if (Directory.Exists(run)) Directory.Delete(run, true);
+            }
+        }
+    }
+}
