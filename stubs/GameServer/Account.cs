@@ -161,8 +161,8 @@ namespace GameServer
             info.m_dictUnit = UnitInfos();
             info.CommonItemDetails = BagDetails();
             info.m_sAuthCode = AuthCode;
-            info.FightTeams = new List<long>(FightTeam);
-            info.m_sUnitID = FightTeam.Count > 0 && Units.ContainsKey(FightTeam[0]) ? Units[FightTeam[0]].Id : (short)-1;
+            info.FightTeams = FightTeam.Where(Units.ContainsKey).ToList();
+            info.m_sUnitID = info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
             return info;
         }
 
