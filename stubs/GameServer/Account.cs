@@ -158,10 +158,11 @@ namespace GameServer
             info.m_nGemCrystal = (int)Get(EMoneyType.eGemCrystal);
             info.m_nDragonCoin = (int)Get(EMoneyType.eDragonCoin);
             info.m_FriendshipPoint = (int)Get(EMoneyType.eFriendshipPoint);
-            info.m_dictUnit = UnitInfos();
+            // only heroes Unit_config knows, and a fight team among them
+            info.m_dictUnit = UnitInfos().Where(u => ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)u.Value.m_sUnitID) != null).ToDictionary(u => u.Key, u => u.Value);
             info.CommonItemDetails = BagDetails();
             info.m_sAuthCode = AuthCode;
-            info.FightTeams = FightTeam.Where(Units.ContainsKey).ToList();
+            info.FightTeams = FightTeam.Where(info.m_dictUnit.ContainsKey).ToList();
             info.m_sUnitID = info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
             return info;
         }
