@@ -56,6 +56,19 @@ namespace GameServer
             r.Out.Put(a.Nick).Put(a.FightTeam).Put(a.UnitInfos());
         }
     
+        // GetFightingState (once the town is up): the match battle the account is still in, if any
+        [Handles(EEventID.eCB_GetFightingState_C2S)]
+        static void GetFightingState(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var s2c = new GetFightingState_S2C();
+            s2c.info.DunType = a.FightingDunType;
+            s2c.info.begin = a.FightingSince;
+            s2c.info.IsFighting = a.FightingDunType != 0;
+            s2c.Serialize(r.Out);
+        }
+
         // --- the gate-entry burst of EnterContentsGate and PageMainUi's polls (the others of the
         // burst are answered in their groups' files: gems, equipment, friends, guild, attend, troop)
 
@@ -132,6 +145,9 @@ namespace GameServer
 
     public partial class Account
     {
+        /// <summary>The match battle the account is in (EDunType, 0: none) and since when; the match groups set it.</summary>
+        public int FightingDunType;
+        public DateTime FightingSince;
         /// <summary>The best fight power the fight team has had (GetStrongestForce).</summary>
         public int StrongestForce;
         public int TowerTopFloor;
