@@ -179,7 +179,11 @@ namespace GameServer
                         r.Error = JError.eFRET_SERVER_ERROR;
                     }
                 }
-                else Log("GameServer: no handler for " + r.Id + ", empty " + r.ReplyId);
+                else
+                {
+                    Log("GameServer: no handler for " + r.Id + ", empty " + r.ReplyId);
+                    EmptyReply(r);
+                }
                 Accounts.Save();
             }
 
@@ -191,6 +195,22 @@ namespace GameServer
             BitConverter.GetBytes((short)(enc.Length + 2)).CopyTo(frame, 0);
             enc.CopyTo(frame, 2);
             return frame;
+        }
+
+        // an unhandled request's reply: the client's message class of the reply id, as a new one
+        // (no rows, zeros) serializes it, where there is such a class; else an empty body
+        static void EmptyReply(Request r)
+        {
+            string name = r.ReplyId.ToString();
+            string bare = name.StartsWith("LJ") ? name.Substring(2) : name.StartsWith("e") ? name.Substring(1) : name;
+            foreach (string n in new[] { bare, "LJ" + bare, bare.Replace("_ACK", "_S2C"), "LJ" + bare.Replace("_ACK", "_S2C") })
+            {
+                Type t = typeof(JClass.Structure).Assembly.GetType(n);
+                if (t == null || !typeof(JClass.Structure).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null) continue;
+                try { ((JClass.Structure)Activator.CreateInstance(t)).Serialize(r.Out); }
+                catch (Exception) { r.Out = new JEventBuff(); }
+                return;
+            }
         }
 
         /// <summary>
