@@ -317,11 +317,12 @@ namespace FastBuf
 	{
 		/// <summary>
 		/// The event types (EventType) the client names: the daily total charge event, under both
-		/// names its callers use.
+		/// names its callers use. EventType holds ELocalEvent values: the daily charge is
+		/// eLimitedPeriodChargeDailyCubic (2; 21 is eAdvDunClearCount).
 		/// </summary>
 		public static class GameEvent
 		{
-			public const byte W_DailyTotalCharge = 21;
+			public const byte W_DailyTotalCharge = 2;
 			public const byte DailyTotleCharge = W_DailyTotalCharge;
 		}
 		public int iD;
