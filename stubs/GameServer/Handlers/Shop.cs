@@ -1,0 +1,433 @@
+// Stand-in for the game server's shop, VIP, recharge, mail, sign-in, daily task, event and coupon
+// handlers. Every answer is computed from the request, the account and the config rows: the shop's
+// list is the Shop rows of the asked shop with this account's buy counts, a buy takes its price and
+// gives its product, counted against the row's limit; recharge orders are checked with the billing
+// stand-in, which never has a paid order, so no cubic is given; mail is what the stand-in holds for
+// the account (coupon rewards); a coupon code is checked against the list in coupons.txt.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FastBuf;
+using JClass;
+using JDict;
+using JEvtSys;
+
+namespace GameServer
+{
+    /// <summary>A mail the stand-in holds for an account.</summary>
+    public class Mail
+    {
+        public string Uid = "";
+        public string Sender = "";
+        /// <summary>RewardStatic entry (title and text of a system mail), -1 for none.</summary>
+        public int ConfigId = -1;
+        public string Title = "";
+        public string Content = "";
+        /// <summary>The attachment: "type|id|count" entries joined by '_', as the client reads them.</summary>
+        public string Rewards = "";
+        public bool Read;
+        public bool Received;
+        public DateTime Sent = DateTime.Now;
+    }
+
+    public partial class Account
+    {
+        /// <summary>Shop row id -> times bought, and the day (days since 0001-01-01) of the last buy.</summary>
+        public Dictionary<int, int> ShopBought = new Dictionary<int, int>();
+        public Dictionary<int, int> ShopBoughtDay = new Dictionary<int, int>();
+        /// <summary>Paid shop refreshes (by refresh type) and paid buys (gogi, gold) today.</summary>
+        public Dictionary<int, int> RefreshBought = new Dictionary<int, int>();
+        public int RefreshBoughtDay;
+        /// <summary>Cubic bought with real money in all (the VIP goal): only paid orders count.</summary>
+        public int ChargedCubic;
+        /// <summary>Recharge orders started: order uid -> product id (none is ever paid here).</summary>
+        public Dictionary<string, string> ChargeOrders = new Dictionary<string, string>();
+        public List<int> VipProductsBought = new List<int>();
+        public List<Mail> Mails = new List<Mail>();
+        public int LastMail;
+        public List<string> CouponsUsed = new List<string>();
+        /// <summary>Sign-in: days signed this month, the month (yyyymm) and the day of the last sign-in.</summary>
+        public int AttendDays;
+        public int AttendMonth;
+        public int AttendLastDay;
+    }
+
+    static partial class Handlers
+    {
+        static int Today => (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+
+        /// <summary>Gives one reward (type as EMoneyType, id, count) and writes it into the reply's drop/money lists.</summary>
+        static void GiveReward(Account a, int type, int id, int count, JDropInfo drop, List<JMoneyInfo> money)
+        {
+            var kind = (EMoneyType)type;
+            if (count <= 0 || kind == EMoneyType.eNone) return;
+            a.Give(kind, id, count);
+            if (kind > EMoneyType.eMinMoney)
+                money.Add(new JMoneyInfo { m_byRewardType = (byte)type, m_nRewardValue = (int)a.Get(kind), m_nGetValue = count });
+            else if (kind != EMoneyType.eUnit)
+                drop.Commons.Add(new BagItemDetail { Type = type, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = count });
+        }
+
+        /// <summary>Gives a reward string of "type|id|count" entries joined by '_' or ','.</summary>
+        static void GiveRewards(Account a, string rewards, JDropInfo drop, List<JMoneyInfo> money)
+        {
+            foreach (string entry in (rewards ?? "").Split(new[] { '_', ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] p = entry.Split('|');
+                if (p.Length >= 3) GiveReward(a, int.Parse(p[0]), int.Parse(p[1]), int.Parse(p[2]), drop, money);
+            }
+        }
+
+        static List<T> Rows<T>() where T : ConfigExtensible => ConfigMgr.getInstance().getList<T>().Cast<T>().ToList();
+
+        // ---- shop ------------------------------------------------------------------------------
+
+        /// <summary>Times the account bought the row within its limit's period (1 a day, 2 a week, else ever).</summary>
+        static int BoughtCount(Account a, Shop_config row)
+        {
+            if (!a.ShopBought.TryGetValue(row.ID, out int n)) return 0;
+            int day = a.ShopBoughtDay.TryGetValue(row.ID, out int d) ? d : 0;
+            if (row.LimitType == 1 && day != Today) return 0;
+            if (row.LimitType == 2 && day / 7 != Today / 7) return 0;
+            return n;
+        }
+
+        static JShopInfo ShopInfo(Account a, Shop_config row) => new JShopInfo
+        {
+            m_byShopType = (byte)row.Type,
+            m_byProductInfo = row.Count,
+            m_byReqInfo = row.ReqValueType,
+            m_buyCount = BoughtCount(a, row),
+            m_limitType = (byte)row.LimitType,
+            m_limitNum = row.LimitNum,
+            m_id = row.ID,
+        };
+
+        /// <summary>Paid refreshes/buys of the type today (the counts start again each day).</summary>
+        static int RefreshCount(Account a, ERefreshBuyType type)
+        {
+            if (a.RefreshBoughtDay != Today) { a.RefreshBought.Clear(); a.RefreshBoughtDay = Today; }
+            return a.RefreshBought.TryGetValue((int)type, out int n) ? n : 0;
+        }
+
+        static void CountRefresh(Account a, ERefreshBuyType type) => a.RefreshBought[(int)type] = RefreshCount(a, type) + 1;
+
+        /// <summary>The VIP step the account's paid cubic reaches (VIP rows' GoalValue).</summary>
+        static int VipStep(Account a) => Rows<VIP_config>().Where(v => a.ChargedCubic >= v.GoalValue).Select(v => v.VIPStep).DefaultIfEmpty(0).Max();
+
+        static int VipCount(Account a, Func<VIP_config, int> count)
+        {
+            VIP_config v = ConfigMgrHelper.GetVipConfigByStep((byte)VipStep(a));
+            return v == null ? 0 : count(v);
+        }
+
+        /// <summary>The refresh type whose price buys a refresh of the shop (the client's own table).</summary>
+        static ERefreshBuyType ShopRefreshType(EShopType shop) => Info.GetVIPRefreshType(shop);
+
+        [Handles(EEventID.eShopList_REQ)]
+        static void ShopList(Request r)
+        {
+            byte shop = 0, refreshType = 0;
+            r.In.Get(ref shop).Get(ref refreshType);
+            var list = new Dictionary<int, JShopInfo>();
+            foreach (Shop_config row in Rows<Shop_config>().Where(s => s.Type == shop))
+                list[row.ID] = ShopInfo(r.Account, row);
+            int refreshed = RefreshCount(r.Account, ShopRefreshType((EShopType)shop));
+            int nextRefresh = (int)(DateTime.Now.Date.AddDays(1) - DateTime.Now).TotalSeconds;
+            r.Out.Put(shop).Put(list).Put(refreshed).Put(nextRefresh);
+        }
+
+        [Handles(EEventID.eShopBuy_REQ)]
+        static void ShopBuy(Request r)
+        {
+            byte shop = 0;
+            int id = 0, amount = 0;
+            r.In.Get(ref shop).Get(ref id).Get(ref amount);
+            Account a = r.Account;
+            Shop_config row = ConfigMgr.getInstance().getByEntry<Shop_config>(id);
+            if (row == null || row.Type != shop || amount < 1) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            int bought = BoughtCount(a, row);
+            if (row.LimitType != 0 && bought + amount > row.LimitNum)
+            {
+                r.Error = row.LimitType == 2 ? JError.eFRET_SHOP_WEEK_BUY_COUNT_NOT_ENOUGH : JError.eFRET_SHOP_DAY_BUY_COUNT_NOT_ENOUGH;
+                return;
+            }
+            string[] product = row.Count.Split('|');
+            string[] price = row.ReqValueType.Split('|');
+            var priceKind = (EMoneyType)int.Parse(price[0]);
+            if (!a.Pay(priceKind, (long)int.Parse(price[1]) * amount)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+
+            a.ShopBought[row.ID] = bought + amount;
+            a.ShopBoughtDay[row.ID] = Today;
+            var drop = new JDropInfo();
+            var money = new List<JMoneyInfo>();
+            GiveReward(a, int.Parse(product[1]), int.Parse(product[0]), int.Parse(product[2]) * amount, drop, money);
+            if (!money.Any(m => m.m_byRewardType == (byte)priceKind))
+                money.Add(new JMoneyInfo { m_byRewardType = (byte)priceKind, m_nRewardValue = (int)a.Get(priceKind) });
+            r.Out.Put(shop).Put(id).Put(money).Put(drop).Put(bought + amount);
+        }
+
+        [Handles(EEventID.eShopRefreshBuy_REQ)]
+        static void ShopRefreshBuy(Request r)
+        {
+            byte shop = 0;
+            r.In.Get(ref shop);
+            Account a = r.Account;
+            ERefreshBuyType type = ShopRefreshType((EShopType)shop);
+            int count = RefreshCount(a, type);
+            int cost = ConfigMgrHelper.GetVipReFreshPrice((byte)type, count);
+            RefreshBuyCount_config row = Rows<RefreshBuyCount_config>().FirstOrDefault(c => c.Type == (int)type);
+            if (row == null || cost < 0) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            var kind = (EMoneyType)row.MoneyType;
+            if (!a.Pay(kind, cost)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+            CountRefresh(a, type);
+            r.Out.Put(shop).Put((byte)(count + 1)).Put((byte)kind).Put((int)a.Get(kind));
+        }
+
+        /// <summary>A paid buy of stamina or gold: the VIP row's count a day, the price from RefreshBuyCount.</summary>
+        static bool PaidBuy(Request r, ERefreshBuyType type, int perDay, out int count)
+        {
+            count = RefreshCount(r.Account, type);
+            if (count >= perDay) { r.Error = JError.eFRET_BUY_COUNT_NOT_ENOUGH; return false; }
+            int cost = ConfigMgrHelper.GetVipReFreshPrice((byte)type, count);
+            if (cost < 0) { r.Error = JError.eFRET_STATE_ERROR; return false; }
+            if (!r.Account.Pay(EMoneyType.eCubic, cost)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return false; }
+            CountRefresh(r.Account, type);
+            count++;
+            return true;
+        }
+
+        [Handles(EEventID.eGogiBuy_REQ)]
+        static void GogiBuy(Request r)
+        {
+            if (!PaidBuy(r, ERefreshBuyType.eBuyGogiCnt, VipCount(r.Account, v => v.BuyGogiCnt), out int count)) return;
+            r.Account.GiveMoney(EMoneyType.eGogi, (long)ConfigMgrHelper.GetOldStaticConfig("BuyGogi"));
+            r.Out.Put((byte)count).Put(r.Account.Cubic).Put(r.Account.Gogi);
+        }
+
+        [Handles(EEventID.eGoldBuy_REQ)]
+        static void GoldBuy(Request r)
+        {
+            short times = 0;
+            r.In.Get(ref times);
+            int perDay = VipCount(r.Account, v => v.BuyGoldCnt);
+            for (int i = 0; i < Math.Max((int)times, 1); i++)
+            {
+                if (!PaidBuy(r, ERefreshBuyType.eBuyGoldCnt, perDay, out int _)) return;
+                r.Account.GiveMoney(EMoneyType.eGold, (long)ConfigMgrHelper.GetOldStaticConfig("BuyGold"));
+            }
+            r.Out.Put((byte)RefreshCount(r.Account, ERefreshBuyType.eBuyGoldCnt)).Put(r.Account.Cubic).Put(r.Account.Gold);
+        }
+
+        [Handles(EEventID.eConsumeItemBuy_REQ)]
+        static void ConsumeItemBuy(Request r)
+        {
+            short id = 0;
+            int count = 0;
+            r.In.Get(ref id).Get(ref count);
+            Account a = r.Account;
+            ConsumeItem_config item = ConfigMgr.getInstance().getByEntry<ConsumeItem_config>(id);
+            if (item == null || item.CubicPrice <= 0 || count < 1) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            if (a.Level < item.CubicBuyReqLevel) { r.Error = JError.eFRET_LIMIT_LV; return; }
+            if (!a.Pay(EMoneyType.eCubic, (long)item.CubicPrice * count)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+            a.GiveItem(id, count);
+            JClass.Structure detail = new BagItemDetail { Type = (int)EMoneyType.eConsumeItem, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = count };
+            r.Out.Put(a.Cubic).Put(detail);
+        }
+
+        [Handles(EEventID.eVIPProductBuy_REQ)]
+        static void VIPProductBuy(Request r)
+        {
+            byte step = 0;
+            r.In.Get(ref step);
+            Account a = r.Account;
+            VIP_config v = ConfigMgrHelper.GetVipConfigByStep(step);
+            if (v == null || step > VipStep(a)) { r.Error = JError.eFRET_LIMIT_LV; return; }
+            if (a.VipProductsBought.Contains(step)) { r.Error = JError.eFRET_BUY_COUNT_NOT_ENOUGH; return; }
+            if (!a.Pay(EMoneyType.eCubic, v.SellCubic)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+            a.VipProductsBought.Add(step);
+            var drop = new JDropInfo();
+            var money = new List<JMoneyInfo>();
+            GiveReward(a, v.LP_Type1, v.LP_ID1, v.LP_Cnt1, drop, money);
+            GiveReward(a, v.LP_Type2, v.LP_ID2, v.LP_Cnt2, drop, money);
+            GiveReward(a, v.LP_Type3, v.LP_ID3, v.LP_Cnt3, drop, money);
+            GiveReward(a, v.LP_Type4, v.LP_ID4, v.LP_Cnt4, drop, money);
+            GiveReward(a, v.LP_Type5, v.LP_ID5, v.LP_Cnt5, drop, money);
+            GiveReward(a, v.LP_Type6, v.LP_ID6, v.LP_Cnt6, drop, money);
+            GiveReward(a, v.LP_Type7, v.LP_ID7, v.LP_Cnt7, drop, money);
+            r.Out.Put(step).Put(a.Cubic).Put(drop).Put(money);
+        }
+
+        // ---- recharge --------------------------------------------------------------------------
+
+        /// <summary>The recharge list: the Charge rows (a limited row once bought no more: never, as nothing is paid).</summary>
+        [Handles(EEventID.LJGetChargeInfo_C2S)]
+        static void GetChargeInfo(Request r)
+        {
+            var s2c = new GetChargeInfo_S2C();
+            s2c.entrys.AddRange(Rows<Charge_config>().Select(c => c.Entry));
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>An order for the product: the Charge row and an order uid, kept unpaid on the account.</summary>
+        [Handles(EEventID.eChargeCubicStart_REQ)]
+        [Handles(EEventID.eChargeGrowthPackStart_REQ)]
+        static void ChargeStart(Request r)
+        {
+            string product = "";
+            r.In.Get(ref product);
+            Charge_config row = Rows<Charge_config>().FirstOrDefault(c => c.ProductID == product);
+            if (row == null) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            string order = r.Account.UID + "-" + (r.Account.ChargeOrders.Count + 1);
+            r.Account.ChargeOrders[order] = product;
+            r.Out.Put(row.Entry).Put(order);
+        }
+
+        /// <summary>
+        /// The finish of an order: the billing stand-in (stubs/GameSDK) answers every payment unpaid,
+        /// so no order is ever paid and the finish is refused; no cubic or reward is given.
+        /// </summary>
+        [Handles(EEventID.eChargeCubicFinish_REQ)]
+        [Handles(EEventID.eChargeGrowthPackFinish_REQ)]
+        static void ChargeFinish(Request r)
+        {
+            r.Error = JError.eFRET_CHARGE_VERIFY_FAIL;
+            r.Out.Put(r.Account.Cubic).Put(new JDropInfo()).Put(new List<JMoneyInfo>()).Put(string.Empty).Put(-1);
+        }
+
+        // ---- coupon and mail -------------------------------------------------------------------
+
+        /// <summary>The coupon list: one code a line, "code TAB rewards TAB RewardStatic entry".</summary>
+        static Dictionary<string, string[]> Coupons()
+        {
+            string file = Path.Combine(AppContext.BaseDirectory, "coupons.txt");
+            var list = new Dictionary<string, string[]>();
+            if (!File.Exists(file)) return list;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.StartsWith("#") || line.Trim().Length == 0) continue;
+                string[] cells = line.Split('\t');
+                list[cells[0]] = cells;
+            }
+            return list;
+        }
+
+        /// <summary>Holds a mail for the account.</summary>
+        public static Mail SendMail(Account to, string sender, int configId, string title, string content, string rewards)
+        {
+            var m = new Mail { Uid = to.UID + "-" + ++to.LastMail, Sender = sender, ConfigId = configId, Title = title, Content = content, Rewards = rewards };
+            to.Mails.Add(m);
+            return m;
+        }
+
+        [Handles(EEventID.eCouponEnter_REQ)]
+        static void CouponEnter(Request r)
+        {
+            string code = "";
+            r.In.Get(ref code);
+            if (!Coupons().TryGetValue(code.Trim(), out string[] coupon)) { r.Error = JError.eFRET_COUPON_NOT_EXIST; return; }
+            if (r.Account.CouponsUsed.Contains(coupon[0])) { r.Error = JError.eFRET_COUPON_ALREADY_USE_USER; return; }
+            r.Account.CouponsUsed.Add(coupon[0]);
+            RewardStatic_config text = ConfigMgr.getInstance().getByEntry<RewardStatic_config>(int.Parse(coupon[2]));
+            SendMail(r.Account, text == null ? "" : text.PostSender, int.Parse(coupon[2]), text == null ? coupon[0] : text.PostTitle,
+                text == null ? "" : text.PostContents, coupon[1]);
+        }
+
+        [Handles(EEventID.ePostList_REQ)]
+        static void PostList(Request r)
+        {
+            var list = r.Account.Mails.Select(m => new JPostMainInfo
+            {
+                m_nPostUID = m.Uid, m_strSenderNick = m.Sender, ConfigId = m.ConfigId, m_strPostTitle = m.Title, m_bRead = m.Read,
+                m_nRemainTime = (int)Math.Max(0, (m.Sent.AddDays(30) - DateTime.Now).TotalSeconds),
+            }).ToList();
+            r.Out.Put(list);
+        }
+
+        static Mail FindMail(Request r)
+        {
+            string uid = "";
+            r.In.Get(ref uid);
+            Mail m = r.Account.Mails.FirstOrDefault(x => x.Uid == uid);
+            if (m == null) r.Error = JError.eFRET_MAIL_NOT_EXISTS;
+            return m;
+        }
+
+        [Handles(EEventID.ePostDetail_REQ)]
+        static void PostDetail(Request r)
+        {
+            Mail m = FindMail(r);
+            if (m == null) return;
+            m.Read = true;
+            r.Out.Put(new JPostInfo { m_nPostUID = m.Uid, m_strPostContent = m.Content, m_bRead = true, m_listPostRewardInfo = m.Received ? "" : m.Rewards });
+        }
+
+        /// <summary>The attachment, given once; the mail is then done with and leaves the list.</summary>
+        [Handles(EEventID.ePostListReceipt_REQ)]
+        static void PostListReceipt(Request r)
+        {
+            Mail m = FindMail(r);
+            if (m == null) return;
+            if (m.Received) { r.Error = JError.eFRET_MAIL_AlreadyReceived; return; }
+            if (string.IsNullOrEmpty(m.Rewards)) { r.Error = JError.eFRET_MAIL_NotAttachment; return; }
+            var drop = new JDropInfo();
+            var money = new List<JMoneyInfo>();
+            GiveRewards(r.Account, m.Rewards, drop, money);
+            m.Received = m.Read = true;
+            r.Account.Mails.Remove(m);
+            r.Out.Put(drop).Put(money);
+        }
+
+        [Handles(EEventID.LJMailDelete_C2S)]
+        static void MailDelete(Request r)
+        {
+            Mail m = FindMail(r);
+            if (m == null) return;
+            r.Account.Mails.Remove(m);
+            new MailDelete_S2C { MailId = m.Uid }.Serialize(r.Out);
+        }
+
+        // ---- sign-in ---------------------------------------------------------------------------
+
+        static JAttendInfo AttendInfo(Account a)
+        {
+            DateTime now = DateTime.Now;
+            if (a.AttendMonth != now.Year * 100 + now.Month) { a.AttendMonth = now.Year * 100 + now.Month; a.AttendDays = 0; }
+            var info = new JAttendInfo
+            {
+                m_byAttendDay = (byte)a.AttendDays, m_bIsReward = a.AttendLastDay == Today,
+                m_sYear = (short)now.Year, m_sMonth = (short)now.Month,
+            };
+            foreach (Attend_Info_config row in Rows<Attend_Info_config>().Where(c => c.Month == now.Month).OrderBy(c => c.AttendCnt))
+                info.RewardInfos.Add(new JRewardInfo { m_byRewardType = (byte)row.RewardType, m_sRewardID = (short)row.RewardID, m_nRewardValue = row.RewardCnt });
+            return info;
+        }
+
+        [Handles(EEventID.LJGetAttendInfo_C2S)]
+        static void GetAttendInfo(Request r)
+        {
+            new GetAttendInfo_S2C { AttendInfo = AttendInfo(r.Account) }.Serialize(r.Out);
+        }
+
+        /// <summary>Today's sign-in: the month's next Attend_Info row, once a day.</summary>
+        [Handles(EEventID.eAttend_REQ)]
+        static void Attend(Request r)
+        {
+            Account a = r.Account;
+            AttendInfo(a);
+            if (a.AttendLastDay == Today) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            a.AttendLastDay = Today;
+            a.AttendDays++;
+            var drop = new JDropInfo();
+            var money = new List<JMoneyInfo>();
+            Attend_Info_config row = Rows<Attend_Info_config>().FirstOrDefault(c => c.Month == DateTime.Now.Month && c.AttendCnt == a.AttendDays);
+            if (row != null)
+            {
+                int times = row.DoubleVIP > 0 && VipStep(a) >= row.DoubleVIP ? 2 : 1;
+                GiveReward(a, row.RewardType, row.RewardID, row.RewardCnt * times, drop, money);
+            }
+            r.Out.Put((byte)a.AttendDays).Put(drop).Put(money);
+        }
+    }
+}
