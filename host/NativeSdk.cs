@@ -2,7 +2,8 @@
 // class name (init, login, logout). The engine stand-in's Android bridge hands such calls to the
 // host (EngineLoop.AndroidCall), which answers as the native SDK does, one frame later, by a message to
 // the "PlatformInterface" object: init answers initCb_Hw, and sign-in goes through the plain
-// sign-in stand-in (stubs/GameSDK: a local guest account, no key), which answers loginCb_Hw.
+// sign-in stand-in (stubs/GameSDK: a local guest account, no key), which answers loginCb_Hw; pay goes
+// to its billing, which answers payCb_Hw unpaid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,6 +43,10 @@ namespace Host
                     break;
                 case "logout":
                     s_Answers.Enqueue(GameSDK.Logout);
+                    break;
+                case "pay":
+                    // pay(payType, sku, ...): the billing stand-in answers payCb_Hw, unpaid
+                    s_Answers.Enqueue(() => GameSDK.Pay((string)args[1], null));
                     break;
             }
             return null;
