@@ -51,6 +51,21 @@ namespace GameServer
         public int AttendDays;
         public int AttendMonth;
         public int AttendLastDay;
+        /// <summary>The account's goods on the auction market, and the goods it watches.</summary>
+        public List<Sale> Sales = new List<Sale>();
+        public List<long> Watched = new List<long>();
+    }
+
+    /// <summary>Goods put on the auction market: the item left the seller's bag, its price is a unit's.</summary>
+    public class Sale
+    {
+        public long GoodsId;
+        public short GoodsType;
+        public int ConfigId;
+        public int Number;
+        public byte MoneyType;
+        public int MoneyNum;
+        public DateTime Until;
     }
 
     static partial class Handlers
@@ -428,6 +443,147 @@ namespace GameServer
                 GiveReward(a, row.RewardType, row.RewardID, row.RewardCnt * times, drop, money);
             }
             r.Out.Put((byte)a.AttendDays).Put(drop).Put(money);
+        }
+    
+        // ---- auction (consignment market) ------------------------------------------------------
+
+        static LJConsignSaleItemInfo SaleInfo(Account seller, Sale s, Account viewer) => new LJConsignSaleItemInfo
+        {
+            GoodsId = s.GoodsId, GoodsType = s.GoodsType, ConfigId = s.ConfigId, SaleAccoundId = seller.UID, GoodsNum = s.Number,
+            MoneyType = s.MoneyType, MoneyNum = s.MoneyNum, ShowEndTime = s.Until, IsAttention = viewer.Watched.Contains(s.GoodsId), AddAttrs = "",
+        };
+
+        static (Account seller, Sale sale) FindSale(Request r, long goodsId)
+        {
+            foreach (Account a in r.Accounts.All)
+            {
+                Sale s = a.Sales.FirstOrDefault(x => x.GoodsId == goodsId);
+                if (s != null) return (a, s);
+            }
+            return (null, null);
+        }
+
+        static BagItemDetail BagDetail(Account a, short type, int id, int change) =>
+            new BagItemDetail { Type = type, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = change };
+
+        /// <summary>Puts goods of the bag on the market: they leave the bag and are listed for two days.</summary>
+        [Handles(EEventID.LJConsignSale_C2S)]
+        static void ConsignSale(Request r)
+        {
+            var c2s = new ConsignSale_C2S();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            if (c2s.Number < 1 || c2s.MoneyNum < 1) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            if (!a.TakeItem(c2s.ConfigId, c2s.Number)) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            var sale = new Sale
+            {
+                GoodsId = a.NewUid(), GoodsType = c2s.GoodsType, ConfigId = c2s.ConfigId, Number = c2s.Number,
+                MoneyType = c2s.MoneyType, MoneyNum = c2s.MoneyNum, Until = DateTime.Now.AddDays(2),
+            };
+            a.Sales.Add(sale);
+            var s2c = new ConsignSale_S2C
+            {
+                ItemInfo = SaleInfo(a, sale, a),
+                MoneyInfo = new JMoneyInfo { m_byRewardType = c2s.MoneyType, m_nRewardValue = (int)a.Get((EMoneyType)c2s.MoneyType) },
+            };
+            s2c.DropInfo.Commons.Add(BagDetail(a, c2s.GoodsType, c2s.ConfigId, c2s.Number));
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>The account's own goods on the market.</summary>
+        [Handles(EEventID.LJConsignSaleGetInfo_C2S)]
+        static void ConsignSaleGetInfo(Request r)
+        {
+            var s2c = new ConsignSaleGetInfo_S2C();
+            s2c.SaleInfos.AddRange(r.Account.Sales.Select(s => SaleInfo(r.Account, s, r.Account)));
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>The other accounts' goods of the asked kind, by price.</summary>
+        [Handles(EEventID.LJConsignSaleGetItems_C2S)]
+        static void ConsignSaleGetItems(Request r)
+        {
+            var c2s = new ConsignSaleGetItems_C2S();
+            c2s.Deserialize(r.In);
+            var items = r.Accounts.All.Where(a => a != r.Account)
+                .SelectMany(a => a.Sales.Where(s => s.GoodsType == c2s.GoodsType).Select(s => SaleInfo(a, s, r.Account)));
+            items = c2s.IsAscending ? items.OrderBy(i => i.MoneyNum) : items.OrderByDescending(i => i.MoneyNum);
+            var s2c = new ConsignSaleGetItems_S2C
+            {
+                IsShowItem = c2s.IsShowItem, GoodsType = c2s.GoodsType, ItemType = c2s.ItemType, ItemValue = c2s.ItemValue,
+                ItemLevel = c2s.ItemLevel, IsAscending = c2s.IsAscending,
+            };
+            s2c.ItemInfos.AddRange(items);
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>Takes the account's goods off the market: they go back to its bag.</summary>
+        [Handles(EEventID.LJCancelConsignSale_C2S)]
+        static void CancelConsignSale(Request r)
+        {
+            var c2s = new CancelConsignSale_C2S();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            Sale s = a.Sales.FirstOrDefault(x => x.GoodsId == c2s.GoodsId);
+            if (s == null) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            a.Sales.Remove(s);
+            a.GiveItem(s.ConfigId, s.Number);
+            var s2c = new CancelConsignSale_S2C { GoodsId = s.GoodsId };
+            s2c.DropInfo.Commons.Add(BagDetail(a, s.GoodsType, s.ConfigId, s.Number));
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>Buys goods of another account: the buyer pays the price, the seller gets it by mail.</summary>
+        [Handles(EEventID.LJCancelMarketBuyItem_C2S)]
+        static void MarketBuy(Request r)
+        {
+            var c2s = new CancelMarketBuyItem_C2S();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            var (seller, s) = FindSale(r, c2s.GoodsId);
+            if (s == null || seller == a || c2s.BuyNum < 1 || c2s.BuyNum > s.Number) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            var kind = (EMoneyType)s.MoneyType;
+            long price = (long)s.MoneyNum * c2s.BuyNum;
+            if (!a.Pay(kind, price)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+            s.Number -= c2s.BuyNum;
+            if (s.Number == 0) seller.Sales.Remove(s);
+            a.GiveItem(s.ConfigId, c2s.BuyNum);
+            SendMail(seller, a.Nick, -1, "", "", s.MoneyType + "|0|" + price);
+            var s2c = new CancelMarketBuyItem_S2C { GoodsId = s.GoodsId, RemainNum = s.Number, MoneyType = s.MoneyType, MoneyNum = (int)a.Get(kind) };
+            s2c.DropInfo.Commons.Add(BagDetail(a, s.GoodsType, s.ConfigId, c2s.BuyNum));
+            s2c.Serialize(r.Out);
+        }
+
+        [Handles(EEventID.LJConsignSaleGetMyAttentions_C2S)]
+        static void ConsignSaleGetMyAttentions(Request r)
+        {
+            var s2c = new ConsignSaleGetMyAttentions_S2C();
+            foreach (long id in r.Account.Watched.ToList())
+            {
+                var (seller, s) = FindSale(r, id);
+                if (s == null) r.Account.Watched.Remove(id);
+                else s2c.MyAttentionInfos.Add(SaleInfo(seller, s, r.Account));
+            }
+            s2c.Serialize(r.Out);
+        }
+
+        [Handles(EEventID.LJConsignSaleAttention_C2S)]
+        static void ConsignSaleAttention(Request r)
+        {
+            var c2s = new ConsignSaleAttention_C2S();
+            c2s.Deserialize(r.In);
+            if (FindSale(r, c2s.GoodsId).sale == null) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            if (!r.Account.Watched.Contains(c2s.GoodsId)) r.Account.Watched.Add(c2s.GoodsId);
+            new ConsignSaleAttention_S2C { GoodsId = c2s.GoodsId }.Serialize(r.Out);
+        }
+
+        [Handles(EEventID.LJConsignSaleCancleAttention_C2S)]
+        static void ConsignSaleCancleAttention(Request r)
+        {
+            var c2s = new ConsignSaleCancleAttention_C2S();
+            c2s.Deserialize(r.In);
+            r.Account.Watched.Remove(c2s.GoodsId);
+            new ConsignSaleCancleAttention_S2C { GoodsId = c2s.GoodsId }.Serialize(r.Out);
         }
     }
 }
