@@ -1,0 +1,192 @@
+// The rules the shop, recharge, coupon/mail, sign-in and auction jobs rest on, asked of the game
+// server stand-in run alone (its own process, its store in a run folder seeded with two accounts)
+// in the frames JNetClient.Send writes and with the client's own message types.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using System.Threading;
+using JClass;
+using JEvtSys;
+using Xunit;
+
+namespace Tests.Shop
+{
+    public sealed class ShopRuleTests : IDisposable
+    {
+        const long A = 5001, B = 5002;
+        const short Auth = 77;
+        readonly string run = Path.Combine(Path.GetTempPath(), "shop-test-" + Guid.NewGuid().ToString("N"));
+        readonly int port;
+        readonly Process server;
+
+        public ShopRuleTests()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            // two accounts with gold 250 and cubic 40; A holds three of item 14002
+            string store = Path.Combine(run, "GameServer", "accounts.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(store));
+            Func<long, string, string> account = (uid, bag) =>
+                "{\"UID\":" + uid + ",\"PlatformId\":\"p" + uid + "\",\"AuthCode\":" + Auth + ",\"Nick\":\"n" + uid + "\",\"Exp\":0," +
+                "\"Money\":{\"eGold\":250,\"eCubic\":40},\"Bag\":{" + bag + "}}";
+            File.WriteAllText(store, "{\"All\":[" + account(A, "\"14002\":3") + "," + account(B, "") + "],\"LastUid\":" + B + "}");
+
+            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "GameServer.dll"), "--port", port.ToString(), "--run", run })
+                psi.ArgumentList.Add(a);
+            server = Process.Start(psi);
+            server.StandardOutput.ReadLine();   // "GameServer at ..." once it listens
+        }
+
+        public void Dispose()
+        {
+            server.StandardInput.WriteLine();
+            if (!server.WaitForExit(5000)) server.Kill();
+            Directory.Delete(run, true);
+        }
+
+        /// <summary>One request as JNetClient.Send frames it; the reply's error and body.</summary>
+        (JError error, JEventBuff body) Ask(long uid, EEventID id, Action<JEventBuff> write = null)
+        {
+            var body = new JEventBuff();
+            write?.Invoke(body);
+            var head = new JEventBuff();
+            head.Put((short)(int)id).Put(1).Put((short)0).Put(uid).Put((JShort)Auth).Put(body);
+            byte[] enc = UtilSys.JUtil.EncryptData(head.m_listBuff.ToArray());
+            using var client = new TcpClient("127.0.0.1", port);
+            NetworkStream s = client.GetStream();
+            s.Write(BitConverter.GetBytes((short)(enc.Length + 2)), 0, 2);
+            s.Write(enc, 0, enc.Length);
+            byte[] len = Read(s, 2);
+            UtilSys.JUtil.DecryptData(Read(s, BitConverter.ToInt16(len, 0) - 2), out byte[] plain);
+            short replyId = 0, error = 0;
+            var done = new Dictionary<short, byte>();
+            var reply = new JEventBuff();
+            new JEventBuff(plain).Get(ref replyId).Get(ref error).Get(ref done).Get(ref reply);
+            if (reply.m_bIsCompress) reply.Decompress();
+            return ((JError)error, reply);
+        }
+
+        static byte[] Read(Stream s, int n)
+        {
+            var buf = new byte[n];
+            for (int got = 0; got < n;)
+            {
+                int r = s.Read(buf, got, n - got);
+                if (r <= 0) throw new IOException("closed");
+                got += r;
+            }
+            return buf;
+        }
+
+        JsonNode Stored(long uid)
+        {
+            foreach (JsonNode a in JsonNode.Parse(File.ReadAllText(Path.Combine(run, "GameServer", "accounts.json")))["All"].AsArray())
+                if ((long)a["UID"] == uid) return a;
+            return null;
+        }
+
+        long Money(long uid, string kind) => Stored(uid)["Money"][kind] == null ? 0 : (long)Stored(uid)["Money"][kind];
+        long Count(long uid, int item) => Stored(uid)["Bag"][item.ToString()] == null ? 0 : (long)Stored(uid)["Bag"][item.ToString()];
+
+        // Shop row 14001: item 14001 for 100 gold, two a day; row 14003: 30 stamina for 500 gold.
+        [Fact]
+        public void ShopBuy_TakesThePrice_GivesTheItem_WithinTheDailyLimit_RefusedWhenShort()
+        {
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.eShopBuy_REQ, b => b.Put((byte)1).Put(14001).Put(1)).error);
+            Assert.Equal(150, Money(A, "eGold"));
+            Assert.Equal(1, Count(A, 14001));
+
+            var list = new Dictionary<int, JShopInfo>();
+            byte shop = 0;
+            Ask(A, EEventID.eShopList_REQ, b => b.Put((byte)1).Put((byte)0)).body.Get(ref shop).Get(ref list);
+            Assert.Equal(1, list[14001].m_buyCount);
+
+            Assert.Equal(JError.eFRET_SHOP_DAY_BUY_COUNT_NOT_ENOUGH, Ask(A, EEventID.eShopBuy_REQ, b => b.Put((byte)1).Put(14001).Put(2)).error);
+            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Ask(A, EEventID.eShopBuy_REQ, b => b.Put((byte)1).Put(14003).Put(1)).error);
+            Assert.Equal(150, Money(A, "eGold"));
+            Assert.Equal(1, Count(A, 14001));
+        }
+
+        // The billing stand-in never has a paid order: the finish is refused, no cubic, no VIP.
+        [Fact]
+        public void Recharge_Unpaid_GivesNoCubic()
+        {
+            var (error, body) = Ask(A, EEventID.eChargeCubicStart_REQ, b => b.Put("com.game.cubic60"));
+            Assert.Equal(JError.eFRET_OK, error);
+            int entry = 0;
+            string order = "";
+            body.Get(ref entry).Get(ref order);
+            Assert.Equal(14001, entry);
+
+            Assert.Equal(JError.eFRET_CHARGE_VERIFY_FAIL, Ask(A, EEventID.eChargeCubicFinish_REQ, b => b.Put(order)).error);
+            Assert.Equal(40, Money(A, "eCubic"));
+            Assert.Equal(JError.eFRET_LIMIT_LV, Ask(A, EEventID.eVIPProductBuy_REQ, b => b.Put((byte)1)).error);
+            Assert.Equal(40, Money(A, "eCubic"));
+        }
+
+        // A coupon brings a mail; its attachment is received once; a code counts once an account.
+        [Fact]
+        public void Coupon_MailsItsReward_ReceivedOnce()
+        {
+            Assert.Equal(JError.eFRET_COUPON_NOT_EXIST, Ask(A, EEventID.eCouponEnter_REQ, b => b.Put("NOPE")).error);
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.eCouponEnter_REQ, b => b.Put("WELCOME14")).error);
+            Assert.Equal(JError.eFRET_COUPON_ALREADY_USE_USER, Ask(A, EEventID.eCouponEnter_REQ, b => b.Put("WELCOME14")).error);
+
+            var posts = new List<JPostMainInfo>();
+            Ask(A, EEventID.ePostList_REQ).body.Get(ref posts);
+            Assert.Single(posts);
+            string uid = posts[0].m_nPostUID;
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.ePostListReceipt_REQ, b => b.Put(uid)).error);
+            Assert.Equal(250 + 5000, Money(A, "eGold"));
+            Assert.Equal(3, Count(A, 14001));
+            Assert.Equal(JError.eFRET_MAIL_NOT_EXISTS, Ask(A, EEventID.ePostListReceipt_REQ, b => b.Put(uid)).error);
+            Assert.Equal(250 + 5000, Money(A, "eGold"));
+        }
+
+        // Day 1 of the month's Attend_Info rows: 1000 gold; a second sign-in the same day is refused.
+        [Fact]
+        public void Attend_RewardsOnceADay()
+        {
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.eAttend_REQ).error);
+            Assert.Equal(250 + 1000, Money(A, "eGold"));
+            Assert.Equal(JError.eFRET_STATE_ERROR, Ask(A, EEventID.eAttend_REQ).error);
+            Assert.Equal(250 + 1000, Money(A, "eGold"));
+        }
+
+        // A sells two of item 14002 at 30 cubic each; B sees them, buys one; A's price comes by mail;
+        // A's cancel brings the other back.
+        [Fact]
+        public void Auction_AnotherAccountBuysForThePrice_CancelGivesBack()
+        {
+            var sale = new ConsignSale_C2S { GoodsType = 5, ItemId = 14002, ConfigId = 14002, MoneyType = (byte)EMoneyType.eCubic, MoneyNum = 30, Number = 2 };
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.LJConsignSale_C2S, b => sale.Serialize(b)).error);
+            Assert.Equal(1, Count(A, 14002));
+
+            var items = new ConsignSaleGetItems_S2C();
+            items.Deserialize(Ask(B, EEventID.LJConsignSaleGetItems_C2S, b => new ConsignSaleGetItems_C2S { GoodsType = 5, IsAscending = true }.Serialize(b)).body);
+            LJConsignSaleItemInfo goods = Assert.Single(items.ItemInfos);
+            Assert.Equal(A, goods.SaleAccoundId);
+
+            Assert.Equal(JError.eFRET_OK, Ask(B, EEventID.LJCancelMarketBuyItem_C2S, b => new CancelMarketBuyItem_C2S { GoodsId = goods.GoodsId, BuyNum = 1 }.Serialize(b)).error);
+            Assert.Equal(10, Money(B, "eCubic"));
+            Assert.Equal(1, Count(B, 14002));
+            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Ask(B, EEventID.LJCancelMarketBuyItem_C2S, b => new CancelMarketBuyItem_C2S { GoodsId = goods.GoodsId, BuyNum = 1 }.Serialize(b)).error);
+
+            var posts = new List<JPostMainInfo>();
+            Ask(A, EEventID.ePostList_REQ).body.Get(ref posts);
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.ePostListReceipt_REQ, b => b.Put(Assert.Single(posts).m_nPostUID)).error);
+            Assert.Equal(40 + 30, Money(A, "eCubic"));
+
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.LJCancelConsignSale_C2S, b => new CancelConsignSale_C2S { GoodsId = goods.GoodsId }.Serialize(b)).error);
+            Assert.Equal(2, Count(A, 14002));
+        }
+    }
+}
