@@ -58,7 +58,7 @@ namespace Tests.Shop
             var body = new JEventBuff();
             write?.Invoke(body);
             var head = new JEventBuff();
-            head.Put((short)(int)id).Put(1).Put((short)0).Put(uid).Put((JShort)Auth).Put(body);
+            head.Put((short)(int)id).Put(1).Put((short)0).Put(uid).Put((UtilSys.JShort)Auth).Put(body);
             byte[] enc = UtilSys.JUtil.EncryptData(head.m_listBuff.ToArray());
             using var client = new TcpClient("127.0.0.1", port);
             NetworkStream s = client.GetStream();
