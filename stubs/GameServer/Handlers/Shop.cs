@@ -54,6 +54,10 @@ namespace GameServer
         /// <summary>The account's goods on the auction market, and the goods it watches.</summary>
         public List<Sale> Sales = new List<Sale>();
         public List<long> Watched = new List<long>();
+        /// <summary>Today's doings by function (function_limitlevel id) and the liveness boxes taken today.</summary>
+        public Dictionary<int, int> DailyDone = new Dictionary<int, int>();
+        public List<int> DailyAwards = new List<int>();
+        public int DailyDay;
     }
 
     /// <summary>Goods put on the auction market: the item left the seller's bag, its price is a unit's.</summary>
@@ -174,6 +178,7 @@ namespace GameServer
             if (!a.Pay(priceKind, (long)int.Parse(price[1]) * amount)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
 
             a.ShopBought[row.ID] = bought + amount;
+            Did(a, shop == (byte)EShopType.eShopMall || shop == (byte)EShopType.eBlackShopMall ? LJFunType.ShopMall : LJFunType.VarietyShop);
             a.ShopBoughtDay[row.ID] = Today;
             var drop = new JDropInfo();
             var money = new List<JMoneyInfo>();
@@ -547,6 +552,7 @@ namespace GameServer
             if (!a.Pay(kind, price)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
             s.Number -= c2s.BuyNum;
             if (s.Number == 0) seller.Sales.Remove(s);
+            Did(a, LJFunType.ActionDeal);
             a.GiveItem(s.ConfigId, c2s.BuyNum);
             SendMail(seller, a.Nick, -1, "", "", s.MoneyType + "|0|" + price);
             var s2c = new CancelMarketBuyItem_S2C { GoodsId = s.GoodsId, RemainNum = s.Number, MoneyType = s.MoneyType, MoneyNum = (int)a.Get(kind) };
@@ -584,6 +590,57 @@ namespace GameServer
             c2s.Deserialize(r.In);
             r.Account.Watched.Remove(c2s.GoodsId);
             new ConsignSaleCancleAttention_S2C { GoodsId = c2s.GoodsId }.Serialize(r.Out);
+        }
+    
+        // ---- daily tasks -----------------------------------------------------------------------
+
+        /// <summary>Today's doings of the account, counted by the function a daily task sends to (BtnGoTo).</summary>
+        static Dictionary<int, int> DailyDone(Account a)
+        {
+            if (a.DailyDay != Today) { a.DailyDone.Clear(); a.DailyAwards.Clear(); a.DailyDay = Today; }
+            return a.DailyDone;
+        }
+
+        static void Did(Account a, LJFunType function) => DailyDone(a)[(int)function] = (DailyDone(a).TryGetValue((int)function, out int n) ? n : 0) + 1;
+
+        /// <summary>Each daily task's step (its function's doings today, up to Conditoin) and the liveness of the tasks done.</summary>
+        static List<LJDailyTaskInfo> DailyTasks(Account a, out int liveness)
+        {
+            var list = new List<LJDailyTaskInfo>();
+            liveness = 0;
+            foreach (DailyTask_config t in Rows<DailyTask_config>())
+            {
+                int step = Math.Min(t.Conditoin, DailyDone(a).TryGetValue(t.BtnGoTo, out int n) ? n : 0);
+                list.Add(new LJDailyTaskInfo { TaskId = t.TaskId, CurValue = step });
+                if (step >= t.Conditoin) liveness += t.Liveness;
+            }
+            return list;
+        }
+
+        [Handles(EEventID.LJDailyTaskGetInfo_C2S)]
+        static void DailyTaskGetInfo(Request r)
+        {
+            var s2c = new DailyTaskGetInfo_S2C();
+            s2c.TaskInfos = DailyTasks(r.Account, out s2c.CurrentActivePoint);
+            s2c.AlreadyAwardList.AddRange(r.Account.DailyAwards);
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>A liveness box (Liveness row): once a day, when the liveness of the tasks done reaches it.</summary>
+        [Handles(EEventID.LJDailyTaskGetAward_C2S)]
+        static void DailyTaskGetAward(Request r)
+        {
+            var c2s = new DailyTaskGetAward_C2S();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            DailyTasks(a, out int liveness);
+            Liveness_config box = ConfigMgr.getInstance().getByEntry<Liveness_config>(c2s.AwardIndex);
+            if (box == null || liveness < box.Liveness) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            if (a.DailyAwards.Contains(c2s.AwardIndex)) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            a.DailyAwards.Add(c2s.AwardIndex);
+            var s2c = new DailyTaskGetAward_S2C { AwardIndex = c2s.AwardIndex };
+            GiveRewards(a, box.RewardIcon, s2c.DropInfo, s2c.MoneyInfos);
+            s2c.Serialize(r.Out);
         }
     }
 }
