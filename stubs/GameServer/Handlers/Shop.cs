@@ -58,6 +58,9 @@ namespace GameServer
         public Dictionary<int, int> DailyDone = new Dictionary<int, int>();
         public List<int> DailyAwards = new List<int>();
         public int DailyDay;
+        /// <summary>Event groups read, and the event steps whose reward was taken ("group:step").</summary>
+        public List<short> EventsRead = new List<short>();
+        public List<string> EventRewards = new List<string>();
     }
 
     /// <summary>Goods put on the auction market: the item left the seller's bag, its price is a unit's.</summary>
@@ -641,6 +644,78 @@ namespace GameServer
             var s2c = new DailyTaskGetAward_S2C { AwardIndex = c2s.AwardIndex };
             GiveRewards(a, box.RewardIcon, s2c.DropInfo, s2c.MoneyInfos);
             s2c.Serialize(r.Out);
+        }
+    
+        // ---- events ----------------------------------------------------------------------------
+
+        /// <summary>The account's figure an event type (ELocalEvent) counts; charges count paid cubic, never any here.</summary>
+        static int EventValue(Account a, int type)
+        {
+            switch ((ELocalEvent)type)
+            {
+                case ELocalEvent.eAccountLvAchieve: return a.Level;
+                case ELocalEvent.eLimitedPeriodChargeDailyCubic:
+                case ELocalEvent.eAccrueCubic:
+                case ELocalEvent.eTotalAccrueCubic: return a.ChargedCubic;
+                default: return 0;
+            }
+        }
+
+        /// <summary>The open events (Event rows a group, the account's level reaching LimitLv) and each step's state.</summary>
+        [Handles(EEventID.eEventList_REQ)]
+        static void EventList(Request r)
+        {
+            Account a = r.Account;
+            var infos = new List<JEventInfo>();
+            var groups = new Dictionary<short, JEventAccountInfo>();
+            foreach (Event_config e in Rows<Event_config>().Where(e => a.Level >= e.LimitLv))
+            {
+                short group = (short)e.GroupID;
+                if (!groups.TryGetValue(group, out JEventAccountInfo g))
+                {
+                    g = new JEventAccountInfo { m_dtStartDate = DateTime.Now.Date, m_dtFinishDate = DateTime.Now.Date.AddDays(1), m_bRead = a.EventsRead.Contains(group) };
+                    g.m_nFinishReaminTime = (int)(g.m_dtFinishDate - DateTime.Now).TotalSeconds;
+                    groups[group] = g;
+                    infos.Add(new JEventInfo { m_byEventID = (byte)e.GroupID, m_strTitle = e.MainTitle, m_strContent = e.Desc, m_dStart = g.m_dtStartDate, m_dFinish = g.m_dtFinishDate });
+                }
+                int value = EventValue(a, e.EventType);
+                g.m_listEventInfo.Add(new JEventBaseInfo
+                {
+                    m_sGroupID = group, m_byEventType = (byte)e.EventType, m_byStep = (byte)e.Step, m_nValue = value,
+                    m_bAchieve = value >= e.GoalValue1, m_bReward = a.EventRewards.Contains(group + ":" + e.Step),
+                });
+            }
+            r.Out.Put(infos).Put(groups);
+        }
+
+        [Handles(EEventID.eEventRead_REQ)]
+        static void EventRead(Request r)
+        {
+            short group = 0;
+            r.In.Get(ref group);
+            if (!r.Account.EventsRead.Contains(group)) r.Account.EventsRead.Add(group);
+        }
+
+        /// <summary>An event step's rewards: once, when the account's figure reaches the step's goal.</summary>
+        [Handles(EEventID.eEventRewardRecipt_REQ)]
+        static void EventRewardRecipt(Request r)
+        {
+            short group = 0;
+            byte type = 0, step = 0;
+            r.In.Get(ref group).Get(ref type).Get(ref step);
+            Account a = r.Account;
+            var rows = Rows<Event_config>().Where(e => e.GroupID == group && e.Step == step).ToList();
+            Event_config row = rows.FirstOrDefault(e => e.EventType == type) ?? rows.FirstOrDefault();
+            if (row == null || EventValue(a, row.EventType) < row.GoalValue1) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            if (a.EventRewards.Contains(group + ":" + step)) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            a.EventRewards.Add(group + ":" + step);
+            var drop = new JDropInfo();
+            var money = new List<JMoneyInfo>();
+            GiveReward(a, row.RewardType1, row.RewardID1, row.RewardValue1, drop, money);
+            GiveReward(a, row.RewardType2, row.RewardID2, row.RewardValue2, drop, money);
+            GiveReward(a, row.RewardType3, row.RewardID3, row.RewardValue3, drop, money);
+            GiveReward(a, row.RewardType4, row.RewardID4, row.RewardValue4, drop, money);
+            r.Out.Put(drop).Put(money);
         }
     }
 }
