@@ -79,9 +79,9 @@ namespace GameServer
         {
             Account a = r.Account;
             if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            // no group keeps mail, quest rewards, events, guild quests or guild war on the account
-            // yet: nothing of them is there to show
-            bool newMail = false, mailExist = false, getQuest = false, dayEvent = false, eventExist = false,
+            // the mail (Shop.cs) the account holds, and a mail not read yet; no group keeps quest
+            // rewards, events, guild quests or guild war on the account yet: nothing of them to show
+            bool newMail = a.Mails.Exists(m => !m.Read), mailExist = a.Mails.Count > 0, getQuest = false, dayEvent = false, eventExist = false,
                 achieveEvent = false, guildQuestNew = false, accrueExist = false, accrueNew = false, accListRead = false, guildWar = false;
             int teamBossRemain = -1;    // no team boss open
             r.Out.Put(newMail).Put(mailExist).Put(getQuest).Put(dayEvent).Put(eventExist).Put(achieveEvent).Put(guildQuestNew)
