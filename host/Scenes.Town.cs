@@ -34,6 +34,17 @@ namespace Host
         }
     
         /// <summary>
+        /// A town gate (day D1 or night N1): its camera, the town UI (SceneInitUI: MainUI, whose
+        /// PageGate makes the NPCs of Npcbase_config) and the birth point the player stands at.
+        /// </summary>
+        static void ContentsGate(SceneInitUI.EnumSceneName gate)
+        {
+            Root<CityCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); });
+            Root<SceneInitUI>("SceneInitUI", s => s.EScene = gate);
+            Root<CityBirthPoint>("CityBirthPoint", b => { b.CameraCenter = true; b.transform.position = new Vector3(0, 0, 0); });
+        }
+
+        /// <summary>
         /// The tutorial dungeon's field (Dungeon 8001's Background): the level of Field() as one zone
         /// with no gates, its two weak enemies waiting on the road and the boss whose death ends it.
         /// </summary>

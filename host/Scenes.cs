@@ -27,6 +27,8 @@ namespace Host
                 case "CreateAccount": CreateAccount(); break;
                 case "BattleScene": BattleScene(); break;
                 case "FieldTutorial": FieldTutorial(); break;
+                case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
+                case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
                 case "FieldCamera":
                 case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
