@@ -122,6 +122,41 @@ namespace XNet.Libs.Net
 			return Make(MessageClass.Action, TypeIndex(action), Pack(w => { w.Write(time); action.ToBinary(w); }));
 		}
 
+		public static ISerializerable ReadAction(Message message, out float time)
+		{
+			using (BinaryReader r = new BinaryReader(new MemoryStream(message.Content)))
+			{
+				time = r.ReadSingle();
+				return ReadBody(r, message.Flag);
+			}
+		}
+
+		/// <summary>ComputerRemote: Flag is the type id, Content the body alone.</summary>
+		public static Message Notify(ISerializerable notify)
+		{
+			return Make(MessageClass.ComputerRemote, TypeIndex(notify), Pack(w => notify.ToBinary(w)));
+		}
+
+		/// <summary>ComputerBatchRemote: Flag is the frame, Content a count then (type id, body) pairs.</summary>
+		public static Message NotifyBatch(int frame, IList<ISerializerable> notifies)
+		{
+			return Make(MessageClass.ComputerBatchRemote, frame, Pack(w =>
+			{
+				w.Write(notifies.Count);
+				foreach (ISerializerable n in notifies)
+				{
+					w.Write(TypeIndex(n));
+					n.ToBinary(w);
+				}
+			}));
+		}
+
+		/// <summary>TaskMessage for a [ServerTask] handler: Flag is the type id, Content the body.</summary>
+		public static Message Task(ISerializerable task)
+		{
+			return Make(MessageClass.TaskMessage, TypeIndex(task), Pack(w => task.ToBinary(w)));
+		}
+
 		public static Message Ping(long stampTicks)
 		{
 			return Make(MessageClass.Ping, 0, BitConverter.GetBytes(stampTicks));

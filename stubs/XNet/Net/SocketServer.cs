@@ -1,6 +1,7 @@
 // Stand-in for the XNet server side (namespace XNet.Libs.Net), kept small: it accepts clients on
 // the address it is given, answers pings, hands requests to OnRequest and sends back the reply
-// paired to them. Work happens in Update.
+// paired to them, hands actions to OnAction and any other message to OnMessage. Through a
+// ServerConnection it pushes notifies, notify batches and tasks. Work happens in Update.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,6 +22,9 @@ namespace XNet.Libs.Net
 		public bool IsConnect { get { return !link.Closed; } }
 
 		public void Send(Message message) { link.Send(message); }
+		public void Notify(ISerializerable notify) { Send(Packets.Notify(notify)); }
+		public void NotifyBatch(int frame, IList<ISerializerable> notifies) { Send(Packets.NotifyBatch(frame, notifies)); }
+		public void RunTask(ISerializerable task) { Send(Packets.Task(task)); }
 		public void Close() { link.Close(); }
 	}
 
@@ -30,8 +34,12 @@ namespace XNet.Libs.Net
 		readonly ConcurrentQueue<TcpClient> m_accepted = new ConcurrentQueue<TcpClient>();
 		readonly List<ServerConnection> m_connections = new List<ServerConnection>();
 
+		public Action<ServerConnection> OnConnected;
+		public Action<ServerConnection> OnDisconnected;
 		/// <summary>Answers one request; the reply goes back under the request's number.</summary>
 		public Func<ServerConnection, ISerializerable, ISerializerable> OnRequest;
+		public Action<ServerConnection, ISerializerable, float> OnAction;
+		public Action<ServerConnection, Message> OnMessage;
 
 		/// <summary>The port listened on; Start with port 0 picks a free one.</summary>
 		public int Port { get; private set; }
@@ -72,6 +80,7 @@ namespace XNet.Libs.Net
 			{
 				ServerConnection c = new ServerConnection(new MessageLink(tcp));
 				m_connections.Add(c);
+				if (OnConnected != null) OnConnected(c);
 			}
 			foreach (ServerConnection c in m_connections.ToArray())
 			{
@@ -80,7 +89,10 @@ namespace XNet.Libs.Net
 				while (c.link.TryTake(out message))
 					Receive(c, message);
 				if (closed)
+				{
 					m_connections.Remove(c);
+					if (OnDisconnected != null) OnDisconnected(c);
+				}
 			}
 		}
 
@@ -101,6 +113,16 @@ namespace XNet.Libs.Net
 						else
 							Debuger.LogError("request " + message.Flag + " not answered");
 					}
+					break;
+				case MessageClass.Action:
+					{
+						float time;
+						ISerializerable action = Packets.ReadAction(message, out time);
+						if (action != null && OnAction != null) OnAction(c, action, time);
+					}
+					break;
+				default:
+					if (OnMessage != null) OnMessage(c, message);
 					break;
 			}
 		}
