@@ -23,6 +23,7 @@ namespace Host
                 case "Home": Root<SceneInitUI>("SceneInitUI", s => s.EScene = SceneInitUI.EnumSceneName.Home); break;
                 case "PackCoroutine": Root<CoroutineMgr>("CoroutineMgr"); break;
                 case "FieldForestRaid3": Field(); break;
+                case "JDRPagePlay": PagePlay(); break;
                 case "FieldCamera":
                 case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
