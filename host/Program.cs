@@ -9,7 +9,8 @@
 // Options: --test-panel (StarterGame instead of the chain), --no-server-list (the server list
 // stand-in is not started), --server-list-only (only the stand-in, until Enter), --fresh (a new
 // run folder), --run DIR (default run/ in the repository), --port N (the server list stand-in's
-// port in the run's settings file; default that of the shipped settings, 18090).
+// port in the run's settings file; default that of the shipped settings, 18090), --battle-port N (with
+// --test-panel: the battle server stand-in's port, default 2001, the panel's).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -44,7 +45,7 @@ namespace Host
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             try
             {
-                if (testPanel) Scenes.TestPanel();
+                if (testPanel) { Scenes.TestPanel(); Run.StartBattleServer(args); }
                 else Scenes.HealthyPrompt();
 
                 var input = new BlockingCollection<string>();

@@ -91,6 +91,18 @@ namespace Host
             File.WriteAllLines(Settings, lines);
         }
 
+        /// <summary>The battle server stand-in of the test panel's Connect, updated each frame (StartBattleServer).</summary>
+        public static BattleServer.Server Battle;
+
+        /// <summary>With the test panel: the battle server on 127.0.0.1 at --battle-port N (default the panel's 2001).</summary>
+        public static void StartBattleServer(string[] args)
+        {
+            int at = Array.IndexOf(args, "--battle-port");
+            Battle = new BattleServer.Server();
+            Battle.Start(System.Net.IPAddress.Parse("127.0.0.1"), at >= 0 ? int.Parse(args[at + 1]) : 2001);
+            Console.WriteLine("battle server stand-in on 127.0.0.1:" + Battle.Port);
+        }
+
         public static void Frame()
         {
             if (Step > 0)
@@ -100,6 +112,7 @@ namespace Host
             }
             else EngineLoop.Frame();
             NativeSdk.Deliver();
+            Battle?.Update();
         }
 
         public static void Frames(int n)

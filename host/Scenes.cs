@@ -95,6 +95,7 @@ namespace Host
         {
             Run.ShipBundles();
             Singletons(false);
+            Root<CoroutineMgr>("CoroutineMgr");
             Root<StarterGame>("StarterGame");
         }
 

@@ -66,13 +66,47 @@ namespace BattleServer
         }
     }
 
-    /// <summary>A unit as the server sees it: its index, transform and what its owner sets; it tells the room when it joins and leaves the world.</summary>
+    /// <summary>
+    /// A unit as the server sees it: its index, transform and what its owner sets. It announces
+    /// itself (Notify_CreateUnit, which carries the init data the client's views take) when the
+    /// world gives it its init data, and tells the room when it leaves the world.
+    /// </summary>
     public class UnitView
     {
         readonly GTransform transform = new GTransform();
         public Room Room;
-        public void OnJoinWorld(int index) { Index = index; if (Room != null) Room.Send(new Notify_ElementJoinState { Index = index }); }
+        public Notify_CreateUnit Create;
+        PVector2? moveDir;
+        bool negative;
+        public void OnJoinWorld(int index) { Index = index; }
+        /// <summary>The view owns the position: a moving unit walks its unit info's speed along its move direction.</summary>
+        public void Move(float dt)
+        {
+            if (moveDir == null || Create == null) return;
+            PVector2 d = moveDir.Value;
+            GVector3 pos = GetPosistion();
+            SetPosWithoutSync(new GVector3(pos.x + d.x * Create.UnitInfo.speed * dt, pos.y, pos.z + d.y * Create.UnitInfo.speed * dt));
+        }
+        public void SetMoveDir(PVector2 dir, PVector2 position) { moveDir = dir; SetDir(dir); }
+        public void SetMoveNegDir(PVector2 dir, PVector2 position) { moveDir = dir; }
+        public void StopMove(PVector2 forward, PVector2 postion) { moveDir = null; }
+        public void SetAngle(float angle, float nowAngle, float AngleSpeed)
+        {
+            double a = angle * Math.PI / 180.0;
+            SetDir(new PVector2 { x = (float)Math.Sin(a), y = (float)Math.Cos(a) });
+        }
         public void OnExitWorld(int index) { if (Room != null) Room.Send(new Notify_ElementExitState { Index = index }); }
+        public void SetInitData(UnitBaseData initData, List<int> listSkillID, Dictionary<int, float> dictCoolStart)
+        {
+            if (Room == null) return;
+            GVector3 pos = GetPosistion(), dir = GetDir();
+            Create.Index = Index;
+            Create.initData = initData;
+            Create.Pos = new PVector3 { x = pos.x, y = pos.y, z = pos.z };
+            Create.Forward = new PVector3 { x = dir.x, y = dir.y, z = dir.z };
+            Room.Send(Create);
+            Room.Send(new Notify_ElementJoinState { Index = Index });
+        }
         public int Index { get; set; }
         public GTransform Transform { get { return transform; } }
         public GTransform RootTransform { get { return transform; } }
@@ -106,12 +140,9 @@ namespace BattleServer
         public IJDRUnitView CreateUnitView(long account, PUnitInfo unitInfo, GVector3 pos, float scale, byte camp, byte control_by, int uIndex)
         {
             var unit = new UnitView { Index = uIndex, Room = room };
+            room.Units.Add(unit);
             unit.SetPosWithoutSync(pos);
-            room.Send(new Notify_CreateUnit
-            {
-                Index = uIndex, UnitInfo = unitInfo, AccountID = account, Pos = new PVector3 { x = pos.x, y = pos.y, z = pos.z },
-                Enable = true, Camp = camp, ControlBy = control_by, Scale = scale,
-            });
+            unit.Create = new Notify_CreateUnit { UnitInfo = unitInfo, AccountID = account, Enable = true, Camp = camp, ControlBy = control_by, Scale = scale };
             return NotifyProxy.Wrap<IJDRUnitView>(unit, room.Send, () => unit.Index);
         }
 

@@ -55,6 +55,7 @@ namespace BattleServer
         public List<BattleResult> Results;
         /// <summary>The record so far, in Recorder's format.</summary>
         public readonly MemoryStream Record = new MemoryStream();
+        public readonly List<UnitView> Units = new List<UnitView>();
 
         readonly List<ISerializerable> pending = new List<ISerializerable>();
         WorldState world;
@@ -130,6 +131,7 @@ namespace BattleServer
             if (!Started || Results != null) return;
             Clock.Delta = dt;
             Clock.Time += dt;
+            foreach (UnitView u in Units) u.Move(dt);
             GState.Tick(world, Clock.Now);
             Flush();
         }
@@ -140,6 +142,7 @@ namespace BattleServer
         {
             var batch = new List<ISerializerable> { new Notify_SyncFrame { Time = Clock.Time, RealTime = Clock.Time } };
             batch.AddRange(pending);
+            foreach (var n in pending) Console.WriteLine("DBG " + Clock.Time + " " + n.GetType().Name + " " + (n.GetType().GetField("Index")?.GetValue(n)) + " " + System.Text.Json.JsonSerializer.Serialize((object)n, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
             pending.Clear();
             var w = new BinaryWriter(Record);
             w.Write(Clock.Time);
