@@ -84,7 +84,7 @@ namespace BattleServer
                 {
                     GVector3 pos = StartPoints[p.Camp == 2 ? 1 : 0];
                     JDRUnit unit = per.AddUnit(p.AccountID, p.Level, p.Nick, string.Empty, info, pos, p.Camp == 2 ? GVector3.left : GVector3.right,
-                        (JDRUnit.CampType)p.Camp, JDRUnit.ControlBy.Player);
+                        (JDRUnit.CampType)p.Camp, JDRUnit.ControlBy.AI);
                     var cfg = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>(info.m_sUnitID);
                     if (unit != null && cfg != null && !string.IsNullOrEmpty(cfg.AiTree))
                         per.ChangeAiTree(unit, XmlParser.DeSerialize<TreeNode>(JDRResourceManager.LoadText("AITrees/" + cfg.AiTree, "xml")));
@@ -142,7 +142,6 @@ namespace BattleServer
         {
             var batch = new List<ISerializerable> { new Notify_SyncFrame { Time = Clock.Time, RealTime = Clock.Time } };
             batch.AddRange(pending);
-            foreach (var n in pending) Console.WriteLine("DBG " + Clock.Time + " " + n.GetType().Name + " " + (n.GetType().GetField("Index")?.GetValue(n)) + " " + System.Text.Json.JsonSerializer.Serialize((object)n, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
             pending.Clear();
             var w = new BinaryWriter(Record);
             w.Write(Clock.Time);
