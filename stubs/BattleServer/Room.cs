@@ -84,7 +84,7 @@ namespace BattleServer
                 {
                     GVector3 pos = StartPoints[p.Camp == 2 ? 1 : 0];
                     JDRUnit unit = per.AddUnit(p.AccountID, p.Level, p.Nick, string.Empty, info, pos, p.Camp == 2 ? GVector3.left : GVector3.right,
-                        (JDRUnit.CampType)p.Camp, JDRUnit.ControlBy.AI);
+                        (JDRUnit.CampType)p.Camp, JDRUnit.ControlBy.Player);
                     var cfg = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>(info.m_sUnitID);
                     if (unit != null && cfg != null && !string.IsNullOrEmpty(cfg.AiTree))
                         per.ChangeAiTree(unit, XmlParser.DeSerialize<TreeNode>(JDRResourceManager.LoadText("AITrees/" + cfg.AiTree, "xml")));
@@ -136,7 +136,11 @@ namespace BattleServer
             Flush();
         }
 
-        public void Complete(List<BattleResult> results) { Results = results; }
+        public void Complete(List<BattleResult> results)
+        {
+            Results = results;
+            Console.WriteLine("battle server: room " + Index + " ends: " + string.Join(", ", results.ConvertAll(r => "camp " + r.camp + (r.result == 1 ? " wins" : " loses"))));
+        }
 
         void Flush()
         {
