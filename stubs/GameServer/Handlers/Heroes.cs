@@ -30,8 +30,8 @@ namespace GameServer
 
     public partial class Account
     {
-        /// <summary>Unit pieces (souls) by unit id.</summary>
-        public Dictionary<short, int> Souls = new Dictionary<short, int>();
+        /// <summary>Unit pieces by unit id.</summary>
+        public Dictionary<short, int> Pieces = new Dictionary<short, int>();
         public short LeaderUnit = -1;
         public Dictionary<int, QuestProgress> Quests = new Dictionary<int, QuestProgress>();
         public List<PullRecord> Pulls = new List<PullRecord>();
@@ -59,11 +59,17 @@ namespace GameServer
 
         static Unit UnitById(Account a, int unitId) => a.Units.Values.FirstOrDefault(u => u.Id == unitId);
 
-        static int SoulCount(Account a, short unitId) => a.Souls.TryGetValue(unitId, out int n) ? n : 0;
+        static int PieceCount(Account a, short unitId) => a.Pieces.TryGetValue(unitId, out int n) ? n : 0;
+
+        static int HeroSoulId()
+        {
+            var vars = ConfigMgr.getInstance().getList<static_var_config>();
+            return vars.Count > 0 ? ((static_var_config)vars[0]).HeroSoulId : -1;
+        }
 
         // a unit's pieces as the bag shows them (Type 2, the stack's UID is the unit id)
-        static BagItemDetail SoulItem(Account a, short unitId, int change)
-            => new BagItemDetail { Type = (int)EMoneyType.eUnitPiece, ConfigId = unitId, Id = unitId, Num = SoulCount(a, unitId), ChangeNum = change };
+        static BagItemDetail PieceItem(Account a, short unitId, int change)
+            => new BagItemDetail { Type = (int)EMoneyType.eUnitPiece, ConfigId = unitId, Id = unitId, Num = PieceCount(a, unitId), ChangeNum = change };
 
         static BagItemDetail BagItem(Account a, int itemId, int change)
             => new BagItemDetail { Type = (int)EMoneyType.eConsumeItem, ConfigId = itemId, Id = itemId, Num = (int)a.Count(itemId), ChangeNum = change };
@@ -78,11 +84,13 @@ namespace GameServer
             {
                 var cfg = ConfigMgr.getInstance().getByEntry<Unit_config>(id);
                 if (cfg == null) return;
-                // a unit the account already has comes as its pieces: what the grade's row returns for it
+                // a unit the account already has comes as hero souls: what its create grade's row returns for it
                 if (UnitById(a, id) != null)
                 {
                     var grade = ConfigMgr.getInstance().getByEntry<UnitGrade_config>(cfg.CreateGrade);
-                    GiveReward(a, EMoneyType.eUnitPiece, id, grade == null ? 1 : grade.CreateUnitRetunCnt, drop, money);
+                    int souls = grade == null ? 0 : grade.CreateUnitRetunCnt, soul = HeroSoulId();
+                    a.GiveItem(soul, souls);
+                    drop.Commons.Add(new BagItemDetail { Type = (int)EMoneyType.eConsumeItem, ConfigId = soul, Id = soul, Num = (int)a.Count(soul), ChangeNum = souls, SourceID = id });
                     return;
                 }
                 Unit u = a.GiveUnit((short)id);
@@ -91,8 +99,8 @@ namespace GameServer
             }
             else if (kind == EMoneyType.eUnitPiece)
             {
-                a.Souls[(short)id] = SoulCount(a, (short)id) + count;
-                drop.Commons.Add(SoulItem(a, (short)id, count));
+                a.Pieces[(short)id] = PieceCount(a, (short)id) + count;
+                drop.Commons.Add(PieceItem(a, (short)id, count));
             }
             else if (kind > EMoneyType.eMinMoney)
             {
@@ -190,11 +198,28 @@ namespace GameServer
             if (u == null) { r.Error = JError.eFRET_UNIT_NOT_EXISTS; return; }
             var next = ConfigMgr.getInstance().getByEntry<UnitGrade_config>(u.Grade + 1);
             if (next == null) { r.Error = JError.eFRET_STATE_ERROR; return; }
-            if (SoulCount(a, u.Id) < next.ReqPieceCnt) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            if (PieceCount(a, u.Id) < next.ReqPieceCnt) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
             if (!a.Pay(EMoneyType.eGold, next.ReqGold)) { r.Error = JError.eFRET_GOLD_NOT_ENOUGH; return; }
-            a.Souls[u.Id] -= next.ReqPieceCnt;
+            a.Pieces[u.Id] -= next.ReqPieceCnt;
             u.Grade++;
-            new HeroUpStar_S2C { HeroId = u.Id, HeroStar = u.Grade, UnitPieceInfo = SoulItem(a, u.Id, -next.ReqPieceCnt), CurrentGoldNum = a.Gold }.Serialize(r.Out);
+            new HeroUpStar_S2C { HeroId = u.Id, HeroStar = u.Grade, UnitPieceInfo = PieceItem(a, u.Id, -next.ReqPieceCnt), CurrentGoldNum = a.Gold }.Serialize(r.Out);
+        }
+
+        // hero souls into a hero's pieces: its row's SoulExchange souls a piece
+        [Handles(EEventID.LJHeroSoulExchange_C2S)]
+        static void SoulExchange(Request r)
+        {
+            var ex = new HeroSoulExchange_C2S();
+            ex.Deserialize(r.In);
+            Account a = r.Account;
+            var cfg = ConfigMgr.getInstance().getByEntry<Unit_config>(ex.HeroId);
+            if (cfg == null || ex.Number <= 0 || cfg.SoulExchange <= 0) { r.Error = JError.eFRET_InvalidArgument; return; }
+            int soul = HeroSoulId();
+            if (!a.TakeItem(soul, (long)cfg.SoulExchange * ex.Number)) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            short unitId = (short)ex.HeroId;
+            a.Pieces[unitId] = PieceCount(a, unitId) + ex.Number;
+            var piece = new JUnitPieceInfo { m_nUnitPieceUID = unitId, m_sUnitPieceID = unitId, m_nUnitPieceCnt = PieceCount(a, unitId) };
+            new HeroSoulExchange_S2C { HeroSoul = new BagItemInfo { Type = (int)EMoneyType.eConsumeItem, ConfigId = soul, Num = (int)a.Count(soul) }, HeroPieceInfo = piece }.Serialize(r.Out);
         }
 
         // a new hero from its pieces: the create grade's total pieces
@@ -208,11 +233,11 @@ namespace GameServer
             if (cfg == null) { r.Error = JError.eFRET_UNIT_NOT_EXIST_InConfig; return; }
             if (UnitById(a, unitId) != null) { r.Error = JError.eFRET_UNIT_EXISTS_NOT_CREATE; return; }
             int need = Info.GetUnitPieceCount_Total((byte)cfg.CreateGrade);
-            if (SoulCount(a, unitId) < need) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
-            a.Souls[unitId] -= need;
+            if (PieceCount(a, unitId) < need) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            a.Pieces[unitId] -= need;
             var drop = new JDropInfo();
             drop.UnitInfos.Add(UnitInfo(a.GiveUnit(unitId)));
-            r.Out.Put(drop).Put((Structure)SoulItem(a, unitId, -need)).Put(new List<JMoneyInfo>());
+            r.Out.Put(drop).Put((Structure)PieceItem(a, unitId, -need)).Put(new List<JMoneyInfo>());
         }
 
         // the heroes the account has not yet, each recruitable once its pieces make it
@@ -223,7 +248,7 @@ namespace GameServer
             foreach (Unit_config cfg in ConfigMgr.getInstance().getList<Unit_config>())
             {
                 if (!cfg.IsShow || UnitById(r.Account, cfg.UnitID) != null) continue;
-                bool enough = SoulCount(r.Account, (short)cfg.UnitID) >= Info.GetUnitPieceCount_Total((byte)cfg.CreateGrade);
+                bool enough = PieceCount(r.Account, (short)cfg.UnitID) >= Info.GetUnitPieceCount_Total((byte)cfg.CreateGrade);
                 list.HeroRecruitInfos.Add(new LJHeroRecruitInfo { ConfigId = (short)cfg.UnitID, IsRecruit = enough });
             }
             list.Serialize(r.Out);
