@@ -105,7 +105,9 @@ namespace GameServer
             else if (kind > EMoneyType.eMinMoney)
             {
                 a.GiveMoney(kind, count);
-                money.Add(MoneyInfo(a, kind));
+                JMoneyInfo m = MoneyInfo(a, kind);
+                m.m_nGetValue = count;
+                money.Add(m);
             }
             else
             {
@@ -335,30 +337,50 @@ namespace GameServer
         }
 
         // ---- quests ----
+        // A quest's Step is the step the account is on (1 at first); the steps below it are done, and
+        // RewardStep of them are rewarded. A step is done by the guide, talk or guide battle whose id
+        // is its goal value (QuestGuide), or, for a dungeon step, once the account has cleared the dungeon.
 
         static List<Quest_config> QuestRows(int questId)
             => ConfigMgr.getInstance().getList<Quest_config>().Cast<Quest_config>().Where(q => q.QuestID == questId).OrderBy(q => q.QuestStep).ToList();
 
         static QuestProgress Progress(Account a, int questId)
         {
-            if (!a.Quests.TryGetValue(questId, out QuestProgress p)) a.Quests[questId] = p = new QuestProgress();
+            if (!a.Quests.TryGetValue(questId, out QuestProgress p)) a.Quests[questId] = p = new QuestProgress { Step = 1 };
             return p;
+        }
+
+        /// <summary>Dungeons the account has cleared (the dungeon group's state on the account).</summary>
+        static Func<Account, int, bool> s_DungeonCleared = (a, dungeon) => false;
+
+        // steps done by what the account holds; each newly done step rides on the reply's quest-done map
+        static void QuestsFromState(Request r)
+        {
+            foreach (var rows in ConfigMgr.getInstance().getList<Quest_config>().Cast<Quest_config>().GroupBy(q => q.QuestID))
+            {
+                QuestProgress p = Progress(r.Account, rows.Key);
+                Quest_config step;
+                while ((step = rows.FirstOrDefault(q => q.QuestStep == p.Step)) != null
+                    && step.QuestType == (int)EQuestProgType.eQuest_Dun_Clear && s_DungeonCleared(r.Account, step.Condition))
+                    r.QuestDone[(short)rows.Key] = (byte)p.Step++;
+            }
         }
 
         // every quest of the rows with the account's progress
         [Handles(EEventID.LJQuestGetInfo_C2S)]
         static void QuestList(Request r)
         {
+            QuestsFromState(r);
             var list = new QuestGetInfo_S2C();
             foreach (int id in ConfigMgr.getInstance().getList<Quest_config>().Cast<Quest_config>().Select(q => q.QuestID).Distinct())
             {
                 QuestProgress p = Progress(r.Account, id);
-                list.TaskInfos.Add(new LJQuestInfo { QuestId = id, Step = p.Step, CurValue = p.Step, RewardStep = p.RewardStep });
+                list.TaskInfos.Add(new LJQuestInfo { QuestId = id, Step = p.Step, CurValue = p.Step - 1, RewardStep = p.RewardStep });
             }
             list.Serialize(r.Out);
         }
 
-        // a guide or talk done: the quest whose next step waits for it has that step done
+        // a guide, talk or guide battle done (its type and id): the quest whose current step waits for it has that step done
         [Handles(EEventID.LJQuestGuide_C2S)]
         static void QuestGuide(Request r)
         {
@@ -367,10 +389,10 @@ namespace GameServer
             foreach (var rows in ConfigMgr.getInstance().getList<Quest_config>().Cast<Quest_config>().GroupBy(q => q.QuestID))
             {
                 QuestProgress p = Progress(r.Account, rows.Key);
-                Quest_config next = rows.FirstOrDefault(q => q.QuestStep == p.Step + 1);
-                if (next == null || next.QuestType != guide.GuideType || next.Condition != guide.GuideId) continue;
-                p.Step++;
-                r.QuestDone[(short)rows.Key] = (byte)p.Step;
+                Quest_config step = rows.FirstOrDefault(q => q.QuestStep == p.Step);
+                if (step == null || step.Condition != guide.GuideId
+                    || (step.QuestType != guide.GuideType && guide.GuideType != (int)EQuestProgType.EQPT_DEATH)) continue;
+                r.QuestDone[(short)rows.Key] = (byte)p.Step++;
             }
             r.ReplyId = EEventID.eQuestGuideFinish_ACK;
             new QuestGuide_S2C { GuideType = guide.GuideType, GuideId = guide.GuideId }.Serialize(r.Out);
@@ -383,14 +405,15 @@ namespace GameServer
             QuestProgress p = Progress(a, questId);
             Quest_config row = QuestRows(questId).FirstOrDefault(q => q.QuestStep == step);
             if (row == null || step <= p.RewardStep) { r.Error = JError.Error_NoQuestRewardToGet; return; }
-            if (step > p.Step || step != p.RewardStep + 1) { r.Error = JError.Error_QuestNotCompleteSoCannotGetReward; return; }
+            if (step >= p.Step || step != p.RewardStep + 1) { r.Error = JError.Error_QuestNotCompleteSoCannotGetReward; return; }
             p.RewardStep = step;
             var award = new QuestGetAward_S2C { QuestId = questId, Step = step, RewardIndex = rewardIndex };
-            string rewards = rewardIndex == 2 && !string.IsNullOrEmpty(row.RewardsTwo) ? row.RewardsTwo : row.RewardsOne;
-            foreach (string entry in rewards.Split('_'))
+            bool two = rewardIndex == 2 && !string.IsNullOrEmpty(row.RewardsTwo);
+            // RewardsOne of RewardsType 1 leads each entry with a field the client skips
+            int at = !two && row.RewardsType == 1 ? 1 : 0;
+            foreach (string entry in (two ? row.RewardsTwo : row.RewardsOne).Split('_'))
             {
                 string[] e = entry.Split('|');
-                int at = row.RewardsType == 1 && rewards == row.RewardsOne ? 1 : 0;
                 if (e.Length < at + 3) continue;
                 GiveReward(a, (EMoneyType)int.Parse(e[at]), int.Parse(e[at + 1]), int.Parse(e[at + 2]), award.DropInfo, award.MoneyInfos);
             }
