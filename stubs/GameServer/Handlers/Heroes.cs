@@ -43,20 +43,6 @@ namespace GameServer
     {
         static readonly Random s_Random = new Random();
 
-        // ---- units on the wire ----
-
-        static JUnitInfo UnitInfo(Unit u)
-        {
-            var info = new JUnitInfo();
-            info.m_nUnitUID = u.UID;
-            info.m_sUnitID = (UtilSys.JShort)u.Id;
-            info.m_nUnitExp = (UtilSys.JInt)u.Exp;
-            info.m_byUnitGrade = (UtilSys.JByte)u.Grade;
-            info.m_byUpgStep = (UtilSys.JByte)u.UpgStep;
-            info.m_listSkillLv = new List<byte>(u.SkillLv);
-            return info;
-        }
-
         static Unit UnitById(Account a, int unitId) => a.Units.Values.FirstOrDefault(u => u.Id == unitId);
 
         static int PieceCount(Account a, short unitId) => a.Pieces.TryGetValue(unitId, out int n) ? n : 0;
@@ -94,7 +80,7 @@ namespace GameServer
                     return;
                 }
                 Unit u = a.GiveUnit((short)id);
-                drop.UnitInfos.Add(UnitInfo(u));
+                drop.UnitInfos.Add(u.Info());
                 pulled?.Add(new PullRecord { UnitId = u.Id, Grade = u.Grade, Time = DateTime.Now });
             }
             else if (kind == EMoneyType.eUnitPiece)
@@ -151,7 +137,7 @@ namespace GameServer
             { r.Error = JError.eFRET_UNIT_SKILL_LEVEL_MAX; return; }
             if (!a.Pay(EMoneyType.eGold, gold)) { r.Error = JError.eFRET_GOLD_NOT_ENOUGH; return; }
             u.SkillLv[slot]++;
-            r.Out.Put(UnitInfo(u)).Put(new List<JMoneyInfo> { MoneyInfo(a, EMoneyType.eGold) });
+            r.Out.Put(u.Info()).Put(new List<JMoneyInfo> { MoneyInfo(a, EMoneyType.eGold) });
         }
 
         [Handles(EEventID.eLeaderUnitChange_REQ)]
@@ -238,7 +224,7 @@ namespace GameServer
             if (PieceCount(a, unitId) < need) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
             a.Pieces[unitId] -= need;
             var drop = new JDropInfo();
-            drop.UnitInfos.Add(UnitInfo(a.GiveUnit(unitId)));
+            drop.UnitInfos.Add(a.GiveUnit(unitId).Info());
             r.Out.Put(drop).Put((Structure)PieceItem(a, unitId, -need)).Put(new List<JMoneyInfo>());
         }
 

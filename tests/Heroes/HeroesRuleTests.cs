@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using FenviDex;
+using GameServer;
+using Host;
+using JClass;
+using JDRModel;
+using JEvtSys;
+using Xunit;
+
+namespace Tests.Heroes
+{
+    // The rules the hero, summon and quest jobs rest on: the client's own requests (JNetClient) to the
+    // game server stand-in, with the shipped config rows; each test checks what the account pays or
+    // gets and the refusal the client shows.
+    [Collection("JNetClient")]
+    public class HeroesRuleTests : IDisposable
+    {
+        sealed class ShippedConfigs : IResousceLoader
+        {
+            public byte[] LoadBytes(string path, string ex)
+            {
+                string name = Path.GetFileNameWithoutExtension(path);
+                string f = Path.Combine(Run.ShippedData, "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
+                return File.Exists(f) ? File.ReadAllBytes(f) : null;
+            }
+            public string LoadText(string path, string ex) => null;
+            public string LoadFromDataPath(string path, string ex) => null;
+        }
+
+        readonly string run = Path.Combine(Path.GetTempPath(), "heroes-test-" + Guid.NewGuid().ToString("N"));
+        readonly Accounts accounts;
+        readonly Server server;
+        readonly JNetClient client = JNetClient.Obj;
+        readonly Account account;
+
+        public HeroesRuleTests()
+        {
+            JDRResourceManager.SetLoader(new ShippedConfigs());
+            accounts = new Accounts(Accounts.FileIn(run));
+            account = accounts.Create("heroes-guest");
+            account.Nick = "Hero";
+            account.AuthCode = 1;
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            server = new Server(port, accounts);
+            server.Start();
+            client.SetServerIPPort("127.0.0.1", (ushort)port);
+            // what OnAccountLogin_ACK keeps for the next requests' header
+            client.m_nAccountUID = account.UID;
+            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, (UtilSys.JShort)(short)1);
+        }
+
+        public void Dispose()
+        {
+            client.Shutdown();
+            server.Dispose();
+            if (Directory.Exists(run)) Directory.Delete(run, true);
+        }
+
+        // a request the client's own code sends; the request is queued before PushSendEvt opens the
+        // waiting page, which this process (no UI) can't
+        void Send(Action request)
+        {
+            try { request(); }
+            catch (NullReferenceException) { }
+        }
+
+        // the next reply JNetClient's Receive queued
+        JEvent Reply()
+        {
+            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 200; i++)
+            {
+                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
+                if (q.Count > 0) return q.Dequeue();
+                Thread.Sleep(50);
+            }
+            return null;
+        }
+
+        // 12003 is an exp potion of 100 exp; the account's level (exp 100: level 2) caps a hero at 299 exp
+        [Fact]
+        public void Exp_potions_are_taken_from_the_bag_and_refused_when_the_bag_holds_fewer()
+        {
+            account.Exp = 100;
+            Unit hero = account.GiveUnit(12001);
+            account.GiveItem(12003, 3);
+
+            Send(() => client.UnitExpPotion_REQ(hero.UID, 12003, 2));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(200, hero.Exp);
+            Assert.Equal(1, account.Count(12003));
+
+            Send(() => client.UnitExpPotion_REQ(hero.UID, 12003, 2));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(200, hero.Exp);
+            Assert.Equal(1, account.Count(12003));
+        }
+
+        // a skill's next level costs its UnitSkillLevel row's gold for the skill's slot (level 2: 100)
+        [Fact]
+        public void A_skill_level_takes_its_gold_and_is_refused_when_the_gold_is_short()
+        {
+            Unit hero = account.GiveUnit(12001);
+            hero.Exp = 300;     // unit level 3
+            account.GiveMoney(EMoneyType.eGold, 150);
+
+            Send(() => client.SkillLevelUp_REQ(hero.UID, 101, 0));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(2, hero.SkillLv[0]);
+            Assert.Equal(50, account.Gold);
+
+            Send(() => client.SkillLevelUp_REQ(hero.UID, 101, 0));
+            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(2, hero.SkillLv[0]);
+            Assert.Equal(50, account.Gold);
+        }
+
+        // the ten pull (Dimension row 4) costs 900 cubic and gives ten rewards of the row's preview:
+        // heroes new to the account join its heroes, the others come as hero souls
+        [Fact]
+        public void A_ten_pull_takes_its_cubic_and_gives_heroes_and_is_refused_when_the_cubic_is_short()
+        {
+            account.GiveMoney(EMoneyType.eCubic, 899);
+            Send(() => client.DimensionPull_REQ(4));
+            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(899, account.Cubic);
+            Assert.Empty(account.Units);
+
+            account.GiveMoney(EMoneyType.eCubic, 1);
+            Send(() => client.DimensionPull_REQ(4));
+            JEvent pull = Reply();
+            Assert.Equal(JError.eFRET_OK, pull.m_eRetValue);
+            Assert.Equal(0, account.Cubic);
+            byte type = 0;
+            var money = new JMoneyInfo();
+            var drop = new JDropInfo();
+            pull.Read().Get(ref type).Get(ref money).Get(ref drop);
+            Assert.Equal(account.Units.Count, drop.UnitInfos.Count);
+            Assert.NotEmpty(account.Units);
+            Assert.Equal(10, drop.UnitInfos.Count + drop.Commons.Count(c => c.SourceID > 0 || c.ConfigId == 12003));
+        }
+
+        // quest 10's step waits for the guide 12001; once it is done its reward (300 gold) is given once
+        [Fact]
+        public void A_done_quest_step_gives_its_reward_once()
+        {
+            Send(() => client.GetQuestReward_REQ(10, 1, 1));
+            Assert.Equal(JError.Error_QuestNotCompleteSoCannotGetReward, Reply().m_eRetValue);
+
+            Info.questCompList.Clear();
+            Send(() => client.QuestGuideFinish_REQ((int)EQuestProgType.EQPT_DEATH, 12001));
+            Assert.Equal(EEventID.eQuestGuideFinish_ACK, Reply().m_eEventID);
+            Assert.Contains(new KeyValuePair<short, byte>(10, 1), Info.questCompList);
+
+            Send(() => client.GetQuestReward_REQ(10, 1, 1));
+            JEvent reward = Reply();
+            Assert.Equal(EEventID.eQuestReward_ACK, reward.m_eEventID);
+            Assert.Equal(JError.eFRET_OK, reward.m_eRetValue);
+            Assert.Equal(300, account.Gold);
+
+            Send(() => client.GetQuestReward_REQ(10, 1, 1));
+            Assert.Equal(JError.Error_NoQuestRewardToGet, Reply().m_eRetValue);
+            Assert.Equal(300, account.Gold);
+        }
+    }
+}
