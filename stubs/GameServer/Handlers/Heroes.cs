@@ -37,6 +37,8 @@ namespace GameServer
         public List<PullRecord> Pulls = new List<PullRecord>();
         public DateTime FreeCubicPullAt;
         public bool CubicTenDone;
+        /// <summary>The adventure grade (AdventureGrade rows).</summary>
+        public int Grade = 1;
     }
 
     static partial class Handlers
@@ -240,6 +242,27 @@ namespace GameServer
                 list.HeroRecruitInfos.Add(new LJHeroRecruitInfo { ConfigId = (short)cfg.UnitID, IsRecruit = enough });
             }
             list.Serialize(r.Out);
+        }
+
+        // the account's adventure grade and exp
+        [Handles(EEventID.LJGetAccountGradeInfo_C2S)]
+        static void AccountGradeGet(Request r)
+        {
+            r.ReplyId = EEventID.eAccountGradeInfoGet_ACK;
+            new GetAccountGradeInfo_S2C { AccountGrade = r.Account.Grade, AccountExp = r.Account.Exp }.Serialize(r.Out);
+        }
+
+        // the next grade, once the account has its grade row's level and has cleared its dungeon
+        [Handles(EEventID.LJAccountGradeLevelUp_C2S)]
+        static void AccountGradeUp(Request r)
+        {
+            r.ReplyId = EEventID.eAccountGradeUp_ACK;
+            Account a = r.Account;
+            var row = ConfigMgr.getInstance().getByEntry<AdventureGrade_config>(a.Grade);
+            if (row == null || ConfigMgr.getInstance().getByEntry<AdventureGrade_config>(a.Grade + 1) == null) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            if (a.Level < row.LvLimit || !s_DungeonCleared(a, row.ConditionDunID)) { r.Error = JError.eFRET_FUNCTION_LEVEL_NOT_ENOUGH; return; }
+            a.Grade++;
+            new AccountGradeLevelUp_S2C { AccountGrade = a.Grade, CurrentExp = a.Exp, IsLvUp = false, CurrentGogi = a.Gogi }.Serialize(r.Out);
         }
 
         // ---- summon ----
