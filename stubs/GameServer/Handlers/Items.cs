@@ -38,7 +38,7 @@ namespace GameServer
     {
         // ---- helpers -------------------------------------------------------------------------
 
-        static T Row<T>(int id) where T : class => ConfigMgr.getInstance().getByEntry<T>(id) as T;
+        static T Row<T>(int id) where T : ConfigExtensible => ConfigMgr.getInstance().getByEntry<T>(id) as T;
 
         /// <summary>The bag kind of an item id: a ConsumeItem row, else an Item row.</summary>
         static EMoneyType KindOf(long id) => Row<ConsumeItem_config>((int)id) != null ? EMoneyType.eConsumeItem : EMoneyType.eItem;
@@ -330,6 +330,7 @@ namespace GameServer
         [Handles(EEventID.eGetPersonalEquipList_C2S)]
         static void PerEquipList(Request r)
         {
+            r.ReplyId = EEventID.ePersonalEquipBag_ACK;   // the client's handler for this list
             var ack = new LJPersonalEquipBag_S2C();
             foreach (var p in r.Account.PerEquips) ack.Bag.Add(PerEquipInfo(p));
             ack.Serialize(r.Out);
@@ -356,6 +357,7 @@ namespace GameServer
         [Handles(EEventID.eSellPersonalEquip_C2S)]
         static void PerEquipSell(Request r)
         {
+            r.ReplyId = EEventID.eSellExclusiveEquip_ACK;   // the client's handler for this sale
             var req = new SellPersonalEquip_C2S(); req.Deserialize(r.In);
             var a = r.Account;
             var sold = req.ids.Distinct().Select(id => a.PerEquips.FirstOrDefault(x => x.Id == id)).ToList();
