@@ -30,6 +30,8 @@ namespace GameServer
     {
         /// <summary>The account's equipment (Equip rows) by EquipID: its level, quality (Refine row) and refine essence.</summary>
         public Dictionary<int, int[]> Equips = new Dictionary<int, int[]>();
+        /// <summary>The star lines: type, line, the last lit StarImage id (0: none), break value.</summary>
+        public List<int[]> Stars = new List<int[]>();
         public List<Gem> Gems = new List<Gem>();
         public List<PerEquip> PerEquips = new List<PerEquip>();
     }
@@ -230,6 +232,64 @@ namespace GameServer
             }
             ack.resultQuality = s[1];
             ack.lastRefine = s[2];
+            ack.Serialize(r.Out);
+        }
+
+        /// <summary>The account's state of a star line (every line of the StarImage rows; none lit at first).</summary>
+        static int[] StarLine(Account a, int type, int line)
+        {
+            var s = a.Stars.FirstOrDefault(x => x[0] == type && x[1] == line);
+            if (s == null) a.Stars.Add(s = new[] { type, line, 0, 0 });
+            return s;
+        }
+
+        static EquipStarsStatus StarStatus(int[] s) => new EquipStarsStatus { type = s[0], starLineType = s[1], id = s[2], breakValue = s[3] };
+
+        [Handles(EEventID.eGetEquipStarsInfo_C2S)]
+        static void EquipStarsInfo(Request r)
+        {
+            var ack = new EquipStarsInfo_S2C();
+            foreach (StarImage_config cfg in ConfigMgr.getInstance().getList<StarImage_config>())
+                if (!ack.infos.Any(x => x.type == cfg.StarType && x.starLineType == cfg.StarLineType))
+                    ack.infos.Add(StarStatus(StarLine(r.Account, cfg.StarType, cfg.StarLineType)));
+            ack.Serialize(r.Out);
+        }
+
+        /// <summary>Lights the next star of its line for its Cost ("type|item|count"), from its Level on.</summary>
+        [Handles(EEventID.eUpEquipStars_C2S)]
+        static void EquipStarsUp(Request r)
+        {
+            int id = 0;
+            r.In.Get(ref id);
+            var a = r.Account;
+            var cfg = Row<StarImage_config>(id);
+            if (cfg == null) { r.Error = JError.eFRET_FAILED; return; }
+            var line = StarLine(a, cfg.StarType, cfg.StarLineType);
+            bool next = line[2] == 0 ? cfg.OrderInStar == 1 : id == line[2] + 1;
+            if (!next || cfg.Level > a.Level) { r.Error = JError.eFRET_FAILED; return; }
+            var cost = Rewards(cfg.Cost, 1);
+            if (!Has(a, cost)) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            Apply(a, cost, -1, new JDropInfo(), new List<JMoneyInfo>());
+            line[2] = id;
+            var item = cost.FirstOrDefault(c => c.m_eMoneyType < EMoneyType.eMinMoney);
+            var ack = new EquipStarsUp_S2C { star = StarStatus(line), consumeId = (short)(item?.m_sRewardID ?? 0), totalItemCnt = (int)a.Count(item?.m_sRewardID ?? 0) };
+            ack.Serialize(r.Out);
+        }
+
+        /// <summary>Breaks a star line for its StartImageBreak row's Cost in gold: MinBreak..MaxBreak more, up to 100.</summary>
+        [Handles(EEventID.eBreakEquipStars_C2S)]
+        static void EquipStarsBreak(Request r)
+        {
+            int lineType = 0;
+            r.In.Get(ref lineType);
+            var a = r.Account;
+            var cfg = Row<StartImageBreak_config>(lineType);
+            var line = a.Stars.FirstOrDefault(x => x[1] == lineType && x[2] != 0);
+            if (cfg == null || line == null || line[3] >= 100) { r.Error = JError.eFRET_FAILED; return; }
+            if (!a.Pay(EMoneyType.eGold, cfg.Cost)) { r.Error = JError.eFRET_GOLD_NOT_ENOUGH; return; }
+            line[3] = Math.Min(100, line[3] + new Random().Next(cfg.MinBreak, Math.Max(cfg.MinBreak, cfg.MaxBreak) + 1));
+            var ack = new EquipStarBreak_S2C { star = StarStatus(line) };
+            ack.consumeInfo.Add(MoneyInfo(a, EMoneyType.eGold, -cfg.Cost));
             ack.Serialize(r.Out);
         }
 
