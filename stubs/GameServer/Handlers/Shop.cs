@@ -363,7 +363,7 @@ namespace GameServer
             var list = r.Account.Mails.Select(m => new JPostMainInfo
             {
                 m_nPostUID = m.Uid, m_strSenderNick = m.Sender, ConfigId = m.ConfigId, m_strPostTitle = m.Title, m_bRead = m.Read,
-                m_nRemainTime = (int)Math.Max(0, (m.Sent.AddDays(30) - DateTime.Now).TotalSeconds),
+                m_nRemainTime = (int)Math.Max(0, (m.Sent.AddDays(30) - DateTime.Now).TotalMinutes),
             }).ToList();
             r.Out.Put(list);
         }
