@@ -34,6 +34,10 @@ namespace Nettention.Proud
 		/// <summary>How long a dropped client that asked for recovery keeps its HostID.</summary>
 		public long RecoveryTimeoutMs = 10000;
 		public ErrorDelegate ErrorHandler;
+		/// <summary>A new client has joined (not one recovering its HostID).</summary>
+		public event Action<HostID> ClientJoined;
+		/// <summary>A client has left for good (left, dropped, or its recovery timed out).</summary>
+		public event Action<HostID> ClientLeft;
 
 		public NetServer(System.Guid protocolVersion)
 		{
@@ -180,6 +184,8 @@ namespace Nettention.Proud
 				foreach (HostID peer in PeersOf(remote.id))
 					SendTo(peer, FrameKind.PeerOnline, Frame.Build(w => w.Write((int)remote.id)));
 			}
+			else if (ClientJoined != null)
+				ClientJoined(remote.id);
 		}
 
 		void RemoveRemote(HostID id)
@@ -198,6 +204,8 @@ namespace Nettention.Proud
 				if (g.Value.Count == 0)
 					m_groups.Remove(g.Key);
 			}
+			if (ClientLeft != null)
+				ClientLeft(id);
 		}
 
 		IEnumerable<HostID> PeersOf(HostID id)
