@@ -1,0 +1,520 @@
+// Stand-in for the game server's social requests: friends (requests by id or found by nick, accept
+// or refuse by the asked account, delete, the daily gogi gift and its collection) and guilds
+// (create, search and list, join requests and the master's answer, donate, level up, notice, kick,
+// leave, disperse). Every answer comes from the accounts in the store and the config rows
+// (static_var: friend numbers and gogi; Guild* tables).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FastBuf;
+using JClass;
+using JDict;
+using JEvtSys;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        /// <summary>The friends' account UIDs (each friend holds this account too).</summary>
+        public List<long> Friends = new List<long>();
+        /// <summary>The accounts that asked this one to be friends, waiting for its answer.</summary>
+        public List<long> FriendRequests = new List<long>();
+        /// <summary>The day the gogi lists below are of (yyyy-MM-dd).</summary>
+        public string GogiDay = "";
+        public List<long> GogiGivenTo = new List<long>();
+        public List<long> GogiFrom = new List<long>();
+        public List<long> GogiTaken = new List<long>();
+
+        /// <summary>The hero the account shows (the first of its fight team), -1 with none.</summary>
+        public short MainUnitId()
+        {
+            Unit u;
+            return FightTeam.Count > 0 && Units.TryGetValue(FightTeam[0], out u) ? u.Id : (short)-1;
+        }
+
+        /// <summary>The UID of the guild the account is in, -1 with none.</summary>
+        public int GuildUID = -1;
+        /// <summary>The guild this account is the master of (it lives with its master).</summary>
+        public Guild Guild;
+        /// <summary>The account's guild donations: today's (of DonateDay) and all.</summary>
+        public string DonateDay = "";
+        public int DonateTodayCount;
+        public int DonateTodayPoint;
+        public int DonatePoint;
+
+        public string GuildName(Accounts accounts)
+        {
+            Guild g = Guild.Of(accounts, GuildUID);
+            return g == null ? string.Empty : g.Name;
+        }
+
+        public void DonateToday()
+        {
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            if (DonateDay == today) return;
+            DonateDay = today;
+            DonateTodayCount = 0;
+            DonateTodayPoint = 0;
+        }
+
+        /// <summary>A new day starts the gogi lists afresh.</summary>
+        public void GogiToday()
+        {
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            if (GogiDay == today) return;
+            GogiDay = today;
+            GogiGivenTo.Clear();
+            GogiFrom.Clear();
+            GogiTaken.Clear();
+        }
+    }
+
+    /// <summary>A guild: its UID is its master's account UID; the members are the accounts holding its UID.</summary>
+    public class Guild
+    {
+        public int UID;
+        public string Name = "";
+        public string Notice = "";
+        public byte Lv = 1;
+        public int Point;
+        public JGuildSetting Setting = new JGuildSetting();
+        /// <summary>The accounts asking to join, waiting for the master's answer.</summary>
+        public List<long> JoinRequests = new List<long>();
+
+        public static IEnumerable<Guild> All(Accounts accounts) => accounts.All.Where(a => a.Guild != null).Select(a => a.Guild);
+        public static Guild Of(Accounts accounts, int uid) => uid < 0 ? null : All(accounts).FirstOrDefault(g => g.UID == uid);
+        public List<Account> Members(Accounts accounts) => accounts.All.Where(a => a.GuildUID == UID).ToList();
+        public byte MaxUsers => (byte)(ConfigMgr.getInstance().getByEntry<GuildLv_config>(Lv) is GuildLv_config c ? c.UserMaxCnt : 0);
+
+        public JGuildRecommendInfo Recommend(Accounts accounts)
+        {
+            Account master = accounts.ByUid(UID);
+            return new JGuildRecommendInfo
+            {
+                m_nGuildUID = UID, m_byGuildLv = Lv, m_strGuildName = Name, m_strGuildNotice = Notice,
+                m_byUserCnt = (byte)Members(accounts).Count, m_byUserMaxCnt = MaxUsers,
+                m_sUnitID = master == null ? (short)-1 : master.MainUnitId(), m_jSetting = Setting,
+            };
+        }
+
+        public static JGuildUserInfo User(Account a)
+        {
+            a.DonateToday();
+            return new JGuildUserInfo
+            {
+                m_nAccountUID = a.UID, m_nAccountExp = a.Exp, m_strNick = a.Nick, m_sUnitID = a.MainUnitId(),
+                m_byGrade = (byte)(a.Guild != null ? EGuildGrade.eGuildMaster : EGuildGrade.eGuildUser),
+                m_nTodayDonatePoint = a.DonateTodayPoint,
+            };
+        }
+
+        /// <summary>The guild as the account in it sees it.</summary>
+        public JGuildInfo Info(Accounts accounts, Account me)
+        {
+            me.DonateToday();
+            var info = new JGuildInfo
+            {
+                m_nGuildUID = UID, m_byGuildLv = Lv, m_strGuildName = Name, m_strNotice = Notice,
+                m_byUserMaxCnt = MaxUsers, m_nDonatePoint = Point,
+                m_nTodayMyDonatePoint = me.DonateTodayPoint, m_nMyDonatePoint = me.DonatePoint,
+                m_byGrade = User(me).m_byGrade, m_jSetting = Setting, m_byReqCnt = (byte)JoinRequests.Count,
+            };
+            foreach (Account a in Members(accounts))
+                info.m_dictGuildUserInfo[a.UID] = User(a);
+            info.m_byUserCnt = (byte)info.m_dictGuildUserInfo.Count;
+            return info;
+        }
+    }
+
+    static partial class Handlers
+    {
+        static static_var_config StaticVar => ConfigMgr.getInstance().getList<static_var_config>()[0] as static_var_config;
+
+        static T Fill<T>(T info, Account a, Accounts accounts) where T : LJAccountBaseInfo
+        {
+            info.AccountId = a.UID;
+            info.CharName = a.Nick;
+            info.IconId = a.MainUnitId();
+            info.Level = a.Level;
+            info.GuildName = a.GuildName(accounts);
+            return info;
+        }
+
+        static T Read<T>(Request r) where T : JClass.Structure, new()
+        {
+            T t = new T();
+            t.Deserialize(r.In);
+            return t;
+        }
+
+        [Handles(EEventID.LJGetFriendInfos_C2S)]
+        static void GetFriendInfos(Request r)
+        {
+            Account me = r.Account;
+            me.GogiToday();
+            var reply = new GetFriendInfos_S2C { TodayGetNum = me.GogiTaken.Count };
+            foreach (long id in me.Friends)
+            {
+                Account f = r.Accounts.ByUid(id);
+                if (f == null) continue;
+                reply.FriendInfos.Add(Fill(new LJFriendInfo
+                {
+                    IsPresentToFriend = me.GogiGivenTo.Contains(id),
+                    IsPresentToMe = me.GogiFrom.Contains(id),
+                    IsReward = me.GogiTaken.Contains(id),
+                }, f, r.Accounts));
+            }
+            reply.Serialize(r.Out);
+        }
+
+        [Handles(EEventID.LJGetFriendRequestInfos_C2S)]
+        static void GetFriendRequestInfos(Request r)
+        {
+            var reply = new GetFriendRequestInfos_S2C();
+            foreach (long id in r.Account.FriendRequests)
+            {
+                Account from = r.Accounts.ByUid(id);
+                if (from != null) reply.RequestInfos.Add(Fill(new LJRequestInfo(), from, r.Accounts));
+            }
+            reply.Serialize(r.Out);
+        }
+
+        /// <summary>Accounts not yet friends nor asked: those whose nick holds the search, or a few others.</summary>
+        [Handles(EEventID.LJGetRecommendedFriendInfos_C2S)]
+        static void GetRecommendedFriendInfos(Request r)
+        {
+            Account me = r.Account;
+            string search = Read<GetRecommendedFriendInfos_C2S>(r).SearchMsg;
+            var reply = new GetRecommendedFriendInfos_S2C();
+            foreach (Account a in r.Accounts.All)
+            {
+                if (a == me || string.IsNullOrEmpty(a.Nick) || me.Friends.Contains(a.UID) || a.FriendRequests.Contains(me.UID)) continue;
+                if (!string.IsNullOrEmpty(search) ? a.Nick.Contains(search) : reply.RecommendedInfos.Count < StaticVar.RecommendedFriendNum)
+                    reply.RecommendedInfos.Add(Fill(new LJRecommendedInfo(), a, r.Accounts));
+            }
+            reply.Serialize(r.Out);
+        }
+
+        [Handles(EEventID.LJSendFriendRequest_C2S)]
+        static void SendFriendRequest(Request r)
+        {
+            Account me = r.Account;
+            long id = Read<SendFriendRequest_C2S>(r).RequestId;
+            Account to = r.Accounts.ByUid(id);
+            if (id == me.UID) r.Error = JError.Error_CanotRequestFriendToYourSelf;
+            else if (to == null) r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS;
+            else if (me.Friends.Contains(id)) r.Error = JError.Error_HeIsAlreadyYourFriend;
+            else if (to.FriendRequests.Contains(me.UID)) r.Error = JError.Error_RequestIsSended;
+            else if (me.Friends.Count >= StaticVar.FriendTopNum) r.Error = JError.Error_YourFriendNumReachTopLimit;
+            else
+            {
+                to.FriendRequests.Add(me.UID);
+                new SendFriendRequest_S2C { RequestId = id }.Serialize(r.Out);
+            }
+        }
+
+        /// <summary>OptType 1 accepts the request (both become friends); any other refuses it.</summary>
+        [Handles(EEventID.LJFriendRequestAcceptOrRefuse_C2S)]
+        static void FriendRequestAcceptOrRefuse(Request r)
+        {
+            Account me = r.Account;
+            var req = Read<FriendRequestAcceptOrRefuse_C2S>(r);
+            Account from = r.Accounts.ByUid(req.RequestId);
+            if (!me.FriendRequests.Contains(req.RequestId) || from == null)
+            {
+                r.Error = JError.Error_ItsNotRequestForYou;
+                return;
+            }
+            if (req.OptType == 1)
+            {
+                if (me.Friends.Contains(from.UID)) { me.FriendRequests.Remove(from.UID); r.Error = JError.Error_HeIsAlreadyYourFriend; return; }
+                if (me.Friends.Count >= StaticVar.FriendTopNum) { r.Error = JError.Error_YourFriendNumReachTopLimit; return; }
+                if (from.Friends.Count >= StaticVar.FriendTopNum) { r.Error = JError.Error_EachFriendNumReachTopLimit; return; }
+                me.Friends.Add(from.UID);
+                from.Friends.Add(me.UID);
+                from.FriendRequests.Remove(me.UID);
+            }
+            me.FriendRequests.Remove(from.UID);
+            new FriendRequestAcceptOrRefuse_S2C { RequestId = req.RequestId, OptType = req.OptType }.Serialize(r.Out);
+        }
+
+        [Handles(EEventID.LJDeleteFriend_C2S)]
+        static void DeleteFriend(Request r)
+        {
+            Account me = r.Account;
+            long id = Read<DeleteFriend_C2S>(r).FriendId;
+            if (!me.Friends.Remove(id)) { r.Error = JError.Error_NotYourFriend; return; }
+            Account f = r.Accounts.ByUid(id);
+            if (f != null) f.Friends.Remove(me.UID);
+        }
+
+        /// <summary>Gogi to a friend (-1: to every friend not yet given today), once a day each.</summary>
+        [Handles(EEventID.LJFriendPresentGogi_C2S)]
+        static void FriendPresentGogi(Request r)
+        {
+            Account me = r.Account;
+            long id = Read<FriendPresentGogi_C2S>(r).FriendId;
+            me.GogiToday();
+            if (id != -1 && !me.Friends.Contains(id)) { r.Error = JError.Error_NotYourFriend; return; }
+            if (id != -1 && me.GogiGivenTo.Contains(id)) { r.Error = JError.Error_AlreadyPresentGogiToFriend; return; }
+            var reply = new FriendPresentGogi_S2C();
+            foreach (long f in id == -1 ? me.Friends.Where(f => !me.GogiGivenTo.Contains(f)).ToList() : new List<long> { id })
+            {
+                Account friend = r.Accounts.ByUid(f);
+                if (friend == null) continue;
+                friend.GogiToday();
+                me.GogiGivenTo.Add(f);
+                friend.GogiFrom.Add(me.UID);
+                reply.FriendIds.Add(f);
+            }
+            reply.Serialize(r.Out);
+        }
+
+        /// <summary>Takes the gogi a friend gave (-1: from every one), FriendGogiNum each, FriendMaxGetNum a day.</summary>
+        [Handles(EEventID.LJFriendGetGogi_C2S)]
+        static void FriendGetGogi(Request r)
+        {
+            Account me = r.Account;
+            long id = Read<FriendGetGogi_C2S>(r).FriendId;
+            me.GogiToday();
+            int max = StaticVar.FriendMaxGetNum;
+            if (id != -1 && !me.GogiFrom.Contains(id)) { r.Error = JError.Error_FriendNotPresentGogiToMe; return; }
+            if (id != -1 && me.GogiTaken.Contains(id)) { r.Error = JError.Error_AlreadyGetGogiWithFriend; return; }
+            if (me.GogiTaken.Count >= max) { r.Error = JError.Error_GetNumReachMax; return; }
+            var reply = new FriendGetGogi_S2C();
+            foreach (long f in id == -1 ? me.GogiFrom.Where(f => !me.GogiTaken.Contains(f)).ToList() : new List<long> { id })
+            {
+                if (me.GogiTaken.Count >= max) break;
+                me.GogiTaken.Add(f);
+                me.GiveMoney(EMoneyType.eGogi, StaticVar.FriendGogiNum);
+                reply.FriendIds.Add(f);
+            }
+            reply.TodayGetNum = me.GogiTaken.Count;
+            reply.CurrentGogi = me.Gogi;
+            reply.Serialize(r.Out);
+        }
+    
+        static Guild MyGuild(Request r) => Guild.Of(r.Accounts, r.Account.GuildUID);
+
+        /// <summary>The guild the account masters; refused (the client's code) otherwise.</summary>
+        static Guild Mastered(Request r)
+        {
+            Guild g = MyGuild(r);
+            if (g == null) r.Error = JError.Error_NotInGuild;
+            else if (r.Account.Guild != g) { r.Error = JError.eFRET_GUILD_MASTER_NOT; g = null; }
+            return g;
+        }
+
+        static List<JGuildRecommendInfo> Recommends(Request r, Func<Guild, bool> which) =>
+            Guild.All(r.Accounts).Where(g => g.UID != r.Account.GuildUID && which(g)).Select(g => g.Recommend(r.Accounts)).ToList();
+
+        /// <summary>The own guild when there is one, then the others (the reply of "open_guild").</summary>
+        [Handles(EEventID.eGuildList_REQ)]
+        static void GuildList(Request r)
+        {
+            Guild g = MyGuild(r);
+            r.Out.Put(g != null);
+            if (g != null) r.Out.Put(g.Info(r.Accounts, r.Account));
+            r.Out.Put(Recommends(r, x => true));
+        }
+
+        [Handles(EEventID.eGuildSearch_REQ)]
+        static void GuildSearch(Request r)
+        {
+            string name = "";
+            r.In.Get(ref name);
+            r.Out.Put(Recommends(r, g => g.Name.Contains(name)));
+        }
+
+        [Handles(EEventID.eGuildCreate_REQ)]
+        static void GuildCreate(Request r)
+        {
+            Account me = r.Account;
+            string name = "";
+            r.In.Get(ref name);
+            name = name.Trim();
+            if (MyGuild(r) != null) r.Error = JError.eFRET_GUILD_JOIN_ALREADY;
+            else if (Guild.All(r.Accounts).Any(g => g.Name == name)) r.Error = JError.eFRET_GUILD_NAME_EXIST;
+            else if (!me.Pay(EMoneyType.eGold, (long)ConfigMgrHelper.GetOldStaticConfig("GuildCreateReqGold"))) r.Error = JError.eFRET_GOLD_NOT_ENOUGH;
+            else
+            {
+                me.Guild = new Guild { UID = (int)me.UID, Name = name };
+                me.GuildUID = me.Guild.UID;
+                foreach (Guild other in Guild.All(r.Accounts)) other.JoinRequests.Remove(me.UID);
+                r.Out.Put(me.Guild.Info(r.Accounts, me)).Put(me.Cubic);
+            }
+        }
+
+        /// <summary>A guild that takes everyone (m_bAllJoin) takes the account at once; others keep the request for the master.</summary>
+        [Handles(EEventID.eGuildJoinReq_REQ)]
+        static void GuildJoinReq(Request r)
+        {
+            Account me = r.Account;
+            int uid = 0;
+            r.In.Get(ref uid);
+            Guild g = Guild.Of(r.Accounts, uid);
+            if (MyGuild(r) != null) r.Error = JError.eFRET_GUILD_JOIN_ALREADY;
+            else if (g == null) r.Error = JError.eFRET_GUILD_NOT_EXISTS;
+            else if (g.JoinRequests.Contains(me.UID)) r.Error = JError.eFRET_GUILD_JOIN_REQ_ALREADY;
+            else if (g.Members(r.Accounts).Count >= g.MaxUsers) r.Error = JError.eFRET_GUILD_MAX_COUNT;
+            else if (me.Level < g.Setting.m_byLimitLv) r.Error = JError.Error_GuildGradeNotEnough;
+            else if (g.Setting.m_bAllJoin)
+            {
+                Join(r, me, g);
+                r.Out.Put(true).Put(g.Info(r.Accounts, me));
+            }
+            else
+            {
+                g.JoinRequests.Add(me.UID);
+                r.Out.Put(false);
+            }
+        }
+
+        static void Join(Request r, Account a, Guild g)
+        {
+            a.GuildUID = g.UID;
+            foreach (Guild other in Guild.All(r.Accounts)) other.JoinRequests.Remove(a.UID);
+        }
+
+        [Handles(EEventID.eGuildJoinMasterList_REQ)]
+        static void GuildJoinMasterList(Request r)
+        {
+            Guild g = Mastered(r);
+            if (g == null) return;
+            var list = new List<JGuildJoinReqInfo>();
+            foreach (long id in g.JoinRequests)
+            {
+                Account a = r.Accounts.ByUid(id);
+                if (a != null) list.Add(new JGuildJoinReqInfo { m_nAccountUID = a.UID, m_nAccountExp = a.Exp, m_strNick = a.Nick, m_sUnitID = a.MainUnitId() });
+            }
+            r.Out.Put(list);
+        }
+
+        [Handles(EEventID.eGuildJoinAccept_REQ)]
+        static void GuildJoinAccept(Request r)
+        {
+            long id = 0;
+            r.In.Get(ref id);
+            Guild g = Mastered(r);
+            if (g == null) return;
+            Account a = r.Accounts.ByUid(id);
+            if (a == null || !g.JoinRequests.Contains(id)) r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS;
+            else if (a.GuildUID >= 0) { g.JoinRequests.Remove(id); r.Error = JError.eFRET_GUILD_JOIN_ALREADY; }
+            else if (g.Members(r.Accounts).Count >= g.MaxUsers) r.Error = JError.eFRET_GUILD_MAX_COUNT;
+            else
+            {
+                Join(r, a, g);
+                r.Out.Put(Guild.User(a));
+            }
+        }
+
+        [Handles(EEventID.eGuildJoinReject_REQ)]
+        static void GuildJoinReject(Request r)
+        {
+            long id = 0;
+            r.In.Get(ref id);
+            Guild g = Mastered(r);
+            if (g == null) return;
+            if (!g.JoinRequests.Remove(id)) r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS;
+            else r.Out.Put(id);
+        }
+
+        [Handles(EEventID.eGuildJoinStateChange_REQ)]
+        static void GuildJoinStateChange(Request r)
+        {
+            var setting = new JGuildSetting();
+            r.In.Get(ref setting);
+            Guild g = Mastered(r);
+            if (g == null) return;
+            g.Setting = setting;
+            r.Out.Put(setting);
+        }
+
+        [Handles(EEventID.eGuildNotice_REQ)]
+        static void GuildNotice(Request r)
+        {
+            string notice = "";
+            r.In.Get(ref notice);
+            Guild g = Mastered(r);
+            if (g != null) g.Notice = notice;
+        }
+
+        [Handles(EEventID.eGuildKick_REQ)]
+        static void GuildKick(Request r)
+        {
+            long id = 0;
+            r.In.Get(ref id);
+            Guild g = Mastered(r);
+            if (g == null) return;
+            Account a = r.Accounts.ByUid(id);
+            if (id == r.Account.UID) r.Error = JError.Error_GuildNotOptToYourself;
+            else if (a == null || a.GuildUID != g.UID) r.Error = JError.Error_OtherNotInGuild;
+            else
+            {
+                a.GuildUID = -1;
+                r.Out.Put(id);
+            }
+        }
+
+        [Handles(EEventID.eGuildWithdrawal_REQ)]
+        static void GuildWithdrawal(Request r)
+        {
+            if (MyGuild(r) == null) r.Error = JError.Error_NotInGuild;
+            else if (r.Account.Guild != null) r.Error = JError.eFRET_GUILD_MASTER_CANT_WITHDRAW;
+            else r.Account.GuildUID = -1;
+        }
+
+        [Handles(EEventID.eGuildDisperse_REQ)]
+        static void GuildDisperse(Request r)
+        {
+            Guild g = Mastered(r);
+            if (g == null) return;
+            foreach (Account a in g.Members(r.Accounts)) a.GuildUID = -1;
+            r.Account.Guild = null;
+        }
+
+        /// <summary>A GuildDonate row's gold for its points to the guild, DailyDonateMax times a day.</summary>
+        [Handles(EEventID.eGuildDonate_REQ)]
+        static void GuildDonate(Request r)
+        {
+            Account me = r.Account;
+            byte type = 0;
+            r.In.Get(ref type);
+            Guild g = MyGuild(r);
+            var row = ConfigMgr.getInstance().getByEntry<GuildDonate_config>(type) as GuildDonate_config;
+            me.DonateToday();
+            if (g == null) r.Error = JError.Error_NotInGuild;
+            else if (row == null) r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH;
+            else if (me.DonateTodayCount >= ConfigMgrHelper.GetOldStaticConfig("DailyDonateMax")) r.Error = JError.eFRET_GUILD_DONATE_DAILY;
+            else if (!me.Pay(EMoneyType.eGold, row.ReqGold)) r.Error = JError.eFRET_GOLD_NOT_ENOUGH;
+            else
+            {
+                me.DonateTodayCount++;
+                me.DonateTodayPoint += row.DonatePoint;
+                me.DonatePoint += row.DonatePoint;
+                g.Point += row.DonatePoint;
+                r.Out.Put(g.Point).Put(me.DonateTodayPoint).Put(me.DonatePoint)
+                    .Put(new List<JMoneyInfo> { new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGold, m_nRewardValue = me.Gold } });
+            }
+        }
+
+        /// <summary>The level's GuildReqPoint from the guild's points for the next level (its row must exist).</summary>
+        [Handles(EEventID.eGuildLvUp_REQ)]
+        static void GuildLvUp(Request r)
+        {
+            Guild g = Mastered(r);
+            if (g == null) return;
+            var now = ConfigMgr.getInstance().getByEntry<GuildLv_config>(g.Lv) as GuildLv_config;
+            var next = ConfigMgr.getInstance().getByEntry<GuildLv_config>(g.Lv + 1) as GuildLv_config;
+            if (now == null || next == null) r.Error = JError.eFRET_GUILD_MAX_LV;
+            else if (g.Point < now.GuildReqPoint) r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH;
+            else
+            {
+                g.Point -= now.GuildReqPoint;
+                g.Lv++;
+                // the client keeps the second value as the guild's user limit
+                r.Out.Put(g.Point).Put(g.MaxUsers);
+            }
+        }
+    }
+}
