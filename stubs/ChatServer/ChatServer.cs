@@ -75,6 +75,24 @@ namespace ChatServer
             m_stub.GuildKick_REQ = GuildKick_REQ;
         }
 
+        /// <summary>A chat server whose members are the accounts of the game server's store.</summary>
+        public static ChatServer On(GameServer.Accounts accounts)
+        {
+            return new ChatServer(uid =>
+            {
+                lock (accounts)
+                {
+                    GameServer.Account a = accounts.ByUid(uid);
+                    if (a == null) return null;
+                    return new ChatUser
+                    {
+                        AccountUID = a.UID, AuthCode = a.AuthCode, Nick = a.Nick, Level = (short)a.Level,
+                        UnitID = a.MainUnitId(), GuildId = a.GuildUID, GuildName = a.GuildName(accounts),
+                    };
+                }
+            });
+        }
+
         /// <summary>The port listened on.</summary>
         public int Port { get { return m_server.Port; } }
 

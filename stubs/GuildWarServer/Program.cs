@@ -1,0 +1,29 @@
+// The guild war server stand-in run alone: dotnet run --project stubs/GuildWarServer -- [--port N] [--run DIR]
+// serves the guild war at port N (default 27013, the shipped list's first server's B[2]) for the
+// accounts of the game server store DIR/GameServer/accounts.json (default run/, as it is at the
+// start), until Enter or the end of input.
+using System;
+using System.IO;
+
+namespace GuildWarServer
+{
+    static class Program
+    {
+        static void Main(string[] args)
+        {
+            int port = 27013;
+            string run = "run";
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--port") port = int.Parse(args[++i]);
+                else if (args[i] == "--run") run = args[++i];
+            }
+            string file = GameServer.Accounts.FileIn(run);
+            var server = new GuildWarServer(GameServer.Accounts.Load(file));
+            server.Start(port);
+            Console.WriteLine("GuildWarServer at 127.0.0.1:" + port + ", accounts in " + Path.GetFullPath(file));
+            Console.ReadLine();
+            server.Dispose();
+        }
+    }
+}
