@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using JClass;
+using JEvtSys;
+using Nettention.Proud;
+using Xunit;
+
+namespace Tests.Social
+{
+    // The chat server stand-in as JDRChatClient reaches it: the client's ChatC2S proxy and ChatS2C
+    // stub on a NetClient joined the way JDRChatClient.Connect joins, logged in with Login_REQ.
+    public class ChatRuleTests
+    {
+        class Client : IDisposable
+        {
+            public readonly NetClient Net = new NetClient();
+            public readonly ChatC2S.Proxy Proxy = new ChatC2S.Proxy();
+            public readonly ChatS2C.Stub Stub = new ChatS2C.Stub();
+            public readonly List<string> Lines = new List<string>();
+            public short Channel = -1;
+            public List<JChatMsg> History;
+
+            public Client(int port, long uid)
+            {
+                bool joined = false;
+                Net.AttachProxy(Proxy);
+                Net.AttachStub(Stub);
+                Net.JoinServerCompleteHandler = (info, reply) => joined = info.errorType == ErrorType.Ok;
+                Stub.Login_ACK = (remote, rc, ok, channel, buff) => { Channel = ok ? channel : (short)-2; return true; };
+                Stub.Chat_NOT = (remote, rc, bytes, voice) =>
+                {
+                    var line = new JChatMsg();
+                    new JEventBuff(bytes.ToArray()).Get(ref line);
+                    lock (Lines) Lines.Add(line.m_strNick + ": " + line.m_strMsg);
+                    return true;
+                };
+                Stub.ChatChannelChange_ACK = (remote, rc, channel, buff, ret) =>
+                {
+                    var lines = new List<JChatMsg>();
+                    buff.Get(ref lines);
+                    History = lines;
+                    Channel = channel;
+                    return true;
+                };
+                var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)port, protocolVersion = new Nettention.Proud.Guid() };
+                cp.protocolVersion.Set(JP2P.Vars.m_Version);
+                Assert.True(Net.Connect(cp));
+                Until(() => joined);
+                Proxy.Login_REQ(HostID.HostID_Server, RmiContext.ReliableSend, uid, 7);
+                Until(() => Channel != -1);
+            }
+
+            public void Until(Func<bool> done)
+            {
+                var clock = Stopwatch.StartNew();
+                while (!done())
+                {
+                    Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
+                    Net.FrameMove();
+                    Thread.Sleep(2);
+                }
+            }
+
+            public void Dispose() => Net.Dispose();
+        }
+
+        static ChatServer.ChatServer Start()
+        {
+            var users = new Dictionary<long, ChatServer.ChatUser>
+            {
+                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann", Level = 3 },
+                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob", Level = 5 },
+            };
+            var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
+            server.Start(0);
+            return server;
+        }
+
+        [Fact]
+        public void ALineReachesItsChannelAndNotAnother()
+        {
+            using var server = Start();
+            using var ann = new Client(server.Port, 1001);
+            using var bob = new Client(server.Port, 1002);
+            Assert.Equal(1, ann.Channel);
+
+            bob.Proxy.ChatChannelChange_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 2);
+            bob.Until(() => bob.Channel == 2);
+            ann.Proxy.Chat_REQ(HostID.HostID_Server, RmiContext.ReliableSend, "hello one", false);
+            ann.Until(() => ann.Lines.Count == 1);
+            bob.Until(() => { Thread.Sleep(200); return true; });
+            Assert.Equal("Ann: hello one", ann.Lines[0]);
+            Assert.Empty(bob.Lines);
+
+            // back in channel 1, the line is in the channel's history
+            bob.Proxy.ChatChannelChange_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1);
+            bob.Until(() => bob.Channel == 1);
+            Assert.Equal("hello one", Assert.Single(bob.History).m_strMsg);
+        }
+    }
+}
