@@ -587,7 +587,7 @@ public class PageChat : Page
                 true, true, false);
         }
 
-        if (Info.curChatTab == Info.ChatTabType.None)
+        if (Info.curChatTab == Info.ChatTabType.Invalid)
         {
             ChangeTab(Info.ChatTabType.Normal);
         }
