@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using FenviDex;
+using GameServer;
+using JClass;
+using JDRModel;
+using JEvtSys;
+using Xunit;
+
+namespace Tests.Social
+{
+    // The client's own friend and guild requests through JNetClient to the game server stand-in,
+    // the one client acting as each account in turn (its header's UID and auth code), the config
+    // rows the shipped bundles hold.
+    public class SocialRuleTests : IDisposable
+    {
+        sealed class ShippedConfigs : IResousceLoader
+        {
+            public byte[] LoadBytes(string path, string ex)
+            {
+                string name = Path.GetFileNameWithoutExtension(path);
+                string f = Path.Combine(global::Host.Run.ShippedData, "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
+                return File.Exists(f) ? File.ReadAllBytes(f) : null;
+            }
+            public string LoadText(string path, string ex) => null;
+            public string LoadFromDataPath(string path, string ex) => null;
+        }
+
+        readonly string run = Path.Combine(Path.GetTempPath(), "social-test-" + Guid.NewGuid().ToString("N"));
+        readonly Accounts accounts;
+        readonly Server server;
+        readonly JNetClient client = JNetClient.Obj;
+        readonly Account ann, bob;
+
+        public SocialRuleTests()
+        {
+            ConfigMgr.getInstance().Reset();
+            JDRResourceManager.SetLoader(new ShippedConfigs());
+            accounts = new Accounts(Accounts.FileIn(run));
+            ann = accounts.Create("guest-ann");
+            bob = accounts.Create("guest-bob");
+            ann.Nick = "Ann";
+            bob.Nick = "Bob";
+            ann.AuthCode = 11;
+            bob.AuthCode = 22;
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            server = new Server(port, accounts);
+            server.Start();
+            client.SetServerIPPort("127.0.0.1", (ushort)port);
+            // the waiting page a request opens (no page manager here)
+            new UnityEngine.GameObject("PopupWaiting").AddComponent<PageWaiting>();
+        }
+
+        public void Dispose()
+        {
+            client.Shutdown();
+            server.Dispose();
+            PageWaiting.obj = null;
+            if (Directory.Exists(run)) Directory.Delete(run, true);
+        }
+
+        // what OnAccountLogin_ACK keeps for the next requests' header
+        void As(Account a)
+        {
+            client.m_nAccountUID = a.UID;
+            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, (UtilSys.JShort)a.AuthCode);
+        }
+
+        JEvent Reply()
+        {
+            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 200; i++)
+            {
+                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
+                if (q.Count > 0) return q.Dequeue();
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("no reply");
+        }
+
+        List<LJFriendInfo> Friends()
+        {
+            client.GetFriendInfos_C2S();
+            var list = new GetFriendInfos_S2C();
+            list.Deserialize(Reply().m_jBuff);
+            return list.FriendInfos;
+        }
+
+        [Fact]
+        public void AFriendRequestNeedsTheOthersAccept()
+        {
+            As(ann);
+            client.GetRecommendedFriendInfos_C2S("Bo");
+            var found = new GetRecommendedFriendInfos_S2C();
+            found.Deserialize(Reply().m_jBuff);
+            Assert.Equal("Bob", Assert.Single(found.RecommendedInfos).CharName);
+            client.SendFriendRequest_C2S(bob.UID);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Empty(Friends());
+
+            // the asker can't answer its own request
+            client.FriendRequestAcceptOrRefuse_C2S(bob.UID, 1);
+            Assert.Equal(JError.Error_ItsNotRequestForYou, Reply().m_eRetValue);
+            Assert.Empty(Friends());
+
+            As(bob);
+            client.FriendRequestAcceptOrRefuse_C2S(ann.UID, 1);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal("Ann", Assert.Single(Friends()).CharName);
+            As(ann);
+            Assert.Equal("Bob", Assert.Single(Friends()).CharName);
+        }
+
+        [Fact]
+        public void AGuildNameTakenIsRefused()
+        {
+            long price = (long)ConfigMgrHelper.GetOldStaticConfig("GuildCreateReqGold");
+            ann.GiveMoney(EMoneyType.eGold, price);
+            bob.GiveMoney(EMoneyType.eGold, price);
+
+            As(ann);
+            client.GuildCreate_REQ("Lions");
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(0, ann.Gold);
+
+            As(bob);
+            client.GuildCreate_REQ("Lions");
+            Assert.Equal(JError.eFRET_GUILD_NAME_EXIST, Reply().m_eRetValue);
+            Assert.Equal(price, bob.Gold);
+            Assert.Equal(-1, bob.GuildUID);
+        }
+    }
+}
