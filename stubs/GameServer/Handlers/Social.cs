@@ -36,11 +36,9 @@ namespace GameServer
         public int GuildUID = -1;
         /// <summary>The guild this account is the master of (it lives with its master).</summary>
         public Guild Guild;
-        /// <summary>The account's guild donations: today's (of DonateDay) and all.</summary>
+        /// <summary>The account's guild donations of DonateDay (the client counts them against DailyDonateMax).</summary>
         public string DonateDay = "";
         public int DonateTodayCount;
-        public int DonateTodayPoint;
-        public int DonatePoint;
 
         public string GuildName(Accounts accounts)
         {
@@ -54,7 +52,6 @@ namespace GameServer
             if (DonateDay == today) return;
             DonateDay = today;
             DonateTodayCount = 0;
-            DonateTodayPoint = 0;
         }
 
         /// <summary>A new day starts the gogi lists afresh.</summary>
@@ -104,7 +101,7 @@ namespace GameServer
             {
                 m_nAccountUID = a.UID, m_nAccountExp = a.Exp, m_strNick = a.Nick, m_sUnitID = a.MainUnitId(),
                 m_byGrade = (byte)(a.Guild != null ? EGuildGrade.eGuildMaster : EGuildGrade.eGuildUser),
-                m_nTodayDonatePoint = a.DonateTodayPoint,
+                m_nTodayDonatePoint = a.DonateTodayCount,
             };
         }
 
@@ -116,7 +113,7 @@ namespace GameServer
             {
                 m_nGuildUID = UID, m_byGuildLv = Lv, m_strGuildName = Name, m_strNotice = Notice,
                 m_byUserMaxCnt = MaxUsers, m_nDonatePoint = Point,
-                m_nTodayMyDonatePoint = me.DonateTodayPoint, m_nMyDonatePoint = me.DonatePoint,
+                m_nTodayMyDonatePoint = me.DonateTodayCount, m_nMyDonatePoint = (int)me.Get(EMoneyType.eUserDonatePoint),
                 m_byGrade = User(me).m_byGrade, m_jSetting = Setting, m_byReqCnt = (byte)JoinRequests.Count,
             };
             foreach (Account a in Members(accounts))
@@ -473,7 +470,7 @@ namespace GameServer
             r.Account.Guild = null;
         }
 
-        /// <summary>A GuildDonate row's gold for its points to the guild, DailyDonateMax times a day.</summary>
+        /// <summary>A GuildDonate row's gold for its points, to the guild and to the account's own donate points, DailyDonateMax times a day.</summary>
         [Handles(EEventID.eGuildDonate_REQ)]
         static void GuildDonate(Request r)
         {
@@ -490,11 +487,12 @@ namespace GameServer
             else
             {
                 me.DonateTodayCount++;
-                me.DonateTodayPoint += row.DonatePoint;
-                me.DonatePoint += row.DonatePoint;
+                me.GiveMoney(EMoneyType.eUserDonatePoint, row.DonatePoint);
                 g.Point += row.DonatePoint;
-                r.Out.Put(g.Point).Put(me.DonateTodayPoint).Put(me.DonatePoint)
-                    .Put(new List<JMoneyInfo> { new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGold, m_nRewardValue = me.Gold } });
+                int mine = (int)me.Get(EMoneyType.eUserDonatePoint);
+                r.Out.Put(g.Point).Put(me.DonateTodayCount).Put(mine).Put(new List<JMoneyInfo> {
+                    new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGold, m_nRewardValue = me.Gold },
+                    new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eUserDonatePoint, m_nRewardValue = mine } });
             }
         }
 
