@@ -40,6 +40,9 @@ namespace ChatServer
             public bool pkInviteForbidden;
         }
 
+        /// <summary>Where the server tells who logs in, speaks and leaves (the host's console).</summary>
+        public static Action<string> Log = s => Console.WriteLine(s);
+
         /// <summary>The account by its id, as it is now; null when there is none.</summary>
         public Func<long, ChatUser> FindAccount;
 
@@ -57,7 +60,13 @@ namespace ChatServer
             FindAccount = findAccount;
             m_server.AttachStub(m_stub);
             m_server.AttachProxy(m_proxy);
-            m_server.ClientLeft += host => m_members.Remove(host);
+            m_server.ClientLeft += host =>
+            {
+                Member m = Of(host);
+                if (m == null) return;
+                m_members.Remove(host);
+                Log("ChatServer: account " + m.user.AccountUID + " leaves");
+            };
 
             m_stub.Login_REQ = Login_REQ;
             m_stub.Chat_REQ = Chat_REQ;
@@ -193,6 +202,7 @@ namespace ChatServer
                 m_members.Remove(old);
             Member member = new Member { host = remote, user = user, channel = 1 };
             m_members[remote] = member;
+            Log("ChatServer: account " + accountUID + " \"" + user.Nick + "\" in channel " + member.channel);
             // Login_ACK takes the lines newest first.
             JEventBuff lines = new JEventBuff().Put(Reversed(ChannelLines(member.channel))).Put(Reversed(GuildLines(user.GuildId)));
             return m_proxy.Login_ACK(remote, RmiContext.ReliableSend, true, member.channel, lines);
@@ -212,6 +222,7 @@ namespace ChatServer
                 return m_proxy.Chat_ACK(remote, RmiContext.ReliableSend, (int)JError.eFRET_ACCOUNT_NOT_LOGIN);
             JChatMsg line = Line(Refresh(m), msg, JChatMsg.Type.eChannel);
             ChannelLines(m.channel).Add(line);
+            Log("ChatServer: \"" + line.m_strNick + "\" in channel " + m.channel + ": " + msg);
             m_proxy.Chat_ACK(remote, RmiContext.ReliableSend, (int)JError.eFRET_OK);
             short channel = m.channel;
             return m_proxy.Chat_NOT(Where(o => o.channel == channel), RmiContext.ReliableSend, Bytes(line), isVoice);
@@ -249,6 +260,7 @@ namespace ChatServer
             if (channel < 1 || channel > Info.sMaxChatCannel)
                 return m_proxy.ChatChannelChange_ACK(remote, RmiContext.ReliableSend, channel, new JEventBuff(), (int)JError.eFRET_CHAT_CHANNEL_NOT_EXIST);
             m.channel = channel;
+            Log("ChatServer: account " + m.user.AccountUID + " in channel " + channel);
             return m_proxy.ChatChannelChange_ACK(remote, RmiContext.ReliableSend, channel, new JEventBuff().Put(ChannelLines(channel)), (int)JError.eFRET_OK);
         }
 
