@@ -19,7 +19,7 @@ namespace Tests.Social
     // rows the shipped bundles hold.
     public class SocialRuleTests : IDisposable
     {
-        sealed class ShippedConfigs : IResousceLoader
+        internal sealed class ShippedConfigs : IResousceLoader
         {
             public byte[] LoadBytes(string path, string ex)
             {
