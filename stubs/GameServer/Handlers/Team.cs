@@ -1,0 +1,280 @@
+// Stand-in for the game server's team group: the arena (ranks, defence teams, enemy lists, the fight's
+// start and result, records), the rankings. Every answer comes from the accounts the store holds and
+// the config rows (StaticInfo's ArenaPaly, RewardArena's bands).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FastBuf;
+using JClass;
+using JEvtSys;
+
+namespace GameServer
+{
+    /// <summary>One arena fight as one side saw it (JArenaRecordInfo on the wire).</summary>
+    public class ArenaRecord
+    {
+        public bool Win;
+        public long Other;
+        public int RankChange;
+        public DateTime Time;
+    }
+
+    public partial class Account
+    {
+        /// <summary>The arena rank (1 is the top); 0 until the account has a team in the arena.</summary>
+        public int ArenaRank;
+        public int ArenaTopRank;
+        /// <summary>Fights used on ArenaDay.</summary>
+        public short ArenaPlayed;
+        public DateTime ArenaDay;
+        /// <summary>The defence team: team number -> unit UIDs.</summary>
+        public Dictionary<byte, List<long>> ArenaTeam = new Dictionary<byte, List<long>>();
+        /// <summary>The enemy of the fight started and not yet finished (0: none).</summary>
+        public long ArenaEnemy;
+        /// <summary>How many times the enemy list was refreshed (which enemies it shows).</summary>
+        public int ArenaRefresh;
+        public List<ArenaRecord> ArenaRecords = new List<ArenaRecord>();
+    }
+
+    static partial class Handlers
+    {
+        const int ArenaEnemies = 3;
+
+        /// <summary>Every account with heroes takes a rank, after the ranked ones, in the order they came.</summary>
+        static void ArenaRanks(Accounts accounts)
+        {
+            int last = accounts.All.Max(a => a.ArenaRank);
+            foreach (Account a in accounts.All)
+                if (a.ArenaRank == 0 && a.Units.Count > 0)
+                {
+                    a.ArenaRank = ++last;
+                    if (a.ArenaTopRank == 0) a.ArenaTopRank = a.ArenaRank;
+                }
+        }
+
+        static short ArenaPlays(Account a)
+        {
+            if (a.ArenaDay != DateTime.Today) { a.ArenaDay = DateTime.Today; a.ArenaPlayed = 0; }
+            return (short)Math.Max(0, (short)ConfigMgrHelper.GetOldStaticConfig("ArenaPaly") - a.ArenaPlayed);
+        }
+
+        /// <summary>The defence team: the one set, else the first three of the fight team.</summary>
+        static Dictionary<byte, List<long>> ArenaTeamOf(Account a)
+        {
+            var team = new Dictionary<byte, List<long>>();
+            foreach (var t in a.ArenaTeam)
+                team[t.Key] = t.Value.Where(a.Units.ContainsKey).ToList();
+            if (team.Count == 0 || team.Values.All(l => l.Count == 0))
+                team = new Dictionary<byte, List<long>> { [1] = a.FightTeam.Where(a.Units.ContainsKey).Take(3).ToList() };
+            return team;
+        }
+
+        static JUnitInfo UnitInfo(Unit u)
+        {
+            var info = new JUnitInfo();
+            info.m_nUnitUID = u.UID;
+            info.m_sUnitID = (JShort)u.Id;
+            info.m_nUnitExp = (JInt)u.Exp;
+            info.m_byUnitGrade = (JByte)u.Grade;
+            info.m_byUpgStep = (JByte)u.UpgStep;
+            info.m_listSkillLv = new List<byte>(u.SkillLv);
+            return info;
+        }
+
+        static LJFightUnitInfos FightUnits(Account a, IEnumerable<long> uids)
+        {
+            var infos = new LJFightUnitInfos { AccountId = a.UID, CharName = a.Nick, CharLevel = a.Level };
+            foreach (long uid in uids)
+                if (a.Units.TryGetValue(uid, out Unit u)) infos.Units.Add(UnitInfo(u));
+            infos.FightPoint = infos.Units.Sum(u => Info.Dict.GetUnitBattleScore(u));
+            return infos;
+        }
+
+        static JArenaOtherInfo ArenaInfo(Account a)
+        {
+            var info = new JArenaOtherInfo
+            {
+                m_nAccountUID = a.UID, m_strNick = a.Nick, m_nAccountExp = a.Exp, m_nRank = a.ArenaRank,
+                m_sAccountLv = (short)a.Level,
+            };
+            foreach (var t in ArenaTeamOf(a))
+                info.m_dictUnitInfo[t.Key] = FightUnits(a, t.Value);
+            info.m_sUnitID = info.m_dictUnitInfo.Values.SelectMany(f => f.Units).Select(u => (short)u.m_sUnitID).DefaultIfEmpty((short)-1).First();
+            return info;
+        }
+
+        static Dictionary<byte, JArenaTeamInfo> ArenaTeamInfos(Account a)
+        {
+            var dict = new Dictionary<byte, JArenaTeamInfo>();
+            foreach (var t in ArenaTeamOf(a))
+                dict[t.Key] = new JArenaTeamInfo
+                {
+                    m_nUnitUID1 = t.Value.Count > 0 ? t.Value[0] : -1,
+                    m_nUnitUID2 = t.Value.Count > 1 ? t.Value[1] : -1,
+                    m_nUnitUID3 = t.Value.Count > 2 ? t.Value[2] : -1,
+                };
+            return dict;
+        }
+
+        /// <summary>The enemies: the ranked accounts nearest above the account's rank (then below),
+        /// each refresh moving on to the next ones.</summary>
+        static List<JArenaOtherInfo> ArenaEnemyList(Account me, Accounts accounts)
+        {
+            var others = accounts.All.Where(a => a != me && a.ArenaRank > 0)
+                .OrderBy(a => a.ArenaRank < me.ArenaRank ? me.ArenaRank - a.ArenaRank : 1000000 + a.ArenaRank).ToList();
+            if (others.Count <= ArenaEnemies) return others.Select(ArenaInfo).ToList();
+            int start = me.ArenaRefresh * ArenaEnemies % others.Count;
+            return Enumerable.Range(0, ArenaEnemies).Select(i => ArenaInfo(others[(start + i) % others.Count])).ToList();
+        }
+
+        [Handles(EEventID.eArenaList_REQ)]
+        static void ArenaList(Request r)
+        {
+            Account a = r.Account;
+            ArenaRanks(r.Accounts);
+            var my = new JArenaMyInfo { m_nRank = a.ArenaRank, m_dictArenaTeam = ArenaTeamInfos(a) };
+            r.Out.Put(my).Put(ArenaEnemyList(a, r.Accounts)).Put(0).Put(ArenaPlays(a)).Put((byte)0)
+                .Put((int)a.Get(EMoneyType.eArenaPoint));
+        }
+
+        [Handles(EEventID.eArenaRefresh_REQ)]
+        static void ArenaRefresh(Request r)
+        {
+            ArenaRanks(r.Accounts);
+            r.Account.ArenaRefresh++;
+            r.Out.Put(ArenaEnemyList(r.Account, r.Accounts));
+        }
+
+        [Handles(EEventID.eArenaRank_REQ)]
+        static void ArenaRank(Request r)
+        {
+            ArenaRanks(r.Accounts);
+            var list = r.Accounts.All.Where(a => a.ArenaRank > 0).OrderBy(a => a.ArenaRank).Select(ArenaInfo).ToList();
+            r.Out.Put(list);
+        }
+
+        [Handles(EEventID.eArenaRecord_REQ)]
+        static void ArenaRecords(Request r)
+        {
+            var list = new List<JArenaRecordInfo>();
+            foreach (ArenaRecord rec in Enumerable.Reverse(r.Account.ArenaRecords))
+            {
+                Account other = r.Accounts.ByUid(rec.Other);
+                if (other == null) continue;
+                list.Add(new JArenaRecordInfo
+                {
+                    m_bWin = rec.Win, m_strNick = other.Nick, m_nAccountExp = other.Exp, m_nGetRank = rec.RankChange,
+                    m_sLastArenaMinute = (short)Math.Min(short.MaxValue, (DateTime.Now - rec.Time).TotalMinutes),
+                    m_sUnitID = ArenaInfo(other).m_sUnitID,
+                });
+            }
+            r.Out.Put(list);
+        }
+
+        [Handles(EEventID.eArenaTeamSet_REQ)]
+        static void ArenaTeamSet(Request r)
+        {
+            var dict = new Dictionary<byte, JArenaTeamInfo>();
+            r.In.Get(ref dict);
+            var team = new Dictionary<byte, List<long>>();
+            foreach (var t in dict)
+            {
+                var uids = new[] { t.Value.m_nUnitUID1, t.Value.m_nUnitUID2, t.Value.m_nUnitUID3 }.Where(u => u != -1).ToList();
+                if (uids.Any(u => !r.Account.Units.ContainsKey(u))) { r.Error = JError.eFRET_ARENA_DFN_NOT_EXISTS; return; }
+                team[t.Key] = uids;
+            }
+            r.Account.ArenaTeam = team;
+            r.Out.Put(ArenaTeamInfos(r.Account));
+        }
+
+        [Handles(EEventID.eArenaTeamSwap_REQ)]
+        static void ArenaTeamSwap(Request r)
+        {
+            byte t1 = 0, t2 = 0;
+            r.In.Get(ref t1).Get(ref t2);
+            var team = ArenaTeamOf(r.Account);
+            team.TryGetValue(t1, out List<long> l1);
+            team.TryGetValue(t2, out List<long> l2);
+            team[t1] = l2 ?? new List<long>();
+            team[t2] = l1 ?? new List<long>();
+            r.Account.ArenaTeam = team;
+            r.Out.Put(ArenaTeamInfos(r.Account));
+        }
+
+        /// <summary>A fight against a listed enemy: the attacker's teams (unit entries) against the enemy's
+        /// defence teams; it uses one of the day's plays.</summary>
+        [Handles(EEventID.eArenaStart_REQ)]
+        static void ArenaStart(Request r)
+        {
+            long enemyUid = 0;
+            var teams = new Dictionary<byte, JArenaTeamInfo>();
+            r.In.Get(ref enemyUid).Get(ref teams);
+            Account a = r.Account, enemy = r.Accounts.ByUid(enemyUid);
+            ArenaRanks(r.Accounts);
+            if (ArenaPlays(a) <= 0) { r.Error = JError.eFRET_ARENA_PLAY_NOT_ENOUGH; return; }
+            if (enemy == null || enemy == a || enemy.ArenaRank == 0) { r.Error = JError.eFRET_ARENA_USER_FIND_NOT; return; }
+
+            var attacker = ArenaInfo(a);
+            attacker.m_dictUnitInfo.Clear();
+            foreach (var t in teams)
+            {
+                // the client sends unit entries: the account's first hero of each entry fights
+                var entries = new long[] { t.Value.m_nUnitUID1, t.Value.m_nUnitUID2, t.Value.m_nUnitUID3 };
+                var uids = entries.Where(e => e != -1)
+                    .Select(e => a.Units.Values.FirstOrDefault(u => u.Id == e)?.UID ?? -1).Where(u => u != -1);
+                attacker.m_dictUnitInfo[t.Key] = FightUnits(a, uids);
+            }
+            if (attacker.m_dictUnitInfo.Values.All(f => f.Units.Count == 0)) { r.Error = JError.eFRET_ARENA_DFN_NOT_EXISTS; return; }
+
+            a.ArenaPlayed++;
+            a.ArenaEnemy = enemy.UID;
+            var ack = new ArenaStart_ACK { Attacker = attacker, Defender = ArenaInfo(enemy) };
+            ack.Serialize(r.Out);
+        }
+
+        /// <summary>The result the client's battle computed: a win over a better-ranked enemy swaps the
+        /// two ranks; both sides get a record; the rewards are the RewardArena band's.</summary>
+        [Handles(EEventID.eArenaFinish_REQ)]
+        static void ArenaFinish(Request r)
+        {
+            var msg = new ArenaFinish_REQ();
+            msg.Deserialize(r.In);
+            Account a = r.Account, enemy = r.Accounts.ByUid(msg.OtherAccountUID);
+            if (enemy == null || a.ArenaEnemy != enemy.UID) { r.Error = JError.eFRET_ARENA_USER_FIND_NOT; return; }
+            a.ArenaEnemy = 0;
+
+            var res = new ArenaFinish_S2C { nBeforeTopRank = a.ArenaTopRank, bWin = msg.Win };
+            int change = 0;
+            if (msg.Win && enemy.ArenaRank < a.ArenaRank)
+            {
+                change = a.ArenaRank - enemy.ArenaRank;
+                (a.ArenaRank, enemy.ArenaRank) = (enemy.ArenaRank, a.ArenaRank);
+            }
+            if (a.ArenaTopRank == 0 || a.ArenaRank < a.ArenaTopRank) a.ArenaTopRank = a.ArenaRank;
+            res.nCurTopRank = a.ArenaTopRank;
+            a.ArenaRecords.Add(new ArenaRecord { Win = msg.Win, Other = enemy.UID, RankChange = change, Time = DateTime.Now });
+            enemy.ArenaRecords.Add(new ArenaRecord { Win = !msg.Win, Other = a.UID, RankChange = change, Time = DateTime.Now });
+
+            foreach (RewardArena_config band in ConfigMgr.getInstance().getList<RewardArena_config>())
+                if (a.ArenaRank >= band.RankMin && a.ArenaRank <= band.RankMax)
+                    foreach (var (kind, id, count) in Rewards(msg.Win ? band.WinRenown : band.LoseRenown))
+                    {
+                        a.Give(kind, id, count);
+                        if (kind > EMoneyType.eMinMoney)
+                            res.jMoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)(kind == EMoneyType.eExp ? a.Exp : a.Get(kind)), m_nGetValue = count });
+                    }
+            res.Serialize(r.Out);
+        }
+
+        /// <summary>A reward cell of the config rows: "kind|id|count" entries, separated by ','.</summary>
+        static IEnumerable<(EMoneyType kind, long id, int count)> Rewards(string cell)
+        {
+            foreach (string entry in (cell ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] f = entry.Split('|');
+                if (f.Length < 3) continue;
+                yield return ((EMoneyType)int.Parse(f[0]), string.IsNullOrEmpty(f[1]) ? 0 : long.Parse(f[1]), int.Parse(f[2]));
+            }
+        }
+    }
+}
