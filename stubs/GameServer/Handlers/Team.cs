@@ -7,6 +7,7 @@ using System.Linq;
 using FastBuf;
 using JClass;
 using JEvtSys;
+using UtilSys;
 
 namespace GameServer
 {
@@ -34,6 +35,9 @@ namespace GameServer
         /// <summary>How many times the enemy list was refreshed (which enemies it shows).</summary>
         public int ArenaRefresh;
         public List<ArenaRecord> ArenaRecords = new List<ArenaRecord>();
+        /// <summary>The Lenus (PVP) and 3v3 scores the match results gave.</summary>
+        public int LenusScore;
+        public int TeamLenusScore;
     }
 
     static partial class Handlers
@@ -263,6 +267,50 @@ namespace GameServer
                         if (kind > EMoneyType.eMinMoney)
                             res.jMoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)(kind == EMoneyType.eExp ? a.Exp : a.Get(kind)), m_nGetValue = count });
                     }
+            res.Serialize(r.Out);
+        }
+
+        /// <summary>An account's score in a ranking the team group keeps (level, Lenus, 3v3); null when the
+        /// account has none.</summary>
+        static long? RankScore(Account a, EnumRankListType type)
+        {
+            switch (type)
+            {
+                case EnumRankListType.LevelRank: return a.Level;
+                case EnumRankListType.LenusRank: return a.LenusScore > 0 ? a.LenusScore : (long?)null;
+                case EnumRankListType.Rank3V3: return a.TeamLenusScore > 0 ? a.TeamLenusScore : (long?)null;
+                default: return null;
+            }
+        }
+
+        /// <summary>The ranking of one kind from the accounts the store holds, best first; the rows from
+        /// iBeginRank to iEndRank and the asker's own rank (-1: not ranked).</summary>
+        [Handles(EEventID.LJGetCommonRankList_C2S)]
+        static void CommonRankList(Request r)
+        {
+            var req = new GetCommonRankList_C2S();
+            req.Deserialize(r.In);
+            var type = (EnumRankListType)req.iRankListType;
+            var ranked = r.Accounts.All.Select(a => (a, score: RankScore(a, type))).Where(x => x.score.HasValue && x.a.Nick != "")
+                .OrderByDescending(x => x.score.Value).ThenByDescending(x => x.a.Exp).ThenBy(x => x.a.UID).ToList();
+            var res = new GetCommonRankList_S2C { iRankListType = req.iRankListType, myRank = -1 };
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                var row = new RankListCommon { iRank = i + 1, lAccountId = ranked[i].a.UID, lScore = ranked[i].score.Value, sNickName = ranked[i].a.Nick, level = ranked[i].a.Level };
+                if (ranked[i].a == r.Account) { res.myRank = i + 1; res.myData = row; }
+                if (i + 1 >= req.iBeginRank && i + 1 <= req.iEndRank) res.lRankListCommon.Add(row);
+            }
+            res.Serialize(r.Out);
+        }
+
+        /// <summary>The exclusive weapon ranking of a hero: the accounts holding that hero with an exclusive
+        /// weapon on it (the items group's state; none is known here, so the list holds none).</summary>
+        [Handles(EEventID.LJGetPerEquipRankList_C2S)]
+        static void PerEquipRankList(Request r)
+        {
+            var req = new GetPerEquipRankList_C2S();
+            req.Deserialize(r.In);
+            var res = new GetPerEquipRankList_S2C { iRankListType = req.iRankListType, myRank = -1 };
             res.Serialize(r.Out);
         }
 
