@@ -24,6 +24,8 @@ namespace Host
                 case "PackCoroutine": Root<CoroutineMgr>("CoroutineMgr"); break;
                 case "FieldForestRaid3": Field(); break;
                 case "JDRPagePlay": PagePlay(); break;
+                case "BridgeScene": BridgeScene(); break;
+                case "CreateAccount": CreateAccount(); break;
                 case "FieldCamera":
                 case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
