@@ -37,6 +37,7 @@ namespace GameServer
         public List<ArenaRecord> ArenaRecords = new List<ArenaRecord>();
         /// <summary>The Lenus (PVP) and 3v3 scores the match results gave.</summary>
         public int LenusScore;
+        public int LenusStreak;
         public int TeamLenusScore;
     }
 

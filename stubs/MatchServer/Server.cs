@@ -1,0 +1,225 @@
+// Stand-in for the game's match servers (XNet TaskMessages, JDRMatchClient's frame: the event id as
+// the message's Flag, a JEventBuff body headed by the account id) on stubs/XNet's SocketServer: the
+// Lenus PVP matching of PVPMatchClient. It pairs two waiting accounts, opens their battle room on the
+// battle server stand-in (OpenRoom) and hands both its address and keys; when the room's battle has
+// ended it reports the finish (score and rewards from RewardLenus by the result) to both. Call
+// Update from the thread that updates the battle server.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using FastBuf;
+using GameServer;
+using JClass;
+using JEvtSys;
+using XNet.Libs.Net;
+
+namespace MatchServer
+{
+    public class Server : IDisposable
+    {
+        /// <summary>The dungeon PVPMatchClient prepares its room battle with.</summary>
+        public const int LenusDunID = 7000;
+
+        class Waiting
+        {
+            public ServerConnection Connection;
+            public long Account;
+        }
+
+        class Match
+        {
+            public int RoomUID;
+            public Dictionary<long, ServerConnection> Players = new Dictionary<long, ServerConnection>();
+            public Dictionary<long, LJPVPMatchResult_S2C> Results = new Dictionary<long, LJPVPMatchResult_S2C>();
+        }
+
+        readonly SocketServer socket = new SocketServer();
+        readonly Accounts accounts;
+        readonly BattleServer.Server battle;
+        readonly List<Waiting> waiting = new List<Waiting>();
+        readonly List<Match> matches = new List<Match>();
+
+        public int Port { get { return socket.Port; } }
+        /// <summary>Every match made: the room and its two accounts (for the console log and tests).</summary>
+        public static Action<string> Log = s => Console.WriteLine(s);
+
+        public Server(Accounts accounts, BattleServer.Server battle)
+        {
+            this.accounts = accounts;
+            this.battle = battle;
+        }
+
+        public void Start(IPAddress address, int port)
+        {
+            socket.OnMessage = Receive;
+            socket.OnDisconnected = c => waiting.RemoveAll(w => w.Connection == c);
+            socket.Start(address, port);
+        }
+
+        public void Dispose() { socket.Dispose(); }
+
+        public void Update()
+        {
+            socket.Update();
+            foreach (Match m in matches.ToList())
+            {
+                BattleServer.Room room = battle[m.RoomUID];
+                if (room == null || room.Results == null) continue;
+                matches.Remove(m);
+                Finish(m, room.Results);
+            }
+        }
+
+        static void Send(ServerConnection c, EEventID id, Structure body)
+        {
+            var buff = new JEventBuff();
+            body.Serialize(buff);
+            c.Send(new Message { Class = MessageClass.TaskMessage, Flag = (int)id, Size = buff.m_listBuff.Count, Content = buff.m_listBuff.ToArray() });
+        }
+
+        void Receive(ServerConnection c, Message message)
+        {
+            if (message.Class != MessageClass.TaskMessage) return;
+            var buff = new JEventBuff(message.Content);
+            long account = 0;
+            buff.Get(ref account);
+            lock (accounts)
+            {
+                switch ((EEventID)message.Flag)
+                {
+                    case EEventID.eP2P_PVPMatchStart_REQ:
+                        {
+                            var req = new LJPVPLogin_C2S();
+                            req.Deserialize(buff);
+                            Account a = accounts.Named(req.AccountId, req.AuthCode);
+                            if (a == null) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_WRONG_AUTH_CODE }); return; }
+                            if (a.FightTeam.Count(a.Units.ContainsKey) < 3) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_PLAY_NOTENABLE }); return; }
+                            waiting.RemoveAll(w => w.Account == a.UID);
+                            waiting.Add(new Waiting { Connection = c, Account = a.UID });
+                            Pair();
+                            break;
+                        }
+                    case EEventID.eP2P_PVP_Request_State:
+                        {
+                            // a reconnect: the match the account is in, again
+                            var req = new LJPVPRequestState_C2S();
+                            req.Deserialize(buff);
+                            Match m = matches.FirstOrDefault(x => x.Results.TryGetValue(req.AccountId, out var res) && res.LoginKey == req.LoginKey);
+                            if (m == null) return;
+                            m.Players[req.AccountId] = c;
+                            Send(c, EEventID.eP2P_PVPMatchStart_ACK, m.Results[req.AccountId]);
+                            break;
+                        }
+                }
+            }
+        }
+
+        JPVPUserInfo UserInfo(Account a, int roomUID)
+        {
+            var info = new JPVPUserInfo
+            {
+                m_nAccountUID = a.UID, m_sAccountLv = (short)a.Level, m_nRoomUID = roomUID, m_strNick = a.Nick,
+                m_nScore = a.LenusScore, m_byLeague = ConfigMgrHelper.GetLeagueIDByPoint(a.LenusScore), m_byStreakWin = (byte)a.LenusStreak,
+            };
+            info.m_listUnitList = new LJFightUnitInfos { AccountId = a.UID, CharName = a.Nick, CharLevel = a.Level };
+            foreach (long uid in a.FightTeam.Where(a.Units.ContainsKey).Take(3))
+            {
+                Unit u = a.Units[uid];
+                var unit = new JUnitInfo { m_nUnitUID = u.UID, m_sUnitID = (UtilSys.JShort)u.Id, m_byUnitGrade = (UtilSys.JByte)u.Grade, m_byUpgStep = (UtilSys.JByte)u.UpgStep, m_nUnitExp = (UtilSys.JInt)u.Exp };
+                unit.m_listSkillLv = new List<byte>(u.SkillLv);
+                info.m_listUnitList.Units.Add(unit);
+            }
+            info.m_UnitId = info.m_listUnitList.Units.Select(u => (short)u.m_sUnitID).DefaultIfEmpty((short)-1).First();
+            return info;
+        }
+
+        /// <summary>The first two waiting accounts fight in a new room: camp 1 and camp 2.</summary>
+        void Pair()
+        {
+            while (waiting.Count >= 2)
+            {
+                Waiting[] two = waiting.Take(2).ToArray();
+                waiting.RemoveRange(0, 2);
+                Account[] acc = two.Select(w => accounts.ByUid(w.Account)).ToArray();
+                var players = new List<BattleServer.RoomPlayer>();
+                for (int i = 0; i < 2; i++)
+                {
+                    var p = new BattleServer.RoomPlayer { AccountID = acc[i].UID, Level = (byte)acc[i].Level, Nick = acc[i].Nick, Camp = (byte)(i + 1) };
+                    foreach (long uid in acc[i].FightTeam.Where(acc[i].Units.ContainsKey).Take(3))
+                    {
+                        Unit u = acc[i].Units[uid];
+                        var unit = new TalnoTec.IXRANOWorld.CommonData.JUnitInfo { m_nUnitUID = u.UID, m_sUnitID = u.Id, m_byUnitGrade = u.Grade, m_byUpgStep = u.UpgStep, m_nUnitExp = u.Exp };
+                        unit.m_listSkillLv = new List<byte>(u.SkillLv);
+                        p.Units.Add(unit);
+                    }
+                    players.Add(p);
+                }
+                BattleServer.RoomKeys keys = battle.OpenRoom(LenusDunID, players);
+                var m = new Match { RoomUID = keys.RoomUID };
+                for (int i = 0; i < 2; i++)
+                {
+                    m.Players[acc[i].UID] = two[i].Connection;
+                    m.Results[acc[i].UID] = new LJPVPMatchResult_S2C
+                    {
+                        state = 0, RemoteIP = "127.0.0.1:" + battle.Port, roomUID = keys.RoomUID, RemoteLoginKey = keys.SessionKey,
+                        LoginKey = keys.UserKeys[acc[i].UID], oppoUserInfo = UserInfo(acc[1 - i], keys.RoomUID),
+                    };
+                }
+                matches.Add(m);
+                Log("MatchServer: Lenus room " + keys.RoomUID + ": " + acc[0].Nick + " vs " + acc[1].Nick);
+                foreach (var p in m.Players) Send(p.Value, EEventID.eP2P_PVPMatchStart_ACK, m.Results[p.Key]);
+            }
+        }
+
+        /// <summary>The room's result: the winner's score goes up by its band's IsScore, the loser's down by
+        /// its DemotionScore; each gets its band's win or lose rewards.</summary>
+        void Finish(Match m, List<Proto.BattleResult> results)
+        {
+            lock (accounts)
+            {
+                var acc = m.Players.Keys.Select(accounts.ByUid).ToList();
+                var changes = new Dictionary<Account, int>();
+                var finishes = new Dictionary<Account, LJPVPFinish_S2C>();
+                foreach (Account a in acc)
+                {
+                    byte camp = (byte)(acc.IndexOf(a) + 1);
+                    Proto.BattleResult r = results.FirstOrDefault(x => x.camp == camp);
+                    bool win = r != null && r.result == 1;
+                    Account other = acc.First(x => x != a);
+                    var band = ConfigMgr.getInstance().getList<RewardLenus_config>().Cast<RewardLenus_config>()
+                        .FirstOrDefault(b => a.LenusScore >= b.ScoreMin && a.LenusScore < b.ScoreMax);
+                    int change = band == null ? 0 : win ? band.IsScore : -band.DemotionScore;
+                    a.LenusScore = Math.Max(0, a.LenusScore + change);
+                    a.LenusStreak = win ? a.LenusStreak + 1 : 0;
+                    changes[a] = change;
+                    var res = new LJPVPFinish_S2C
+                    {
+                        state = (byte)(win ? 1 : 2), byLeague = ConfigMgrHelper.GetLeagueIDByPoint(a.LenusScore),
+                        oppoLv = (byte)other.Level, oppoNick = other.Nick, nScore = a.LenusScore,
+                    };
+                    if (band != null)
+                        foreach (string entry in (win ? band.WinRenown : band.LoseRenown ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            string[] f = entry.Split('|');
+                            if (f.Length < 3) continue;
+                            var kind = (EMoneyType)int.Parse(f[0]);
+                            int count = int.Parse(f[2]);
+                            a.Give(kind, string.IsNullOrEmpty(f[1]) ? 0 : long.Parse(f[1]), count);
+                            if (kind > EMoneyType.eMinMoney)
+                                res.jMoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)(kind == EMoneyType.eExp ? a.Exp : a.Get(kind)), m_nGetValue = count });
+                        }
+                    Log("MatchServer: Lenus room " + m.RoomUID + ": " + a.Nick + (win ? " wins" : " loses") + ", score " + a.LenusScore);
+                    finishes[a] = res;
+                }
+                foreach (Account a in acc)
+                {
+                    finishes[a].OtherAddScore = Math.Abs(changes[acc.First(x => x != a)]);
+                    ServerConnection c = m.Players[a.UID];
+                    if (c.IsConnect) Send(c, EEventID.eP2P_PVPFinish_ACK, finishes[a]);
+                }
+                accounts.Save();
+            }
+        }
+    }
+}
