@@ -44,6 +44,7 @@ namespace Host
             }
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
+            IDisposable team = gameServers.Count > 0 ? Team.Start(gameServers[0].Accounts) : null;
             try
             {
                 if (testPanel) Scenes.TestPanel();
@@ -73,6 +74,7 @@ namespace Host
             {
                 server?.Dispose();
                 foreach (var g in gameServers) g.Dispose();
+                team?.Dispose();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();
             }
