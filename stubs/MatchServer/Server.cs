@@ -95,6 +95,7 @@ namespace MatchServer
                             Account a = accounts.Named(req.AccountId, req.AuthCode);
                             if (a == null) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_WRONG_AUTH_CODE }); return; }
                             if (a.FightTeam.Count(a.Units.ContainsKey) < 3) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_PLAY_NOTENABLE }); return; }
+                            if (a.LenusPlays() <= 0) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_PLAY_NOTENABLE }); return; }
                             waiting.RemoveAll(w => w.Account == a.UID);
                             waiting.Add(new Waiting { Connection = c, Account = a.UID });
                             Pair();
@@ -156,6 +157,8 @@ namespace MatchServer
                     players.Add(p);
                 }
                 BattleServer.RoomKeys keys = battle.OpenRoom(LenusDunID, players);
+                foreach (Account a in acc) a.LenusPlayed++;
+                accounts.Save();
                 var m = new Match { RoomUID = keys.RoomUID };
                 for (int i = 0; i < 2; i++)
                 {

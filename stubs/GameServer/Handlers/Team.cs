@@ -38,6 +38,18 @@ namespace GameServer
         /// <summary>The Lenus (PVP) and 3v3 scores the match results gave.</summary>
         public int LenusScore;
         public int LenusStreak;
+        public int LenusTopRank;
+        public byte LenusTopLeague;
+        /// <summary>Lenus fights used on LenusDay (the match server counts them).</summary>
+        public short LenusPlayed;
+        public DateTime LenusDay;
+
+        /// <summary>The Lenus fights left today: StaticInfo's LenusPlay less those used.</summary>
+        public short LenusPlays()
+        {
+            if (LenusDay != DateTime.Today) { LenusDay = DateTime.Today; LenusPlayed = 0; }
+            return (short)Math.Max(0, (short)ConfigMgrHelper.GetOldStaticConfig("LenusPlay") - LenusPlayed);
+        }
         public int TeamLenusScore;
     }
 
@@ -313,6 +325,46 @@ namespace GameServer
             req.Deserialize(r.In);
             var res = new GetPerEquipRankList_S2C { iRankListType = req.iRankListType, myRank = -1 };
             res.Serialize(r.Out);
+        }
+
+        /// <summary>The Lenus ranking: the accounts with a Lenus score, best first.</summary>
+        static List<Account> LenusRanked(Accounts accounts) =>
+            accounts.All.Where(a => a.LenusScore > 0).OrderByDescending(a => a.LenusScore).ThenBy(a => a.UID).ToList();
+
+        [Handles(EEventID.eLenusList_REQ)]
+        static void LenusList(Request r)
+        {
+            Account a = r.Account;
+            int rank = LenusRanked(r.Accounts).IndexOf(a) + 1;
+            byte league = ConfigMgrHelper.GetLeagueIDByPoint(a.LenusScore);
+            if (rank > 0 && (a.LenusTopRank == 0 || rank < a.LenusTopRank)) a.LenusTopRank = rank;
+            if (league > a.LenusTopLeague) a.LenusTopLeague = league;
+            var my = new JLenusMyRankInfo
+            {
+                m_nRank = rank, m_nScore = a.LenusScore, m_byLeague = league, m_byTopLeague = a.LenusTopLeague,
+                m_nTopRank = a.LenusTopRank, m_byStreakWin = (byte)Math.Min(a.LenusStreak, byte.MaxValue),
+            };
+            var team = new JArenaTeamInfo();
+            var uids = a.FightTeam.Where(a.Units.ContainsKey).ToList();
+            if (uids.Count > 0) team.m_nUnitUID1 = uids[0];
+            if (uids.Count > 1) team.m_nUnitUID2 = uids[1];
+            if (uids.Count > 2) team.m_nUnitUID3 = uids[2];
+            r.Out.Put(my).Put((int)a.Get(EMoneyType.eLenusPoint)).Put(a.LenusPlays()).Put((byte)0).Put(team).Put(-1).Put(DateTime.Today.Ticks);
+        }
+
+        [Handles(EEventID.eLenusRank_REQ)]
+        static void LenusRank(Request r)
+        {
+            var list = new List<JLenusRankInfo>();
+            var ranked = LenusRanked(r.Accounts);
+            for (int i = 0; i < ranked.Count; i++)
+                list.Add(new JLenusRankInfo
+                {
+                    m_nRank = i + 1, m_strNick = ranked[i].Nick, m_nScore = ranked[i].LenusScore, m_nExp = ranked[i].Exp,
+                    m_byLeague = ConfigMgrHelper.GetLeagueIDByPoint(ranked[i].LenusScore),
+                    m_sLeaderUnitID = ranked[i].FightTeam.Where(ranked[i].Units.ContainsKey).Select(u => ranked[i].Units[u].Id).DefaultIfEmpty((short)-1).First(),
+                });
+            r.Out.Put(list);
         }
 
         /// <summary>A reward cell of the config rows: "kind|id|count" entries, separated by ','.</summary>
