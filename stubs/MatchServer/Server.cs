@@ -127,9 +127,7 @@ namespace MatchServer
             foreach (long uid in a.FightTeam.Where(a.Units.ContainsKey).Take(3))
             {
                 Unit u = a.Units[uid];
-                var unit = new JUnitInfo { m_nUnitUID = u.UID, m_sUnitID = (UtilSys.JShort)u.Id, m_byUnitGrade = (UtilSys.JByte)u.Grade, m_byUpgStep = (UtilSys.JByte)u.UpgStep, m_nUnitExp = (UtilSys.JInt)u.Exp };
-                unit.m_listSkillLv = new List<byte>(u.SkillLv);
-                info.m_listUnitList.Units.Add(unit);
+                info.m_listUnitList.Units.Add(u.Info());
             }
             info.m_UnitId = info.m_listUnitList.Units.Select(u => (short)u.m_sUnitID).DefaultIfEmpty((short)-1).First();
             return info;

@@ -86,24 +86,12 @@ namespace GameServer
             return team;
         }
 
-        static JUnitInfo UnitInfo(Unit u)
-        {
-            var info = new JUnitInfo();
-            info.m_nUnitUID = u.UID;
-            info.m_sUnitID = (JShort)u.Id;
-            info.m_nUnitExp = (JInt)u.Exp;
-            info.m_byUnitGrade = (JByte)u.Grade;
-            info.m_byUpgStep = (JByte)u.UpgStep;
-            info.m_listSkillLv = new List<byte>(u.SkillLv);
-            return info;
-        }
-
         static LJFightUnitInfos FightUnits(Account a, IEnumerable<long> uids)
         {
             var infos = new LJFightUnitInfos { AccountId = a.UID, CharName = a.Nick, CharLevel = a.Level };
             foreach (long uid in uids)
-                if (a.Units.TryGetValue(uid, out Unit u)) infos.Units.Add(UnitInfo(u));
-            infos.FightPoint = infos.Units.Sum(u => Info.Dict.GetUnitBattleScore(u));
+                if (a.Units.TryGetValue(uid, out Unit u)) infos.Units.Add(u.Info());
+            infos.FightPoint = infos.Units.Sum(u => u.FightValue);
             return infos;
         }
 
