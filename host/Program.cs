@@ -10,7 +10,8 @@
 // started: neither the server list nor the game servers), --server-list-only (only the server list,
 // until Enter), --fresh (a new run folder), --run DIR (default run/ in the repository), --port N
 // (the server list stand-in's port in the run's settings file, default that of the shipped
-// settings, 18090; every port of the served list moves with it, see Run.Shift).
+// settings, 18090; every port of the served list moves with it, see Run.Shift), --battle-port N (with
+// --test-panel: the battle server stand-in's port, default 2001, the panel's).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -44,10 +45,10 @@ namespace Host
             }
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
-            IDisposable team = gameServers.Count > 0 ? Team.Start(gameServers[0].Accounts) : null;
+            if (gameServers.Count > 0) Team.Start(gameServers[0].Accounts);
             try
             {
-                if (testPanel) Scenes.TestPanel();
+                if (testPanel) { Scenes.TestPanel(); Run.StartBattleServer(args); }
                 else Scenes.HealthyPrompt();
 
                 var input = new BlockingCollection<string>();
@@ -74,7 +75,7 @@ namespace Host
             {
                 server?.Dispose();
                 foreach (var g in gameServers) g.Dispose();
-                team?.Dispose();
+                Team.Stop();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();
             }

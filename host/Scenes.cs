@@ -97,6 +97,7 @@ namespace Host
         {
             Run.ShipBundles();
             Singletons(false);
+            Root<CoroutineMgr>("CoroutineMgr");
             Root<StarterGame>("StarterGame");
         }
 

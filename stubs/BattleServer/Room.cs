@@ -55,6 +55,7 @@ namespace BattleServer
         public List<BattleResult> Results;
         /// <summary>The record so far, in Recorder's format.</summary>
         public readonly MemoryStream Record = new MemoryStream();
+        public readonly List<UnitView> Units = new List<UnitView>();
 
         readonly List<ISerializerable> pending = new List<ISerializerable>();
         WorldState world;
@@ -130,11 +131,16 @@ namespace BattleServer
             if (!Started || Results != null) return;
             Clock.Delta = dt;
             Clock.Time += dt;
+            foreach (UnitView u in Units) u.Move(dt);
             GState.Tick(world, Clock.Now);
             Flush();
         }
 
-        public void Complete(List<BattleResult> results) { Results = results; }
+        public void Complete(List<BattleResult> results)
+        {
+            Results = results;
+            Console.WriteLine("battle server: room " + Index + " ends: " + string.Join(", ", results.ConvertAll(r => "camp " + r.camp + (r.result == 1 ? " wins" : " loses"))));
+        }
 
         void Flush()
         {
