@@ -46,6 +46,7 @@ namespace Host
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
             if (gameServers.Count > 0) Team.Start(gameServers[0].Accounts);
+            IDisposable social = Social.Start(gameServers);
             try
             {
                 if (testPanel) { Scenes.TestPanel(); Run.StartBattleServer(args); }
@@ -76,6 +77,7 @@ namespace Host
                 server?.Dispose();
                 foreach (var g in gameServers) g.Dispose();
                 Team.Stop();
+                social.Dispose();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();
             }
