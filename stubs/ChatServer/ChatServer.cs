@@ -28,7 +28,7 @@ namespace ChatServer
         public string GuildName = string.Empty;
     }
 
-    public class ChatServer : IDisposable
+    public partial class ChatServer : IDisposable
     {
         class Member
         {
@@ -73,6 +73,7 @@ namespace ChatServer
             m_stub.GuildJoinAccept_REQ = GuildJoinAccept_REQ;
             m_stub.GuildWithdrawal_REQ = (remote, rmi) => Of(remote) != null && m_proxy.GuildWithdrawal_ACK(remote, RmiContext.ReliableSend, Refresh(Of(remote)).GuildId < 0);
             m_stub.GuildKick_REQ = GuildKick_REQ;
+            AttachTeam();
         }
 
         /// <summary>A chat server whose members are the accounts of the game server's store.</summary>
