@@ -116,6 +116,22 @@ namespace GameServer
             res.Serialize(r.Out);
         }
 
+        /// <summary>Who waits on troops of a type: the accounts with an application to one (looking for a
+        /// leader) and the troops with room (looking for members).</summary>
+        [Handles(EEventID.LJRefreshWaitCount_C2S)]
+        static void RefreshWaitCount(Request r)
+        {
+            var req = new RefreshWaitCount_C2S();
+            req.Deserialize(r.In);
+            var troops = r.Accounts.All.Where(a => a.Troop == a.UID && a.TroopType == req.TroopType).ToList();
+            new RefreshWaitCount_S2C
+            {
+                WaitCaptionCount = troops.SelectMany(l => l.TroopApplies).Select(x => x.Account).Distinct().Count(),
+                WaitMembercount = troops.Count(l => l.TroopMembers.Count < TroopLimit(l.TroopType)),
+                isReqForAutoMatch = req.isReqForAutoMatch,
+            }.Serialize(r.Out);
+        }
+
         [Handles(EEventID.LJCreateTroop_C2S)]
         static void CreateTroop(Request r)
         {
