@@ -45,6 +45,7 @@ namespace Host
             }
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
+            if (gameServers.Count > 0) Team.Start(gameServers[0].Accounts);
             IDisposable social = Social.Start(gameServers);
             try
             {
@@ -75,6 +76,7 @@ namespace Host
             {
                 server?.Dispose();
                 foreach (var g in gameServers) g.Dispose();
+                Team.Stop();
                 social.Dispose();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();

@@ -173,6 +173,7 @@ namespace Host
             else EngineLoop.Frame();
             NativeSdk.Deliver();
             Battle?.Update();
+            Team.Frame();
         }
 
         public static void Frames(int n)
