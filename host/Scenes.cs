@@ -29,6 +29,7 @@ namespace Host
                 case "FieldTutorial": FieldTutorial(); break;
                 case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
                 case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
+                case "JDRPagePlay": PagePlay(); break;
                 case "FieldCamera":
                 case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
@@ -100,6 +101,7 @@ namespace Host
         {
             Run.ShipBundles();
             Singletons(false);
+            Root<CoroutineMgr>("CoroutineMgr");
             Root<StarterGame>("StarterGame");
         }
 
