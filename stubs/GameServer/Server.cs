@@ -68,6 +68,9 @@ namespace GameServer
             Accounts = accounts;
             m_Lock = accounts;
             m_Listener = new TcpListener(IPAddress.Loopback, port);
+            // the moved ports lie among the system's ephemeral ones: a closed connection's
+            // TIME_WAIT on the port must not keep the server from listening there
+            m_Listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
         }
 
         public void Start()

@@ -47,6 +47,8 @@ namespace XNet.Libs.Net
 		public void Start(IPAddress address, int port)
 		{
 			m_listener = new TcpListener(address, port);
+			// a TIME_WAIT left on the port by a closed connection does not keep it from listening
+			m_listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 			m_listener.Start();
 			Port = ((IPEndPoint)m_listener.LocalEndpoint).Port;
 			TcpListener listener = m_listener;
