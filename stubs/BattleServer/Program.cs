@@ -31,7 +31,7 @@ namespace BattleServer
     }
 
     /// <summary>003's resources from the client's Data folder, laid out as its bundles and Resources hold them.</summary>
-    class FileLoader : IResousceLoader
+    public class FileLoader : IResousceLoader
     {
         readonly string data;
         public FileLoader(string data) { this.data = data; }

@@ -124,6 +124,7 @@ namespace BattleServer
                         if (map.Users.Contains(login.UserID) || map.NowPlayer >= map.MaxPlayer) return new M2C_JoinMap { Code = ErrorCode.JoinSimulater };
                         map.Users.Add(login.UserID);
                         map.NowPlayer = map.Users.Count;
+                        Console.WriteLine("battle server: account " + login.UserID + " joins room " + map.RoomID);
                         return new M2C_JoinMap { Code = ErrorCode.OK };
                     }
                 case C2M_StartRoom r:
@@ -141,6 +142,7 @@ namespace BattleServer
                             players.Add(new RoomPlayer { AccountID = user, Camp = (byte)(players.Count == 0 ? 1 : 2), Units = { DevUnit(l.HeroID) } });
                         }
                         var room = new Room(map.RoomID, DevDunID, string.Empty, players);
+                        Console.WriteLine("battle server: room " + room.Index + " starts, accounts " + string.Join(", ", map.Users));
                         rooms[room.Index] = room;
                         foreach (var h in hosts)
                         {
