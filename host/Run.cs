@@ -98,9 +98,19 @@ namespace Host
         public static void StartBattleServer(string[] args)
         {
             int at = Array.IndexOf(args, "--battle-port");
-            Battle = new BattleServer.Server();
-            Battle.Start(System.Net.IPAddress.Parse("127.0.0.1"), at >= 0 ? int.Parse(args[at + 1]) : 2001);
-            Console.WriteLine("battle server stand-in on 127.0.0.1:" + Battle.Port);
+            int port = at >= 0 ? int.Parse(args[at + 1]) : 2001;
+            try
+            {
+                Battle = new BattleServer.Server();
+                Battle.Start(System.Net.IPAddress.Parse("127.0.0.1"), port);
+                Console.WriteLine("battle server stand-in on 127.0.0.1:" + Battle.Port);
+            }
+            catch (System.Net.Sockets.SocketException e)
+            {
+                // the panel's Local battle needs no server: it goes on without one
+                Battle = null;
+                Console.WriteLine("battle server stand-in not started (127.0.0.1:" + port + ": " + e.Message + ")");
+            }
         }
 
         public static void Frame()
