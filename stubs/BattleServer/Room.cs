@@ -98,6 +98,8 @@ namespace BattleServer
         /// <summary>A client's scene is ready: it gets the battle so far; once every player's is, the battle starts.</summary>
         public void Ready(ServerConnection c, long account)
         {
+            // RoomNotifyGate says so twice (its loader and OnEnter): the second changes nothing
+            if (Clients.ContainsKey(c)) return;
             Clients[c] = account;
             foreach (var frame in Frames())
                 c.NotifyBatch((int)(frame.Key * 1000), frame.Value);
