@@ -1,0 +1,225 @@
+// Stand-in for the game server's account store: one record per player (created at the first
+// login from the platform id), kept as JSON (public fields) in the run folder and saved after each
+// request. Each handler group adds its own state to the partial class Account in its own file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using JClass;
+using JEvtSys;
+
+namespace GameServer
+{
+    /// <summary>A hero the account owns (JUnitInfo on the wire).</summary>
+    public class Unit
+    {
+        public long UID;
+        public short Id;            // Unit_config entry
+        public byte Grade;
+        public byte UpgStep = 1;
+        public int Exp;
+        /// <summary>The level of each of the unit's skills (Unit_config SkillID1..10), in order.</summary>
+        public List<byte> SkillLv = new List<byte>();
+
+        /// <summary>The unit as the client reads it.</summary>
+        public JUnitInfo Info()
+        {
+            var info = new JUnitInfo();
+            info.m_nUnitUID = UID;
+            info.m_sUnitID = Id;
+            info.m_nUnitExp = Exp;
+            info.m_byUnitGrade = Grade;
+            info.m_byUpgStep = UpgStep;
+            info.m_listSkillLv = new List<byte>(SkillLv);
+            return info;
+        }
+    }
+
+    public partial class Account
+    {
+        public long UID;
+        public string PlatformId = "";
+        public short AuthCode;
+        public string Nick = "";
+        public int Exp;
+        /// <summary>Money by kind (EMoneyType.eGold, eCubic, eGogi = stamina, points ...).</summary>
+        public Dictionary<EMoneyType, long> Money = new Dictionary<EMoneyType, long>();
+        /// <summary>The heroes by unit UID.</summary>
+        public Dictionary<long, Unit> Units = new Dictionary<long, Unit>();
+        /// <summary>The fight team: unit UIDs, each one of Units.</summary>
+        public List<long> FightTeam = new List<long>();
+        /// <summary>The bag: item id (Item/ConsumeItem entry) -> count.</summary>
+        public Dictionary<long, long> Bag = new Dictionary<long, long>();
+        /// <summary>Skill points (JAccountInfo.m_nSkillPoint), spent on skill level-ups.</summary>
+        public int SkillPoint;
+        /// <summary>The last UID given out to a unit or item of this account.</summary>
+        public long LastUid;
+
+        /// <summary>The account level, from Exp and the AccountLevel rows (the client's own rule).</summary>
+        [JsonIgnore] public int Level => ConfigMgrHelper.GetAccountLv(Exp);
+        [JsonIgnore] public int Gold => (int)Get(EMoneyType.eGold);
+        [JsonIgnore] public int Cubic => (int)Get(EMoneyType.eCubic);
+        [JsonIgnore] public short Gogi => (short)Get(EMoneyType.eGogi);
+
+        public long NewUid() => UID * 100000 + ++LastUid;
+
+        public long Get(EMoneyType kind) => Money.TryGetValue(kind, out long v) ? v : 0;
+
+        /// <summary>Takes the amount of money; false (nothing taken) when the account has less.</summary>
+        public bool Pay(EMoneyType kind, long amount)
+        {
+            if (amount < 0 || Get(kind) < amount) return false;
+            Money[kind] = Get(kind) - amount;
+            return true;
+        }
+
+        public void GiveMoney(EMoneyType kind, long amount)
+        {
+            if (kind == EMoneyType.eExp) { GiveExp((int)amount); return; }
+            Money[kind] = Get(kind) + amount;
+        }
+
+        public void GiveExp(int exp) => Exp += exp;
+
+        public long Count(long itemId) => Bag.TryGetValue(itemId, out long n) ? n : 0;
+
+        public void GiveItem(long itemId, long count)
+        {
+            Bag[itemId] = Count(itemId) + count;
+        }
+
+        /// <summary>Takes count of the item; false (nothing taken) when the bag holds fewer.</summary>
+        public bool TakeItem(long itemId, long count)
+        {
+            long have = Count(itemId);
+            if (count < 0 || have < count) return false;
+            if (have == count) Bag.Remove(itemId); else Bag[itemId] = have - count;
+            return true;
+        }
+
+        /// <summary>A new hero of the Unit_config entry; its grade is the row's.</summary>
+        public Unit GiveUnit(short unitId)
+        {
+            var cfg = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>(unitId) as FastBuf.Unit_config;
+            var u = new Unit { UID = NewUid(), Id = unitId, Grade = cfg == null ? (byte)1 : (byte)cfg.CreateGrade };
+            if (cfg != null)
+                foreach (int skill in new[] { cfg.SkillID1, cfg.SkillID2, cfg.SkillID3, cfg.SkillID4, cfg.SkillID5, cfg.SkillID6, cfg.SkillID7, cfg.SkillID8, cfg.SkillID9, cfg.SkillID10 })
+                    if (skill != 0) u.SkillLv.Add(1);
+            Units[u.UID] = u;
+            return u;
+        }
+
+        /// <summary>The units by UID as the client reads them (m_dictUnit).</summary>
+        public Dictionary<long, JUnitInfo> UnitInfos()
+        {
+            var d = new Dictionary<long, JUnitInfo>();
+            foreach (Unit u in Units.Values) d[u.UID] = u.Info();
+            return d;
+        }
+
+        /// <summary>
+        /// The bag as the client reads it (CommonItemDetails): one stack an item id, its kind from
+        /// the config row that holds the id (ConsumeItem_config: 5, Item_config: 3), the id as its UID.
+        /// </summary>
+        public List<BagItemDetail> BagDetails()
+        {
+            var list = new List<BagItemDetail>();
+            foreach (var kv in Bag)
+                list.Add(new BagItemDetail { Type = (int)BagKind(kv.Key), ConfigId = (int)kv.Key, Num = (int)kv.Value, ChangeNum = (int)kv.Value, Id = kv.Key });
+            return list;
+        }
+
+        public static EMoneyType BagKind(long itemId) =>
+            ConfigMgr.getInstance().getByEntry<FastBuf.ConsumeItem_config>((int)itemId) != null ? EMoneyType.eConsumeItem : EMoneyType.eItem;
+
+        /// <summary>The account as the login reply carries it (JAccountInfo).</summary>
+        public JAccountInfo Info()
+        {
+            var info = new JAccountInfo();
+            info.m_nAccountUID = UID;
+            info.m_strMail = PlatformId;
+            info.m_strNick = Nick;
+            info.m_nExp = Exp;
+            info.m_nGold = Gold;
+            info.m_nCubic = Cubic;
+            info.m_sGogi = Gogi;
+            info.m_nSkillPoint = SkillPoint;
+            info.m_nArenaPoint = (int)Get(EMoneyType.eArenaPoint);
+            info.m_nUserDonatePoint = (int)Get(EMoneyType.eUserDonatePoint);
+            info.m_nAbyssPoint = (int)Get(EMoneyType.eAbyssPoint);
+            info.m_nLenusPoint = (int)Get(EMoneyType.eLenusPoint);
+            info.m_nLabyrinthPoint = (int)Get(EMoneyType.eLabyrinthPoint);
+            info.m_sCandleCnt = (short)Get(EMoneyType.eMineCandle);
+            info.m_nCurRestPoint = (int)Get(EMoneyType.eRestPoint);
+            info.m_nGuildWarPoint = (int)Get(EMoneyType.eGuildWarPoint);
+            info.m_GroupWarHonorPoint = (int)Get(EMoneyType.eGroupWarPoint);
+            info.m_nGemCrystal = (int)Get(EMoneyType.eGemCrystal);
+            info.m_nDragonCoin = (int)Get(EMoneyType.eDragonCoin);
+            info.m_FriendshipPoint = (int)Get(EMoneyType.eFriendshipPoint);
+            // only heroes Unit_config knows, and a fight team among them
+            info.m_dictUnit = UnitInfos().Where(u => ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)u.Value.m_sUnitID) != null).ToDictionary(u => u.Key, u => u.Value);
+            info.CommonItemDetails = BagDetails();
+            info.m_sAuthCode = AuthCode;
+            info.FightTeams = FightTeam.Where(info.m_dictUnit.ContainsKey).ToList();
+            info.m_sUnitID = info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
+            return info;
+        }
+
+        /// <summary>A reward as config rows give it: kind (EMoneyType), id, count.</summary>
+        public void Give(EMoneyType kind, long id, long count)
+        {
+            if (kind == EMoneyType.eUnit) { for (long i = 0; i < count; i++) GiveUnit((short)id); }
+            else if (kind > EMoneyType.eMinMoney) GiveMoney(kind, count);
+            else GiveItem(id, count);
+        }
+    }
+
+    /// <summary>Every account, by UID, platform id and nick; one JSON file in the run folder.</summary>
+    public class Accounts
+    {
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+
+        [JsonIgnore] public string File;
+        public List<Account> All = new List<Account>();
+        public long LastUid = 1000;
+
+        public Accounts() { }
+        public Accounts(string file) { File = file; }
+
+        /// <summary>The store's file in a run folder.</summary>
+        public static string FileIn(string runFolder) => Path.Combine(runFolder, "GameServer", "accounts.json");
+
+        public static Accounts Load(string file)
+        {
+            if (!System.IO.File.Exists(file)) return new Accounts(file);
+            var a = JsonSerializer.Deserialize<Accounts>(System.IO.File.ReadAllText(file), Json);
+            return new Accounts(file) { All = a.All, LastUid = a.LastUid };
+        }
+
+        public void Save()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(File)));
+            System.IO.File.WriteAllText(File, JsonSerializer.Serialize(this, Json));
+        }
+
+        public Account ByUid(long uid) => All.FirstOrDefault(a => a.UID == uid);
+        public Account ByPlatform(string platformId) => All.FirstOrDefault(a => a.PlatformId == platformId);
+        /// <summary>The account a request's header names: its UID with the auth code the login gave.</summary>
+        public Account Named(long uid, short authCode)
+        {
+            Account a = ByUid(uid);
+            return a != null && a.AuthCode == authCode ? a : null;
+        }
+
+        public Account ByNick(string nick) => string.IsNullOrEmpty(nick) ? null : All.FirstOrDefault(a => a.Nick == nick);
+
+        public Account Create(string platformId)
+        {
+            var a = new Account { UID = ++LastUid, PlatformId = platformId };
+            All.Add(a);
+            return a;
+        }
+    }
+}
