@@ -78,7 +78,7 @@ namespace BattleServer
         public void OnInit(WorldState state)
         {
             var per = (WorldPerception)state.Perception;
-            per.SetBattleCfgID(DunID, null, null);
+            per.SetBattleCfgID(DunID, null, new List<FieldEvent>());
             foreach (RoomPlayer p in Players)
                 foreach (JUnitInfo info in p.Units)
                 {
