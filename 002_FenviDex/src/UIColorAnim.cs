@@ -19,6 +19,8 @@ public class UIColorAnim : MonoBehaviour {
 
     public void ChangeColor(Color target, float time = 0, bool deactivate = false)
     {
+        // A page's Awake may change the colour before this one's Awake has run.
+        if (graphic == null) Awake();
         startColor = graphic.color;
         targetColor = target;
         timeLength = time;

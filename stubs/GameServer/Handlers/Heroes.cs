@@ -37,6 +37,9 @@ namespace GameServer
         public List<PullRecord> Pulls = new List<PullRecord>();
         public DateTime FreeCubicPullAt;
         public bool CubicTenDone;
+        /// <summary>The talks the account has played (the client's three history words) and its story choice.</summary>
+        public long[] StoryHistory = new long[3];
+        public string StoryChoose = "";
         /// <summary>The adventure grade (AdventureGrade rows).</summary>
         public int Grade = 1;
     }
@@ -310,9 +313,10 @@ namespace GameServer
             bool premium = type == JDict.JDictDimensionInfo.Type.eCashPremiumOne || type == JDict.JDictDimensionInfo.Type.eCashPremiumTen;
             bool gold = type == JDict.JDictDimensionInfo.Type.eGoldOne || type == JDict.JDictDimensionInfo.Type.eGoldTen;
             EMoneyType paid = gold ? EMoneyType.eGold : EMoneyType.eCubic;
+            bool byTicket = false;
             if (type == JDict.JDictDimensionInfo.Type.eCashOne && FreeCubicLeft(a) <= 0)
                 a.FreeCubicPullAt = DateTime.Now.AddSeconds(ConfigMgrHelper.GetOldStaticConfig("FreeCubicPullSec"));
-            else if (!premium && !gold && ticket > 0 && a.TakeItem(ticket, count)) { }
+            else if (!premium && !gold && ticket > 0 && a.TakeItem(ticket, count)) byTicket = true;
             else if (!a.Pay(paid, cfg.Cost)) { r.Error = gold ? JError.eFRET_GOLD_NOT_ENOUGH : JError.eFRET_MONEY_NOT_ENOUGH; return; }
             if (type == JDict.JDictDimensionInfo.Type.eCashTen) a.CubicTenDone = true;
 
@@ -331,8 +335,14 @@ namespace GameServer
                 GiveReward(a, give, id, kind == JDict.ERandomBoxRewardType.eUnit ? 1 : Math.Max(1, e.Length > 2 ? int.Parse(e[2]) : 1), drop, money, pulled);
             }
             a.Pulls.AddRange(pulled);
-            if (ticket > 0) drop.Commons.Add(BagItem(a, ticket, 0));
-            r.Out.Put(idx).Put(MoneyInfo(a, paid)).Put(drop).Put((byte)0).Put(0).Put(FreeCubicLeft(a)).Put(0).Put(0);
+            var money1 = MoneyInfo(a, paid);
+            if (byTicket)
+            {
+                // the tickets left: the bag's stack set to its count (the client's extra id/count pair)
+                r.Out.Put(idx).Put(money1).Put(drop).Put((byte)0).Put(0).Put(FreeCubicLeft(a)).Put(ticket).Put((int)a.Count(ticket));
+                return;
+            }
+            r.Out.Put(idx).Put(money1).Put(drop).Put((byte)0).Put(0).Put(FreeCubicLeft(a)).Put(0).Put(0);
         }
 
         // the heroes every account pulled, newest first
@@ -427,6 +437,25 @@ namespace GameServer
                 GiveReward(a, (EMoneyType)int.Parse(e[at]), int.Parse(e[at + 1]), int.Parse(e[at + 2]), award.DropInfo, award.MoneyInfos);
             }
             award.Serialize(r.Out);
+        }
+
+        // the played talks the client records: kept, and told back
+        [Handles(EEventID.eStory_Update_REQ)]
+        static void StoryUpdate(Request r)
+        {
+            long[] h = r.Account.StoryHistory;
+            r.In.Get(ref h[0]).Get(ref h[1]).Get(ref h[2]);
+            r.Out.Put(h[0]).Put(h[1]).Put(h[2]);
+        }
+
+        [Handles(EEventID.LJStoryChoose_C2S)]
+        static void StoryChoose(Request r)
+        {
+            var choose = new StoryChoose_C2S();
+            choose.Deserialize(r.In);
+            r.Account.StoryChoose = choose.ChooseResult;
+            r.ReplyId = EEventID.eQuestStoryChoose_S2C;
+            new StoryChoose_S2C().Serialize(r.Out);
         }
 
         [Handles(EEventID.LJQuestGetAward_C2S)]
