@@ -56,6 +56,19 @@ namespace GameServer
             r.Out.Put(a.Nick).Put(a.FightTeam).Put(a.UnitInfos());
         }
     
+        // GetFightingState (once the town is up): the match battle the account is still in, if any
+        [Handles(EEventID.eCB_GetFightingState_C2S)]
+        static void GetFightingState(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var s2c = new GetFightingState_S2C();
+            s2c.info.DunType = a.FightingDunType;
+            s2c.info.begin = a.FightingSince;
+            s2c.info.IsFighting = a.FightingDunType != 0;
+            s2c.Serialize(r.Out);
+        }
+
         // --- the gate-entry burst of EnterContentsGate and PageMainUi's polls (the others of the
         // burst are answered in their groups' files: gems, equipment, friends, guild, attend, troop)
 
@@ -66,9 +79,9 @@ namespace GameServer
         {
             Account a = r.Account;
             if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            // no group keeps mail, quest rewards, events, guild quests or guild war on the account
-            // yet: nothing of them is there to show
-            bool newMail = false, mailExist = false, getQuest = false, dayEvent = false, eventExist = false,
+            // the mail (Shop.cs) the account holds, and a mail not read yet; no group keeps quest
+            // rewards, events, guild quests or guild war on the account yet: nothing of them to show
+            bool newMail = a.Mails.Exists(m => !m.Read), mailExist = a.Mails.Count > 0, getQuest = false, dayEvent = false, eventExist = false,
                 achieveEvent = false, guildQuestNew = false, accrueExist = false, accrueNew = false, accListRead = false, guildWar = false;
             int teamBossRemain = -1;    // no team boss open
             r.Out.Put(newMail).Put(mailExist).Put(getQuest).Put(dayEvent).Put(eventExist).Put(achieveEvent).Put(guildQuestNew)
@@ -132,6 +145,9 @@ namespace GameServer
 
     public partial class Account
     {
+        /// <summary>The match battle the account is in (EDunType, 0: none) and since when; the match groups set it.</summary>
+        public int FightingDunType;
+        public DateTime FightingSince;
         /// <summary>The best fight power the fight team has had (GetStrongestForce).</summary>
         public int StrongestForce;
         public int TowerTopFloor;
