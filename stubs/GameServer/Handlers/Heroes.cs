@@ -40,6 +40,9 @@ namespace GameServer
         /// <summary>The talks the account has played (the client's three history words) and its story choice.</summary>
         public long[] StoryHistory = new long[3];
         public string StoryChoose = "";
+        /// <summary>The rank titles the account holds (none are given here) and the one it shows.</summary>
+        public string RankTitles = "";
+        public int RankTitleUsed;
         /// <summary>The adventure grade (AdventureGrade rows).</summary>
         public int Grade = 1;
     }
@@ -266,6 +269,13 @@ namespace GameServer
             if (a.Level < row.LvLimit || !s_DungeonCleared(a, row.ConditionDunID)) { r.Error = JError.eFRET_FUNCTION_LEVEL_NOT_ENOUGH; return; }
             a.Grade++;
             new AccountGradeLevelUp_S2C { AccountGrade = a.Grade, CurrentExp = a.Exp, IsLvUp = false, CurrentGogi = a.Gogi }.Serialize(r.Out);
+        }
+
+        // the rank titles the account holds and the one it shows
+        [Handles(EEventID.LJAccountTitleGet_C2S)]
+        static void AccountTitleGet(Request r)
+        {
+            new AccountTitleGet_S2C { rankTitleUsed = r.Account.RankTitleUsed, rankTitle = r.Account.RankTitles }.Serialize(r.Out);
         }
 
         // ---- summon ----
