@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using JClass;
+using Xunit;
+
+namespace Tests.Items
+{
+    /// <summary>
+    /// The host as README starts it, in its own process, driven through its console, on a run
+    /// folder whose guest sign-in is an account already in the game server's store (named, with a
+    /// hero and what the job needs), so the login goes straight to the town.
+    /// </summary>
+    sealed class ItemsHost : IDisposable
+    {
+        public const string Prefabs = "resources/uiprefabs/prefabs/";
+        readonly string m_Run = Path.Combine(Path.GetTempPath(), "items-test-" + Guid.NewGuid().ToString("N"));
+        readonly List<string> m_Lines = new List<string>();
+        readonly Process m_Host;
+
+        public ItemsHost(Action<Account> seed)
+        {
+            Directory.CreateDirectory(m_Run);
+            const string guest = "guestitems";
+            File.WriteAllText(Path.Combine(m_Run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\t" + guest + "\n");
+            var store = new Accounts(Accounts.FileIn(m_Run));
+            var a = store.Create(guest);
+            a.Nick = "Items";
+            var hero = new Unit { UID = a.NewUid(), Id = 1, Grade = 1 };
+            a.Units[hero.UID] = hero;
+            a.FightTeam.Add(hero.UID);
+            seed(a);
+            store.Save();
+
+            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+            };
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--run", m_Run, "--port", FreePort().ToString() })
+                psi.ArgumentList.Add(arg);
+            m_Host = Process.Start(psi);
+            DataReceivedEventHandler take = (s, e) => { if (e.Data != null) lock (m_Lines) m_Lines.Add(e.Data); };
+            m_Host.OutputDataReceived += take;
+            m_Host.ErrorDataReceived += take;
+            m_Host.BeginOutputReadLine();
+            m_Host.BeginErrorReadLine();
+        }
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        public int Count(string text) { lock (m_Lines) return m_Lines.FindAll(l => l.Contains(text)).Count; }
+
+        public void Send(string command) { m_Host.StandardInput.WriteLine(command); Thread.Sleep(100); }
+
+        /// <summary>Until the screen shows the text (the screen is asked again each time).</summary>
+        public bool Shows(string text, int seconds = 20)
+        {
+            var clock = Stopwatch.StartNew();
+            int before = Count(text);
+            while (clock.Elapsed.TotalSeconds < seconds)
+            {
+                Send("screen");
+                Thread.Sleep(200);
+                if (Count(text) > before) return true;
+            }
+            return false;
+        }
+
+        /// <summary>The account as the game server keeps it now (its store, saved after each request).</summary>
+        public Account Account() => Accounts.Load(Accounts.FileIn(m_Run)).All[0];
+
+        /// <summary>From the login page to the town: Start, then the town's main UI.</summary>
+        public void ToTown()
+        {
+            Assert.True(Shows("BtnStart/Text \"Start\"", 60));
+            Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(Shows("mainui", 60));
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!m_Host.HasExited) { Send("quit"); m_Host.WaitForExit(10000); }
+            }
+            catch (IOException) { }
+            finally
+            {
+                if (!m_Host.HasExited) m_Host.Kill();
+                m_Host.WaitForExit();
+                m_Host.Dispose();
+                Directory.Delete(m_Run, true);
+            }
+        }
+    }
+}
