@@ -67,7 +67,7 @@ namespace GameServer
         static bool Has(Account a, List<JRewardInfo> cost) => cost.All(c =>
             c.m_eMoneyType > EMoneyType.eMinMoney ? a.Get(c.m_eMoneyType) >= c.m_nRewardValue : a.Count(c.m_sRewardID) >= c.m_nRewardValue);
 
-        /// <summary>Takes (negative sign) or gives the rewards; items go into the drop, money into the list.</summary>
+        /// <summary>Takes (negative sign) or gives the rewards; items (gems: new ones) go into the drop, money into the list.</summary>
         static void Apply(Account a, List<JRewardInfo> list, int sign, JDropInfo drop, List<JMoneyInfo> money)
         {
             foreach (var c in list)
@@ -77,6 +77,15 @@ namespace GameServer
                     if (sign < 0) a.Pay(c.m_eMoneyType, c.m_nRewardValue); else a.GiveMoney(c.m_eMoneyType, c.m_nRewardValue);
                     money.RemoveAll(m => m.m_byRewardType == c.m_byRewardType);
                     money.Add(MoneyInfo(a, c.m_eMoneyType, sign * c.m_nRewardValue));
+                }
+                else if (c.m_eMoneyType == EMoneyType.eGemstone && sign > 0)
+                {
+                    for (int i = 0; i < c.m_nRewardValue; i++)
+                    {
+                        var gem = new Gem { Id = a.NewUid(), ConfigId = c.m_sRewardID };
+                        a.Gems.Add(gem);
+                        drop.SingleItems.Add(new SingleItemDetail { ItemType = (int)EMoneyType.eGemstone, ItemId = gem.Id, ConfigId = gem.ConfigId, ChangeNum = 1 });
+                    }
                 }
                 else
                 {
