@@ -31,7 +31,7 @@ namespace Tests.Items
             var store = new Accounts(Accounts.FileIn(m_Run));
             var a = store.Create(guest);
             a.Nick = "Items";
-            var hero = new Unit { UID = a.NewUid(), Id = 1, Grade = 1 };
+            var hero = new Unit { UID = a.NewUid(), Id = 12001, Grade = 1 };
             a.Units[hero.UID] = hero;
             a.FightTeam.Add(hero.UID);
             seed(a);
