@@ -1,0 +1,185 @@
+// The rules the equipment, gem, exclusive weapon and bag jobs rest on, asked of the game server
+// stand-in run alone (its own process, its store in a run folder seeded with one account) in the
+// frames JNetClient.Send writes and with the client's own message types.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using JClass;
+using JEvtSys;
+using Xunit;
+
+namespace Tests.Items
+{
+    public sealed class ItemsRuleTests : IDisposable
+    {
+        const long A = 6001;
+        const short Auth = 13;
+        readonly string run = Path.Combine(Path.GetTempPath(), "items-rules-" + Guid.NewGuid().ToString("N"));
+        readonly int port;
+        readonly Process server;
+
+        // Account level 3 (exp 350), 400 gold, 12 gem crystals, heroes 12001 and 1 (gem slots: unit*100+slot); the bag: 3 spirit stones
+        // (13001: 5 gold, 10 essence, 100 gold to refine with), 2 gift boxes (13003), 2 star stones
+        // (13005); gems 13101 (helmet) and 13102 (necklace); weapons 13201 (hero 12001's) and 13202.
+        public ItemsRuleTests()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            string store = Path.Combine(run, "GameServer", "accounts.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(store));
+            File.WriteAllText(store, "{\"All\":[{\"UID\":" + A + ",\"PlatformId\":\"p\",\"AuthCode\":" + Auth + ",\"Nick\":\"n\",\"Exp\":350," +
+                "\"Money\":{\"eGold\":400,\"eGemCrystal\":12},\"Units\":{\"1\":{\"UID\":1,\"Id\":12001,\"Grade\":1},\"6\":{\"UID\":6,\"Id\":1,\"Grade\":1}},\"FightTeam\":[1]," +
+                "\"Bag\":{\"13001\":3,\"13003\":2,\"13005\":2},\"LastUid\":10," +
+                "\"Gems\":[{\"Id\":2,\"ConfigId\":13101},{\"Id\":3,\"ConfigId\":13102}]," +
+                "\"PerEquips\":[{\"Id\":4,\"EquipID\":13201},{\"Id\":5,\"EquipID\":13202}]}],\"LastUid\":" + A + "}");
+
+            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "GameServer.dll"), "--port", port.ToString(), "--run", run })
+                psi.ArgumentList.Add(a);
+            server = Process.Start(psi);
+            server.StandardOutput.ReadLine();   // "GameServer at ..." once it listens
+        }
+
+        public void Dispose()
+        {
+            server.StandardInput.WriteLine();
+            if (!server.WaitForExit(5000)) server.Kill();
+            Directory.Delete(run, true);
+        }
+
+        /// <summary>One request as JNetClient.Send frames it; the reply's error and body.</summary>
+        (JError error, JEventBuff body) Ask(EEventID id, Action<JEventBuff> write)
+        {
+            var body = new JEventBuff();
+            write(body);
+            var head = new JEventBuff();
+            head.Put((short)(int)id).Put(1).Put((short)0).Put(A).Put((UtilSys.JShort)Auth).Put(body);
+            byte[] enc = UtilSys.JUtil.EncryptData(head.m_listBuff.ToArray());
+            using var client = new TcpClient("127.0.0.1", port);
+            NetworkStream s = client.GetStream();
+            s.Write(BitConverter.GetBytes((short)(enc.Length + 2)), 0, 2);
+            s.Write(enc, 0, enc.Length);
+            UtilSys.JUtil.DecryptData(Read(s, BitConverter.ToInt16(Read(s, 2), 0) - 2), out byte[] plain);
+            short replyId = 0, error = 0;
+            var done = new Dictionary<short, byte>();
+            var reply = new JEventBuff();
+            new JEventBuff(plain).Get(ref replyId).Get(ref error).Get(ref done).Get(ref reply);
+            if (reply.m_bIsCompress) reply.Decompress();
+            return ((JError)error, reply);
+        }
+
+        JError Ask(EEventID id, JClass.Structure request) => Ask(id, b => request.Serialize(b)).error;
+
+        static byte[] Read(Stream s, int n)
+        {
+            var buf = new byte[n];
+            for (int got = 0; got < n;)
+            {
+                int r = s.Read(buf, got, n - got);
+                if (r <= 0) throw new IOException("closed");
+                got += r;
+            }
+            return buf;
+        }
+
+        JsonNode Stored => JsonNode.Parse(File.ReadAllText(Path.Combine(run, "GameServer", "accounts.json")))["All"][0];
+        long Money(string kind) => Stored["Money"][kind] == null ? 0 : (long)Stored["Money"][kind];
+        long Count(int item) => Stored["Bag"][item.ToString()] == null ? 0 : (long)Stored["Bag"][item.ToString()];
+
+        // Selling takes the items and gives the row's SellPrice each; more than held is refused.
+        [Fact]
+        public void ItemSell_GivesTheRowsPrice_RefusedBeyondWhatIsHeld()
+        {
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(EEventID.eItemSell_REQ, b => b.Put(13001).Put((byte)EMoneyType.eConsumeItem).Put(4)).error);
+            Assert.Equal(3, Count(13001));
+            Assert.Equal(400, Money("eGold"));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eItemSell_REQ, b => b.Put(13001).Put((byte)EMoneyType.eConsumeItem).Put(2)).error);
+            Assert.Equal(1, Count(13001));
+            Assert.Equal(410, Money("eGold"));
+        }
+
+        // Foundry 13301: a gift box and a spirit stone make gem 13103; short of material, refused.
+        [Fact]
+        public void ItemMake_TakesTheMaterials_RefusedWhenShort()
+        {
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJItemMake_C2S, new ItemMake_C2S { ItemId = 13301, Num = 2 }));
+            Assert.Equal(0, Count(13003));
+            Assert.Equal(1, Count(13001));
+            Assert.Equal(2, Stored["Gems"].AsArray().Count(g => (int)g["ConfigId"] == 13103));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(EEventID.LJItemMake_C2S, new ItemMake_C2S { ItemId = 13301, Num = 1 }));
+            Assert.Equal(1, Count(13001));
+        }
+
+        // Each level costs its EquipLevel row's gold, up to the account level; short of gold, refused.
+        [Fact]
+        public void EquipLvUp_TakesEachLevelsGold_UpToTheAccountLevel()
+        {
+            var ten = new EquipLvUp_C2S { upType = 2, UnitType = 1, EquipId = 1 };
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipLvUp_C2S, ten));
+            Assert.Equal(400 - 100 - 150, Money("eGold"));
+            Assert.Equal(JError.eFRET_EQUIP_LV_FULL, Ask(EEventID.eEquipLvUp_C2S, ten));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipLvUp_C2S, new EquipLvUp_C2S { upType = 1, UnitType = 1, EquipId = 2 }));
+            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, Ask(EEventID.eEquipLvUp_C2S, new EquipLvUp_C2S { upType = 1, UnitType = 1, EquipId = 3 }));
+            Assert.Equal(50, Money("eGold"));
+            Assert.Equal(new[] { 3, 2, 1 }, new[] { (int)Stored["Equips"]["1"][0], (int)Stored["Equips"]["2"][0], (int)Stored["Equips"]["3"][0] });
+        }
+
+        // Refining takes the spirit stones and their refine gold; 30 essence raises quality 1 to 2.
+        [Fact]
+        public void EquipRefine_TakesTheMaterials_RaisesTheQuality()
+        {
+            var refine = new EquipRefine_C2S { EquipID = 1, UnitType = 1, itemList = new Dictionary<int, int> { { 13001, 4 } } };
+            Assert.Equal(JError.eFRET_EQUIP_ITEM_NOT_ENOUGH, Ask(EEventID.eEquipRefine_C2S, refine));
+            refine.itemList[13001] = 3;
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipRefine_C2S, refine));
+            Assert.Equal(0, Count(13001));
+            Assert.Equal(100, Money("eGold"));
+            Assert.Equal(2, (int)Stored["Equips"]["1"][1]);
+        }
+
+        // A gem goes in a slot of its kind on a hero held (the one there back to the bag), comes off;
+        // making takes the GemMake row's crystals; resolving gives the gem's fragments and gold.
+        [Fact]
+        public void Gems_InlayOfItsKind_MakeTakesCrystals_ResolveGives()
+        {
+            Assert.Equal(JError.Error_GemstoneTypeNotMatch, Ask(EEventID.LJGemstoneInlayOrReplace_C2S, new GemstoneInlayOrReplace_C2S { LocationId = 102, GemstoneId = 2 }));
+            Assert.Equal(JError.Error_GemstoneLocationNotOpen, Ask(EEventID.LJGemstoneInlayOrReplace_C2S, new GemstoneInlayOrReplace_C2S { LocationId = 201, GemstoneId = 2 }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJGemstoneInlayOrReplace_C2S, new GemstoneInlayOrReplace_C2S { LocationId = 101, GemstoneId = 2 }));
+            Assert.Equal(JError.Error_GemstoneNotExist, Ask(EEventID.LJGemstoneResolve_C2S, new GemstoneResolve_C2S { GemstoneIds = new List<long> { 2 } }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJGemstoneGetOff_C2S, new GemstoneGetOff_C2S { LocationId = 101 }));
+            Assert.Equal(JError.Error_GemstoneNotExist, Ask(EEventID.LJGemstoneGetOff_C2S, new GemstoneGetOff_C2S { LocationId = 101 }));
+
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJGemstoneMake_C2S, new GemstoneMake_C2S { GemstoneLevel = 1 }));
+            Assert.Equal(2, Money("eGemCrystal"));
+            Assert.Equal(JError.Error_GemCrystalNotEnough, Ask(EEventID.LJGemstoneMake_C2S, new GemstoneMake_C2S { GemstoneLevel = 1 }));
+            Assert.Equal(3, Stored["Gems"].AsArray().Count);
+
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJGemstoneResolve_C2S, new GemstoneResolve_C2S { GemstoneIds = new List<long> { 2, 3 } }));
+            Assert.Equal(2 + 5 + 5, Money("eGemCrystal"));
+            Assert.Equal(400 + 100 + 100, Money("eGold"));
+            Assert.Single(Stored["Gems"].AsArray());
+        }
+
+        // A weapon goes only to the hero its row names; a worn one can't be resolved; resolving
+        // gives its SellPrice of exclusive gold (item 34).
+        [Fact]
+        public void ExclusiveWeapons_EquipOnItsHero_ResolveForExclusiveGold()
+        {
+            Assert.Equal(JError.eFRET_Unit_Can_Not_Use_Person_Equip, Ask(EEventID.eUsePersonalEquip_C2S, new UsePersonalEquip_C2S { unitID = 12001, id = 5 }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eUsePersonalEquip_C2S, new UsePersonalEquip_C2S { unitID = 12001, id = 4 }));
+            Assert.Equal(JError.eFRET_Equip_Used, Ask(EEventID.eSellPersonalEquip_C2S, new SellPersonalEquip_C2S { ids = new List<long> { 4 } }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eSellPersonalEquip_C2S, new SellPersonalEquip_C2S { ids = new List<long> { 5 } }));
+            Assert.Equal(30, Count(34));
+            Assert.Single(Stored["PerEquips"].AsArray());
+            Assert.Equal(12001, (int)Stored["PerEquips"][0]["UnitID"]);
+        }
+    }
+}
