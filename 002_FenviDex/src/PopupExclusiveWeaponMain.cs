@@ -838,7 +838,11 @@ public class PopupExclusiveWeaponMain : PageTiny
 
     public void RefreshEquipListForgeBag()
     {
-
+        while (mEquipForgeObjects.gridForgeListContent.transform.childCount > 0)
+        {
+            GameObject.DestroyImmediate(mEquipForgeObjects.gridForgeListContent.transform.GetChild(0).gameObject);
+        }
+        InitEquipForgeRightData();
     }
 
     public void RefreshSelectedEquipForgeForReSolve(UnitEquipItem ueItem, SmithyForgeBagFillSlot slot)
