@@ -157,6 +157,9 @@ namespace Host
                 Transform t = go.transform.Find(path.Substring(go.name.Length + 1));
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
+            // a path through an object whose name holds '/' (a page's frame, named by its bundle)
+            foreach (GameObject go in EngineLoop.ActiveObjects())
+                if (EngineLoop.PathOf(go) == path) return go;
             return null;
         }
 
