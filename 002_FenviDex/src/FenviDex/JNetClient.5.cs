@@ -739,6 +739,8 @@ namespace FenviDex
                 Info.jDailyTaskInfo.InitTaskActiveReward(jPacket.CurrentActivePoint, jPacket.AlreadyAwardList);
                 // 刷列表
                 Info.jDailyTaskInfo.RefTaskList(jPacket.TaskInfos);
+                if (PageDailyTask.obj)
+                    PageDailyTask.obj.SetDailyTaskInfo();
             }
             return JEvt.m_eRetValue;
         }
