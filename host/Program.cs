@@ -105,12 +105,17 @@ namespace Host
                     else { EngineLoop.ClickGUI(rest); Console.WriteLine("GUI click " + rest); }
                     Run.Frame();
                     break;
+                case "cmd":
+                    // a page command as the town's buttons give it (MainUIBtnPoint.OpenPage: "+PopupShop")
+                    if (PageMgr.obj != null) PageMgr.obj.ExcuteCommand(rest);
+                    Run.Frame();
+                    break;
                 case "type":
                     Type(rest);
                     Run.Frame();
                     break;
                 default:
-                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | frames N | quit");
+                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | cmd COMMAND | frames N | quit");
                     break;
             }
             return true;
