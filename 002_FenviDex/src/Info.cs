@@ -43,7 +43,7 @@ public class Info
 		Team,
 		Private,
 		PKInvitation,
-		Invalid = -1,
+		Invalid = None,     // no tab chosen yet: curChatTab starts there, PageChat opens on Normal
 	}
 
 	public class ChatContent
