@@ -257,28 +257,19 @@ namespace FenviDex
             return jEvt.m_eRetValue;
         }
 
-        // The own guild when there is one, then the recommended guilds.
+        // The account's guild (UID -1 when it has none: JGuildInterface's guildUID), then the
+        // recommended guilds, which JGuildInterface keeps only once a guild info is set.
         protected JError OnGuildList_ACK(JEvent jEvt)
         {
             if (jEvt.IsOK())
             {
-                bool bHasGuild = false;
-                jEvt.Read().Get(ref bHasGuild);
-                if (bHasGuild)
-                {
-                    JGuildInfo jGuildInfo = new JGuildInfo();
-                    jEvt.Read().Get(ref jGuildInfo);
-                    SetMyGuild(jGuildInfo);
-                }
-                else
-                {
-                    Info.myGuild.m_infoGuild = null;
-                }
+                JGuildInfo jGuildInfo = new JGuildInfo();
                 List<JGuildRecommendInfo> listRecommend = new List<JGuildRecommendInfo>();
-                jEvt.Read().Get(ref listRecommend);
+                jEvt.Read().Get(ref jGuildInfo).Get(ref listRecommend);
+                Info.myGuild.SetGuildInfo(jGuildInfo);
                 Info.myGuild.listRecommends = listRecommend;
                 if (PageGuildInfo.obj != null)
-                    PageGuildInfo.obj.RefreshRecommendList();
+                    PageGuildInfo.obj.SetPageGuild();
             }
             return jEvt.m_eRetValue;
         }

@@ -305,13 +305,12 @@ namespace GameServer
         static List<JGuildRecommendInfo> Recommends(Request r, Func<Guild, bool> which) =>
             Guild.All(r.Accounts).Where(g => g.UID != r.Account.GuildUID && which(g)).Select(g => g.Recommend(r.Accounts)).ToList();
 
-        /// <summary>The own guild when there is one, then the others (the reply of "open_guild").</summary>
+        /// <summary>The own guild (UID -1: none), then the others (the reply of "open_guild").</summary>
         [Handles(EEventID.eGuildList_REQ)]
         static void GuildList(Request r)
         {
             Guild g = MyGuild(r);
-            r.Out.Put(g != null);
-            if (g != null) r.Out.Put(g.Info(r.Accounts, r.Account));
+            r.Out.Put(g != null ? g.Info(r.Accounts, r.Account) : new JGuildInfo());
             r.Out.Put(Recommends(r, x => true));
         }
 
