@@ -161,10 +161,12 @@ namespace JClass
         eRenownWealth,
         eMaxMoney,
         eCash = eCubic,
-        eBlackPearl,
-        eGuildDungeonChange,
-        ePreset,
-        eUnitCoin,
+        // the bounds JBagItemInfoHelper.ToBagItem reads: item kinds from ePreset up to eBlackPearl,
+        // none from eBlackPearl through eUnitCoin, money kinds below eGuildDungeonChange
+        eBlackPearl = eMaxItem + 1,
+        eGuildDungeonChange = eMaxMoney,
+        ePreset = eMinItem,
+        eUnitCoin = eMinMoney - 1,
     }
 
     public enum EOSType
