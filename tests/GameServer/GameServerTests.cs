@@ -60,9 +60,10 @@ namespace Tests.GameServer
 
         // The host as README starts it, in its own process, with a run folder that already holds
         // a guest (the GameSDK stand-in's id in PlayerPrefs) and its account record (a nick, gold,
-        // a hero in the fight team): Start logs it in again, and the town shows its nick and gold.
+        // a hero in the fight team): Start logs it in again, straight to the town (no CreateAccount),
+        // whose TopBar shows its nick and gold.
         [Fact]
-        public void A_returning_account_reaches_the_town_with_the_gold_and_units_its_record_holds()
+        public void A_returning_account_reaches_the_town_with_the_nick_and_gold_its_record_holds()
         {
             int port = FreeListPort();
             string run = Path.Combine(Path.GetTempPath(), "gs-host-test-" + Guid.NewGuid().ToString("N"));
@@ -72,7 +73,7 @@ namespace Tests.GameServer
             Account alice = accounts.Create("guest-alice");
             alice.Nick = "Alice";
             alice.GiveMoney(EMoneyType.eGold, 777);
-            var hero = new Unit { UID = alice.NewUid(), Id = 1, Grade = 1 };
+            var hero = new Unit { UID = alice.NewUid(), Id = 12001, Grade = 1 };
             hero.SkillLv.Add(1);
             alice.Units[hero.UID] = hero;
             alice.FightTeam.Add(hero.UID);
