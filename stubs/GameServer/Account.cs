@@ -176,7 +176,11 @@ namespace GameServer
         }
     }
 
-    /// <summary>Every account, by UID, platform id and nick; one JSON file in the run folder.</summary>
+    /// <summary>
+    /// Every account, by UID, platform id and nick; one JSON file in the run folder. The game
+    /// servers lock the store itself while a request runs; other stand-ins that touch accounts
+    /// from their own threads lock it too.
+    /// </summary>
     public class Accounts
     {
         static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
