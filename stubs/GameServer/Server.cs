@@ -36,10 +36,6 @@ namespace GameServer
         public Accounts Accounts;
         /// <summary>The quest-done map (quest id -> state) that rides on this reply.</summary>
         public Dictionary<short, byte> QuestDone = new Dictionary<short, byte>();
-        /// <summary>The header's UID and auth code, as the client sent them.</summary>
-        public long Uid;
-        public short AuthCode;
-        public Server Server;
     }
 
     static partial class Handlers
@@ -58,8 +54,6 @@ namespace GameServer
 
         public int Port { get; }
         public readonly Accounts Accounts;
-        /// <summary>Every request id handled, in order (for the console log and tests).</summary>
-        public readonly List<EEventID> Requests = new List<EEventID>();
 
         /// <summary>A server at the port, keeping its accounts in the store (shared by servers of one run).</summary>
         public Server(int port, Accounts accounts)
@@ -166,11 +160,10 @@ namespace GameServer
             var r = new Request
             {
                 Id = (EEventID)id, In = body, ReplyId = ReplyOf((EEventID)id),
-                Uid = uid, AuthCode = auth, Accounts = Accounts, Server = this,
+                Accounts = Accounts,
             };
             lock (m_Lock)
             {
-                Requests.Add(r.Id);
                 r.Account = Accounts.Named(uid, auth);
                 if (s_Handlers.TryGetValue(r.Id, out Action<Request> handler))
                 {
