@@ -3,6 +3,7 @@
 // town's polls, each answered from the account.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using JClass;
 using JEvtSys;
 
@@ -79,9 +80,11 @@ namespace GameServer
         {
             Account a = r.Account;
             if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            // the mail (Shop.cs) the account holds, and a mail not read yet; no group keeps quest
-            // rewards, events, guild quests or guild war on the account yet: nothing of them to show
-            bool newMail = a.Mails.Exists(m => !m.Read), mailExist = a.Mails.Count > 0, getQuest = false, dayEvent = false, eventExist = false,
+            // the mail (Shop.cs) the account holds, and a mail not read yet; a quest step done but
+            // not rewarded (Heroes.cs); no group keeps events, guild quests or guild war on the
+            // account yet: nothing of them to show
+            bool newMail = a.Mails.Exists(m => !m.Read), mailExist = a.Mails.Count > 0,
+                getQuest = a.Quests.Values.Any(q => q.RewardStep < q.Step - 1), dayEvent = false, eventExist = false,
                 achieveEvent = false, guildQuestNew = false, accrueExist = false, accrueNew = false, accListRead = false, guildWar = false;
             int teamBossRemain = -1;    // no team boss open
             r.Out.Put(newMail).Put(mailExist).Put(getQuest).Put(dayEvent).Put(eventExist).Put(achieveEvent).Put(guildQuestNew)
