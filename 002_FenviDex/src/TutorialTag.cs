@@ -71,7 +71,7 @@ public class TutorialTag : MonoBehaviour
     {
         // Removes the entry only if it still points to this instance, so a newer owner of the same
         // tag is left in place.
-        if (tags.ContainsKey(tag) && tags[tag] == this)
+        if (tag != null && tags.ContainsKey(tag) && tags[tag] == this)
             tags.Remove(tag);
     }
 
