@@ -22,13 +22,14 @@ namespace Host
 
         /// <summary>
         /// The battle scene: the unit HP bar and damage word canvases the HUD finds by name, the
-        /// HUD (SceneInitUI: PageBattle) and the World, which loads the field camera and the
-        /// dungeon's field (its Background) and runs the battle.
+        /// dropped gold's collector (FlyManager), the HUD (SceneInitUI: PageBattle) and the World,
+        /// which loads the field camera and the dungeon's field (its Background) and runs the battle.
         /// </summary>
         static void BattleScene()
         {
             Root<Canvas>("HpCanvas");
             Root<Canvas>("DamageCanvas");
+            Root<FlyManager>("FlyManager", f => Child(f.gameObject, "Camera").AddComponent<Camera>());
             Root<SceneInitUI>("SceneInitUI", s => s.EScene = SceneInitUI.EnumSceneName.BattleScene);
             Root<World>("World");
         }
