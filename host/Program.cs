@@ -110,12 +110,17 @@ namespace Host
                     else { EngineLoop.ClickGUI(rest); Console.WriteLine("GUI click " + rest); }
                     Run.Frame();
                     break;
+                case "cmd":
+                    // a page command as the town's buttons give it (MainUIBtnPoint.OpenPage: "+PopupShop")
+                    if (PageMgr.obj != null) PageMgr.obj.ExcuteCommand(rest);
+                    Run.Frame();
+                    break;
                 case "type":
                     Type(rest);
                     Run.Frame();
                     break;
                 default:
-                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | frames N | quit");
+                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | cmd COMMAND | frames N | quit");
                     break;
             }
             return true;
@@ -162,6 +167,9 @@ namespace Host
                 Transform t = go.transform.Find(path.Substring(go.name.Length + 1));
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
+            // a path through an object whose name holds '/' (a page's frame, named by its bundle)
+            foreach (GameObject go in EngineLoop.ActiveObjects())
+                if (EngineLoop.PathOf(go) == path) return go;
             return null;
         }
 
