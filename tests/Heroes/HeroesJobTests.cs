@@ -5,13 +5,36 @@ using Xunit;
 namespace Tests.Heroes
 {
     // Each job from the start, through the client's own code as the host joins it: the town's
-    // function buttons (MainUiFunClient rows 12001-12003) open the altar, the quests and the options.
+    // function buttons (MainUiFunClient rows 12001-12004) open the altar, the quests, the options and
+    // the hero page.
     public class HeroesJobTests
     {
         const string Options = HeroesHost.Prefabs + "popupsystemoption.prefab/obj_board/Contents/Inner/GameOptionGroup/";
         const string Altar = HeroesHost.Prefabs + "popupdimension.prefab/Broad/";
         const string Quests = HeroesHost.Prefabs + "popupstoryquestlist.prefab/Board/";
+        const string Hero = HeroesHost.Prefabs + "popupequipment.prefab/";
+        const string Leader = HeroesHost.Prefabs + "popupchangeleaderunit.prefab/obj_board/list_head/scrollrect_group/obj_scrollrect/";
         const string Talk = HeroesHost.Prefabs + "popuptalkbox.prefab/Box/";
+
+        // The hero page (FUNC12004) lists the account's heroes on its team tab; its change-leader
+        // button lists them again, and a pick is the account's leader.
+        [Fact]
+        public void The_hero_page_lists_the_heroes_and_a_pick_is_the_leader()
+        {
+            using (var host = new HeroesHost(a => a.FightTeam.Add(a.GiveUnit(12002).UID)))
+            {
+                host.Start();
+                host.ToTown();
+                host.ClickFunction("FUNC12004");
+                host.Click(Hero + "TabGroup/TabTeam");
+                Assert.NotNull(host.Shows(Hero + "obj_team_info/Scroll_Hero/Content/RoundUnitElt_1 [button]"));
+                host.Click(Hero + "TabGroup/TabInfo");
+                host.Click(Hero + "InfoCon/obj_head/btn_changehead/obj_common_mid_btn");
+                Assert.NotNull(host.Shows(Leader + "Elt1"));
+                host.Click(Leader + "Elt1");
+                Assert.True(host.Until(a => a.LeaderUnit > 0 && a.Units.Values.Any(u => u.Id == a.LeaderUnit)));
+            }
+        }
 
         // Music off on the options page is kept (PlayerPrefs) and shown again by the next start.
         [Fact]
