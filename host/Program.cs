@@ -10,7 +10,8 @@
 // started: neither the server list nor the game servers), --server-list-only (only the server list,
 // until Enter), --fresh (a new run folder), --run DIR (default run/ in the repository), --port N
 // (the server list stand-in's port in the run's settings file, default that of the shipped
-// settings, 18090; every port of the served list moves with it, see Run.Shift).
+// settings, 18090; every port of the served list moves with it, see Run.Shift), --battle-port N (with
+// --test-panel: the battle server stand-in's port, default 2001, the panel's).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -44,9 +45,11 @@ namespace Host
             }
             ServerList.ServerListServer server = serverList && !testPanel ? Run.StartServerList() : null;
             var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
+            if (gameServers.Count > 0) Team.Start(gameServers[0].Accounts);
+            IDisposable social = Social.Start(gameServers);
             try
             {
-                if (testPanel) Scenes.TestPanel();
+                if (testPanel) { Scenes.TestPanel(); Run.StartBattleServer(args); }
                 else Scenes.HealthyPrompt();
 
                 var input = new BlockingCollection<string>();
@@ -73,6 +76,8 @@ namespace Host
             {
                 server?.Dispose();
                 foreach (var g in gameServers) g.Dispose();
+                Team.Stop();
+                social.Dispose();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();
             }
@@ -105,12 +110,17 @@ namespace Host
                     else { EngineLoop.ClickGUI(rest); Console.WriteLine("GUI click " + rest); }
                     Run.Frame();
                     break;
+                case "cmd":
+                    // a page command as the town's buttons give it (MainUIBtnPoint.OpenPage: "+PopupShop")
+                    if (PageMgr.obj != null) PageMgr.obj.ExcuteCommand(rest);
+                    Run.Frame();
+                    break;
                 case "type":
                     Type(rest);
                     Run.Frame();
                     break;
                 default:
-                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | frames N | quit");
+                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | cmd COMMAND | frames N | quit");
                     break;
             }
             return true;
@@ -157,6 +167,9 @@ namespace Host
                 Transform t = go.transform.Find(path.Substring(go.name.Length + 1));
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
+            // a path through an object whose name holds '/' (a page's frame, named by its bundle)
+            foreach (GameObject go in EngineLoop.ActiveObjects())
+                if (EngineLoop.PathOf(go) == path) return go;
             return null;
         }
 
