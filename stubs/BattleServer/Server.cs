@@ -57,6 +57,9 @@ namespace BattleServer
         /// its heroes). Each client then gets JDRAppliaction.PrepareBattle(ip, port, dunID,
         /// keys.RoomUID, keys.SessionKey, keys.UserKeys[account]); the battle starts when every
         /// player's scene is ready and ends with Notify_PerBattleResult (Results on the room).
+        /// The server is a plain object: a match server may Start one at its own port and call
+        /// Update from the thread that runs the client's frames (003's tables are shared in a
+        /// process), or use the host's (Host.Run.Battle, started with the test panel).
         /// </summary>
         public RoomKeys OpenRoom(int dunID, List<RoomPlayer> players)
         {
@@ -124,6 +127,7 @@ namespace BattleServer
                         if (map.Users.Contains(login.UserID) || map.NowPlayer >= map.MaxPlayer) return new M2C_JoinMap { Code = ErrorCode.JoinSimulater };
                         map.Users.Add(login.UserID);
                         map.NowPlayer = map.Users.Count;
+                        Console.WriteLine("battle server: account " + login.UserID + " joins room " + map.RoomID);
                         return new M2C_JoinMap { Code = ErrorCode.OK };
                     }
                 case C2M_StartRoom r:
@@ -141,6 +145,7 @@ namespace BattleServer
                             players.Add(new RoomPlayer { AccountID = user, Camp = (byte)(players.Count == 0 ? 1 : 2), Units = { DevUnit(l.HeroID) } });
                         }
                         var room = new Room(map.RoomID, DevDunID, string.Empty, players);
+                        Console.WriteLine("battle server: room " + room.Index + " starts, accounts " + string.Join(", ", map.Users));
                         rooms[room.Index] = room;
                         foreach (var h in hosts)
                         {
