@@ -128,9 +128,10 @@ namespace Tests.Shop
             Assert.Equal(100, Money("eCubic"));
         }
 
-        // A coupon code of the stand-in's list brings its rewards as a mail; an unknown one is refused.
+        // A coupon code of the stand-in's list brings its rewards as a mail (an unknown one is
+        // refused); the mail is listed in PageFriend's mail tab and read.
         [Fact]
-        public void Coupon_KnownCodeMailsItsReward()
+        public void CouponAndMail_TheCodesRewardComesAsAMail_ListedAndRead()
         {
             Start();
             Send("cmd +PopupCoupon");
@@ -141,10 +142,17 @@ namespace Tests.Shop
             Send("type " + coupon + "Input WELCOME14");
             Send("click " + coupon + "btn_accept");
             Assert.True(ScreenShows("msgbox.prefab/obj_board/obj_inner/txt_info \"UI0980\"", 10));
-            JsonArray mails = Account()["Mails"].AsArray();
-            Assert.Single(mails);
-            Assert.Equal("52|0|5000_5|14001|3", (string)mails[0]["Rewards"]);
             Assert.Single(Account()["CouponsUsed"].AsArray());
+            Send("click " + Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
+
+            Send("cmd +PopupFriend");
+            Send("frames 30");
+            Send("click " + Prefabs + "popupfriend.prefab/obj_board/obj_tab_group/toggle_mail");
+            const string mail = Prefabs + "popupfriend.prefab/obj_board/obj_mail/";
+            Assert.True(ScreenShows("ScrollRect/PostElt_0/PostTitle \"POST14001_TITLE\"", 10));
+            Send("click " + mail + "PostList/List/ScrollGroup/ScrollRect/PostElt_0");
+            Assert.True(Until(() => (bool)Account()["Mails"][0]["Read"], 10));
+            Assert.Equal("52|0|5000_5|14001|3", (string)Account()["Mails"][0]["Rewards"]);
         }
 
         // Daily tasks count the day's doings: a shop buy is a step of the variety shop's task.

@@ -162,10 +162,11 @@ namespace JClass
         eMaxMoney,
         eCash = eCubic,
         // the bounds JBagItemInfoHelper.ToBagItem reads: item kinds from ePreset up to eBlackPearl,
-        // none from eBlackPearl through eUnitCoin, money kinds below eGuildDungeonChange
+        // none from eBlackPearl through eUnitCoin, money kinds below eGuildDungeonChange (values of
+        // their own, so no other member's name changes)
         eBlackPearl = eMaxItem + 1,
-        eGuildDungeonChange = eMaxMoney,
-        ePreset = eMinItem,
+        eGuildDungeonChange = eMaxMoney + 1,
+        ePreset = -1,
         eUnitCoin = eMinMoney - 1,
     }
 
