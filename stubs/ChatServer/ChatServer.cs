@@ -221,7 +221,8 @@ namespace ChatServer
             Member m = Of(remote);
             if (m == null)
                 return m_proxy.Chat_ACK(remote, RmiContext.ReliableSend, (int)JError.eFRET_ACCOUNT_NOT_LOGIN);
-            JChatMsg line = Line(Refresh(m), msg, JChatMsg.Type.eChannel);
+            // a player's channel line is eCommon (Info.AddChatMsg shows other types as system lines)
+            JChatMsg line = Line(Refresh(m), msg, JChatMsg.Type.eCommon);
             ChannelLines(m.channel).Add(line);
             Log("ChatServer: \"" + line.m_strNick + "\" in channel " + m.channel + ": " + msg);
             m_proxy.Chat_ACK(remote, RmiContext.ReliableSend, (int)JError.eFRET_OK);
