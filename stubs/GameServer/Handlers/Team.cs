@@ -257,6 +257,7 @@ namespace GameServer
             }
             if (a.ArenaTopRank == 0 || a.ArenaRank < a.ArenaTopRank) a.ArenaTopRank = a.ArenaRank;
             res.nCurTopRank = a.ArenaTopRank;
+            Server.Log("GameServer: arena " + a.Nick + (msg.Win ? " beats " : " loses to ") + enemy.Nick + ", ranks " + a.ArenaRank + " and " + enemy.ArenaRank);
             a.ArenaRecords.Add(new ArenaRecord { Win = msg.Win, Other = enemy.UID, RankChange = change, Time = DateTime.Now });
             enemy.ArenaRecords.Add(new ArenaRecord { Win = !msg.Win, Other = a.UID, RankChange = change, Time = DateTime.Now });
 
