@@ -317,8 +317,7 @@ namespace FastBuf
 	{
 		/// <summary>
 		/// The event types (EventType) the client names: the daily total charge event, under both
-		/// names its callers use. EventType holds ELocalEvent values: the daily charge is
-		/// eLimitedPeriodChargeDailyCubic (2; 21 is eAdvDunClearCount).
+		/// names its callers use (ELocalEvent's eLimitedPeriodChargeDailyCubic).
 		/// </summary>
 		public static class GameEvent
 		{

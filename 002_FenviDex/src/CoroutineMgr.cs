@@ -16,7 +16,7 @@ using JDict;
 public class CoroutineMgr : MonoBehaviour
 {
 	/// <summary>
-	/// Set in Awake and cleared in OnDestroy of that instance (a destroyed duplicate leaves it); null before the first instance wakes or after it is
+	/// Set in Awake and cleared in OnDestroy; null before the first instance wakes or after it is
 	/// destroyed.
 	/// </summary>
 	public static CoroutineMgr single = null;

@@ -162,8 +162,7 @@ namespace JClass
         eMaxMoney,
         eCash = eCubic,
         // the bounds JBagItemInfoHelper.ToBagItem reads: item kinds from ePreset up to eBlackPearl,
-        // none from eBlackPearl through eUnitCoin, money kinds below eGuildDungeonChange (values of
-        // their own, so no other member's name changes)
+        // none from eBlackPearl through eUnitCoin, money kinds below eGuildDungeonChange
         eBlackPearl = eMaxItem + 1,
         eGuildDungeonChange = eMaxMoney + 1,
         ePreset = -1,

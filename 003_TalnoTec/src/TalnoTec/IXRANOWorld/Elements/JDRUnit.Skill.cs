@@ -298,7 +298,7 @@ namespace TalnoTec.IXRANOWorld.Elements
 
         /// <summary>
         /// Called when a skill ends: the unit goes back to Normal from the state the skill gave it.
-        /// CurSkillId stays, so a combo can follow the last attack while the skill runs; the control sees no current skill once it ended, so the next attack starts the sequence again.
+        /// CurSkillId stays, so a combo can follow the last attack.
         /// </summary>
         public void OnSkillEnd(JDRSkill skill, bool notify)
         {
