@@ -167,12 +167,13 @@ namespace BattleServer
         public float GetGridHeight(GVector3 pos) { return 0f; }
         public GVector2 CheckAtRoad(int zone, GVector2 posNow, float radius) { return posNow; }
 
+        /// <summary>The effect slots as the client reads them (ConfigMgrHelper.GetMagicEffectInfo: EffType above 0, the interval in seconds).</summary>
         public List<MagicEffectInfo> GetMagicEffectInfo(MagicEffect_config c)
         {
             var list = new List<MagicEffectInfo>();
-            if (c.EffType1 >= 0) list.Add(new MagicEffectInfo((byte)c.EffType1, (byte)c.EffAttrType1, c.EffGrowth1, c.interval1, c.EffValue1, c.BaseRatio1, c.GrowthRatio1, c.DamageRate1, c.EffDesc1, -1));
-            if (c.EffType2 >= 0) list.Add(new MagicEffectInfo((byte)c.EffType2, (byte)c.EffAttrType2, c.EffGrowth2, c.interval2, c.EffValue2, c.BaseRatio2, c.GrowthRatio2, c.DamageRate2, c.EffDesc2, -1));
-            if (c.EffType3 >= 0) list.Add(new MagicEffectInfo((byte)c.EffType3, (byte)c.EffAttrType3, c.EffGrowth3, c.interval3, c.EffValue3, c.BaseRatio3, c.GrowthRatio3, c.DamageRate3, c.EffDesc3, -1));
+            if (c.EffType1 > 0) list.Add(new MagicEffectInfo((byte)c.EffType1, (byte)c.EffAttrType1, c.EffGrowth1, c.interval1 * 0.001f, c.EffValue1, c.BaseRatio1, c.GrowthRatio1, c.DamageRate1, c.EffDesc1, c.NeedBUFF1));
+            if (c.EffType2 > 0) list.Add(new MagicEffectInfo((byte)c.EffType2, (byte)c.EffAttrType2, c.EffGrowth2, c.interval2 * 0.001f, c.EffValue2, c.BaseRatio2, c.GrowthRatio2, c.DamageRate2, c.EffDesc2, c.NeedBUFF2));
+            if (c.EffType3 > 0) list.Add(new MagicEffectInfo((byte)c.EffType3, (byte)c.EffAttrType3, c.EffGrowth3, c.interval3 * 0.001f, c.EffValue3, c.BaseRatio3, c.GrowthRatio3, c.DamageRate3, c.EffDesc3, c.NeedBUFF3));
             return list;
         }
 

@@ -126,24 +126,6 @@ namespace GameServer
             foreach (int lv in levels) sum += lv;
             new LJTop100AvgLv_S2C { Lv = levels.Count == 0 ? 0 : sum / levels.Count }.Serialize(r.Out);
         }
-
-        // TowerGetInfo: the account's tower record (top floor cleared, sweeps and challenges used)
-        [Handles(EEventID.LJTowerGetInfo_C2S)]
-        static void TowerGetInfo(Request r)
-        {
-            Account a = r.Account;
-            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            new TowerGetInfo_S2C { TopFloor = a.TowerTopFloor, SweepNum = a.TowerSweepNum, ChallengeNum = a.TowerChallengeNum }.Serialize(r.Out);
-        }
-
-        // ActivityGetList: the activities running on this server with the account's progress in
-        // each; no activity rows are configured here, so the list holds none
-        [Handles(EEventID.LJActivityGetList_C2S)]
-        static void ActivityGetList(Request r)
-        {
-            if (r.Account == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            new ActivityGetList_S2C().Serialize(r.Out);
-        }
     }
 
     public partial class Account
@@ -153,8 +135,5 @@ namespace GameServer
         public DateTime FightingSince;
         /// <summary>The best fight power the fight team has had (GetStrongestForce).</summary>
         public int StrongestForce;
-        public int TowerTopFloor;
-        public int TowerSweepNum;
-        public int TowerChallengeNum;
     }
 }

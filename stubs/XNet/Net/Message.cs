@@ -131,12 +131,6 @@ namespace XNet.Libs.Net
 			}
 		}
 
-		/// <summary>ComputerRemote: Flag is the type id, Content the body alone.</summary>
-		public static Message Notify(ISerializerable notify)
-		{
-			return Make(MessageClass.ComputerRemote, TypeIndex(notify), Pack(w => notify.ToBinary(w)));
-		}
-
 		/// <summary>ComputerBatchRemote: Flag is the frame, Content a count then (type id, body) pairs.</summary>
 		public static Message NotifyBatch(int frame, IList<ISerializerable> notifies)
 		{

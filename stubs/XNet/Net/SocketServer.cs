@@ -1,7 +1,7 @@
 // Stand-in for the XNet server side (namespace XNet.Libs.Net), kept small: it accepts clients on
 // the address it is given, answers pings, hands requests to OnRequest and sends back the reply
 // paired to them, hands actions to OnAction and any other message to OnMessage. Through a
-// ServerConnection it pushes notifies, notify batches and tasks. Work happens in Update.
+// ServerConnection it pushes notify batches and tasks. Work happens in Update.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace XNet.Libs.Net
 		public bool IsConnect { get { return !link.Closed; } }
 
 		public void Send(Message message) { link.Send(message); }
-		public void Notify(ISerializerable notify) { Send(Packets.Notify(notify)); }
 		public void NotifyBatch(int frame, IList<ISerializerable> notifies) { Send(Packets.NotifyBatch(frame, notifies)); }
 		public void RunTask(ISerializerable task) { Send(Packets.Task(task)); }
 		public void Close() { link.Close(); }
@@ -34,7 +33,6 @@ namespace XNet.Libs.Net
 		readonly ConcurrentQueue<TcpClient> m_accepted = new ConcurrentQueue<TcpClient>();
 		readonly List<ServerConnection> m_connections = new List<ServerConnection>();
 
-		public Action<ServerConnection> OnConnected;
 		public Action<ServerConnection> OnDisconnected;
 		/// <summary>Answers one request; the reply goes back under the request's number.</summary>
 		public Func<ServerConnection, ISerializerable, ISerializerable> OnRequest;
@@ -82,7 +80,6 @@ namespace XNet.Libs.Net
 			{
 				ServerConnection c = new ServerConnection(new MessageLink(tcp));
 				m_connections.Add(c);
-				if (OnConnected != null) OnConnected(c);
 			}
 			foreach (ServerConnection c in m_connections.ToArray())
 			{
