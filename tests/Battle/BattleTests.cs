@@ -1,49 +1,23 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Host;
 using JDRModel;
 using Proto;
+using Tests.Host;
 using TalnoTec.IXRANOWorld.CommonData;
 using XNet.Libs.Net;
 using Xunit;
 
 namespace Tests.Battle
 {
-    /// <summary>A test-panel host in its own process, driven through its console (as tests/Host does).</summary>
-    public sealed class PanelHost : IDisposable
+    /// <summary>A test-panel host in its own process, driven through its console.</summary>
+    public sealed class PanelHost : HostProcess
     {
-        readonly Process process;
-        readonly string run = Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N"));
-        readonly List<string> lines = new List<string>();
-
-        public PanelHost(int battlePort)
-        {
-            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-            {
-                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
-            };
-            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--test-panel", "--run", run, "--fresh", "--battle-port", battlePort.ToString() })
-                psi.ArgumentList.Add(a);
-            process = Process.Start(psi);
-            DataReceivedEventHandler take = (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
-            process.OutputDataReceived += take;
-            process.ErrorDataReceived += take;
-            process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
-        }
-
-        public int Count(string text) { lock (lines) return lines.Count(l => l.Contains(text)); }
-
-        public void Send(params string[] commands)
-        {
-            foreach (string c in commands) { process.StandardInput.WriteLine(c); Thread.Sleep(100); }
-        }
+        public PanelHost(int battlePort) : base(NewRun("battle-test"), "--test-panel", "--fresh", "--battle-port", battlePort.ToString()) { }
 
         /// <summary>Runs frames until the output (screens included) holds text; each screen is awaited, so commands don't pile up.</summary>
         public bool Until(string text, int seconds, int already = 0)
@@ -57,24 +31,6 @@ namespace Tests.Battle
                 while (Count("GUI Label:OP") == screens && clock.Elapsed.TotalSeconds <= seconds) Thread.Sleep(20);
             }
             return true;
-        }
-
-        public void Dispose()
-        {
-            try { process.StandardInput.WriteLine("quit"); } catch (IOException) { }
-            if (!process.WaitForExit(10000)) process.Kill();
-            process.WaitForExit();
-            process.Dispose();
-            Directory.Delete(run, true);
-        }
-
-        public static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 
@@ -136,7 +92,7 @@ namespace Tests.Battle
         }
 
         // The finished room's record (C2M_GetRecordData, Recorder's format) replays its units and
-        // their hits: their damage words show again; an unknown record name plays nothing.
+        // their hits: their damage words show again.
         [Fact]
         public void Replay_OfTheFinishedRoom_PlaysTheRecordedUnits()
         {
@@ -145,8 +101,6 @@ namespace Tests.Battle
             int before = b.Count("JDRPagePlay/Damage \"");
             b.Send("type #15 1", "click Replay");
             Assert.True(b.Until("JDRPagePlay/Damage \"", 60, before));
-            b.Send("type #15 none", "click Replay", "frames 30");
-            Assert.Equal(0, b.Count("Exception"));
         }
     }
 

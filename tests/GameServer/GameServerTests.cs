@@ -1,63 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
-using System.Diagnostics;
 using FenviDex;
 using GameServer;
 using JClass;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.GameServer
 {
     public class GameServerTests
     {
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        // a server list port N whose game server ports (N-18090 + 27001..27003, as --port moves
-        // them) are free too
-        static int FreeListPort()
-        {
-            for (int i = 0; ; i++)
-            {
-                int n = FreePort();
-                if (n > 65535 - 8913) continue;
-                try
-                {
-                    foreach (int t in new[] { n + 8911, n + 8912, n + 8913 })
-                    {
-                        var l = new TcpListener(IPAddress.Loopback, t);
-                        l.Start();
-                        l.Stop();
-                    }
-                    return n;
-                }
-                catch (SocketException) { if (i > 50) throw; }
-            }
-        }
-
-        static bool Until(Func<bool> condition, int seconds)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (clock.Elapsed.TotalSeconds > seconds) return false;
-                Thread.Sleep(50);
-            }
-            return true;
-        }
-
         // The host as README starts it, in its own process, with a run folder that already holds
         // a guest (the GameSDK stand-in's id in PlayerPrefs) and its account record (a nick, gold,
         // a hero in the fight team): Start logs it in again, straight to the town (no CreateAccount),
@@ -65,8 +21,8 @@ namespace Tests.GameServer
         [Fact]
         public void A_returning_account_reaches_the_town_with_the_nick_and_gold_its_record_holds()
         {
-            int port = FreeListPort();
-            string run = Path.Combine(Path.GetTempPath(), "gs-host-test-" + Guid.NewGuid().ToString("N"));
+            int port = HostProcess.FreeListPort();
+            string run = HostProcess.NewRun("gs-host-test");
             Directory.CreateDirectory(run);
             File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\tguest-alice\n");
             var accounts = new Accounts(Accounts.FileIn(run));
@@ -79,40 +35,14 @@ namespace Tests.GameServer
             alice.FightTeam.Add(hero.UID);
             accounts.Save();
 
-            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            using (var host = new HostProcess(run, "--port", port.ToString()))
             {
-                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
-            };
-            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--run", run, "--port", port.ToString() })
-                psi.ArgumentList.Add(a);
-            var lines = new List<string>();
-            Func<string, int> count = text => { lock (lines) return lines.FindAll(l => l.Contains(text)).Count; };
-            Process host = null;
-            Action<string> send = command => { host.StandardInput.WriteLine(command); Thread.Sleep(100); };
-            Func<string, bool> screenShows = text => { send("screen"); return count(text) > 0; };
-            using (host = Process.Start(psi))
-            {
-                DataReceivedEventHandler take = (o, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
-                host.OutputDataReceived += take;
-                host.ErrorDataReceived += take;
-                host.BeginOutputReadLine();
-                host.BeginErrorReadLine();
-                try
-                {
-                    Assert.True(Until(() => screenShows("After/BtnStart [button]"), 60));
-                    send("click resources/uiprefabs/prefabs/pagehome.prefab/obj_board/After/BtnStart");
-                    Assert.True(Until(() => count("GameServer: account " + alice.UID + " \"Alice\" logs in again") > 0, 20));
-                    Assert.True(Until(() => screenShows("AccountName \"Alice\""), 60));
-                    Assert.True(screenShows("Gold/Text \"777\""));
-                    send("quit");
-                    Assert.True(host.WaitForExit(10000));
-                }
-                finally
-                {
-                    if (!host.HasExited) host.Kill();
-                    host.WaitForExit();
-                    Directory.Delete(run, true);
-                }
+                Assert.True(HostProcess.Until(() => host.ScreenShows("After/BtnStart [button]"), 60));
+                host.Send("click resources/uiprefabs/prefabs/pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(HostProcess.Until(() => host.Count("GameServer: account " + alice.UID + " \"Alice\" logs in again") > 0, 20));
+                Assert.True(HostProcess.Until(() => host.ScreenShows("AccountName \"Alice\""), 60));
+                Assert.True(host.ScreenShows("Gold/Text \"777\""));
+                Assert.True(host.Quit());
             }
         }
 
@@ -139,7 +69,7 @@ namespace Tests.GameServer
             string run = Path.Combine(Path.GetTempPath(), "gs-test-" + Guid.NewGuid().ToString("N"));
             var accounts = new Accounts(Accounts.FileIn(run));
             accounts.Create("guest-holder").Nick = "Taken";
-            var server = new Server(FreePort(), accounts);
+            var server = new Server(HostProcess.FreePort(), accounts);
             server.Start();
             JNetClient client = JNetClient.Obj;
             try

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Tests.Host
+{
+    /// <summary>
+    /// The host as README starts it, in its own process (the client's singletons live once a
+    /// process, as in the player), driven through its console; its run folder goes when it is done.
+    /// </summary>
+    public class HostProcess : IDisposable
+    {
+        readonly Process process;
+        readonly List<string> lines = new List<string>();
+        public readonly string RunFolder;
+
+        public HostProcess(string run, params string[] args)
+        {
+            RunFolder = run;
+            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+            };
+            psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+            psi.ArgumentList.Add("--run");
+            psi.ArgumentList.Add(run);
+            foreach (string a in args) psi.ArgumentList.Add(a);
+            process = Process.Start(psi);
+            DataReceivedEventHandler take = (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+            process.OutputDataReceived += take;
+            process.ErrorDataReceived += take;
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+        }
+
+        /// <summary>How many output lines hold the text.</summary>
+        public int Count(string text) { lock (lines) return lines.FindAll(l => l.Contains(text)).Count; }
+
+        public void Send(params string[] commands)
+        {
+            foreach (string c in commands) { process.StandardInput.WriteLine(c); Thread.Sleep(100); }
+        }
+
+        public bool ScreenShows(string text) { Send("screen"); return Count(text) > 0; }
+
+        /// <summary>Sends quit: true when the host stops by itself.</summary>
+        public bool Quit()
+        {
+            try { process.StandardInput.WriteLine("quit"); } catch (IOException) { }
+            return process.WaitForExit(10000);
+        }
+
+        public void Dispose()
+        {
+            if (!Quit()) process.Kill();
+            process.WaitForExit();
+            process.Dispose();
+            if (Directory.Exists(RunFolder)) Directory.Delete(RunFolder, true);
+        }
+
+        public static string NewRun(string name) { return Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")); }
+
+        public static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        // a server list port N whose game server ports (N-18090 + 27001..27003, as --port moves
+        // them) are free too
+        public static int FreeListPort()
+        {
+            for (int i = 0; ; i++)
+            {
+                int n = FreePort();
+                if (n > 65535 - 8913) continue;
+                try
+                {
+                    foreach (int t in new[] { n + 8911, n + 8912, n + 8913 })
+                    {
+                        var l = new TcpListener(IPAddress.Loopback, t);
+                        l.Start();
+                        l.Stop();
+                    }
+                    return n;
+                }
+                catch (SocketException) { if (i > 50) throw; }
+            }
+        }
+
+        public static bool Until(Func<bool> condition, int seconds)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+    }
+}
