@@ -78,8 +78,7 @@ namespace Host
         // --port N moves every stand-in by Shift = N - the shipped list's port (18090): the server
         // list listens at N and serves the run folder's www/, the shipped one with each "T" and "B"
         // port of index.html shifted; the game servers start at the shifted "T" ports. Proud/XNet
-        // servers take their addresses from the same list: Run.BAddresses(serverId) gives the
-        // shifted "B" addresses of a server ("127.0.0.1:27011", ... for server 1 with no shift).
+        // servers take their addresses from the same list (Servers: each server's "B" addresses).
         public static int Shift;
         static int ShippedListPort => ServerListServer.PortOf(Path.Combine(ShippedData, "StreamingAssets", "server_config.txt"));
 
@@ -95,29 +94,25 @@ namespace Host
                 s["T"] = (int)s["T"] + Shift;
                 var b = new List<string>();
                 foreach (string a in ((string)s["B"]).Split('|', StringSplitOptions.RemoveEmptyEntries))
-                    b.Add(a.Substring(0, a.LastIndexOf(':') + 1) + (int.Parse(a.Substring(a.LastIndexOf(':') + 1)) + Shift));
+                    b.Add(a.Substring(0, a.LastIndexOf(':') + 1) + (PortOf(a) + Shift));
                 s["B"] = string.Join("|", b);
             }
             File.WriteAllText(Path.Combine(to, "index.html"), list.ToJsonString(new System.Text.Json.JsonSerializerOptions { WriteIndented = true }));
             return to;
         }
 
-        /// <summary>The served list's servers: id ("D"), game server port ("T"), the "B" addresses.</summary>
-        public static List<(int Id, int Port, string[] B)> Servers()
+        /// <summary>The served list's servers: game server port ("T"), the "B" addresses.</summary>
+        public static List<(int Port, string[] B)> Servers()
         {
-            var servers = new List<(int, int, string[])>();
+            var servers = new List<(int, string[])>();
             JsonNode list = JsonNode.Parse(File.ReadAllText(Path.Combine(EngineLoop.RootFolder, "www", "index.html")));
             foreach (JsonNode s in list["GameServerInfo"].AsArray())
-                servers.Add(((int)s["D"], (int)s["T"], ((string)s["B"]).Split('|', StringSplitOptions.RemoveEmptyEntries)));
+                servers.Add(((int)s["T"], ((string)s["B"]).Split('|', StringSplitOptions.RemoveEmptyEntries)));
             return servers;
         }
 
-        /// <summary>The shifted "B" addresses of server D (chat, PVP, guild war, boss, PK, ...), as the client reads them.</summary>
-        public static string[] BAddresses(int serverId)
-        {
-            foreach (var s in Servers()) if (s.Id == serverId) return s.B;
-            return new string[0];
-        }
+        /// <summary>The port of a "B" address ("127.0.0.1:27011").</summary>
+        public static int PortOf(string address) => int.Parse(address.Substring(address.LastIndexOf(':') + 1));
 
         /// <summary>The game server stand-in at each served "T" port; one account store in the run folder.</summary>
         public static List<GameServer.Server> StartGameServers()

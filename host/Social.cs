@@ -13,8 +13,6 @@ namespace Host
             public void Dispose() { foreach (IDisposable s in Servers) s.Dispose(); }
         }
 
-        static int PortOf(string address) => int.Parse(address.Substring(address.LastIndexOf(':') + 1));
-
         public static IDisposable Start(List<GameServer.Server> gameServers)
         {
             var all = new All();
@@ -25,13 +23,13 @@ namespace Host
                 if (s.B.Length > 0)
                 {
                     var chat = ChatServer.ChatServer.On(accounts);
-                    chat.Start(PortOf(s.B[0]));
+                    chat.Start(Run.PortOf(s.B[0]));
                     all.Servers.Add(chat);
                 }
                 if (s.B.Length > 2)
                 {
                     var war = new GuildWarServer.GuildWarServer(accounts);
-                    war.Start(PortOf(s.B[2]));
+                    war.Start(Run.PortOf(s.B[2]));
                     all.Servers.Add(war);
                 }
             }

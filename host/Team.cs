@@ -22,7 +22,7 @@ namespace Host
                 if (s.B.Length > 1)
                 {
                     var m = new MatchServer.Server(accounts, Run.Battle);
-                    m.Start(IPAddress.Loopback, int.Parse(s.B[1].Substring(s.B[1].LastIndexOf(':') + 1)));
+                    m.Start(IPAddress.Loopback, Run.PortOf(s.B[1]));
                     matches.Add(m);
                 }
         }
