@@ -110,10 +110,9 @@ namespace GameServer
             {
                 try
                 {
-                    byte[] frame;
-                    while ((frame = ReadFrame(stream)) != null)
+                    while (true)
                     {
-                        byte[] reply = Handle(frame);
+                        byte[] reply = Handle(ReadFrame(stream));
                         stream.Write(reply, 0, reply.Length);
                     }
                 }
@@ -122,26 +121,15 @@ namespace GameServer
             }
         }
 
-        // a frame: the length (short, counting itself), then the encrypted data
+        // a frame: the length (short, counting itself), then the encrypted data; the end of the
+        // stream is an EndOfStreamException (an IOException)
         static byte[] ReadFrame(Stream s)
         {
-            byte[] head = ReadExactly(s, 2);
-            if (head == null) return null;
-            int len = BitConverter.ToInt16(head, 0);
-            return ReadExactly(s, len - 2);
-        }
-
-        static byte[] ReadExactly(Stream s, int n)
-        {
-            var buf = new byte[n];
-            int got = 0;
-            while (got < n)
-            {
-                int r = s.Read(buf, got, n - got);
-                if (r <= 0) return null;
-                got += r;
-            }
-            return buf;
+            var head = new byte[2];
+            s.ReadExactly(head);
+            var data = new byte[BitConverter.ToInt16(head, 0) - 2];
+            s.ReadExactly(data);
+            return data;
         }
 
         /// <summary>One request frame's data in, one reply frame out.</summary>
