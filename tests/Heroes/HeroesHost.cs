@@ -31,9 +31,18 @@ namespace Tests.Heroes
             var store = new Accounts(Accounts.FileIn(Run));
             Account a = store.Create(guest);
             a.Nick = "Heroes";
-            a.FightTeam.Add(a.GiveUnit(12001).UID);
+            a.FightTeam.Add(Hero(a, 12001).UID);
             seed(a);
             store.Save();
+        }
+
+        /// <summary>A hero of the test rows (grade 1, its three skills at level 1) given to the account.</summary>
+        public static Unit Hero(Account a, short id)
+        {
+            var u = new Unit { UID = a.NewUid(), Id = id, Grade = 1 };
+            u.SkillLv.AddRange(new byte[] { 1, 1, 1 });
+            a.Units[u.UID] = u;
+            return u;
         }
 
         public void Start()

@@ -21,7 +21,7 @@ namespace Tests.Heroes
         [Fact]
         public void The_hero_page_lists_the_heroes_and_a_pick_is_the_leader()
         {
-            using (var host = new HeroesHost(a => a.FightTeam.Add(a.GiveUnit(12002).UID)))
+            using (var host = new HeroesHost(a => a.FightTeam.Add(HeroesHost.Hero(a, 12002).UID)))
             {
                 host.Start();
                 host.ToTown();
