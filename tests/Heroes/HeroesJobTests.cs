@@ -69,8 +69,10 @@ namespace Tests.Heroes
                 host.ClickFunction("FUNC12001");
                 Assert.NotNull(host.Shows(Altar + "LInfo/Cash/Purchase10/Price/Text \"900\""));
                 host.Click(Altar + "LInfo/Cash/Purchase10/Buy");
-                host.Click(HeroesHost.Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
-                Assert.NotNull(host.Shows("popupdimensionreward.prefab/Broad/ItemList/Reward_9"));
+                const string yes = HeroesHost.Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn";
+                Assert.NotNull(host.Shows(yes + " [button]"));
+                host.Click(yes);
+                Assert.NotNull(host.Shows("popupdimensionreward.prefab/Broad/ItemList/Reward_9", 60));
                 var account = host.Account();
                 Assert.Equal(0, account.Cubic);
                 Assert.True(account.Units.Count > 1);
