@@ -246,10 +246,12 @@ namespace FenviDex
         {
             if (jEvt.IsOK())
             {
+                // The guild is paid in gold (StaticInfo GuildCreateReqGold, as PageGuildCreate shows
+                // it): the gold left follows the guild.
                 JGuildInfo jGuildInfo = new JGuildInfo();
-                int nCubic = 0;
-                jEvt.Read().Get(ref jGuildInfo).Get(ref nCubic);
-                Info.jAccountInfo.m_nCubic = nCubic;
+                int nGold = 0;
+                jEvt.Read().Get(ref jGuildInfo).Get(ref nGold);
+                Info.jAccountInfo.m_nGold = nGold;
                 if (PageGuildCreate.obj != null)
                     PageMgr.RemoveTop(PageGuildCreate.obj);
                 SetMyGuild(jGuildInfo);

@@ -337,7 +337,7 @@ namespace GameServer
                 me.Guild = new Guild { UID = (int)me.UID, Name = name };
                 me.GuildUID = me.Guild.UID;
                 foreach (Guild other in Guild.All(r.Accounts)) other.JoinRequests.Remove(me.UID);
-                r.Out.Put(me.Guild.Info(r.Accounts, me)).Put(me.Cubic);
+                r.Out.Put(me.Guild.Info(r.Accounts, me)).Put(me.Gold);
             }
         }
 
