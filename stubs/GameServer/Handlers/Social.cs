@@ -245,6 +245,17 @@ namespace GameServer
             if (f != null) f.Friends.Remove(me.UID);
         }
 
+        /// <summary>An account's details (the friend detail and the other pages that ask): what it holds.</summary>
+        [Handles(EEventID.LJGetAccountDetail_C2S)]
+        static void GetAccountDetail(Request r)
+        {
+            Account a = r.Accounts.ByUid(Read<GetAccountDetail_C2S>(r).AccountId);
+            if (a == null) { r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS; return; }
+            var reply = new GetAccountDetail_S2C { IsFriend = r.Account.Friends.Contains(a.UID) };
+            reply.AccountDetail = Fill(new LJAccountDetail { GuildId = a.GuildUID, HeroNum = a.Units.Count, LenusScore = a.LenusScore }, a, r.Accounts);
+            reply.Serialize(r.Out);
+        }
+
         /// <summary>Gogi to a friend (-1: to every friend not yet given today), once a day each.</summary>
         [Handles(EEventID.LJFriendPresentGogi_C2S)]
         static void FriendPresentGogi(Request r)
