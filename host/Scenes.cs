@@ -28,6 +28,7 @@ namespace Host
                 case "CreateAccount": CreateAccount(); break;
                 case "BattleScene": BattleScene(); break;
                 case "FieldTutorial": FieldTutorial(); break;
+                case "FieldArena": FieldArena(); break;
                 case "FieldCamera":
                 case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;
                 default: Debug.LogWarning("host: scene " + scene + " has no root objects here"); break;
