@@ -77,13 +77,31 @@ namespace Tests.Social
             }
         }
 
-        static int FreePort()
+        // A server list port whose moved stand-in ports (the list's T 27001-27003 and B 27011-27026,
+        // moved by port - 18090) are free and in range.
+        static int FreeListPort()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
+            var moved = new List<int> { 8911, 8912, 8913 };
+            for (int b = 8921; b <= 8926; b++) { moved.Add(b); moved.Add(b + 10); }
+            for (int i = 0; ; i++)
+            {
+                var l = new TcpListener(IPAddress.Loopback, 0);
+                l.Start();
+                int n = ((IPEndPoint)l.LocalEndpoint).Port;
+                l.Stop();
+                if (n > 65535 - 8936) continue;
+                try
+                {
+                    foreach (int m in moved)
+                    {
+                        var t = new TcpListener(IPAddress.Loopback, n + m);
+                        t.Start();
+                        t.Stop();
+                    }
+                    return n;
+                }
+                catch (SocketException) { if (i > 50) throw; }
+            }
         }
 
         static bool Until(Func<bool> condition, int seconds)
@@ -140,7 +158,7 @@ namespace Tests.Social
         [Fact]
         public void Chat_ALineReachesTheOtherClient_AndTheOneThatQuitsLeaves()
         {
-            int port = FreePort();
+            int port = FreeListPort();
             string annRun = NewRun("guest-ann"), bobRun = NewRun("guest-bob");
             Seed(annRun);
             using (var ann = new HostProcess(annRun, port, true))
@@ -165,7 +183,7 @@ namespace Tests.Social
         [Fact]
         public void Friends_ARequestByNickIsAccepted_AndTheGiftTakenOnce()
         {
-            int port = FreePort();
+            int port = FreeListPort();
             string annRun = NewRun("guest-ann"), bobRun = NewRun("guest-bob");
             Seed(annRun);
             const string Add = P + "popupfriendadd.prefab/Board/";
@@ -210,7 +228,7 @@ namespace Tests.Social
         [Fact]
         public void Guild_CreatedJoinedOnTheMastersAccept_ThenKicked()
         {
-            int port = FreePort();
+            int port = FreeListPort();
             string annRun = NewRun("guest-ann"), bobRun = NewRun("guest-bob");
             Seed(annRun);
             const string G = P + "guildplate.prefab/";
