@@ -266,7 +266,7 @@ namespace GameServer
             Account a = r.Account;
             var row = ConfigMgr.getInstance().getByEntry<AdventureGrade_config>(a.Grade);
             if (row == null || ConfigMgr.getInstance().getByEntry<AdventureGrade_config>(a.Grade + 1) == null) { r.Error = JError.eFRET_STATE_ERROR; return; }
-            if (a.Level < row.LvLimit || !s_DungeonCleared(a, row.ConditionDunID)) { r.Error = JError.eFRET_FUNCTION_LEVEL_NOT_ENOUGH; return; }
+            if (a.Level < row.LvLimit || !DungeonCleared(a, row.ConditionDunID)) { r.Error = JError.eFRET_FUNCTION_LEVEL_NOT_ENOUGH; return; }
             a.Grade++;
             new AccountGradeLevelUp_S2C { AccountGrade = a.Grade, CurrentExp = a.Exp, IsLvUp = false, CurrentGogi = a.Gogi }.Serialize(r.Out);
         }
@@ -379,8 +379,8 @@ namespace GameServer
             return p;
         }
 
-        /// <summary>Dungeons the account has cleared (the dungeon group's state on the account).</summary>
-        static Func<Account, int, bool> s_DungeonCleared = (a, dungeon) => false;
+        /// <summary>A dungeon the account has cleared (the dungeon group's best stars).</summary>
+        static bool DungeonCleared(Account a, int dungeon) => a.DunStars.ContainsKey(dungeon);
 
         // steps done by what the account holds; each newly done step rides on the reply's quest-done map
         static void QuestsFromState(Request r)
@@ -390,7 +390,7 @@ namespace GameServer
                 QuestProgress p = Progress(r.Account, rows.Key);
                 Quest_config step;
                 while ((step = rows.FirstOrDefault(q => q.QuestStep == p.Step)) != null
-                    && step.QuestType == (int)EQuestProgType.eQuest_Dun_Clear && s_DungeonCleared(r.Account, step.Condition))
+                    && step.QuestType == (int)EQuestProgType.eQuest_Dun_Clear && DungeonCleared(r.Account, step.Condition))
                     r.QuestDone[(short)rows.Key] = (byte)p.Step++;
             }
         }
