@@ -163,7 +163,7 @@ namespace GameServer
             info.CommonItemDetails = BagDetails();
             info.m_sAuthCode = AuthCode;
             info.FightTeams = FightTeam.Where(info.m_dictUnit.ContainsKey).ToList();
-            info.m_sUnitID = info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
+            info.m_sUnitID = info.m_dictUnit.Values.Any(u => u.m_sUnitID == LeaderUnit) ? LeaderUnit : info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
             return info;
         }
 
