@@ -31,7 +31,7 @@ namespace Tests.Items
             var store = new Accounts(Accounts.FileIn(m_Run));
             var a = store.Create(guest);
             a.Nick = "Items";
-            var hero = new Unit { UID = a.NewUid(), Id = 12001, Grade = 1 };
+            var hero = new Unit { UID = a.NewUid(), Id = 3, Grade = 1 };
             a.Units[hero.UID] = hero;
             a.FightTeam.Add(hero.UID);
             seed(a);
@@ -79,14 +79,42 @@ namespace Tests.Items
         }
 
         /// <summary>The account as the game server keeps it now (its store, saved after each request).</summary>
-        public Account Account() => Accounts.Load(Accounts.FileIn(m_Run)).All[0];
+        public Account Account()
+        {
+            for (int i = 0; ; i++)
+            {
+                try { return Accounts.Load(Accounts.FileIn(m_Run)).All[0]; }
+                catch (Exception) when (i < 20) { Thread.Sleep(100); }   // read while the server writes it
+            }
+        }
+
+        public static bool Until(Func<bool> condition, int seconds)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Thread.Sleep(200);
+            }
+            return true;
+        }
 
         /// <summary>From the login page to the town: Start, then the town's main UI.</summary>
         public void ToTown()
         {
             Assert.True(Shows("BtnStart/Text \"Start\"", 60));
             Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-            Assert.True(Shows("mainui", 60));
+            Assert.True(Shows("mainui.prefab/PageMainUi", 60));
+        }
+
+        /// <summary>Clicks the town's function button whose label is the MainUiFunClient row's name.</summary>
+        public void OpenFromTown(string func)
+        {
+            string label = "/text_func \"" + func + "\"";
+            Assert.True(Shows(label, 30));
+            string line;
+            lock (m_Lines) line = m_Lines.FindLast(l => l.EndsWith(label));
+            Send("click " + line.Substring(0, line.Length - label.Length));
         }
 
         public void Dispose()

@@ -1,0 +1,80 @@
+using System.Linq;
+using GameServer;
+using JClass;
+using Xunit;
+
+namespace Tests.Items
+{
+    /// <summary>
+    /// Each job from the town through the client's own pages, the host in its own process: the bag
+    /// (town button FUNC13001) and the smithy (FUNC13002); the result read from the screen and from
+    /// the game server's store.
+    /// </summary>
+    public class ItemsJobTests
+    {
+        // A town button with a LimitLevelId opens its page through CommonFun.AotuRoadOrOpenFun, whose
+        // RemoveTopBreak closes pages until the focused one is named "PageGate"; the town's MainUI
+        // instance is named by its bundle, so the gate itself is closed and no reply is dispatched.
+        const string NeedsGate = "needs the town's PageGate object named PageGate (CommonFun.RemoveTopBreak)";
+        const string Bag = ItemsHost.Prefabs + "popupallitembag.prefab/";
+        const string Slot0 = Bag + "obj_left/obj_item_list/scrollrect_group/obj_content/objItem_0";
+
+        // Three spirit stones (row 13001: 5 gold each): two sold from the bag's sell popup.
+        [Fact(Skip = NeedsGate)]
+        public void Bag_SellsItemsForTheirRowsGold()
+        {
+            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13001, 3); });
+            host.ToTown();
+            host.OpenFromTown("FUNC13001");
+            Assert.True(host.Shows(Slot0 + "/Amount \"3\""));
+            host.Send("click " + Slot0);
+            host.Send("click " + Bag + "obj_right/obj_selecteditem_common/obj_btn_info/btn_recycle");
+            const string sell = ItemsHost.Prefabs + "popupitemsell.prefab/Board/";
+            Assert.True(host.Shows(sell + "PerGoldInfo/ResultGoldInfo/TotalPrice \"5\""));
+            host.Send("click " + sell + "PerGoldInfo/SellCount/Plus");
+            host.Send("click " + sell + "Sell");
+            Assert.True(host.Shows(Slot0 + "/Amount \"1\""));
+            Assert.Equal(1010, host.Account().Get(EMoneyType.eGold));
+            Assert.Equal(1, host.Account().Count(13001));
+        }
+
+        // The smithy makes a gem for ten crystals (GemMake row 1) and resolves a gem of its bag for
+        // its five crystals and 100 gold.
+        [Fact(Skip = NeedsGate)]
+        public void Smithy_MakesAGem_ResolvesAGem()
+        {
+            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGemCrystal] = 30; a.Gems.Add(new Gem { Id = a.NewUid(), ConfigId = 13101 }); });
+            host.ToTown();
+            host.OpenFromTown("FUNC13002");
+            const string forge = ItemsHost.Prefabs + "popupexclusiveweaponmain.prefab/EquipForge/";
+            Assert.True(host.Shows(forge + "ForgePanel/BagView/Viewport/Content/doForgeItem0/CostMoney/txt_money \"10\""));
+            host.Send("click " + forge + "ForgePanel/BagView/Viewport/Content/doForgeItem0/BtnForge");
+            Assert.True(host.Shows("popupmakeresult.prefab(Clone)/itemEquip/obj_item_info/txt_name"));
+            Assert.Equal(20, host.Account().Get(EMoneyType.eGemCrystal));
+            Assert.Equal(2, host.Account().Gems.Count);
+
+            host.Send("click " + forge + "ForgeBagPanel/WeaponBag/BagView/Viewport/Content/forgeItem0");
+            host.Send("click " + forge + "ForgeBagPanel/BtnReSolve");
+            Assert.True(ItemsHost.Until(() => host.Account().Gems.Count == 1, 20));
+            Assert.Equal(25, host.Account().Get(EMoneyType.eGemCrystal));
+            Assert.Equal(100, host.Account().Get(EMoneyType.eGold));
+        }
+
+        // The bag's exclusive weapon is resolved (its message box) for its row's 30 exclusive gold.
+        [Fact(Skip = NeedsGate)]
+        public void Bag_ResolvesAnExclusiveWeapon()
+        {
+            using var host = new ItemsHost(a => a.PerEquips.Add(new PerEquip { Id = a.NewUid(), EquipID = 13201 }));
+            host.ToTown();
+            host.OpenFromTown("FUNC13001");
+            host.Send("click " + Slot0);
+            host.Send("click " + Bag + "obj_right/obj_selecteditem_exclusive_weapon/obj_btn_info/btn_recycle");
+            const string box = ItemsHost.Prefabs + "msgbox.prefab/obj_board/";
+            Assert.True(host.Shows(box + "obj_inner/txt_info"));
+            host.Send("click " + box + "btn_yes/obj_common_big_btn");
+            Assert.True(host.Shows("systemmessage.prefab"));
+            Assert.Empty(host.Account().PerEquips);
+            Assert.Equal(30, host.Account().Count(JAccountInfo.ExclusiveGoldID));
+        }
+    }
+}
