@@ -3,6 +3,7 @@
 // town's polls, each answered from the account.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using JClass;
 using JEvtSys;
 
@@ -79,9 +80,11 @@ namespace GameServer
         {
             Account a = r.Account;
             if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            // the mail (Shop.cs) the account holds, and a mail not read yet; no group keeps quest
-            // rewards, events, guild quests or guild war on the account yet: nothing of them to show
-            bool newMail = a.Mails.Exists(m => !m.Read), mailExist = a.Mails.Count > 0, getQuest = false, dayEvent = false, eventExist = false,
+            // the mail (Shop.cs) the account holds, and a mail not read yet; a quest step done but
+            // not rewarded (Heroes.cs); no group keeps events, guild quests or guild war on the
+            // account yet: nothing of them to show
+            bool newMail = a.Mails.Exists(m => !m.Read), mailExist = a.Mails.Count > 0,
+                getQuest = a.Quests.Values.Any(q => q.RewardStep < q.Step - 1), dayEvent = false, eventExist = false,
                 achieveEvent = false, guildQuestNew = false, accrueExist = false, accrueNew = false, accListRead = false, guildWar = false;
             int teamBossRemain = -1;    // no team boss open
             r.Out.Put(newMail).Put(mailExist).Put(getQuest).Put(dayEvent).Put(eventExist).Put(achieveEvent).Put(guildQuestNew)
@@ -123,24 +126,6 @@ namespace GameServer
             foreach (int lv in levels) sum += lv;
             new LJTop100AvgLv_S2C { Lv = levels.Count == 0 ? 0 : sum / levels.Count }.Serialize(r.Out);
         }
-
-        // TowerGetInfo: the account's tower record (top floor cleared, sweeps and challenges used)
-        [Handles(EEventID.LJTowerGetInfo_C2S)]
-        static void TowerGetInfo(Request r)
-        {
-            Account a = r.Account;
-            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            new TowerGetInfo_S2C { TopFloor = a.TowerTopFloor, SweepNum = a.TowerSweepNum, ChallengeNum = a.TowerChallengeNum }.Serialize(r.Out);
-        }
-
-        // ActivityGetList: the activities running on this server with the account's progress in
-        // each; no activity rows are configured here, so the list holds none
-        [Handles(EEventID.LJActivityGetList_C2S)]
-        static void ActivityGetList(Request r)
-        {
-            if (r.Account == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            new ActivityGetList_S2C().Serialize(r.Out);
-        }
     }
 
     public partial class Account
@@ -150,8 +135,5 @@ namespace GameServer
         public DateTime FightingSince;
         /// <summary>The best fight power the fight team has had (GetStrongestForce).</summary>
         public int StrongestForce;
-        public int TowerTopFloor;
-        public int TowerSweepNum;
-        public int TowerChallengeNum;
     }
 }
