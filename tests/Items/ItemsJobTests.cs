@@ -38,14 +38,14 @@ namespace Tests.Items
             Assert.Equal(1, host.Account().Count(13001));
         }
 
-        // The smithy makes a gem for ten crystals (GemMake row 1) and resolves a gem of its bag for
+        // The smithy (opened by its page command) makes a gem for ten crystals (GemMake row 1) and resolves a gem of its bag for
         // its five crystals and 100 gold.
-        [Fact(Skip = NeedsGate)]
+        [Fact]
         public void Smithy_MakesAGem_ResolvesAGem()
         {
             using var host = new ItemsHost(a => { a.Money[EMoneyType.eGemCrystal] = 30; a.Gems.Add(new Gem { Id = a.NewUid(), ConfigId = 13101 }); });
             host.ToTown();
-            host.OpenFromTown("FUNC13002");
+            host.Send("cmd +PopupExclusiveWeaponMain");   // the page command (FUNC13002's path loses the gate, see NeedsGate)
             const string forge = ItemsHost.Prefabs + "popupexclusiveweaponmain.prefab/EquipForge/";
             Assert.True(host.Shows(forge + "ForgePanel/BagView/Viewport/Content/doForgeItem0/CostMoney/txt_money \"10\""));
             host.Send("click " + forge + "ForgePanel/BagView/Viewport/Content/doForgeItem0/BtnForge");
