@@ -15,12 +15,11 @@ namespace Tests.Items
         // A town button with a LimitLevelId opens its page through CommonFun.AotuRoadOrOpenFun, whose
         // RemoveTopBreak closes pages until the focused one is named "PageGate"; the town's MainUI
         // instance is named by its bundle, so the gate itself is closed and no reply is dispatched.
-        const string NeedsGate = "needs the town's PageGate object named PageGate (CommonFun.RemoveTopBreak)";
         const string Bag = ItemsHost.Prefabs + "popupallitembag.prefab/";
         const string Slot0 = Bag + "obj_left/obj_item_list/scrollrect_group/obj_content/objItem_0";
 
         // Three spirit stones (row 13001: 5 gold each): two sold from the bag's sell popup.
-        [Fact(Skip = NeedsGate)]
+        [Fact]
         public void Bag_SellsItemsForTheirRowsGold()
         {
             using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13001, 3); });
@@ -45,7 +44,7 @@ namespace Tests.Items
         {
             using var host = new ItemsHost(a => { a.Money[EMoneyType.eGemCrystal] = 30; a.Gems.Add(new Gem { Id = a.NewUid(), ConfigId = 13101 }); });
             host.ToTown();
-            host.Send("cmd +PopupExclusiveWeaponMain");   // the page command (FUNC13002's path loses the gate, see NeedsGate)
+            host.Send("cmd +PopupExclusiveWeaponMain");
             const string forge = ItemsHost.Prefabs + "popupexclusiveweaponmain.prefab/EquipForge/";
             Assert.True(host.Shows(forge + "ForgePanel/BagView/Viewport/Content/doForgeItem0/CostMoney/txt_money \"10\""));
             host.Send("click " + forge + "ForgePanel/BagView/Viewport/Content/doForgeItem0/BtnForge");
@@ -61,7 +60,7 @@ namespace Tests.Items
         }
 
         // The bag's exclusive weapon is resolved (its message box) for its row's 30 exclusive gold.
-        [Fact(Skip = NeedsGate)]
+        [Fact]
         public void Bag_ResolvesAnExclusiveWeapon()
         {
             using var host = new ItemsHost(a => a.PerEquips.Add(new PerEquip { Id = a.NewUid(), EquipID = 13201 }));
