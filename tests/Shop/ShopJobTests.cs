@@ -1,7 +1,7 @@
-// The shop group's jobs through the client's own code as the host joins it: the host in its own
-// process (the client's singletons live once a process), driven through its console, its run folder
-// seeded with the device's guest and that guest's account (gold 1000, cubic 100). After the login
-// each page is opened by the command a town button gives (console `cmd`).
+// The shop group's jobs from the town through the client's own code as the host joins it: the host
+// in its own process (the client's singletons live once a process), driven through its console, its
+// run folder seeded with the device's guest and that guest's account (a nick and a hero, so the login
+// goes straight to the town; gold 1000, cubic 100). Each page opens from a town function button.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -42,7 +42,9 @@ namespace Tests.Shop
             Directory.CreateDirectory(Path.Combine(run, "GameServer"));
             File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\tguestshop\n");
             File.WriteAllText(Path.Combine(run, "GameServer", "accounts.json"),
-                "{\"All\":[{\"UID\":1001,\"PlatformId\":\"guestshop\",\"Money\":{\"eGold\":1000,\"eCubic\":100}}],\"LastUid\":1001}");
+                "{\"All\":[{\"UID\":1001,\"PlatformId\":\"guestshop\",\"Nick\":\"Shopper\",\"Money\":{\"eGold\":1000,\"eCubic\":100}," +
+                "\"Units\":{\"100100001\":{\"UID\":100100001,\"Id\":1,\"Grade\":1,\"UpgStep\":1,\"SkillLv\":[1,1,1,1,1,1,1,1,1,1]}}," +
+                "\"FightTeam\":[100100001],\"LastUid\":1}],\"LastUid\":1001}");
             var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
@@ -58,7 +60,20 @@ namespace Tests.Shop
             Assert.True(ScreenShows("pagehome.prefab/obj_board/After/BtnStart", 60));
             Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
             Assert.True(Until(() => Count("GameServer: account 1001") > 0, 30));
-            Send("frames 100");
+        }
+
+        // clicks the town's function button whose name (MainUiFunClient row) is shown
+        void ClickFunc(string name)
+        {
+            string line = null;
+            Assert.True(Until(() =>
+            {
+                Send("screen");
+                Thread.Sleep(300);
+                lock (lines) line = lines.FindLast(l => l.Contains("/text_func \"" + name + "\""));
+                return line != null;
+            }, 60));
+            Send("click " + line.Substring(0, line.IndexOf("/text_func")));
         }
 
         public void Dispose()
@@ -101,7 +116,7 @@ namespace Tests.Shop
         public void Shop_ListsTheRows_ABuyTakesThePriceAndGivesTheItem()
         {
             Start();
-            Send("cmd +PopupShop");
+            ClickFunc("FUNC14001");
             Assert.True(ScreenShows("ScrollRect/Elt14001/obj_money_info/txt_money \"100\"", 20));
             Send("click " + Shop + "obj_board/obj_item_list/ScrollGroup/Viewport/ScrollRect/Elt14001");
             Assert.True(ScreenShows("popupshopitembuy.prefab/obj_board/MoneyInfo/txt_money \"100\"", 10));
@@ -114,14 +129,12 @@ namespace Tests.Shop
         // The recharge list is the Charge rows; paying goes to the billing stand-in, which answers
         // unpaid: no finish is sent, no cubic given.
         [Fact]
-        public void Recharge_FromTheCubicAddButton_PaysUnpaid_NoCubic()
+        public void Recharge_PaysUnpaid_NoCubic()
         {
             Start();
-            Send("cmd +PopupShop");
-            Assert.True(ScreenShows(Frame + "MoneyInfo/Cubic/txt_money \"100\"", 20));
-            Send("click " + Shop + Frame + "MoneyInfo/Cubic/btn_add");
+            ClickFunc("UI_FUNC_RECHARGE");
             const string item = "popuprechargepanel.prefab/Board/recharge_list_view/Viewport/recharge_grid_list/goodItem0/big/";
-            Assert.True(ScreenShows(item + "txt_diamond_num \"+60\"", 10));
+            Assert.True(ScreenShows(item + "txt_diamond_num \"+60\"", 20));
             Send("click " + Prefabs + item + "btn_buy");
             Assert.True(Until(() => Count("payCb_Hw..faile..") > 0, 10));
             Send("frames 30");
@@ -134,7 +147,11 @@ namespace Tests.Shop
         public void CouponAndMail_TheCodesRewardComesAsAMail_ListedAndRead()
         {
             Start();
-            Send("cmd +PopupCoupon");
+            ClickFunc("UI_FUNC_SETTING");
+            Assert.True(ScreenShows("popupsystemoption.prefab/obj_board/Tabs/TabCustomer [button]", 20));
+            Send("click " + Prefabs + "popupsystemoption.prefab/obj_board/Tabs/TabCustomer");
+            Assert.True(ScreenShows("CustomerGroup/Coupon [button]", 10));
+            Send("click " + Prefabs + "popupsystemoption.prefab/obj_board/Contents/Inner/CustomerGroup/Coupon");
             const string coupon = Prefabs + "popupcoupon.prefab/Board/";
             Assert.True(ScreenShows("popupcoupon.prefab/Board/btn_accept", 20));
             Send("type " + coupon + "Input NOPE");
@@ -145,8 +162,8 @@ namespace Tests.Shop
             Assert.Single(Account()["CouponsUsed"].AsArray());
             Send("click " + Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
 
-            Send("cmd +PopupFriend");
-            Send("frames 30");
+            ClickFunc("UI_FUNC_FRIEND");
+            Assert.True(ScreenShows("popupfriend.prefab/obj_board/obj_tab_group/toggle_mail", 20));
             Send("click " + Prefabs + "popupfriend.prefab/obj_board/obj_tab_group/toggle_mail");
             const string mail = Prefabs + "popupfriend.prefab/obj_board/obj_mail/";
             Assert.True(ScreenShows("ScrollRect/PostElt_0/PostTitle \"POST14001_TITLE\"", 10));
@@ -155,17 +172,34 @@ namespace Tests.Shop
             Assert.Equal("52|0|5000_5|14001|3", (string)Account()["Mails"][0]["Rewards"]);
         }
 
+        // The sign-in (the activities' first title): the month's day-1 reward, once a day.
+        [Fact]
+        public void SignIn_GivesTheDaysReward_OnceADay()
+        {
+            Start();
+            ClickFunc("UI_FUNC_ACTIVITY");
+            const string sign = Prefabs + "popupactivity.prefab/obj_board/obj_mid_info/obj_signin/";
+            Assert.True(ScreenShows("obj_signin/btn_sign [button]", 20));
+            Send("click " + sign + "btn_sign");
+            Assert.True(Until(() => Money("eGold") == 2000, 10));
+            Assert.True(ScreenShows("obj_signin/btn_sign [button off]", 10));
+            Send("click " + sign + "btn_sign");
+            Send("frames 30");
+            Assert.Equal(2000, Money("eGold"));
+        }
+
         // Daily tasks count the day's doings: a shop buy is a step of the variety shop's task.
         [Fact]
         public void DailyTask_AShopBuyCountsForTheShopTask()
         {
             Start();
-            Send("cmd +PopupShop");
+            ClickFunc("FUNC14001");
             Assert.True(ScreenShows("ScrollRect/Elt14002/obj_money_info/txt_money \"20\"", 20));
             Send("click " + Shop + "obj_board/obj_item_list/ScrollGroup/Viewport/ScrollRect/Elt14002");
             Send("click " + Prefabs + "popupshopitembuy.prefab/obj_board/btn_buy");
             Assert.True(Until(() => Money("eCubic") == 80, 10));
-            Send("cmd +PopupDailyTask");
+            Send("click " + Shop + Frame + "btn_close");
+            ClickFunc("FUNC14003");
             Assert.True(ScreenShows("/Text_Name \"DT14001\"", 20));
             Assert.Equal(1, (int)Account()["DailyDone"]["31"]);
         }
