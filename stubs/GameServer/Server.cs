@@ -36,10 +36,6 @@ namespace GameServer
         public Accounts Accounts;
         /// <summary>The quest-done map (quest id -> state) that rides on this reply.</summary>
         public Dictionary<short, byte> QuestDone = new Dictionary<short, byte>();
-        /// <summary>The header's UID and auth code, as the client sent them.</summary>
-        public long Uid;
-        public short AuthCode;
-        public Server Server;
     }
 
     static partial class Handlers
@@ -58,8 +54,6 @@ namespace GameServer
 
         public int Port { get; }
         public readonly Accounts Accounts;
-        /// <summary>Every request id handled, in order (for the console log and tests).</summary>
-        public readonly List<EEventID> Requests = new List<EEventID>();
 
         /// <summary>A server at the port, keeping its accounts in the store (shared by servers of one run).</summary>
         public Server(int port, Accounts accounts)
@@ -116,10 +110,9 @@ namespace GameServer
             {
                 try
                 {
-                    byte[] frame;
-                    while ((frame = ReadFrame(stream)) != null)
+                    while (true)
                     {
-                        byte[] reply = Handle(frame);
+                        byte[] reply = Handle(ReadFrame(stream));
                         stream.Write(reply, 0, reply.Length);
                     }
                 }
@@ -128,26 +121,15 @@ namespace GameServer
             }
         }
 
-        // a frame: the length (short, counting itself), then the encrypted data
+        // a frame: the length (short, counting itself), then the encrypted data; the end of the
+        // stream is an EndOfStreamException (an IOException)
         static byte[] ReadFrame(Stream s)
         {
-            byte[] head = ReadExactly(s, 2);
-            if (head == null) return null;
-            int len = BitConverter.ToInt16(head, 0);
-            return ReadExactly(s, len - 2);
-        }
-
-        static byte[] ReadExactly(Stream s, int n)
-        {
-            var buf = new byte[n];
-            int got = 0;
-            while (got < n)
-            {
-                int r = s.Read(buf, got, n - got);
-                if (r <= 0) return null;
-                got += r;
-            }
-            return buf;
+            var head = new byte[2];
+            s.ReadExactly(head);
+            var data = new byte[BitConverter.ToInt16(head, 0) - 2];
+            s.ReadExactly(data);
+            return data;
         }
 
         /// <summary>One request frame's data in, one reply frame out.</summary>
@@ -166,11 +148,10 @@ namespace GameServer
             var r = new Request
             {
                 Id = (EEventID)id, In = body, ReplyId = ReplyOf((EEventID)id),
-                Uid = uid, AuthCode = auth, Accounts = Accounts, Server = this,
+                Accounts = Accounts,
             };
             lock (m_Lock)
             {
-                Requests.Add(r.Id);
                 r.Account = Accounts.Named(uid, auth);
                 if (s_Handlers.TryGetValue(r.Id, out Action<Request> handler))
                 {

@@ -245,6 +245,17 @@ namespace GameServer
             if (f != null) f.Friends.Remove(me.UID);
         }
 
+        /// <summary>An account's details (the friend detail and the other pages that ask): what it holds.</summary>
+        [Handles(EEventID.LJGetAccountDetail_C2S)]
+        static void GetAccountDetail(Request r)
+        {
+            Account a = r.Accounts.ByUid(Read<GetAccountDetail_C2S>(r).AccountId);
+            if (a == null) { r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS; return; }
+            var reply = new GetAccountDetail_S2C { IsFriend = r.Account.Friends.Contains(a.UID) };
+            reply.AccountDetail = Fill(new LJAccountDetail { GuildId = a.GuildUID, HeroNum = a.Units.Count, LenusScore = a.LenusScore }, a, r.Accounts);
+            reply.Serialize(r.Out);
+        }
+
         /// <summary>Gogi to a friend (-1: to every friend not yet given today), once a day each.</summary>
         [Handles(EEventID.LJFriendPresentGogi_C2S)]
         static void FriendPresentGogi(Request r)
@@ -337,7 +348,7 @@ namespace GameServer
                 me.Guild = new Guild { UID = (int)me.UID, Name = name };
                 me.GuildUID = me.Guild.UID;
                 foreach (Guild other in Guild.All(r.Accounts)) other.JoinRequests.Remove(me.UID);
-                r.Out.Put(me.Guild.Info(r.Accounts, me)).Put(me.Cubic);
+                r.Out.Put(me.Guild.Info(r.Accounts, me)).Put(me.Gold);
             }
         }
 
