@@ -142,9 +142,9 @@ namespace Tests.Shop
         }
 
         // A coupon code of the stand-in's list brings its rewards as a mail (an unknown one is
-        // refused); the mail is listed in PageFriend's mail tab and read.
+        // refused); the mail is listed in PageFriend's mail tab, read, and its attachment received.
         [Fact]
-        public void CouponAndMail_TheCodesRewardComesAsAMail_ListedAndRead()
+        public void CouponAndMail_TheCodesRewardComesAsAMail_ReadAndReceived()
         {
             Start();
             ClickFunc("UI_FUNC_SETTING");
@@ -169,7 +169,11 @@ namespace Tests.Shop
             Assert.True(ScreenShows("ScrollRect/PostElt_0/PostTitle \"POST14001_TITLE\"", 10));
             Send("click " + mail + "PostList/List/ScrollGroup/ScrollRect/PostElt_0");
             Assert.True(Until(() => (bool)Account()["Mails"][0]["Read"], 10));
-            Assert.Equal("52|0|5000_5|14001|3", (string)Account()["Mails"][0]["Rewards"]);
+            Assert.True(ScreenShows("obj_mail/PostContent/Content/BtnReceive [button]", 10));
+            Send("click " + mail + "PostContent/Content/BtnReceive");
+            Assert.True(Until(() => Money("eGold") == 1000 + 5000, 10));
+            Assert.Equal(3, (long)Account()["Bag"]["14001"]);
+            Assert.Empty(Account()["Mails"].AsArray());
         }
 
         // The sign-in (the activities' first title): the month's day-1 reward, once a day.
