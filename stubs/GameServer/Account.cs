@@ -163,7 +163,7 @@ namespace GameServer
             info.CommonItemDetails = BagDetails();
             info.m_sAuthCode = AuthCode;
             info.FightTeams = FightTeam.Where(info.m_dictUnit.ContainsKey).ToList();
-            info.m_sUnitID = info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
+            info.m_sUnitID = info.m_dictUnit.Values.Any(u => u.m_sUnitID == LeaderUnit) ? LeaderUnit : info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
             return info;
         }
 
@@ -176,7 +176,11 @@ namespace GameServer
         }
     }
 
-    /// <summary>Every account, by UID, platform id and nick; one JSON file in the run folder.</summary>
+    /// <summary>
+    /// Every account, by UID, platform id and nick; one JSON file in the run folder. The game
+    /// servers lock the store itself while a request runs; other stand-ins that touch accounts
+    /// from their own threads lock it too.
+    /// </summary>
     public class Accounts
     {
         static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };

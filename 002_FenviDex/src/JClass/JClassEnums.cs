@@ -164,8 +164,8 @@ namespace JClass
         // the bounds JBagItemInfoHelper.ToBagItem reads: item kinds from ePreset up to eBlackPearl,
         // none from eBlackPearl through eUnitCoin, money kinds below eGuildDungeonChange
         eBlackPearl = eMaxItem + 1,
-        eGuildDungeonChange = eMaxMoney,
-        ePreset = eMinItem,
+        eGuildDungeonChange = eMaxMoney + 1,
+        ePreset = -1,
         eUnitCoin = eMinMoney - 1,
     }
 
