@@ -129,6 +129,8 @@ public class UnitBase : MonoBehaviour
     public AniEvent nowEvt;
     /// <summary>Time.timeSinceLevelLoad at which the clip now playing started.</summary>
     public float timeStartEvt;
+    /// <summary>Index of the last key of nowEvt that has run, -1 before the first.</summary>
+    int idxEvt = -1;
     /// <summary>Cross fade into the next clip, in seconds; callers set it before PlayAnimation.</summary>
     public float timeAniBlend = 0.2f;
 
@@ -198,6 +200,8 @@ public class UnitBase : MonoBehaviour
     protected virtual void Update()
     {
         _update_ani();
+        if (nowEvt != null)
+            nowEvt.Update(ref idxEvt, aniTime, transform, 0);
         _update_twinkle();
         if (update_base != null)
             update_base();
@@ -388,6 +392,7 @@ public class UnitBase : MonoBehaviour
     protected void _play_clip(string clipName, bool loop)
     {
         timeStartEvt = Time.timeSinceLevelLoad;
+        idxEvt = -1;
         aniTime = 0f;
         aniPaused = false;
         aniLoop = loop;

@@ -57,8 +57,8 @@ namespace Tests.Town
 
         // The host as README starts it, in its own process, with a fresh run folder (a new guest):
         // Start logs in with no nick, so CreateAccount offers its heroes; OK starts the tutorial
-        // battle (BattleScene, the picked hero on dungeon 8001's field, its HUD); the battle menu's
-        // escape (the tutorial's own "enter the gate" message box) leads to PopupInputNick; an
+        // battle (BattleScene, the picked hero on dungeon 8001's field, its HUD); on auto the hero
+        // fights the three monsters down and the battle's end leads to PopupInputNick; an
         // empty nick is refused by the client's own check, a typed one is created by the stand-in,
         // and the town shows it with the account's level and its function buttons.
         [Fact]
@@ -92,10 +92,8 @@ namespace Tests.Town
                     send("click " + Prefabs + "pagecreateaccount.prefab/RContainer/Toggle/Toggle_1");
                     send("click " + Prefabs + "pagecreateaccount.prefab/RContainer/BtnOK");
                     Assert.True(Until(() => screenShows("pagebattle.prefab/ClipCU/Boss/FrameBoss/TextHP \"100%\""), 60));
-                    send("click " + Prefabs + "pagebattle.prefab/ClipRU/BtnMenu");
-                    Assert.True(Until(() => screenShows("msgbox.prefab/obj_board/obj_inner/txt_info \"UI1149\""), 20));
-                    send("click " + Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
-                    Assert.True(Until(() => screenShows("popupinputnick.prefab/obj_board/Input [input \"\"]"), 30));
+                    send("click " + Prefabs + "pagebattle.prefab/Icons/BtnAuto");
+                    Assert.True(Until(() => screenShows("popupinputnick.prefab/obj_board/Input [input \"\"]"), 90));
 
                     send("click " + Prefabs + "popupinputnick.prefab/obj_board/btn_ok/obj_common_big_btn");
                     Assert.True(Until(() => screenShows("systemmessage.prefab/Board/Text \"UI0833\""), 10));
