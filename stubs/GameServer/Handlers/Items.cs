@@ -42,13 +42,10 @@ namespace GameServer
 
         static T Row<T>(int id) where T : ConfigExtensible => ConfigMgr.getInstance().getByEntry<T>(id) as T;
 
-        /// <summary>The bag kind of an item id: a ConsumeItem row, else an Item row.</summary>
-        static EMoneyType KindOf(long id) => Row<ConsumeItem_config>((int)id) != null ? EMoneyType.eConsumeItem : EMoneyType.eItem;
-
         /// <summary>The bag entry as the client merges it: its total now and the change.</summary>
         static BagItemDetail Detail(Account a, long id, long change) => new BagItemDetail
         {
-            Type = (int)KindOf(id), Id = id, ConfigId = (int)id, Num = (int)a.Count(id), ChangeNum = (int)change,
+            Type = (int)Account.BagKind(id), Id = id, ConfigId = (int)id, Num = (int)a.Count(id), ChangeNum = (int)change,
         };
 
         static JMoneyInfo MoneyInfo(Account a, EMoneyType kind, long got) => new JMoneyInfo
