@@ -68,8 +68,8 @@ namespace GameServer
         static BagItemDetail BagItem(Account a, int itemId, int change)
             => new BagItemDetail { Type = (int)EMoneyType.eConsumeItem, ConfigId = itemId, Id = itemId, Num = (int)a.Count(itemId), ChangeNum = change };
 
-        static JMoneyInfo MoneyInfo(Account a, EMoneyType kind)
-            => new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)a.Get(kind) };
+        static JMoneyInfo MoneyInfo(Account a, EMoneyType kind, long got = 0)
+            => new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)a.Get(kind), m_nGetValue = (int)got };
 
         /// <summary>A reward "type|id|count" (type: EMoneyType) given to the account and told in the drop/money lists.</summary>
         static void GiveReward(Account a, EMoneyType kind, int id, int count, JDropInfo drop, List<JMoneyInfo> money, List<PullRecord> pulled = null)
@@ -99,9 +99,7 @@ namespace GameServer
             else if (kind > EMoneyType.eMinMoney)
             {
                 a.GiveMoney(kind, count);
-                JMoneyInfo m = MoneyInfo(a, kind);
-                m.m_nGetValue = count;
-                money.Add(m);
+                money.Add(MoneyInfo(a, kind, count));
             }
             else
             {

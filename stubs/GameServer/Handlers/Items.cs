@@ -48,11 +48,6 @@ namespace GameServer
             Type = (int)Account.BagKind(id), Id = id, ConfigId = (int)id, Num = (int)a.Count(id), ChangeNum = (int)change,
         };
 
-        static JMoneyInfo MoneyInfo(Account a, EMoneyType kind, long got) => new JMoneyInfo
-        {
-            m_byRewardType = (byte)kind, m_nRewardValue = (int)a.Get(kind), m_nGetValue = (int)got,
-        };
-
         /// <summary>"type|id|count_type|id|count" (the client's own reader), each count times n.</summary>
         static List<JRewardInfo> Rewards(string s, int n)
         {
