@@ -127,9 +127,13 @@ namespace GameServer
         {
             var list = new List<BagItemDetail>();
             foreach (var kv in Bag)
-                list.Add(new BagItemDetail { Type = (int)BagKind(kv.Key), ConfigId = (int)kv.Key, Num = (int)kv.Value, ChangeNum = (int)kv.Value, Id = kv.Key });
+                list.Add(ItemDetail((int)BagKind(kv.Key), kv.Key, kv.Value));
             return list;
         }
+
+        /// <summary>A bag stack as a reply tells it: its kind, the id as its UID, its count now and the change.</summary>
+        public BagItemDetail ItemDetail(int type, long itemId, long change) =>
+            new BagItemDetail { Type = type, ConfigId = (int)itemId, Id = itemId, Num = (int)Count(itemId), ChangeNum = (int)change };
 
         public static EMoneyType BagKind(long itemId) =>
             ConfigMgr.getInstance().getByEntry<FastBuf.ConsumeItem_config>((int)itemId) != null ? EMoneyType.eConsumeItem : EMoneyType.eItem;

@@ -65,9 +65,6 @@ namespace GameServer
         static BagItemDetail PieceItem(Account a, short unitId, int change)
             => new BagItemDetail { Type = (int)EMoneyType.eUnitPiece, ConfigId = unitId, Id = unitId, Num = PieceCount(a, unitId), ChangeNum = change };
 
-        static BagItemDetail BagItem(Account a, int itemId, int change)
-            => new BagItemDetail { Type = (int)EMoneyType.eConsumeItem, ConfigId = itemId, Id = itemId, Num = (int)a.Count(itemId), ChangeNum = change };
-
         static JMoneyInfo MoneyInfo(Account a, EMoneyType kind, long got = 0)
             => new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)a.Get(kind), m_nGetValue = (int)got };
 
@@ -104,7 +101,7 @@ namespace GameServer
             else
             {
                 a.GiveItem(id, count);
-                drop.Commons.Add(new BagItemDetail { Type = (int)kind, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = count });
+                drop.Commons.Add(a.ItemDetail((int)kind, id, count));
             }
         }
 
@@ -123,7 +120,7 @@ namespace GameServer
             int max = ConfigMgrHelper.GetUnitMaxExp(a.Level);
             if (max < 0) max = ConfigMgrHelper.GetUnitMaxExp(a.Level - 1);
             u.Exp = Math.Min(u.Exp + item.Value * count, Math.Max(max, u.Exp));
-            r.Out.Put(new Dictionary<long, int> { { u.UID, u.Exp } }).Put((Structure)BagItem(a, itemId, -count));
+            r.Out.Put(new Dictionary<long, int> { { u.UID, u.Exp } }).Put((Structure)a.ItemDetail((int)EMoneyType.eConsumeItem, itemId, -count));
         }
 
         // a skill one level up: the level's gold for the skill's slot; never above the hero's level

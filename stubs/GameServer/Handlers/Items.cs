@@ -43,10 +43,7 @@ namespace GameServer
         static T Row<T>(int id) where T : ConfigExtensible => ConfigMgr.getInstance().getByEntry<T>(id) as T;
 
         /// <summary>The bag entry as the client merges it: its total now and the change.</summary>
-        static BagItemDetail Detail(Account a, long id, long change) => new BagItemDetail
-        {
-            Type = (int)Account.BagKind(id), Id = id, ConfigId = (int)id, Num = (int)a.Count(id), ChangeNum = (int)change,
-        };
+        static BagItemDetail Detail(Account a, long id, long change) => a.ItemDetail((int)Account.BagKind(id), id, change);
 
         /// <summary>"type|id|count_type|id|count" (the client's own reader), each count times n.</summary>
         static List<JRewardInfo> Rewards(string s, int n)

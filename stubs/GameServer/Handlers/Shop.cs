@@ -88,7 +88,7 @@ namespace GameServer
             if (kind > EMoneyType.eMinMoney)
                 money.Add(new JMoneyInfo { m_byRewardType = (byte)type, m_nRewardValue = (int)a.Get(kind), m_nGetValue = count });
             else if (kind != EMoneyType.eUnit)
-                drop.Commons.Add(new BagItemDetail { Type = type, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = count });
+                drop.Commons.Add(a.ItemDetail(type, id, count));
         }
 
         /// <summary>Gives a reward string of "type|id|count" entries joined by '_' or ','.</summary>
@@ -255,7 +255,7 @@ namespace GameServer
             if (a.Level < item.CubicBuyReqLevel) { r.Error = JError.eFRET_LIMIT_LV; return; }
             if (!a.Pay(EMoneyType.eCubic, (long)item.CubicPrice * count)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
             a.GiveItem(id, count);
-            JClass.Structure detail = new BagItemDetail { Type = (int)EMoneyType.eConsumeItem, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = count };
+            JClass.Structure detail = a.ItemDetail((int)EMoneyType.eConsumeItem, id, count);
             r.Out.Put(a.Cubic).Put(detail);
         }
 
@@ -471,9 +471,6 @@ namespace GameServer
             return (null, null);
         }
 
-        static BagItemDetail BagDetail(Account a, short type, int id, int change) =>
-            new BagItemDetail { Type = type, ConfigId = id, Id = id, Num = (int)a.Count(id), ChangeNum = change };
-
         /// <summary>Puts goods of the bag on the market: they leave the bag and are listed for two days.</summary>
         [Handles(EEventID.LJConsignSale_C2S)]
         static void ConsignSale(Request r)
@@ -494,7 +491,7 @@ namespace GameServer
                 ItemInfo = SaleInfo(a, sale, a),
                 MoneyInfo = new JMoneyInfo { m_byRewardType = c2s.MoneyType, m_nRewardValue = (int)a.Get((EMoneyType)c2s.MoneyType) },
             };
-            s2c.DropInfo.Commons.Add(BagDetail(a, c2s.GoodsType, c2s.ConfigId, c2s.Number));
+            s2c.DropInfo.Commons.Add(a.ItemDetail(c2s.GoodsType, c2s.ConfigId, c2s.Number));
             s2c.Serialize(r.Out);
         }
 
@@ -537,7 +534,7 @@ namespace GameServer
             a.Sales.Remove(s);
             a.GiveItem(s.ConfigId, s.Number);
             var s2c = new CancelConsignSale_S2C { GoodsId = s.GoodsId };
-            s2c.DropInfo.Commons.Add(BagDetail(a, s.GoodsType, s.ConfigId, s.Number));
+            s2c.DropInfo.Commons.Add(a.ItemDetail(s.GoodsType, s.ConfigId, s.Number));
             s2c.Serialize(r.Out);
         }
 
@@ -559,7 +556,7 @@ namespace GameServer
             a.GiveItem(s.ConfigId, c2s.BuyNum);
             SendMail(seller, a.Nick, -1, "", "", s.MoneyType + "|0|" + price);
             var s2c = new CancelMarketBuyItem_S2C { GoodsId = s.GoodsId, RemainNum = s.Number, MoneyType = s.MoneyType, MoneyNum = (int)a.Get(kind) };
-            s2c.DropInfo.Commons.Add(BagDetail(a, s.GoodsType, s.ConfigId, c2s.BuyNum));
+            s2c.DropInfo.Commons.Add(a.ItemDetail(s.GoodsType, s.ConfigId, c2s.BuyNum));
             s2c.Serialize(r.Out);
         }
 
