@@ -86,7 +86,7 @@ namespace GameServer
             if (count <= 0 || kind == EMoneyType.eNone) return;
             a.Give(kind, id, count);
             if (kind > EMoneyType.eMinMoney)
-                money.Add(new JMoneyInfo { m_byRewardType = (byte)type, m_nRewardValue = (int)a.Get(kind), m_nGetValue = count });
+                money.Add(MoneyInfo(a, kind, count));
             else if (kind != EMoneyType.eUnit)
                 drop.Commons.Add(a.ItemDetail(type, id, count));
         }
@@ -187,7 +187,7 @@ namespace GameServer
             var money = new List<JMoneyInfo>();
             GiveReward(a, int.Parse(product[1]), int.Parse(product[0]), int.Parse(product[2]) * amount, drop, money);
             if (!money.Any(m => m.m_byRewardType == (byte)priceKind))
-                money.Add(new JMoneyInfo { m_byRewardType = (byte)priceKind, m_nRewardValue = (int)a.Get(priceKind) });
+                money.Add(MoneyInfo(a, priceKind));
             r.Out.Put(shop).Put(id).Put(money).Put(drop).Put(bought + amount);
         }
 
@@ -489,7 +489,7 @@ namespace GameServer
             var s2c = new ConsignSale_S2C
             {
                 ItemInfo = SaleInfo(a, sale, a),
-                MoneyInfo = new JMoneyInfo { m_byRewardType = c2s.MoneyType, m_nRewardValue = (int)a.Get((EMoneyType)c2s.MoneyType) },
+                MoneyInfo = MoneyInfo(a, (EMoneyType)c2s.MoneyType),
             };
             s2c.DropInfo.Commons.Add(a.ItemDetail(c2s.GoodsType, c2s.ConfigId, c2s.Number));
             s2c.Serialize(r.Out);

@@ -501,8 +501,8 @@ namespace GameServer
                 g.Point += row.DonatePoint;
                 int mine = (int)me.Get(EMoneyType.eUserDonatePoint);
                 r.Out.Put(g.Point).Put(me.DonateTodayCount).Put(mine).Put(new List<JMoneyInfo> {
-                    new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGold, m_nRewardValue = me.Gold },
-                    new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eUserDonatePoint, m_nRewardValue = mine } });
+                    MoneyInfo(me, EMoneyType.eGold),
+                    MoneyInfo(me, EMoneyType.eUserDonatePoint) });
             }
         }
 
