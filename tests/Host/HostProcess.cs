@@ -40,6 +40,9 @@ namespace Tests.Host
         /// <summary>How many output lines hold the text.</summary>
         public int Count(string text) { lock (lines) return lines.FindAll(l => l.Contains(text)).Count; }
 
+        /// <summary>The last output line that matches.</summary>
+        public string LastLine(Predicate<string> match) { lock (lines) return lines.FindLast(match); }
+
         public void Send(params string[] commands)
         {
             foreach (string c in commands) { process.StandardInput.WriteLine(c); Thread.Sleep(100); }

@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GameServer;
 using JClass;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Items
@@ -20,8 +18,7 @@ namespace Tests.Items
     {
         public const string Prefabs = "resources/uiprefabs/prefabs/";
         readonly string m_Run = Path.Combine(Path.GetTempPath(), "items-test-" + Guid.NewGuid().ToString("N"));
-        readonly List<string> m_Lines = new List<string>();
-        readonly Process m_Host;
+        readonly HostProcess m_Host;
 
         public ItemsHost(Action<Account> seed)
         {
@@ -37,32 +34,12 @@ namespace Tests.Items
             seed(a);
             store.Save();
 
-            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-            {
-                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
-            };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--run", m_Run, "--port", FreePort().ToString() })
-                psi.ArgumentList.Add(arg);
-            m_Host = Process.Start(psi);
-            DataReceivedEventHandler take = (s, e) => { if (e.Data != null) lock (m_Lines) m_Lines.Add(e.Data); };
-            m_Host.OutputDataReceived += take;
-            m_Host.ErrorDataReceived += take;
-            m_Host.BeginOutputReadLine();
-            m_Host.BeginErrorReadLine();
+            m_Host = new HostProcess(m_Run, "--port", HostProcess.FreePort().ToString());
         }
 
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
+        public int Count(string text) => m_Host.Count(text);
 
-        public int Count(string text) { lock (m_Lines) return m_Lines.FindAll(l => l.Contains(text)).Count; }
-
-        public void Send(string command) { m_Host.StandardInput.WriteLine(command); Thread.Sleep(100); }
+        public void Send(string command) => m_Host.Send(command);
 
         /// <summary>Until the screen shows the text (the screen is asked again each time).</summary>
         public bool Shows(string text, int seconds = 20)
@@ -88,17 +65,6 @@ namespace Tests.Items
             }
         }
 
-        public static bool Until(Func<bool> condition, int seconds)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (clock.Elapsed.TotalSeconds > seconds) return false;
-                Thread.Sleep(200);
-            }
-            return true;
-        }
-
         /// <summary>From the login page to the town: Start, then the town's main UI.</summary>
         public void ToTown()
         {
@@ -112,25 +78,10 @@ namespace Tests.Items
         {
             string label = "/text_func \"" + func + "\"";
             Assert.True(Shows(label, 30));
-            string line;
-            lock (m_Lines) line = m_Lines.FindLast(l => l.EndsWith(label));
+            string line = m_Host.LastLine(l => l.EndsWith(label));
             Send("click " + line.Substring(0, line.Length - label.Length));
         }
 
-        public void Dispose()
-        {
-            try
-            {
-                if (!m_Host.HasExited) { Send("quit"); m_Host.WaitForExit(10000); }
-            }
-            catch (IOException) { }
-            finally
-            {
-                if (!m_Host.HasExited) m_Host.Kill();
-                m_Host.WaitForExit();
-                m_Host.Dispose();
-                Directory.Delete(m_Run, true);
-            }
-        }
+        public void Dispose() => m_Host.Dispose();
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using GameServer;
 using JClass;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Items
@@ -54,7 +55,7 @@ namespace Tests.Items
 
             host.Send("click " + forge + "ForgeBagPanel/WeaponBag/BagView/Viewport/Content/forgeItem0");
             host.Send("click " + forge + "ForgeBagPanel/BtnReSolve");
-            Assert.True(ItemsHost.Until(() => host.Account().Gems.Count == 1, 20));
+            Assert.True(HostProcess.Until(() => host.Account().Gems.Count == 1, 20));
             Assert.Equal(25, host.Account().Get(EMoneyType.eGemCrystal));
             Assert.Equal(100, host.Account().Get(EMoneyType.eGold));
         }
