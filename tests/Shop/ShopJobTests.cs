@@ -3,13 +3,10 @@
 // run folder seeded with the device's guest and that guest's account (a nick and a hero, so the login
 // goes straight to the town; gold 1000, cubic 100). Each page opens from a town function button.
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using System.Threading;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Shop
@@ -18,24 +15,7 @@ namespace Tests.Shop
     {
         const string Prefabs = "resources/uiprefabs/prefabs/";
         readonly string run = Path.Combine(Path.GetTempPath(), "shop-job-" + Guid.NewGuid().ToString("N"));
-        readonly List<string> lines = new List<string>();
-        Process host;
-
-        // a server list port whose shifted game server ports (27001.. + port - 18090) are free too
-        static int FreePort()
-        {
-            for (;;)
-            {
-                var l = new TcpListener(IPAddress.Loopback, 0);
-                l.Start();
-                int port = ((IPEndPoint)l.LocalEndpoint).Port;
-                l.Stop();
-                int t = 27001 + port - 18090;
-                if (t + 100 > 65535) continue;
-                try { var g = new TcpListener(IPAddress.Loopback, t); g.Start(); g.Stop(); return port; }
-                catch (SocketException) { }
-            }
-        }
+        HostProcess host;
 
         void Start()
         {
@@ -45,18 +25,7 @@ namespace Tests.Shop
                 "{\"All\":[{\"UID\":1001,\"PlatformId\":\"guestshop\",\"Nick\":\"Shopper\",\"Money\":{\"eGold\":1000,\"eCubic\":100}," +
                 "\"Units\":{\"100100001\":{\"UID\":100100001,\"Id\":1,\"Grade\":1,\"UpgStep\":1,\"SkillLv\":[1,1,1,1,1,1,1,1,1,1]}}," +
                 "\"FightTeam\":[100100001],\"LastUid\":1}],\"LastUid\":1001}");
-            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-            {
-                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
-            };
-            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--run", run, "--port", FreePort().ToString() })
-                psi.ArgumentList.Add(a);
-            host = Process.Start(psi);
-            DataReceivedEventHandler take = (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
-            host.OutputDataReceived += take;
-            host.ErrorDataReceived += take;
-            host.BeginOutputReadLine();
-            host.BeginErrorReadLine();
+            host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString());
             Assert.True(ScreenShows("pagehome.prefab/obj_board/After/BtnStart", 60));
             Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
             Assert.True(Until(() => Count("GameServer: account 1001") > 0, 30));
@@ -70,7 +39,7 @@ namespace Tests.Shop
             {
                 Send("screen");
                 Thread.Sleep(300);
-                lock (lines) line = lines.FindLast(l => l.Contains("/text_func \"" + name + "\""));
+                line = host.LastLine(l => l.Contains("/text_func \"" + name + "\""));
                 return line != null;
             }, 60));
             Send("click " + line.Substring(0, line.IndexOf("/text_func")));
@@ -78,33 +47,15 @@ namespace Tests.Shop
 
         public void Dispose()
         {
-            if (host != null)
-            {
-                if (!host.HasExited) { try { Send("quit"); } catch (IOException) { } }
-                if (!host.WaitForExit(10000)) host.Kill();
-                host.Dispose();
-            }
+            host?.Dispose();
             if (Directory.Exists(run)) Directory.Delete(run, true);
         }
 
-        void Send(string command)
-        {
-            host.StandardInput.WriteLine(command);
-            Thread.Sleep(100);
-        }
+        void Send(string command) => host.Send(command);
 
-        int Count(string text) { lock (lines) return lines.FindAll(l => l.Contains(text)).Count; }
+        int Count(string text) => host.Count(text);
 
-        bool Until(Func<bool> condition, int seconds)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (clock.Elapsed.TotalSeconds > seconds) return false;
-                Thread.Sleep(200);
-            }
-            return true;
-        }
+        static bool Until(Func<bool> condition, int seconds) => HostProcess.Until(condition, seconds);
 
         bool ScreenShows(string text, int seconds) => Until(() => { int n = Count(text); Send("screen"); Thread.Sleep(200); return Count(text) > n; }, seconds);
 
