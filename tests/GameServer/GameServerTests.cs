@@ -23,11 +23,7 @@ namespace Tests.GameServer
         {
             int port = HostProcess.FreeListPort();
             string run = HostProcess.NewRun("gs-host-test");
-            Directory.CreateDirectory(run);
-            File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\tguest-alice\n");
-            var accounts = new Accounts(Accounts.FileIn(run));
-            Account alice = accounts.Create("guest-alice");
-            alice.Nick = "Alice";
+            Account alice = HostProcess.SeedGuest(run, "guest-alice", "Alice", out Accounts accounts);
             alice.GiveMoney(EMoneyType.eGold, 777);
             var hero = new Unit { UID = alice.NewUid(), Id = 12001, Grade = 1 };
             hero.SkillLv.Add(1);

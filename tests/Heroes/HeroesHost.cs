@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using GameServer;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Heroes
@@ -25,12 +26,7 @@ namespace Tests.Heroes
 
         public HeroesHost(Action<Account> seed)
         {
-            Directory.CreateDirectory(Run);
-            const string guest = "guestheroes";
-            File.WriteAllText(Path.Combine(Run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\t" + guest + "\n");
-            var store = new Accounts(Accounts.FileIn(Run));
-            Account a = store.Create(guest);
-            a.Nick = "Heroes";
+            Account a = HostProcess.SeedGuest(Run, "guestheroes", "Heroes", out Accounts store);
             a.FightTeam.Add(Hero(a, 12001).UID);
             seed(a);
             store.Save();

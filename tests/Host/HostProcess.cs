@@ -65,6 +65,17 @@ namespace Tests.Host
             if (Directory.Exists(RunFolder)) Directory.Delete(RunFolder, true);
         }
 
+        /// <summary>A returning guest in the run folder: its id in PlayerPrefs and its account, with the nick, in the store (saved by the caller once seeded).</summary>
+        public static global::GameServer.Account SeedGuest(string run, string guest, string nick, out global::GameServer.Accounts store)
+        {
+            Directory.CreateDirectory(run);
+            File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\t" + guest + "\n");
+            store = new global::GameServer.Accounts(global::GameServer.Accounts.FileIn(run));
+            global::GameServer.Account a = store.Create(guest);
+            a.Nick = nick;
+            return a;
+        }
+
         public static string NewRun(string name) { return Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")); }
 
         public static int FreePort()

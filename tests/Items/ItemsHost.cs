@@ -22,12 +22,7 @@ namespace Tests.Items
 
         public ItemsHost(Action<Account> seed)
         {
-            Directory.CreateDirectory(m_Run);
-            const string guest = "guestitems";
-            File.WriteAllText(Path.Combine(m_Run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\t" + guest + "\n");
-            var store = new Accounts(Accounts.FileIn(m_Run));
-            var a = store.Create(guest);
-            a.Nick = "Items";
+            var a = HostProcess.SeedGuest(m_Run, "guestitems", "Items", out Accounts store);
             var hero = new Unit { UID = a.NewUid(), Id = 3, Grade = 1 };
             a.Units[hero.UID] = hero;
             a.FightTeam.Add(hero.UID);
