@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using GameServer;
 
 namespace Tests.Host
 {
@@ -66,12 +67,12 @@ namespace Tests.Host
         }
 
         /// <summary>A returning guest in the run folder: its id in PlayerPrefs and its account, with the nick, in the store (saved by the caller once seeded).</summary>
-        public static global::GameServer.Account SeedGuest(string run, string guest, string nick, out global::GameServer.Accounts store)
+        public static Account SeedGuest(string run, string guest, string nick, out Accounts store)
         {
             Directory.CreateDirectory(run);
             File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\t" + guest + "\n");
-            store = new global::GameServer.Accounts(global::GameServer.Accounts.FileIn(run));
-            global::GameServer.Account a = store.Create(guest);
+            store = new Accounts(Accounts.FileIn(run));
+            Account a = store.Create(guest);
             a.Nick = nick;
             return a;
         }
