@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using GameServer;
 
 namespace Tests.Host
 {
@@ -40,6 +41,9 @@ namespace Tests.Host
         /// <summary>How many output lines hold the text.</summary>
         public int Count(string text) { lock (lines) return lines.FindAll(l => l.Contains(text)).Count; }
 
+        /// <summary>The last output line that matches.</summary>
+        public string LastLine(Predicate<string> match) { lock (lines) return lines.FindLast(match); }
+
         public void Send(params string[] commands)
         {
             foreach (string c in commands) { process.StandardInput.WriteLine(c); Thread.Sleep(100); }
@@ -60,6 +64,17 @@ namespace Tests.Host
             process.WaitForExit();
             process.Dispose();
             if (Directory.Exists(RunFolder)) Directory.Delete(RunFolder, true);
+        }
+
+        /// <summary>A returning guest in the run folder: its id in PlayerPrefs and its account, with the nick, in the store (saved by the caller once seeded).</summary>
+        public static Account SeedGuest(string run, string guest, string nick, out Accounts store)
+        {
+            Directory.CreateDirectory(run);
+            File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\t" + guest + "\n");
+            store = new Accounts(Accounts.FileIn(run));
+            Account a = store.Create(guest);
+            a.Nick = nick;
+            return a;
         }
 
         public static string NewRun(string name) { return Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")); }
