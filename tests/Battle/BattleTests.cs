@@ -105,6 +105,7 @@ namespace Tests.Battle
     }
 
     /// <summary>The room rules the battles rest on, through the XNet client the gates use.</summary>
+    [Collection("JNetClient")]
     public class RoomRuleTests : IDisposable
     {
         readonly BattleServer.Server server = new BattleServer.Server();

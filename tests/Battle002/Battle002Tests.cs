@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.Battle002
 {
+    [Collection("JNetClient")]
     public class Battle002Tests : IDisposable
     {
         // The test panel's "Local" button (first target 1001: a monster-camp enemy) starts an

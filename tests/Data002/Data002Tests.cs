@@ -12,6 +12,7 @@ using Xunit;
 // run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+[Collection("JNetClient")]
 public class Data002Tests : IDisposable
 {
     readonly string previousRoot = EngineLoop.RootFolder;

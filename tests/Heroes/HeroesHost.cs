@@ -47,10 +47,7 @@ namespace Tests.Heroes
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
             };
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = Tests.Host.HostProcess.FreeListPort();
             foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--run", Run, "--port", port.ToString() })
                 psi.ArgumentList.Add(arg);
             lock (m_Lines) m_Lines.Clear();

@@ -19,6 +19,7 @@ namespace Tests.Heroes
     // The rules the hero, summon and quest jobs rest on: the client's own requests (JNetClient) to the
     // game server stand-in, with the shipped config rows; each test checks what the account pays or
     // gets and the refusal the client shows.
+    [Collection("JNetClient")]
     public class HeroesRuleTests : IDisposable
     {
         sealed class ShippedConfigs : IResousceLoader

@@ -6,6 +6,7 @@ using JClass;
 using JDRModel;
 using Xunit;
 
+[Collection("JNetClient")]
 public class PagesATests
 {
     const string FunctionRows =

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using JDRModel;
 using Xunit;
 
+[Collection("JNetClient")]
 public class PagesBTests
 {
     [Fact]

@@ -17,6 +17,7 @@ namespace Tests.Social
     // here): two guild masters log in, apply for the same match hour and face each other; in the
     // battle a move reaches the other side, and once both have loaded the client's own
     // GWarBattlePVPAllLoadingFinish_NOT handler runs.
+    [Collection("JNetClient")]
     public class GuildWarJobTests
     {
         [Fact]

@@ -17,6 +17,7 @@ namespace Tests.Social
     // The client's own friend and guild requests through JNetClient to the game server stand-in,
     // the one client acting as each account in turn (its header's UID and auth code), the config
     // rows the shipped bundles hold.
+    [Collection("JNetClient")]
     public class SocialRuleTests : IDisposable
     {
         internal sealed class ShippedConfigs : IResousceLoader

@@ -15,6 +15,7 @@ using Xunit;
 /// The battle logic run through its own code: AI trees parsed from XML, a world built from
 /// config rows, skills that hit through effect templates, buffs, targeting.
 /// </summary>
+[Collection("JNetClient")]
 public class TalnoTecTests
 {
     const string Xsi = "xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"";

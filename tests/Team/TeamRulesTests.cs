@@ -16,6 +16,7 @@ namespace Tests.Team
     // The rules the team jobs rest on, with the client's own request and reply classes over the
     // frames its JNetClient and match clients use: a won arena fight swaps the ranks and a fight
     // with no plays left is refused; a full troop refuses one more; the Lenus matching pairs two.
+    [Collection("JNetClient")]
     public class TeamRulesTests : IDisposable
     {
         readonly string run = Path.Combine(Path.GetTempPath(), "team-test-" + Guid.NewGuid().ToString("N"));
