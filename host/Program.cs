@@ -47,6 +47,7 @@ namespace Host
             var gameServers = server != null ? Run.StartGameServers() : new System.Collections.Generic.List<GameServer.Server>();
             if (gameServers.Count > 0) Team.Start(gameServers[0].Accounts);
             IDisposable social = Social.Start(gameServers);
+            IDisposable boss = Boss.Start(gameServers);
             try
             {
                 if (testPanel) { Scenes.TestPanel(); Run.StartBattleServer(args); }
@@ -78,6 +79,7 @@ namespace Host
                 foreach (var g in gameServers) g.Dispose();
                 Team.Stop();
                 social.Dispose();
+                boss.Dispose();
                 EngineLoop.Quit();
                 PlayerPrefs.Save();
             }
