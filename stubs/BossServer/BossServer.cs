@@ -72,6 +72,7 @@ namespace BossServer
             m_accounts = accounts;
             m_server.AttachStub(m_stub);
             m_server.AttachProxy(m_proxy);
+            m_server.ClientJoined += host => Log("BossServer: client " + (int)host + " joins");
             m_server.ClientLeft += host => { Member m; if (m_members.TryGetValue(host, out m)) Leave(m); m_members.Remove(host); };
 
             m_stub.RoomList_REQ = RoomList_REQ;
