@@ -5,7 +5,8 @@
 // AdventureBossClient, PKMatchClient) the same ServerType.BossRaid. So B[3] is one shared port: a
 // connection whose first frame is the Proud stand-in's join (stubs/ProudNet's Wire.cs: length 22,
 // kind 1) is passed to the boss server, which listens on a free port; any other connection is passed
-// to the XNet server whose port is set in XNet (a match server at B[3] sets it; none: closed).
+// to the XNet server whose port is set in XNet (a match server at B[3] may set it), else to the boss
+// adventure server (stubs/BossServer/AdventureServer.cs, AdventureBossClient's rooms) on a free port.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -16,7 +17,7 @@ namespace Host
 {
     public static class Boss
     {
-        /// <summary>The port of the XNet server that takes B[3]'s other connections (0: none).</summary>
+        /// <summary>The port of an XNet server that takes B[3]'s other connections (0: the adventure server's).</summary>
         public static int XNet;
 
         sealed class All : IDisposable
@@ -26,7 +27,7 @@ namespace Host
             public void Dispose()
             {
                 foreach (TcpListener l in Fronts) l.Stop();
-                foreach (IDisposable s in Servers) s.Dispose();
+                foreach (IDisposable s in Servers) lock (s) s.Dispose();
             }
         }
 
@@ -44,6 +45,21 @@ namespace Host
                 front.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 front.Start();
                 all.Fronts.Add(front);
+                var adventure = new BossServer.AdventureServer(gameServers[0].Accounts);
+                adventure.Start(IPAddress.Loopback, 0);
+                all.Servers.Add(adventure);
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            lock (adventure) adventure.Update();
+                            Thread.Sleep(5);
+                        }
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true, Name = "boss adventure server" }.Start();
                 int proud = boss.Port;
                 new Thread(() =>
                 {
@@ -52,7 +68,7 @@ namespace Host
                         while (true)
                         {
                             TcpClient c = front.AcceptTcpClient();
-                            new Thread(() => Pass(c, proud)) { IsBackground = true }.Start();
+                            new Thread(() => Pass(c, proud, XNet > 0 ? XNet : adventure.Port)) { IsBackground = true }.Start();
                         }
                     }
                     catch (Exception) { }
@@ -62,7 +78,7 @@ namespace Host
         }
 
         /// <summary>Waits for the connection's first bytes (left in the socket), then relays it to the server they name.</summary>
-        static void Pass(TcpClient c, int proud)
+        static void Pass(TcpClient c, int proud, int xnet)
         {
             try
             {
@@ -76,7 +92,7 @@ namespace Host
                     if (n < head.Length) Thread.Sleep(5);
                 }
                 bool join = BitConverter.ToInt32(head, 0) == 22 && head[4] == 1;
-                int port = join ? proud : XNet;
+                int port = join ? proud : xnet;
                 if (port <= 0) { c.Close(); return; }
                 var to = new TcpClient();
                 to.Connect(IPAddress.Loopback, port);

@@ -23,19 +23,11 @@ namespace Tests.Boss
         public void ThePlatformConnectsTheBossClientThroughB3()
         {
             string run = HostProcess.NewRun("boss-job");
-            Account a = HostProcess.SeedGuest(run, "guestboss", "Ann", out Accounts store);
-            for (short id = 1; id <= 3; id++)
-            {
-                var u = new Unit { UID = a.NewUid(), Id = id, Grade = 1 };
-                a.Units[u.UID] = u;
-                a.FightTeam.Add(u.UID);
-            }
+            Seed(run, "guestboss", "Ann", out Accounts store);
             store.Save();
             int port = HostProcess.FreeListPort();
             using var host = new HostProcess(run, "--port", port.ToString());
-            Assert.True(Shows(host, "BtnStart/Text \"Start\"", 60));
-            host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-            Assert.True(Shows(host, "mainui.prefab/PageMainUi", 60));
+            ToTown(host);
             host.Send("cmd +PageTeamPlatform");
             Assert.True(Shows(host, Platform + "RoomID/Button", 20));
             host.Send("type " + Platform + "RoomID/InputField 1", "click " + Platform + "RoomID/Button");
@@ -44,13 +36,88 @@ namespace Tests.Boss
             Assert.True(HostProcess.Until(() => host.Count("BossServer: client") > 0, 20));
         }
 
+        // Two clients in one room, from the start: the first opens the team raid entrance (its page
+        // command; AdventureBossClient logs in through B[3]'s front to the adventure server) and
+        // creates a room for Wanted row 9501; the second opens the room list and joins it; both
+        // room pages list both; the second's ready reaches the first; the master kicks the second.
+        [Fact]
+        public void TwoClientsMeetInOneAdventureRoom_ReadyAndKick()
+        {
+            string runA = HostProcess.NewRun("boss-a"), runB = HostProcess.NewRun("boss-b");
+            Account ann = Seed(runA, "guestann", "Ann", out Accounts store);
+            store.Save();
+            Directory.CreateDirectory(runB);
+            File.WriteAllText(Path.Combine(runB, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\tguestbob\n");
+            Account bob = store.Create("guestbob");
+            bob.Nick = "Bob";
+            Heroes(bob);
+            store.Save();
+            int port = HostProcess.FreeListPort();
+            using var a = new HostProcess(runA, "--port", port.ToString());
+            ToTown(a);
+            using var b = new HostProcess(runB, "--port", port.ToString(), "--no-server-list");
+            ToTown(b);
+
+            a.Send("cmd +PageAdA_Entrance");
+            Assert.True(HostProcess.Until(() => a.Count("BossServer: \"Ann\" logs in") > 0, 20));
+            a.Send("cmd +PageAdA_CreateRoom,Wanted:9501");
+            Assert.True(Shows(a, Prefabs + "pageada_createroom.prefab/Board/BtnCreate", 20));
+            a.Send("type " + Prefabs + "pageada_createroom.prefab/Board/Name/Input Lions", "click " + Prefabs + "pageada_createroom.prefab/Board/BtnCreate");
+            Assert.True(Shows(a, Room + "Member1/Fill/Nick \"Ann\"", 20));
+
+            b.Send("cmd +PageAdA_Entrance");
+            Assert.True(HostProcess.Until(() => a.Count("BossServer: \"Bob\" logs in") > 0, 20));
+            b.Send("click " + Prefabs + "pageada_entrance.prefab/obj_board/btn_fun_0/bt_img_role_0");
+            const string elt = Prefabs + "pageada_roomlist.prefab/Board/RoomList/ScrollGroup/ScrollRect/Elt_1/";
+            Assert.True(Shows(b, elt + "Name \"Lions\"", 20));
+            b.Send("click " + elt + "Join");
+            Assert.True(Shows(b, Room + "Member2/Fill/Nick \"Bob\"", 20));
+            Assert.True(Shows(a, Room + "Member2/Fill/Nick \"Bob\"", 20));
+
+            b.Send("click " + Room + "Member2/Fill/BtnReady");
+            Assert.True(HostProcess.Until(() => a.Count("Receive_AdventureRoomReady_S2C ready : 1") > 0, 20));
+
+            a.Send("click " + Room + "Member2/Fill/Kick");
+            Assert.True(HostProcess.Until(() => a.Count("BossServer: \"Ann\" kicks \"Bob\"") > 0, 20));
+            Assert.True(Shows(a, Room + "Member2/Empty/Hint", 20));
+        }
+
+        const string Room = Prefabs + "teamraidroominfo.prefab/Members/";
+
+        static Account Seed(string run, string guest, string nick, out Accounts store)
+        {
+            Account a = HostProcess.SeedGuest(run, guest, nick, out store);
+            Heroes(a);
+            return a;
+        }
+
+        static void Heroes(Account a)
+        {
+            for (short id = 1; id <= 3; id++)
+            {
+                var u = new Unit { UID = a.NewUid(), Id = id, Grade = 1 };
+                a.Units[u.UID] = u;
+                a.FightTeam.Add(u.UID);
+            }
+        }
+
+        static void ToTown(HostProcess host)
+        {
+            Assert.True(Shows(host, "BtnStart/Text \"Start\"", 60));
+            host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(Shows(host, "mainui.prefab/PageMainUi", 60));
+        }
+
+        /// <summary>Until a screen asked for after this call shows the text.</summary>
         static bool Shows(HostProcess host, string text, int seconds)
         {
             var clock = Stopwatch.StartNew();
+            int before = host.Count(text);
             while (clock.Elapsed.TotalSeconds < seconds)
             {
-                if (host.ScreenShows(text)) return true;
+                host.Send("screen");
                 Thread.Sleep(200);
+                if (host.Count(text) > before) return true;
             }
             return false;
         }
