@@ -4,9 +4,11 @@
 // gives its XNet match clients of the boss, team raid, PK and knight dungeon types (BossMatchClient,
 // AdventureBossClient, PKMatchClient) the same ServerType.BossRaid. So B[3] is one shared port: a
 // connection whose first frame is the Proud stand-in's join (stubs/ProudNet's Wire.cs: length 22,
-// kind 1) is passed to the boss server, which listens on a free port; any other connection is passed
-// to the XNet server whose port is set in XNet (a match server at B[3] may set it), else to the boss
-// adventure server (stubs/BossServer/AdventureServer.cs, AdventureBossClient's rooms) on a free port.
+// kind 1) is passed to the boss server, which listens on a free port; an XNet connection whose first
+// message is the boss login (eBoss_Login_C2S: AdventureBossClient, BossMatchClient) to the boss
+// adventure server (stubs/BossServer/AdventureServer.cs) on a free port; any other to the
+// XNet server whose port is set in XNet (PKMatchClient's match server may set it; none: the adventure
+// server).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -17,7 +19,7 @@ namespace Host
 {
     public static class Boss
     {
-        /// <summary>The port of an XNet server that takes B[3]'s other connections (0: the adventure server's).</summary>
+        /// <summary>The port of the XNet server that takes B[3]'s other XNet connections (0: the adventure server's).</summary>
         public static int XNet;
 
         sealed class All : IDisposable
@@ -68,7 +70,7 @@ namespace Host
                         while (true)
                         {
                             TcpClient c = front.AcceptTcpClient();
-                            new Thread(() => Pass(c, proud, XNet > 0 ? XNet : adventure.Port)) { IsBackground = true }.Start();
+                            new Thread(() => Pass(c, proud, adventure.Port)) { IsBackground = true }.Start();
                         }
                     }
                     catch (Exception) { }
@@ -78,11 +80,11 @@ namespace Host
         }
 
         /// <summary>Waits for the connection's first bytes (left in the socket), then relays it to the server they name.</summary>
-        static void Pass(TcpClient c, int proud, int xnet)
+        static void Pass(TcpClient c, int proud, int adventure)
         {
             try
             {
-                var head = new byte[5];
+                var head = new byte[9];
                 int n = 0;
                 while (n < head.Length)
                 {
@@ -92,7 +94,9 @@ namespace Host
                     if (n < head.Length) Thread.Sleep(5);
                 }
                 bool join = BitConverter.ToInt32(head, 0) == 22 && head[4] == 1;
-                int port = join ? proud : xnet;
+                var flag = (JEvtSys.EEventID)BitConverter.ToInt32(head, 5);
+                bool boss = flag == JEvtSys.EEventID.eBoss_Login_C2S;
+                int port = join ? proud : boss || XNet <= 0 ? adventure : XNet;
                 if (port <= 0) { c.Close(); return; }
                 var to = new TcpClient();
                 to.Connect(IPAddress.Loopback, port);
