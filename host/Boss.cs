@@ -45,7 +45,13 @@ namespace Host
                 all.Servers.Add(boss);
                 var front = new TcpListener(IPAddress.Loopback, Run.PortOf(s.B[3]));
                 front.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-                front.Start();
+                try { front.Start(); }
+                catch (SocketException e)
+                {
+                    // another stand-in already listens at B[3]: this server's boss rooms are not reachable
+                    Console.WriteLine("boss servers: " + s.B[3] + " is taken (" + e.Message + ")");
+                    continue;
+                }
                 all.Fronts.Add(front);
                 var adventure = new BossServer.AdventureServer(gameServers[0].Accounts);
                 adventure.Start(IPAddress.Loopback, 0);
