@@ -1316,6 +1316,7 @@ public class PageEquipment : PageTiny
         ChangeTabTextColor(0);
         goTeamInfo.SetActive(false);
         equipConObj.SetActive(true);
+        JNetClient.Obj.GetEquipList_REQ();
         starsConObj.SetActive(false);        
         jazzConObj.SetActive(false);
         if (stoneConObj != null)

@@ -156,10 +156,18 @@ namespace GameServer
             ack.Serialize(r.Out);
         }
 
+        /// <summary>The level a piece stops at before it is refined: its quality's EvoStep_TeamLevel MinLevel (-1: none).</summary>
+        static bool AtStepCap(int[] s)
+        {
+            var step = Row<EvoStep_TeamLevel_config>(s[1]);
+            return step != null && step.MinLevel != -1 && s[0] >= step.MinLevel;
+        }
+
         /// <summary>
         /// Levels equipment for gold: each level costs the EquipLevel row of the level it leaves and
-        /// stops at the account level. upType 1 (ONE) one level, 2 (TEN) up to ten, 0 (ALL) as far
-        /// as the gold goes, for the one piece or (EquipId 0) every piece of the unit type.
+        /// stops at the account level and at its quality's MinLevel. upType 1 (ONE) one level, 2 (TEN)
+        /// up to ten, 0 (ALL) as far as the gold goes, for the one piece or (EquipId 0) every piece of
+        /// the unit type.
         /// </summary>
         [Handles(EEventID.eEquipLvUp_C2S)]
         static void EquipLvUp(Request r)
@@ -173,7 +181,7 @@ namespace GameServer
                 if (cfg.UnitType != req.UnitType || (req.EquipId != 0 && cfg.EquipID != req.EquipId)) continue;
                 var s = EquipState(a, cfg.EquipID);
                 var one = new EquipCurInfo { EquipId = cfg.EquipID };
-                for (int i = 0; i < steps && s[0] < a.Level; i++)
+                for (int i = 0; i < steps && s[0] < a.Level && !AtStepCap(s); i++)
                 {
                     var lv = Row<EquipLevel_config>(s[0]);
                     if (lv == null || Row<EquipLevel_config>(s[0] + 1) == null) break;
@@ -194,8 +202,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Refines a piece with consume items as material: each adds its row's Value of essence and
-        /// costs its RefineGold; essence reaching the Refine row's Equip_Essence raises the quality.
+        /// Refines a piece at its quality's MinLevel with consume items as material: each adds its
+        /// row's Value of essence and costs its RefineGold; essence reaching the Refine row's
+        /// Equip_Essence raises the quality.
         /// </summary>
         [Handles(EEventID.eEquipRefine_C2S)]
         static void EquipRefine(Request r)
@@ -204,6 +213,7 @@ namespace GameServer
             var a = r.Account;
             if (Row<Equip_config>(req.EquipID) == null || req.itemList.Count == 0) { r.Error = JError.eFRET_FAILED; return; }
             var s = EquipState(a, req.EquipID);
+            if (!AtStepCap(s)) { r.Error = JError.eFRET_EQUIP_QUAILT_NOT_UP; return; }
             int essence = 0, gold = 0;
             foreach (var kv in req.itemList)
             {
