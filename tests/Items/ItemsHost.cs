@@ -23,13 +23,13 @@ namespace Tests.Items
         public ItemsHost(Action<Account> seed)
         {
             var a = HostProcess.SeedGuest(m_Run, "guestitems", "Items", out Accounts store);
-            var hero = new Unit { UID = a.NewUid(), Id = 3, Grade = 1 };
+            var hero = new Unit { UID = a.NewUid(), Id = 3, Grade = 1, SkillLv = { 1, 1, 1, 1 } };
             a.Units[hero.UID] = hero;
             a.FightTeam.Add(hero.UID);
             seed(a);
             store.Save();
 
-            m_Host = new HostProcess(m_Run, "--port", HostProcess.FreePort().ToString());
+            m_Host = new HostProcess(m_Run, "--port", HostProcess.FreeListPort().ToString());
         }
 
         public int Count(string text) => m_Host.Count(text);

@@ -60,6 +60,32 @@ namespace Tests.Items
             Assert.Equal(100, host.Account().Get(EMoneyType.eGold));
         }
 
+        // The hero page's equip tab (town button FUNC12004, then TabEquip) on an account of level 3:
+        // piece 1 levelled to its quality's cap, level 3 (100 + 150 gold), then refined with three
+        // equip stones (13006: 10 essence and 50 gold each) from 0/30 essence to quality 2.
+        [Fact]
+        public void EquipTab_LevelsAPiece_RefinesItWithStones()
+        {
+            using var host = new ItemsHost(a => { a.Exp = 350; a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13006, 3); });
+            host.ToTown();
+            host.OpenFromTown("FUNC12004");
+            const string page = ItemsHost.Prefabs + "popupequipment.prefab/";
+            Assert.True(host.Shows(page + "TabGroup/TabEquip"));
+            host.Send("click " + page + "TabGroup/TabEquip");
+            const string info = page + "EquipCon/EquipInfo/";
+            Assert.True(host.Shows(info + "leveup/CostGold \"100\""));
+            host.Send("click " + info + "leveup/TenButton");
+            Assert.True(host.Shows(page + "EquipCon/STREquip/Equip/EquipItemSlot0/Lv \"3\""));
+            Assert.Equal(750, host.Account().Get(EMoneyType.eGold));
+
+            host.Send("click " + info + "refine/PutAllButton");
+            host.Send("click " + info + "refine/EvolutionButton");
+            Assert.True(host.Shows(info + "RefineEquipName \"<color=#53a6dd>EQ0001 +2</color>\""));
+            Assert.Equal(600, host.Account().Get(EMoneyType.eGold));
+            Assert.Equal(0, host.Account().Count(13006));
+            Assert.Equal(new[] { 3, 2, 0 }, host.Account().Equips[1]);
+        }
+
         // The bag's exclusive weapon is resolved (its message box) for its row's 30 exclusive gold.
         [Fact]
         public void Bag_ResolvesAnExclusiveWeapon()

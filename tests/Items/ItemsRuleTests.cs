@@ -23,7 +23,8 @@ namespace Tests.Items
         readonly int port;
         readonly Process server;
 
-        // Account level 3 (exp 350), 400 gold, 12 gem crystals, heroes 12001 and 1 (gem slots: unit*100+slot); the bag: 3 spirit stones
+        // Account level 3 (exp 350), 400 gold, 12 gem crystals, heroes 12001 and 1 (gem slots: unit*100+slot),
+        // equipment piece 1 at level 3 (quality 1's cap: EvoStep_TeamLevel MinLevel); the bag: 3 spirit stones
         // (13001: 5 gold, 10 essence, 100 gold to refine with), 2 gift boxes (13003), 2 star stones
         // (13005); gems 13101 (helmet) and 13102 (necklace); weapons 13201 (hero 12001's) and 13202.
         public ItemsRuleTests()
@@ -36,7 +37,7 @@ namespace Tests.Items
             Directory.CreateDirectory(Path.GetDirectoryName(store));
             File.WriteAllText(store, "{\"All\":[{\"UID\":" + A + ",\"PlatformId\":\"p\",\"AuthCode\":" + Auth + ",\"Nick\":\"n\",\"Exp\":350," +
                 "\"Money\":{\"eGold\":400,\"eGemCrystal\":12},\"Units\":{\"1\":{\"UID\":1,\"Id\":12001,\"Grade\":1},\"6\":{\"UID\":6,\"Id\":1,\"Grade\":1}},\"FightTeam\":[1]," +
-                "\"Bag\":{\"13001\":3,\"13003\":2,\"13005\":2},\"LastUid\":10," +
+                "\"Bag\":{\"13001\":3,\"13003\":2,\"13005\":2},\"LastUid\":10,\"Equips\":{\"1\":[3,1,0]}," +
                 "\"Gems\":[{\"Id\":2,\"ConfigId\":13101},{\"Id\":3,\"ConfigId\":13102}]," +
                 "\"PerEquips\":[{\"Id\":4,\"EquipID\":13201},{\"Id\":5,\"EquipID\":13202}]}],\"LastUid\":" + A + "}");
 
@@ -122,21 +123,24 @@ namespace Tests.Items
         [Fact]
         public void EquipLvUp_TakesEachLevelsGold_UpToTheAccountLevel()
         {
-            var ten = new EquipLvUp_C2S { upType = 2, UnitType = 1, EquipId = 1 };
+            var ten = new EquipLvUp_C2S { upType = 2, UnitType = 1, EquipId = 2 };
             Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipLvUp_C2S, ten));
             Assert.Equal(400 - 100 - 150, Money("eGold"));
             Assert.Equal(JError.eFRET_EQUIP_LV_FULL, Ask(EEventID.eEquipLvUp_C2S, ten));
-            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipLvUp_C2S, new EquipLvUp_C2S { upType = 1, UnitType = 1, EquipId = 2 }));
-            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, Ask(EEventID.eEquipLvUp_C2S, new EquipLvUp_C2S { upType = 1, UnitType = 1, EquipId = 3 }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipLvUp_C2S, new EquipLvUp_C2S { upType = 1, UnitType = 1, EquipId = 3 }));
+            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, Ask(EEventID.eEquipLvUp_C2S, new EquipLvUp_C2S { upType = 1, UnitType = 1, EquipId = 4 }));
             Assert.Equal(50, Money("eGold"));
-            Assert.Equal(new[] { 3, 2, 1 }, new[] { (int)Stored["Equips"]["1"][0], (int)Stored["Equips"]["2"][0], (int)Stored["Equips"]["3"][0] });
+            Assert.Equal(new[] { 3, 2, 1 }, new[] { (int)Stored["Equips"]["2"][0], (int)Stored["Equips"]["3"][0], (int)Stored["Equips"]["4"][0] });
         }
 
-        // Refining takes the spirit stones and their refine gold; 30 essence raises quality 1 to 2.
+        // Refining (at the quality's cap level only) takes the spirit stones and their refine gold; 30
+        // essence raises quality 1 to 2.
         [Fact]
         public void EquipRefine_TakesTheMaterials_RaisesTheQuality()
         {
-            var refine = new EquipRefine_C2S { EquipID = 1, UnitType = 1, itemList = new Dictionary<int, int> { { 13001, 4 } } };
+            var refine = new EquipRefine_C2S { EquipID = 2, UnitType = 1, itemList = new Dictionary<int, int> { { 13001, 3 } } };
+            Assert.Equal(JError.eFRET_EQUIP_QUAILT_NOT_UP, Ask(EEventID.eEquipRefine_C2S, refine));
+            refine = new EquipRefine_C2S { EquipID = 1, UnitType = 1, itemList = new Dictionary<int, int> { { 13001, 4 } } };
             Assert.Equal(JError.eFRET_EQUIP_ITEM_NOT_ENOUGH, Ask(EEventID.eEquipRefine_C2S, refine));
             refine.itemList[13001] = 3;
             Assert.Equal(JError.eFRET_OK, Ask(EEventID.eEquipRefine_C2S, refine));
