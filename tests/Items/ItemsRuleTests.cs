@@ -24,7 +24,8 @@ namespace Tests.Items
         readonly Process server;
 
         // Account level 3 (exp 350), 400 gold, 12 gem crystals, heroes 12001 and 1 (gem slots: unit*100+slot),
-        // equipment piece 1 at level 3 (quality 1's cap: EvoStep_TeamLevel MinLevel); the bag: 3 spirit stones
+        // equipment piece 1 at level 3 (quality 1's cap: EvoStep_TeamLevel MinLevel), 7 pieces of item 13052
+        // (5 and 100 gold make one); the bag: 3 spirit stones
         // (13001: 5 gold, 10 essence, 100 gold to refine with), 2 gift boxes (13003), 2 star stones
         // (13005); gems 13101 (helmet) and 13102 (necklace); weapons 13201 (hero 12001's) and 13202.
         public ItemsRuleTests()
@@ -37,7 +38,7 @@ namespace Tests.Items
             Directory.CreateDirectory(Path.GetDirectoryName(store));
             File.WriteAllText(store, "{\"All\":[{\"UID\":" + A + ",\"PlatformId\":\"p\",\"AuthCode\":" + Auth + ",\"Nick\":\"n\",\"Exp\":350," +
                 "\"Money\":{\"eGold\":400,\"eGemCrystal\":12},\"Units\":{\"1\":{\"UID\":1,\"Id\":12001,\"Grade\":1},\"6\":{\"UID\":6,\"Id\":1,\"Grade\":1}},\"FightTeam\":[1]," +
-                "\"Bag\":{\"13001\":3,\"13003\":2,\"13005\":2},\"LastUid\":10,\"Equips\":{\"1\":[3,1,0]}," +
+                "\"Bag\":{\"13001\":3,\"13003\":2,\"13005\":2},\"LastUid\":10,\"Equips\":{\"1\":[3,1,0]},\"ItemPieces\":{\"13052\":7}," +
                 "\"Gems\":[{\"Id\":2,\"ConfigId\":13101},{\"Id\":3,\"ConfigId\":13102}]," +
                 "\"PerEquips\":[{\"Id\":4,\"EquipID\":13201},{\"Id\":5,\"EquipID\":13202}]}],\"LastUid\":" + A + "}");
 
@@ -117,6 +118,32 @@ namespace Tests.Items
             Assert.Equal(2, Stored["Gems"].AsArray().Count(g => (int)g["ConfigId"] == 13103));
             Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(EEventID.LJItemMake_C2S, new ItemMake_C2S { ItemId = 13301, Num = 1 }));
             Assert.Equal(1, Count(13001));
+        }
+
+        // Composing takes the Item row's pieces and gold for one item; short of pieces, refused.
+        [Fact]
+        public void ItemCompose_TakesPiecesAndGold_RefusedWhenShort()
+        {
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eItemCompose_REQ, b => b.Put((short)13052)).error);
+            Assert.Equal(2, (int)Stored["ItemPieces"]["13052"]);
+            Assert.Equal(300, Money("eGold"));
+            Assert.Equal(1, Count(13052));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(EEventID.eItemCompose_REQ, b => b.Put((short)13052)).error);
+            Assert.Equal(300, Money("eGold"));
+        }
+
+        // A held hero's exclusive weapon control level goes up a level for the next PerEquipEnhance
+        // row's gold (100, then 250); short of it, or a hero not held, refused.
+        [Fact]
+        public void PerEquipControlLvUp_TakesTheRowsGold_RefusedWhenShort()
+        {
+            Assert.Equal(JError.eFRET_FAILED, Ask(EEventID.LJHeroUpPersonalEquipControlLv_C2S, new UpPersonalEquipControlLv_C2S { unitId = 12002 }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJHeroUpPersonalEquipControlLv_C2S, new UpPersonalEquipControlLv_C2S { unitId = 12001 }));
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.LJHeroUpPersonalEquipControlLv_C2S, new UpPersonalEquipControlLv_C2S { unitId = 12001 }));
+            Assert.Equal(400 - 100 - 250, Money("eGold"));
+            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Ask(EEventID.LJHeroUpPersonalEquipControlLv_C2S, new UpPersonalEquipControlLv_C2S { unitId = 1 }));
+            Assert.Equal(2, (int)Stored["PerEquipControlLv"]["12001"]);
+            Assert.Equal(50, Money("eGold"));
         }
 
         // Each level costs its EquipLevel row's gold, up to the account level; short of gold, refused.

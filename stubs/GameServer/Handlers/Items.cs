@@ -1,6 +1,7 @@
 // Stand-in for the game server's equipment, gem, exclusive weapon and bag handlers: each reply is
 // computed from the request, the account (its bag, money, heroes and the state below) and the
-// config rows (Equip, EquipLevel, Refine, Gem, GemMake, PerEquip, Foundry, Item, ConsumeItem).
+// config rows (Equip, EquipLevel, Refine, EvoStep_TeamLevel, Gem, GemMake, PerEquip, PerEquipEnhance,
+// Foundry, Item, ConsumeItem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +35,10 @@ namespace GameServer
         public List<int[]> Stars = new List<int[]>();
         public List<Gem> Gems = new List<Gem>();
         public List<PerEquip> PerEquips = new List<PerEquip>();
+        /// <summary>The exclusive weapon control level of each hero (Unit_config id; absent: 0).</summary>
+        public Dictionary<int, int> PerEquipControlLv = new Dictionary<int, int>();
+        /// <summary>The item pieces (Item_config id: count) item composing takes.</summary>
+        public Dictionary<int, int> ItemPieces = new Dictionary<int, int>();
     }
 
     static partial class Handlers
@@ -131,6 +136,30 @@ namespace GameServer
             Apply(a, cost, -1, ack.DropInfo, ack.MoneyInfos);
             Apply(a, Rewards(cfg.Output_result, req.Num), 1, ack.NewDropInfo, ack.MoneyInfos);
             ack.Serialize(r.Out);
+        }
+
+        /// <summary>
+        /// Composes one item of its Item row from the row's CompReqPieceCnt pieces and CompReqGold
+        /// gold (a row that is no compose: CompPiece false); short of pieces: eFRET_NOT_ENOUGH, of
+        /// gold: eFRET_GOLD_NOT_ENOUGH. The reply: the gold now, the items taken (none), the pieces
+        /// now and the item got.
+        /// </summary>
+        [Handles(EEventID.eItemCompose_REQ)]
+        static void ItemCompose(Request r)
+        {
+            short id = 0;
+            r.In.Get(ref id);
+            var a = r.Account;
+            var cfg = Row<Item_config>(id);
+            if (cfg == null || !cfg.CompPiece || cfg.CompReqPieceCnt < 1) { r.Error = JError.eFRET_FAILED; return; }
+            a.ItemPieces.TryGetValue(id, out int pieces);
+            if (pieces < cfg.CompReqPieceCnt) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            if (!a.Pay(EMoneyType.eGold, cfg.CompReqGold)) { r.Error = JError.eFRET_GOLD_NOT_ENOUGH; return; }
+            a.ItemPieces[id] = pieces -= cfg.CompReqPieceCnt;
+            a.GiveItem(id, 1);
+            r.Out.Put(a.Gold).Put(new List<JItemInfo>())
+                .Put(new JItemPieceInfo { m_nItemPieceUID = id, m_sItemPieceID = id, m_nItemPieceCnt = pieces })
+                .Put(new JItemInfo { m_nItemUID = id, m_sItemID = id, m_nItemCnt = 1 });
         }
 
         // ---- equipment -----------------------------------------------------------------------
@@ -419,6 +448,30 @@ namespace GameServer
             if (old != null) old.UnitID = 0;
             p.UnitID = req.unitID;
             new UsePersonalEquip_S2C { unitID = req.unitID, id = p.Id, oldId = old?.Id ?? 0 }.Serialize(r.Out);
+        }
+
+        /// <summary>
+        /// Raises the control level of a held hero's exclusive weapon by one for the EnhanceGold
+        /// ("type|id|count") of the PerEquipEnhance row of the level reached; no such row: at the top
+        /// (Error_HeroPersonalEquipControlMax); short of it: eFRET_MONEY_NOT_ENOUGH.
+        /// </summary>
+        [Handles(EEventID.LJHeroUpPersonalEquipControlLv_C2S)]
+        static void PerEquipControlLvUp(Request r)
+        {
+            var req = new UpPersonalEquipControlLv_C2S(); req.Deserialize(r.In);
+            var a = r.Account;
+            if (!a.Units.Values.Any(u => u.Id == req.unitId)) { r.Error = JError.eFRET_FAILED; return; }
+            a.PerEquipControlLv.TryGetValue(req.unitId, out int lv);
+            var next = Row<PerEquipEnhance_config>(lv + 1);
+            if (next == null) { r.Error = JError.Error_HeroPersonalEquipControlMax; return; }
+            var cost = Rewards(next.EnhanceGold, 1);
+            if (!Has(a, cost)) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+            var money = new List<JMoneyInfo>();
+            Apply(a, cost, -1, new JDropInfo(), money);
+            a.PerEquipControlLv[req.unitId] = lv + 1;
+            var ack = new UpPersonalEquipControlLv_S2C { unitId = req.unitId, currentLv = lv + 1 };
+            if (money.Count > 0) ack.consumeMoney = money[0];
+            ack.Serialize(r.Out);
         }
 
         /// <summary>Resolves bag weapons for their PerEquip row's SellPrice of exclusive gold (consume item 34).</summary>
