@@ -38,6 +38,27 @@ namespace Tests.Items
             Assert.Equal(1, host.Account().Count(13001));
         }
 
+        // A card of the bag (13007, type Card) opens PopupCompose from its make button; two makes of
+        // Foundry 13302 (two cards and 50 gold each) give two 13008.
+        [Fact]
+        public void Bag_ComposesCardsIntoAnItem()
+        {
+            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13007, 4); });
+            host.ToTown();
+            host.OpenFromTown("FUNC13001");
+            Assert.True(host.Shows(Slot0 + "/Amount \"4\""));
+            host.Send("click " + Slot0);
+            host.Send("click " + Bag + "obj_right/obj_selecteditem_common/obj_btn_info/btn_foundry");
+            const string compose = ItemsHost.Prefabs + "popupcompose.prefab/Board/";
+            Assert.True(host.Shows(compose + "Dest_Item/Name \"CI13008\""));
+            host.Send("click " + compose + "item_count/BtnAdd");
+            host.Send("click " + compose + "BtnCompose");
+            Assert.True(host.Shows(Slot0 + "/Amount \"2\""));
+            Assert.Equal(900, host.Account().Get(EMoneyType.eGold));
+            Assert.Equal(0, host.Account().Count(13007));
+            Assert.Equal(2, host.Account().Count(13008));
+        }
+
         // The smithy (opened by its page command) makes a gem for ten crystals (GemMake row 1) and resolves a gem of its bag for
         // its five crystals and 100 gold.
         [Fact]
