@@ -83,11 +83,12 @@ namespace Tests.Items
 
         // The hero page's equip tab (town button FUNC12004, then TabEquip) on an account of level 3:
         // piece 1 levelled to its quality's cap, level 3 (100 + 150 gold), then refined with three
-        // equip stones (13006: 10 essence and 50 gold each) from 0/30 essence to quality 2.
+        // equip stones (13006: 10 essence and 50 gold each) from 0/30 essence to quality 2; then a
+        // star lit on the stars tab.
         [Fact]
-        public void EquipTab_LevelsAPiece_RefinesItWithStones()
+        public void EquipTab_LevelsAPiece_RefinesIt_StarsTab_LightsAStar()
         {
-            using var host = new ItemsHost(a => { a.Exp = 350; a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13006, 3); });
+            using var host = new ItemsHost(a => { a.Exp = 350; a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13006, 3); a.GiveItem(37, 5); });
             host.ToTown();
             host.OpenFromTown("FUNC12004");
             const string page = ItemsHost.Prefabs + "popupequipment.prefab/";
@@ -105,6 +106,14 @@ namespace Tests.Items
             Assert.Equal(600, host.Account().Get(EMoneyType.eGold));
             Assert.Equal(0, host.Account().Count(13006));
             Assert.Equal(new[] { 3, 2, 0 }, host.Account().Equips[1]);
+
+            // the stars tab: the first star of line 1 (StarImage 13501) lit for two star stones (item 37)
+            host.Send("click " + page + "TabGroup/TabStars");
+            Assert.True(host.Shows(page + "StarsCon/TitleBack/Stone0 \"5\""));
+            host.Send("click " + page + "StarsCon/StarsAttr/Image/TrUp/UpBtn");
+            Assert.True(host.Shows(page + "StarsCon/TitleBack/Stone0 \"3\""));
+            Assert.Equal(3, host.Account().Count(37));
+            Assert.Contains(host.Account().Stars, l => l[1] == 1 && l[2] == 13501);
         }
 
         // The bag's exclusive weapon is resolved (its message box) for its row's 30 exclusive gold.

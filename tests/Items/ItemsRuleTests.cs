@@ -26,8 +26,8 @@ namespace Tests.Items
         // Account level 3 (exp 350), 400 gold, 12 gem crystals, heroes 12001 and 1 (gem slots: unit*100+slot),
         // equipment piece 1 at level 3 (quality 1's cap: EvoStep_TeamLevel MinLevel), 7 pieces of item 13052
         // (5 and 100 gold make one); the bag: 3 spirit stones
-        // (13001: 5 gold, 10 essence, 100 gold to refine with), 2 gift boxes (13003), 2 star stones
-        // (13005); gems 13101 (helmet) and 13102 (necklace); weapons 13201 (hero 12001's) and 13202.
+        // (13001: 5 gold, 10 essence, 100 gold to refine with), 2 gift boxes (13003), 3 star stones
+        // (item 37); gems 13101 (helmet) and 13102 (necklace); weapons 13201 (hero 12001's) and 13202.
         public ItemsRuleTests()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
@@ -38,7 +38,7 @@ namespace Tests.Items
             Directory.CreateDirectory(Path.GetDirectoryName(store));
             File.WriteAllText(store, "{\"All\":[{\"UID\":" + A + ",\"PlatformId\":\"p\",\"AuthCode\":" + Auth + ",\"Nick\":\"n\",\"Exp\":350," +
                 "\"Money\":{\"eGold\":400,\"eGemCrystal\":12},\"Units\":{\"1\":{\"UID\":1,\"Id\":12001,\"Grade\":1},\"6\":{\"UID\":6,\"Id\":1,\"Grade\":1}},\"FightTeam\":[1]," +
-                "\"Bag\":{\"13001\":3,\"13003\":2,\"13005\":2},\"LastUid\":10,\"Equips\":{\"1\":[3,1,0]},\"ItemPieces\":{\"13052\":7}," +
+                "\"Bag\":{\"13001\":3,\"13003\":2,\"37\":3},\"LastUid\":10,\"Equips\":{\"1\":[3,1,0]},\"ItemPieces\":{\"13052\":7}," +
                 "\"Gems\":[{\"Id\":2,\"ConfigId\":13101},{\"Id\":3,\"ConfigId\":13102}]," +
                 "\"PerEquips\":[{\"Id\":4,\"EquipID\":13201},{\"Id\":5,\"EquipID\":13202}]}],\"LastUid\":" + A + "}");
 
@@ -118,6 +118,17 @@ namespace Tests.Items
             Assert.Equal(2, Stored["Gems"].AsArray().Count(g => (int)g["ConfigId"] == 13103));
             Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(EEventID.LJItemMake_C2S, new ItemMake_C2S { ItemId = 13301, Num = 1 }));
             Assert.Equal(1, Count(13001));
+        }
+
+        // Stars are lit in line order for their StarImage row's Cost (two star stones); short, refused.
+        [Fact]
+        public void EquipStarsUp_InLineOrder_TakesTheCost_RefusedWhenShort()
+        {
+            Assert.Equal(JError.eFRET_FAILED, Ask(EEventID.eUpEquipStars_C2S, b => b.Put(13502)).error);
+            Assert.Equal(JError.eFRET_OK, Ask(EEventID.eUpEquipStars_C2S, b => b.Put(13501)).error);
+            Assert.Equal(1, Count(37));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(EEventID.eUpEquipStars_C2S, b => b.Put(13502)).error);
+            Assert.Equal(1, Count(37));
         }
 
         // Composing takes the Item row's pieces and gold for one item; short of pieces, refused.
