@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// 4 exclusive weapon) on the right. The network handlers report each finished hero action here;
 /// the page refreshes the shown hero from Info and floats the fight power change.
 /// </summary>
-public class PageUnitInfo : PageMgr
+public class PageUnitInfo : PageTiny
 {
     public static PageUnitInfo obj = null;
 
@@ -49,6 +49,14 @@ public class PageUnitInfo : PageMgr
     private GameObject m_objSkillTip;
     private Text m_txtSkillTip;
     private GameObject[] m_objTabs = new GameObject[4];
+    private Text m_txtLevel;
+    private Text m_txtGrade;
+    private Transform m_trHeroList;
+    private Transform m_trExpItems;
+    private Transform m_trSkills;
+    private List<RoundUnitElt> m_heroElts = new List<RoundUnitElt>();
+    private List<HeroLevelUpElt> m_expElts = new List<HeroLevelUpElt>();
+    private List<SkillElt> m_skillElts = new List<SkillElt>();
 
     /// <summary>
     /// Opens the hero page on the hero unitUid at the given tab (1 level, 2 skills, 3 equip,
@@ -86,12 +94,120 @@ public class PageUnitInfo : PageMgr
         {
             m_objTabs[i] = FindObj("Tab" + (i + 1));
         }
+        m_txtLevel = Any.CHILD<Text>(transform, "HeroInfo/Level");
+        m_txtGrade = Any.CHILD<Text>(transform, "HeroInfo/Grade");
+        m_trHeroList = transform.Find("HeroList/Content");
+        m_trExpItems = transform.Find("Tab1/ExpItems");
+        m_trSkills = transform.Find("Tab2/Skills");
+        InitHeroList();
+        InitExpItems();
     }
 
     protected override void Start()
     {
         base.Start();
         ApplyOpenRequest();
+    }
+
+    // Every reply the client handles sets sendNext (JNetClient's receive loop): the page shows the
+    // hero, its items and skills anew from Info.
+    private void Update()
+    {
+        if (sendNext && !RunExpAnimation)
+        {
+            sendNext = false;
+            RefreshHero();
+        }
+    }
+
+    /// <summary>
+    /// The account's heroes (TeamRoundUnitElt), in the Unit rows' order; a click selects one.
+    /// </summary>
+    private void InitHeroList()
+    {
+        if (m_trHeroList == null)
+        {
+            return;
+        }
+        foreach (FastBuf.Unit_config cfg in ConfigMgr.getInstance().getList<FastBuf.Unit_config>())
+        {
+            JUnitInfo info = Info.GetUnitInfoByID((short)cfg.UnitID);
+            if (info == null)
+            {
+                continue;
+            }
+            GameObject go = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("TeamRoundUnitElt"));
+            go.name = "RoundUnitElt_" + m_heroElts.Count;
+            go.transform.SetParent(m_trHeroList, false);
+            RoundUnitElt elt = go.GetComponent<RoundUnitElt>();
+            elt.SetUnitInfo(info, m_heroElts.Count);
+            m_heroElts.Add(elt);
+        }
+    }
+
+    /// <summary>
+    /// The exp items (ConsumeItem rows of the potion type) fed to the hero by holding one down.
+    /// </summary>
+    private void InitExpItems()
+    {
+        if (m_trExpItems == null)
+        {
+            return;
+        }
+        foreach (FastBuf.ConsumeItem_config cfg in ConfigMgr.getInstance().getList<FastBuf.ConsumeItem_config>())
+        {
+            if (cfg.Type != (int)EConsumeItemType.ePotion)
+            {
+                continue;
+            }
+            GameObject go = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("HeroLevelUpElt"));
+            go.name = "ExpItem_" + m_expElts.Count;
+            go.transform.SetParent(m_trExpItems, false);
+            HeroLevelUpElt elt = go.GetComponent<HeroLevelUpElt>();
+            elt.SetItem(cfg, m_expElts.Count);
+            m_expElts.Add(elt);
+        }
+    }
+
+    /// <summary>
+    /// The hero's skills (SkillElt rows), those its level opens with their level-up buttons.
+    /// </summary>
+    private void RefreshSkills()
+    {
+        if (m_trSkills == null || CurrentHeroInfo == null)
+        {
+            return;
+        }
+        List<int> skills = ConfigMgrHelper.GetUnitSKill(ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)CurrentHeroInfo.m_sUnitID)) ?? new List<int>();
+        int skillCnt = ConfigMgrHelper.GetUnitSkillCountByExp((int)CurrentHeroInfo.m_nUnitExp);
+        for (int i = 0; i < skills.Count; ++i)
+        {
+            if (i >= m_skillElts.Count)
+            {
+                GameObject go = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("SkillElt"));
+                go.name = "Skill_" + i;
+                go.transform.SetParent(m_trSkills, false);
+                m_skillElts.Add(go.GetComponent<SkillElt>());
+            }
+            byte lv = CurrentHeroInfo.m_listSkillLv != null && i < CurrentHeroInfo.m_listSkillLv.Count ? CurrentHeroInfo.m_listSkillLv[i] : (byte)1;
+            m_skillElts[i].gameObject.SetActive(true);
+            m_skillElts[i].RefreshInfo((short)skills[i], lv, i, skillCnt);
+        }
+        for (int i = skills.Count; i < m_skillElts.Count; ++i)
+        {
+            m_skillElts[i].gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// The grade up of the current hero (its Unit row's Advanced level, Material and Currency).
+    /// </summary>
+    public void OnClickBtnUpGrade()
+    {
+        if (CurrentHeroInfo != null && Info.CanUpgrade((short)CurrentHeroInfo.m_sUnitID, true))
+        {
+            FenviDex.JNetClient.Obj.HeroUpGrade_C2S((short)CurrentHeroInfo.m_sUnitID);
+        }
     }
 
     protected override void OnDestroy()
@@ -115,6 +231,10 @@ public class PageUnitInfo : PageMgr
         if (hero != null)
         {
             CurrentHeroInfo = hero;
+        }
+        else if (CurrentHeroInfo.m_nUnitUID <= 0 && m_heroElts.Count > 0)
+        {
+            CurrentHeroInfo = m_heroElts[0].UnitInfo;
         }
         SelectTab(s_openTab);
         RefreshHero();
@@ -146,6 +266,22 @@ public class PageUnitInfo : PageMgr
         {
             CurrentHeroInfo = fresh;
         }
+        // SkillElt and UnitPromotion read the shown hero as Info.curSelViewUnitUID.
+        Info.curSelViewUnitUID = CurrentHeroInfo.m_nUnitUID;
+        if (m_txtLevel != null)
+        {
+            m_txtLevel.text = ConfigMgrHelper.GetUnitLv((int)CurrentHeroInfo.m_nUnitExp) + " (" + (int)CurrentHeroInfo.m_nUnitExp + ")";
+        }
+        if (m_txtGrade != null)
+        {
+            m_txtGrade.text = ((byte)CurrentHeroInfo.m_byUnitGrade).ToString();
+        }
+        foreach (HeroLevelUpElt elt in m_expElts)
+        {
+            elt.RefItemInfo();
+        }
+        RefreshSkills();
+        RefreshSkillPt();
         if (m_txtName != null)
         {
             FastBuf.Unit_config cfg = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)CurrentHeroInfo.m_sUnitID);
@@ -165,10 +301,7 @@ public class PageUnitInfo : PageMgr
         }
         CurrentHeroInfo = heroInfo;
         m_curIndex = index;
-        if (isRefData)
-        {
-            RefreshHero();
-        }
+        RefreshHero();
     }
 
     public void HighLightHeroElt(RectTransform rtElt)

@@ -196,6 +196,36 @@ namespace GameServer
             new HeroUpStar_S2C { HeroId = u.Id, HeroStar = u.Grade, UnitPieceInfo = PieceItem(a, u.Id, -next.ReqPieceCnt), CurrentGoldNum = a.Gold }.Serialize(r.Out);
         }
 
+        // a grade up by the hero's Unit row: Advanced's level for the grade, Material's items and
+        // Currency's gold ("type|id|num", one ','-part a grade); the last grade is Introduction's count + 1
+        [Handles(EEventID.LJHeroUpGrade_C2S)]
+        static void HeroUpGrade(Request r)
+        {
+            var up = new HeroUpGrade_C2S();
+            up.Deserialize(r.In);
+            Account a = r.Account;
+            Unit u = UnitById(a, up.ConfigId);
+            var cfg = ConfigMgr.getInstance().getByEntry<Unit_config>(up.ConfigId);
+            if (u == null || cfg == null) { r.Error = JError.eFRET_UNIT_NOT_EXISTS; return; }
+            int at = u.Grade - 1;
+            string[] advanced = cfg.Advanced.Split('_'), materials = cfg.Material.Split(','), gold = cfg.Currency.Split(',');
+            if (at < 0 || u.Grade >= cfg.Introduction.Split('_').Length + 1 || at >= advanced.Length || at >= materials.Length || at >= gold.Length)
+            { r.Error = JError.eFRET_STATE_ERROR; return; }
+            if (ConfigMgrHelper.GetUnitLv(u.Exp) < int.Parse(advanced[at].Split('|')[0])) { r.Error = JError.Error_HeroLevelNotEnough; return; }
+            var costs = materials[at].Split('_').Where(m => m.Length > 0).Select(Info.GetCostData).ToList();
+            if (costs.Any(c => a.Count(c.id) < c.num)) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            var goldCost = Info.GetCostData(gold[at]);
+            if (goldCost != null && !a.Pay(EMoneyType.eGold, goldCost.num)) { r.Error = JError.eFRET_GOLD_NOT_ENOUGH; return; }
+            var drop = new JDropInfo();
+            foreach (var c in costs)
+            {
+                a.TakeItem(c.id, c.num);
+                drop.Commons.Add(a.ItemDetail((int)EMoneyType.eConsumeItem, c.id, -c.num));
+            }
+            u.Grade++;
+            new HeroUpGrade_S2C { ConfigId = u.Id, NewGrade = (byte)u.Grade, DropInfo = drop, MoneyInfos = new List<JMoneyInfo> { MoneyInfo(a, EMoneyType.eGold) } }.Serialize(r.Out);
+        }
+
         // hero souls into a hero's pieces: its row's SoulExchange souls a piece
         [Handles(EEventID.LJHeroSoulExchange_C2S)]
         static void SoulExchange(Request r)
