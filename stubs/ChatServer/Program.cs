@@ -21,31 +21,13 @@ namespace ChatServer
                 else if (args[i] == "--run") run = args[++i];
             }
             string file = GameServer.Accounts.FileIn(run);
-            JDRResourceManager.SetLoader(new ConfigFiles());
+            JDRResourceManager.SetLoader(new GameServer.Program.ConfigFiles());
             // alone, the store is another process's: read afresh at each lookup
             var server = new ChatServer(uid => ChatServer.On(GameServer.Accounts.Load(file)).FindAccount(uid));
             server.Start(port);
             Console.WriteLine("ChatServer at 127.0.0.1:" + port + ", accounts in " + Path.GetFullPath(file));
             Console.ReadLine();
             server.Dispose();
-        }
-
-        // ConfigMgr's "Configs/<Name>_config.tsv" as the shipped bundle file resources/configs/<name>_config.bytes/<Name>_config.bytes
-        sealed class ConfigFiles : IResousceLoader
-        {
-            public byte[] LoadBytes(string path, string ex)
-            {
-                string name = Path.GetFileNameWithoutExtension(path);
-                for (string d = Path.GetFullPath(AppContext.BaseDirectory); d != null; d = Path.GetDirectoryName(d))
-                {
-                    string f = Path.Combine(d, "002_FenviDex", "Data", "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
-                    if (File.Exists(f)) return File.ReadAllBytes(f);
-                }
-                return null;
-            }
-
-            public string LoadText(string path, string ex) => null;
-            public string LoadFromDataPath(string path, string ex) => null;
         }
     }
 }

@@ -9,7 +9,7 @@ using JDRModel;
 
 namespace GameServer
 {
-    static class Program
+    public static class Program
     {
         static void Main(string[] args)
         {
@@ -41,7 +41,7 @@ namespace GameServer
         }
 
         // ConfigMgr's "Configs/<Name>_config.tsv" as the bundle file resources/configs/<name>_config.bytes/<Name>_config.bytes
-        sealed class ConfigFiles : IResousceLoader
+        public sealed class ConfigFiles : IResousceLoader
         {
             public byte[] LoadBytes(string path, string ex)
             {

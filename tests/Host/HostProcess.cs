@@ -89,18 +89,20 @@ namespace Tests.Host
         }
 
         // a server list port N whose game server ports (N-18090 + 27001..27003, as --port moves
-        // them) are free too
+        // them) and Proud server ports (the "B" lists, 27011..27016 and 27021..27026) are free too
         public static int FreeListPort()
         {
+            var moved = new List<int> { 8911, 8912, 8913 };
+            for (int b = 8921; b <= 8926; b++) { moved.Add(b); moved.Add(b + 10); }
             for (int i = 0; ; i++)
             {
                 int n = FreePort();
-                if (n > 65535 - 8913) continue;
+                if (n > 65535 - 8936) continue;
                 try
                 {
-                    foreach (int t in new[] { n + 8911, n + 8912, n + 8913 })
+                    foreach (int m in moved)
                     {
-                        var l = new TcpListener(IPAddress.Loopback, t);
+                        var l = new TcpListener(IPAddress.Loopback, n + m);
                         l.Start();
                         l.Stop();
                     }

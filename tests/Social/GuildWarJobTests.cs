@@ -24,7 +24,7 @@ namespace Tests.Social
         public void GuildWar_TwoMastersMatch_TheBattleRelaysAndAllLoaded()
         {
             ConfigMgr.getInstance().Reset();
-            JDRModel.JDRResourceManager.SetLoader(new SocialRuleTests.ShippedConfigs());
+            JDRModel.JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
             string run = Path.Combine(Path.GetTempPath(), "social-war-" + System.Guid.NewGuid().ToString("N"));
             var accounts = new Accounts(Accounts.FileIn(run));
             Account ann = accounts.Create("guest-ann"), bob = accounts.Create("guest-bob");

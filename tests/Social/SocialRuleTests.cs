@@ -20,18 +20,6 @@ namespace Tests.Social
     [Collection("JNetClient")]
     public class SocialRuleTests : IDisposable
     {
-        internal sealed class ShippedConfigs : IResousceLoader
-        {
-            public byte[] LoadBytes(string path, string ex)
-            {
-                string name = Path.GetFileNameWithoutExtension(path);
-                string f = Path.Combine(global::Host.Run.ShippedData, "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
-                return File.Exists(f) ? File.ReadAllBytes(f) : null;
-            }
-            public string LoadText(string path, string ex) => null;
-            public string LoadFromDataPath(string path, string ex) => null;
-        }
-
         readonly string run = Path.Combine(Path.GetTempPath(), "social-test-" + Guid.NewGuid().ToString("N"));
         readonly Accounts accounts;
         readonly Server server;
@@ -41,7 +29,7 @@ namespace Tests.Social
         public SocialRuleTests()
         {
             ConfigMgr.getInstance().Reset();
-            JDRResourceManager.SetLoader(new ShippedConfigs());
+            JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
             accounts = new Accounts(Accounts.FileIn(run));
             ann = accounts.Create("guest-ann");
             bob = accounts.Create("guest-bob");
