@@ -1,7 +1,7 @@
 // Stand-in for the game server's social requests: friends (requests by id or found by nick, accept
 // or refuse by the asked account, delete, the daily gogi gift and its collection) and guilds
 // (create, search and list, join requests and the master's answer, donate, level up, notice, kick,
-// leave, disperse). Every answer comes from the accounts in the store and the config rows
+// leave, disperse, the master's welfare gifts). Every answer comes from the accounts in the store and the config rows
 // (static_var: friend numbers and gogi; Guild* tables).
 using System;
 using System.Collections.Generic;
@@ -523,6 +523,23 @@ namespace GameServer
                 // the client keeps the second value as the guild's user limit
                 r.Out.Put(g.Point).Put(g.MaxUsers);
             }
+        }
+
+        /// <summary>A GuildGift row bought by the master with the guild's donate points (its Value); its Count given to the master.</summary>
+        [Handles(EEventID.LJGuildBuyWelfareGift_C2S)]
+        static void GuildBuyWelfareGift(Request r)
+        {
+            int id = Read<GuildBuyWelfareGift_C2S>(r).GoodsId;
+            Guild g = Mastered(r);
+            if (g == null) return;
+            var row = ConfigMgr.getInstance().getByEntry<GuildGift_config>(id) as GuildGift_config;
+            if (row == null || g.Point < row.Value) { r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH; return; }
+            g.Point -= row.Value;
+            var reply = new GuildBuyWelfareGift_S2C { GoodsInfo = new LJGuildGoodsInfo { GoodsId = id, Num = 1 } };
+            foreach (JRewardInfo gift in ConfigMgrHelper.GetRewardFromString(row.Count))
+                GiveReward(r.Account, gift.m_byRewardType, gift.m_sRewardID, gift.m_nRewardValue, new JDropInfo(), reply.MoneyInfos);
+            reply.MoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGuildDonatePoint, m_nRewardValue = g.Point, m_nGetValue = -row.Value });
+            reply.Serialize(r.Out);
         }
     }
 }
