@@ -1,7 +1,7 @@
 // Stand-in for the game server's social requests: friends (requests by id or found by nick, accept
 // or refuse by the asked account, delete, the daily gogi gift and its collection) and guilds
 // (create, search and list, join requests and the master's answer, donate, level up, notice, kick,
-// leave, disperse, the master's welfare gifts). Every answer comes from the accounts in the store and the config rows
+// leave, disperse, the master's welfare gifts, the weekly attend and its gifts). Every answer comes from the accounts in the store and the config rows
 // (static_var: friend numbers and gogi; Guild* tables).
 using System;
 using System.Collections.Generic;
@@ -39,6 +39,25 @@ namespace GameServer
         /// <summary>The account's guild donations of DonateDay (the client counts them against DailyDonateMax).</summary>
         public string DonateDay = "";
         public int DonateTodayCount;
+
+        /// <summary>The week (Monday's day number) the attend bits are of: days signed (bit day-1, Monday day 1), gifts drawn (the extra gift: its row's bit), today's sign type.</summary>
+        public int AttendWeek;
+        public int AttendSigned;
+        public int AttendDrawn;
+        public int AttendTypeDay;
+        public int AttendType;
+
+        /// <summary>A new week starts the attend bits afresh; a new day today's sign type.</summary>
+        public void AttendToday()
+        {
+            int today = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+            int monday = today - ((int)DateTime.Now.DayOfWeek + 6) % 7;
+            if (AttendWeek != monday) { AttendWeek = monday; AttendSigned = 0; AttendDrawn = 0; }
+            if (AttendTypeDay != today) { AttendTypeDay = today; AttendType = 0; }
+        }
+
+        /// <summary>Today as the attend page numbers the week's days (Monday 1 .. Sunday 7).</summary>
+        public static int AttendDay => ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1;
 
         public string GuildName(Accounts accounts)
         {
@@ -540,6 +559,71 @@ namespace GameServer
                 GiveReward(r.Account, gift.m_byRewardType, gift.m_sRewardID, gift.m_nRewardValue, new JDropInfo(), reply.MoneyInfos);
             reply.MoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGuildDonatePoint, m_nRewardValue = g.Point, m_nGetValue = -row.Value });
             reply.Serialize(r.Out);
+        }
+
+        /// <summary>The week's attend bits: days signed, gifts drawn, today's sign type.</summary>
+        [Handles(EEventID.LJGuildGetSignInfoCmd)]
+        static void GuildGetSignInfo(Request r)
+        {
+            Account me = r.Account;
+            if (MyGuild(r) == null) { r.Error = JError.Error_NotInGuild; return; }
+            me.AttendToday();
+            new GuildGetSignInfo_Ack { SignMsg = me.AttendSigned, SignAwardInfo = me.AttendDrawn, SignTypeInfo = me.AttendType }.Serialize(r.Out);
+        }
+
+        /// <summary>Today signed once with a GuildAttendType row: its spend taken, its gain to the account and the guild's points.</summary>
+        [Handles(EEventID.LJGuildSignCmd)]
+        static void GuildSignOn(Request r)
+        {
+            Account me = r.Account;
+            int type = 0;
+            r.In.Get(ref type);
+            Guild g = MyGuild(r);
+            var row = ConfigMgr.getInstance().getByEntry<GuildAttendType_config>(type) as GuildAttendType_config;
+            me.AttendToday();
+            int day = 1 << (Account.AttendDay - 1);
+            if (g == null) r.Error = JError.Error_NotInGuild;
+            else if ((me.AttendSigned & day) != 0) r.Error = JError.Error_ThisTypeIsAlreadySign;
+            else if (row == null || !me.Pay((EMoneyType)row.SpendMoneyType, row.SpendMoneyCnt))
+                r.Error = row != null && row.SpendMoneyType == (int)EMoneyType.eCubic ? JError.eFRET_CUBIC_NO_ENOUGH : JError.eFRET_MONEY_NOT_ENOUGH;
+            else
+            {
+                me.AttendSigned |= day;
+                me.AttendType = type;
+                me.GiveMoney((EMoneyType)row.GainResType, row.GainResCnt);
+                g.Point += row.GainResCnt;
+                new GuildSign_Ack
+                {
+                    SignType = 1, SignMsg = me.AttendSigned, SignTypeInfo = me.AttendType, CurrentMoneyNum = me.Cubic,
+                    CurrentGuildPoint = (int)me.Get(EMoneyType.eUserDonatePoint), GuildPoint = g.Point,
+                }.Serialize(r.Out);
+            }
+        }
+
+        /// <summary>A GuildAttend row's gift once a week: a signed day's (1..7), or the last row's once every day is signed.</summary>
+        [Handles(EEventID.LJGuildAwardGiftCmd)]
+        static void GuildAwardGift(Request r)
+        {
+            Account me = r.Account;
+            int index = 0;
+            r.In.Get(ref index);
+            var rows = ConfigMgr.getInstance().getList<GuildAttend_config>();
+            var row = ConfigMgr.getInstance().getByEntry<GuildAttend_config>(index) as GuildAttend_config;
+            me.AttendToday();
+            int bit = 1 << (index - 1), week = (1 << (rows.Count - 1)) - 1;
+            if (MyGuild(r) == null) r.Error = JError.Error_NotInGuild;
+            else if (row == null || index < 1) r.Error = JError.Error_ThisDayNotSign;
+            else if ((me.AttendDrawn & bit) != 0) r.Error = JError.Error_ThisSignAwardIsAlreadyGet;
+            else if (index == rows.Count && (me.AttendSigned & week) != week) r.Error = JError.Error_ThisWeekNotSignCompletly;
+            else if (index < rows.Count && (me.AttendSigned & bit) == 0) r.Error = JError.Error_ThisDayNotSign;
+            else
+            {
+                me.AttendDrawn |= bit;
+                var drop = new JDropInfo();
+                var money = new List<JMoneyInfo>();
+                GiveReward(me, row.RewardType, row.RewardId, row.RewardCount, drop, money);
+                r.Out.Put(index).Put(me.AttendDrawn).Put(drop).Put(money);
+            }
         }
     }
 }
