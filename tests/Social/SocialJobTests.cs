@@ -182,5 +182,51 @@ namespace Tests.Social
                 ann.Quit();
             }
         }
+
+        // Ann, master of a guild with 30 donate points that signed today, opens the guild page's
+        // functions: the welfare page buys GuildGift row 1 (20 of the guild's points, 10 left); the
+        // attend page shows today signed, its gift is drawn and the day shows drawn.
+        [Fact]
+        public void GuildFunctions_AWelfareGiftBought_AndTodaysAttendGiftDrawn()
+        {
+            int port = HostProcess.FreeListPort();
+            string run = HostProcess.NewRun("social-guild");
+            Accounts accounts;
+            Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
+            var hero = new Unit { UID = ann.NewUid(), Id = 1, Grade = 1 };
+            hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
+            ann.Units[hero.UID] = hero;
+            ann.FightTeam.Add(hero.UID);
+            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions", Point = 30 };
+            ann.GuildUID = ann.Guild.UID;
+            ann.AttendToday();
+            ann.AttendSigned |= 1 << (Account.AttendDay - 1);
+            accounts.Save();
+            const string G = P + "guildplate.prefab/";
+            const string Welfare = P + "popupguildwelfare.prefab/";
+            string day = P + "popupguildattend.prefab/obj_board/obj_down/obj_list_week/attend_week_item" + (Account.AttendDay - 1) + "/";
+            using (var host = NewHost(run, port, true))
+            {
+                Assert.True(Until(host, "After/BtnStart [button]", 180));
+                host.Send(Start);
+                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                host.Send(GuildButton);
+                Assert.True(Until(host, G + "obj_tab_group/tab_controlinfo/tab_active"));
+                host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active",
+                    "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/obj_functionlist/btn_fun_2");
+                Assert.True(Until(host, Welfare + "obj_board/obj_down_info/obj_first_money/obj_common_money_owninfo/txt_money \"30\""));
+                host.Send("click " + Welfare + "obj_board/obj_item_list/scrollrect_group/obj_list_content/" + P + "obj_welfare_shop_item.prefab(Clone)",
+                    "click " + P + "popupshopitembuy.prefab/obj_board/btn_buy");
+                Assert.True(Until(host, "systemmessage.prefab/Board/Text \"UI24289\""));
+                Assert.True(Until(host, "obj_common_money_owninfo/txt_money \"10\""));
+
+                host.Send("click " + Welfare + P + "obj_common_pageframe.prefab(Clone)/btn_close",
+                    "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/obj_functionlist/btn_fun_4");
+                Assert.True(Until(host, day + "btn_reward [button]"));
+                host.Send("click " + day + "btn_reward");
+                Assert.True(Until(host, day + "img_titleblock/txt_attendstate \"UI21634\""));
+                Assert.True(Until(host, P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0"));
+            }
+        }
     }
 }

@@ -126,5 +126,57 @@ namespace Tests.Social
             Assert.Equal(price, bob.Gold);
             Assert.Equal(-1, bob.GuildUID);
         }
+
+        void Master(Account a, int points)
+        {
+            a.Guild = new Guild { UID = (int)a.UID, Name = "Lions", Point = points };
+            a.GuildUID = a.Guild.UID;
+        }
+
+        // GuildGift rows: the master alone buys, with the guild's points (row 2: 50, row 1: 20 of 30)
+        [Fact]
+        public void AWelfareGiftTakesTheGuildsPoints_TheMasterOnly()
+        {
+            Master(ann, 30);
+            bob.GuildUID = ann.GuildUID;
+
+            As(bob);
+            client.GuildBuyWelfareGift_C2S(1);
+            Assert.Equal(JError.eFRET_GUILD_MASTER_NOT, Reply().m_eRetValue);
+            As(ann);
+            client.GuildBuyWelfareGift_C2S(2);
+            Assert.Equal(JError.eFRET_GuildDonatePoint_NO_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(30, ann.Guild.Point);
+            client.GuildBuyWelfareGift_C2S(1);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(10, ann.Guild.Point);
+            Assert.Equal(1, ann.Count(14001));
+        }
+
+        // GuildAttendType row 2 (30 cubic for 40 points) signs today once; today's GuildAttend gift
+        // once; another day's only when signed, the week's (row 8) only with every day signed
+        [Fact]
+        public void TodaySignedOnce_ItsGiftDrawnOnce()
+        {
+            Master(ann, 0);
+            ann.GiveMoney(EMoneyType.eCubic, 100);
+            As(ann);
+            client.GuildSignOn_REQ(2);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildSignOn_REQ(1);
+            Assert.Equal(JError.Error_ThisTypeIsAlreadySign, Reply().m_eRetValue);
+            Assert.Equal(70, ann.Cubic);
+            Assert.Equal(40, ann.Get(EMoneyType.eUserDonatePoint));
+            Assert.Equal(40, ann.Guild.Point);
+
+            client.GuildAwardGift_REQ(Account.AttendDay);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildAwardGift_REQ(Account.AttendDay);
+            Assert.Equal(JError.Error_ThisSignAwardIsAlreadyGet, Reply().m_eRetValue);
+            client.GuildAwardGift_REQ(Account.AttendDay % 7 + 1);
+            Assert.Equal(JError.Error_ThisDayNotSign, Reply().m_eRetValue);
+            client.GuildAwardGift_REQ(8);
+            Assert.Equal(JError.Error_ThisWeekNotSignCompletly, Reply().m_eRetValue);
+        }
     }
 }

@@ -100,7 +100,7 @@ namespace GameServer
         public static IEnumerable<Guild> All(Accounts accounts) => accounts.All.Where(a => a.Guild != null).Select(a => a.Guild);
         public static Guild Of(Accounts accounts, int uid) => uid < 0 ? null : All(accounts).FirstOrDefault(g => g.UID == uid);
         public List<Account> Members(Accounts accounts) => accounts.All.Where(a => a.GuildUID == UID).ToList();
-        public byte MaxUsers => (byte)(ConfigMgr.getInstance().getByEntry<GuildLv_config>(Lv) is GuildLv_config c ? c.UserMaxCnt : 0);
+        [System.Text.Json.Serialization.JsonIgnore] public byte MaxUsers => (byte)(ConfigMgr.getInstance().getByEntry<GuildLv_config>(Lv) is GuildLv_config c ? c.UserMaxCnt : 0);
 
         public JGuildRecommendInfo Recommend(Accounts accounts)
         {
