@@ -1,7 +1,8 @@
 // Stand-in for the game server's social requests: friends (requests by id or found by nick, accept
 // or refuse by the asked account, delete, the daily gogi gift and its collection) and guilds
 // (create, search and list, join requests and the master's answer, donate, level up, notice, kick,
-// leave, disperse, the master's welfare gifts, the weekly attend and its gifts). Every answer comes from the accounts in the store and the config rows
+// leave, disperse, the master's welfare gifts, the weekly attend and its gifts, the workshop and its
+// skills). Every answer comes from the accounts in the store and the config rows
 // (static_var: friend numbers and gogi; Guild* tables).
 using System;
 using System.Collections.Generic;
@@ -93,6 +94,9 @@ namespace GameServer
         public string Notice = "";
         public byte Lv = 1;
         public int Point;
+        /// <summary>The workshop's level and its skills' levels (a GuildSkill row's skill opens at level 1 once the workshop reaches its ReqLevel).</summary>
+        public byte GongbangLv = 1;
+        public Dictionary<byte, byte> SkillLv = new Dictionary<byte, byte>();
         public JGuildSetting Setting = new JGuildSetting();
         /// <summary>The accounts asking to join, waiting for the master's answer.</summary>
         public List<long> JoinRequests = new List<long>();
@@ -111,6 +115,16 @@ namespace GameServer
                 m_byUserCnt = (byte)Members(accounts).Count, m_byUserMaxCnt = MaxUsers,
                 m_sUnitID = master == null ? (short)-1 : master.MainUnitId(), m_jSetting = Setting,
             };
+        }
+
+        /// <summary>The skills the workshop's level has opened, with their levels.</summary>
+        public Dictionary<byte, byte> Skills()
+        {
+            var skills = new Dictionary<byte, byte>();
+            foreach (GuildSkill_config row in ConfigMgr.getInstance().getList<GuildSkill_config>())
+                if (row.ReqLevel <= GongbangLv)
+                    skills[(byte)row.Index] = SkillLv.TryGetValue((byte)row.Index, out byte lv) ? lv : (byte)1;
+            return skills;
         }
 
         public static JGuildUserInfo User(Account a)
@@ -134,6 +148,7 @@ namespace GameServer
                 m_byUserMaxCnt = MaxUsers, m_nDonatePoint = Point,
                 m_nTodayMyDonatePoint = me.DonateTodayCount, m_nMyDonatePoint = (int)me.Get(EMoneyType.eUserDonatePoint),
                 m_byGrade = User(me).m_byGrade, m_jSetting = Setting, m_byReqCnt = (byte)JoinRequests.Count,
+                m_byGongbangLv = GongbangLv, m_dictGuildSkillLv = Skills(),
             };
             foreach (Account a in Members(accounts))
                 info.m_dictGuildUserInfo[a.UID] = User(a);
@@ -623,6 +638,45 @@ namespace GameServer
                 var money = new List<JMoneyInfo>();
                 GiveReward(me, row.RewardType, row.RewardId, row.RewardCount, drop, money);
                 r.Out.Put(index).Put(me.AttendDrawn).Put(drop).Put(money);
+            }
+        }
+
+        /// <summary>The workshop one level up, below the guild's level, for its GuildLv row's GongbangReqPoint of the guild's points.</summary>
+        [Handles(EEventID.eGuildGongbangLvUp_REQ)]
+        static void GuildGongbangLvUp(Request r)
+        {
+            Guild g = Mastered(r);
+            if (g == null) return;
+            var now = ConfigMgr.getInstance().getByEntry<GuildLv_config>(g.GongbangLv) as GuildLv_config;
+            if (now == null || ConfigMgr.getInstance().getByEntry<GuildLv_config>(g.GongbangLv + 1) == null) r.Error = JError.eFRET_GUILD_MAX_LV;
+            else if (g.GongbangLv >= g.Lv) r.Error = JError.eFRET_GUILD_LV_GONGBANG_LV;
+            else if (g.Point < now.GongbangReqPoint) r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH;
+            else
+            {
+                g.Point -= now.GongbangReqPoint;
+                g.GongbangLv++;
+                r.Out.Put(g.Point);
+            }
+        }
+
+        /// <summary>An opened skill one level up, below the workshop's level, for its level's GuildLv row's GongbangSkillReqPoint.</summary>
+        [Handles(EEventID.eGuildGongbangSkillLvUp_REQ)]
+        static void GuildGongbangSkillLvUp(Request r)
+        {
+            byte idx = 0;
+            r.In.Get(ref idx);
+            Guild g = Mastered(r);
+            if (g == null) return;
+            Dictionary<byte, byte> skills = g.Skills();
+            var now = skills.TryGetValue(idx, out byte lv) ? ConfigMgr.getInstance().getByEntry<GuildLv_config>(lv) as GuildLv_config : null;
+            if (now == null || ConfigMgr.getInstance().getByEntry<GuildLv_config>(lv + 1) == null) r.Error = JError.eFRET_GUILD_MAX_LV;
+            else if (lv >= g.GongbangLv) r.Error = JError.eFRET_GONGBANG_LV_SKILL_LV;
+            else if (g.Point < now.GongbangSkillReqPoint) r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH;
+            else
+            {
+                g.Point -= now.GongbangSkillReqPoint;
+                g.SkillLv[idx] = (byte)(lv + 1);
+                r.Out.Put(idx).Put(g.Point);
             }
         }
     }
