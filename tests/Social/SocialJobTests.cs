@@ -183,27 +183,30 @@ namespace Tests.Social
             }
         }
 
-        // Ann, master of a guild with 30 donate points that signed today, opens the guild page's
-        // functions: the welfare page buys GuildGift row 1 (20 of the guild's points, 10 left); the
-        // attend page shows today signed, its gift is drawn and the day shows drawn.
+        // Ann, master of a level 2 guild with 130 donate points that signed today, opens the guild
+        // page's functions: the welfare page buys GuildGift row 1 (20 of the guild's points); the
+        // attend page shows today signed, its gift is drawn and the day shows drawn; the workshop
+        // goes to level 2 (50) and its first skill to level 2 (50).
         [Fact]
-        public void GuildFunctions_AWelfareGiftBought_AndTodaysAttendGiftDrawn()
+        public void GuildFunctions_WelfareAttendWorkshopAndSkill()
         {
             int port = HostProcess.FreeListPort();
             string run = HostProcess.NewRun("social-guild");
             Accounts accounts;
             Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
-            var hero = new Unit { UID = ann.NewUid(), Id = 1, Grade = 1 };
+            var hero = new Unit { UID = ann.NewUid(), Id = 12001, Grade = 1 };
             hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
             ann.Units[hero.UID] = hero;
             ann.FightTeam.Add(hero.UID);
-            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions", Point = 30 };
+            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions", Lv = 2, Point = 130 };
             ann.GuildUID = ann.Guild.UID;
             ann.AttendToday();
             ann.AttendSigned |= 1 << (Account.AttendDay - 1);
             accounts.Save();
             const string G = P + "guildplate.prefab/";
+            const string Funcs = "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/obj_functionlist/btn_fun_";
             const string Welfare = P + "popupguildwelfare.prefab/";
+            const string Smith = P + "popupguildblacksmith.prefab/obj_board/obj_skill_info/";
             string day = P + "popupguildattend.prefab/obj_board/obj_down/obj_list_week/attend_week_item" + (Account.AttendDay - 1) + "/";
             using (var host = NewHost(run, port, true))
             {
@@ -212,20 +215,29 @@ namespace Tests.Social
                 Assert.True(Until(host, "AccountName \"Ann\"", 120));
                 host.Send(GuildButton);
                 Assert.True(Until(host, G + "obj_tab_group/tab_controlinfo/tab_active"));
-                host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active",
-                    "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/obj_functionlist/btn_fun_2");
-                Assert.True(Until(host, Welfare + "obj_board/obj_down_info/obj_first_money/obj_common_money_owninfo/txt_money \"30\""));
+                host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active", Funcs + "2");
+                Assert.True(Until(host, Welfare + "obj_board/obj_down_info/obj_first_money/obj_common_money_owninfo/txt_money \"130\""));
                 host.Send("click " + Welfare + "obj_board/obj_item_list/scrollrect_group/obj_list_content/" + P + "obj_welfare_shop_item.prefab(Clone)",
                     "click " + P + "popupshopitembuy.prefab/obj_board/btn_buy");
                 Assert.True(Until(host, "systemmessage.prefab/Board/Text \"UI24289\""));
-                Assert.True(Until(host, "obj_common_money_owninfo/txt_money \"10\""));
+                Assert.True(Until(host, "obj_common_money_owninfo/txt_money \"110\""));
 
-                host.Send("click " + Welfare + P + "obj_common_pageframe.prefab(Clone)/btn_close",
-                    "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/obj_functionlist/btn_fun_4");
+                host.Send("click " + Welfare + P + "obj_common_pageframe.prefab(Clone)/btn_close", Funcs + "4");
                 Assert.True(Until(host, day + "btn_reward [button]"));
                 host.Send("click " + day + "btn_reward");
                 Assert.True(Until(host, day + "img_titleblock/txt_attendstate \"UI21634\""));
                 Assert.True(Until(host, P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0"));
+
+                host.Send("click " + P + "popupmultiplereward.prefab/obj_board/btn_confirm/obj_comon_btn",
+                    "click " + P + "popupguildattend.prefab/" + P + "obj_common_pageframe.prefab(Clone)/btn_close", Funcs + "1");
+                Assert.True(Until(host, Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01101\""));
+                host.Send("click " + Smith + "obj_skillup_info/btn_levelup/obj_comon_btn", "click " + P + "popupguildlevelup.prefab/obj_board/btn_common/obj_comon_btn",
+                    "frames 30", "click " + P + "popupguildlevelup.prefab/obj_board/obj_common_frame_mini/btn_close",
+                    "click " + Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0");
+                Assert.True(Until(host, P + "popupguildskillinfo.prefab/obj_board/obj_moneyinfo/txtfit_totalguild_pt \"60\""));
+                host.Send("click " + P + "popupguildskillinfo.prefab/obj_board/obj_guild_nextskill/btn_lvup/obj_common_mid_btn",
+                    "click " + P + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
+                Assert.True(Until(host, Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01102\""));
             }
         }
     }

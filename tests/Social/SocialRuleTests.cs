@@ -178,5 +178,29 @@ namespace Tests.Social
             client.GuildAwardGift_REQ(8);
             Assert.Equal(JError.Error_ThisWeekNotSignCompletly, Reply().m_eRetValue);
         }
+
+        // GuildLv rows: the workshop goes up only below the guild's level, a skill only below the
+        // workshop's; each for its level's points
+        [Fact]
+        public void TheWorkshopStaysBelowTheGuild_ASkillBelowTheWorkshop()
+        {
+            Master(ann, 200);
+            As(ann);
+            client.GuildGongbangLvUp_REQ();
+            Assert.Equal(JError.eFRET_GUILD_LV_GONGBANG_LV, Reply().m_eRetValue);
+            client.GuildGongbangSkillLvUp_REQ(1);
+            Assert.Equal(JError.eFRET_GONGBANG_LV_SKILL_LV, Reply().m_eRetValue);
+            Assert.Equal(200, ann.Guild.Point);
+
+            ann.Guild.Lv = 2;
+            client.GuildGongbangLvUp_REQ();
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildGongbangSkillLvUp_REQ(1);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildGongbangSkillLvUp_REQ(1);
+            Assert.Equal(JError.eFRET_GONGBANG_LV_SKILL_LV, Reply().m_eRetValue);
+            Assert.Equal(100, ann.Guild.Point);
+            Assert.Equal(2, ann.Guild.GongbangLv);
+        }
     }
 }
