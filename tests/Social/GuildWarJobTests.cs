@@ -16,7 +16,8 @@ namespace Tests.Social
     // button is always locked by its CheckLevelLimit, so the client's own connection is driven
     // here): two guild masters log in, apply for the same match hour and face each other; in the
     // battle a move reaches the other side, and once both have loaded the client's own
-    // GWarBattlePVPAllLoadingFinish_NOT handler runs.
+    // GWarBattlePVPAllLoadingFinish_NOT handler runs; a skill reaches the other side, and the
+    // battle finishes when one side has left.
     [Collection("JNetClient")]
     public class GuildWarJobTests
     {
@@ -65,6 +66,21 @@ namespace Tests.Social
                 return true;
             };
             bobStub.GWarBattlePVPAllLoadingFinish_NOT = (r, c) => { got.Add("all loaded"); return true; };
+            bobStub.GWarBattlePing_NOT = (r, c, b) =>
+            {
+                int who = 0; byte x = 0, y = 0;
+                b.Get(ref who).Get(ref x).Get(ref y);
+                got.Add("ping " + x + "," + y);
+                return true;
+            };
+            bobStub.GWarBattleLeave_NOT = (r, c, b) => { got.Add("left"); return true; };
+            bobStub.GWarBattleFinish_NOT = (r, c, b) =>
+            {
+                int winner = 0;
+                b.Get(ref winner);
+                got.Add("finish " + winner);
+                return true;
+            };
 
             JGuildClient ours = JGuildClient.Obj;
             Action pump = () => { ours.FrameMove(); bobNet.FrameMove(); Thread.Sleep(5); };
@@ -104,6 +120,12 @@ namespace Tests.Social
                 Assert.False(ours.isAllLoading);
                 bobProxy.GWarBattlePVPLoadingFinish_NOT(HostID.HostID_Server, RmiContext.ReliableSend);
                 Assert.True(until(() => ours.isAllLoading && got.Contains("all loaded")));
+
+                // a skill (1: the ping) reaches the battle; Ann's side leaving finishes it, Bob's guild the winner
+                Assert.True(ours.GWarBattleSkillCast_REQ(1, 5, 6));
+                Assert.True(until(() => got.Contains("ping 5,6")));
+                Assert.True(ours.GWarBattleLeave_REQ());
+                Assert.True(until(() => got.Contains("left") && got.Contains("finish " + bob.GuildUID)));
             }
             finally
             {
