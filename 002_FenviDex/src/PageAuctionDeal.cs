@@ -6,7 +6,7 @@ using JClass;
 /// The auction deal popup. Opened from a bag item it puts the item up for sale: the player types
 /// the unit price and the count, and Confirm sends the consignment. Opened from a market listing
 /// (SetConsignSaleInfo) it buys: the count is asked and Confirm sends the purchase. Prices are in
-/// cubic.
+/// dragon coin (the auction page's balance); the reply's handler closes the popup.
 /// </summary>
 public class PageAuctionDeal : PageTiny
 {
@@ -119,8 +119,7 @@ public class PageAuctionDeal : PageTiny
             {
                 return;
             }
-            FenviDex.JNetClient.Obj.RequestConsignSale(goodsType, itemId, configId, (byte)EMoneyType.eCubic, price, count);
+            FenviDex.JNetClient.Obj.RequestConsignSale(goodsType, itemId, configId, (byte)EMoneyType.eDragonCoin, price, count);
         }
-        PageMgr.RemoveTop(this);
     }
 }
