@@ -1,11 +1,15 @@
 // The shop group's jobs from the town through the client's own code as the host joins it: the host
-// in its own process (the client's singletons live once a process), driven through its console, its
-// run folder seeded with the device's guest and that guest's account (a nick and a hero, so the login
-// goes straight to the town; gold 1000, cubic 100). Each page opens from a town function button.
+// in its own process (Tests.Host.HostProcess: the client's singletons live once a process), driven
+// through its console, its run folder seeded with the device's guest and that guest's account (a
+// nick and a hero, so the login goes straight to the town; gold 1000, cubic 100). Each page opens
+// from a town function button.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
 using System.Threading;
+using GameServer;
+using JClass;
 using Tests.Host;
 using Xunit;
 
@@ -14,41 +18,56 @@ namespace Tests.Shop
     public sealed class ShopJobTests : IDisposable
     {
         const string Prefabs = "resources/uiprefabs/prefabs/";
-        readonly string run = Path.Combine(Path.GetTempPath(), "shop-job-" + Guid.NewGuid().ToString("N"));
-        HostProcess host;
+        readonly string run = HostProcess.NewRun("shop-job");
+        HostProcess host, buyer;
+
+        /// <summary>A returning guest of the run folder with a hero, gold and cubic (saved by the caller).</summary>
+        static Account Seed(string run, string guest, string nick, out Accounts store)
+        {
+            Account a = HostProcess.SeedGuest(run, guest, nick, out store);
+            Hero(a);
+            a.GiveMoney(EMoneyType.eGold, 1000);
+            a.GiveMoney(EMoneyType.eCubic, 100);
+            return a;
+        }
+
+        static void Hero(Account a)
+        {
+            var hero = new Unit { UID = a.NewUid(), Id = 1, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 } };
+            a.Units[hero.UID] = hero;
+            a.FightTeam.Add(hero.UID);
+        }
 
         void Start()
         {
-            Directory.CreateDirectory(Path.Combine(run, "GameServer"));
-            File.WriteAllText(Path.Combine(run, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\tguestshop\n");
-            File.WriteAllText(Path.Combine(run, "GameServer", "accounts.json"),
-                "{\"All\":[{\"UID\":1001,\"PlatformId\":\"guestshop\",\"Nick\":\"Shopper\",\"Money\":{\"eGold\":1000,\"eCubic\":100}," +
-                "\"Units\":{\"100100001\":{\"UID\":100100001,\"Id\":1,\"Grade\":1,\"UpgStep\":1,\"SkillLv\":[1,1,1,1,1,1,1,1,1,1]}}," +
-                "\"FightTeam\":[100100001],\"LastUid\":1}],\"LastUid\":1001}");
+            Seed(run, "guestshop", "Shopper", out Accounts store);
+            store.Save();
             host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString());
-            Assert.True(ScreenShows("pagehome.prefab/obj_board/After/BtnStart", 60));
-            Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-            Assert.True(Until(() => Count("GameServer: account 1001") > 0, 30));
+            ToTown(host);
+        }
+
+        static void ToTown(HostProcess h)
+        {
+            Assert.True(ScreenShows(h, "pagehome.prefab/obj_board/After/BtnStart", 60));
+            h.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(ScreenShows(h, "mainui.prefab/PageMainUi", 60));
         }
 
         // clicks the town's function button whose name (MainUiFunClient row) is shown
-        void ClickFunc(string name)
+        static void ClickFunc(HostProcess h, string name)
         {
-            string line = null;
-            Assert.True(Until(() =>
-            {
-                Send("screen");
-                Thread.Sleep(300);
-                line = host.LastLine(l => l.Contains("/text_func \"" + name + "\""));
-                return line != null;
-            }, 60));
-            Send("click " + line.Substring(0, line.IndexOf("/text_func")));
+            string label = "/text_func \"" + name + "\"";
+            Assert.True(ScreenShows(h, label, 60));
+            string line = h.LastLine(l => l.Contains(label));
+            h.Send("click " + line.Substring(0, line.IndexOf(label)));
         }
+
+        void ClickFunc(string name) => ClickFunc(host, name);
 
         public void Dispose()
         {
+            buyer?.Dispose();
             host?.Dispose();
-            if (Directory.Exists(run)) Directory.Delete(run, true);
         }
 
         void Send(string command) => host.Send(command);
@@ -57,7 +76,10 @@ namespace Tests.Shop
 
         static bool Until(Func<bool> condition, int seconds) => HostProcess.Until(condition, seconds);
 
-        bool ScreenShows(string text, int seconds) => Until(() => { int n = Count(text); Send("screen"); Thread.Sleep(200); return Count(text) > n; }, seconds);
+        static bool ScreenShows(HostProcess h, string text, int seconds) =>
+            Until(() => { int n = h.Count(text); h.Send("screen"); Thread.Sleep(200); return h.Count(text) > n; }, seconds);
+
+        bool ScreenShows(string text, int seconds) => ScreenShows(host, text, seconds);
 
         const string Shop = Prefabs + "popupshop.prefab/";
         const string Frame = Prefabs + "obj_common_pageframe.prefab(Clone)/";
@@ -159,7 +181,61 @@ namespace Tests.Shop
             Assert.Equal(1, (int)Account()["DailyDone"]["31"]);
         }
 
-        JsonNode Account() => JsonNode.Parse(File.ReadAllText(Path.Combine(run, "GameServer", "accounts.json")))["All"][0];
+        // The auction between two clients: the seller puts two of its three materials (ConsumeItem
+        // 14003, Auction row 14001) on sale for 30 dragon coin each: they leave the bag and stand on
+        // its stall; a second host (another guest, joining the first one's stand-ins) finds them in
+        // the gem tab's category and buys one for its price; the seller's cancel brings the other back.
+        [Fact]
+        public void Auction_OnSale_BoughtByAnotherAccount_CancelGivesBack()
+        {
+            string run2 = HostProcess.NewRun("shop-job2");
+            Account seller = Seed(run, "guestsell", "Seller", out Accounts store);
+            seller.GiveItem(14003, 3);
+            Directory.CreateDirectory(run2);
+            File.WriteAllText(Path.Combine(run2, "PlayerPrefs.txt"), "GameSDK_GuestId\ts\tguestbuy\n");
+            Account b = store.Create("guestbuy");
+            b.Nick = "Buyer";
+            Hero(b);
+            b.GiveMoney(EMoneyType.eDragonCoin, 100);
+            store.Save();
+            string port = HostProcess.FreeListPort().ToString();
+            host = new HostProcess(run, "--port", port);
+            buyer = new HostProcess(run2, "--port", port, "--no-server-list");
+            ToTown(host);
+            ToTown(buyer);
+
+            const string auction = Prefabs + "popupauction.prefab/Board/";
+            const string deal = Prefabs + "popupauctiondeal.prefab/Board/";
+            ClickFunc("FUNC14006");
+            Assert.True(ScreenShows("PanelSale/ScrollGroupBag/ScrollRect/Item0/Amount \"3\"", 20));
+            Send("click " + auction + "PanelSale/ScrollGroupBag/ScrollRect/Item0");
+            Assert.True(ScreenShows("popupauctiondeal.prefab/Board/txt_max \"3\"", 10));
+            Send("type " + deal + "input_price 30");
+            Send("type " + deal + "input_count 2");
+            Send("click " + deal + "btn_confirm");
+            Assert.True(ScreenShows("ScrollGroupStall/ScrollRect/Item0/obj_money_info/txt_money \"30\"", 10));
+            Assert.Equal(1, (long)Account()["Bag"]["14003"]);
+
+            ClickFunc(buyer, "FUNC14006");
+            Assert.True(ScreenShows(buyer, "TabTopGroup/TabBuy [toggle off]", 20));
+            buyer.Send("click " + auction + "TabTopGroup/TabBuy");
+            buyer.Send("click " + auction + "TabTopGroup/TabGroup/TabGem");
+            Assert.True(ScreenShows(buyer, "PanelBuy/ScrollGroup/ScrollRect/Item0/txt_name \"AUC14001\"", 10));
+            buyer.Send("click " + auction + "PanelBuy/ScrollGroup/ScrollRect/Item0");
+            Assert.True(ScreenShows(buyer, "PanelBuy/ScrollGroup/ScrollRect/Item0/slot_icon/Amount \"2\"", 10));
+            buyer.Send("click " + auction + "PanelBuy/ScrollGroup/ScrollRect/Item0");
+            Assert.True(ScreenShows(buyer, "popupauctiondeal.prefab/Board/input_price [input \"30\"]", 10));
+            buyer.Send("click " + deal + "btn_confirm");
+            Assert.True(ScreenShows(buyer, "PanelBuy/Gold/Count \"70\"", 10));
+            Assert.Equal(1, (long)Account(1)["Bag"]["14003"]);
+
+            Send("click " + auction + "PanelSale/ScrollGroupStall/ScrollRect/Item0/btn_focus");
+            Assert.True(ScreenShows("PanelSale/ScrollGroupBag/ScrollRect/Item0/Amount \"2\"", 10));
+            Assert.Empty(Account()["Sales"].AsArray());
+            Assert.Single(Account()["Mails"].AsArray());
+        }
+
+        JsonNode Account(int i = 0) => JsonNode.Parse(File.ReadAllText(Accounts.FileIn(run)))["All"][i];
 
         long Money(string kind) => Account()["Money"][kind] == null ? 0 : (long)Account()["Money"][kind];
     }

@@ -1,5 +1,5 @@
 // Stand-in for the game server's shop, VIP, recharge, mail, sign-in, daily task, event and coupon
-// handlers. Every answer is computed from the request, the account and the config rows: the shop's
+// handlers (and the seven-day tasks). Every answer is computed from the request, the account and the config rows: the shop's
 // list is the Shop rows of the asked shop with this account's buy counts, a buy takes its price and
 // gives its product, counted against the row's limit; recharge orders are checked with the billing
 // stand-in, which never has a paid order, so no cubic is given; mail is what the stand-in holds for
@@ -61,6 +61,9 @@ namespace GameServer
         /// <summary>Event groups read, and the event steps whose reward was taken ("group:step").</summary>
         public List<short> EventsRead = new List<short>();
         public List<string> EventRewards = new List<string>();
+        /// <summary>The seven-day tasks: the day of the account's first look at them, and the tasks whose reward was taken.</summary>
+        public DateTime SevenDayStart;
+        public List<int> SevenDayTaken = new List<int>();
     }
 
     /// <summary>Goods put on the auction market: the item left the seller's bag, its price is a unit's.</summary>
@@ -713,6 +716,53 @@ namespace GameServer
             GiveReward(a, row.RewardType3, row.RewardID3, row.RewardValue3, drop, money);
             GiveReward(a, row.RewardType4, row.RewardID4, row.RewardValue4, drop, money);
             r.Out.Put(drop).Put(money);
+        }
+
+        // ---- seven-day tasks ---------------------------------------------------------------------
+
+        /// <summary>The day of the seven (1..7) the account is on: they start at its first look at them.</summary>
+        static int SevenDay(Account a)
+        {
+            if (a.SevenDayStart == default) a.SevenDayStart = DateTime.Now.Date;
+            return Math.Min(7, (DateTime.Now.Date - a.SevenDayStart).Days + 1);
+        }
+
+        /// <summary>The account's figure a task counts: for a dungeon task (types 5, 6: EventParam a dungeon) its best stars there.</summary>
+        static int SevenDayValue(Account a, SevenDayEvent_config e)
+        {
+            if (e.EventType == 5 || e.EventType == 6) return a.DunStars.TryGetValue(e.EventParam, out byte stars) ? stars : 0;
+            return 0;
+        }
+
+        /// <summary>A task of an opened day (EventOpenday / 10) is rewardable once its figure reaches EventCondition.</summary>
+        static bool SevenDayReached(Account a, SevenDayEvent_config e) => e.EventOpenday / 10 <= SevenDay(a) && SevenDayValue(a, e) >= e.EventCondition;
+
+        [Handles(EEventID.LJGetSevenEventList_C2S)]
+        static void GetSevenEventList(Request r)
+        {
+            Account a = r.Account;
+            var s2c = new GetSevenEventList_S2C { day = SevenDay(a) };
+            foreach (SevenDayEvent_config e in Rows<SevenDayEvent_config>())
+                s2c.list.Add(new SevenEventInfo { EventId = e.EventID, count = SevenDayValue(a, e), Reward = SevenDayReached(a, e), IsDone = a.SevenDayTaken.Contains(e.EventID) });
+            s2c.Serialize(r.Out);
+        }
+
+        /// <summary>A task's reward (its RewardId's drop pools), once, when the task is reached.</summary>
+        [Handles(EEventID.LJTakeSevenReward_C2S)]
+        static void TakeSevenReward(Request r)
+        {
+            var c2s = new TakeSevenReward_C2S();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            SevenDayEvent_config e = ConfigMgr.getInstance().getByEntry<SevenDayEvent_config>(c2s.EventId);
+            if (e == null || !SevenDayReached(a, e)) { r.Error = JError.eFRET_NOT_ENOUGH; return; }
+            if (a.SevenDayTaken.Contains(e.EventID)) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            a.SevenDayTaken.Add(e.EventID);
+            var s2c = new TakeSevenReward_S2C();
+            foreach (var pool in ConfigMgrHelper.GetDropPoolCfg(e.RewardId))
+                foreach (int id in StrParser.ParseDecIntList(pool.Value.drop_item_entry))
+                    GiveReward(a, pool.Value.drop_type, id, pool.Value.drop_item_param, s2c.DropInfo, s2c.JMoneyInfo);
+            s2c.Serialize(r.Out);
         }
     }
 }
