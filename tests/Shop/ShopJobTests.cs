@@ -181,6 +181,28 @@ namespace Tests.Shop
             Assert.Equal(1, (int)Account()["DailyDone"]["31"]);
         }
 
+        // The seven-day tasks (the town's openSevenDayGift): day 1's SevenDayEvent rows with the
+        // account's figure; the dungeon task the account has cleared gives its reward once.
+        [Fact]
+        public void SevenDay_ListsTheTasks_AReachedOneRewardsOnce()
+        {
+            Seed(run, "guestshop", "Shopper", out Accounts store).DunStars[8001] = 3;
+            store.Save();
+            host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString());
+            ToTown(host);
+            ClickFunc("FUNC14007");
+            const string list = Prefabs + "popupachievement.prefab/Container/SmallBg/ScrollGroup/ScrollRect/";
+            Assert.True(ScreenShows("ScrollRect/SevenDayItemElt1/img_progress/text \"0/1\"", 20));
+            Assert.True(ScreenShows("ScrollRect/SevenDayItemElt0/Item1/Elt001/Amount \"2\"", 5));
+            Send("click " + list + "SevenDayItemElt0/btn_get");
+            Assert.True(Until(() => Money("eGold") == 1500, 10));
+            Assert.True(ScreenShows("ScrollRect/SevenDayItemElt1/text_title \"SDE14001 UI21774\"", 10));
+            Send("click " + list + "SevenDayItemElt1/btn_get");
+            Send("frames 30");
+            Assert.Equal(1500, Money("eGold"));
+            Assert.Equal(2, (long)Account()["Bag"]["14001"]);
+        }
+
         // The auction between two clients: the seller puts two of its three materials (ConsumeItem
         // 14003, Auction row 14001) on sale for 30 dragon coin each: they leave the bag and stand on
         // its stall; a second host (another guest, joining the first one's stand-ins) finds them in

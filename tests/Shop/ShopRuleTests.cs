@@ -29,13 +29,13 @@ namespace Tests.Shop
             l.Start();
             port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            // two accounts with gold 250 and cubic 40; A holds three of item 14002
+            // two accounts with gold 250 and cubic 40; A holds three of item 14002 and has cleared dungeon 8001
             string store = Path.Combine(run, "GameServer", "accounts.json");
             Directory.CreateDirectory(Path.GetDirectoryName(store));
             Func<long, string, string> account = (uid, bag) =>
                 "{\"UID\":" + uid + ",\"PlatformId\":\"p" + uid + "\",\"AuthCode\":" + Auth + ",\"Nick\":\"n" + uid + "\",\"Exp\":0," +
                 "\"Money\":{\"eGold\":250,\"eCubic\":40},\"Bag\":{" + bag + "}}";
-            File.WriteAllText(store, "{\"All\":[" + account(A, "\"14002\":3") + "," + account(B, "") + "],\"LastUid\":" + B + "}");
+            File.WriteAllText(store, "{\"All\":[" + account(A, "\"14002\":3},\"DunStars\":{\"8001\":3") + "," + account(B, "") + "],\"LastUid\":" + B + "}");
 
             var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
             { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
@@ -115,7 +115,7 @@ namespace Tests.Shop
             Assert.Equal(1, Count(A, 14001));
         }
 
-        // The billing stand-in never has a paid order: the finish is refused, no cubic, no VIP.
+        // The billing stand-in never has a paid order: the finish is refused, no cubic, no VIP, no growth pack.
         [Fact]
         public void Recharge_Unpaid_GivesNoCubic()
         {
@@ -129,6 +129,7 @@ namespace Tests.Shop
             Assert.Equal(JError.eFRET_CHARGE_VERIFY_FAIL, Ask(A, EEventID.eChargeCubicFinish_REQ, b => b.Put(order)).error);
             Assert.Equal(40, Money(A, "eCubic"));
             Assert.Equal(JError.eFRET_LIMIT_LV, Ask(A, EEventID.eVIPProductBuy_REQ, b => b.Put((byte)1)).error);
+            Assert.Equal(JError.eFRET_CHARGE_VERIFY_FAIL, Ask(A, EEventID.LJChargeGrowthPack_C2S).error);
             Assert.Equal(40, Money(A, "eCubic"));
         }
 
@@ -187,6 +188,24 @@ namespace Tests.Shop
 
             Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.LJCancelConsignSale_C2S, b => new CancelConsignSale_C2S { GoodsId = goods.GoodsId }.Serialize(b)).error);
             Assert.Equal(2, Count(A, 14002));
+        }
+
+        // Seven-day task 14001 (day 1: dungeon 8001 cleared, A holds its stars) gives RewardId 14001's
+        // pools (500 gold, two of item 14001) once; task 14002 (dungeon 1, not cleared) is refused.
+        [Fact]
+        public void SevenDay_AReachedTasksRewardOnce_AnUnreachedOneRefused()
+        {
+            var list = new GetSevenEventList_S2C();
+            list.Deserialize(Ask(A, EEventID.LJGetSevenEventList_C2S).body);
+            Assert.True(list.list.Find(e => e.EventId == 14001).Reward);
+            Assert.False(list.list.Find(e => e.EventId == 14002).Reward);
+
+            Assert.Equal(JError.eFRET_OK, Ask(A, EEventID.LJTakeSevenReward_C2S, b => new TakeSevenReward_C2S { EventId = 14001 }.Serialize(b)).error);
+            Assert.Equal(250 + 500, Money(A, "eGold"));
+            Assert.Equal(2, Count(A, 14001));
+            Assert.Equal(JError.eFRET_STATE_ERROR, Ask(A, EEventID.LJTakeSevenReward_C2S, b => new TakeSevenReward_C2S { EventId = 14001 }.Serialize(b)).error);
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Ask(A, EEventID.LJTakeSevenReward_C2S, b => new TakeSevenReward_C2S { EventId = 14002 }.Serialize(b)).error);
+            Assert.Equal(250 + 500, Money(A, "eGold"));
         }
     }
 }

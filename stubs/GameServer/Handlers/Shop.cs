@@ -322,6 +322,16 @@ namespace GameServer
             r.Out.Put(r.Account.Cubic).Put(new JDropInfo()).Put(new List<JMoneyInfo>()).Put(string.Empty).Put(-1);
         }
 
+        /// <summary>
+        /// The growth pack (PageEventGrowthPack's buy, a charge as the guest's warning before it
+        /// tells): the billing stand-in never has it paid, so it is refused and nothing is given.
+        /// </summary>
+        [Handles(EEventID.LJChargeGrowthPack_C2S)]
+        static void ChargeGrowthPack(Request r)
+        {
+            r.Error = JError.eFRET_CHARGE_VERIFY_FAIL;
+        }
+
         // ---- coupon and mail -------------------------------------------------------------------
 
         /// <summary>The coupon list: one code a line, "code TAB rewards TAB RewardStatic entry".</summary>
