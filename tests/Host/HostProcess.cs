@@ -89,16 +89,19 @@ namespace Tests.Host
         }
 
         // a server list port N whose game server ports (N-18090 + 27001..27003, as --port moves
-        // them) are free too
+        // them) and the served lists' "B" ports (27011..27016, 27021..27026: chat, match, guild
+        // war ... stand-ins; one taken stops the host at its start) are free too
         public static int FreeListPort()
         {
             for (int i = 0; ; i++)
             {
                 int n = FreePort();
-                if (n > 65535 - 8913) continue;
+                if (n > 65535 - 8936) continue;
                 try
                 {
-                    foreach (int t in new[] { n + 8911, n + 8912, n + 8913 })
+                    var ports = new List<int> { n + 8911, n + 8912, n + 8913 };
+                    for (int b = 0; b < 6; b++) { ports.Add(n + 8921 + b); ports.Add(n + 8931 + b); }
+                    foreach (int t in ports)
                     {
                         var l = new TcpListener(IPAddress.Loopback, t);
                         l.Start();
