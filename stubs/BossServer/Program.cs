@@ -1,5 +1,5 @@
 // The boss server stand-in run alone: dotnet run --project stubs/BossServer -- [--port N] [--run DIR]
-// serves the boss rooms at port N (default 27014, the shipped list's first server's B[3]) for the
+// serves the boss rooms (Proud) at port N (default 27014, the shipped list's first server's B[3]) for the
 // accounts of the game server store DIR/GameServer/accounts.json (default run/, as it is at the
 // start), until Enter or the end of input. The config rows come from the shipped bundles
 // (002_FenviDex/Data/Bundles), read by the client's own ConfigMgr.
@@ -21,30 +21,12 @@ namespace BossServer
                 else if (args[i] == "--run") run = args[++i];
             }
             string file = GameServer.Accounts.FileIn(run);
-            JDRResourceManager.SetLoader(new ConfigFiles());
+            JDRResourceManager.SetLoader(new GameServer.Program.ConfigFiles());
             var server = new BossServer(GameServer.Accounts.Load(file));
             server.Start(port);
             Console.WriteLine("BossServer at 127.0.0.1:" + port + ", accounts in " + Path.GetFullPath(file));
             Console.ReadLine();
             server.Dispose();
-        }
-
-        // ConfigMgr's "Configs/<Name>_config.tsv" as the shipped bundle file resources/configs/<name>_config.bytes/<Name>_config.bytes
-        sealed class ConfigFiles : IResousceLoader
-        {
-            public byte[] LoadBytes(string path, string ex)
-            {
-                string name = Path.GetFileNameWithoutExtension(path);
-                for (string d = Path.GetFullPath(AppContext.BaseDirectory); d != null; d = Path.GetDirectoryName(d))
-                {
-                    string f = Path.Combine(d, "002_FenviDex", "Data", "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
-                    if (File.Exists(f)) return File.ReadAllBytes(f);
-                }
-                return null;
-            }
-
-            public string LoadText(string path, string ex) => null;
-            public string LoadFromDataPath(string path, string ex) => null;
         }
     }
 }

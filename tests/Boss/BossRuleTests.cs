@@ -65,7 +65,7 @@ namespace Tests.Boss
         public BossRuleTests()
         {
             ConfigMgr.getInstance().Reset();
-            JDRModel.JDRResourceManager.SetLoader(new Tests.Social.SocialRuleTests.ShippedConfigs());
+            JDRModel.JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
             BossServer.BossServer.Log = s => { };
             accounts = new Accounts(Accounts.FileIn(run));
             foreach (string nick in new[] { "Ann", "Bob", "Cid", "Dan" })
