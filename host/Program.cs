@@ -119,11 +119,28 @@ namespace Host
                     Type(rest);
                     Run.Frame();
                     break;
+                case "hold":
+                    Hold(rest);
+                    break;
                 default:
-                    Console.WriteLine("commands: screen | click PATH | type PATH TEXT | cmd COMMAND | frames N | quit");
+                    Console.WriteLine("commands: screen | click PATH | hold PATH FRAMES | type PATH TEXT | cmd COMMAND | frames N | quit");
                     break;
             }
             return true;
+        }
+
+        // "hold PATH N": the pointer pressed on PATH's handlers, N frames, then let go (a press held down)
+        static void Hold(string rest)
+        {
+            int at = rest.LastIndexOf(' '), n = 0;
+            GameObject go = at > 0 && int.TryParse(rest.Substring(at + 1), out n) ? Find(rest.Substring(0, at)) : null;
+            if (go == null) { Console.WriteLine("hold PATH FRAMES: nothing at " + rest); return; }
+            var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(data);
+            Run.Frames(n);
+            foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
+            Console.WriteLine("held " + rest);
+            Run.Frame();
         }
 
         // PATH may hold spaces: the longest leading part that names an input wins

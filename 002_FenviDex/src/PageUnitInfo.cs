@@ -109,17 +109,6 @@ public class PageUnitInfo : PageTiny
         ApplyOpenRequest();
     }
 
-    // Every reply the client handles sets sendNext (JNetClient's receive loop): the page shows the
-    // hero, its items and skills anew from Info.
-    private void Update()
-    {
-        if (sendNext && !RunExpAnimation)
-        {
-            sendNext = false;
-            RefreshHero();
-        }
-    }
-
     /// <summary>
     /// The account's heroes (TeamRoundUnitElt), in the Unit rows' order; a click selects one.
     /// </summary>
@@ -326,6 +315,10 @@ public class PageUnitInfo : PageTiny
     /// </summary>
     public void HeroLvUpCallBack(int lvUp, float factor, int addedExp)
     {
+        if (m_txtLevel != null)
+        {
+            m_txtLevel.text = ConfigMgrHelper.GetUnitLv(addedExp) + " (" + addedExp + ")";
+        }
         RunExpAnimation = true;
         StartCoroutine(ExpAnimation(lvUp, factor));
     }

@@ -165,6 +165,7 @@ namespace GameServer
             // only heroes Unit_config knows, and a fight team among them
             info.m_dictUnit = UnitInfos().Where(u => ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>((short)u.Value.m_sUnitID) != null).ToDictionary(u => u.Key, u => u.Value);
             info.CommonItemDetails = BagDetails();
+            info.CommonItemDetails.AddRange(PieceDetails());
             info.m_sAuthCode = AuthCode;
             info.FightTeams = FightTeam.Where(info.m_dictUnit.ContainsKey).ToList();
             info.m_sUnitID = info.m_dictUnit.Values.Any(u => u.m_sUnitID == LeaderUnit) ? LeaderUnit : info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;

@@ -32,11 +32,11 @@ namespace Tests.Heroes
             store.Save();
         }
 
-        /// <summary>A hero of the test rows (grade 1, its three skills at level 1) given to the account.</summary>
+        /// <summary>A hero of the test rows (grade 1, its five skills at level 1) given to the account.</summary>
         public static Unit Hero(Account a, short id)
         {
             var u = new Unit { UID = a.NewUid(), Id = id, Grade = 1 };
-            u.SkillLv.AddRange(new byte[] { 1, 1, 1 });
+            u.SkillLv.AddRange(new byte[] { 1, 1, 1, 1, 1 });
             a.Units[u.UID] = u;
             return u;
         }

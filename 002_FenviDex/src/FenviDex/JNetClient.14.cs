@@ -96,7 +96,12 @@ namespace FenviDex
 
         protected JError OneSkill_LevelUp_ACK(JEvent jEvt)
         {
-            return ApplyUnitAndMoney(jEvt);
+            JError ret = ApplyUnitAndMoney(jEvt);
+            if (jEvt.IsOK() && PageUnitInfo.obj != null)
+            {
+                PageUnitInfo.obj.RefreshSkillInfo((short)PageUnitInfo.obj.CurrentHeroInfo.m_sUnitID, null);
+            }
+            return ret;
         }
         #endregion
 

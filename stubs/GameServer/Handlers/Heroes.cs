@@ -45,6 +45,10 @@ namespace GameServer
         public int RankTitleUsed;
         /// <summary>The adventure grade (AdventureGrade rows).</summary>
         public int Grade = 1;
+
+        /// <summary>The unit pieces as the login's bag tells them (Type eUnitPiece, the unit id as the stack's UID).</summary>
+        public List<BagItemDetail> PieceDetails()
+            => Pieces.Select(p => new BagItemDetail { Type = (int)EMoneyType.eUnitPiece, ConfigId = p.Key, Id = p.Key, Num = p.Value, ChangeNum = p.Value }).ToList();
     }
 
     static partial class Handlers
