@@ -122,8 +122,11 @@ namespace Host
                 case "hold":
                     Hold(rest);
                     break;
+                case "drag":
+                    Drag(rest);
+                    break;
                 default:
-                    Console.WriteLine("commands: screen | click PATH | hold PATH FRAMES | type PATH TEXT | cmd COMMAND | frames N | quit");
+                    Console.WriteLine("commands: screen | click PATH | hold PATH FRAMES | drag FROM TO | type PATH TEXT | cmd COMMAND | frames N | quit");
                     break;
             }
             return true;
@@ -141,6 +144,32 @@ namespace Host
             foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
             Console.WriteLine("held " + rest);
             Run.Frame();
+        }
+
+        // "drag FROM TO": FROM's drag begins and moves, the pointer enters TO (and the objects above it),
+        // the drag ends: the events an EventTrigger hands to the inspector's listeners
+        static void Drag(string rest)
+        {
+            string[] p = rest.Split(' ');
+            GameObject from = p.Length == 2 ? Find(p[0]) : null, to = p.Length == 2 ? Find(p[1]) : null;
+            if (from == null || to == null) { Console.WriteLine("drag FROM TO: nothing at " + rest); return; }
+            var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = from, pointerDrag = from };
+            Fire(from, UnityEngine.EventSystems.EventTriggerType.BeginDrag, data);
+            Fire(from, UnityEngine.EventSystems.EventTriggerType.Drag, data);
+            Run.Frame();
+            data.pointerEnter = to;
+            for (Transform t = to.transform; t != null; t = t.parent)
+                foreach (var h in t.gameObject.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>()) h.OnPointerEnter(data);
+            Fire(from, UnityEngine.EventSystems.EventTriggerType.EndDrag, data);
+            Console.WriteLine("dragged " + rest);
+            Run.Frame();
+        }
+
+        static void Fire(GameObject go, UnityEngine.EventSystems.EventTriggerType id, UnityEngine.EventSystems.BaseEventData data)
+        {
+            foreach (var trigger in go.GetComponents<UnityEngine.EventSystems.EventTrigger>())
+                foreach (var e in trigger.triggers.ToArray())
+                    if (e.eventID == id) e.callback.Invoke(data);
         }
 
         // PATH may hold spaces: the longest leading part that names an input wins
