@@ -310,11 +310,14 @@ public class PageUnitInfo : PageTiny
     }
 
     /// <summary>
-    /// After feeding exp: lvUp levels were gained; the exp bar animates at factor speed while
-    /// RunExpAnimation is set, then the hero is shown anew.
+    /// After feeding one exp item: the hero's exp is now addedExp, lvUp levels were gained; the exp
+    /// bar animates at factor speed while RunExpAnimation is set, then the hero is shown anew.
     /// </summary>
     public void HeroLvUpCallBack(int lvUp, float factor, int addedExp)
     {
+        // The shown hero holds the exp fed so far, so the next item adds to it (and stops at the
+        // cap); the reply sets the server's value.
+        CurrentHeroInfo.m_nUnitExp = (UtilSys.JInt)addedExp;
         if (m_txtLevel != null)
         {
             m_txtLevel.text = ConfigMgrHelper.GetUnitLv(addedExp) + " (" + addedExp + ")";

@@ -125,6 +125,32 @@ namespace Tests.Heroes
             Assert.Equal(50, account.Gold);
         }
 
+        // a grade up (Unit 12001's columns, grade 1): unit level 2, two 12005 and 500 gold; refused
+        // below the level and when the items are short, nothing taken
+        [Fact]
+        public void A_grade_up_takes_its_items_and_gold_and_is_refused_below_the_level_or_short_of_items()
+        {
+            Unit hero = account.GiveUnit(12001);
+            account.GiveItem(12005, 1);
+            account.GiveMoney(EMoneyType.eGold, 600);
+
+            Send(() => client.HeroUpGrade_C2S(12001));
+            Assert.Equal(JError.Error_HeroLevelNotEnough, Reply().m_eRetValue);
+
+            hero.Exp = 100;     // unit level 2
+            Send(() => client.HeroUpGrade_C2S(12001));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(1, hero.Grade);
+            Assert.Equal(600, account.Gold);
+
+            account.GiveItem(12005, 1);
+            Send(() => client.HeroUpGrade_C2S(12001));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(2, hero.Grade);
+            Assert.Equal(0, account.Count(12005));
+            Assert.Equal(100, account.Gold);
+        }
+
         // the ten pull (Dimension row 4) costs 900 cubic and gives ten rewards of the row's preview:
         // heroes new to the account join its heroes, the others come as hero souls
         [Fact]
