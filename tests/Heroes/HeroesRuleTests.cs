@@ -151,6 +151,36 @@ namespace Tests.Heroes
             Assert.Equal(100, account.Gold);
         }
 
+        // a promotion (HeroUpStar) to grade 2 takes UnitGrade row 2's 10 pieces and 1000 gold, refused
+        // short of pieces; a soul exchange takes Unit 12001's SoulExchange (10) hero souls a piece,
+        // refused short of souls
+        [Fact]
+        public void A_promotion_takes_its_pieces_and_gold_and_a_soul_exchange_its_souls_refused_when_short()
+        {
+            Unit hero = account.GiveUnit(12001);
+            account.Pieces[12001] = 9;
+            account.GiveMoney(EMoneyType.eGold, 1000);
+            account.GiveItem(12002, 15);
+
+            Send(() => client.UnitPromotion_REQ(12001));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(1, hero.Grade);
+
+            Send(() => client.UnitSoulExchange_REQ(12001, 1));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(10, account.Pieces[12001]);
+            Assert.Equal(5, account.Count(12002));
+            Send(() => client.UnitSoulExchange_REQ(12001, 1));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(5, account.Count(12002));
+
+            Send(() => client.UnitPromotion_REQ(12001));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(2, hero.Grade);
+            Assert.Equal(0, account.Pieces[12001]);
+            Assert.Equal(0, account.Gold);
+        }
+
         // the ten pull (Dimension row 4) costs 900 cubic and gives ten rewards of the row's preview:
         // heroes new to the account join its heroes, the others come as hero souls
         [Fact]
