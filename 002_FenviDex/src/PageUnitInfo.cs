@@ -109,17 +109,6 @@ public class PageUnitInfo : PageTiny
         ApplyOpenRequest();
     }
 
-    // Every reply the client handles sets sendNext (JNetClient's receive loop): the page shows the
-    // hero, its items and skills anew from Info.
-    private void Update()
-    {
-        if (sendNext && !RunExpAnimation)
-        {
-            sendNext = false;
-            RefreshHero();
-        }
-    }
-
     /// <summary>
     /// The account's heroes (TeamRoundUnitElt), in the Unit rows' order; a click selects one.
     /// </summary>
@@ -321,11 +310,18 @@ public class PageUnitInfo : PageTiny
     }
 
     /// <summary>
-    /// After feeding exp: lvUp levels were gained; the exp bar animates at factor speed while
-    /// RunExpAnimation is set, then the hero is shown anew.
+    /// After feeding one exp item: the hero's exp is now addedExp, lvUp levels were gained; the exp
+    /// bar animates at factor speed while RunExpAnimation is set, then the hero is shown anew.
     /// </summary>
     public void HeroLvUpCallBack(int lvUp, float factor, int addedExp)
     {
+        // The shown hero holds the exp fed so far, so the next item adds to it (and stops at the
+        // cap); the reply sets the server's value.
+        CurrentHeroInfo.m_nUnitExp = (UtilSys.JInt)addedExp;
+        if (m_txtLevel != null)
+        {
+            m_txtLevel.text = ConfigMgrHelper.GetUnitLv(addedExp) + " (" + addedExp + ")";
+        }
         RunExpAnimation = true;
         StartCoroutine(ExpAnimation(lvUp, factor));
     }

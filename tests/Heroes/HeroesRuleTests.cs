@@ -125,6 +125,62 @@ namespace Tests.Heroes
             Assert.Equal(50, account.Gold);
         }
 
+        // a grade up (Unit 12001's columns, grade 1): unit level 2, two 12005 and 500 gold; refused
+        // below the level and when the items are short, nothing taken
+        [Fact]
+        public void A_grade_up_takes_its_items_and_gold_and_is_refused_below_the_level_or_short_of_items()
+        {
+            Unit hero = account.GiveUnit(12001);
+            account.GiveItem(12005, 1);
+            account.GiveMoney(EMoneyType.eGold, 600);
+
+            Send(() => client.HeroUpGrade_C2S(12001));
+            Assert.Equal(JError.Error_HeroLevelNotEnough, Reply().m_eRetValue);
+
+            hero.Exp = 100;     // unit level 2
+            Send(() => client.HeroUpGrade_C2S(12001));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(1, hero.Grade);
+            Assert.Equal(600, account.Gold);
+
+            account.GiveItem(12005, 1);
+            Send(() => client.HeroUpGrade_C2S(12001));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(2, hero.Grade);
+            Assert.Equal(0, account.Count(12005));
+            Assert.Equal(100, account.Gold);
+        }
+
+        // a promotion (HeroUpStar) to grade 2 takes UnitGrade row 2's 10 pieces and 1000 gold, refused
+        // short of pieces; a soul exchange takes Unit 12001's SoulExchange (10) hero souls a piece,
+        // refused short of souls
+        [Fact]
+        public void A_promotion_takes_its_pieces_and_gold_and_a_soul_exchange_its_souls_refused_when_short()
+        {
+            Unit hero = account.GiveUnit(12001);
+            account.Pieces[12001] = 9;
+            account.GiveMoney(EMoneyType.eGold, 1000);
+            account.GiveItem(12002, 15);
+
+            Send(() => client.UnitPromotion_REQ(12001));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(1, hero.Grade);
+
+            Send(() => client.UnitSoulExchange_REQ(12001, 1));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(10, account.Pieces[12001]);
+            Assert.Equal(5, account.Count(12002));
+            Send(() => client.UnitSoulExchange_REQ(12001, 1));
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(5, account.Count(12002));
+
+            Send(() => client.UnitPromotion_REQ(12001));
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(2, hero.Grade);
+            Assert.Equal(0, account.Pieces[12001]);
+            Assert.Equal(0, account.Gold);
+        }
+
         // the ten pull (Dimension row 4) costs 900 cubic and gives ten rewards of the row's preview:
         // heroes new to the account join its heroes, the others come as hero souls
         [Fact]
