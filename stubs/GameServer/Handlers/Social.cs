@@ -87,7 +87,7 @@ namespace GameServer
     }
 
     /// <summary>A guild: its UID is its master's account UID; the members are the accounts holding its UID.</summary>
-    public class Guild
+    public partial class Guild
     {
         public int UID;
         public string Name = "";
