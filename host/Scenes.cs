@@ -27,6 +27,7 @@ namespace Host
                 case "CreateAccount": CreateAccount(); break;
                 case "BattleScene": BattleScene(); break;
                 case "FieldTutorial": FieldTutorial(); break;
+                case "FieldGuildDun": FieldGuildDun(); break;
                 case "FieldArena": FieldArena(); break;
                 case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
                 case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
