@@ -28,6 +28,7 @@ namespace Host
                 case "BattleScene": BattleScene(); break;
                 case "FieldTutorial": FieldTutorial(); break;
                 case "FieldArena": FieldArena(); break;
+                case "FieldTower": FieldTower(); break;
                 case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
                 case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
                 case "JDRPagePlay": PagePlay(); break;
@@ -93,7 +94,7 @@ namespace Host
             Root<SoundContainer>("SoundContainer");
             Root<TexContainer>("TexContainer");
             Root<AniContainer>("AniContainer");
-            Root<EventContainer>("EventContainer", e => { e.evtHero = new[] { Resources.Load<TextAsset>("Unit/Event/hero_atk"), Resources.Load<TextAsset>("Unit/Event/hero_atk0") }; e.gameObject.AddComponent<ActionInfo>().unit_xml = Resources.Load<TextAsset>("Unit/ActionInfo"); });
+            Root<EventContainer>("EventContainer", e => { e.evtHero = new[] { Resources.Load<TextAsset>("Unit/Event/hero_atk"), Resources.Load<TextAsset>("Unit/Event/hero_atk0"), Resources.Load<TextAsset>("Unit/Event/common_tagin") }; e.gameObject.AddComponent<ActionInfo>().unit_xml = Resources.Load<TextAsset>("Unit/ActionInfo"); });
             Root<UnitContainer>("UnitContainer");
         }
 
