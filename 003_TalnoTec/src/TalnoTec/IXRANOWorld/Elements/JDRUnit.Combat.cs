@@ -238,6 +238,14 @@ namespace TalnoTec.IXRANOWorld.Elements
                     else
                         world.ShowNextBattleNode();
                 }
+                else
+                {
+                    // a group that fights one at a time (the tower's bots, one account, the others
+                    // kept back): its next one comes on
+                    var group = world.GetUnitGroup(this);
+                    if (group != null && group[0] == this && Array.Exists(group, u => u != null && u != this && !u.Died() && !u.Enabled))
+                        world.AutoSwitchHero(this);
+                }
             }
             else if (campType != CampType.NPC)
             {
