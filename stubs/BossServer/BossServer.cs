@@ -11,8 +11,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Threading;
 using FastBuf;
 using JClass;
 using JEvtSys;
@@ -20,7 +18,7 @@ using Nettention.Proud;
 
 namespace BossServer
 {
-    public class BossServer : IDisposable
+    public class BossServer : GameServer.ProudServer
     {
         /// <summary>The seats of a room: the three member rows of the room page (PageTeamRaidRoomInfo).</summary>
         public const int Seats = 3;
@@ -58,16 +56,14 @@ namespace BossServer
         public static Action<string> Log = s => Console.WriteLine(s);
 
         readonly GameServer.Accounts m_accounts;
-        readonly NetServer m_server = new NetServer(JP2P.Vars.m_Version);
         readonly BossC2S.Stub m_stub = new BossC2S.Stub();
         readonly BossS2C.Proxy m_proxy = new BossS2C.Proxy();
         readonly Dictionary<HostID, Member> m_members = new Dictionary<HostID, Member>();
         readonly List<Room> m_rooms = new List<Room>();
         int m_nextRoom = 1;
-        Thread m_loop;
-        volatile bool m_stop;
 
         public BossServer(GameServer.Accounts accounts)
+            : base("boss server")
         {
             m_accounts = accounts;
             m_server.AttachStub(m_stub);
@@ -96,30 +92,6 @@ namespace BossServer
             m_stub.HeartBeat_NOT = (remote, rmi) => true;
             m_stub.BossRaidFPS_NOT = (remote, rmi, fps) => true;
             m_stub.BossRaidDie_NOT = (remote, rmi) => true;
-        }
-
-        public int Port { get { return m_server.Port; } }
-
-        /// <summary>Listens on 127.0.0.1 at the port and runs the server's frames on its own thread.</summary>
-        public void Start(int port)
-        {
-            m_server.Start(IPAddress.Loopback, port);
-            m_loop = new Thread(() =>
-            {
-                while (!m_stop)
-                {
-                    lock (m_members) m_server.FrameMove();
-                    Thread.Sleep(5);
-                }
-            }) { IsBackground = true, Name = "boss server" };
-            m_loop.Start();
-        }
-
-        public void Dispose()
-        {
-            m_stop = true;
-            if (m_loop != null) m_loop.Join();
-            m_server.Dispose();
         }
 
         /// <summary>The member of this connection for the account the request names; null when the id and auth code don't match.</summary>

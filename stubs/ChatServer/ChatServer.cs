@@ -8,8 +8,6 @@
 // connection goes.
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Threading;
 using JClass;
 using JEvtSys;
 using Nettention.Proud;
@@ -28,7 +26,7 @@ namespace ChatServer
         public string GuildName = string.Empty;
     }
 
-    public partial class ChatServer : IDisposable
+    public partial class ChatServer : GameServer.ProudServer
     {
         class Member
         {
@@ -46,16 +44,14 @@ namespace ChatServer
         /// <summary>The account by its id, as it is now; null when there is none.</summary>
         public Func<long, ChatUser> FindAccount;
 
-        readonly NetServer m_server = new NetServer(JP2P.Vars.m_Version);
         readonly ChatC2S.Stub m_stub = new ChatC2S.Stub();
         readonly ChatS2C.Proxy m_proxy = new ChatS2C.Proxy();
         readonly Dictionary<HostID, Member> m_members = new Dictionary<HostID, Member>();
         readonly Dictionary<short, List<JChatMsg>> m_channelLines = new Dictionary<short, List<JChatMsg>>();
         readonly Dictionary<int, List<JChatMsg>> m_guildLines = new Dictionary<int, List<JChatMsg>>();
-        Thread m_loop;
-        volatile bool m_stop;
 
         public ChatServer(Func<long, ChatUser> findAccount)
+            : base("chat server")
         {
             FindAccount = findAccount;
             m_server.AttachStub(m_stub);
@@ -101,31 +97,6 @@ namespace ChatServer
                     };
                 }
             });
-        }
-
-        /// <summary>The port listened on.</summary>
-        public int Port { get { return m_server.Port; } }
-
-        /// <summary>Listens on 127.0.0.1 at the port and runs the server's frames on its own thread.</summary>
-        public void Start(int port)
-        {
-            m_server.Start(IPAddress.Loopback, port);
-            m_loop = new Thread(() =>
-            {
-                while (!m_stop)
-                {
-                    lock (m_members) m_server.FrameMove();
-                    Thread.Sleep(5);
-                }
-            }) { IsBackground = true, Name = "chat server" };
-            m_loop.Start();
-        }
-
-        public void Dispose()
-        {
-            m_stop = true;
-            if (m_loop != null) m_loop.Join();
-            m_server.Dispose();
         }
 
         Member Of(HostID remote)

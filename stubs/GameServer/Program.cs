@@ -13,17 +13,30 @@ namespace GameServer
     {
         static void Main(string[] args)
         {
-            int port = 27001;
-            string run = Path.Combine(Repo, "run");
+            Alone("GameServer", args, 27001, Path.Combine(Repo, "run"), (file, port) =>
+            {
+                var server = new Server(port, Accounts.Load(file));
+                server.Start();
+                return server;
+            });
+        }
+
+        /// <summary>
+        /// A server stand-in run alone (this one and the Proud ones): --port N and --run DIR from the
+        /// arguments (the port and folder given otherwise), the config rows from the shipped bundles,
+        /// the server started on the store DIR/GameServer/accounts.json, until Enter or the end of input.
+        /// </summary>
+        public static void Alone(string name, string[] args, int port, string run, Func<string, int, IDisposable> start)
+        {
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port") port = int.Parse(args[++i]);
                 else if (args[i] == "--run") run = args[++i];
             }
+            string file = Accounts.FileIn(run);
             JDRResourceManager.SetLoader(new ConfigFiles());
-            var server = new Server(port, Accounts.Load(Accounts.FileIn(run)));
-            server.Start();
-            Console.WriteLine("GameServer at 127.0.0.1:" + port + ", accounts in " + Path.GetFullPath(Accounts.FileIn(run)));
+            IDisposable server = start(file, port);
+            Console.WriteLine(name + " at 127.0.0.1:" + port + ", accounts in " + Path.GetFullPath(file));
             Console.ReadLine();
             server.Dispose();
         }

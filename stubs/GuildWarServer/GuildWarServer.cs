@@ -9,8 +9,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Threading;
 using FastBuf;
 using JClass;
 using JEvtSys;
@@ -18,7 +16,7 @@ using Nettention.Proud;
 
 namespace GuildWarServer
 {
-    public class GuildWarServer : IDisposable
+    public class GuildWarServer : GameServer.ProudServer
     {
         class Member
         {
@@ -38,15 +36,13 @@ namespace GuildWarServer
         }
 
         readonly GameServer.Accounts m_accounts;
-        readonly NetServer m_server = new NetServer(JP2P.Vars.m_Version);
         readonly GuildC2S.Stub m_stub = new GuildC2S.Stub();
         readonly GuildS2C.Proxy m_proxy = new GuildS2C.Proxy();
         readonly Dictionary<HostID, Member> m_members = new Dictionary<HostID, Member>();
         readonly Dictionary<int, Apply> m_applies = new Dictionary<int, Apply>();
-        Thread m_loop;
-        volatile bool m_stop;
 
         public GuildWarServer(GameServer.Accounts accounts)
+            : base("guild war server")
         {
             m_accounts = accounts;
             m_server.AttachStub(m_stub);
@@ -66,30 +62,6 @@ namespace GuildWarServer
             m_stub.GWarBattlePVPFinish_REQ = (remote, rmi, info) => InBattle(remote) != null && m_proxy.GWarBattlePVPFinish_NOT(Battle(InBattle(remote)), RmiContext.ReliableSend, new JEventBuff(info.ToArray()));
             m_stub.GWarUserHistory_REQ = GWarUserHistory_REQ;
             m_stub.HeartBeat_NOT = (remote, rmi) => true;
-        }
-
-        public int Port { get { return m_server.Port; } }
-
-        /// <summary>Listens on 127.0.0.1 at the port and runs the server's frames on its own thread.</summary>
-        public void Start(int port)
-        {
-            m_server.Start(IPAddress.Loopback, port);
-            m_loop = new Thread(() =>
-            {
-                while (!m_stop)
-                {
-                    lock (m_members) m_server.FrameMove();
-                    Thread.Sleep(5);
-                }
-            }) { IsBackground = true, Name = "guild war server" };
-            m_loop.Start();
-        }
-
-        public void Dispose()
-        {
-            m_stop = true;
-            if (m_loop != null) m_loop.Join();
-            m_server.Dispose();
         }
 
         GameServer.Account Account(Member m)
