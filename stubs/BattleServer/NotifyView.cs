@@ -119,10 +119,37 @@ namespace BattleServer
     }
 
     /// <summary>
+    /// A perception view's plain part (the room's and the battle logic tests'): fresh objects where
+    /// the client pools them, a flat field.
+    /// </summary>
+    public abstract class FreshWorldView : WorldPerceptionViewDefault
+    {
+        public JDRUnit CreateUnit() { return new JDRUnit(); }
+        public JDREffect CreateEff(GControllor controllor, JDRSkillManager manager, IEffectChild child)
+        {
+            var eff = new JDREffect();
+            eff.PoolInit(controllor, child, manager);
+            return eff;
+        }
+        public JDRSkill GetSkill(int id, JDRUnit unit, int type, GControllor controllor, JDRSkillManager manager)
+        {
+            var skill = new JDRSkill(id);
+            skill.PoolInit(controllor, unit, manager, (JDRSkill.JDRSkillType)type);
+            return skill;
+        }
+        public Composite GetAIRoot(TreeNode node) { return AITreeParse.CreateFrom(node); }
+        public Animator GetAnimator() { return new Animator(); }
+        public EffectChild GetEffectChild() { return new EffectChild(); }
+        public JDRBuff GetBuff() { return new JDRBuff(); }
+        public float GetGridHeight(GVector3 pos) { return 0f; }
+        public GVector2 CheckAtRoad(int zone, GVector2 posNow, float radius) { return posNow; }
+    }
+
+    /// <summary>
     /// The room's perception view behind the proxy: fresh objects where the client pools them, a
     /// flat field, unit views that announce themselves (Notify_CreateUnit, join and exit states).
     /// </summary>
-    public class RoomView : WorldPerceptionViewDefault, IWorldView
+    public class RoomView : FreshWorldView, IWorldView
     {
         readonly Room room;
         public IWorldPerceptionView Self;
@@ -146,26 +173,7 @@ namespace BattleServer
             return NotifyProxy.Wrap<IJDRUnitView>(unit, room.Send, () => unit.Index);
         }
 
-        public JDRUnit CreateUnit() { return new JDRUnit(); }
         public IEffectChild CreateEffectChildView(string name) { return NotifyProxy.Wrap<IEffectChild>(new UnitView(), room.Send); }
-        public JDREffect CreateEff(GControllor controllor, JDRSkillManager manager, IEffectChild child)
-        {
-            var eff = new JDREffect();
-            eff.PoolInit(controllor, child, manager);
-            return eff;
-        }
-        public JDRSkill GetSkill(int id, JDRUnit unit, int type, GControllor controllor, JDRSkillManager manager)
-        {
-            var skill = new JDRSkill(id);
-            skill.PoolInit(controllor, unit, manager, (JDRSkill.JDRSkillType)type);
-            return skill;
-        }
-        public Composite GetAIRoot(TreeNode node) { return AITreeParse.CreateFrom(node); }
-        public Animator GetAnimator() { return new Animator(); }
-        public EffectChild GetEffectChild() { return new EffectChild(); }
-        public JDRBuff GetBuff() { return new JDRBuff(); }
-        public float GetGridHeight(GVector3 pos) { return 0f; }
-        public GVector2 CheckAtRoad(int zone, GVector2 posNow, float radius) { return posNow; }
 
         /// <summary>The effect slots as the client reads them (ConfigMgrHelper.GetMagicEffectInfo: EffType above 0, the interval in seconds).</summary>
         public List<MagicEffectInfo> GetMagicEffectInfo(MagicEffect_config c)

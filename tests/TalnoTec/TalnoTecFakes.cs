@@ -120,10 +120,10 @@ class TestUnitView : IJDRUnitView
 }
 
 /// <summary>
-/// The world's view: it hands out fresh objects where a client pools them, places new units at
-/// the positions queued in Spawn, and keeps the hits and results it is told about.
+/// The world's view: fresh objects where a client pools them (BattleServer's FreshWorldView), new
+/// units at the positions queued in Spawn; it keeps the hits and results it is told about.
 /// </summary>
-class TestWorldView : WorldPerceptionViewDefault, IWorldView, IWorldPerceptionView
+class TestWorldView : BattleServer.FreshWorldView, IWorldView, IWorldPerceptionView
 {
     public readonly TestClock Clock = new TestClock();
     public readonly List<HitInfo> Hits = new List<HitInfo>();
@@ -137,24 +137,7 @@ class TestWorldView : WorldPerceptionViewDefault, IWorldView, IWorldPerceptionVi
     {
         return new TestUnitView(pos);
     }
-    public JDRUnit CreateUnit() { return new JDRUnit(); }
     public IEffectChild CreateEffectChildView(string name) { return new TestEffectView(); }
-    public JDREffect CreateEff(GControllor controllor, JDRSkillManager manager, IEffectChild child)
-    {
-        var eff = new JDREffect();
-        eff.PoolInit(controllor, child, manager);
-        return eff;
-    }
-    public JDRSkill GetSkill(int id, JDRUnit unit, int type, GControllor controllor, JDRSkillManager manager)
-    {
-        var skill = new JDRSkill(id);
-        skill.PoolInit(controllor, unit, manager, (JDRSkill.JDRSkillType)type);
-        return skill;
-    }
-    public Composite GetAIRoot(TreeNode node) { return AITreeParse.CreateFrom(node); }
-    public Animator GetAnimator() { return new Animator(); }
-    public EffectChild GetEffectChild() { return new EffectChild(); }
-    public JDRBuff GetBuff() { return new JDRBuff(); }
 
     /// <summary>
     /// One entry per configured effect slot, as the client's table reader builds them.
@@ -177,8 +160,6 @@ class TestWorldView : WorldPerceptionViewDefault, IWorldView, IWorldPerceptionVi
 
     public void CompleteWithResult(List<BattleResult> results, bool time_over) { Results = results; }
 
-    public float GetGridHeight(GVector3 pos) { return 0f; }
-    public GVector2 CheckAtRoad(int zone, GVector2 posNow, float radius) { return posNow; }
     public void ReleaseUnit(JDRUnit unit) { }
     public void ReleaseUnit(IEnumerable<JDRUnit> units) { }
     public void ReleaseAIRoot(TreeNode node, Composite root) { }
