@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Threading;
 using FastBuf;
 using GameServer;
 using JClass;
 using JEvtSys;
 using Nettention.Proud;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Boss
@@ -57,28 +57,22 @@ namespace Tests.Boss
             public void Dispose() => Net.Dispose();
         }
 
-        readonly string run = Path.Combine(Path.GetTempPath(), "boss-test-" + System.Guid.NewGuid().ToString("N"));
-        readonly Accounts accounts;
+        readonly GameServerRun store = new GameServerRun("boss-test");
         readonly BossServer.BossServer server;
         readonly List<Peer> peers = new List<Peer>();
 
         public BossRuleTests()
         {
-            ConfigMgr.getInstance().Reset();
-            JDRModel.JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
             BossServer.BossServer.Log = s => { };
-            accounts = new Accounts(Accounts.FileIn(run));
             foreach (string nick in new[] { "Ann", "Bob", "Cid", "Dan" })
             {
-                Account a = accounts.Create("guest-" + nick);
-                a.Nick = nick;
-                a.AuthCode = 7;
+                Account a = store.Seed("guest-" + nick, nick, 7);
                 var u = new Unit { UID = a.NewUid(), Id = 1, Grade = 1 };
                 a.Units[u.UID] = u;
             }
-            server = new BossServer.BossServer(accounts);
+            server = new BossServer.BossServer(store.Accounts);
             server.Start(0);
-            foreach (Account a in accounts.All) peers.Add(new Peer(a, server.Port));
+            foreach (Account a in store.Accounts.All) peers.Add(new Peer(a, server.Port));
             Assert.True(Until(() => peers.TrueForAll(p => p.Net.GetLocalHostID() != HostID.HostID_None)));
         }
 
@@ -86,7 +80,7 @@ namespace Tests.Boss
         {
             foreach (Peer p in peers) p.Dispose();
             server.Dispose();
-            if (Directory.Exists(run)) Directory.Delete(run, true);
+            store.Dispose();
         }
 
         bool Until(Func<bool> done)

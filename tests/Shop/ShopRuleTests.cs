@@ -1,16 +1,11 @@
 // The rules the shop, recharge, coupon/mail, sign-in and auction jobs rest on, asked of the game
-// server stand-in run alone (its own process, its store in a run folder seeded with two accounts)
-// in the frames JNetClient.Send writes and with the client's own message types.
+// server stand-in run alone (GameServerAlone: its own process, its store in a run folder seeded with
+// two accounts) in the frames JNetClient.Send writes and with the client's own message types.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text.Json.Nodes;
-using System.Threading;
 using JClass;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Shop
@@ -19,82 +14,22 @@ namespace Tests.Shop
     {
         const long A = 5001, B = 5002;
         const short Auth = 77;
-        readonly string run = Path.Combine(Path.GetTempPath(), "shop-test-" + Guid.NewGuid().ToString("N"));
-        readonly int port;
-        readonly Process server;
+        readonly GameServerAlone server;
 
         public ShopRuleTests()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
             // two accounts with gold 250 and cubic 40; A holds three of item 14002 and has cleared dungeon 8001
-            string store = Path.Combine(run, "GameServer", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(store));
             Func<long, string, string> account = (uid, bag) =>
                 "{\"UID\":" + uid + ",\"PlatformId\":\"p" + uid + "\",\"AuthCode\":" + Auth + ",\"Nick\":\"n" + uid + "\",\"Exp\":0," +
                 "\"Money\":{\"eGold\":250,\"eCubic\":40},\"Bag\":{" + bag + "}}";
-            File.WriteAllText(store, "{\"All\":[" + account(A, "\"14002\":3},\"DunStars\":{\"8001\":3") + "," + account(B, "") + "],\"LastUid\":" + B + "}");
-
-            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-            { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "GameServer.dll"), "--port", port.ToString(), "--run", run })
-                psi.ArgumentList.Add(a);
-            server = Process.Start(psi);
-            server.StandardOutput.ReadLine();   // "GameServer at ..." once it listens
+            server = new GameServerAlone("shop-test", "{\"All\":[" + account(A, "\"14002\":3},\"DunStars\":{\"8001\":3") + "," + account(B, "") + "],\"LastUid\":" + B + "}");
         }
 
-        public void Dispose()
-        {
-            server.StandardInput.WriteLine();
-            if (!server.WaitForExit(5000)) server.Kill();
-            Directory.Delete(run, true);
-        }
+        public void Dispose() => server.Dispose();
 
-        /// <summary>One request as JNetClient.Send frames it; the reply's error and body.</summary>
-        (JError error, JEventBuff body) Ask(long uid, EEventID id, Action<JEventBuff> write = null)
-        {
-            var body = new JEventBuff();
-            write?.Invoke(body);
-            var head = new JEventBuff();
-            head.Put((short)(int)id).Put(1).Put((short)0).Put(uid).Put((UtilSys.JShort)Auth).Put(body);
-            byte[] enc = UtilSys.JUtil.EncryptData(head.m_listBuff.ToArray());
-            using var client = new TcpClient("127.0.0.1", port);
-            NetworkStream s = client.GetStream();
-            s.Write(BitConverter.GetBytes((short)(enc.Length + 2)), 0, 2);
-            s.Write(enc, 0, enc.Length);
-            byte[] len = Read(s, 2);
-            UtilSys.JUtil.DecryptData(Read(s, BitConverter.ToInt16(len, 0) - 2), out byte[] plain);
-            short replyId = 0, error = 0;
-            var done = new Dictionary<short, byte>();
-            var reply = new JEventBuff();
-            new JEventBuff(plain).Get(ref replyId).Get(ref error).Get(ref done).Get(ref reply);
-            if (reply.m_bIsCompress) reply.Decompress();
-            return ((JError)error, reply);
-        }
-
-        static byte[] Read(Stream s, int n)
-        {
-            var buf = new byte[n];
-            for (int got = 0; got < n;)
-            {
-                int r = s.Read(buf, got, n - got);
-                if (r <= 0) throw new IOException("closed");
-                got += r;
-            }
-            return buf;
-        }
-
-        JsonNode Stored(long uid)
-        {
-            foreach (JsonNode a in JsonNode.Parse(File.ReadAllText(Path.Combine(run, "GameServer", "accounts.json")))["All"].AsArray())
-                if ((long)a["UID"] == uid) return a;
-            return null;
-        }
-
-        long Money(long uid, string kind) => Stored(uid)["Money"][kind] == null ? 0 : (long)Stored(uid)["Money"][kind];
-        long Count(long uid, int item) => Stored(uid)["Bag"][item.ToString()] == null ? 0 : (long)Stored(uid)["Bag"][item.ToString()];
+        (JError error, JEventBuff body) Ask(long uid, EEventID id, Action<JEventBuff> write = null) => server.Ask(uid, Auth, id, write);
+        long Money(long uid, string kind) => server.Money(uid, kind);
+        long Count(long uid, int item) => server.Count(uid, item);
 
         // Shop row 14001: item 14001 for 100 gold, two a day; row 14003: 30 stamina for 500 gold.
         [Fact]

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using FenviDex;
 using GameServer;
 using JClass;
-using JDRModel;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Social
@@ -20,60 +15,27 @@ namespace Tests.Social
     [Collection("JNetClient")]
     public class SocialRuleTests : IDisposable
     {
-        readonly string run = Path.Combine(Path.GetTempPath(), "social-test-" + Guid.NewGuid().ToString("N"));
-        readonly Accounts accounts;
-        readonly Server server;
+        readonly GameServerRun server = new GameServerRun("social-test");
         readonly JNetClient client = JNetClient.Obj;
         readonly Account ann, bob;
 
         public SocialRuleTests()
         {
-            ConfigMgr.getInstance().Reset();
-            JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
-            accounts = new Accounts(Accounts.FileIn(run));
-            ann = accounts.Create("guest-ann");
-            bob = accounts.Create("guest-bob");
-            ann.Nick = "Ann";
-            bob.Nick = "Bob";
-            ann.AuthCode = 11;
-            bob.AuthCode = 22;
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            server = new Server(port, accounts);
-            server.Start();
-            client.SetServerIPPort("127.0.0.1", (ushort)port);
+            ann = server.Seed("guest-ann", "Ann", 11);
+            bob = server.Seed("guest-bob", "Bob", 22);
+            server.Serve();
             // the waiting page a request opens (no page manager here)
             new UnityEngine.GameObject("PopupWaiting").AddComponent<PageWaiting>();
         }
 
         public void Dispose()
         {
-            client.Shutdown();
             server.Dispose();
             PageWaiting.obj = null;
-            if (Directory.Exists(run)) Directory.Delete(run, true);
         }
 
-        // what OnAccountLogin_ACK keeps for the next requests' header
-        void As(Account a)
-        {
-            client.m_nAccountUID = a.UID;
-            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, (UtilSys.JShort)a.AuthCode);
-        }
-
-        JEvent Reply()
-        {
-            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int i = 0; i < 200; i++)
-            {
-                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
-                if (q.Count > 0) return q.Dequeue();
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException("no reply");
-        }
+        void As(Account a) => server.As(a);
+        JEvent Reply() => server.Reply();
 
         List<LJFriendInfo> Friends()
         {

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using FenviDex;
+using GameServer;
+using JDRModel;
+using JEvtSys;
+
+namespace Tests.Host
+{
+    /// <summary>
+    /// The rule tests' game server store in a fresh run folder, with the config rows the shipped
+    /// bundles hold (read by the client's own ConfigMgr); once Serve is called, the game server
+    /// stand-in in this process on a free port and the client's JNetClient sending to it as one of
+    /// the store's accounts. The run folder goes when it is done. A test class using Serve goes in
+    /// [Collection("JNetClient")].
+    /// </summary>
+    sealed class GameServerRun : IDisposable
+    {
+        public readonly string RunFolder;
+        public readonly Accounts Accounts;
+        public readonly JNetClient Client = JNetClient.Obj;
+        Server server;
+
+        public GameServerRun(string name)
+        {
+            RunFolder = HostProcess.NewRun(name);
+            ConfigMgr.getInstance().Reset();
+            JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
+            Accounts = new Accounts(Accounts.FileIn(RunFolder));
+        }
+
+        /// <summary>A new account of the store: its platform id, nick and the auth code its requests carry.</summary>
+        public Account Seed(string platformId, string nick, short authCode)
+        {
+            Account a = Accounts.Create(platformId);
+            a.Nick = nick;
+            a.AuthCode = authCode;
+            return a;
+        }
+
+        /// <summary>Starts the game server on the store and points the client at it.</summary>
+        public void Serve()
+        {
+            int port = HostProcess.FreePort();
+            server = new Server(port, Accounts);
+            server.Start();
+            Client.SetServerIPPort("127.0.0.1", (ushort)port);
+        }
+
+        // what OnAccountLogin_ACK keeps for the next requests' header
+        public void As(Account a)
+        {
+            Client.m_nAccountUID = a.UID;
+            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Client, (UtilSys.JShort)a.AuthCode);
+        }
+
+        /// <summary>The next reply JNetClient's Receive queued.</summary>
+        public JEvent Reply()
+        {
+            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 200; i++)
+            {
+                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(Client)).GetMessage();
+                if (q.Count > 0) return q.Dequeue();
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("no reply");
+        }
+
+        public void Dispose()
+        {
+            if (server != null)
+            {
+                Client.Shutdown();
+                server.Dispose();
+            }
+            if (Directory.Exists(RunFolder)) Directory.Delete(RunFolder, true);
+        }
+    }
+}
