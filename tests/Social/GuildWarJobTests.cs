@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Threading;
 using FenviDex;
 using GameServer;
 using JClass;
 using JEvtSys;
 using Nettention.Proud;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Social
@@ -24,11 +24,8 @@ namespace Tests.Social
         [Fact]
         public void GuildWar_TwoMastersMatch_TheBattleRelaysAndAllLoaded()
         {
-            ConfigMgr.getInstance().Reset();
-            JDRModel.JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
-            string run = Path.Combine(Path.GetTempPath(), "social-war-" + System.Guid.NewGuid().ToString("N"));
-            var accounts = new Accounts(Accounts.FileIn(run));
-            Account ann = accounts.Create("guest-ann"), bob = accounts.Create("guest-bob");
+            using var store = new GameServerRun("social-war");
+            Account ann = store.Accounts.Create("guest-ann"), bob = store.Accounts.Create("guest-bob");
             ann.AuthCode = 11;
             bob.AuthCode = 22;
             ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions" };
@@ -36,7 +33,7 @@ namespace Tests.Social
             bob.Guild = new Guild { UID = (int)bob.UID, Name = "Bears" };
             bob.GuildUID = bob.Guild.UID;
 
-            using var server = new GuildWarServer.GuildWarServer(accounts);
+            using var server = new GuildWarServer.GuildWarServer(store.Accounts);
             server.Start(0);
             Info._nSelectServerID = 1;
             Info._dictOtherServers[1] = new List<Info.OtherServerInfo>
@@ -132,7 +129,6 @@ namespace Tests.Social
                 ours.Shutdown();
                 bobNet.Dispose();
                 Info._dictOtherServers.Remove(1);
-                if (Directory.Exists(run)) Directory.Delete(run, true);
             }
         }
     }
