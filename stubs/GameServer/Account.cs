@@ -168,8 +168,12 @@ namespace GameServer
             info.m_sAuthCode = AuthCode;
             info.FightTeams = FightTeam.Where(info.m_dictUnit.ContainsKey).ToList();
             info.m_sUnitID = info.m_dictUnit.Values.Any(u => u.m_sUnitID == LeaderUnit) ? LeaderUnit : info.FightTeams.Count > 0 ? Units[info.FightTeams[0]].Id : (short)-1;
+            DungeonInfo(info);
             return info;
         }
+
+        /// <summary>The dungeon group's state on the login reply (stars, elite clears, chapter rewards).</summary>
+        partial void DungeonInfo(JAccountInfo info);
 
         /// <summary>A reward as config rows give it: kind (EMoneyType), id, count.</summary>
         public void Give(EMoneyType kind, long id, long count)
