@@ -27,6 +27,9 @@ namespace GameServer
         public Dictionary<int, int> EliteCleared = new Dictionary<int, int>();
         /// <summary>The chapter rewards taken: chapter * 100 + dungeon type * 10 + reward index.</summary>
         public List<int> ChapterRewards = new List<int>();
+        /// <summary>The chapter map's wanted searches: the day (days since 0001-01-01), how many that day, the last one's time.</summary>
+        public int WantedSearchDay, WantedSearches;
+        public DateTime WantedSearchLast;
 
         // the dungeon state as the login reply carries it
         partial void DungeonInfo(JAccountInfo info)
@@ -314,6 +317,17 @@ namespace GameServer
             GiveReward(a, reward[0], reward[1], reward[2], drop, money);
             Server.Log($"GameServer: chapter {info.m_sChapter} reward {info.m_byRewardIndex} given to \"{a.Nick}\"");
             r.Out.Put(info).Put(drop).Put(money);
+        }
+
+        // eDiscoveryWantedInfo_C2S (PageSelectZone's start): the day's wanted searches and the last
+        // one's time, as OnDiscoveryWantedInfo_ACK reads WantedDiscoveryInfo_S2C.
+        [Handles(EEventID.eDiscoveryWantedInfo_C2S)]
+        static void DiscoveryWantedInfo(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            int today = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+            new WantedDiscoveryInfo_S2C { discoveryTimes = a.WantedSearchDay == today ? a.WantedSearches : 0, lastDiscoveryTime = a.WantedSearchLast }.Serialize(r.Out);
         }
     }
 }
