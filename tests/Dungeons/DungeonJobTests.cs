@@ -1,0 +1,47 @@
+using GameServer;
+using Tests.Host;
+using Xunit;
+
+namespace Tests.Dungeons
+{
+    public class DungeonJobTests
+    {
+        const string Prefabs = "resources/uiprefabs/prefabs/";
+
+        // The host as README starts it, in its own process, on a returning guest with a hero in its
+        // fight team and stamina: the town's button FUNC15001 opens the chapter map (PopupSelectZone),
+        // the first dungeon's icon its info (PopupDunInfo), whose start takes the stamina and loads
+        // the battle (BattleScene on the dungeon's field); on auto the hero fights it to its end and
+        // the finish shows the rewards the stand-in gave (the row's gold, the drop list's items).
+        [Fact]
+        public void A_chapter_dungeon_is_picked_on_the_map_fought_on_auto_and_its_rewards_shown()
+        {
+            string run = HostProcess.NewRun("dun-test");
+            Account a = HostProcess.SeedGuest(run, "dun-guest", "Delver", out Accounts store);
+            var hero = new Unit { UID = a.NewUid(), Id = 1 };
+            hero.SkillLv.AddRange(new byte[] { 1, 1, 1, 1, 1 });
+            a.Units[hero.UID] = hero;
+            a.FightTeam.Add(hero.UID);
+            a.Money[JClass.EMoneyType.eGogi] = 50;
+            store.Save();
+
+            using var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString());
+            Assert.True(HostProcess.Until(() => host.ScreenShows("After/BtnStart [button]"), 60));
+            host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("text_func \"FUNC15001\""), 60));
+            string line = host.LastLine(l => l.Contains("text_func \"FUNC15001\""));
+            host.Send("click " + line.Substring(0, line.IndexOf("/text_func")));
+            Assert.True(HostProcess.Until(() => host.ScreenShows("popupselectzone.prefab/Board/ZoneIcon/Normal01/txt_dupDetail \"1 Forest Path\""), 30));
+            host.Send("frames 60", "click " + Prefabs + "popupselectzone.prefab/Board/ZoneIcon/Normal01");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("popupduninfo.prefab/Board/SweepInfo/BtnOK [button]"), 30));
+            host.Send("frames 60", "click " + Prefabs + "popupduninfo.prefab/Board/SweepInfo/BtnOK");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("pagebattle.prefab/Icons/BtnAuto [button]"), 60));
+            host.Send("click " + Prefabs + "pagebattle.prefab/Icons/BtnAuto");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("popupbattleresultnew.prefab/Board/Gold/Value \"100\""), 120));
+            Assert.True(host.ScreenShows("popupbattleresultnew.prefab/Board/Reward/List/Reward_00/Amount \"2\""));
+            Assert.True(host.ScreenShows("popupbattleresultnew.prefab/Board/Exp/Value \"10\""));
+            Assert.Equal(1, host.Count("GameServer: dungeon 1 cleared by \"Delver\""));
+            Assert.True(host.Quit());
+        }
+    }
+}
