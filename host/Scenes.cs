@@ -31,6 +31,7 @@ namespace Host
                 case "bg_forest": DunField(); break;
                 case "bg_bridge": DunField(); break;
                 case "bg_gate": DunField(); break;
+                case "DungeonGate": DungeonGate(); break;
                 case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
                 case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
                 case "JDRPagePlay": PagePlay(); break;
