@@ -152,7 +152,7 @@ namespace GameServer
                 if (dun.DunType == (int)JDict.EDunType.eDunElite) a.EliteCleared[dun.DunID] = (a.EliteCleared.TryGetValue(dun.DunID, out int n) ? n : 0) + 1;
                 Server.Log($"GameServer: dungeon {dun.DunID} cleared by \"{a.Nick}\" with {star} stars, {dun.Gold} gold, {drop.Commons.Count} drops");
             }
-            var expGogi = new JAccountExpGogiInfo { m_nAccountExp = a.Exp, m_sGogi = a.Gogi, AccountAddExp = addExp };
+            var expGogi = new JAccountExpGogiInfo { m_nAccountExp = a.Exp - addExp, m_sGogi = a.Gogi, AccountAddExp = addExp };
             r.Out.Put(c2s.Success).Put(drop).Put(a.Gold).Put(expGogi).Put(a.Level > levelBefore).Put(unitExp)
                 .Put((short)dun.DunID).Put(star).Put(0).Put(0).Put(addExp);
         }
@@ -245,7 +245,7 @@ namespace GameServer
             JError e = Sweep(a, dun, runs, drops, tickets, ref exp);
             if (e != JError.eFRET_OK) { r.Error = e; return; }
             Server.Log($"GameServer: dungeon {dun.DunID} swept {drops.Count} times by \"{a.Nick}\"");
-            var expGogi = new JAccountExpGogiInfo { m_nAccountExp = a.Exp, m_sGogi = a.Gogi, AccountAddExp = exp };
+            var expGogi = new JAccountExpGogiInfo { m_nAccountExp = a.Exp - exp, m_sGogi = a.Gogi, AccountAddExp = exp };
             r.Out.Put(drops).Put(a.Gold).Put(expGogi).Put(a.Level > levelBefore).Put((short)drops.Count).Put(tickets).Put(0).Put(0).Put((short)dun.DunID).Put(exp);
         }
 
