@@ -128,6 +128,31 @@ namespace Tests.Dungeons
             Assert.Equal(JError.eFRET_GOGI_NOT_ENOUGH, Ask(() => client.SweepDunAdvFinish_REQ(1, 1)));
         }
 
+        // the labyrinth's requests as PageLabyrinthOfNew and World send them (labyrinth type 0:
+        // difficulties 1-2, Dungeon 3001-3002 for 6 and 8 stamina; Labyrinth 15001's rewards three
+        // CI15002, 200 gold and 50 labyrinth points)
+        [Fact]
+        public void A_labyrinth_difficulty_opens_after_three_stars_on_the_one_before_and_a_won_battle_gives_its_rewards_once()
+        {
+            account.GiveMoney(EMoneyType.eGogi, 20);
+            var team = new List<short> { 1 };
+            Assert.Equal(JError.eFRET_DUN_PER_NOT_PASS, Ask(() => client.StartBattleAboutLabyrinth_C2S(0, 2, team)));
+            Assert.Equal(JError.eFRET_OK, Ask(() => client.StartBattleAboutLabyrinth_C2S(0, 1, team)));
+            Assert.Equal(14, account.Gogi);
+            Assert.Equal(JError.eFRET_OK, Ask(() => client.FinishBattleAboutLabyrinth_C2S(0, 1, true, 2)));
+            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Ask(() => client.FinishBattleAboutLabyrinth_C2S(0, 1, true, 3)));
+            Assert.Equal(200, account.Gold);
+            Assert.Equal(50, account.Get(EMoneyType.eLabyrinthPoint));
+            Assert.Equal(3, account.Count(15002));
+            Assert.Equal(JError.eFRET_DUN_PER_NOT_PASS, Ask(() => client.StartBattleAboutLabyrinth_C2S(0, 2, team)));
+
+            Assert.Equal(JError.eFRET_OK, Ask(() => client.StartBattleAboutLabyrinth_C2S(0, 1, team)));
+            Assert.Equal(JError.eFRET_OK, Ask(() => client.FinishBattleAboutLabyrinth_C2S(0, 1, true, 3)));
+            Assert.Equal(JError.eFRET_OK, Ask(() => client.StartBattleAboutLabyrinth_C2S(0, 2, team)));
+            Assert.Equal(0, account.Gogi);
+            Assert.Equal(JError.eFRET_GOGI_NOT_ENOUGH, Ask(() => client.StartBattleAboutLabyrinth_C2S(0, 1, team)));
+        }
+
         [Fact]
         public void A_chapter_reward_needs_its_stars_and_is_given_once()
         {
