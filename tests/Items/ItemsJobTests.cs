@@ -38,6 +38,27 @@ namespace Tests.Items
             Assert.Equal(1, host.Account().Count(13001));
         }
 
+        // A card of the bag (13007, type Card) opens PopupCompose from its make button; two makes of
+        // Foundry 13302 (two cards and 50 gold each) give two 13008.
+        [Fact]
+        public void Bag_ComposesCardsIntoAnItem()
+        {
+            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13007, 4); });
+            host.ToTown();
+            host.OpenFromTown("FUNC13001");
+            Assert.True(host.Shows(Slot0 + "/Amount \"4\""));
+            host.Send("click " + Slot0);
+            host.Send("click " + Bag + "obj_right/obj_selecteditem_common/obj_btn_info/btn_foundry");
+            const string compose = ItemsHost.Prefabs + "popupcompose.prefab/Board/";
+            Assert.True(host.Shows(compose + "Dest_Item/Name \"CI13008\""));
+            host.Send("click " + compose + "item_count/BtnAdd");
+            host.Send("click " + compose + "BtnCompose");
+            Assert.True(host.Shows(Slot0 + "/Amount \"2\""));
+            Assert.Equal(900, host.Account().Get(EMoneyType.eGold));
+            Assert.Equal(0, host.Account().Count(13007));
+            Assert.Equal(2, host.Account().Count(13008));
+        }
+
         // The smithy (opened by its page command) makes a gem for ten crystals (GemMake row 1) and resolves a gem of its bag for
         // its five crystals and 100 gold.
         [Fact]
@@ -58,6 +79,41 @@ namespace Tests.Items
             Assert.True(HostProcess.Until(() => host.Account().Gems.Count == 1, 20));
             Assert.Equal(25, host.Account().Get(EMoneyType.eGemCrystal));
             Assert.Equal(100, host.Account().Get(EMoneyType.eGold));
+        }
+
+        // The hero page's equip tab (town button FUNC12004, then TabEquip) on an account of level 3:
+        // piece 1 levelled to its quality's cap, level 3 (100 + 150 gold), then refined with three
+        // equip stones (13006: 10 essence and 50 gold each) from 0/30 essence to quality 2; then a
+        // star lit on the stars tab.
+        [Fact]
+        public void EquipTab_LevelsAPiece_RefinesIt_StarsTab_LightsAStar()
+        {
+            using var host = new ItemsHost(a => { a.Exp = 350; a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13006, 3); a.GiveItem(37, 5); });
+            host.ToTown();
+            host.OpenFromTown("FUNC12004");
+            const string page = ItemsHost.Prefabs + "popupequipment.prefab/";
+            Assert.True(host.Shows(page + "TabGroup/TabEquip"));
+            host.Send("click " + page + "TabGroup/TabEquip");
+            const string info = page + "EquipCon/EquipInfo/";
+            Assert.True(host.Shows(info + "leveup/CostGold \"100\""));
+            host.Send("click " + info + "leveup/TenButton");
+            Assert.True(host.Shows(page + "EquipCon/STREquip/Equip/EquipItemSlot0/Lv \"3\""));
+            Assert.Equal(750, host.Account().Get(EMoneyType.eGold));
+
+            host.Send("click " + info + "refine/PutAllButton");
+            host.Send("click " + info + "refine/EvolutionButton");
+            Assert.True(host.Shows(info + "RefineEquipName \"<color=#53a6dd>EQ0001 +2</color>\""));
+            Assert.Equal(600, host.Account().Get(EMoneyType.eGold));
+            Assert.Equal(0, host.Account().Count(13006));
+            Assert.Equal(new[] { 3, 2, 0 }, host.Account().Equips[1]);
+
+            // the stars tab: the first star of line 1 (StarImage 13501) lit for two star stones (item 37)
+            host.Send("click " + page + "TabGroup/TabStars");
+            Assert.True(host.Shows(page + "StarsCon/TitleBack/Stone0 \"5\""));
+            host.Send("click " + page + "StarsCon/StarsAttr/Image/TrUp/UpBtn");
+            Assert.True(host.Shows(page + "StarsCon/TitleBack/Stone0 \"3\""));
+            Assert.Equal(3, host.Account().Count(37));
+            Assert.Contains(host.Account().Stars, l => l[1] == 1 && l[2] == 13501);
         }
 
         // The bag's exclusive weapon is resolved (its message box) for its row's 30 exclusive gold.

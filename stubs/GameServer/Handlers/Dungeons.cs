@@ -168,6 +168,7 @@ namespace GameServer
                     // the pool's type is the client's ERandomBoxRewardType: 9 exp, 10 gold, else the EMoneyType of that number
                     if (pool.drop_type == (int)JDict.ERandomBoxRewardType.eGold) a.GiveMoney(EMoneyType.eGold, pool.drop_item_param);
                     else if (pool.drop_type == (int)JDict.ERandomBoxRewardType.eExp) a.GiveExp(pool.drop_item_param);
+                    else if (pool.drop_type > (int)EMoneyType.eMinMoney) a.GiveMoney((EMoneyType)pool.drop_type, pool.drop_item_param);
                     else
                     {
                         a.Give((EMoneyType)pool.drop_type, id, pool.drop_item_param);
