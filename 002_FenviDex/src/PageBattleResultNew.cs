@@ -36,13 +36,13 @@ public class PageBattleResultNew : PageTiny
     Button m_btnOk;
 
     /// <summary>
-    /// nGetExp is the account experience gained, shown as it is (the labyrinth reply works it out
-    /// from the server's values). bGoldIsTotal tells that nGold is the account's new gold total, so
+    /// The account experience gained is expInfo's AccountAddExp; nSweepCubic is the cubic a sweep
+    /// item gave (the dungeon reply's last field), not shown here. bGoldIsTotal tells that nGold is the account's new gold total, so
     /// the gain shown is its difference from the gold the account still holds (1500 - 1200 shows
     /// 300); otherwise nGold is shown as it is. expInfo gives the level bar after the fight.
     /// dicUnitExp holds each unit's new total experience by unit UID.
     /// </summary>
-    public void InitData(bool isWin, byte byStar, JAccountExpGogiInfo expInfo, int nGetExp, int nGold, JDropInfo jDrop, Dictionary<long, int> dicUnitExp, bool bGoldIsTotal)
+    public void InitData(bool isWin, byte byStar, JAccountExpGogiInfo expInfo, int nSweepCubic, int nGold, JDropInfo jDrop, Dictionary<long, int> dicUnitExp, bool bGoldIsTotal)
     {
         m_objWin.SetActive(isWin);
         m_objLose.SetActive(!isWin);
@@ -52,7 +52,7 @@ public class PageBattleResultNew : PageTiny
             m_objStars[i].SetActive(isWin && i < byStar);
         }
 
-        m_txtExp.text = Mathf.Max(0, nGetExp).ToString();
+        m_txtExp.text = Mathf.Max(0, expInfo.AccountAddExp).ToString();
         int nCurExp;
         int nCurMaxExp;
         float rate = Info.GetAccountExpRatio(expInfo.m_nAccountExp, out nCurExp, out nCurMaxExp);

@@ -114,8 +114,8 @@ namespace GameServer
         // DunAdvFinish_REQ: LJDunFightFinished_C2S (the team's unit UIDs, the dungeon, win, stars).
         // Reply, in OnDunAdvFinish_ACK's order: win, the drop, the account's gold, its exp and
         // stamina, whether its level rose, each unit's exp, the dungeon, its stars, the black
-        // market's remaining seconds, the sweep item total, and last the account exp got (the
-        // field OnDunAdvFinish_ACK hands PageBattleResultNew as the exp gained).
+        // market's remaining seconds, the sweep item total, the sweep cubic (the exp gained rides in
+        // the exp info, before the gain plus the gain, as Info.UpdateAccountExp adds them).
         [Handles(EEventID.eDunAdvFinish_REQ)]
         static void DunAdvFinish(Request r) => DunFinish(r);
 
@@ -154,7 +154,7 @@ namespace GameServer
             }
             var expGogi = new JAccountExpGogiInfo { m_nAccountExp = a.Exp - addExp, m_sGogi = a.Gogi, AccountAddExp = addExp };
             r.Out.Put(c2s.Success).Put(drop).Put(a.Gold).Put(expGogi).Put(a.Level > levelBefore).Put(unitExp)
-                .Put((short)dun.DunID).Put(star).Put(0).Put(0).Put(addExp);
+                .Put((short)dun.DunID).Put(star).Put(0).Put(0).Put(0);
         }
 
         /// <summary>A won run's rewards: the row's gold and account exp, and its drop_list's drops; the exp given.</summary>
