@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using FenviDex;
 using GameServer;
-using Host;
 using JClass;
-using JDRModel;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Heroes
@@ -22,48 +16,20 @@ namespace Tests.Heroes
     [Collection("JNetClient")]
     public class HeroesRuleTests : IDisposable
     {
-        sealed class ShippedConfigs : IResousceLoader
-        {
-            public byte[] LoadBytes(string path, string ex)
-            {
-                string name = Path.GetFileNameWithoutExtension(path);
-                string f = Path.Combine(Run.ShippedData, "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
-                return File.Exists(f) ? File.ReadAllBytes(f) : null;
-            }
-            public string LoadText(string path, string ex) => null;
-            public string LoadFromDataPath(string path, string ex) => null;
-        }
-
-        readonly string run = Path.Combine(Path.GetTempPath(), "heroes-test-" + Guid.NewGuid().ToString("N"));
-        readonly Accounts accounts;
-        readonly Server server;
+        readonly GameServerRun server = new GameServerRun("heroes-test");
         readonly JNetClient client = JNetClient.Obj;
         readonly Account account;
 
         public HeroesRuleTests()
         {
-            JDRResourceManager.SetLoader(new ShippedConfigs());
-            accounts = new Accounts(Accounts.FileIn(run));
-            account = accounts.Create("heroes-guest");
-            account.Nick = "Hero";
-            account.AuthCode = 1;
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            server = new Server(port, accounts);
-            server.Start();
-            client.SetServerIPPort("127.0.0.1", (ushort)port);
-            // what OnAccountLogin_ACK keeps for the next requests' header
-            client.m_nAccountUID = account.UID;
-            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, (UtilSys.JShort)(short)1);
+            account = server.Seed("heroes-guest", "Hero", 1);
+            server.Serve();
+            server.As(account);
         }
 
         public void Dispose()
         {
-            client.Shutdown();
             server.Dispose();
-            if (Directory.Exists(run)) Directory.Delete(run, true);
         }
 
         // a request the client's own code sends; the request is queued before PushSendEvt opens the
@@ -72,19 +38,6 @@ namespace Tests.Heroes
         {
             try { request(); }
             catch (NullReferenceException) { }
-        }
-
-        // the next reply JNetClient's Receive queued
-        JEvent Reply()
-        {
-            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int i = 0; i < 200; i++)
-            {
-                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
-                if (q.Count > 0) return q.Dequeue();
-                Thread.Sleep(50);
-            }
-            return null;
         }
 
         // 12003 is an exp potion of 100 exp; the account's level (exp 100: level 2) caps a hero at 299 exp
@@ -96,12 +49,12 @@ namespace Tests.Heroes
             account.GiveItem(12003, 3);
 
             Send(() => client.UnitExpPotion_REQ(hero.UID, 12003, 2));
-            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_OK, server.Reply().m_eRetValue);
             Assert.Equal(200, hero.Exp);
             Assert.Equal(1, account.Count(12003));
 
             Send(() => client.UnitExpPotion_REQ(hero.UID, 12003, 2));
-            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, server.Reply().m_eRetValue);
             Assert.Equal(200, hero.Exp);
             Assert.Equal(1, account.Count(12003));
         }
@@ -115,12 +68,12 @@ namespace Tests.Heroes
             account.GiveMoney(EMoneyType.eGold, 150);
 
             Send(() => client.SkillLevelUp_REQ(hero.UID, 101, 0));
-            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_OK, server.Reply().m_eRetValue);
             Assert.Equal(2, hero.SkillLv[0]);
             Assert.Equal(50, account.Gold);
 
             Send(() => client.SkillLevelUp_REQ(hero.UID, 101, 0));
-            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, server.Reply().m_eRetValue);
             Assert.Equal(2, hero.SkillLv[0]);
             Assert.Equal(50, account.Gold);
         }
@@ -135,17 +88,17 @@ namespace Tests.Heroes
             account.GiveMoney(EMoneyType.eGold, 600);
 
             Send(() => client.HeroUpGrade_C2S(12001));
-            Assert.Equal(JError.Error_HeroLevelNotEnough, Reply().m_eRetValue);
+            Assert.Equal(JError.Error_HeroLevelNotEnough, server.Reply().m_eRetValue);
 
             hero.Exp = 100;     // unit level 2
             Send(() => client.HeroUpGrade_C2S(12001));
-            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, server.Reply().m_eRetValue);
             Assert.Equal(1, hero.Grade);
             Assert.Equal(600, account.Gold);
 
             account.GiveItem(12005, 1);
             Send(() => client.HeroUpGrade_C2S(12001));
-            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_OK, server.Reply().m_eRetValue);
             Assert.Equal(2, hero.Grade);
             Assert.Equal(0, account.Count(12005));
             Assert.Equal(100, account.Gold);
@@ -163,19 +116,19 @@ namespace Tests.Heroes
             account.GiveItem(12002, 15);
 
             Send(() => client.UnitPromotion_REQ(12001));
-            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, server.Reply().m_eRetValue);
             Assert.Equal(1, hero.Grade);
 
             Send(() => client.UnitSoulExchange_REQ(12001, 1));
-            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_OK, server.Reply().m_eRetValue);
             Assert.Equal(10, account.Pieces[12001]);
             Assert.Equal(5, account.Count(12002));
             Send(() => client.UnitSoulExchange_REQ(12001, 1));
-            Assert.Equal(JError.eFRET_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_NOT_ENOUGH, server.Reply().m_eRetValue);
             Assert.Equal(5, account.Count(12002));
 
             Send(() => client.UnitPromotion_REQ(12001));
-            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_OK, server.Reply().m_eRetValue);
             Assert.Equal(2, hero.Grade);
             Assert.Equal(0, account.Pieces[12001]);
             Assert.Equal(0, account.Gold);
@@ -188,13 +141,13 @@ namespace Tests.Heroes
         {
             account.GiveMoney(EMoneyType.eCubic, 899);
             Send(() => client.DimensionPull_REQ(4));
-            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, server.Reply().m_eRetValue);
             Assert.Equal(899, account.Cubic);
             Assert.Empty(account.Units);
 
             account.GiveMoney(EMoneyType.eCubic, 1);
             Send(() => client.DimensionPull_REQ(4));
-            JEvent pull = Reply();
+            JEvent pull = server.Reply();
             Assert.Equal(JError.eFRET_OK, pull.m_eRetValue);
             Assert.Equal(0, account.Cubic);
             byte type = 0;
@@ -211,21 +164,21 @@ namespace Tests.Heroes
         public void A_done_quest_step_gives_its_reward_once()
         {
             Send(() => client.GetQuestReward_REQ(10, 1, 1));
-            Assert.Equal(JError.Error_QuestNotCompleteSoCannotGetReward, Reply().m_eRetValue);
+            Assert.Equal(JError.Error_QuestNotCompleteSoCannotGetReward, server.Reply().m_eRetValue);
 
             Info.questCompList.Clear();
             Send(() => client.QuestGuideFinish_REQ((int)EQuestProgType.EQPT_DEATH, 12001));
-            Assert.Equal(EEventID.eQuestGuideFinish_ACK, Reply().m_eEventID);
+            Assert.Equal(EEventID.eQuestGuideFinish_ACK, server.Reply().m_eEventID);
             Assert.Contains(new KeyValuePair<short, byte>(10, 1), Info.questCompList);
 
             Send(() => client.GetQuestReward_REQ(10, 1, 1));
-            JEvent reward = Reply();
+            JEvent reward = server.Reply();
             Assert.Equal(EEventID.eQuestReward_ACK, reward.m_eEventID);
             Assert.Equal(JError.eFRET_OK, reward.m_eRetValue);
             Assert.Equal(300, account.Gold);
 
             Send(() => client.GetQuestReward_REQ(10, 1, 1));
-            Assert.Equal(JError.Error_NoQuestRewardToGet, Reply().m_eRetValue);
+            Assert.Equal(JError.Error_NoQuestRewardToGet, server.Reply().m_eRetValue);
             Assert.Equal(300, account.Gold);
         }
     }
