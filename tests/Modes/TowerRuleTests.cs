@@ -1,16 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using FenviDex;
 using GameServer;
-using Host;
 using JClass;
-using JDRModel;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Modes
@@ -22,52 +15,25 @@ namespace Tests.Modes
     [Collection("JNetClient")]
     public class TowerRuleTests : IDisposable
     {
-        sealed class ShippedConfigs : IResousceLoader
-        {
-            public byte[] LoadBytes(string path, string ex)
-            {
-                string name = Path.GetFileNameWithoutExtension(path);
-                string f = Path.Combine(Run.ShippedData, "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
-                return File.Exists(f) ? File.ReadAllBytes(f) : null;
-            }
-            public string LoadText(string path, string ex) => null;
-            public string LoadFromDataPath(string path, string ex) => null;
-        }
-
-        readonly string run = Path.Combine(Path.GetTempPath(), "modes-tower-test-" + Guid.NewGuid().ToString("N"));
-        readonly Accounts accounts;
-        readonly Server server;
+        readonly GameServerRun server = new GameServerRun("modes-tower-test");
         readonly JNetClient client = JNetClient.Obj;
         readonly Account account;
         readonly JAccountInfo infoBefore = Info.jAccountInfo;
 
         public TowerRuleTests()
         {
-            JDRResourceManager.SetLoader(new ShippedConfigs());
-            accounts = new Accounts(Accounts.FileIn(run));
-            account = accounts.Create("tower-guest");
-            account.Nick = "Climber";
-            account.AuthCode = 1;
+            account = server.Seed("tower-guest", "Climber", 1);
             account.FightTeam.Add(account.GiveUnit(1).UID);
             // the team the client's challenge request names (Info's fight team)
             Info.jAccountInfo = account.Info();
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            server = new Server(port, accounts);
-            server.Start();
-            client.SetServerIPPort("127.0.0.1", (ushort)port);
-            client.m_nAccountUID = account.UID;
-            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, (UtilSys.JShort)(short)1);
+            server.Serve();
+            server.As(account);
         }
 
         public void Dispose()
         {
             Info.jAccountInfo = infoBefore;
-            client.Shutdown();
             server.Dispose();
-            if (Directory.Exists(run)) Directory.Delete(run, true);
         }
 
         // a request the client's own code sends (queued before PushSendEvt opens the waiting page,
@@ -78,17 +44,7 @@ namespace Tests.Modes
             catch (NullReferenceException) { }
         }
 
-        JError Reply()
-        {
-            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int i = 0; i < 200; i++)
-            {
-                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
-                if (q.Count > 0) return q.Dequeue().m_eRetValue;
-                Thread.Sleep(50);
-            }
-            return JError.eFRET_STATE_ERROR;
-        }
+        JError Reply() => server.Reply().m_eRetValue;
 
         [Fact]
         public void A_floor_opens_only_after_the_one_before_and_its_first_clear_is_given_once()
