@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using System.Threading;
 using FenviDex;
 using GameServer;
 using JClass;
@@ -12,6 +9,7 @@ using Xunit;
 
 namespace Tests.GameServer
 {
+    [Collection("JNetClient")]
     public class GameServerTests
     {
         // The host as README starts it, in its own process, with a run folder that already holds
@@ -42,19 +40,6 @@ namespace Tests.GameServer
             }
         }
 
-        // the next reply JNetClient's Receive queued (Dispatch's queue, taken before the handlers run)
-        static JEvent NextReply(JNetClient client)
-        {
-            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int i = 0; i < 200; i++)
-            {
-                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
-                if (q.Count > 0) return q.Dequeue();
-                Thread.Sleep(50);
-            }
-            return null;
-        }
-
         // The client's own requests through JNetClient to the game server stand-in: a new guest
         // logs in (an account with no nick), then asks for a nick another account holds; the
         // server refuses it with the error PageInputNick.ErrorMessage shows, and the nick stays
@@ -62,17 +47,15 @@ namespace Tests.GameServer
         [Fact]
         public void A_nick_another_account_holds_is_refused()
         {
-            string run = Path.Combine(Path.GetTempPath(), "gs-test-" + Guid.NewGuid().ToString("N"));
-            var accounts = new Accounts(Accounts.FileIn(run));
+            var server = new GameServerRun("gs-test");
+            Accounts accounts = server.Accounts;
             accounts.Create("guest-holder").Nick = "Taken";
-            var server = new Server(HostProcess.FreePort(), accounts);
-            server.Start();
+            server.Serve();
             JNetClient client = JNetClient.Obj;
             try
             {
-                client.SetServerIPPort("127.0.0.1", (ushort)server.Port);
                 client.AccountLogin_REQ("guest-new", ELoginType.eHaiWai, "", "local", EOSType.eAndroid, "", "", "");
-                JEvent login = NextReply(client);
+                JEvent login = server.Reply();
                 Assert.Equal(EEventID.eAccountLogin_ACK, login.m_eEventID);
                 var info = new JAccountInfo();
                 long time = 0;
@@ -85,7 +68,7 @@ namespace Tests.GameServer
                 info.m_sUnitID = 1;
                 Info.jAccountInfo = info;
                 client.AccountNickCreate_REQ("Taken");
-                JEvent nick = NextReply(client);
+                JEvent nick = server.Reply();
                 Assert.Equal(EEventID.eAccountNickCreate_ACK, nick.m_eEventID);
                 Assert.Equal(JError.eFRET_ACCOUNT_NICK_CREATE_OVERLAP, nick.m_eRetValue);
                 Assert.Equal(string.Empty, accounts.ByPlatform("guest-new").Nick);
@@ -93,9 +76,7 @@ namespace Tests.GameServer
             }
             finally
             {
-                client.Shutdown();
                 server.Dispose();
-                if (Directory.Exists(run)) Directory.Delete(run, true);
             }
         }
     }
