@@ -170,8 +170,12 @@ namespace GameServer
             // the three team places, -1 an empty one (the client indexes them by place)
             info.FightTeams = FightTeam.Select(uid => info.m_dictUnit.ContainsKey(uid) ? uid : -1).Concat(Enumerable.Repeat(-1L, 3)).Take(Math.Max(3, FightTeam.Count)).ToList();
             info.m_sUnitID = info.m_dictUnit.Values.Any(u => u.m_sUnitID == LeaderUnit) ? LeaderUnit : info.FightTeams.Where(info.m_dictUnit.ContainsKey).Select(uid => Units[uid].Id).DefaultIfEmpty((short)-1).First();
+            DungeonInfo(info);
             return info;
         }
+
+        /// <summary>The dungeon group's state on the login reply (stars, elite clears, chapter rewards).</summary>
+        partial void DungeonInfo(JAccountInfo info);
 
         /// <summary>A reward as config rows give it: kind (EMoneyType), id, count.</summary>
         public void Give(EMoneyType kind, long id, long count)
