@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using FenviDex;
 using GameServer;
 using JClass;
-using JDRModel;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Social
@@ -20,56 +16,31 @@ namespace Tests.Social
     [Collection("JNetClient")]
     public class GuildDungeonTests : IDisposable
     {
-        readonly string run = Path.Combine(Path.GetTempPath(), "guilddun-test-" + Guid.NewGuid().ToString("N"));
-        readonly Accounts accounts;
-        readonly Server server;
+        readonly GameServerRun server = new GameServerRun("guilddun-test");
         readonly JNetClient client = JNetClient.Obj;
         readonly Account ann;
         readonly int bossHp;
 
         public GuildDungeonTests()
         {
-            ConfigMgr.getInstance().Reset();
-            JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
-            accounts = new Accounts(Accounts.FileIn(run));
-            ann = accounts.Create("guest-ann");
-            ann.Nick = "Ann";
-            ann.AuthCode = 11;
+            ann = server.Seed("guest-ann", "Ann", 11);
             ann.GiveUnit(1);
             ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions" };
             ann.GuildUID = ann.Guild.UID;
             bossHp = PublicUtil.GetDungeonBossHp(9601);
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            server = new Server(port, accounts);
-            server.Start();
-            client.SetServerIPPort("127.0.0.1", (ushort)port);
+            server.Serve();
+            server.As(ann);
+            // the waiting page a request opens (no page manager here)
             new UnityEngine.GameObject("PopupWaiting").AddComponent<PageWaiting>();
-            client.m_nAccountUID = ann.UID;
-            typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, (UtilSys.JShort)ann.AuthCode);
         }
 
         public void Dispose()
         {
-            client.Shutdown();
             server.Dispose();
             PageWaiting.obj = null;
-            if (Directory.Exists(run)) Directory.Delete(run, true);
         }
 
-        JEvent Reply()
-        {
-            FieldInfo f = typeof(JNetClient).GetField("m_queReceiveEvt", BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int i = 0; i < 200; i++)
-            {
-                Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
-                if (q.Count > 0) return q.Dequeue();
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException("no reply");
-        }
+        JEvent Reply() => server.Reply();
 
         GuildMapInfo Dun(int id)
         {
@@ -92,13 +63,13 @@ namespace Tests.Social
         [Fact]
         public void TheHurtLowersTheBossesHP_TheRankListsIt()
         {
-            Assert.Equal(JError.eFRET_OK, Fight(9601, 300));
-            Assert.Equal(bossHp - 300, Dun(9601).CurHP);
+            Assert.Equal(JError.eFRET_OK, Fight(9601, 30));
+            Assert.Equal(bossHp - 30, Dun(9601).CurHP);
             client.GuildMapGetTopList_REQ();
             var top = new GuildMapGetTopList_S2C();
             top.Deserialize(Reply().m_jBuff);
             Assert.Equal("Ann", top.TopInfos[0].CharName);
-            Assert.Equal(300, top.TopInfos[0].HurtValue);
+            Assert.Equal(30, top.TopInfos[0].HurtValue);
             // an end with no fight started is refused
             client.GuildMapWarEnd_REQ(9601, new Dictionary<long, float>(), new Dictionary<short, float> { { 9601, 300 } });
             Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Reply().m_eRetValue);
@@ -130,6 +101,79 @@ namespace Tests.Social
             Assert.Equal(JError.Error_ThisDunAwardIsAlreadyGet, Reply().m_eRetValue);
             Assert.Equal(gold + 500, ann.Gold);
             Assert.Equal((int)GuildDunType.Drawed, Dun(9601).MapType);
+        }
+    }
+
+    // The guild dungeon from the town, as README runs it: Ann, master of "Lions" with a hero,
+    // opens the guild page's dungeon button, the list, dungeon 9601's info, enters, sets her hero
+    // in the party and starts; the battle on auto kills the boss (its 40 HP: the stand-in logs the
+    // hurt), the result leads back to the town; the list again shows the dungeon passed, its
+    // award is taken (then shown drawn) and the damage rank lists Ann's 40.
+    public class GuildDungeonJobTests
+    {
+        const string P = "resources/uiprefabs/prefabs/";
+        const string G = P + "guildplate.prefab/";
+        const string L = P + "guilddungeonlist.prefab/Board/";
+        const string Dun = L + "DunList/Content/GuildDun_9601/";
+
+        // whether this screen (the lines printed for it) shows the text
+        static bool Shows(HostProcess host, string text)
+        {
+            int before = host.Count(text);
+            host.Send("screen");
+            Thread.Sleep(100);
+            return host.Count(text) > before;
+        }
+
+        static bool Until(HostProcess host, string text, int seconds = 30) => HostProcess.Until(() => Shows(host, text), seconds);
+
+        static void ToList(HostProcess host)
+        {
+            host.Send("click " + P + "mainui.prefab/PageMainUi/Obj_FuncContainer_3/func_elt_3/obj_func_type_2/btn_func");
+            Assert.True(Until(host, G + "obj_tab_group/tab_controlinfo/tab_active", 30));
+            host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active", "frames 10",
+                "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/btn_dungeon");
+            Assert.True(Until(host, Dun + "BgButton/Text \"DUN_9601\"", 30));
+        }
+
+        [Fact]
+        public void FromTheGuildPage_TheBattleLowersTheBossesHP_TheAwardOnce_TheRank()
+        {
+            int port = HostProcess.FreeListPort();
+            string run = HostProcess.NewRun("social-guilddun");
+            Accounts accounts;
+            Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
+            var hero = new Unit { UID = ann.NewUid(), Id = 1, Grade = 1 };
+            hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
+            ann.Units[hero.UID] = hero;
+            ann.FightTeam.Add(hero.UID);
+            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions" };
+            ann.GuildUID = ann.Guild.UID;
+            accounts.Save();
+            using (var host = new HostProcess(run, "--port", port.ToString()))
+            {
+                Assert.True(Until(host, "After/BtnStart [button]", 180));
+                host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                ToList(host);
+                host.Send("click " + Dun + "BgButton");
+                Assert.True(Until(host, P + "guilddungeoninfo.prefab/Board/HP/Value \"40/40\"", 30));
+                host.Send("click " + P + "guilddungeoninfo.prefab/Board/BtnEnter");
+                Assert.True(Until(host, P + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000", 30));
+                host.Send("click " + P + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000", "click " + P + "popupsetparty.prefab/Board/BtnStart");
+                Assert.True(Until(host, P + "pagebattle.prefab/Icons/BtnAuto", 60));
+                host.Send("click " + P + "pagebattle.prefab/Icons/BtnAuto");
+                Assert.True(Until(host, P + "popupbattletitlenew.prefab/Broad/Buttons/BtnOk", 300));
+                Assert.Equal(1, host.Count("GameServer: guild \"Lions\" dungeon 9601: \"Ann\" hurts the boss 40, HP 0/40"));
+                host.Send("click " + P + "popupbattletitlenew.prefab/Broad/Buttons/BtnOk");
+                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                ToList(host);
+                host.Send("click " + Dun + "AwardButton");
+                Assert.True(HostProcess.Until(() => host.Count("GameServer: guild \"Lions\" dungeon 9601: award to \"Ann\"") == 1, 30));
+                Assert.True(Until(host, P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0", 30));
+                host.Send("click " + L + "BtnRank");
+                Assert.True(Until(host, "GuildDunDamageElt_0/Damage/Value \"40\"", 30));
+            }
         }
     }
 }

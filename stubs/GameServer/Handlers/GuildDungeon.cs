@@ -118,6 +118,7 @@ namespace GameServer
             if (info == null || info.MapType == (int)GuildDunType.UnPassed) { r.Error = JError.Error_ThisDunIsNotFinish; return; }
             if (info.MapType == (int)GuildDunType.Drawed) { r.Error = JError.Error_ThisDunAwardIsAlreadyGet; return; }
             g.Dun(id).Drawn.Add(r.Account.UID);
+            Server.Log($"GameServer: guild \"{g.Name}\" dungeon {id}: award to \"{r.Account.Nick}\"");
             var reply = new GuildMapGetAward_S2C { GuildDunId = id };
             foreach (JRewardInfo gift in ConfigMgrHelper.GetRewardFromString(row.NorType))
                 GiveReward(r.Account, gift.m_byRewardType, gift.m_sRewardID, gift.m_nRewardValue, reply.DropInfo, reply.JMoneyInfos);
