@@ -114,6 +114,39 @@ namespace Tests.Team
             }
         }
 
+        // PlayBuy's price is RefreshBuyCount's first step (50 cubic), the cool time's ArenaCooltimeInitCubic
+        // (50, for a VIP step whose row allows it); short of cubic both are refused and take nothing.
+        [Fact]
+        public void ArenaPlayAndCooltimeBuys_TakeTheirCubic_RefusedWhenShort()
+        {
+            Account a = NewAccount("Buyer");
+            a.ChargedCubic = 300;
+            a.ArenaDay = DateTime.Today;
+            a.ArenaPlayed = 5;
+            a.ArenaCoolUntil = DateTime.Now.AddMinutes(10);
+            a.Money[EMoneyType.eCubic] = 40;
+            int port = FreePort();
+            using (var server = new Server(port, accounts))
+            {
+                server.Start();
+                Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Call(port, a, EEventID.eArenaPlayBuy_REQ, new JEventBuff()).error);
+                Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Call(port, a, EEventID.eArenaCooltimeBuy_REQ, new JEventBuff()).error);
+                Assert.Equal(40, a.Get(EMoneyType.eCubic));
+
+                a.Money[EMoneyType.eCubic] = 100;
+                var play = Call(port, a, EEventID.eArenaPlayBuy_REQ, new JEventBuff());
+                byte bought = 0;
+                short plays = 0;
+                play.body.Get(ref bought).Get(ref plays);
+                Assert.Equal(((byte)1, (short)5), (bought, plays));
+                var cool = Call(port, a, EEventID.eArenaCooltimeBuy_REQ, new JEventBuff());
+                int cubic = 0, seconds = -1;
+                cool.body.Get(ref cubic).Get(ref seconds);
+                Assert.Equal((0, 0), (cubic, seconds));
+                Assert.Equal(0, a.Get(EMoneyType.eCubic));
+            }
+        }
+
         [Fact]
         public void FullTroop_RefusesOneMore()
         {

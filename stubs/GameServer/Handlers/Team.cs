@@ -1,11 +1,13 @@
 // Stand-in for the game server's team group: the arena (ranks, defence teams, enemy lists, the fight's
-// start and result, records), the rankings. Every answer comes from the accounts the store holds and
-// the config rows (StaticInfo's ArenaPaly, RewardArena's bands).
+// start and result, records, the wait after a fight, bought plays), the rankings. Every answer comes
+// from the accounts the store holds and the config rows (StaticInfo's ArenaPaly, ArenaCooltime,
+// ArenaCooltimeInitCubic, RewardArena's bands, RefreshBuyCount).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using FastBuf;
 using JClass;
+using JDict;
 using JEvtSys;
 using UtilSys;
 
@@ -30,6 +32,8 @@ namespace GameServer
         public DateTime ArenaDay;
         /// <summary>The defence team: team number -> unit UIDs.</summary>
         public Dictionary<byte, List<long>> ArenaTeam = new Dictionary<byte, List<long>>();
+        /// <summary>Until when the next fight waits (StaticInfo ArenaCooltime after each fight).</summary>
+        public DateTime ArenaCoolUntil;
         /// <summary>The enemy of the fight started and not yet finished (0: none).</summary>
         public long ArenaEnemy;
         /// <summary>How many times the enemy list was refreshed (which enemies it shows).</summary>
@@ -74,6 +78,8 @@ namespace GameServer
             if (a.ArenaDay != DateTime.Today) { a.ArenaDay = DateTime.Today; a.ArenaPlayed = 0; }
             return (short)Math.Max(0, (short)ConfigMgrHelper.GetOldStaticConfig("ArenaPaly") - a.ArenaPlayed);
         }
+
+        static int ArenaCoolSeconds(Account a) => Math.Max(0, (int)Math.Ceiling((a.ArenaCoolUntil - DateTime.Now).TotalSeconds));
 
         /// <summary>The defence team: the one set, else the first three of the fight team.</summary>
         static Dictionary<byte, List<long>> ArenaTeamOf(Account a)
@@ -138,7 +144,8 @@ namespace GameServer
             Account a = r.Account;
             ArenaRanks(r.Accounts);
             var my = new JArenaMyInfo { m_nRank = a.ArenaRank, m_dictArenaTeam = ArenaTeamInfos(a) };
-            r.Out.Put(my).Put(ArenaEnemyList(a, r.Accounts)).Put(0).Put(ArenaPlays(a)).Put((byte)0)
+            r.Out.Put(my).Put(ArenaEnemyList(a, r.Accounts)).Put(ArenaCoolSeconds(a)).Put(ArenaPlays(a))
+                .Put((byte)RefreshCount(a, ERefreshBuyType.eBuyArenaPlayCnt))
                 .Put((int)a.Get(EMoneyType.eArenaPoint));
         }
 
@@ -217,6 +224,7 @@ namespace GameServer
             Account a = r.Account, enemy = r.Accounts.ByUid(enemyUid);
             ArenaRanks(r.Accounts);
             if (ArenaPlays(a) <= 0) { r.Error = JError.eFRET_ARENA_PLAY_NOT_ENOUGH; return; }
+            if (ArenaCoolSeconds(a) > 0) { r.Error = JError.eFRET_ARENA_START_COOLTIME; return; }
             if (enemy == null || enemy == a || enemy.ArenaRank == 0) { r.Error = JError.eFRET_ARENA_USER_FIND_NOT; return; }
 
             var attacker = ArenaInfo(a);
@@ -247,6 +255,7 @@ namespace GameServer
             Account a = r.Account, enemy = r.Accounts.ByUid(msg.OtherAccountUID);
             if (enemy == null || a.ArenaEnemy != enemy.UID) { r.Error = JError.eFRET_ARENA_USER_FIND_NOT; return; }
             a.ArenaEnemy = 0;
+            a.ArenaCoolUntil = DateTime.Now.AddSeconds(ConfigMgrHelper.GetOldStaticConfig("ArenaCooltime"));
 
             var res = new ArenaFinish_S2C { nBeforeTopRank = a.ArenaTopRank, bWin = msg.Win };
             int change = 0;
@@ -270,6 +279,32 @@ namespace GameServer
                             res.jMoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)kind, m_nRewardValue = (int)(kind == EMoneyType.eExp ? a.Exp : a.Get(kind)), m_nGetValue = count });
                     }
             res.Serialize(r.Out);
+        }
+
+        /// <summary>More fights: StaticInfo's ArenaPaly of them for the day's n-th RefreshBuyCount price, as
+        /// many buys a day as the account's VIP row allows (Shop's paid buys).</summary>
+        [Handles(EEventID.eArenaPlayBuy_REQ)]
+        static void ArenaPlayBuy(Request r)
+        {
+            Account a = r.Account;
+            if (!PaidBuy(r, ERefreshBuyType.eBuyArenaPlayCnt, VipCount(a, v => v.BuyArenaPlayCnt), out int count)) return;
+            ArenaPlays(a);
+            a.ArenaPlayed -= (short)ConfigMgrHelper.GetOldStaticConfig("ArenaPaly");
+            r.Out.Put((byte)count).Put(ArenaPlays(a)).Put((byte)EMoneyType.eCubic).Put(a.Cubic);
+        }
+
+        /// <summary>Ends the wait before the next fight for StaticInfo's ArenaCooltimeInitCubic, where the
+        /// account's VIP row allows it.</summary>
+        [Handles(EEventID.eArenaCooltimeBuy_REQ)]
+        static void ArenaCooltimeBuy(Request r)
+        {
+            Account a = r.Account;
+            VIP_config vip = ConfigMgrHelper.GetVipConfigByStep((byte)VipStep(a));
+            if (vip == null || !vip.ArenaCooltimeInit) { r.Error = JError.eFRET_VIP_STEP_NOT_ENABLE; return; }
+            if (ArenaCoolSeconds(a) <= 0) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            if (!a.Pay(EMoneyType.eCubic, (long)ConfigMgrHelper.GetOldStaticConfig("ArenaCooltimeInitCubic"))) { r.Error = JError.eFRET_MONEY_NOT_ENOUGH; return; }
+            a.ArenaCoolUntil = DateTime.Now;
+            r.Out.Put(a.Cubic).Put(ArenaCoolSeconds(a));
         }
 
         /// <summary>An account's score in a ranking the team group keeps (level, Lenus, 3v3); null when the
