@@ -93,7 +93,7 @@ namespace Host
             Root<SoundContainer>("SoundContainer");
             Root<TexContainer>("TexContainer");
             Root<AniContainer>("AniContainer");
-            Root<EventContainer>("EventContainer", e => { e.evtHero = new[] { Resources.Load<TextAsset>("Unit/Event/hero_atk"), Resources.Load<TextAsset>("Unit/Event/hero_atk0") }; e.gameObject.AddComponent<ActionInfo>().unit_xml = Resources.Load<TextAsset>("Unit/ActionInfo"); });
+            Root<EventContainer>("EventContainer", e => { e.evtHero = new[] { Resources.Load<TextAsset>("Unit/Event/hero_atk"), Resources.Load<TextAsset>("Unit/Event/hero_atk0"), Resources.Load<TextAsset>("Unit/Event/common_tagin") }; e.gameObject.AddComponent<ActionInfo>().unit_xml = Resources.Load<TextAsset>("Unit/ActionInfo"); });
             Root<UnitContainer>("UnitContainer");
         }
 

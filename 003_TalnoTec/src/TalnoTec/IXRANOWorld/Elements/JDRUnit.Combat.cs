@@ -150,9 +150,11 @@ namespace TalnoTec.IXRANOWorld.Elements
             return info.m_hitRatio * target.GetAbnormalReduce();
         }
 
+        /// <summary>No HP left (once it has HP) or in a death state, as the client's UnitBattle.Died: a dead
+        /// hero that AutoSwitchHero puts back to Normal stays dead.</summary>
         public bool Died()
         {
-            return state == State.Die || state == State.DIED;
+            return (hpMax > 0f && hp <= 0f) || state == State.Die || state == State.DIED;
         }
 
         public float GetCurHPRate()
