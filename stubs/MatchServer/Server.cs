@@ -1,9 +1,10 @@
 // Stand-in for the game's match servers (XNet TaskMessages, JDRMatchClient's frame: the event id as
 // the message's Flag, a JEventBuff body headed by the account id) on stubs/XNet's SocketServer: the
-// Lenus PVP matching of PVPMatchClient. It pairs two waiting accounts, opens their battle room on the
-// battle server stand-in (OpenRoom) and hands both its address and keys; when the room's battle has
-// ended it reports the finish (score and rewards from RewardLenus by the result) to both. Call
-// Update from the thread that updates the battle server.
+// Lenus PVP matching of PVPMatchClient and the 3v3 matching of TeamLenusMatchClient (both read the
+// served list's B[1]). It pairs two waiting accounts (3v3: two troops), opens their battle room on
+// the battle server stand-in (OpenRoom) and hands each player its address and keys; when the room's
+// battle has ended it reports the finish (score and rewards from RewardLenus by the result) to each.
+// Call Update from the thread that updates the battle server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,8 @@ namespace MatchServer
         class Match
         {
             public int RoomUID;
+            /// <summary>3v3: the accounts by camp (1 blue, 2 red); Lenus: none.</summary>
+            public Dictionary<long, byte> TeamCamps;
             public Dictionary<long, ServerConnection> Players = new Dictionary<long, ServerConnection>();
             public Dictionary<long, LJPVPMatchResult_S2C> Results = new Dictionary<long, LJPVPMatchResult_S2C>();
         }
@@ -39,6 +42,9 @@ namespace MatchServer
         readonly BattleServer.Server battle;
         readonly List<Waiting> waiting = new List<Waiting>();
         readonly List<Match> matches = new List<Match>();
+        /// <summary>3v3: the accounts logged in (their connections) and the troops waiting (leader UIDs).</summary>
+        readonly Dictionary<long, ServerConnection> teamLogins = new Dictionary<long, ServerConnection>();
+        readonly List<long> waitingTroops = new List<long>();
 
         public int Port { get { return socket.Port; } }
         /// <summary>Every match made: the room and its two accounts (for the console log and tests).</summary>
@@ -53,7 +59,11 @@ namespace MatchServer
         public void Start(IPAddress address, int port)
         {
             socket.OnMessage = Receive;
-            socket.OnDisconnected = c => waiting.RemoveAll(w => w.Connection == c);
+            socket.OnDisconnected = c =>
+            {
+                waiting.RemoveAll(w => w.Connection == c);
+                foreach (long a in teamLogins.Where(t => t.Value == c).Select(t => t.Key).ToList()) teamLogins.Remove(a);
+            };
             socket.Start(address, port);
         }
 
@@ -67,7 +77,8 @@ namespace MatchServer
                 BattleServer.Room room = battle[m.RoomUID];
                 if (room == null || room.Results == null) continue;
                 matches.Remove(m);
-                Finish(m, room.Results);
+                if (m.TeamCamps != null) TeamFinish(m, room.Results);
+                else Finish(m, room.Results);
             }
         }
 
@@ -99,6 +110,33 @@ namespace MatchServer
                             waiting.RemoveAll(w => w.Account == a.UID);
                             waiting.Add(new Waiting { Connection = c, Account = a.UID });
                             Pair();
+                            break;
+                        }
+                    case EEventID.e3V3_Login_C2S:
+                        {
+                            var req = new LJ3V3_Login_C2S();
+                            req.Deserialize(buff);
+                            Account a = accounts.Named(req.AccountId, req.AuthCode);
+                            if (a == null) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_WRONG_AUTH_CODE }); return; }
+                            teamLogins[a.UID] = c;
+                            Send(c, EEventID.e3V3_Login_S2C, new LJ3V3_Login_S2C { m_nScore = a.TeamLenusScore, LoginKey = Guid.NewGuid().ToString("N") });
+                            break;
+                        }
+                    case EEventID.e3V3_Match_C2S:
+                        {
+                            // the troop's leader enters its troop: every member logged in here, each with three heroes
+                            var req = new LJ3V3_Match_C2S();
+                            req.Deserialize(buff);
+                            Account leader = accounts.ByUid(req.troopId);
+                            if (!teamLogins.ContainsKey(account) || leader == null || leader.UID != account || leader.Troop != leader.UID
+                                || leader.TroopMembers.Any(u => !teamLogins.ContainsKey(u) || accounts.ByUid(u).FightTeam.Count(accounts.ByUid(u).Units.ContainsKey) < 3))
+                            {
+                                Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_PLAY_NOTENABLE });
+                                return;
+                            }
+                            if (!waitingTroops.Contains(leader.UID)) waitingTroops.Add(leader.UID);
+                            foreach (long u in leader.TroopMembers) Send(teamLogins[u], EEventID.e3V3_Match_S2C, new LJ3V3_Match_S2C { success = true });
+                            PairTroops();
                             break;
                         }
                     case EEventID.eP2P_PVP_Request_State:
@@ -141,19 +179,7 @@ namespace MatchServer
                 Waiting[] two = waiting.Take(2).ToArray();
                 waiting.RemoveRange(0, 2);
                 Account[] acc = two.Select(w => accounts.ByUid(w.Account)).ToArray();
-                var players = new List<BattleServer.RoomPlayer>();
-                for (int i = 0; i < 2; i++)
-                {
-                    var p = new BattleServer.RoomPlayer { AccountID = acc[i].UID, Level = (byte)acc[i].Level, Nick = acc[i].Nick, Camp = (byte)(i + 1) };
-                    foreach (long uid in acc[i].FightTeam.Where(acc[i].Units.ContainsKey).Take(3))
-                    {
-                        Unit u = acc[i].Units[uid];
-                        var unit = new TalnoTec.IXRANOWorld.CommonData.JUnitInfo { m_nUnitUID = u.UID, m_sUnitID = u.Id, m_byUnitGrade = u.Grade, m_byUpgStep = u.UpgStep, m_nUnitExp = u.Exp };
-                        unit.m_listSkillLv = new List<byte>(u.SkillLv);
-                        p.Units.Add(unit);
-                    }
-                    players.Add(p);
-                }
+                var players = new List<BattleServer.RoomPlayer> { Player(acc[0], 1), Player(acc[1], 2) };
                 BattleServer.RoomKeys keys = battle.OpenRoom(LenusDunID, players);
                 foreach (Account a in acc) a.LenusPlayed++;
                 accounts.Save();
@@ -170,6 +196,83 @@ namespace MatchServer
                 matches.Add(m);
                 Log("MatchServer: Lenus room " + keys.RoomUID + ": " + acc[0].Nick + " vs " + acc[1].Nick);
                 foreach (var p in m.Players) Send(p.Value, EEventID.eP2P_PVPMatchStart_ACK, m.Results[p.Key]);
+            }
+        }
+
+        /// <summary>A fighter of a room: the account's first three heroes of its fight team.</summary>
+        static BattleServer.RoomPlayer Player(Account a, byte camp)
+        {
+            var p = new BattleServer.RoomPlayer { AccountID = a.UID, Level = (byte)a.Level, Nick = a.Nick, Camp = camp };
+            foreach (long uid in a.FightTeam.Where(a.Units.ContainsKey).Take(3))
+            {
+                Unit u = a.Units[uid];
+                var unit = new TalnoTec.IXRANOWorld.CommonData.JUnitInfo { m_nUnitUID = u.UID, m_sUnitID = u.Id, m_byUnitGrade = u.Grade, m_byUpgStep = u.UpgStep, m_nUnitExp = u.Exp };
+                unit.m_listSkillLv = new List<byte>(u.SkillLv);
+                p.Units.Add(unit);
+            }
+            return p;
+        }
+
+        LJ3V3UserInfo TeamUserInfo(Account a, Account leader)
+        {
+            var info = new LJ3V3UserInfo { m_nAccountUID = a.UID, m_nScore = a.TeamLenusScore, m_sAccountLv = (short)a.Level, m_strNick = a.Nick, IsCaption = a == leader };
+            info.m_listUnitList = UserInfo(a, 0).m_listUnitList;
+            info.UnitId = info.m_listUnitList.Units.Select(u => (int)u.m_sUnitID).DefaultIfEmpty(-1).First();
+            return info;
+        }
+
+        /// <summary>The first two waiting troops whose members are all still here fight in a new room: the
+        /// first troop blue (camp 1), the second red (camp 2).</summary>
+        void PairTroops()
+        {
+            waitingTroops.RemoveAll(l => accounts.ByUid(l).TroopMembers.Any(u => !teamLogins.ContainsKey(u)));
+            while (waitingTroops.Count >= 2)
+            {
+                Account[] leaders = waitingTroops.Take(2).Select(accounts.ByUid).ToArray();
+                waitingTroops.RemoveRange(0, 2);
+                var m = new Match { TeamCamps = new Dictionary<long, byte>() };
+                var players = new List<BattleServer.RoomPlayer>();
+                var sides = new[] { new List<LJ3V3UserInfo>(), new List<LJ3V3UserInfo>() };
+                for (int i = 0; i < 2; i++)
+                    foreach (Account a in leaders[i].TroopMembers.Select(accounts.ByUid))
+                    {
+                        players.Add(Player(a, (byte)(i + 1)));
+                        sides[i].Add(TeamUserInfo(a, leaders[i]));
+                        m.TeamCamps[a.UID] = (byte)(i + 1);
+                        m.Players[a.UID] = teamLogins[a.UID];
+                    }
+                BattleServer.RoomKeys keys = battle.OpenRoom(LenusDunID, players);
+                m.RoomUID = keys.RoomUID;
+                matches.Add(m);
+                Log("MatchServer: 3v3 room " + keys.RoomUID + ": " + string.Join(", ", sides[0].Select(u => u.m_strNick)) + " vs " + string.Join(", ", sides[1].Select(u => u.m_strNick)));
+                foreach (var p in m.Players)
+                    Send(p.Value, EEventID.e3V3_FightStart_NOT, new LJ3V3_FightStart_NOT
+                    {
+                        FightRoomId = keys.RoomUID, LoginKey = keys.UserKeys[p.Key], SessionKey = keys.SessionKey,
+                        RemoteInfo = "127.0.0.1:" + battle.Port, BlueInfo = sides[0], RedInfo = sides[1], state = 0,
+                    });
+            }
+        }
+
+        /// <summary>A 3v3 room's result: each member's 3v3 score goes up by its RewardLenus band's IsScore on
+        /// a win, down by its DemotionScore on a loss.</summary>
+        void TeamFinish(Match m, List<Proto.BattleResult> results)
+        {
+            lock (accounts)
+            {
+                foreach (var p in m.TeamCamps)
+                {
+                    Account a = accounts.ByUid(p.Key);
+                    Proto.BattleResult r = results.FirstOrDefault(x => x.camp == p.Value);
+                    bool win = r != null && r.result == 1;
+                    var band = ConfigMgr.getInstance().getList<RewardLenus_config>().Cast<RewardLenus_config>()
+                        .FirstOrDefault(b => a.TeamLenusScore >= b.ScoreMin && a.TeamLenusScore < b.ScoreMax);
+                    a.TeamLenusScore = Math.Max(0, a.TeamLenusScore + (band == null ? 0 : win ? band.IsScore : -band.DemotionScore));
+                    Log("MatchServer: 3v3 room " + m.RoomUID + ": " + a.Nick + (win ? " wins" : " loses") + ", score " + a.TeamLenusScore);
+                    ServerConnection c = m.Players[a.UID];
+                    if (c.IsConnect) Send(c, EEventID.e3V3_FightEnd_NOT, new LJ3V3_FightEnd_NOT { isWin = win, FightState = win ? 1 : 2, Score = a.TeamLenusScore });
+                }
+                accounts.Save();
             }
         }
 

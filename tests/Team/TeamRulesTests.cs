@@ -192,6 +192,67 @@ namespace Tests.Team
             }
         }
 
+        [Fact]
+        public void TeamLenusMatching_PairsTwoTroops_IntoOneRoom()
+        {
+            Account[] a = Enumerable.Range(0, 4).Select(i => NewAccount("M" + i)).ToArray();
+            foreach (int l in new[] { 0, 2 })
+            {
+                a[l].Troop = a[l + 1].Troop = a[l].UID;
+                a[l].TroopMembers.AddRange(new[] { a[l].UID, a[l + 1].UID });
+            }
+            using (var battle = new BattleServer.Server())
+            using (var match = new MatchServer.Server(accounts, battle))
+            {
+                battle.Start(IPAddress.Loopback, 0);
+                match.Start(IPAddress.Loopback, 0);
+                var got = new Dictionary<long, List<XNet.Libs.Net.Message>>();
+                var clients = a.Select(x => TaskClient(match.Port, m => { lock (got) { if (!got.ContainsKey(x.UID)) got[x.UID] = new List<XNet.Libs.Net.Message>(); got[x.UID].Add(m); } })).ToList();
+                Func<Func<bool>, bool> pump = until => SpinWait.SpinUntil(() => { match.Update(); foreach (var c in clients) c.Update(); lock (got) return until(); }, 10000);
+                Assert.True(pump(() => clients.All(c => c.IsConnect)));
+                // TeamLenusMatchClient's login, then the two leaders enter their troops
+                for (int i = 0; i < 4; i++)
+                    SendTask(clients[i], a[i], EEventID.e3V3_Login_C2S, new LJ3V3_Login_C2S { AccountId = a[i].UID, AuthCode = a[i].AuthCode, UnitUIds = new List<long>() });
+                Assert.True(pump(() => got.Count == 4));
+                foreach (int l in new[] { 0, 2 })
+                    SendTask(clients[l], a[l], EEventID.e3V3_Match_C2S, new LJ3V3_Match_C2S { AccountId = a[l].UID, troopId = a[l].UID, UnitUIds = new List<long>() });
+                Func<long, LJ3V3_FightStart_NOT> start = uid =>
+                {
+                    var m = got[uid].FirstOrDefault(x => x.Flag == (int)EEventID.e3V3_FightStart_NOT);
+                    if (m == null) return null;
+                    var n = new LJ3V3_FightStart_NOT();
+                    n.Deserialize(new JEventBuff(m.Content));
+                    return n;
+                };
+                Assert.True(pump(() => a.All(x => start(x.UID) != null)));
+                // all four in one room of the battle server, each troop one side, each player its own key
+                var starts = a.Select(x => start(x.UID)).ToList();
+                Assert.Single(starts.Select(n => n.FightRoomId).Distinct());
+                Assert.Equal(new[] { a[0].UID, a[1].UID }, starts[0].BlueInfo.Select(u => u.m_nAccountUID));
+                Assert.Equal(new[] { a[2].UID, a[3].UID }, starts[0].RedInfo.Select(u => u.m_nAccountUID));
+                Assert.Equal(4, starts.Select(n => n.LoginKey).Distinct().Count());
+                Assert.Equal(4, battle[starts[0].FightRoomId].Players.Count);
+                foreach (var c in clients) c.Disconnect();
+            }
+        }
+
+        static XNet.Libs.Net.USocketClient TaskClient(int port, Action<XNet.Libs.Net.Message> take)
+        {
+            var client = new XNet.Libs.Net.USocketClient(IPAddress.Loopback, port);
+            client.RegisterHandler(XNet.Libs.Net.MessageClass.TaskMessage, new Take(take));
+            client.Connect();
+            return client;
+        }
+
+        // JDRMatchClient's frame: a TaskMessage flagged with the event id, the account id then the body
+        static void SendTask(XNet.Libs.Net.USocketClient client, Account a, EEventID id, JClass.Structure body)
+        {
+            var buff = new JEventBuff();
+            buff.Put(a.UID);
+            body.Serialize(buff);
+            client.SendMessage(new XNet.Libs.Net.Message { Class = XNet.Libs.Net.MessageClass.TaskMessage, Flag = (int)id, Size = buff.m_listBuff.Count, Content = buff.m_listBuff.ToArray() });
+        }
+
         // PVPMatchClient's login: a TaskMessage flagged eP2P_PVPMatchStart_REQ, the account id then LJPVPLogin_C2S
         static XNet.Libs.Net.USocketClient Login(int port, Account a, Dictionary<long, LJPVPMatchResult_S2C> results)
         {
