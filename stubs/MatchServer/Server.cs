@@ -1,7 +1,7 @@
 // Stand-in for the game's match servers (XNet TaskMessages, JDRMatchClient's frame: the event id as
 // the message's Flag, a JEventBuff body headed by the account id) on stubs/XNet's SocketServer: the
 // Lenus PVP matching of PVPMatchClient and the 3v3 matching of TeamLenusMatchClient (both read the
-// served list's B[1]). It pairs two waiting accounts (3v3: two troops), opens their battle room on
+// served list's B[1]), and the PK matching of PKMatchClient (B[3]). It pairs two waiting accounts (3v3: two troops), opens their battle room on
 // the battle server stand-in (OpenRoom) and hands each player its address and keys; when the room's
 // battle has ended it reports the finish (score and rewards from RewardLenus by the result) to each.
 // Call Update from the thread that updates the battle server.
@@ -21,6 +21,8 @@ namespace MatchServer
     {
         /// <summary>The dungeon PVPMatchClient prepares its room battle with.</summary>
         public const int LenusDunID = 7000;
+        /// <summary>The dungeon PKMatchClient prepares its room battle with.</summary>
+        public const int PKDunID = 7001;
 
         class Waiting
         {
@@ -33,6 +35,7 @@ namespace MatchServer
             public int RoomUID;
             /// <summary>3v3: the accounts by camp (1 blue, 2 red); Lenus: none.</summary>
             public Dictionary<long, byte> TeamCamps;
+            public bool PK;
             public Dictionary<long, ServerConnection> Players = new Dictionary<long, ServerConnection>();
             public Dictionary<long, LJPVPMatchResult_S2C> Results = new Dictionary<long, LJPVPMatchResult_S2C>();
         }
@@ -45,6 +48,8 @@ namespace MatchServer
         /// <summary>3v3: the accounts logged in (their connections) and the troops waiting (leader UIDs).</summary>
         readonly Dictionary<long, ServerConnection> teamLogins = new Dictionary<long, ServerConnection>();
         readonly List<long> waitingTroops = new List<long>();
+        /// <summary>PK: the accounts waiting for an opponent.</summary>
+        readonly List<Waiting> waitingPK = new List<Waiting>();
 
         public int Port { get { return socket.Port; } }
         /// <summary>Every match made: the room and its two accounts (for the console log and tests).</summary>
@@ -62,6 +67,7 @@ namespace MatchServer
             socket.OnDisconnected = c =>
             {
                 waiting.RemoveAll(w => w.Connection == c);
+                waitingPK.RemoveAll(w => w.Connection == c);
                 foreach (long a in teamLogins.Where(t => t.Value == c).Select(t => t.Key).ToList()) teamLogins.Remove(a);
             };
             socket.Start(address, port);
@@ -78,6 +84,7 @@ namespace MatchServer
                 if (room == null || room.Results == null) continue;
                 matches.Remove(m);
                 if (m.TeamCamps != null) TeamFinish(m, room.Results);
+                else if (m.PK) PKFinish(m, room.Results);
                 else Finish(m, room.Results);
             }
         }
@@ -137,6 +144,27 @@ namespace MatchServer
                             if (!waitingTroops.Contains(leader.UID)) waitingTroops.Add(leader.UID);
                             foreach (long u in leader.TroopMembers) Send(teamLogins[u], EEventID.e3V3_Match_S2C, new LJ3V3_Match_S2C { success = true });
                             PairTroops();
+                            break;
+                        }
+                    case EEventID.ePKLogin_C2S:
+                        {
+                            var req = new PKLogin_C2S();
+                            req.Deserialize(buff);
+                            Account a = accounts.Named(account, req.AuthCode);
+                            if (a == null) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_WRONG_AUTH_CODE }); return; }
+                            if (a.FightTeam.Count(a.Units.ContainsKey) < 3) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_PLAY_NOTENABLE }); return; }
+                            waitingPK.RemoveAll(w => w.Account == a.UID);
+                            waitingPK.Add(new Waiting { Connection = c, Account = a.UID });
+                            PairPK();
+                            break;
+                        }
+                    case EEventID.ePKUrgeMatchState_C2S:
+                    case EEventID.ePKLeave_C2S:
+                        {
+                            // the search given up: the account leaves the queue
+                            waitingPK.RemoveAll(w => w.Connection == c);
+                            if ((EEventID)message.Flag == EEventID.ePKLeave_C2S) Send(c, EEventID.ePKLeave_S2C, new PKLeave_S2C());
+                            else Send(c, EEventID.ePKUrgeMatchState_S2C, new PKUrgeMatchState_S2C());
                             break;
                         }
                     case EEventID.eP2P_PVP_Request_State:
@@ -251,6 +279,56 @@ namespace MatchServer
                         FightRoomId = keys.RoomUID, LoginKey = keys.UserKeys[p.Key], SessionKey = keys.SessionKey,
                         RemoteInfo = "127.0.0.1:" + battle.Port, BlueInfo = sides[0], RedInfo = sides[1], state = 0,
                     });
+            }
+        }
+
+        PKUserInfo PKUser(Account a) => new PKUserInfo
+        {
+            AccountId = a.UID, Nick = a.Nick, AccountLv = (byte)a.Level,
+            FightInfo = new PKUser_S2C { AccountId = a.UID, WinTimes = a.PKWins, LoseTimes = a.PKLosses },
+            UnitInfos = UserInfo(a, 0).m_listUnitList,
+        };
+
+        /// <summary>The first two waiting PK accounts fight in a new room (dungeon 7001): camp 1 and camp 2.</summary>
+        void PairPK()
+        {
+            while (waitingPK.Count >= 2)
+            {
+                Waiting[] two = waitingPK.Take(2).ToArray();
+                waitingPK.RemoveRange(0, 2);
+                Account[] acc = two.Select(w => accounts.ByUid(w.Account)).ToArray();
+                BattleServer.RoomKeys keys = battle.OpenRoom(PKDunID, new List<BattleServer.RoomPlayer> { Player(acc[0], 1), Player(acc[1], 2) });
+                var m = new Match { RoomUID = keys.RoomUID, PK = true };
+                var users = acc.Select(PKUser).ToList();
+                for (int i = 0; i < 2; i++) m.Players[acc[i].UID] = two[i].Connection;
+                matches.Add(m);
+                Log("MatchServer: PK room " + keys.RoomUID + ": " + acc[0].Nick + " vs " + acc[1].Nick);
+                foreach (var p in m.Players)
+                    Send(p.Value, EEventID.ePKStart_S2C, new PKStart_S2C
+                    {
+                        InviteType = 1, UserList = users, state = 0, RemoteIP = "127.0.0.1:" + battle.Port, roomUID = keys.RoomUID,
+                        RemoteLoginKey = keys.SessionKey, LoginKey = keys.UserKeys[p.Key],
+                    });
+            }
+        }
+
+        /// <summary>A PK room's result: each side's win or loss is counted (PKUser_S2C's WinTimes, LoseTimes).</summary>
+        void PKFinish(Match m, List<Proto.BattleResult> results)
+        {
+            lock (accounts)
+            {
+                byte camp = 1;
+                foreach (var p in m.Players)
+                {
+                    Account a = accounts.ByUid(p.Key);
+                    Proto.BattleResult r = results.FirstOrDefault(x => x.camp == camp++);
+                    bool win = r != null && r.result == 1;
+                    if (win) a.PKWins++; else a.PKLosses++;
+                    Log("MatchServer: PK room " + m.RoomUID + ": " + a.Nick + (win ? " wins" : " loses"));
+                    // PKMatchClient counts result 1 a win, any other but 3 a loss
+                    if (p.Value.IsConnect) Send(p.Value, EEventID.ePKBattleEnd_S2C, new PKBattleEnd_S2C { result = (byte)(win ? 1 : 2) });
+                }
+                accounts.Save();
             }
         }
 

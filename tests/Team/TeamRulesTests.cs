@@ -236,6 +236,36 @@ namespace Tests.Team
             }
         }
 
+        // PKMatchClient's login (the fight team's unit ids); the two waiting are paired in a room of dungeon 7001
+        [Fact]
+        public void PKMatching_PairsTwo_IntoOneRoom()
+        {
+            Account[] a = { NewAccount("P1"), NewAccount("P2") };
+            using (var battle = new BattleServer.Server())
+            using (var match = new MatchServer.Server(accounts, battle))
+            {
+                battle.Start(IPAddress.Loopback, 0);
+                match.Start(IPAddress.Loopback, 0);
+                var starts = new Dictionary<long, PKStart_S2C>();
+                var clients = a.Select(x => TaskClient(match.Port, m =>
+                {
+                    if (m.Flag != (int)EEventID.ePKStart_S2C) return;
+                    var n = new PKStart_S2C();
+                    n.Deserialize(new JEventBuff(m.Content));
+                    lock (starts) starts[x.UID] = n;
+                })).ToList();
+                Func<Func<bool>, bool> pump = until => SpinWait.SpinUntil(() => { match.Update(); foreach (var c in clients) c.Update(); lock (starts) return until(); }, 10000);
+                Assert.True(pump(() => clients.All(c => c.IsConnect)));
+                for (int i = 0; i < 2; i++)
+                    SendTask(clients[i], a[i], EEventID.ePKLogin_C2S, new PKLogin_C2S { AuthCode = a[i].AuthCode, PartyInfo = new List<short> { 1, 2, 3 } });
+                Assert.True(pump(() => starts.Count == 2));
+                Assert.Equal(starts[a[0].UID].roomUID, starts[a[1].UID].roomUID);
+                Assert.Equal(new[] { a[0].UID, a[1].UID }, starts[a[0].UID].UserList.Select(u => u.AccountId));
+                Assert.Equal(MatchServer.Server.PKDunID, battle[starts[a[0].UID].roomUID].DunID);
+                foreach (var c in clients) c.Disconnect();
+            }
+        }
+
         static XNet.Libs.Net.USocketClient TaskClient(int port, Action<XNet.Libs.Net.Message> take)
         {
             var client = new XNet.Libs.Net.USocketClient(IPAddress.Loopback, port);

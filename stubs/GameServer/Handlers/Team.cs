@@ -55,6 +55,8 @@ namespace GameServer
             return (short)Math.Max(0, (short)ConfigMgrHelper.GetOldStaticConfig("LenusPlay") - LenusPlayed);
         }
         public int TeamLenusScore;
+        /// <summary>PK fights won and lost (the match server counts them).</summary>
+        public int PKWins, PKLosses;
     }
 
     static partial class Handlers
