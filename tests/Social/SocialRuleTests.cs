@@ -20,18 +20,6 @@ namespace Tests.Social
     [Collection("JNetClient")]
     public class SocialRuleTests : IDisposable
     {
-        internal sealed class ShippedConfigs : IResousceLoader
-        {
-            public byte[] LoadBytes(string path, string ex)
-            {
-                string name = Path.GetFileNameWithoutExtension(path);
-                string f = Path.Combine(global::Host.Run.ShippedData, "Bundles", "resources", "configs", name.ToLowerInvariant() + ".bytes", name + ".bytes");
-                return File.Exists(f) ? File.ReadAllBytes(f) : null;
-            }
-            public string LoadText(string path, string ex) => null;
-            public string LoadFromDataPath(string path, string ex) => null;
-        }
-
         readonly string run = Path.Combine(Path.GetTempPath(), "social-test-" + Guid.NewGuid().ToString("N"));
         readonly Accounts accounts;
         readonly Server server;
@@ -41,7 +29,7 @@ namespace Tests.Social
         public SocialRuleTests()
         {
             ConfigMgr.getInstance().Reset();
-            JDRResourceManager.SetLoader(new ShippedConfigs());
+            JDRResourceManager.SetLoader(new global::GameServer.Program.ConfigFiles());
             accounts = new Accounts(Accounts.FileIn(run));
             ann = accounts.Create("guest-ann");
             bob = accounts.Create("guest-bob");
@@ -137,6 +125,82 @@ namespace Tests.Social
             Assert.Equal(JError.eFRET_GUILD_NAME_EXIST, Reply().m_eRetValue);
             Assert.Equal(price, bob.Gold);
             Assert.Equal(-1, bob.GuildUID);
+        }
+
+        void Master(Account a, int points)
+        {
+            a.Guild = new Guild { UID = (int)a.UID, Name = "Lions", Point = points };
+            a.GuildUID = a.Guild.UID;
+        }
+
+        // GuildGift rows: the master alone buys, with the guild's points (row 2: 50, row 1: 20 of 30)
+        [Fact]
+        public void AWelfareGiftTakesTheGuildsPoints_TheMasterOnly()
+        {
+            Master(ann, 30);
+            bob.GuildUID = ann.GuildUID;
+
+            As(bob);
+            client.GuildBuyWelfareGift_C2S(1);
+            Assert.Equal(JError.eFRET_GUILD_MASTER_NOT, Reply().m_eRetValue);
+            As(ann);
+            client.GuildBuyWelfareGift_C2S(2);
+            Assert.Equal(JError.eFRET_GuildDonatePoint_NO_ENOUGH, Reply().m_eRetValue);
+            Assert.Equal(30, ann.Guild.Point);
+            client.GuildBuyWelfareGift_C2S(1);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(10, ann.Guild.Point);
+            Assert.Equal(1, ann.Count(14001));
+        }
+
+        // GuildAttendType row 2 (30 cubic for 40 points) signs today once; today's GuildAttend gift
+        // once; another day's only when signed, the week's (row 8) only with every day signed
+        [Fact]
+        public void TodaySignedOnce_ItsGiftDrawnOnce()
+        {
+            Master(ann, 0);
+            ann.GiveMoney(EMoneyType.eCubic, 100);
+            As(ann);
+            client.GuildSignOn_REQ(2);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildSignOn_REQ(1);
+            Assert.Equal(JError.Error_ThisTypeIsAlreadySign, Reply().m_eRetValue);
+            Assert.Equal(70, ann.Cubic);
+            Assert.Equal(40, ann.Get(EMoneyType.eUserDonatePoint));
+            Assert.Equal(40, ann.Guild.Point);
+
+            client.GuildAwardGift_REQ(Account.AttendDay);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildAwardGift_REQ(Account.AttendDay);
+            Assert.Equal(JError.Error_ThisSignAwardIsAlreadyGet, Reply().m_eRetValue);
+            client.GuildAwardGift_REQ(Account.AttendDay % 7 + 1);
+            Assert.Equal(JError.Error_ThisDayNotSign, Reply().m_eRetValue);
+            client.GuildAwardGift_REQ(8);
+            Assert.Equal(JError.Error_ThisWeekNotSignCompletly, Reply().m_eRetValue);
+        }
+
+        // GuildLv rows: the workshop goes up only below the guild's level, a skill only below the
+        // workshop's; each for its level's points
+        [Fact]
+        public void TheWorkshopStaysBelowTheGuild_ASkillBelowTheWorkshop()
+        {
+            Master(ann, 200);
+            As(ann);
+            client.GuildGongbangLvUp_REQ();
+            Assert.Equal(JError.eFRET_GUILD_LV_GONGBANG_LV, Reply().m_eRetValue);
+            client.GuildGongbangSkillLvUp_REQ(1);
+            Assert.Equal(JError.eFRET_GONGBANG_LV_SKILL_LV, Reply().m_eRetValue);
+            Assert.Equal(200, ann.Guild.Point);
+
+            ann.Guild.Lv = 2;
+            client.GuildGongbangLvUp_REQ();
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildGongbangSkillLvUp_REQ(1);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            client.GuildGongbangSkillLvUp_REQ(1);
+            Assert.Equal(JError.eFRET_GONGBANG_LV_SKILL_LV, Reply().m_eRetValue);
+            Assert.Equal(100, ann.Guild.Point);
+            Assert.Equal(2, ann.Guild.GongbangLv);
         }
     }
 }

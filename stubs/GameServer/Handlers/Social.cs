@@ -1,7 +1,8 @@
 // Stand-in for the game server's social requests: friends (requests by id or found by nick, accept
 // or refuse by the asked account, delete, the daily gogi gift and its collection) and guilds
 // (create, search and list, join requests and the master's answer, donate, level up, notice, kick,
-// leave, disperse). Every answer comes from the accounts in the store and the config rows
+// leave, disperse, the master's welfare gifts, the weekly attend and its gifts, the workshop and its
+// skills). Every answer comes from the accounts in the store and the config rows
 // (static_var: friend numbers and gogi; Guild* tables).
 using System;
 using System.Collections.Generic;
@@ -40,6 +41,25 @@ namespace GameServer
         public string DonateDay = "";
         public int DonateTodayCount;
 
+        /// <summary>The week (Monday's day number) the attend bits are of: days signed (bit day-1, Monday day 1), gifts drawn (the extra gift: its row's bit), today's sign type.</summary>
+        public int AttendWeek;
+        public int AttendSigned;
+        public int AttendDrawn;
+        public int AttendTypeDay;
+        public int AttendType;
+
+        /// <summary>A new week starts the attend bits afresh; a new day today's sign type.</summary>
+        public void AttendToday()
+        {
+            int today = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+            int monday = today - ((int)DateTime.Now.DayOfWeek + 6) % 7;
+            if (AttendWeek != monday) { AttendWeek = monday; AttendSigned = 0; AttendDrawn = 0; }
+            if (AttendTypeDay != today) { AttendTypeDay = today; AttendType = 0; }
+        }
+
+        /// <summary>Today as the attend page numbers the week's days (Monday 1 .. Sunday 7).</summary>
+        public static int AttendDay => ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1;
+
         public string GuildName(Accounts accounts)
         {
             Guild g = Guild.Of(accounts, GuildUID);
@@ -74,6 +94,9 @@ namespace GameServer
         public string Notice = "";
         public byte Lv = 1;
         public int Point;
+        /// <summary>The workshop's level and its skills' levels (a GuildSkill row's skill opens at level 1 once the workshop reaches its ReqLevel).</summary>
+        public byte GongbangLv = 1;
+        public Dictionary<byte, byte> SkillLv = new Dictionary<byte, byte>();
         public JGuildSetting Setting = new JGuildSetting();
         /// <summary>The accounts asking to join, waiting for the master's answer.</summary>
         public List<long> JoinRequests = new List<long>();
@@ -81,7 +104,7 @@ namespace GameServer
         public static IEnumerable<Guild> All(Accounts accounts) => accounts.All.Where(a => a.Guild != null).Select(a => a.Guild);
         public static Guild Of(Accounts accounts, int uid) => uid < 0 ? null : All(accounts).FirstOrDefault(g => g.UID == uid);
         public List<Account> Members(Accounts accounts) => accounts.All.Where(a => a.GuildUID == UID).ToList();
-        public byte MaxUsers => (byte)(ConfigMgr.getInstance().getByEntry<GuildLv_config>(Lv) is GuildLv_config c ? c.UserMaxCnt : 0);
+        [System.Text.Json.Serialization.JsonIgnore] public byte MaxUsers => (byte)(ConfigMgr.getInstance().getByEntry<GuildLv_config>(Lv) is GuildLv_config c ? c.UserMaxCnt : 0);
 
         public JGuildRecommendInfo Recommend(Accounts accounts)
         {
@@ -92,6 +115,16 @@ namespace GameServer
                 m_byUserCnt = (byte)Members(accounts).Count, m_byUserMaxCnt = MaxUsers,
                 m_sUnitID = master == null ? (short)-1 : master.MainUnitId(), m_jSetting = Setting,
             };
+        }
+
+        /// <summary>The skills the workshop's level has opened, with their levels.</summary>
+        public Dictionary<byte, byte> Skills()
+        {
+            var skills = new Dictionary<byte, byte>();
+            foreach (GuildSkill_config row in ConfigMgr.getInstance().getList<GuildSkill_config>())
+                if (row.ReqLevel <= GongbangLv)
+                    skills[(byte)row.Index] = SkillLv.TryGetValue((byte)row.Index, out byte lv) ? lv : (byte)1;
+            return skills;
         }
 
         public static JGuildUserInfo User(Account a)
@@ -115,6 +148,7 @@ namespace GameServer
                 m_byUserMaxCnt = MaxUsers, m_nDonatePoint = Point,
                 m_nTodayMyDonatePoint = me.DonateTodayCount, m_nMyDonatePoint = (int)me.Get(EMoneyType.eUserDonatePoint),
                 m_byGrade = User(me).m_byGrade, m_jSetting = Setting, m_byReqCnt = (byte)JoinRequests.Count,
+                m_byGongbangLv = GongbangLv, m_dictGuildSkillLv = Skills(),
             };
             foreach (Account a in Members(accounts))
                 info.m_dictGuildUserInfo[a.UID] = User(a);
@@ -522,6 +556,127 @@ namespace GameServer
                 g.Lv++;
                 // the client keeps the second value as the guild's user limit
                 r.Out.Put(g.Point).Put(g.MaxUsers);
+            }
+        }
+
+        /// <summary>A GuildGift row bought by the master with the guild's donate points (its Value); its Count given to the master.</summary>
+        [Handles(EEventID.LJGuildBuyWelfareGift_C2S)]
+        static void GuildBuyWelfareGift(Request r)
+        {
+            int id = Read<GuildBuyWelfareGift_C2S>(r).GoodsId;
+            Guild g = Mastered(r);
+            if (g == null) return;
+            var row = ConfigMgr.getInstance().getByEntry<GuildGift_config>(id) as GuildGift_config;
+            if (row == null || g.Point < row.Value) { r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH; return; }
+            g.Point -= row.Value;
+            var reply = new GuildBuyWelfareGift_S2C { GoodsInfo = new LJGuildGoodsInfo { GoodsId = id, Num = 1 } };
+            foreach (JRewardInfo gift in ConfigMgrHelper.GetRewardFromString(row.Count))
+                GiveReward(r.Account, gift.m_byRewardType, gift.m_sRewardID, gift.m_nRewardValue, new JDropInfo(), reply.MoneyInfos);
+            reply.MoneyInfos.Add(new JMoneyInfo { m_byRewardType = (byte)EMoneyType.eGuildDonatePoint, m_nRewardValue = g.Point, m_nGetValue = -row.Value });
+            reply.Serialize(r.Out);
+        }
+
+        /// <summary>The week's attend bits: days signed, gifts drawn, today's sign type.</summary>
+        [Handles(EEventID.LJGuildGetSignInfoCmd)]
+        static void GuildGetSignInfo(Request r)
+        {
+            Account me = r.Account;
+            if (MyGuild(r) == null) { r.Error = JError.Error_NotInGuild; return; }
+            me.AttendToday();
+            new GuildGetSignInfo_Ack { SignMsg = me.AttendSigned, SignAwardInfo = me.AttendDrawn, SignTypeInfo = me.AttendType }.Serialize(r.Out);
+        }
+
+        /// <summary>Today signed once with a GuildAttendType row: its spend taken, its gain to the account and the guild's points.</summary>
+        [Handles(EEventID.LJGuildSignCmd)]
+        static void GuildSignOn(Request r)
+        {
+            Account me = r.Account;
+            int type = 0;
+            r.In.Get(ref type);
+            Guild g = MyGuild(r);
+            var row = ConfigMgr.getInstance().getByEntry<GuildAttendType_config>(type) as GuildAttendType_config;
+            me.AttendToday();
+            int day = 1 << (Account.AttendDay - 1);
+            if (g == null) r.Error = JError.Error_NotInGuild;
+            else if ((me.AttendSigned & day) != 0) r.Error = JError.Error_ThisTypeIsAlreadySign;
+            else if (row == null || !me.Pay((EMoneyType)row.SpendMoneyType, row.SpendMoneyCnt))
+                r.Error = row != null && row.SpendMoneyType == (int)EMoneyType.eCubic ? JError.eFRET_CUBIC_NO_ENOUGH : JError.eFRET_MONEY_NOT_ENOUGH;
+            else
+            {
+                me.AttendSigned |= day;
+                me.AttendType = type;
+                me.GiveMoney((EMoneyType)row.GainResType, row.GainResCnt);
+                g.Point += row.GainResCnt;
+                new GuildSign_Ack
+                {
+                    SignType = 1, SignMsg = me.AttendSigned, SignTypeInfo = me.AttendType, CurrentMoneyNum = me.Cubic,
+                    CurrentGuildPoint = (int)me.Get(EMoneyType.eUserDonatePoint), GuildPoint = g.Point,
+                }.Serialize(r.Out);
+            }
+        }
+
+        /// <summary>A GuildAttend row's gift once a week: a signed day's (1..7), or the last row's once every day is signed.</summary>
+        [Handles(EEventID.LJGuildAwardGiftCmd)]
+        static void GuildAwardGift(Request r)
+        {
+            Account me = r.Account;
+            int index = 0;
+            r.In.Get(ref index);
+            var rows = ConfigMgr.getInstance().getList<GuildAttend_config>();
+            var row = ConfigMgr.getInstance().getByEntry<GuildAttend_config>(index) as GuildAttend_config;
+            me.AttendToday();
+            int bit = 1 << (index - 1), week = (1 << (rows.Count - 1)) - 1;
+            if (MyGuild(r) == null) r.Error = JError.Error_NotInGuild;
+            else if (row == null || index < 1) r.Error = JError.Error_ThisDayNotSign;
+            else if ((me.AttendDrawn & bit) != 0) r.Error = JError.Error_ThisSignAwardIsAlreadyGet;
+            else if (index == rows.Count && (me.AttendSigned & week) != week) r.Error = JError.Error_ThisWeekNotSignCompletly;
+            else if (index < rows.Count && (me.AttendSigned & bit) == 0) r.Error = JError.Error_ThisDayNotSign;
+            else
+            {
+                me.AttendDrawn |= bit;
+                var drop = new JDropInfo();
+                var money = new List<JMoneyInfo>();
+                GiveReward(me, row.RewardType, row.RewardId, row.RewardCount, drop, money);
+                r.Out.Put(index).Put(me.AttendDrawn).Put(drop).Put(money);
+            }
+        }
+
+        /// <summary>The workshop one level up, below the guild's level, for its GuildLv row's GongbangReqPoint of the guild's points.</summary>
+        [Handles(EEventID.eGuildGongbangLvUp_REQ)]
+        static void GuildGongbangLvUp(Request r)
+        {
+            Guild g = Mastered(r);
+            if (g == null) return;
+            var now = ConfigMgr.getInstance().getByEntry<GuildLv_config>(g.GongbangLv) as GuildLv_config;
+            if (now == null || ConfigMgr.getInstance().getByEntry<GuildLv_config>(g.GongbangLv + 1) == null) r.Error = JError.eFRET_GUILD_MAX_LV;
+            else if (g.GongbangLv >= g.Lv) r.Error = JError.eFRET_GUILD_LV_GONGBANG_LV;
+            else if (g.Point < now.GongbangReqPoint) r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH;
+            else
+            {
+                g.Point -= now.GongbangReqPoint;
+                g.GongbangLv++;
+                r.Out.Put(g.Point);
+            }
+        }
+
+        /// <summary>An opened skill one level up, below the workshop's level, for its level's GuildLv row's GongbangSkillReqPoint.</summary>
+        [Handles(EEventID.eGuildGongbangSkillLvUp_REQ)]
+        static void GuildGongbangSkillLvUp(Request r)
+        {
+            byte idx = 0;
+            r.In.Get(ref idx);
+            Guild g = Mastered(r);
+            if (g == null) return;
+            Dictionary<byte, byte> skills = g.Skills();
+            var now = skills.TryGetValue(idx, out byte lv) ? ConfigMgr.getInstance().getByEntry<GuildLv_config>(lv) as GuildLv_config : null;
+            if (now == null || ConfigMgr.getInstance().getByEntry<GuildLv_config>(lv + 1) == null) r.Error = JError.eFRET_GUILD_MAX_LV;
+            else if (lv >= g.GongbangLv) r.Error = JError.eFRET_GONGBANG_LV_SKILL_LV;
+            else if (g.Point < now.GongbangSkillReqPoint) r.Error = JError.eFRET_GuildDonatePoint_NO_ENOUGH;
+            else
+            {
+                g.Point -= now.GongbangSkillReqPoint;
+                g.SkillLv[idx] = (byte)(lv + 1);
+                r.Out.Put(idx).Put(g.Point);
             }
         }
     }
