@@ -1,6 +1,8 @@
-// The team group's stand-ins in the host: for each served server, the Lenus match server at its
-// shifted B[1]; the rooms it opens are on the host's battle server (Run.Battle, started here on a
-// free port when the test panel has not started it). Both are updated on the frame loop (Frame).
+// The team group's stand-ins in the host: for each served server, the match server (Lenus, 3v3) at
+// its shifted B[1], and one (PK) on a free port that the boss group's front at B[3] passes
+// PKMatchClient's connections to (Boss.XNet); the rooms they open are on the host's battle server
+// (Run.Battle, started here on a free port when the test panel has not started it). All are updated
+// on the frame loop (Frame).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -25,6 +27,10 @@ namespace Host
                     m.Start(IPAddress.Loopback, Run.PortOf(s.B[1]));
                     matches.Add(m);
                 }
+            var pk = new MatchServer.Server(accounts, Run.Battle);
+            pk.Start(IPAddress.Loopback, 0);
+            matches.Add(pk);
+            Boss.XNet = pk.Port;
         }
 
         public static void Frame()

@@ -28,6 +28,8 @@ namespace MatchServer
         {
             public ServerConnection Connection;
             public long Account;
+            /// <summary>PK: the key the chat server's invitation confirm gave both (PKConfirm_S2C).</summary>
+            public string ConfirmKey = string.Empty;
         }
 
         class Match
@@ -154,7 +156,7 @@ namespace MatchServer
                             if (a == null) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_WRONG_AUTH_CODE }); return; }
                             if (a.FightTeam.Count(a.Units.ContainsKey) < 3) { Send(c, EEventID.eP2P_ERROR_S2C, new LJP2PError_S2C { ErrorCode = (int)JError.eFRET_PLAY_NOTENABLE }); return; }
                             waitingPK.RemoveAll(w => w.Account == a.UID);
-                            waitingPK.Add(new Waiting { Connection = c, Account = a.UID });
+                            waitingPK.Add(new Waiting { Connection = c, Account = a.UID, ConfirmKey = req.confirmKey ?? string.Empty });
                             PairPK();
                             break;
                         }
@@ -289,13 +291,15 @@ namespace MatchServer
             UnitInfos = UserInfo(a, 0).m_listUnitList,
         };
 
-        /// <summary>The first two waiting PK accounts fight in a new room (dungeon 7001): camp 1 and camp 2.</summary>
+        /// <summary>Two waiting PK accounts of one confirm key (an invitation both confirmed), else of none,
+        /// fight in a new room (dungeon 7001): camp 1 and camp 2.</summary>
         void PairPK()
         {
-            while (waitingPK.Count >= 2)
+            while (true)
             {
-                Waiting[] two = waitingPK.Take(2).ToArray();
-                waitingPK.RemoveRange(0, 2);
+                Waiting[] two = waitingPK.GroupBy(w => w.ConfirmKey).Select(g => g.Take(2).ToArray()).FirstOrDefault(g => g.Length == 2);
+                if (two == null) return;
+                foreach (Waiting w in two) waitingPK.Remove(w);
                 Account[] acc = two.Select(w => accounts.ByUid(w.Account)).ToArray();
                 BattleServer.RoomKeys keys = battle.OpenRoom(PKDunID, new List<BattleServer.RoomPlayer> { Player(acc[0], 1), Player(acc[1], 2) });
                 var m = new Match { RoomUID = keys.RoomUID, PK = true };
@@ -306,7 +310,7 @@ namespace MatchServer
                 foreach (var p in m.Players)
                     Send(p.Value, EEventID.ePKStart_S2C, new PKStart_S2C
                     {
-                        InviteType = 1, UserList = users, state = 0, RemoteIP = "127.0.0.1:" + battle.Port, roomUID = keys.RoomUID,
+                        InviteType = (byte)(two[0].ConfirmKey == string.Empty ? 1 : 0), UserList = users, state = 0, RemoteIP = "127.0.0.1:" + battle.Port, roomUID = keys.RoomUID,
                         RemoteLoginKey = keys.SessionKey, LoginKey = keys.UserKeys[p.Key],
                     });
             }

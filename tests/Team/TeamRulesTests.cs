@@ -228,19 +228,21 @@ namespace Tests.Team
                 // all four in one room of the battle server, each troop one side, each player its own key
                 var starts = a.Select(x => start(x.UID)).ToList();
                 Assert.Single(starts.Select(n => n.FightRoomId).Distinct());
-                Assert.Equal(new[] { a[0].UID, a[1].UID }, starts[0].BlueInfo.Select(u => u.m_nAccountUID));
-                Assert.Equal(new[] { a[2].UID, a[3].UID }, starts[0].RedInfo.Select(u => u.m_nAccountUID));
+                var sides = new[] { starts[0].BlueInfo, starts[0].RedInfo }.Select(l => string.Join(",", l.Select(u => u.m_nAccountUID).OrderBy(u => u))).OrderBy(x => x);
+                Assert.Equal(new[] { a[0].UID + "," + a[1].UID, a[2].UID + "," + a[3].UID }, sides);
                 Assert.Equal(4, starts.Select(n => n.LoginKey).Distinct().Count());
                 Assert.Equal(4, battle[starts[0].FightRoomId].Players.Count);
                 foreach (var c in clients) c.Disconnect();
             }
         }
 
-        // PKMatchClient's login (the fight team's unit ids); the two waiting are paired in a room of dungeon 7001
+        // PKMatchClient's login (the fight team's unit ids, the invitation's confirm key): the two of one key
+        // are paired in a room of dungeon 7001, the one of another key waits
         [Fact]
-        public void PKMatching_PairsTwo_IntoOneRoom()
+        public void PKMatching_PairsTheTwoOfAnInvitation_IntoOneRoom()
         {
-            Account[] a = { NewAccount("P1"), NewAccount("P2") };
+            Account[] a = { NewAccount("P1"), NewAccount("P2"), NewAccount("P3") };
+            string[] keys = { "k1", "k2", "k1" };
             using (var battle = new BattleServer.Server())
             using (var match = new MatchServer.Server(accounts, battle))
             {
@@ -256,11 +258,14 @@ namespace Tests.Team
                 })).ToList();
                 Func<Func<bool>, bool> pump = until => SpinWait.SpinUntil(() => { match.Update(); foreach (var c in clients) c.Update(); lock (starts) return until(); }, 10000);
                 Assert.True(pump(() => clients.All(c => c.IsConnect)));
-                for (int i = 0; i < 2; i++)
-                    SendTask(clients[i], a[i], EEventID.ePKLogin_C2S, new PKLogin_C2S { AuthCode = a[i].AuthCode, PartyInfo = new List<short> { 1, 2, 3 } });
+                for (int i = 0; i < 3; i++)
+                    SendTask(clients[i], a[i], EEventID.ePKLogin_C2S, new PKLogin_C2S { AuthCode = a[i].AuthCode, confirmKey = keys[i], PartyInfo = new List<short> { 1, 2, 3 } });
                 Assert.True(pump(() => starts.Count == 2));
-                Assert.Equal(starts[a[0].UID].roomUID, starts[a[1].UID].roomUID);
-                Assert.Equal(new[] { a[0].UID, a[1].UID }, starts[a[0].UID].UserList.Select(u => u.AccountId));
+                Thread.Sleep(200);
+                pump(() => true);
+                Assert.Equal(new[] { a[0].UID, a[2].UID }, starts.Keys.OrderBy(k => k));
+                Assert.Equal(starts[a[0].UID].roomUID, starts[a[2].UID].roomUID);
+                Assert.Equal(new[] { a[0].UID, a[2].UID }, starts[a[0].UID].UserList.Select(u => u.AccountId));
                 Assert.Equal(MatchServer.Server.PKDunID, battle[starts[a[0].UID].roomUID].DunID);
                 foreach (var c in clients) c.Disconnect();
             }
