@@ -12,7 +12,7 @@ namespace Tests.Team
     /// and search (lenus_start_matching_new); the match server pairs them, JDRAppliaction.PrepareBattle
     /// takes both into the battle server's room through RoomNotifyGate (C2M_BeginRoomLogin with the
     /// keys it handed out), the room's battle plays on the server, Notify_PerBattleResult ends it and
-    /// the match server reports the finish: the winner's score, both clients' result pages.
+    /// the match server reports the finish: the scores and the league's rewards, both clients' result pages.
     /// </summary>
     public class LenusJobTests
     {
@@ -68,6 +68,8 @@ namespace Tests.Team
 
                 Accounts after = Accounts.Load(Accounts.FileIn(runA));
                 Assert.Equal(new[] { 0, 20 }, after.All.Select(x => x.LenusScore).OrderBy(s => s));
+                // the league's (RewardLenus 14) lose and win rewards: 500 and 2000 gold
+                Assert.Equal(new long[] { 500, 2000 }, after.All.Select(x => x.Get(EMoneyType.eGold)).OrderBy(g => g));
                 Assert.All(after.All, x => Assert.Equal(1, x.LenusPlayed));
             }
         }
