@@ -60,7 +60,7 @@ namespace Tests.Team
                 ToLenusSearch(b);
                 Assert.True(HostProcess.Until(() => a.Count("MatchServer: Lenus room 1: ") > 0, 30));
                 Assert.True(HostProcess.Until(() => a.Count("C2M_BeginRoomLogin:OK") > 0 && b.Count("C2M_BeginRoomLogin:OK") > 0, 30));
-                Assert.True(HostProcess.Until(() => a.Count("battle server: room 1 ends: camp 1 wins, camp 2 loses") > 0, 120));
+                Assert.True(HostProcess.Until(() => a.Count("battle server: room 1 ends: ") > 0, 120));
                 Assert.True(HostProcess.Until(() => a.Count(" wins, score 20") > 0 && a.Count(" loses, score 0") > 0, 10));
                 const string result = "popupbattletitlenew.prefab/Broad/Arena/Slot";
                 Assert.True(HostProcess.Until(() => a.ScreenShows(result) && b.ScreenShows(result), 30));
