@@ -114,6 +114,39 @@ namespace Tests.Team
             }
         }
 
+        // PlayBuy's price is RefreshBuyCount's first step (50 cubic), the cool time's ArenaCooltimeInitCubic
+        // (50, for a VIP step whose row allows it); short of cubic both are refused and take nothing.
+        [Fact]
+        public void ArenaPlayAndCooltimeBuys_TakeTheirCubic_RefusedWhenShort()
+        {
+            Account a = NewAccount("Buyer");
+            a.ChargedCubic = 300;
+            a.ArenaDay = DateTime.Today;
+            a.ArenaPlayed = 5;
+            a.ArenaCoolUntil = DateTime.Now.AddMinutes(10);
+            a.Money[EMoneyType.eCubic] = 40;
+            int port = FreePort();
+            using (var server = new Server(port, accounts))
+            {
+                server.Start();
+                Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Call(port, a, EEventID.eArenaPlayBuy_REQ, new JEventBuff()).error);
+                Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Call(port, a, EEventID.eArenaCooltimeBuy_REQ, new JEventBuff()).error);
+                Assert.Equal(40, a.Get(EMoneyType.eCubic));
+
+                a.Money[EMoneyType.eCubic] = 100;
+                var play = Call(port, a, EEventID.eArenaPlayBuy_REQ, new JEventBuff());
+                byte bought = 0;
+                short plays = 0;
+                play.body.Get(ref bought).Get(ref plays);
+                Assert.Equal(((byte)1, (short)5), (bought, plays));
+                var cool = Call(port, a, EEventID.eArenaCooltimeBuy_REQ, new JEventBuff());
+                int cubic = 0, seconds = -1;
+                cool.body.Get(ref cubic).Get(ref seconds);
+                Assert.Equal((0, 0), (cubic, seconds));
+                Assert.Equal(0, a.Get(EMoneyType.eCubic));
+            }
+        }
+
         [Fact]
         public void FullTroop_RefusesOneMore()
         {
@@ -157,6 +190,102 @@ namespace Tests.Team
                 Assert.Equal(2, battle[results[paired[0]].roomUID].Players.Count);
                 foreach (var c in clients) c.Disconnect();
             }
+        }
+
+        [Fact]
+        public void TeamLenusMatching_PairsTwoTroops_IntoOneRoom()
+        {
+            Account[] a = Enumerable.Range(0, 4).Select(i => NewAccount("M" + i)).ToArray();
+            foreach (int l in new[] { 0, 2 })
+            {
+                a[l].Troop = a[l + 1].Troop = a[l].UID;
+                a[l].TroopMembers.AddRange(new[] { a[l].UID, a[l + 1].UID });
+            }
+            using (var battle = new BattleServer.Server())
+            using (var match = new MatchServer.Server(accounts, battle))
+            {
+                battle.Start(IPAddress.Loopback, 0);
+                match.Start(IPAddress.Loopback, 0);
+                var got = new Dictionary<long, List<XNet.Libs.Net.Message>>();
+                var clients = a.Select(x => TaskClient(match.Port, m => { lock (got) { if (!got.ContainsKey(x.UID)) got[x.UID] = new List<XNet.Libs.Net.Message>(); got[x.UID].Add(m); } })).ToList();
+                Func<Func<bool>, bool> pump = until => SpinWait.SpinUntil(() => { match.Update(); foreach (var c in clients) c.Update(); lock (got) return until(); }, 10000);
+                Assert.True(pump(() => clients.All(c => c.IsConnect)));
+                // TeamLenusMatchClient's login, then the two leaders enter their troops
+                for (int i = 0; i < 4; i++)
+                    SendTask(clients[i], a[i], EEventID.e3V3_Login_C2S, new LJ3V3_Login_C2S { AccountId = a[i].UID, AuthCode = a[i].AuthCode, UnitUIds = new List<long>() });
+                Assert.True(pump(() => got.Count == 4));
+                foreach (int l in new[] { 0, 2 })
+                    SendTask(clients[l], a[l], EEventID.e3V3_Match_C2S, new LJ3V3_Match_C2S { AccountId = a[l].UID, troopId = a[l].UID, UnitUIds = new List<long>() });
+                Func<long, LJ3V3_FightStart_NOT> start = uid =>
+                {
+                    var m = got[uid].FirstOrDefault(x => x.Flag == (int)EEventID.e3V3_FightStart_NOT);
+                    if (m == null) return null;
+                    var n = new LJ3V3_FightStart_NOT();
+                    n.Deserialize(new JEventBuff(m.Content));
+                    return n;
+                };
+                Assert.True(pump(() => a.All(x => start(x.UID) != null)));
+                // all four in one room of the battle server, each troop one side, each player its own key
+                var starts = a.Select(x => start(x.UID)).ToList();
+                Assert.Single(starts.Select(n => n.FightRoomId).Distinct());
+                var sides = new[] { starts[0].BlueInfo, starts[0].RedInfo }.Select(l => string.Join(",", l.Select(u => u.m_nAccountUID).OrderBy(u => u))).OrderBy(x => x);
+                Assert.Equal(new[] { a[0].UID + "," + a[1].UID, a[2].UID + "," + a[3].UID }, sides);
+                Assert.Equal(4, starts.Select(n => n.LoginKey).Distinct().Count());
+                Assert.Equal(4, battle[starts[0].FightRoomId].Players.Count);
+                foreach (var c in clients) c.Disconnect();
+            }
+        }
+
+        // PKMatchClient's login (the fight team's unit ids, the invitation's confirm key): the two of one key
+        // are paired in a room of dungeon 7001, the one of another key waits
+        [Fact]
+        public void PKMatching_PairsTheTwoOfAnInvitation_IntoOneRoom()
+        {
+            Account[] a = { NewAccount("P1"), NewAccount("P2"), NewAccount("P3") };
+            string[] keys = { "k1", "k2", "k1" };
+            using (var battle = new BattleServer.Server())
+            using (var match = new MatchServer.Server(accounts, battle))
+            {
+                battle.Start(IPAddress.Loopback, 0);
+                match.Start(IPAddress.Loopback, 0);
+                var starts = new Dictionary<long, PKStart_S2C>();
+                var clients = a.Select(x => TaskClient(match.Port, m =>
+                {
+                    if (m.Flag != (int)EEventID.ePKStart_S2C) return;
+                    var n = new PKStart_S2C();
+                    n.Deserialize(new JEventBuff(m.Content));
+                    lock (starts) starts[x.UID] = n;
+                })).ToList();
+                Func<Func<bool>, bool> pump = until => SpinWait.SpinUntil(() => { match.Update(); foreach (var c in clients) c.Update(); lock (starts) return until(); }, 10000);
+                Assert.True(pump(() => clients.All(c => c.IsConnect)));
+                for (int i = 0; i < 3; i++)
+                    SendTask(clients[i], a[i], EEventID.ePKLogin_C2S, new PKLogin_C2S { AuthCode = a[i].AuthCode, confirmKey = keys[i], PartyInfo = new List<short> { 1, 2, 3 } });
+                Assert.True(pump(() => starts.Count == 2));
+                Thread.Sleep(200);
+                pump(() => true);
+                Assert.Equal(new[] { a[0].UID, a[2].UID }, starts.Keys.OrderBy(k => k));
+                Assert.Equal(starts[a[0].UID].roomUID, starts[a[2].UID].roomUID);
+                Assert.Equal(new[] { a[0].UID, a[2].UID }, starts[a[0].UID].UserList.Select(u => u.AccountId));
+                Assert.Equal(MatchServer.Server.PKDunID, battle[starts[a[0].UID].roomUID].DunID);
+                foreach (var c in clients) c.Disconnect();
+            }
+        }
+
+        static XNet.Libs.Net.USocketClient TaskClient(int port, Action<XNet.Libs.Net.Message> take)
+        {
+            var client = new XNet.Libs.Net.USocketClient(IPAddress.Loopback, port);
+            client.RegisterHandler(XNet.Libs.Net.MessageClass.TaskMessage, new Take(take));
+            client.Connect();
+            return client;
+        }
+
+        // JDRMatchClient's frame: a TaskMessage flagged with the event id, the account id then the body
+        static void SendTask(XNet.Libs.Net.USocketClient client, Account a, EEventID id, JClass.Structure body)
+        {
+            var buff = new JEventBuff();
+            buff.Put(a.UID);
+            body.Serialize(buff);
+            client.SendMessage(new XNet.Libs.Net.Message { Class = XNet.Libs.Net.MessageClass.TaskMessage, Flag = (int)id, Size = buff.m_listBuff.Count, Content = buff.m_listBuff.ToArray() });
         }
 
         // PVPMatchClient's login: a TaskMessage flagged eP2P_PVPMatchStart_REQ, the account id then LJPVPLogin_C2S
