@@ -1,7 +1,10 @@
 // Stand-in for the game server's mode requests (issue 17's jobs 3 and 4 without the boss server):
 // the tower (TowerDun floors: the day's challenges and sweeps of static_var, a floor opens once the
 // one before is cleared, its first-clear reward given once, its reward on each win and sweep, the
-// battle fought on the client's LocalGate and its result reported back).
+// battle fought on the client's LocalGate and its result reported back); the active boss (the devil
+// tower: static_var's open hours, level and day's count, its Dungeon row of type 10 fought on the
+// World's BattleBoss, the hurt the battle computed kept as the account's records and the day's best,
+// which the level sections' rank lists read).
 using System;
 using System.Collections.Generic;
 using FastBuf;
@@ -19,6 +22,17 @@ namespace GameServer
         /// <summary>The day (Handlers.Today) the tower counts below belong to.</summary>
         public int TowerDay;
         public int TowerChallenged, TowerSwept, TowerBought;
+
+        /// <summary>The active boss's dungeon whose battle was started and not reported yet (0: none).</summary>
+        public int EvilFighting;
+        /// <summary>The day (Handlers.Today) EvilFought counts.</summary>
+        public int EvilDay, EvilFought;
+        /// <summary>The active boss's fights reported, the latest last: each the hurt per boss unit.</summary>
+        public List<List<DunEvilDamage>> EvilRecords = new List<List<DunEvilDamage>>();
+        /// <summary>The best fight of each day: day -> { total hurt, its time }.</summary>
+        public Dictionary<int, int[]> EvilBest = new Dictionary<int, int[]>();
+        /// <summary>The best progress on the boss (percent of its HP taken).</summary>
+        public int EvilMaxProcess;
     }
 
     static partial class Handlers
@@ -143,6 +157,127 @@ namespace GameServer
             a.TowerBought += c2s.BuyNum;
             var s2c = new TowerBuyChallengeNum_S2C { BuyNum = c2s.BuyNum, ChallengeNum = TowerChallengesLeft(a) };
             s2c.MoneyInfos.Add(MoneyInfo(a, kind, -price));
+            s2c.Serialize(r.Out);
+        }
+
+        // The active boss opens each day from static_var's StartTime_Evil to FinishTime_Evil (hours).
+        static long EvilRemainSec(DateTime now)
+        {
+            DateTime start = now.Date.AddHours(StaticVar.StartTime_Evil), end = now.Date.AddHours(StaticVar.FinishTime_Evil);
+            return now >= start && now < end ? (long)(end - now).TotalSeconds : 0;
+        }
+
+        static int EvilLeft(Account a)
+        {
+            if (a.EvilDay != Today) { a.EvilDay = Today; a.EvilFought = 0; }
+            return StaticVar.Count_Evil - a.EvilFought;
+        }
+
+        // eDunDevilRemainSec_C2S: the seconds the activity stays open, the day's fights left and the
+        // account's level (PageActiveBossChallenge's page).
+        [Handles(EEventID.eDunDevilRemainSec_C2S)]
+        static void DunEvilRemainSec(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            new DunEvilGetRemainSec_S2C { RemainSec = EvilRemainSec(DateTime.Now), surplusNum = Math.Max(0, EvilLeft(a)), LastUsrLv = a.Level }.Serialize(r.Out);
+        }
+
+        // eDunKillDevilStart_REQ: the boss dungeon (a Dungeon row of type 10) with the party's unit
+        // ids, while the activity is open, for an account of ReqLevel_Evil with a fight left of the
+        // day; the row's stamina is taken and the party sent back for the World's BattleBoss.
+        [Handles(EEventID.eDunKillDevilStart_REQ)]
+        static void DunEvilStart(Request r)
+        {
+            var c2s = new DunEvilStart_Req();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var dun = DunRow(c2s.sDunID);
+            if (dun == null || dun.DunType != (int)JDict.EDunType.eDupBoss) { r.Error = JError.eFRET_DUN_TYPE_ERROR; return; }
+            if (EvilRemainSec(DateTime.Now) <= 0) { r.Error = JError.eFRET_ACTIVE_NOT_TURN_ON_TIME; return; }
+            if (a.Level < StaticVar.ReqLevel_Evil) { r.Error = JError.eFRET_LIMIT_LV; return; }
+            if (EvilLeft(a) <= 0) { r.Error = JError.eFRET_PLAY_NOTENABLE; return; }
+            var team = new LJFightUnitInfos { AccountId = a.UID, CharName = a.Nick, CharLevel = a.Level, FightPoint = a.StrongestForce };
+            foreach (Unit u in a.Units.Values)
+                if (c2s.Units.Contains(u.Id)) team.Units.Add(u.Info());
+            if (team.Units.Count == 0) { r.Error = JError.eFRET_UNIT_NOT_EXISTS; return; }
+            if (!a.Pay(EMoneyType.eGogi, dun.Gogi)) { r.Error = JError.eFRET_GOGI_NOT_ENOUGH; return; }
+            a.EvilFought++;
+            a.EvilFighting = dun.DunID;
+            new DunEvilStart_Ack { Units = team, nTotalGoldPut = dun.Gold, nTotalItemPut = DropCount(dun.RandomBoxID), sCurGogi = a.Gogi }.Serialize(r.Out);
+        }
+
+        // eDunKillDevilFinish_REQ: the started fight's hurt per boss unit, its progress and time. The
+        // fight is kept among the account's records (static_var's DevilBossMaxHarmRecordNum latest)
+        // and as the day's best if its hurt is more; the row's gold, exp and drops are given (once a
+        // started fight); bSuccess is the boss taken down.
+        [Handles(EEventID.eDunKillDevilFinish_REQ)]
+        static void DunEvilFinish(Request r)
+        {
+            var c2s = new DunEvilFinish_Req();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            if (a.EvilFighting == 0 || a.EvilFighting != c2s.sDunID) { r.Error = JError.eFRET_DUN_NO_FIGHTING; return; }
+            a.EvilFighting = 0;
+            var record = new List<DunEvilDamage>();
+            int hurt = 0;
+            foreach (var d in c2s.dictUnit)
+            {
+                record.Add(new DunEvilDamage { unitID = d.Key, damageHp = Math.Max(0, d.Value.damageHp), time = d.Value.time });
+                hurt += Math.Max(0, d.Value.damageHp);
+            }
+            a.EvilRecords.Add(record);
+            while (a.EvilRecords.Count > Math.Max(1, StaticVar.DevilBossMaxHarmRecordNum)) a.EvilRecords.RemoveAt(0);
+            if (!a.EvilBest.TryGetValue(Today, out int[] best) || best[0] < hurt) a.EvilBest[Today] = new[] { hurt, c2s.time };
+            a.EvilMaxProcess = Math.Max(a.EvilMaxProcess, (int)(Math.Min(1f, c2s.process) * 100));
+
+            var drop = new JDropInfo();
+            DunReward(a, DunRow(c2s.sDunID), drop);
+            var s2c = new DunEvilFinish_Ack { bSuccess = c2s.process >= 1f, maxProcess = a.EvilMaxProcess };
+            s2c.resultDropInfos.Add(drop);
+            Server.Log($"GameServer: active boss {c2s.sDunID} hurt {hurt} in {c2s.time} s by \"{a.Nick}\", best of the day {a.EvilBest[Today][0]}");
+            s2c.Serialize(r.Out);
+        }
+
+        // eDunKillDevilInfo_C2S: the account's kept fights (PageActiveHarmRank's cards).
+        [Handles(EEventID.eDunKillDevilInfo_C2S)]
+        static void DunEvilHarmRankList(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var s2c = new DunEvilInfo_S2C();
+            s2c.recordList.AddRange(a.EvilRecords);
+            s2c.Serialize(r.Out);
+        }
+
+        // eDunKillDevilRankList_REQ: the rank of a level section (RankingList's row by its place,
+        // 1 the first) of today (type 0) or yesterday (1): the accounts of those levels with a
+        // fight that day, by their best hurt (then the shorter time).
+        [Handles(EEventID.eDunKillDevilRankList_REQ)]
+        static void DunEvilRankList(Request r)
+        {
+            var c2s = new DunEvilRankList_Req();
+            c2s.Deserialize(r.In);
+            if (r.Account == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var rows = ConfigMgr.getInstance().getList<RankingList_config>();
+            if (c2s.LvSection < 1 || c2s.LvSection > rows.Count) { r.Error = JError.eFRET_STATE_ERROR; return; }
+            var section = (RankingList_config)rows[c2s.LvSection - 1];
+            int day = Today - (c2s.type == 1 ? 1 : 0);
+            var s2c = new DunEvilRankList_Ack();
+            var ranked = new List<(Account a, int[] best)>();
+            foreach (Account o in r.Accounts.All)
+                if (o.Level >= section.StartLevel && o.Level <= section.EndLevel && o.EvilBest.TryGetValue(day, out int[] b)) ranked.Add((o, b));
+            ranked.Sort((x, y) => x.best[0] != y.best[0] ? y.best[0].CompareTo(x.best[0]) : x.best[1].CompareTo(y.best[1]));
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                Account o = ranked[i].a;
+                JAccountInfo info = o.Info();
+                Unit lead = null;
+                foreach (Unit u in o.Units.Values) if (u.Id == info.m_sUnitID) lead = u;
+                s2c.RabkList.Add(new EvilRankInfo { AccountId = o.UID, CharName = o.Nick, TotalDamage = ranked[i].best[0], TotalTime = (short)ranked[i].best[1], order = (short)(i + 1), AccountLv = o.Level, UnitId = info.m_sUnitID, UnitGrade = lead != null ? lead.Grade : 0 });
+            }
             s2c.Serialize(r.Out);
         }
     }
