@@ -20,11 +20,17 @@ public class PageActiveBossChallenge : PageTiny
     float m_fEndTime = 0f;
 
     /// <summary>
+    /// Whether a remaining-time reply filled the page (PageJazzGo's button opens it empty).
+    /// </summary>
+    bool m_bFilled = false;
+
+    /// <summary>
     /// Called on each remaining-time reply: remainSec is the time left in the activity, surplusNum
     /// the challenges left.
     /// </summary>
     public void OpenPage(long remainSec, int surplusNum)
     {
+        m_bFilled = true;
         m_fEndTime = Time.realtimeSinceStartup + Mathf.Max(0, remainSec);
         m_txtSurplusNum.text = Mathf.Max(0, surplusNum).ToString();
         RefreshRemainTime();
@@ -47,6 +53,15 @@ public class PageActiveBossChallenge : PageTiny
         {
             PageMgr.AddSystemMessage(STR.Get("UI25485"));
             return;
+        }
+        // The activity's fight is the Dungeon row of the boss type (DunEvilStart_REQ names Info's).
+        foreach (FastBuf.Dungeon_config dun in ConfigMgr.getInstance().getList<FastBuf.Dungeon_config>())
+        {
+            if (dun.DunType == (int)JDict.EDunType.eDupBoss)
+            {
+                Info.curSelectedDunID = (short)dun.DunID;
+                break;
+            }
         }
         Info.OpenPageSetParty(PartyType.BattleBoss);
     }
@@ -82,6 +97,19 @@ public class PageActiveBossChallenge : PageTiny
         m_btnChallenge.onClick.AddListener(() => { OnClickChallenge(); });
         m_btnHarmRank.onClick.AddListener(() => { OnClickHarmRank(); });
         m_btnRankReward.onClick.AddListener(() => { OnClickRankReward(); });
+    }
+
+    /// <summary>
+    /// Opened empty, the page gives way to the one the remaining-time reply opens filled.
+    /// </summary>
+    protected override void Start()
+    {
+        base.Start();
+        if (!m_bFilled)
+        {
+            PageMgr.RemoveTop(this);
+            FenviDex.JNetClient.Obj.eDunDevilRemainSec_REQ();
+        }
     }
 
     void Update()

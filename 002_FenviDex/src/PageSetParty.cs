@@ -337,6 +337,12 @@ public class PageSetParty : PageTiny
                 }
                 PageMgr.RemoveTop(this);
                 break;
+            case PartyType.BattleBoss:
+                // the active boss: its dungeon was picked by PageActiveBossChallenge
+                Info.curPartyType = PartyType.BattleBoss;
+                FenviDex.JNetClient.Obj.DunEvilStart_REQ(units);
+                PageMgr.RemoveTop(this);
+                break;
             case PartyType.PK:
                 Info.listPKParty.Clear();
                 Info.listPKParty.AddRange(units);

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using JClass;
+using Tests.Host;
+using Xunit;
+
+namespace Tests.Modes
+{
+    // The active boss through the host (its own process, driven through its console): a returning
+    // account with three heroes opens the activity from the town's button (MainUiFunClient 15102,
+    // openActiveMonster), challenges it with a hero in the party; the boss dungeon (9003) is fought
+    // on the World's BattleScene on auto, the hurt the battle computed goes back to the game server,
+    // which keeps it as the account's record; the result popup shows the best progress and the drop.
+    public class ActiveBossJobTests
+    {
+        const string P = "resources/uiprefabs/prefabs/";
+
+        [Fact]
+        public void The_active_boss_is_fought_and_its_hurt_recorded_on_the_account()
+        {
+            string run = HostProcess.NewRun("modes-boss");
+            Account a = HostProcess.SeedGuest(run, "guestboss", "Vex", out Accounts store);
+            for (short id = 1; id <= 3; id++)
+            {
+                var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1 } };
+                a.Units[hero.UID] = hero;
+                a.FightTeam.Add(hero.UID);
+            }
+            a.GiveMoney(EMoneyType.eGogi, 20);
+            store.Save();
+
+            using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
+            {
+                Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
+                host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                const string label = "/text_func \"FUNC15102\"";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
+                string line = host.LastLine(l => l.EndsWith(label));
+                host.Send("click " + line.Substring(0, line.Length - label.Length));
+
+                string challenge = P + "popupactivebosschallenge.prefab/Board/BtnChallenge";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivebosschallenge.prefab/Board/SurplusNum/Value \"3\""), 30));
+                host.Send("click " + challenge);
+                string hero = P + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(hero), 30));
+                host.Send("click " + hero, "click " + P + "popupsetparty.prefab/Board/BtnStart");
+                string auto = P + "pagebattle.prefab/Icons/BtnAuto";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(auto), 60));
+                host.Send("click " + auto);
+
+                Assert.True(HostProcess.Until(() => host.Count("GameServer: active boss 9003 hurt") > 0, 180));
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivegodnessresult.prefab/Board/Point/Value \"100\""), 20));
+                Assert.Equal(0, host.Count("Exception"));
+
+                Account after = null;
+                Assert.True(HostProcess.Until(() =>
+                {
+                    try { after = Accounts.Load(Accounts.FileIn(run)).All[0]; return after.EvilRecords.Count == 1; }
+                    catch (Exception) { return false; }
+                }, 10));
+                Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
+                Assert.True(after.EvilRecords[0][0].damageHp > 0);
+            }
+        }
+    }
+}
