@@ -4,7 +4,9 @@
 // battle fought on the client's LocalGate and its result reported back); the active boss (the devil
 // tower: static_var's open hours, level and day's count, its Dungeon row of type 10 fought on the
 // World's BattleBoss, the hurt the battle computed kept as the account's records and the day's best,
-// which the level sections' rank lists read).
+// which the level sections' rank lists read); the goddess (static_var's open hours, level and day's
+// count, its Dungeon rows of type 11 by difficulty, the points the battle computed against its
+// ActivityDupReward row's thresholds, each threshold's drop list given once a fight).
 using System;
 using System.Collections.Generic;
 using FastBuf;
@@ -33,6 +35,12 @@ namespace GameServer
         public Dictionary<int, int[]> EvilBest = new Dictionary<int, int[]>();
         /// <summary>The best progress on the boss (percent of its HP taken).</summary>
         public int EvilMaxProcess;
+
+        /// <summary>The goddess's difficulty (1 the first), the highest passed (0: none), its best points.</summary>
+        public int GoddessHard = 1, GoddessPassed, GoddessBest;
+        /// <summary>The goddess dungeon whose battle was started and not reported yet (0: none).</summary>
+        public int GoddessFighting;
+        public int GoddessDay, GoddessFought;
     }
 
     static partial class Handlers
@@ -279,6 +287,125 @@ namespace GameServer
                 s2c.RabkList.Add(new EvilRankInfo { AccountId = o.UID, CharName = o.Nick, TotalDamage = ranked[i].best[0], TotalTime = (short)ranked[i].best[1], order = (short)(i + 1), AccountLv = o.Level, UnitId = info.m_sUnitID, UnitGrade = lead != null ? lead.Grade : 0 });
             }
             s2c.Serialize(r.Out);
+        }
+
+        // The goddess's dungeon of a difficulty: the Dungeon row of type 11 with that OrderInChapter.
+        static Dungeon_config GoddessDun(int hard)
+        {
+            foreach (Dungeon_config d in ConfigMgr.getInstance().getList<Dungeon_config>())
+                if (d.DunType == (int)JDict.EDunType.eDupMonster && d.OrderInChapter == hard) return d;
+            return null;
+        }
+
+        static int GoddessLeft(Account a)
+        {
+            if (a.GoddessDay != Today) { a.GoddessDay = Today; a.GoddessFought = 0; }
+            return StaticVar.Count_Goddess - a.GoddessFought;
+        }
+
+        static bool GoddessOpen(DateTime now) => now >= now.Date.AddHours(StaticVar.StartTime_Goddess) && now < now.Date.AddHours(StaticVar.FinishTime_Goddess);
+
+        // eGuardianGoddessInfo_C2S: the day's fights left, the difficulty and its dungeon (PageTeamDungeon's goddess tab).
+        [Handles(EEventID.eGuardianGoddessInfo_C2S)]
+        static void GuardianGoddessInfo(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var dun = GoddessDun(a.GoddessHard);
+            new LJGuardianGoddessInfo { RemainNum = Math.Max(0, GoddessLeft(a)), HardLevel = a.GoddessHard, DunId = dun != null ? dun.DunID : 0 }.Serialize(r.Out);
+        }
+
+        // eDunGoddessStart_REQ: the party's unit ids; the account's difficulty is fought, while open
+        // (eFRET_ACTIVE_NOT_TURN_ON_TIME), from ReqLevel_Goddess (eFRET_LIMIT_LV), with a fight left
+        // of the day (eFRET_GODDESS_TIMES_NOT_ENOUGH); the row's stamina is taken.
+        [Handles(EEventID.eDunGoddessStart_REQ)]
+        static void DunGoddessStart(Request r)
+        {
+            var c2s = new LJGuardianGoddessStart_Req();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            var dun = GoddessDun(a.GoddessHard);
+            if (dun == null) { r.Error = JError.eFRET_DUN_TYPE_ERROR; return; }
+            if (!GoddessOpen(DateTime.Now)) { r.Error = JError.eFRET_ACTIVE_NOT_TURN_ON_TIME; return; }
+            if (a.Level < StaticVar.ReqLevel_Goddess) { r.Error = JError.eFRET_LIMIT_LV; return; }
+            if (GoddessLeft(a) <= 0) { r.Error = JError.eFRET_GODDESS_TIMES_NOT_ENOUGH; return; }
+            var team = new LJFightUnitInfos { AccountId = a.UID, CharName = a.Nick, CharLevel = a.Level, FightPoint = a.StrongestForce };
+            foreach (Unit u in a.Units.Values)
+                if (c2s.Units.Contains(u.Id)) team.Units.Add(u.Info());
+            if (team.Units.Count == 0) { r.Error = JError.eFRET_UNIT_NOT_EXISTS; return; }
+            if (!a.Pay(EMoneyType.eGogi, dun.Gogi)) { r.Error = JError.eFRET_GOGI_NOT_ENOUGH; return; }
+            a.GoddessFought++;
+            a.GoddessFighting = dun.DunID;
+            new LJGuardianGoddessStart_Ack { Units = team, RemainNum = GoddessLeft(a), DunId = dun.DunID }.Serialize(r.Out);
+        }
+
+        // eDunGoddessFinish_REQ: the started fight's points. Each of the ActivityDupReward row's
+        // thresholds the points reach gives its ClearReward drop list (once: the fight is reported
+        // once); the last threshold passes the difficulty (IsHardUp when a next one exists and was
+        // not open yet); maxProcess is the best points.
+        [Handles(EEventID.eDunGoddessFinish_REQ)]
+        static void DunGoddessFinish(Request r)
+        {
+            var c2s = new LJGuardianGoddessFinish_Req();
+            c2s.Deserialize(r.In);
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            if (a.GoddessFighting == 0 || a.GoddessFighting != c2s.DunId) { r.Error = JError.eFRET_DUN_NO_FIGHTING; return; }
+            a.GoddessFighting = 0;
+            var dun = DunRow(c2s.DunId);
+            var row = ConfigMgr.getInstance().getByEntry<ActivityDupReward_config>(c2s.DunId) as ActivityDupReward_config;
+            var s2c = new LJGuardianGoddessFinish_Ack();
+            if (row != null)
+            {
+                float[] points = { row.ClearLabyrinthPoint1, row.ClearLabyrinthPoint2, row.ClearLabyrinthPoint3, row.ClearLabyrinthPoint4 };
+                int[] rewards = { row.ClearReward1, row.ClearReward2, row.ClearReward3, row.ClearReward4 };
+                for (int i = 0; i < points.Length && c2s.Points >= points[i]; i++)
+                {
+                    var drop = new JDropInfo();
+                    var money = new List<JMoneyInfo>();
+                    foreach (drop_pool_config pool in DropPools(rewards[i]))
+                        foreach (int id in StrParser.ParseDecIntList(pool.drop_item_entry))
+                        {
+                            // the pool's type is the client's ERandomBoxRewardType: 9 exp, 10 gold, else the EMoneyType of that number
+                            var kind = pool.drop_type == (int)JDict.ERandomBoxRewardType.eGold ? EMoneyType.eGold
+                                : pool.drop_type == (int)JDict.ERandomBoxRewardType.eExp ? EMoneyType.eExp : (EMoneyType)pool.drop_type;
+                            if (kind == EMoneyType.eExp || kind == EMoneyType.eGold || kind > EMoneyType.eMinMoney)
+                            {
+                                if (kind == EMoneyType.eExp) a.GiveExp(pool.drop_item_param); else a.GiveMoney(kind, pool.drop_item_param);
+                                money.Add(MoneyInfo(a, kind, pool.drop_item_param));
+                            }
+                            else
+                            {
+                                a.Give(kind, id, pool.drop_item_param);
+                                if (kind != EMoneyType.eUnit) drop.Commons.Add(a.ItemDetail(pool.drop_type, id, pool.drop_item_param));
+                            }
+                        }
+                    s2c.DropInfo.Add(drop);
+                    s2c.MoneyInfo.Add(money);
+                }
+                s2c.IsPass = c2s.Points >= points[points.Length - 1];
+            }
+            if (s2c.IsPass && a.GoddessPassed < a.GoddessHard)
+            {
+                a.GoddessPassed = a.GoddessHard;
+                s2c.IsHardUp = GoddessDun(a.GoddessHard + 1) != null;
+            }
+            a.GoddessBest = Math.Max(a.GoddessBest, c2s.Points);
+            s2c.maxProcess = a.GoddessBest;
+            Server.Log($"GameServer: goddess {c2s.DunId} points {c2s.Points} by \"{a.Nick}\", {s2c.DropInfo.Count} rewards" + (s2c.IsPass ? ", passed" : ""));
+            s2c.Serialize(r.Out);
+        }
+
+        // eDunGoddessUpHard_REQ: the next difficulty, once the current one is passed and a next one
+        // exists (eFRET_GODDESS_HARD_NOT_UP).
+        [Handles(EEventID.eDunGoddessUpHard_REQ)]
+        static void DunGoddessUpHard(Request r)
+        {
+            Account a = r.Account;
+            if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            if (a.GoddessPassed < a.GoddessHard || GoddessDun(a.GoddessHard + 1) == null) { r.Error = JError.eFRET_GODDESS_HARD_NOT_UP; return; }
+            a.GoddessHard++;
         }
     }
 }
