@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using JClass;
+using Tests.Host;
+using Xunit;
+
+namespace Tests.Modes
+{
+    // The goddess through the host (its own process, driven through its console): a returning
+    // account with three heroes opens the activity dungeons from the town's button (MainUiFunClient
+    // 15103, PopupTeamDungeon), its goddess tab, and fights the goddess with its fight team; the
+    // dungeon (9004) is fought on the World's BattleScene on auto, the points the battle counted go
+    // back to the game server, which gives the rewards of the thresholds reached; the result popup shows.
+    public class GoddessJobTests
+    {
+        const string P = "resources/uiprefabs/prefabs/";
+
+        [Fact]
+        public void The_goddess_is_fought_and_its_points_rewarded()
+        {
+            string run = HostProcess.NewRun("modes-goddess");
+            Account a = HostProcess.SeedGuest(run, "guestgoddess", "Iris", out Accounts store);
+            for (short id = 1; id <= 3; id++)
+            {
+                var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1 } };
+                a.Units[hero.UID] = hero;
+                a.FightTeam.Add(hero.UID);
+            }
+            a.GiveMoney(EMoneyType.eGogi, 20);
+            store.Save();
+
+            using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
+            {
+                Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
+                host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                const string label = "/text_func \"FUNC15103\"";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
+                string line = host.LastLine(l => l.EndsWith(label));
+                host.Send("click " + line.Substring(0, line.Length - label.Length));
+
+                string tab = P + "popupteamdungeon.prefab/board/Tabs/btn_tab0";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(tab), 30));
+                host.Send("click " + tab);
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupteamdungeon.prefab/board/Goddess/txt_remain \"3\""), 30));
+                host.Send("click " + P + "popupteamdungeon.prefab/board/Goddess/btn_fight");
+                string auto = P + "pagebattle.prefab/Icons/BtnAuto";
+                Assert.True(HostProcess.Until(() => host.ScreenShows(auto), 60));
+                host.Send("click " + auto);
+
+                Assert.True(HostProcess.Until(() => host.Count("GameServer: goddess 9004 points") > 0, 180));
+                string points = host.LastLine(l => l.Contains("GameServer: goddess 9004 points"));
+                points = points.Substring(points.IndexOf("points ") + 7).Split(' ')[0];
+                // the battle's points on the result, a reward row for each threshold reached (1, 2, 3, 4)
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivegodnessresult.prefab/Board/Point/Value \"" + points + "\""), 20));
+                Assert.True(int.Parse(points) > 0);
+                Assert.True(host.ScreenShows(P + "popupactivegodnessresult.prefab/Board/Reward/List/Reward_0" + (Math.Min(int.Parse(points), 4) - 1) + " "));
+                Assert.Equal(0, host.Count("Exception"));
+
+                Account after = null;
+                Assert.True(HostProcess.Until(() =>
+                {
+                    try { after = Accounts.Load(Accounts.FileIn(run)).All[0]; return after.GoddessFought == 1 && after.GoddessFighting == 0; }
+                    catch (Exception) { return false; }
+                }, 10));
+                Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
+            }
+        }
+    }
+}
