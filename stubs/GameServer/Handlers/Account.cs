@@ -30,7 +30,9 @@ namespace GameServer
             // each login opens a new session: the auth code later requests must carry
             a.AuthCode = (short)(a.AuthCode + 1);
             r.Account = a;
-            r.Out.Put(a.Info()).Put(DateTime.Now.ToBinary());
+            JAccountInfo info = a.Info();
+            info.CommonItemDetails.AddRange(a.PieceDetails());   // the item pieces ride with the bag
+            r.Out.Put(info).Put(DateTime.Now.ToBinary());
         }
 
         // AccountNickCreate_REQ: the nick, then the hero picked on CreateAccount (m_sUnitID).

@@ -39,6 +39,10 @@ namespace GameServer
         public Dictionary<int, int> PerEquipControlLv = new Dictionary<int, int>();
         /// <summary>The item pieces (Item_config id: count) item composing takes.</summary>
         public Dictionary<int, int> ItemPieces = new Dictionary<int, int>();
+
+        /// <summary>The item pieces as the login reply carries them (CommonItemDetails of kind eItemPiece, the id as the UID).</summary>
+        public List<BagItemDetail> PieceDetails() => ItemPieces.Where(p => p.Value > 0).Select(p =>
+            new BagItemDetail { Type = (int)EMoneyType.eItemPiece, ConfigId = p.Key, Id = p.Key, Num = p.Value, ChangeNum = p.Value }).ToList();
     }
 
     static partial class Handlers
