@@ -59,6 +59,27 @@ namespace Tests.Items
             Assert.Equal(2, host.Account().Count(13008));
         }
 
+        // Seven pieces of item 13052 (five and 100 gold a compose), carried by the login: the top
+        // bar's menu button opens the piece view, its use button the compose popup; one compose.
+        [Fact]
+        public void PieceView_ComposesAnItem()
+        {
+            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.ItemPieces[13052] = 7; });
+            host.ToTown();
+            host.Send("click " + ItemsHost.Prefabs + "mainui.prefab/TopBar/Menu/BtnPiece");
+            const string inven = ItemsHost.Prefabs + "popupinven.prefab/";
+            const string piece0 = inven + "obj_right/obj_item_list/scrollrect_group/obj_content/Elt0/Amount";
+            Assert.True(host.Shows(piece0 + " \"7\""));
+            host.Send("click " + inven + "obj_left/obj_selecteditem_common/BtnUse");
+            const string compose = ItemsHost.Prefabs + "popupitemcompose.prefab/PopupItemCompose/Board/";
+            Assert.True(host.Shows(compose + "ComposeCost/Cost \"100\""));
+            host.Send("click " + compose + "BtnCompose");
+            Assert.True(host.Shows(piece0 + " \"2\""));
+            Assert.True(host.Shows("TopBar/MoneyPartMain/Gold/Text \"900\""));
+            Assert.Equal(2, host.Account().ItemPieces[13052]);
+            Assert.Equal(1, host.Account().Count(13052));
+        }
+
         // The smithy (opened by its page command) makes a gem for ten crystals (GemMake row 1) and resolves a gem of its bag for
         // its five crystals and 100 gold.
         [Fact]
