@@ -31,7 +31,7 @@ namespace GameServer
             a.AuthCode = (short)(a.AuthCode + 1);
             r.Account = a;
             JAccountInfo info = a.Info();
-            info.CommonItemDetails.AddRange(a.PieceDetails());   // the item pieces ride with the bag
+            info.CommonItemDetails.AddRange(a.ItemPieceDetails());   // the item pieces ride with the bag
             r.Out.Put(info).Put(DateTime.Now.ToBinary());
         }
 
