@@ -150,9 +150,11 @@ namespace TalnoTec.IXRANOWorld.Elements
             return info.m_hitRatio * target.GetAbnormalReduce();
         }
 
+        /// <summary>No HP left (once it has HP) or in a death state, as the client's UnitBattle.Died: a dead
+        /// hero that AutoSwitchHero puts back to Normal stays dead.</summary>
         public bool Died()
         {
-            return state == State.Die || state == State.DIED;
+            return (hpMax > 0f && hp <= 0f) || state == State.Die || state == State.DIED;
         }
 
         public float GetCurHPRate()
@@ -237,6 +239,14 @@ namespace TalnoTec.IXRANOWorld.Elements
                         world.CalcResult(this, false);
                     else
                         world.ShowNextBattleNode();
+                }
+                else
+                {
+                    // a group that fights one at a time (the tower's bots, one account, the others
+                    // kept back): its next one comes on
+                    var group = world.GetUnitGroup(this);
+                    if (group != null && group[0] == this && Array.Exists(group, u => u != null && u != this && !u.Died() && !u.Enabled))
+                        world.AutoSwitchHero(this);
                 }
             }
             else if (campType != CampType.NPC)
