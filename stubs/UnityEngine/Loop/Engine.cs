@@ -107,12 +107,14 @@ namespace UnityEngine
             Collect(root, list);
             if (nowActive)
             {
+                // every object active when the pass began wakes, as in Unity's activation queue, even one
+                // an earlier Awake of the pass hid; only those still active are enabled
                 foreach (GameObject go in list)
                     foreach (Component c in go.m_Components.ToArray())
-                        if (c is Behaviour b && !b.m_Destroyed && go.activeInHierarchy)
+                        if (c is Behaviour b && !b.m_Destroyed)
                         {
                             Awake(b);
-                            if (b.m_Enabled && !b.m_Destroyed) Enable(b);
+                            if (b.m_Enabled && !b.m_Destroyed && go.activeInHierarchy) Enable(b);
                         }
             }
             else
