@@ -80,6 +80,9 @@ namespace Tests.Heroes
 
         public void Click(string path) => Send("click " + path);
 
+        /// <summary>The host's output lines that hold the text.</summary>
+        public int Count(string text) { lock (m_Lines) return m_Lines.FindAll(l => l.Contains(text)).Count; }
+
         /// <summary>The town's function button named by its MainUiFunClient row's name.</summary>
         public void ClickFunction(string name)
         {

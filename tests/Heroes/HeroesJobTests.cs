@@ -37,6 +37,7 @@ namespace Tests.Heroes
                 host.Click(Hero + "TabGroup/TabInfo");
                 host.Click(Hero + "InfoCon/obj_head/btn_changehead/obj_common_mid_btn");
                 Assert.NotNull(host.Shows(Leader + "Elt1"));
+                Assert.Equal(0, host.Count("Exception"));   // the placeholder slots' half alpha (DynamicSlot's Disable mark)
                 host.Click(Leader + "Elt1");
                 Assert.True(host.Until(a => a.LeaderUnit > 0 && a.Units.Values.Any(u => u.Id == a.LeaderUnit)));
             }

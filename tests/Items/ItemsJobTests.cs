@@ -78,6 +78,7 @@ namespace Tests.Items
             host.Send("click " + forge + "ForgeBagPanel/BtnReSolve");
             Assert.True(HostProcess.Until(() => host.Account().Gems.Count == 1, 20));
             Assert.Equal(25, host.Account().Get(EMoneyType.eGemCrystal));
+            Assert.Equal(0, host.Count("Exception"));   // the unit alarms' exclusive-weapon control level (Unit 3's AdvancedPerEquipLevel)
             Assert.Equal(100, host.Account().Get(EMoneyType.eGold));
         }
 
@@ -127,6 +128,7 @@ namespace Tests.Items
             host.Send("click " + Bag + "obj_right/obj_selecteditem_exclusive_weapon/obj_btn_info/btn_recycle");
             const string box = ItemsHost.Prefabs + "msgbox.prefab/obj_board/";
             Assert.True(host.Shows(box + "obj_inner/txt_info"));
+            Assert.Equal(0, host.Count("Exception"));   // the weapon panel's slot (its DynamicSlot woken)
             host.Send("click " + box + "btn_yes/obj_common_big_btn");
             Assert.True(host.Shows("systemmessage.prefab"));
             Assert.Empty(host.Account().PerEquips);
