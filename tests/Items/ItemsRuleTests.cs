@@ -1,16 +1,13 @@
 // The rules the equipment, gem, exclusive weapon and bag jobs rest on, asked of the game server
-// stand-in run alone (its own process, its store in a run folder seeded with one account) in the
+// stand-in run alone (GameServerAlone: its own process, its store in a run folder seeded with one account) in the
 // frames JNetClient.Send writes and with the client's own message types.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using JClass;
 using JEvtSys;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Items
@@ -19,9 +16,7 @@ namespace Tests.Items
     {
         const long A = 6001;
         const short Auth = 13;
-        readonly string run = Path.Combine(Path.GetTempPath(), "items-rules-" + Guid.NewGuid().ToString("N"));
-        readonly int port;
-        readonly Process server;
+        readonly GameServerAlone server;
 
         // Account level 3 (exp 350), 400 gold, 12 gem crystals, heroes 12001 and 1 (gem slots: unit*100+slot),
         // equipment piece 1 at level 3 (quality 1's cap: EvoStep_TeamLevel MinLevel), 7 pieces of item 13052
@@ -30,71 +25,20 @@ namespace Tests.Items
         // (item 37); gems 13101 (helmet) and 13102 (necklace); weapons 13201 (hero 12001's) and 13202.
         public ItemsRuleTests()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            string store = Path.Combine(run, "GameServer", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(store));
-            File.WriteAllText(store, "{\"All\":[{\"UID\":" + A + ",\"PlatformId\":\"p\",\"AuthCode\":" + Auth + ",\"Nick\":\"n\",\"Exp\":350," +
+            server = new GameServerAlone("items-rules", "{\"All\":[{\"UID\":" + A + ",\"PlatformId\":\"p\",\"AuthCode\":" + Auth + ",\"Nick\":\"n\",\"Exp\":350," +
                 "\"Money\":{\"eGold\":400,\"eGemCrystal\":12},\"Units\":{\"1\":{\"UID\":1,\"Id\":12001,\"Grade\":1},\"6\":{\"UID\":6,\"Id\":1,\"Grade\":1}},\"FightTeam\":[1]," +
                 "\"Bag\":{\"13001\":3,\"13003\":2,\"37\":3},\"LastUid\":10,\"Equips\":{\"1\":[3,1,0]},\"ItemPieces\":{\"13052\":7}," +
                 "\"Gems\":[{\"Id\":2,\"ConfigId\":13101},{\"Id\":3,\"ConfigId\":13102}]," +
                 "\"PerEquips\":[{\"Id\":4,\"EquipID\":13201},{\"Id\":5,\"EquipID\":13202}]}],\"LastUid\":" + A + "}");
-
-            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-            { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "GameServer.dll"), "--port", port.ToString(), "--run", run })
-                psi.ArgumentList.Add(a);
-            server = Process.Start(psi);
-            server.StandardOutput.ReadLine();   // "GameServer at ..." once it listens
         }
 
-        public void Dispose()
-        {
-            server.StandardInput.WriteLine();
-            if (!server.WaitForExit(5000)) server.Kill();
-            Directory.Delete(run, true);
-        }
+        public void Dispose() => server.Dispose();
 
-        /// <summary>One request as JNetClient.Send frames it; the reply's error and body.</summary>
-        (JError error, JEventBuff body) Ask(EEventID id, Action<JEventBuff> write)
-        {
-            var body = new JEventBuff();
-            write(body);
-            var head = new JEventBuff();
-            head.Put((short)(int)id).Put(1).Put((short)0).Put(A).Put((UtilSys.JShort)Auth).Put(body);
-            byte[] enc = UtilSys.JUtil.EncryptData(head.m_listBuff.ToArray());
-            using var client = new TcpClient("127.0.0.1", port);
-            NetworkStream s = client.GetStream();
-            s.Write(BitConverter.GetBytes((short)(enc.Length + 2)), 0, 2);
-            s.Write(enc, 0, enc.Length);
-            UtilSys.JUtil.DecryptData(Read(s, BitConverter.ToInt16(Read(s, 2), 0) - 2), out byte[] plain);
-            short replyId = 0, error = 0;
-            var done = new Dictionary<short, byte>();
-            var reply = new JEventBuff();
-            new JEventBuff(plain).Get(ref replyId).Get(ref error).Get(ref done).Get(ref reply);
-            if (reply.m_bIsCompress) reply.Decompress();
-            return ((JError)error, reply);
-        }
-
+        (JError error, JEventBuff body) Ask(EEventID id, Action<JEventBuff> write) => server.Ask(A, Auth, id, write);
         JError Ask(EEventID id, JClass.Structure request) => Ask(id, b => request.Serialize(b)).error;
-
-        static byte[] Read(Stream s, int n)
-        {
-            var buf = new byte[n];
-            for (int got = 0; got < n;)
-            {
-                int r = s.Read(buf, got, n - got);
-                if (r <= 0) throw new IOException("closed");
-                got += r;
-            }
-            return buf;
-        }
-
-        JsonNode Stored => JsonNode.Parse(File.ReadAllText(Path.Combine(run, "GameServer", "accounts.json")))["All"][0];
-        long Money(string kind) => Stored["Money"][kind] == null ? 0 : (long)Stored["Money"][kind];
-        long Count(int item) => Stored["Bag"][item.ToString()] == null ? 0 : (long)Stored["Bag"][item.ToString()];
+        JsonNode Stored => server.Stored(A);
+        long Money(string kind) => server.Money(A, kind);
+        long Count(int item) => server.Count(A, item);
 
         // Selling takes the items and gives the row's SellPrice each; more than held is refused.
         [Fact]
