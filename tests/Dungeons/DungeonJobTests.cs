@@ -18,10 +18,7 @@ namespace Tests.Dungeons
         {
             string run = HostProcess.NewRun("dun-test");
             Account a = HostProcess.SeedGuest(run, "dun-guest", "Delver", out Accounts store);
-            var hero = new Unit { UID = a.NewUid(), Id = 1 };
-            hero.SkillLv.AddRange(new byte[] { 1, 1, 1, 1, 1 });
-            a.Units[hero.UID] = hero;
-            a.FightTeam.Add(hero.UID);
+            HostProcess.FightTeam(a, 1);
             a.Money[JClass.EMoneyType.eGogi] = 50;
             store.Save();
 

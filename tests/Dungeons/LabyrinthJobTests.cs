@@ -19,10 +19,7 @@ namespace Tests.Dungeons
         {
             string run = HostProcess.NewRun("laby-test");
             Account a = HostProcess.SeedGuest(run, "laby-guest", "Delver", out Accounts store);
-            var hero = new Unit { UID = a.NewUid(), Id = 1 };
-            hero.SkillLv.AddRange(new byte[] { 1, 1, 1, 1, 1 });
-            a.Units[hero.UID] = hero;
-            a.FightTeam.Add(hero.UID);
+            HostProcess.FightTeam(a, 1);
             a.Money[JClass.EMoneyType.eGogi] = 50;
             a.Labyrinths[0] = new LabyRecord { Stars = new Dictionary<int, int> { [1] = 3 }, LastDiff = 1, LastStar = 3 };
             store.Save();

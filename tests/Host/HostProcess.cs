@@ -51,6 +51,16 @@ namespace Tests.Host
 
         public bool ScreenShows(string text) { Send("screen"); return Count(text) > 0; }
 
+        /// <summary>Clicks the town button whose text_func `screen` shows as FUNC (within a minute): true when it showed.</summary>
+        public bool ClickTownButton(string func)
+        {
+            string label = "/text_func \"" + func + "\"";
+            if (!Until(() => ScreenShows(label), 60)) return false;
+            string line = LastLine(l => l.EndsWith(label));
+            Send("click " + line.Substring(0, line.Length - label.Length));
+            return true;
+        }
+
         /// <summary>Sends quit: true when the host stops by itself.</summary>
         public bool Quit()
         {
@@ -75,6 +85,17 @@ namespace Tests.Host
             Account a = store.Create(guest);
             a.Nick = nick;
             return a;
+        }
+
+        /// <summary>Heroes of these Unit ids (grade 1, their five skills at level 1) in the account's fight team.</summary>
+        public static void FightTeam(Account a, params short[] ids)
+        {
+            foreach (short id in ids)
+            {
+                var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1 } };
+                a.Units[hero.UID] = hero;
+                a.FightTeam.Add(hero.UID);
+            }
         }
 
         public static string NewRun(string name) { return Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")); }

@@ -69,13 +69,7 @@ namespace Tests.Items
         }
 
         /// <summary>Clicks the town's function button whose label is the MainUiFunClient row's name.</summary>
-        public void OpenFromTown(string func)
-        {
-            string label = "/text_func \"" + func + "\"";
-            Assert.True(Shows(label, 30));
-            string line = m_Host.LastLine(l => l.EndsWith(label));
-            Send("click " + line.Substring(0, line.Length - label.Length));
-        }
+        public void OpenFromTown(string func) => Assert.True(m_Host.ClickTownButton(func));
 
         public void Dispose() => m_Host.Dispose();
     }

@@ -21,12 +21,7 @@ namespace Tests.Modes
         {
             string run = HostProcess.NewRun("modes-boss");
             Account a = HostProcess.SeedGuest(run, "guestboss", "Vex", out Accounts store);
-            for (short id = 1; id <= 3; id++)
-            {
-                var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1 } };
-                a.Units[hero.UID] = hero;
-                a.FightTeam.Add(hero.UID);
-            }
+            HostProcess.FightTeam(a, 1, 2, 3);
             a.GiveMoney(EMoneyType.eGogi, 20);
             store.Save();
 

@@ -21,12 +21,7 @@ namespace Tests.Modes
         {
             string run = HostProcess.NewRun("modes-goddess");
             Account a = HostProcess.SeedGuest(run, "guestgoddess", "Iris", out Accounts store);
-            for (short id = 1; id <= 3; id++)
-            {
-                var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1 } };
-                a.Units[hero.UID] = hero;
-                a.FightTeam.Add(hero.UID);
-            }
+            HostProcess.FightTeam(a, 1, 2, 3);
             a.GiveMoney(EMoneyType.eGogi, 20);
             store.Save();
 
@@ -34,10 +29,7 @@ namespace Tests.Modes
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
-                const string label = "/text_func \"FUNC15103\"";
-                Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
-                string line = host.LastLine(l => l.EndsWith(label));
-                host.Send("click " + line.Substring(0, line.Length - label.Length));
+                Assert.True(host.ClickTownButton("FUNC15103"));
 
                 string tab = P + "popupteamdungeon.prefab/board/Tabs/btn_tab0";
                 Assert.True(HostProcess.Until(() => host.ScreenShows(tab), 30));

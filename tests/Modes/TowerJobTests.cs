@@ -22,22 +22,14 @@ namespace Tests.Modes
         {
             string run = HostProcess.NewRun("modes-tower");
             Account a = HostProcess.SeedGuest(run, "guesttower", "Tia", out Accounts store);
-            for (short id = 1; id <= 3; id++)
-            {
-                var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1, SkillLv = new List<byte> { 1, 1, 1, 1, 1 } };
-                a.Units[hero.UID] = hero;
-                a.FightTeam.Add(hero.UID);
-            }
+            HostProcess.FightTeam(a, 1, 2, 3);
             store.Save();
 
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
-                const string label = "/text_func \"FUNC15101\"";
-                Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
-                string line = host.LastLine(l => l.EndsWith(label));
-                host.Send("click " + line.Substring(0, line.Length - label.Length));
+                Assert.True(host.ClickTownButton("FUNC15101"));
 
                 string floor1 = P + "popupfighttower.prefab/Board/Obj_Body/Obj_Tour/FightTourElt_1/Obj_Normal/Btn_Elt";
                 Assert.True(HostProcess.Until(() => host.ScreenShows(floor1), 30));

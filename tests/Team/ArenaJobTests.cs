@@ -49,10 +49,7 @@ namespace Tests.Team
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-                const string label = "/text_func \"FUNC16001\"";
-                Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
-                string line = host.LastLine(l => l.EndsWith(label));
-                host.Send("click " + line.Substring(0, line.Length - label.Length));
+                Assert.True(host.ClickTownButton("FUNC16001"));
                 Assert.True(HostProcess.Until(() => host.ScreenShows(Arena + "right/RemainTimes/RamainCntVal \"0/5\""), 30));
 
                 // no plays left: the page's buy (its message box's yes) takes the RefreshBuyCount price

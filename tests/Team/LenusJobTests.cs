@@ -32,10 +32,7 @@ namespace Tests.Team
         {
             Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-            const string label = "/text_func \"FUNC16002\"";
-            Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
-            string line = host.LastLine(l => l.EndsWith(label));
-            host.Send("click " + line.Substring(0, line.Length - label.Length));
+            Assert.True(host.ClickTownButton("FUNC16002"));
             Assert.True(HostProcess.Until(() => host.ScreenShows("popuplenus.prefab/Board/PanelRight/PanelStart/BtnFind [button]"), 30));
             host.Send("click " + Prefabs + "popuplenus.prefab/Board/PanelRight/PanelStart/BtnFind");
         }
