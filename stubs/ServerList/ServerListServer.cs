@@ -1,5 +1,5 @@
 // Stand-in for the game's HTTP servers that the client reads before login: the server list
-// (GameConfigInfo and GameServerInfo), the player login record, the patch config, the bundle
+// (GameConfigInfo and GameServerInfo), the player login record, the patch config, the login notice, the bundle
 // checksum list and the bundles themselves. A small HttpListener on 127.0.0.1 serving the
 // project's own files: www/ holds the server list, record and patch config, where "{host}" stands
 // for this server's address; the bundles are the folders under the bundle folder named in its
@@ -133,13 +133,14 @@ namespace ServerList
             ctx.Response.OutputStream.Write(body, 0, body.Length);
         }
 
-        // serverlist/<game>/<version>/<channel>/index.html, record/get, patch/patch_config.txt,
+        // serverlist/<game>/<version>/<channel>/index.html, record/get, patch/patch_config.txt, notice/notice.txt,
         // crypt/<platform>/BundleMD5Pack<n>.txt, Build/<platform>/<versionDir>/AssetBundleBuild/<bundle>
         byte[] Find(string path)
         {
             if (path.StartsWith("/serverlist/") && path.EndsWith("/index.html")) return Template("index.html");
             if (path == "/record/get") return Template("record.json");
             if (path == "/patch/patch_config.txt") return Template("patch_config.txt");
+            if (path == "/notice/notice.txt") return Template("notice.txt");
             if (m_Bundles == null) return null;
             if (path.StartsWith("/crypt/") && path.EndsWith("/BundleMD5Pack1.txt")) return Encoding.UTF8.GetBytes(ChecksumList());
             if (path.StartsWith("/crypt/") && path.Contains("/BundleMD5Pack")) return Array.Empty<byte>();
