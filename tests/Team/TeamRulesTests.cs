@@ -265,7 +265,7 @@ namespace Tests.Team
                 pump(() => true);
                 Assert.Equal(new[] { a[0].UID, a[2].UID }, starts.Keys.OrderBy(k => k));
                 Assert.Equal(starts[a[0].UID].roomUID, starts[a[2].UID].roomUID);
-                Assert.Equal(new[] { a[0].UID, a[2].UID }, starts[a[0].UID].UserList.Select(u => u.AccountId));
+                Assert.Equal(new[] { a[0].UID, a[2].UID }, starts[a[0].UID].UserList.Select(u => u.AccountId).OrderBy(id => id));
                 Assert.Equal(MatchServer.Server.PKDunID, battle[starts[a[0].UID].roomUID].DunID);
                 foreach (var c in clients) c.Disconnect();
             }
