@@ -2,7 +2,7 @@
 // or refuse by the asked account, delete, the daily gogi gift and its collection) and guilds
 // (create, search and list, join requests and the master's answer, donate, level up, notice, kick,
 // leave, disperse, the master's welfare gifts, the weekly attend and its gifts, the workshop and its
-// skills). Every answer comes from the accounts in the store and the config rows
+// skills, the post reward teams: publish, join, leave, list). Every answer comes from the accounts in the store and the config rows
 // (static_var: friend numbers and gogi; Guild* tables).
 using System;
 using System.Collections.Generic;
@@ -100,6 +100,8 @@ namespace GameServer
         public JGuildSetting Setting = new JGuildSetting();
         /// <summary>The accounts asking to join, waiting for the master's answer.</summary>
         public List<long> JoinRequests = new List<long>();
+        /// <summary>The post reward teams its members published.</summary>
+        public List<PostTeam> PostTeams = new List<PostTeam>();
 
         public static IEnumerable<Guild> All(Accounts accounts) => accounts.All.Where(a => a.Guild != null).Select(a => a.Guild);
         public static Guild Of(Accounts accounts, int uid) => uid < 0 ? null : All(accounts).FirstOrDefault(g => g.UID == uid);
@@ -149,12 +151,22 @@ namespace GameServer
                 m_nTodayMyDonatePoint = me.DonateTodayCount, m_nMyDonatePoint = (int)me.Get(EMoneyType.eUserDonatePoint),
                 m_byGrade = User(me).m_byGrade, m_jSetting = Setting, m_byReqCnt = (byte)JoinRequests.Count,
                 m_byGongbangLv = GongbangLv, m_dictGuildSkillLv = Skills(),
+                isHadPostRewardData = PostTeams.Any(t => t.Members.Contains(me.UID)),
             };
             foreach (Account a in Members(accounts))
                 info.m_dictGuildUserInfo[a.UID] = User(a);
             info.m_byUserCnt = (byte)info.m_dictGuildUserInfo.Count;
             return info;
         }
+    }
+
+    /// <summary>A post reward team: a GuildTask_reward row's task, its captain (the publisher) first in its members, the task's end (static_var's GuildTaskTime seconds after it was published).</summary>
+    public class PostTeam
+    {
+        public long Id;
+        public byte Type;
+        public List<long> Members = new List<long>();
+        public DateTime End;
     }
 
     static partial class Handlers
@@ -677,6 +689,134 @@ namespace GameServer
                 g.Point -= now.GongbangSkillReqPoint;
                 g.SkillLv[idx] = (byte)(lv + 1);
                 r.Out.Put(idx).Put(g.Point);
+            }
+        }
+
+        // ---- post reward teams (PageGuildPostReward) --------------------------------------------
+
+        /// <summary>A team's members at most: the client's PostRewardGuildListItem.MAX_MEMBER_COUNT.</summary>
+        const int PostTeamMax = 3;
+
+        static PostTeam PostTeamOf(Guild g, long uid) => g == null ? null : g.PostTeams.FirstOrDefault(t => t.Members.Contains(uid));
+
+        /// <summary>The GuildTask row whose LvRange ("min|max") holds the level: the member's target.</summary>
+        static int PostTask(int level)
+        {
+            foreach (GuildTask_config row in ConfigMgr.getInstance().getList<GuildTask_config>())
+            {
+                string[] range = row.LvRange.Split('|');
+                if (range.Length == 2 && int.Parse(range[0]) <= level && level <= int.Parse(range[1])) return row.ID;
+            }
+            return 0;
+        }
+
+        static LJGuildTaskMemberInfo PostMember(Request r, PostTeam t, long uid)
+        {
+            Account a = r.Accounts.ByUid(uid);
+            var info = new LJGuildTaskMemberInfo
+            {
+                AccountId = uid, TeamId = t.Id, TaskType = t.Type, Name = a.Nick, IsCaptain = t.Members[0] == uid,
+                BossId = PostTask(a.Level), TaskEndTime = t.End,
+            };
+            foreach (long unit in a.FightTeam)
+                if (a.Units.TryGetValue(unit, out Unit u))
+                    info.UnitList.Add(new LJGuildTaskUnit { ConfigId = u.Id, Level = ConfigMgrHelper.GetUnitLv(u.Exp) });
+            return info;
+        }
+
+        static List<LJGuildTaskMemberInfo> PostMembers(Request r, PostTeam t) => t == null ? new List<LJGuildTaskMemberInfo>() : t.Members.Select(uid => PostMember(r, t, uid)).ToList();
+
+        /// <summary>The guild's teams, each named by its captain.</summary>
+        [Handles(EEventID.LJGuildTaskGetTeamList_C2S)]
+        static void GuildTaskGetTeamList(Request r)
+        {
+            Guild g = MyGuild(r);
+            if (g == null) { r.Error = JError.Error_NotInGuild; return; }
+            var reply = new GuildTaskGetTeamList_S2C();
+            foreach (PostTeam t in g.PostTeams)
+            {
+                Account captain = r.Accounts.ByUid(t.Members[0]);
+                reply.TeamInfos.Add(new LJGuildTaskTeamInfo { TeamId = t.Id, TaskType = t.Type, TeamIcon = captain.MainUnitId(), TeamName = captain.Nick, NumberCount = t.Members.Count });
+            }
+            reply.Serialize(r.Out);
+        }
+
+        /// <summary>The members of the account's team (none when it is in no team).</summary>
+        [Handles(EEventID.LJGuildTaskGetMyTeamInfo_C2S)]
+        static void GuildTaskGetMyTeamInfo(Request r)
+        {
+            Guild g = MyGuild(r);
+            if (g == null) { r.Error = JError.Error_NotInGuild; return; }
+            new GuildTaskGetMyTeamInfo_S2C { MemberInfos = PostMembers(r, PostTeamOf(g, r.Account.UID)) }.Serialize(r.Out);
+        }
+
+        /// <summary>A new team of a GuildTask_reward row's task with the account its captain, for the row's Consume.</summary>
+        [Handles(EEventID.LJGuildTaskPublish_C2S)]
+        static void GuildTaskPublish(Request r)
+        {
+            Account me = r.Account;
+            byte type = Read<GuildTaskPublish_C2S>(r).TaskType;
+            Guild g = MyGuild(r);
+            var row = ConfigMgr.getInstance().getByEntry<GuildTask_reward_config>(type) as GuildTask_reward_config;
+            if (g == null) { r.Error = JError.Error_NotInGuild; return; }
+            if (PostTeamOf(g, me.UID) != null) { r.Error = JError.Error_GuildTaskYouAlreadyInTeam; return; }
+            if (row == null) { r.Error = JError.Error_GuildTaskNotExit; return; }
+            List<JRewardInfo> cost = ConfigMgrHelper.GetRewardFromString(row.Consume);
+            foreach (JRewardInfo c in cost)
+            {
+                EMoneyType kind = (EMoneyType)c.m_byRewardType;
+                if (kind > EMoneyType.eMinMoney ? me.Get(kind) >= c.m_nRewardValue : me.Count(c.m_sRewardID) >= c.m_nRewardValue) continue;
+                r.Error = kind == EMoneyType.eGold ? JError.eFRET_GOLD_NOT_ENOUGH : kind == EMoneyType.eCubic ? JError.eFRET_CUBIC_NO_ENOUGH : JError.eFRET_MONEY_NOT_ENOUGH;
+                return;
+            }
+            var reply = new GuildTaskPublish_S2C();
+            foreach (JRewardInfo c in cost)
+            {
+                EMoneyType kind = (EMoneyType)c.m_byRewardType;
+                if (kind > EMoneyType.eMinMoney) { me.Pay(kind, c.m_nRewardValue); reply.MoneyInfos.Add(MoneyInfo(me, kind)); }
+                else me.TakeItem(c.m_sRewardID, c.m_nRewardValue);
+            }
+            var team = new PostTeam { Id = me.NewUid(), Type = type, End = DateTime.Now.AddSeconds(StaticVar.GuildTaskTime) };
+            team.Members.Add(me.UID);
+            g.PostTeams.Add(team);
+            Server.Log($"GameServer: guild \"{g.Name}\" post reward: \"{me.Nick}\" publishes task {type}, team {team.Id}");
+            reply.MemberInfo = PostMember(r, team, me.UID);
+            reply.Serialize(r.Out);
+        }
+
+        /// <summary>The account into a team of its guild that has room.</summary>
+        [Handles(EEventID.LJGuildTaskJoinTeam_C2S)]
+        static void GuildTaskJoinTeam(Request r)
+        {
+            long id = Read<GuildTaskJoinTeam_C2S>(r).TeamId;
+            Guild g = MyGuild(r);
+            PostTeam team = g == null ? null : g.PostTeams.FirstOrDefault(t => t.Id == id);
+            if (g == null) r.Error = JError.Error_NotInGuild;
+            else if (PostTeamOf(g, r.Account.UID) != null) r.Error = JError.Error_GuildTaskYouAlreadyInTeam;
+            else if (team == null) r.Error = JError.Error_GuildTaskPointTeamNotExist;
+            else if (team.Members.Count >= PostTeamMax) r.Error = JError.Error_GuildTaskTeamNumAlreadyReachTopLimit;
+            else
+            {
+                team.Members.Add(r.Account.UID);
+                Server.Log($"GameServer: guild \"{g.Name}\" post reward: \"{r.Account.Nick}\" joins team {id}");
+                new GuildTaskJoinTeam_S2C { TeamId = id, MemberInfos = PostMembers(r, team) }.Serialize(r.Out);
+            }
+        }
+
+        /// <summary>The account out of its team; the captain's leaving ends the team.</summary>
+        [Handles(EEventID.LJGuildTaskExitTeam_C2S)]
+        static void GuildTaskExitTeam(Request r)
+        {
+            long id = Read<GuildTaskExitTeam_C2S>(r).TeamId;
+            Guild g = MyGuild(r);
+            PostTeam team = PostTeamOf(g, r.Account.UID);
+            if (g == null) r.Error = JError.Error_NotInGuild;
+            else if (team == null || team.Id != id) r.Error = JError.Error_GuildTaskNotInTeam;
+            else
+            {
+                if (team.Members[0] == r.Account.UID) g.PostTeams.Remove(team);
+                else team.Members.Remove(r.Account.UID);
+                new GuildTaskExitTeam_S2C { TeamId = id }.Serialize(r.Out);
             }
         }
     }
