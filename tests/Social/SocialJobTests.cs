@@ -240,5 +240,48 @@ namespace Tests.Social
                 Assert.True(Until(host, Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01102\""));
             }
         }
+
+        // Ann, in Bob's guild, opens the post reward page from the guild page's functions (btn_fun_0):
+        // the guild's teams list Bob's; she joins it, her own team then shows Bob and her; she leaves
+        // it and the list shows it again.
+        [Fact]
+        public void GuildPostReward_ATeamOfTheListJoined_ThenLeft()
+        {
+            int port = HostProcess.FreeListPort();
+            string run = HostProcess.NewRun("social-post");
+            Accounts accounts;
+            Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
+            Account bob = accounts.Create("guest-bob");
+            bob.Nick = "Bob";
+            HostProcess.FightTeam(ann, 12001);
+            HostProcess.FightTeam(bob, 12002);
+            bob.Guild = new Guild { UID = (int)bob.UID, Name = "Lions" };
+            bob.GuildUID = ann.GuildUID = bob.Guild.UID;
+            var team = new PostTeam { Id = bob.NewUid(), Type = 1, End = System.DateTime.Now.AddHours(1) };
+            team.Members.Add(bob.UID);
+            bob.Guild.PostTeams.Add(team);
+            accounts.Save();
+            const string G = P + "guildplate.prefab/";
+            const string R = P + "popupguildpostreward.prefab/obj_board/obj_mid_info/";
+            const string Team = R + "obj_guildtotal_postreward/scrollrect_group/obj_content/objItem_0/";
+            const string Mine = R + "obj_mypostreward_detail/obj_teamtype_list/scrollrect_group/content_list/objItem_1/obj_parent/obj_title/txt_title ";
+            using (var host = NewHost(run, port, true))
+            {
+                Assert.True(Until(host, "After/BtnStart [button]", 180));
+                host.Send(Start);
+                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                host.Send(GuildButton);
+                Assert.True(Until(host, G + "obj_tab_group/tab_controlinfo/tab_active"));
+                host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active",
+                    "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/obj_functionlist/btn_fun_0");
+                Assert.True(Until(host, Team + "txt_type_name \"<color='#ffffff'>GUILDTASK_NAME_1</color>\""));
+                host.Send("click " + Team + "btn_joinin");
+                Assert.True(Until(host, Mine + "\"Bob\""));
+                Assert.True(host.Count("GameServer: guild \"Lions\" post reward: \"Ann\" joins team " + team.Id) > 0);
+                Assert.True(Until(host, Mine + "\"Ann\""));
+                host.Send("click " + R + "obj_mypostreward_detail/obj_down_info/btn_goto_task");
+                Assert.True(Until(host, Team + "btn_joinin [button]"));
+            }
+        }
     }
 }

@@ -164,5 +164,49 @@ namespace Tests.Social
             Assert.Equal(100, ann.Guild.Point);
             Assert.Equal(2, ann.Guild.GongbangLv);
         }
+
+        // GuildTask_reward row 1 costs 1000 gold (its Consume): refused when short, then taken; one
+        // team an account
+        [Fact]
+        public void APostRewardTeamCostsItsRowsConsume_OneAnAccount()
+        {
+            Master(ann, 0);
+            As(ann);
+            client.GuildTaskPublish_C2S(1);
+            Assert.Equal(JError.eFRET_GOLD_NOT_ENOUGH, Reply().m_eRetValue);
+            Assert.Empty(ann.Guild.PostTeams);
+            ann.GiveMoney(EMoneyType.eGold, 1500);
+            client.GuildTaskPublish_C2S(1);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            Assert.Equal(500, ann.Gold);
+            client.GuildTaskPublish_C2S(2);
+            Assert.Equal(JError.Error_GuildTaskYouAlreadyInTeam, Reply().m_eRetValue);
+            Assert.Single(ann.Guild.PostTeams);
+        }
+
+        // a post reward team takes three at most (the client's MAX_MEMBER_COUNT), members of its guild
+        [Fact]
+        public void APostRewardTeamTakesThreeAtMost()
+        {
+            Master(ann, 0);
+            var team = new PostTeam { Id = 7, Type = 1, End = DateTime.Now.AddHours(1) };
+            team.Members.Add(ann.UID);
+            ann.Guild.PostTeams.Add(team);
+            Account cy = server.Seed("guest-cy", "Cy", 33), dan = server.Seed("guest-dan", "Dan", 44);
+
+            As(bob);
+            client.GuildTaskJoinTeam_C2S(7);
+            Assert.Equal(JError.Error_NotInGuild, Reply().m_eRetValue);
+            foreach (Account a in new[] { bob, cy, dan }) a.GuildUID = ann.GuildUID;
+            client.GuildTaskJoinTeam_C2S(7);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            As(cy);
+            client.GuildTaskJoinTeam_C2S(7);
+            Assert.Equal(JError.eFRET_OK, Reply().m_eRetValue);
+            As(dan);
+            client.GuildTaskJoinTeam_C2S(7);
+            Assert.Equal(JError.Error_GuildTaskTeamNumAlreadyReachTopLimit, Reply().m_eRetValue);
+            Assert.Equal(new[] { ann.UID, bob.UID, cy.UID }, team.Members);
+        }
     }
 }
