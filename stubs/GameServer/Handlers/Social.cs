@@ -505,6 +505,7 @@ namespace GameServer
             else
             {
                 a.GuildUID = -1;
+                LeavePostTeam(g, id);
                 r.Out.Put(id);
             }
         }
@@ -514,7 +515,11 @@ namespace GameServer
         {
             if (MyGuild(r) == null) r.Error = JError.Error_NotInGuild;
             else if (r.Account.Guild != null) r.Error = JError.eFRET_GUILD_MASTER_CANT_WITHDRAW;
-            else r.Account.GuildUID = -1;
+            else
+            {
+                LeavePostTeam(MyGuild(r), r.Account.UID);
+                r.Account.GuildUID = -1;
+            }
         }
 
         [Handles(EEventID.eGuildDisperse_REQ)]
@@ -697,6 +702,15 @@ namespace GameServer
         /// <summary>A team's members at most: the client's PostRewardGuildListItem.MAX_MEMBER_COUNT.</summary>
         const int PostTeamMax = 3;
 
+        /// <summary>The account out of its team of the guild (a member that leaves the guild too); the captain's leaving ends the team.</summary>
+        static void LeavePostTeam(Guild g, long uid)
+        {
+            PostTeam team = PostTeamOf(g, uid);
+            if (team == null) return;
+            if (team.Members[0] == uid) g.PostTeams.Remove(team);
+            else team.Members.Remove(uid);
+        }
+
         static PostTeam PostTeamOf(Guild g, long uid) => g == null ? null : g.PostTeams.FirstOrDefault(t => t.Members.Contains(uid));
 
         /// <summary>The GuildTask row whose LvRange ("min|max") holds the level: the member's target.</summary>
@@ -814,8 +828,7 @@ namespace GameServer
             else if (team == null || team.Id != id) r.Error = JError.Error_GuildTaskNotInTeam;
             else
             {
-                if (team.Members[0] == r.Account.UID) g.PostTeams.Remove(team);
-                else team.Members.Remove(r.Account.UID);
+                LeavePostTeam(g, r.Account.UID);
                 new GuildTaskExitTeam_S2C { TeamId = id }.Serialize(r.Out);
             }
         }
