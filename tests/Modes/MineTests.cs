@@ -75,3 +75,115 @@ namespace Tests.Modes
         }
     }
 }
+
+namespace Tests.Modes
+{
+    // The rules the mine rests on: the client's own requests (JNetClient) to the game server
+    // stand-in, with the shipped rows (MineRobSearchCost Lv 1: the search 100 gold, 500 gold a mine
+    // hour and a robbery; MineMaxCandle 10; RefreshBuyCount 19: 20 cubic the first candle; VIP 0: one
+    // mine; MineRanking 1-3: levels to 20, places 1, 2-3, 4-10). No page of the client sends the
+    // team to a mine (MineGatherChangeUnit_REQ) or the robbery's search and start (MineRobSearch_REQ,
+    // MineRobStart_REQ), so they run here only.
+    [Collection("JNetClient")]
+    public class MineRuleTests : IDisposable
+    {
+        readonly GameServerRun run = new GameServerRun("modes-mine");
+        readonly Account mia, bo;
+        readonly int today = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+
+        public MineRuleTests()
+        {
+            mia = run.Seed("mine-mia", "Mia", 1);
+            mia.GiveUnit(1);
+            mia.GiveMoney(EMoneyType.eGold, 1000);
+            bo = run.Seed("mine-bo", "Bo", 2);
+            bo.GiveUnit(2);
+            run.Serve();
+        }
+
+        public void Dispose() => run.Dispose();
+
+        JEvent Send(Action request)
+        {
+            try { request(); }
+            catch (NullReferenceException) { }
+            return run.Reply();
+        }
+
+        long SendTeam(Account a, params long[] units)
+        {
+            run.As(a);
+            JEvent reply = Send(() => run.Client.MineGatherChangeUnit_REQ(0, 0, new List<long>(units)));
+            Assert.Equal(JError.eFRET_OK, reply.m_eRetValue);
+            var info = new JMineGatherInfo();
+            reply.m_jBuff.Get(ref info);
+            return info.m_nMineUID;
+        }
+
+        [Fact]
+        public void A_won_robbery_takes_the_mines_gold_once_and_goes_on_both_records()
+        {
+            long mine = SendTeam(bo, new List<long>(bo.Units.Keys)[0]);
+            bo.MineGathers[mine].Start = DateTime.Now.AddHours(-3);               // 1500 gold mined
+
+            run.As(mia);
+            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.MineRobSearch_REQ()).m_eRetValue);
+            Assert.Equal(900, mia.Gold);                                           // the search's 100
+            JEvent start = Send(() => run.Client.MineRobStart_REQ(new List<short> { 1 }));
+            Assert.Equal(JError.eFRET_OK, start.m_eRetValue);
+            var s2c = new MineRobStart_S2C();
+            s2c.Deserialize(start.m_jBuff);
+            Assert.Equal(9, s2c.CurCandle);
+            Assert.Equal("Bo", s2c.Defenders.CharName);
+            Assert.Single(s2c.Defenders.Units);
+
+            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.MineRobFinish_REQ(true, new List<byte>())).m_eRetValue);
+            Assert.Equal(1400, mia.Gold);
+            Assert.Equal(500, mia.MineGold[today][1]);
+            Assert.Equal(500, bo.MineGathers[mine].Robbed);
+            Assert.True(mia.MineRobs[0].Won);
+            Assert.False(bo.MineRobs[0].Won);
+            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Send(() => run.Client.MineRobFinish_REQ(true, new List<byte>())).m_eRetValue);
+            Assert.Equal(1400, mia.Gold);
+
+            // the owner harvests what the robbery left
+            run.As(bo);
+            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.MineGatherHarvest_REQ(mine)).m_eRetValue);
+            Assert.Equal(1000, bo.Gold);
+            Assert.Equal(JError.eFRET_STATE_ERROR, Send(() => run.Client.MineGatherHarvest_REQ(mine)).m_eRetValue);
+        }
+
+        [Fact]
+        public void The_account_is_refused_what_it_cant_and_the_rank_reward_is_given_once()
+        {
+            run.As(mia);
+            long unit = new List<long>(mia.Units.Keys)[0];
+            Assert.Equal(JError.eFRET_MINE_ROB_TARGET_CANT_FIND, Send(() => run.Client.MineRobSearch_REQ()).m_eRetValue);
+            SendTeam(mia, unit);
+            Assert.Equal(JError.Error_MineCurrentUnitIsUsed, Send(() => run.Client.MineGatherChangeUnit_REQ(0, 0, new List<long> { unit })).m_eRetValue);
+            Assert.Equal(JError.Error_MineCurrentPositionIsMax, Send(() => run.Client.MineGatherChangeUnit_REQ(0, 0, new List<long> { mia.GiveUnit(2).UID })).m_eRetValue);
+
+            Assert.Equal(JError.Error_MineCurrentRobNumIsFull, Send(() => run.Client.MineBuyRobNum_C2S()).m_eRetValue);
+            mia.Money[EMoneyType.eMineCandle] = 0;
+            Assert.Equal(JError.eFRET_CUBIC_NO_ENOUGH, Send(() => run.Client.MineBuyRobNum_C2S()).m_eRetValue);
+            mia.GiveMoney(EMoneyType.eCubic, 20);
+            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.MineBuyRobNum_C2S()).m_eRetValue);
+            Assert.Equal(1, mia.Get(EMoneyType.eMineCandle));
+            Assert.Equal(0, mia.Cubic);
+            mia.Money[EMoneyType.eMineCandle] = 0;
+            run.As(bo);
+            SendTeam(bo, new List<long>(bo.Units.Keys)[0]);
+            run.As(mia);
+            Assert.Equal(JError.eFRET_MINE_ROB_CANDLE_NOT_ENOUGH, Send(() => run.Client.MineRobSearch_REQ()).m_eRetValue);
+
+            // yesterday: Bo first, Mia second (MineRanking 2: 50 cubic)
+            Assert.Equal(JError.Error_NotInTopAndNoAward, Send(() => run.Client.MineReceiveTopReward_C2S()).m_eRetValue);
+            mia.MineGold[today - 1] = new[] { 300, 0 };
+            bo.MineGold[today - 1] = new[] { 400, 0 };
+            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.MineReceiveTopReward_C2S()).m_eRetValue);
+            Assert.Equal(50, mia.Cubic);
+            Assert.Equal(JError.Error_TopRewardIsAlreadyGet, Send(() => run.Client.MineReceiveTopReward_C2S()).m_eRetValue);
+            Assert.Equal(50, mia.Cubic);
+        }
+    }
+}

@@ -84,13 +84,20 @@ namespace GameServer
             return Math.Max(0, (row == null ? 0 : row.Gold) * MineHours(g) - g.Robbed);
         }
 
+        /// <summary>
+        /// The heroes' battle score by the client's rule (Info.Dict.GetUnitBattleScore), which also
+        /// reads the signed-in client's own account (Info.jAccountInfo): 0 where this process holds no
+        /// client (the server alone, the rule tests).
+        /// </summary>
+        static int TeamScore(List<JUnitInfo> units) => Info.jAccountInfo == null ? 0 : Info.Dict.GetUnitBattleScore(units);
+
         static JMineGatherInfo MineInfo(Account a, MineGather g)
         {
             var units = g.Units.Where(a.Units.ContainsKey).Select(uid => a.Units[uid].Info()).ToList();
             return new JMineGatherInfo
             {
                 m_nMineUID = g.UID, m_listUnitUID = new List<long>(g.Units), m_byType = g.Type, Lv = g.Lv,
-                m_nGetPoint = MinePoints(g), m_nTotalBattleScore = Info.Dict.GetUnitBattleScore(units), LastCalcTime = g.Start,
+                m_nGetPoint = MinePoints(g), m_nTotalBattleScore = TeamScore(units), LastCalcTime = g.Start,
             };
         }
 
