@@ -69,6 +69,7 @@ namespace ChatServer
             });
             m_stub.BloodBrotherCreateSuc_REQ = (remote, rmi, users, troopId, msg) => From(remote, me => Send(Users(users), to => m_proxy.BloodBrotherCreateSuc_NOT(to, RmiContext.ReliableSend, troopId, msg)));
             m_stub.BloodBrotherDissolveSuc_REQ = (remote, rmi, users, teamId, msg) => From(remote, me => Send(Users(users), to => m_proxy.BloodBrotherDissolveSuc_NOT(to, RmiContext.ReliableSend, teamId, msg)));
+            AttachTeamFight();
         }
 
         /// <summary>Runs the relay for a logged-in member (false, nothing sent, for an unknown connection).</summary>

@@ -23,6 +23,8 @@ namespace MatchServer
         public const int LenusDunID = 7000;
         /// <summary>The dungeon PKMatchClient prepares its room battle with.</summary>
         public const int PKDunID = 7001;
+        /// <summary>The dungeon PageTeamLenusManager prepares the 3v3 room battle with.</summary>
+        public const int TeamLenusDunID = 7004;
 
         class Waiting
         {
@@ -271,7 +273,7 @@ namespace MatchServer
                         m.TeamCamps[a.UID] = (byte)(i + 1);
                         m.Players[a.UID] = teamLogins[a.UID];
                     }
-                BattleServer.RoomKeys keys = battle.OpenRoom(LenusDunID, players);
+                BattleServer.RoomKeys keys = battle.OpenRoom(TeamLenusDunID, players);
                 m.RoomUID = keys.RoomUID;
                 matches.Add(m);
                 Log("MatchServer: 3v3 room " + keys.RoomUID + ": " + string.Join(", ", sides[0].Select(u => u.m_strNick)) + " vs " + string.Join(", ", sides[1].Select(u => u.m_strNick)));
@@ -336,23 +338,23 @@ namespace MatchServer
             }
         }
 
-        /// <summary>A 3v3 room's result: each member's 3v3 score goes up by its RewardLenus band's IsScore on
-        /// a win, down by its DemotionScore on a loss.</summary>
+        /// <summary>A 3v3 room's result: each member's 3v3 score goes up by static_var's Lenus33IntegralWin on
+        /// a win, by its Lenus33IntegralLose on a loss (the points the result page shows as "+N").</summary>
         void TeamFinish(Match m, List<Proto.BattleResult> results)
         {
             lock (accounts)
             {
+                var rules = (static_var_config)ConfigMgr.getInstance().getList<static_var_config>()[0];
                 foreach (var p in m.TeamCamps)
                 {
                     Account a = accounts.ByUid(p.Key);
                     Proto.BattleResult r = results.FirstOrDefault(x => x.camp == p.Value);
                     bool win = r != null && r.result == 1;
-                    var band = ConfigMgr.getInstance().getList<RewardLenus_config>().Cast<RewardLenus_config>()
-                        .FirstOrDefault(b => a.TeamLenusScore >= b.ScoreMin && a.TeamLenusScore < b.ScoreMax);
-                    a.TeamLenusScore = Math.Max(0, a.TeamLenusScore + (band == null ? 0 : win ? band.IsScore : -band.DemotionScore));
+                    int points = win ? rules.Lenus33IntegralWin : rules.Lenus33IntegralLose;
+                    a.TeamLenusScore += points;
                     Log("MatchServer: 3v3 room " + m.RoomUID + ": " + a.Nick + (win ? " wins" : " loses") + ", score " + a.TeamLenusScore);
                     ServerConnection c = m.Players[a.UID];
-                    if (c.IsConnect) Send(c, EEventID.e3V3_FightEnd_NOT, new LJ3V3_FightEnd_NOT { isWin = win, FightState = win ? 1 : 2, Score = a.TeamLenusScore });
+                    if (c.IsConnect) Send(c, EEventID.e3V3_FightEnd_NOT, new LJ3V3_FightEnd_NOT { isWin = win, FightState = win ? 1 : 2, Score = points });
                 }
                 accounts.Save();
             }
