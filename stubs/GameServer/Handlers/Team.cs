@@ -342,6 +342,21 @@ namespace GameServer
             res.Serialize(r.Out);
         }
 
+        #region 3v3
+        /// <summary>The account's 3v3 score and its rank in the 3v3 ranking (0: not ranked); the type asked
+        /// comes back (it picks the page the client opens).</summary>
+        [Handles(EEventID.e3V3_GetInfo_C2S)]
+        static void TeamLenusInfo(Request r)
+        {
+            var req = new LJGet3v3Info_C2S();
+            req.Deserialize(r.In);
+            Account a = r.Account;
+            var ranked = r.Accounts.All.Where(x => RankScore(x, EnumRankListType.Rank3V3).HasValue && x.Nick != "")
+                .OrderByDescending(x => x.TeamLenusScore).ThenByDescending(x => x.Exp).ThenBy(x => x.UID).ToList();
+            new LJGet3v3Info_S2C { type = req.type, Score = a.TeamLenusScore, Rank = ranked.IndexOf(a) + 1 }.Serialize(r.Out);
+        }
+        #endregion
+
         /// <summary>The exclusive weapon ranking of a hero: the accounts holding that hero with an exclusive
         /// weapon on it (the items group's state; none is known here, so the list holds none).</summary>
         [Handles(EEventID.LJGetPerEquipRankList_C2S)]
