@@ -3,7 +3,8 @@
 // Lenus PVP matching of PVPMatchClient and the 3v3 matching of TeamLenusMatchClient (both read the
 // served list's B[1]), and the PK matching of PKMatchClient (B[3]). It pairs two waiting accounts (3v3: two troops), opens their battle room on
 // the battle server stand-in (OpenRoom) and hands each player its address and keys; when the room's
-// battle has ended it reports the finish (score and rewards from RewardLenus by the result) to each.
+// battle has ended it reports the finish (Lenus: score and rewards from RewardLenus by the result; 3v3:
+// static_var's Lenus33Integral points) to each.
 // Call Update from the thread that updates the battle server.
 using System;
 using System.Collections.Generic;
