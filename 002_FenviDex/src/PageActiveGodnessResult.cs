@@ -56,8 +56,10 @@ public class PageActiveGodnessResult : PageTiny
     void OnClickOk()
     {
         PageMgr.RemoveTop(this);
-        // The command runs once the gate is loaded and opens the page of the same activity.
-        PageMgr.LoadScene(PageMgr.GateScene, m_partyType == PartyType.BattleBoss ? "openActiveMonster" : "openActiveGodness");
+        // The command runs once the gate is loaded and opens the page of the same activity
+        // (LoadScene's page name is read only by DungeonGate, so the gate needs the scene callback).
+        CommandMgr.sharedMgr().AddSceneLoadCallBack(PageMgr.GateScene, m_partyType == PartyType.BattleBoss ? "openActiveMonster" : "openActiveGodness");
+        PageMgr.LoadScene(PageMgr.GateScene);
     }
 
     protected override void Awake()

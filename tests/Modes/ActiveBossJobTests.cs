@@ -58,14 +58,11 @@ namespace Tests.Modes
                 Assert.True(after.EvilRecords[0][0].damageHp > 0);
                 string hurt = after.EvilRecords[0][0].damageHp.ToString();
 
-                // back in the town, the activity shows a fight less, the fight among the records and
-                // the account in its level section's rank
-                int seen = host.Count(label);
+                // the result's OK goes back to the town, whose load runs openActiveMonster: the
+                // activity shows a fight less, the fight among the records and the account in its
+                // level section's rank
                 host.Send("click " + P + "popupactivegodnessresult.prefab/Board/BtnOk");
-                Assert.True(HostProcess.Until(() => { host.Send("frames 30"); return host.ScreenShows(label) && host.Count(label) > seen + 1; }, 60));
-                line = host.LastLine(l => l.EndsWith(label));
-                host.Send("click " + line.Substring(0, line.Length - label.Length));
-                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivebosschallenge.prefab/Board/SurplusNum/Value \"2\""), 30));
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivebosschallenge.prefab/Board/SurplusNum/Value \"2\""), 60));
                 host.Send("click " + P + "popupactivebosschallenge.prefab/Board/BtnHarmRank");
                 Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactiveharmrank.prefab/Board/HarmRank/RankList/Content/ectObj_0/txt_damage \"" + hurt + "\""), 30));
                 host.Send("click " + P + "popupactivebosschallenge.prefab/Board/BtnRankReward");

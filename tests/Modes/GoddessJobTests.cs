@@ -56,6 +56,12 @@ namespace Tests.Modes
                     catch (Exception) { return false; }
                 }, 10));
                 Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
+
+                // the result's OK goes back to the town, whose load runs openActiveGodness: the
+                // goddess tab again, a fight less
+                host.Send("click " + P + "popupactivegodnessresult.prefab/Board/BtnOk");
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupteamdungeon.prefab/board/Goddess/txt_remain \"2\""), 60));
+                Assert.Equal(0, host.Count("Exception"));
             }
         }
     }
