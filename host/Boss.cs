@@ -54,6 +54,7 @@ namespace Host
                 }
                 all.Fronts.Add(front);
                 var adventure = new BossServer.AdventureServer(gameServers[0].Accounts);
+                adventure.Battle = Run.Battle;
                 adventure.Start(IPAddress.Loopback, 0);
                 all.Servers.Add(adventure);
                 new Thread(() =>

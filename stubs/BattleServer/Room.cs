@@ -59,13 +59,15 @@ namespace BattleServer
 
         readonly List<ISerializerable> pending = new List<ISerializerable>();
         WorldState world;
+        readonly List<FieldEvent> events;
 
-        public Room(int index, int dunID, string sessionKey, List<RoomPlayer> players)
+        public Room(int index, int dunID, string sessionKey, List<RoomPlayer> players, List<FieldEvent> events = null)
         {
             Index = index;
             DunID = dunID;
             SessionKey = sessionKey;
             Players = players;
+            this.events = events ?? new List<FieldEvent>();
             world = new WorldState(new RoomView(this), this);
             world.Init();
             world.Start(Clock.Now);
@@ -78,7 +80,7 @@ namespace BattleServer
         public void OnInit(WorldState state)
         {
             var per = (WorldPerception)state.Perception;
-            per.SetBattleCfgID(DunID, null, new List<FieldEvent>());
+            per.SetBattleCfgID(DunID, null, events);
             foreach (RoomPlayer p in Players)
                 foreach (JUnitInfo info in p.Units)
                 {

@@ -57,16 +57,17 @@ namespace BattleServer
         /// its heroes). Each client then gets JDRAppliaction.PrepareBattle(ip, port, dunID,
         /// keys.RoomUID, keys.SessionKey, keys.UserKeys[account]); the battle starts when every
         /// player's scene is ready and ends with Notify_PerBattleResult (Results on the room).
+        /// events: the level's field events of a dungeon with monsters (its enemies' places).
         /// The server is a plain object: a match server may Start one at its own port and call
         /// Update from the thread that runs the client's frames (003's tables are shared in a
         /// process), or use the host's (Host.Run.Battle, started with the test panel).
         /// </summary>
-        public RoomKeys OpenRoom(int dunID, List<RoomPlayer> players)
+        public RoomKeys OpenRoom(int dunID, List<RoomPlayer> players, List<Proto.FieldEvent> events = null)
         {
             var keys = new RoomKeys { RoomUID = ++lastIndex, SessionKey = Key() };
             foreach (RoomPlayer p in players)
                 keys.UserKeys[p.AccountID] = p.UserKey = Key();
-            rooms[keys.RoomUID] = new Room(keys.RoomUID, dunID, keys.SessionKey, players);
+            rooms[keys.RoomUID] = new Room(keys.RoomUID, dunID, keys.SessionKey, players, events);
             return keys;
         }
 

@@ -18,7 +18,7 @@ using XNet.Libs.Net;
 
 namespace BossServer
 {
-    public class AdventureServer : IDisposable
+    public partial class AdventureServer : IDisposable
     {
         class Member
         {
@@ -61,7 +61,7 @@ namespace BossServer
 
         public void Dispose() { socket.Dispose(); }
 
-        public void Update() { socket.Update(); }
+        public void Update() { socket.Update(); WatchTeamFights(); }
 
         static void Send(ServerConnection c, EEventID id, Structure body)
         {
@@ -149,7 +149,7 @@ namespace BossServer
                         Leave(m);
                         break;
                     default:
-                        Refuse(c, JError.eFRET_ROOM_NOT_PLAY);
+                        if (!TeamFight(m, id, buff)) Refuse(c, JError.eFRET_ROOM_NOT_PLAY);
                         break;
                 }
             }

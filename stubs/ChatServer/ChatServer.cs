@@ -79,6 +79,7 @@ namespace ChatServer
             m_stub.GuildWithdrawal_REQ = (remote, rmi) => Of(remote) != null && m_proxy.GuildWithdrawal_ACK(remote, RmiContext.ReliableSend, Refresh(Of(remote)).GuildId < 0);
             m_stub.GuildKick_REQ = GuildKick_REQ;
             AttachTeam();
+            AttachTeamFight();
         }
 
         /// <summary>A chat server whose members are the accounts of the game server's store.</summary>

@@ -9,6 +9,7 @@
 // ActivityDupReward row's thresholds, each threshold's drop list given once a fight).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using FastBuf;
 using JClass;
 using JEvtSys;
@@ -364,23 +365,7 @@ namespace GameServer
                 {
                     var drop = new JDropInfo();
                     var money = new List<JMoneyInfo>();
-                    foreach (drop_pool_config pool in DropPools(rewards[i]))
-                        foreach (int id in StrParser.ParseDecIntList(pool.drop_item_entry))
-                        {
-                            // the pool's type is the client's ERandomBoxRewardType: 9 exp, 10 gold, else the EMoneyType of that number
-                            var kind = pool.drop_type == (int)JDict.ERandomBoxRewardType.eGold ? EMoneyType.eGold
-                                : pool.drop_type == (int)JDict.ERandomBoxRewardType.eExp ? EMoneyType.eExp : (EMoneyType)pool.drop_type;
-                            if (kind == EMoneyType.eExp || kind == EMoneyType.eGold || kind > EMoneyType.eMinMoney)
-                            {
-                                if (kind == EMoneyType.eExp) a.GiveExp(pool.drop_item_param); else a.GiveMoney(kind, pool.drop_item_param);
-                                money.Add(MoneyInfo(a, kind, pool.drop_item_param));
-                            }
-                            else
-                            {
-                                a.Give(kind, id, pool.drop_item_param);
-                                if (kind != EMoneyType.eUnit) drop.Commons.Add(a.ItemDetail(pool.drop_type, id, pool.drop_item_param));
-                            }
-                        }
+                    GiveDropList(a, rewards[i], drop, money);
                     s2c.DropInfo.Add(drop);
                     s2c.MoneyInfo.Add(money);
                 }
@@ -397,6 +382,28 @@ namespace GameServer
             s2c.Serialize(r.Out);
         }
 
+        /// <summary>Gives a drop list's pools (list -> scheme -> group -> pool): money to money, the rest to drop.</summary>
+        internal static void GiveDropList(Account a, int dropList, JDropInfo drop, List<JMoneyInfo> money)
+        {
+            foreach (drop_pool_config pool in DropPools(dropList))
+                foreach (int id in StrParser.ParseDecIntList(pool.drop_item_entry))
+                {
+                    // the pool's type is the client's ERandomBoxRewardType: 9 exp, 10 gold, else the EMoneyType of that number
+                    var kind = pool.drop_type == (int)JDict.ERandomBoxRewardType.eGold ? EMoneyType.eGold
+                        : pool.drop_type == (int)JDict.ERandomBoxRewardType.eExp ? EMoneyType.eExp : (EMoneyType)pool.drop_type;
+                    if (kind == EMoneyType.eExp || kind == EMoneyType.eGold || kind > EMoneyType.eMinMoney)
+                    {
+                        if (kind == EMoneyType.eExp) a.GiveExp(pool.drop_item_param); else a.GiveMoney(kind, pool.drop_item_param);
+                        money.Add(MoneyInfo(a, kind, pool.drop_item_param));
+                    }
+                    else
+                    {
+                        a.Give(kind, id, pool.drop_item_param);
+                        if (kind != EMoneyType.eUnit) drop.Commons.Add(a.ItemDetail(pool.drop_type, id, pool.drop_item_param));
+                    }
+                }
+        }
+
         // eDunGoddessUpHard_REQ: the next difficulty, once the current one is passed and a next one
         // exists (eFRET_GODDESS_HARD_NOT_UP).
         [Handles(EEventID.eDunGoddessUpHard_REQ)]
@@ -408,4 +415,125 @@ namespace GameServer
             a.GoddessHard++;
         }
     }
+
+    #region Team dungeons
+    public partial class Account
+    {
+        /// <summary>The knight trial's highest order cleared (0: none); the day (Handlers.Today) KnightFought counts.</summary>
+        public int KnightOrder, KnightDay, KnightFought;
+        /// <summary>The master challenge's difficulties cleared; the day TyrantFought counts.</summary>
+        public List<int> TyrantCleared = new List<int>();
+        public int TyrantDay, TyrantFought;
+        /// <summary>The team dungeon whose room battle was started and not finished yet (0: none).</summary>
+        public int TeamFighting;
+    }
+
+    /// <summary>
+    /// The rules of the two team dungeons PageTeamDungeon's team tabs fight through the boss match
+    /// server (the boss adventure server stand-in calls them): the knight trial (EDunType 17: the
+    /// KnightDungeon rows in Order, the troop fights the order after its leader's highest; static_var's
+    /// KnightDunPlayMaxCount fights a day, 0 in the shipped row: no limit) and the master challenge
+    /// (EDunType 18: the TyrantDungeon row of the difficulty, from its Level; the TyrantGroup row's Times
+    /// fights a day). A row's KnightID / TyrantID is its Dungeon row. A won fight gives each member the
+    /// row's GainID drop list the first time it clears the row, its FriendGainID after.
+    /// </summary>
+    public static class TeamDungeons
+    {
+        static int Today => (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+        static List<T> Rows<T>() where T : ConfigExtensible => ConfigMgr.getInstance().getList<T>().Cast<T>().ToList();
+
+        static KnightDungeon_config Knight(Func<KnightDungeon_config, bool> which) => Rows<KnightDungeon_config>().Find(x => which(x));
+        static TyrantDungeon_config Tyrant(Func<TyrantDungeon_config, bool> which) => Rows<TyrantDungeon_config>().Find(x => which(x));
+        static TyrantGroup_config TyrantGroup => Rows<TyrantGroup_config>().Find(x => true);
+
+        static void Day(Account a)
+        {
+            if (a.KnightDay != Today) { a.KnightDay = Today; a.KnightFought = 0; }
+            if (a.TyrantDay != Today) { a.TyrantDay = Today; a.TyrantFought = 0; }
+        }
+
+        /// <summary>eBoss_KinghtInfo_C2S's answer: the day's fights, the highest order cleared, the last order.</summary>
+        public static KinghtInfo_S2C KnightInfo(Account a)
+        {
+            Day(a);
+            return new KinghtInfo_S2C { attacktimes = a.KnightFought, pOrder = a.KnightOrder, sOrder = Rows<KnightDungeon_config>().ConvertAll(x => x.Order).DefaultIfEmpty(0).Max() };
+        }
+
+        /// <summary>eBoss_TyrantInfo_C2S's answer: the group, the day's fights, each difficulty cleared.</summary>
+        public static TyrantInfo_S2C TyrantInfo(Account a)
+        {
+            Day(a);
+            var s2c = new TyrantInfo_S2C { TyrantGroupId = TyrantGroup != null ? TyrantGroup.TyrantGroupID : 0, attacktimes = a.TyrantFought, statelist = new List<bool>() };
+            foreach (var row in Rows<TyrantDungeon_config>().OrderBy(x => x.Difficulty))
+                s2c.statelist.Add(a.TyrantCleared.Contains(row.Difficulty));
+            return s2c;
+        }
+
+        /// <summary>A troop's start (the leader first): the Dungeon id fought, or 0 with the refusal. Each member's fight is counted.</summary>
+        public static int Start(JDict.EDunType type, int difficulty, List<Account> members, out JError error)
+        {
+            error = JError.eFRET_OK;
+            int dun = 0, level = 0, perDay = 0;
+            members.ForEach(Day);
+            if (type == JDict.EDunType.eKinght)
+            {
+                var row = Knight(x => x.Order == members[0].KnightOrder + 1);
+                if (row != null) dun = row.KnightID;
+                perDay = Handlers.StaticVarRow.KnightDunPlayMaxCount;
+            }
+            else if (type == JDict.EDunType.eKingChallenge)
+            {
+                var row = Tyrant(x => x.Difficulty == difficulty);
+                if (row != null) { dun = row.TyrantID; level = row.Level; }
+                perDay = TyrantGroup != null ? TyrantGroup.Times : 0;
+            }
+            if (dun == 0 || ConfigMgr.getInstance().getByEntry<Dungeon_config>(dun) == null) { error = JError.eFRET_ROOM_DUN_NOT_FIND; return 0; }
+            if (members.Exists(a => a.Level < level)) { error = JError.eFRET_LIMIT_LV; return 0; }
+            if (perDay > 0 && members.Exists(a => (type == JDict.EDunType.eKinght ? a.KnightFought : a.TyrantFought) >= perDay)) { error = JError.eFRET_PLAY_NOTENABLE; return 0; }
+            foreach (Account a in members)
+            {
+                if (type == JDict.EDunType.eKinght) a.KnightFought++; else a.TyrantFought++;
+                a.TeamFighting = dun;
+            }
+            return dun;
+        }
+
+        /// <summary>A member's end of the started fight (false, nothing given: not started, or reported
+        /// already); a win gives the row's rewards into drop and money.</summary>
+        public static bool Finish(Account a, int dun, bool win, JDropInfo drop, List<JMoneyInfo> money)
+        {
+            if (a.TeamFighting == 0 || a.TeamFighting != dun) return false;
+            a.TeamFighting = 0;
+            if (!win) return true;
+            var knight = Knight(x => x.KnightID == dun);
+            var tyrant = Tyrant(x => x.TyrantID == dun);
+            bool first = knight != null ? a.KnightOrder < knight.Order : tyrant != null && !a.TyrantCleared.Contains(tyrant.Difficulty);
+            if (knight != null && first) a.KnightOrder = knight.Order;
+            if (tyrant != null && first) a.TyrantCleared.Add(tyrant.Difficulty);
+            int gain = knight != null ? (first ? knight.GainID : knight.FriendGainID) : tyrant != null ? (first ? tyrant.GainID : tyrant.FriendGainID) : 0;
+            Handlers.GiveDropList(a, gain, drop, money);
+            return true;
+        }
+    }
+
+    static partial class Handlers
+    {
+        internal static static_var_config StaticVarRow => StaticVar;
+
+        // eBoss_KinghtInfo_C2S / eBoss_TyrantInfo_C2S: PageTeamDungeon's knight trial and master challenge tabs.
+        [Handles(EEventID.eBoss_KinghtInfo_C2S)]
+        static void KinghtInfo(Request r)
+        {
+            if (r.Account == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            TeamDungeons.KnightInfo(r.Account).Serialize(r.Out);
+        }
+
+        [Handles(EEventID.eBoss_TyrantInfo_C2S)]
+        static void TyrantInfo(Request r)
+        {
+            if (r.Account == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
+            TeamDungeons.TyrantInfo(r.Account).Serialize(r.Out);
+        }
+    }
+    #endregion
 }
