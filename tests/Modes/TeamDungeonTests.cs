@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
 using GameServer;
 using JClass;
 using JEvtSys;
+using Nettention.Proud;
 using Tests.Host;
 using Xunit;
 
@@ -140,6 +143,94 @@ namespace Tests.Modes
             Assert.Equal(9211, TeamDungeons.Start(JDict.EDunType.eKingChallenge, 0, new List<Account> { ann }, out error));
             Assert.Equal(0, TeamDungeons.Start(JDict.EDunType.eKingChallenge, 0, new List<Account> { ann }, out error));
             Assert.Equal(JError.eFRET_PLAY_NOTENABLE, error);
+        }
+    }
+
+    // The troop's start on the chat server stand-in, as the waiting popup's JDRChatClient calls reach
+    // it (the client's ChatC2S proxy and ChatS2C stub on a NetClient joined as JDRChatClient joins):
+    // the leader may fight once every member listed has agreed, or when the waiting time is up.
+    public class TroopFightRuleTests
+    {
+        class Client : IDisposable
+        {
+            public readonly NetClient Net = new NetClient();
+            public readonly ChatC2S.Proxy Proxy = new ChatC2S.Proxy();
+            public readonly ChatS2C.Stub Stub = new ChatS2C.Stub();
+            public bool? CanFight, Told;
+            public bool Agreed;
+
+            public Client(int port, long uid)
+            {
+                bool joined = false, logged = false;
+                Net.AttachProxy(Proxy);
+                Net.AttachStub(Stub);
+                Net.JoinServerCompleteHandler = (info, reply) => joined = info.errorType == ErrorType.Ok;
+                Stub.Login_ACK = (remote, rc, ok, channel, buff) => logged = true;
+                Stub.TroopStartFight_ACK = (remote, rc, ret, canFight, states) => (CanFight = canFight) != null;
+                Stub.TroopStartFight_NOT = (remote, rc, ret, troop, msg, canFight, states) => (Told = canFight) != null;
+                Stub.TroopAgreeFight_NOT = (remote, rc, troop, account, msg, states) => Agreed = true;
+                var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)port, protocolVersion = new Nettention.Proud.Guid() };
+                cp.protocolVersion.Set(JP2P.Vars.m_Version);
+                Assert.True(Net.Connect(cp));
+                Until(() => joined);
+                Proxy.Login_REQ(HostID.HostID_Server, RmiContext.ReliableSend, uid, 7);
+                Until(() => logged);
+            }
+
+            public void Until(Func<bool> done)
+            {
+                var clock = Stopwatch.StartNew();
+                while (!done())
+                {
+                    Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
+                    Net.FrameMove();
+                    Thread.Sleep(2);
+                }
+            }
+
+            public void Dispose() => Net.Dispose();
+        }
+
+        static JEventBuff Users(params long[] ids)
+        {
+            var buff = new JEventBuff();
+            buff.Put(new List<long>(ids));
+            return buff;
+        }
+
+        [Fact]
+        public void The_leader_starts_once_the_members_have_agreed_or_the_time_is_up()
+        {
+            var users = new Dictionary<long, ChatServer.ChatUser>
+            {
+                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann", Level = 3 },
+                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob", Level = 5 },
+            };
+            using var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
+            server.Start(0);
+            using var ann = new Client(server.Port, 1001);
+            using var bob = new Client(server.Port, 1002);
+
+            ann.Proxy.TroopStartFight_REQ(HostID.HostID_Server, RmiContext.ReliableSend, Users(1002), 1001, "", false);
+            ann.Until(() => ann.CanFight != null);
+            bob.Until(() => bob.Told != null);
+            Assert.False(ann.CanFight);
+            Assert.False(bob.Told);
+
+            ann.CanFight = bob.Told = null;
+            bob.Proxy.TroopAgreeFight_REQ(HostID.HostID_Server, RmiContext.ReliableSend, Users(1001), 1001, "");
+            ann.Until(() => ann.Agreed);
+            ann.Proxy.TroopStartFight_REQ(HostID.HostID_Server, RmiContext.ReliableSend, Users(1002), 1001, "", false);
+            ann.Until(() => ann.CanFight != null);
+            bob.Until(() => bob.Told != null);
+            Assert.True(ann.CanFight);
+            Assert.True(bob.Told);
+
+            // a new round: no agreement yet, but the waiting time is up
+            ann.CanFight = null;
+            ann.Proxy.TroopStartFight_REQ(HostID.HostID_Server, RmiContext.ReliableSend, Users(1002), 1001, "", true);
+            ann.Until(() => ann.CanFight != null);
+            Assert.True(ann.CanFight);
         }
     }
 }
