@@ -44,18 +44,21 @@ namespace ChatServer
             m_stub.TroopRefuseFight_REQ = (remote, rmi, users, troopId, msg) => From(remote, me => Answer(remote, me, Users(users), troopId, msg, 2));
             m_stub.TroopStartFight_REQ = (remote, rmi, users, troopId, msg, isEndTime) => From(remote, me =>
             {
+                List<long> to = Users(users);
                 TroopFight fight;
+                // a start with no request before it (the team dungeons' waiting popup): a round of the sender and those listed, none agreed yet
                 if (!m_troopFights.TryGetValue(troopId, out fight))
                 {
-                    m_proxy.TroopStartFight_ACK(remote, RmiContext.ReliableSend, (int)JError.eFRET_TroopNotExist, false, new JEventBuff().Put(new List<TroopFightState>()));
-                    return;
+                    fight = new TroopFight { RequestTime = DateTime.Now };
+                    foreach (long a in new[] { me.user.AccountUID }.Concat(to)) fight.States[a] = 0;
                 }
+                fight.States[me.user.AccountUID] = 1;   // the leader who starts agrees
                 // all agreed, or the wait ran out with none refusing
                 bool canFight = fight.States.Values.All(s => s == 1) || (isEndTime && !fight.States.Values.Contains(2));
                 List<TroopFightState> states = FightStates(fight);
                 m_troopFights.Remove(troopId);
                 Log("ChatServer: troop " + troopId + (canFight ? " starts its fight" : " can't start its fight"));
-                Send(Users(users), to => m_proxy.TroopStartFight_NOT(to, RmiContext.ReliableSend, Ok, troopId, msg, canFight, new JEventBuff().Put(states)));
+                Send(to, t => m_proxy.TroopStartFight_NOT(t, RmiContext.ReliableSend, Ok, troopId, msg, canFight, new JEventBuff().Put(states)));
                 m_proxy.TroopStartFight_ACK(remote, RmiContext.ReliableSend, Ok, canFight, new JEventBuff().Put(states));
             });
             m_stub.GetTroopAllState = (remote, rmi, troopId) => From(remote, me =>
