@@ -70,6 +70,7 @@ public class PageFriendLook : PageTiny
 
     void OnClickBtnPK()
     {
+        Info.PKInviteAccountUID = infoFriend.AccountId;
         JDRChatClient.single.PKInvite_REQ(infoFriend.AccountId,2); 
 
     }

@@ -329,8 +329,9 @@ namespace MatchServer
                     bool win = r != null && r.result == 1;
                     if (win) a.PKWins++; else a.PKLosses++;
                     Log("MatchServer: PK room " + m.RoomUID + ": " + a.Nick + (win ? " wins" : " loses"));
-                    // PKMatchClient counts result 1 a win, any other but 3 a loss
-                    if (p.Value.IsConnect) Send(p.Value, EEventID.ePKBattleEnd_S2C, new PKBattleEnd_S2C { result = (byte)(win ? 1 : 2) });
+                    // PKMatchClient counts result 1 a win, any other but 3 a loss; its result page
+                    // (PageTeamLenusBattleResult) shows 1 won and 0 lost
+                    if (p.Value.IsConnect) Send(p.Value, EEventID.ePKBattleEnd_S2C, new PKBattleEnd_S2C { result = (byte)(win ? 1 : 0) });
                 }
                 accounts.Save();
             }
