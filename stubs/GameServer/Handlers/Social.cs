@@ -287,6 +287,7 @@ namespace GameServer
             if (a == null) { r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS; return; }
             var reply = new GetAccountDetail_S2C { IsFriend = r.Account.Friends.Contains(a.UID) };
             reply.AccountDetail = Fill(new LJAccountDetail { GuildId = a.GuildUID, HeroNum = a.Units.Count, LenusScore = a.LenusScore }, a, r.Accounts);
+            reply.PKMsg = a.PKRecord();
             reply.Serialize(r.Out);
         }
 
