@@ -1,6 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using GameServer;
+using JEvtSys;
+using Nettention.Proud;
 using Tests.Host;
 using Xunit;
 
@@ -93,6 +98,109 @@ namespace Tests.Team
                 Assert.True(Shows(a, "obj_pkInfo/TextWinTimes \"UI25546" + bobAfter.PKWins + "\""));
                 Assert.True(Shows(a, "obj_pkInfo/TextTotalTimes \"UI255311\""));
             }
+        }
+    
+        // A chat client as JDRChatClient joins and logs in, keeping the PK notices it gets.
+        class ChatClient : IDisposable
+        {
+            readonly NetClient net = new NetClient();
+            public readonly ChatC2S.Proxy Proxy = new ChatC2S.Proxy();
+            readonly ChatS2C.Stub stub = new ChatS2C.Stub();
+            public readonly List<string> Got = new List<string>();
+
+            public ChatClient(int port, long uid)
+            {
+                bool joined = false, logged = false;
+                net.AttachProxy(Proxy);
+                net.AttachStub(stub);
+                net.JoinServerCompleteHandler = (info, reply) => joined = info.errorType == ErrorType.Ok;
+                stub.Login_ACK = (remote, rc, ok, channel, buff) => logged = ok;
+                stub.PKInviteResult_ACK = (remote, rc, ret) => Add("result " + ret);
+                stub.PKInviteToTarget_NOT = (remote, rc, buff) =>
+                {
+                    int type = 0; short unit = 0, level = 0; string nick = null; long from = 0;
+                    buff.Get(ref type).Get(ref unit).Get(ref level).Get(ref nick).Get(ref from);
+                    return Add("invited by " + from);
+                };
+                stub.PKInviteRefuse_NOT = (remote, rc, uid2) => Add("refused by " + uid2);
+                stub.PKInviteCancel_NOT = (remote, rc, uid2) => Add("cancelled " + uid2);
+                stub.PKInviteConfirm_NOT = (remote, rc, buff) =>
+                {
+                    var confirm = new PKConfirm_S2C();
+                    confirm.Deserialize(buff);
+                    return Add("key " + confirm.confirmKey);
+                };
+                var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)port, protocolVersion = new Nettention.Proud.Guid() };
+                cp.protocolVersion.Set(JP2P.Vars.m_Version);
+                Assert.True(net.Connect(cp));
+                Until(() => joined);
+                Proxy.Login_REQ(HostID.HostID_Server, RmiContext.ReliableSend, uid, 7);
+                Until(() => logged);
+            }
+
+            bool Add(string s) { lock (Got) Got.Add(s); return true; }
+
+            public string Next()
+            {
+                Until(() => Got.Count > 0);
+                string s = Got[0];
+                Got.RemoveAt(0);
+                return s;
+            }
+
+            public void Until(Func<bool> done)
+            {
+                var clock = Stopwatch.StartNew();
+                while (!done())
+                {
+                    Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
+                    net.FrameMove();
+                    Thread.Sleep(2);
+                }
+            }
+
+            public void Dispose() => net.Dispose();
+        }
+
+        // The chat server's PK invitation: refused while the invited one takes none; only a waiting
+        // invitation is confirmed (a refused one is not), and its confirm gives both the same key.
+        [Fact]
+        public void PKInvitation_OnlyAWaitingOneIsConfirmed_WithOneKeyForBoth()
+        {
+            var users = new Dictionary<long, ChatServer.ChatUser>
+            {
+                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann" },
+                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob" },
+            };
+            using var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
+            server.Start(0);
+            using var ann = new ChatClient(server.Port, 1001);
+            using var bob = new ChatClient(server.Port, 1002);
+            Action<int> invite = type => ann.Proxy.PKInvite_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1002, new JEventBuff().Put(type));
+
+            bob.Proxy.PKInviteSet_REQ(HostID.HostID_Server, RmiContext.ReliableSend, true);
+            bob.Until(() => { Thread.Sleep(100); return true; });
+            invite(2);
+            Assert.Equal("result 2", ann.Next());
+
+            bob.Proxy.PKInviteSet_REQ(HostID.HostID_Server, RmiContext.ReliableSend, false);
+            bob.Until(() => { Thread.Sleep(100); return true; });
+            invite(2);
+            Assert.Equal("result 0", ann.Next());
+            Assert.Equal("invited by 1001", bob.Next());
+            bob.Proxy.PKInviteRefuse_NOT(HostID.HostID_Server, RmiContext.ReliableSend, 1001);
+            Assert.Equal("refused by 1002", ann.Next());
+            bob.Proxy.PKInviteConfirm_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1001);
+            Assert.Equal("cancelled 1001", bob.Next());
+
+            invite(2);
+            Assert.Equal("result 0", ann.Next());
+            Assert.Equal("invited by 1001", bob.Next());
+            bob.Proxy.PKInviteConfirm_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1001);
+            string key = bob.Next();
+            Assert.StartsWith("key ", key);
+            Assert.True(key.Length > 8);
+            Assert.Equal(key, ann.Next());
         }
     }
 }
