@@ -122,6 +122,7 @@ namespace Tests.Team
                     buff.Get(ref type).Get(ref unit).Get(ref level).Get(ref nick).Get(ref from);
                     return Add("invited by " + from);
                 };
+                stub.PKInviteSet_ACK = (remote, rc, forbid) => Add("forbid " + forbid);
                 stub.PKInviteRefuse_NOT = (remote, rc, uid2) => Add("refused by " + uid2);
                 stub.PKInviteCancel_NOT = (remote, rc, uid2) => Add("cancelled " + uid2);
                 stub.PKInviteConfirm_NOT = (remote, rc, buff) =>
@@ -179,12 +180,13 @@ namespace Tests.Team
             Action<int> invite = type => ann.Proxy.PKInvite_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1002, new JEventBuff().Put(type));
 
             bob.Proxy.PKInviteSet_REQ(HostID.HostID_Server, RmiContext.ReliableSend, true);
-            bob.Until(() => { Thread.Sleep(100); return true; });
+            Assert.Equal("forbid True", bob.Next());
             invite(2);
             Assert.Equal("result 2", ann.Next());
 
             bob.Proxy.PKInviteSet_REQ(HostID.HostID_Server, RmiContext.ReliableSend, false);
-            bob.Until(() => { Thread.Sleep(100); return true; });
+            Assert.Equal("forbid False", bob.Next());
+            Assert.Empty(bob.Got);
             invite(2);
             Assert.Equal("result 0", ann.Next());
             Assert.Equal("invited by 1001", bob.Next());
