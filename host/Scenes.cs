@@ -26,6 +26,7 @@ namespace Host
                 case "BridgeScene": BridgeScene(); break;
                 case "CreateAccount": CreateAccount(); break;
                 case "BattleScene": BattleScene(); break;
+                case "BattleTeam": BattleTeam(); break;
                 case "FieldTutorial": FieldTutorial(); break;
                 case "FieldGuildDun": FieldGuildDun(); break;
                 case "FieldArena": FieldArena(); break;
