@@ -19,8 +19,10 @@ namespace Tests.Boss
         const string Prefabs = "resources/uiprefabs/prefabs/";
         const string Platform = Prefabs + "pageteamplatform.prefab/Board/Controller/";
 
+        // The platform's SetTeam opens the party page for the team raid; a hero clicked into the
+        // party, its start sends BossTeamSet, whose answer closes it. Then its RoomID button connects JBossClient through B[3].
         [Fact]
-        public void ThePlatformConnectsTheBossClientThroughB3()
+        public void ThePlatformSetsTheRaidParty_AndConnectsTheBossClientThroughB3()
         {
             string run = HostProcess.NewRun("boss-job");
             Seed(run, "guestboss", "Ann", out Accounts store);
@@ -30,6 +32,10 @@ namespace Tests.Boss
             ToTown(host);
             host.Send("cmd +PageTeamPlatform");
             Assert.True(Shows(host, Platform + "RoomID/Button", 20));
+            host.Send("click " + Platform + "Total/SetTeam");
+            Assert.True(Shows(host, Prefabs + "popupsetparty.prefab/Board/BtnStart", 20));
+            host.Send("click " + Prefabs + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000", "click " + Prefabs + "popupsetparty.prefab/Board/BtnStart");
+            Assert.True(HostProcess.Until(() => host.Count("GameServer: raid party of \"Ann\": ") > 0, 20));
             host.Send("type " + Platform + "RoomID/InputField 1", "click " + Platform + "RoomID/Button");
             // B[3] of the first served server: 27014 moved with the list's port
             Assert.True(HostProcess.Until(() => host.Count("Set P2PServers : 127.0.0.1 " + (27014 + port - 18090)) > 0, 20));
@@ -91,15 +97,8 @@ namespace Tests.Boss
             return a;
         }
 
-        static void Heroes(Account a)
-        {
-            for (short id = 1; id <= 3; id++)
-            {
-                var u = new Unit { UID = a.NewUid(), Id = id, Grade = 1 };
-                a.Units[u.UID] = u;
-                a.FightTeam.Add(u.UID);
-            }
-        }
+        // heroes with their skills (the battle score the platform's party shows reads them)
+        static void Heroes(Account a) => HostProcess.FightTeam(a, 1, 2, 3);
 
         static void ToTown(HostProcess host)
         {
