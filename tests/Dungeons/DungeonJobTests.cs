@@ -12,7 +12,8 @@ namespace Tests.Dungeons
         // fight team and stamina: the town's button FUNC15001 opens the chapter map (PopupSelectZone),
         // the first dungeon's icon its info (PopupDunInfo), whose start takes the stamina and loads
         // the battle (BattleScene on the dungeon's field); on auto the hero fights it to its end and
-        // the finish shows the rewards the stand-in gave (the row's gold, the drop list's items).
+        // the finish shows the rewards the stand-in gave (the row's gold, the drop list's items); its
+        // OK goes to the dungeon gate, which reopens the dungeon's info (DungeonGate's open_dun_info).
         [Fact]
         public void A_chapter_dungeon_is_picked_on_the_map_fought_on_auto_and_its_rewards_shown()
         {
@@ -38,6 +39,10 @@ namespace Tests.Dungeons
             Assert.True(host.ScreenShows("popupbattleresultnew.prefab/Board/Reward/List/Reward_00/Amount \"2\""));
             Assert.True(host.ScreenShows("popupbattleresultnew.prefab/Board/Exp/Value \"10\""));
             Assert.Equal(1, host.Count("GameServer: dungeon 1 cleared by \"Delver\""));
+            string info = "popupduninfo.prefab/Board/Desc/Title \"1-1. Forest Path\"";
+            int shown = host.Count(info);
+            host.Send("click " + Prefabs + "popupbattleresultnew.prefab/Board/BtnOk");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("dungeongate.prefab/Dynamic/ButtonBack [button]") && host.Count(info) > shown, 60));
             Assert.True(host.Quit());
         }
     }

@@ -13,7 +13,8 @@ namespace Tests.Dungeons
         // (the battle's auto button shows only then): the town's button FUNC15002 opens the
         // labyrinth page with each type from the stand-in, its start the difficulty choice, whose
         // fight button starts the difficulty's battle; on auto the hero clears it and the result
-        // shows the Labyrinth row's rewards.
+        // shows the Labyrinth row's rewards; its OK goes back to the town, where the scene-load command
+        // the battle's finish left (req_Labyrinth) reopens the labyrinth page.
         [Fact]
         public void A_labyrinth_difficulty_is_chosen_from_the_town_fought_on_auto_and_its_rewards_shown()
         {
@@ -38,6 +39,10 @@ namespace Tests.Dungeons
             host.Send("click " + Prefabs + "pagebattle.prefab/Icons/BtnAuto");
             Assert.True(HostProcess.Until(() => host.ScreenShows("popupbattleresultnew.prefab/Board/Reward/List/Reward_00/Amount \"3\""), 120));
             Assert.Equal(1, host.Count("GameServer: labyrinth 0 difficulty 1 cleared by \"Delver\""));
+            string page = "popuplabyrithofnew.prefab/obj_board/obj_new/obj_right/btn_start_battle/obj_comon_btn [button]";
+            int shown = host.Count(page);
+            host.Send("click " + Prefabs + "popupbattleresultnew.prefab/Board/BtnOk");
+            Assert.True(HostProcess.Until(() => host.ScreenShows(page) && host.Count(page) > shown, 60));
             Assert.True(host.Quit());
         }
     }
