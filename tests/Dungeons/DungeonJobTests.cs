@@ -13,7 +13,8 @@ namespace Tests.Dungeons
         // the first dungeon's icon its info (PopupDunInfo), whose start takes the stamina and loads
         // the battle (BattleScene on the dungeon's field); on auto the hero fights it to its end and
         // the finish shows the rewards the stand-in gave (the row's gold, the drop list's items); its
-        // OK goes to the dungeon gate, which reopens the dungeon's info (DungeonGate's open_dun_info).
+        // OK goes to the dungeon gate, which reopens the dungeon's info (DungeonGate's open_dun_info),
+        // where sweep tickets are bought and the dungeon swept.
         [Fact]
         public void A_chapter_dungeon_is_picked_on_the_map_fought_on_auto_and_its_rewards_shown()
         {
@@ -21,6 +22,7 @@ namespace Tests.Dungeons
             Account a = HostProcess.SeedGuest(run, "dun-guest", "Delver", out Accounts store);
             HostProcess.FightTeam(a, 1);
             a.Money[JClass.EMoneyType.eGogi] = 50;
+            a.Money[JClass.EMoneyType.eCubic] = 50;
             store.Save();
 
             using var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString());
@@ -43,6 +45,13 @@ namespace Tests.Dungeons
             int shown = host.Count(info);
             host.Send("click " + Prefabs + "popupbattleresultnew.prefab/Board/BtnOk");
             Assert.True(HostProcess.Until(() => host.ScreenShows("dungeongate.prefab/Dynamic/ButtonBack [button]") && host.Count(info) > shown, 60));
+            // no ticket: the buy button's message box buys ConsumeItem 1 (PageMgr.AddBuySweep), 10 of
+            // them for 50 cubic, and the three-star dungeon is swept with one
+            host.Send("click " + Prefabs + "popupduninfo.prefab/Board/SweepInfo/BtnBuySweep", "frames 30", "click " + Prefabs + "msgbox.prefab/obj_board/btn_no/obj_common_big_btn");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("popupduninfo.prefab/Board/Title/TotalVal \"10\""), 30));
+            host.Send("click " + Prefabs + "popupduninfo.prefab/Board/SweepInfo/BtnSweep");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("popupsweepresult.prefab/Board/Inner/ScrollGroup/ScrollRect/Elt000/Turn"), 30));
+            Assert.Equal(1, host.Count("GameServer: dungeon 1 swept 1 times by \"Delver\""));
             Assert.True(host.Quit());
         }
     }
