@@ -32,7 +32,10 @@ namespace Tests.Dungeons
             string line = host.LastLine(l => l.Contains("text_func \"FUNC15001\""));
             host.Send("click " + line.Substring(0, line.IndexOf("/text_func")));
             Assert.True(HostProcess.Until(() => host.ScreenShows("popupselectzone.prefab/Board/ZoneIcon/Normal01/txt_dupDetail \"1 Forest Path\""), 30));
-            host.Send("frames 60", "click " + Prefabs + "popupselectzone.prefab/Board/ZoneIcon/Normal01");
+            // chapter 2 (ReqLevel 10) is refused to the level-1 account: the map stays on chapter 1
+            host.Send("frames 60", "click " + Prefabs + "popupselectzone.prefab/Board/BtnNextChapter");
+            Assert.True(HostProcess.Until(() => host.ScreenShows("systemmessage.prefab/Board/Text \"UI0138\""), 30));
+            host.Send("click " + Prefabs + "popupselectzone.prefab/Board/ZoneIcon/Normal01");
             Assert.True(HostProcess.Until(() => host.ScreenShows("popupduninfo.prefab/Board/SweepInfo/BtnOK [button]"), 30));
             host.Send("frames 60", "click " + Prefabs + "popupduninfo.prefab/Board/SweepInfo/BtnOK");
             Assert.True(HostProcess.Until(() => host.ScreenShows("pagebattle.prefab/Icons/BtnAuto [button]"), 60));
