@@ -63,6 +63,8 @@ namespace Tests.Team
                 const string result = "popupteamlenusbattleresult.prefab/Board/txt_get_score_value";
                 Assert.True(HostProcess.Until(() => a.ScreenShows(result) && b.ScreenShows(result), 30));
                 Assert.True(a.Count(result + " \"+") > 0 && b.Count(result + " \"+") > 0);
+                a.Send("click " + Prefabs + "popupteamlenusbattleresult.prefab/Board/BtnReturn");   // the 3v3 is the team Lenus
+                Assert.True(HostProcess.Until(() => a.Count("WorldView OnDestroy") > 0, 30));
 
                 Accounts after = Accounts.Load(Accounts.FileIn(runA));
                 Assert.Equal(new[] { 5, 20 }, after.All.Select(x => x.TeamLenusScore).OrderBy(s => s));

@@ -251,6 +251,7 @@ namespace TalnoTec.IXRANOWorld.CommonData
         Combat = 102,
         GuildWarPVP = 103,
         PVP3V3 = 104,
+        TEAMLENUS = PVP3V3,   // the team Lenus is the 3v3
         eMax,
 
         // Kinds only the battle views name. No table gives their numbers: they follow eMax.
@@ -289,7 +290,6 @@ namespace TalnoTec.IXRANOWorld.CommonData
         RaidBoss,
         RaidChallengeDrangonNest,
         RaidChallengeWorld,
-        TEAMLENUS,
         Tournament,
         TowerDefense,
         TowerPvp,
