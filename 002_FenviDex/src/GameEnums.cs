@@ -641,8 +641,8 @@ public enum PartyType
     /// Set apart at 199 so test parties stay clear of the sequential range.
     /// </summary>
     TestTeamRaid = 199,
-    LenusBoss = 200,
-    CommonBoss,
+    LenusBoss = TeamLenus,   // the team Lenus fight a troop's message box joins (PageMsgBox)
+    CommonBoss = 201,
     AdvancedBoss,
     TeamDoom,
     eKinght,
