@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using FenviDex;
 using GameServer;
+using JClass;
 using JDRModel;
 using JEvtSys;
 
@@ -41,6 +42,15 @@ namespace Tests.Host
             return a;
         }
 
+        /// <summary>A new account of the store (as Seed) with a hero of this Unit id in its fight team and this stamina.</summary>
+        public Account SeedFighter(string platformId, string nick, short authCode, short unitId, int gogi)
+        {
+            Account a = Seed(platformId, nick, authCode);
+            a.FightTeam.Add(a.GiveUnit(unitId).UID);
+            if (gogi > 0) a.GiveMoney(EMoneyType.eGogi, gogi);
+            return a;
+        }
+
         /// <summary>Starts the game server on the store and points the client at it.</summary>
         public void Serve()
         {
@@ -55,6 +65,22 @@ namespace Tests.Host
         {
             Client.m_nAccountUID = a.UID;
             typeof(JNetClient).GetField("m_sAuthCode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Client, (UtilSys.JShort)a.AuthCode);
+        }
+
+        /// <summary>A request the client's own code sends (queued before PushSendEvt opens the waiting
+        /// page, which this process, with no UI, can't): its reply.</summary>
+        public JEvent Send(Action request)
+        {
+            try { request(); }
+            catch (NullReferenceException) { }
+            return Reply();
+        }
+
+        /// <summary>The request sent as this account (As, then Send).</summary>
+        public JEvent Send(Account a, Action request)
+        {
+            As(a);
+            return Send(request);
         }
 
         /// <summary>The next reply JNetClient's Receive queued.</summary>

@@ -51,6 +51,26 @@ namespace Tests.Host
 
         public bool ScreenShows(string text) { Send("screen"); return Count(text) > 0; }
 
+        /// <summary>Whether the screen asked now (the lines printed for it) shows the text.</summary>
+        public bool ScreenShowsNow(string text)
+        {
+            int before = Count(text);
+            Send("screen");
+            Thread.Sleep(100);
+            return Count(text) > before;
+        }
+
+        /// <summary>Until the screen asked now shows the text (asked again each time): true when it did within the seconds.</summary>
+        public bool UntilScreenShows(string text, int seconds = 20) => Until(() => ScreenShowsNow(text), seconds);
+
+        /// <summary>Clicks the home page's Start once it shows (within a minute): true when it showed.</summary>
+        public bool ClickStart()
+        {
+            if (!Until(() => ScreenShows("BtnStart/Text \"Start\""), 60)) return false;
+            Send("click resources/uiprefabs/prefabs/pagehome.prefab/obj_board/After/BtnStart");
+            return true;
+        }
+
         /// <summary>Clicks the town button whose text_func `screen` shows as FUNC (within a minute): true when it showed.</summary>
         public bool ClickTownButton(string func)
         {
@@ -85,6 +105,26 @@ namespace Tests.Host
             Account a = store.Create(guest);
             a.Nick = nick;
             return a;
+        }
+
+        /// <summary>A fresh run folder named after the job with a returning guest (its id and nick), seeded by the caller, saved.</summary>
+        public static string SeedRun(string name, string guest, string nick, Action<Account> seed)
+        {
+            string run = NewRun(name);
+            seed(SeedGuest(run, guest, nick, out Accounts store));
+            store.Save();
+            return run;
+        }
+
+        /// <summary>The run's account as the game server last saved it, once it meets the condition (within the seconds): null when it didn't.</summary>
+        public static Account SavedAccount(string run, Predicate<Account> done, int seconds = 10)
+        {
+            Account a = null;
+            return Until(() =>
+            {
+                try { a = Accounts.Load(Accounts.FileIn(run)).All[0]; return done(a); }
+                catch (Exception) { return false; }   // read while the server writes it
+            }, seconds) ? a : null;
         }
 
         /// <summary>Heroes of these Unit ids (grade 1, their five skills at level 1) in the account's fight team.</summary>

@@ -19,16 +19,28 @@ namespace Tests.Items
         const string Bag = ItemsHost.Prefabs + "popupallitembag.prefab/";
         const string Slot0 = Bag + "obj_left/obj_item_list/scrollrect_group/obj_content/objItem_0";
 
+        // An account with 1000 gold and this many of the item, from the town to its bag (FUNC13001):
+        // the item's slot picked and this button of its info clicked.
+        static ItemsHost BagButton(int item, int count, string button)
+        {
+            var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(item, count); });
+            try
+            {
+                host.ToTown();
+                host.OpenFromTown("FUNC13001");
+                Assert.True(host.Shows(Slot0 + "/Amount \"" + count + "\""));
+                host.Send("click " + Slot0);
+                host.Send("click " + Bag + "obj_right/obj_selecteditem_common/obj_btn_info/" + button);
+                return host;
+            }
+            catch { host.Dispose(); throw; }
+        }
+
         // Three spirit stones (row 13001: 5 gold each): two sold from the bag's sell popup.
         [Fact]
         public void Bag_SellsItemsForTheirRowsGold()
         {
-            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13001, 3); });
-            host.ToTown();
-            host.OpenFromTown("FUNC13001");
-            Assert.True(host.Shows(Slot0 + "/Amount \"3\""));
-            host.Send("click " + Slot0);
-            host.Send("click " + Bag + "obj_right/obj_selecteditem_common/obj_btn_info/btn_recycle");
+            using var host = BagButton(13001, 3, "btn_recycle");
             const string sell = ItemsHost.Prefabs + "popupitemsell.prefab/Board/";
             Assert.True(host.Shows(sell + "PerGoldInfo/ResultGoldInfo/TotalPrice \"5\""));
             host.Send("click " + sell + "PerGoldInfo/SellCount/Plus");
@@ -43,12 +55,7 @@ namespace Tests.Items
         [Fact]
         public void Bag_ComposesCardsIntoAnItem()
         {
-            using var host = new ItemsHost(a => { a.Money[EMoneyType.eGold] = 1000; a.GiveItem(13007, 4); });
-            host.ToTown();
-            host.OpenFromTown("FUNC13001");
-            Assert.True(host.Shows(Slot0 + "/Amount \"4\""));
-            host.Send("click " + Slot0);
-            host.Send("click " + Bag + "obj_right/obj_selecteditem_common/obj_btn_info/btn_foundry");
+            using var host = BagButton(13007, 4, "btn_foundry");
             const string compose = ItemsHost.Prefabs + "popupcompose.prefab/Board/";
             Assert.True(host.Shows(compose + "Dest_Item/Name \"CI13008\""));
             host.Send("click " + compose + "item_count/BtnAdd");

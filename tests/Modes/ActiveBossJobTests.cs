@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using GameServer;
 using JClass;
 using Tests.Host;
@@ -16,23 +14,22 @@ namespace Tests.Modes
     {
         const string P = "resources/uiprefabs/prefabs/";
 
+        // the returning guest of the Modes job tests: three heroes (Unit 1-3) in its fight team and 20 stamina
+        internal static void ThreeHeroesAndStamina(Account a)
+        {
+            HostProcess.FightTeam(a, 1, 2, 3);
+            a.GiveMoney(EMoneyType.eGogi, 20);
+        }
+
         [Fact]
         public void The_active_boss_is_fought_and_its_hurt_recorded_on_the_account()
         {
-            string run = HostProcess.NewRun("modes-boss");
-            Account a = HostProcess.SeedGuest(run, "guestboss", "Vex", out Accounts store);
-            HostProcess.FightTeam(a, 1, 2, 3);
-            a.GiveMoney(EMoneyType.eGogi, 20);
-            store.Save();
-
+            string run = HostProcess.SeedRun("modes-boss", "guestboss", "Vex", ThreeHeroesAndStamina);
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
-                Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
-                host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(host.ClickStart());
                 const string label = "/text_func \"FUNC15102\"";
-                Assert.True(HostProcess.Until(() => host.ScreenShows(label), 60));
-                string line = host.LastLine(l => l.EndsWith(label));
-                host.Send("click " + line.Substring(0, line.Length - label.Length));
+                Assert.True(host.ClickTownButton("FUNC15102"));
 
                 string challenge = P + "popupactivebosschallenge.prefab/Board/BtnChallenge";
                 Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivebosschallenge.prefab/Board/SurplusNum/Value \"3\""), 30));
@@ -48,12 +45,8 @@ namespace Tests.Modes
                 Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivegodnessresult.prefab/Board/Point/Value \"100\""), 20));
                 Assert.Equal(0, host.Count("Exception"));
 
-                Account after = null;
-                Assert.True(HostProcess.Until(() =>
-                {
-                    try { after = Accounts.Load(Accounts.FileIn(run)).All[0]; return after.EvilRecords.Count == 1; }
-                    catch (Exception) { return false; }
-                }, 10));
+                Account after = HostProcess.SavedAccount(run, a => a.EvilRecords.Count == 1);
+                Assert.NotNull(after);
                 Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
                 Assert.True(after.EvilRecords[0][0].damageHp > 0);
                 string hurt = after.EvilRecords[0][0].damageHp.ToString();
@@ -63,8 +56,7 @@ namespace Tests.Modes
                 int seen = host.Count(label);
                 host.Send("click " + P + "popupactivegodnessresult.prefab/Board/BtnOk");
                 Assert.True(HostProcess.Until(() => { host.Send("frames 30"); return host.ScreenShows(label) && host.Count(label) > seen + 1; }, 60));
-                line = host.LastLine(l => l.EndsWith(label));
-                host.Send("click " + line.Substring(0, line.Length - label.Length));
+                Assert.True(host.ClickTownButton("FUNC15102"));
                 Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivebosschallenge.prefab/Board/SurplusNum/Value \"2\""), 30));
                 host.Send("click " + P + "popupactivebosschallenge.prefab/Board/BtnHarmRank");
                 Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactiveharmrank.prefab/Board/HarmRank/RankList/Content/ectObj_0/txt_damage \"" + hurt + "\""), 30));

@@ -19,35 +19,20 @@ namespace Tests.Modes
 
         public ActiveBossRuleTests()
         {
-            ann = run.Seed("boss-ann", "Ann", 1);
-            bob = run.Seed("boss-bob", "Bob", 2);
-            foreach (Account a in new[] { ann, bob })
-            {
-                a.FightTeam.Add(a.GiveUnit(1).UID);
-                a.GiveMoney(EMoneyType.eGogi, 10);
-            }
+            ann = run.SeedFighter("boss-ann", "Ann", 1, 1, 10);
+            bob = run.SeedFighter("boss-bob", "Bob", 2, 1, 10);
             run.Serve();
             Info.curSelectedDunID = 9003;
         }
 
         public void Dispose() => run.Dispose();
 
-        // a request the client's own code sends (queued before PushSendEvt opens the waiting page,
-        // which this process, with no UI, can't)
-        JEvent Send(Account a, Action request)
-        {
-            run.As(a);
-            try { request(); }
-            catch (NullReferenceException) { }
-            return run.Reply();
-        }
-
         JError Fight(Account a, int hurt)
         {
-            JError start = Send(a, () => run.Client.DunEvilStart_REQ(new List<short> { 1 })).m_eRetValue;
+            JError start = run.Send(a, () => run.Client.DunEvilStart_REQ(new List<short> { 1 })).m_eRetValue;
             if (start != JError.eFRET_OK) return start;
             var damages = new Dictionary<int, DunEvilDamage> { { 103, new DunEvilDamage { unitID = 103, damageHp = hurt, time = 30 } } };
-            return Send(a, () => run.Client.DunEvilFinish_REQ(9003, damages, 0.5f, 30)).m_eRetValue;
+            return run.Send(a, () => run.Client.DunEvilFinish_REQ(9003, damages, 0.5f, 30)).m_eRetValue;
         }
 
         [Fact]
@@ -57,18 +42,18 @@ namespace Tests.Modes
             Assert.Equal(5, ann.Gogi);
             Assert.Equal(200, ann.Gold);
             var again = new Dictionary<int, DunEvilDamage> { { 103, new DunEvilDamage { damageHp = 9999 } } };
-            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Send(ann, () => run.Client.DunEvilFinish_REQ(9003, again, 1f, 10)).m_eRetValue);
+            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, run.Send(ann, () => run.Client.DunEvilFinish_REQ(9003, again, 1f, 10)).m_eRetValue);
             Assert.Equal(200, ann.Gold);
 
             Assert.Equal(JError.eFRET_OK, Fight(ann, 300));
             Assert.Equal(JError.eFRET_OK, Fight(bob, 500));
 
-            JEvent harm = Send(ann, () => run.Client.DunEvilHarmRankList_REQ());
+            JEvent harm = run.Send(ann, () => run.Client.DunEvilHarmRankList_REQ());
             var records = new DunEvilInfo_S2C();
             records.Deserialize(harm.m_jBuff);
             Assert.Equal(new[] { 700, 300 }, records.recordList.ConvertAll(l => l[0].damageHp));
 
-            JEvent rank = Send(bob, () => run.Client.DunEvilRankList_REQ(1, 0));
+            JEvent rank = run.Send(bob, () => run.Client.DunEvilRankList_REQ(1, 0));
             var list = new DunEvilRankList_Ack();
             list.Deserialize(rank.m_jBuff);
             Assert.Equal(new[] { "Ann", "Bob" }, list.RabkList.ConvertAll(e => e.CharName));

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using GameServer;
-using JClass;
 using Tests.Host;
 using Xunit;
 
@@ -19,16 +17,10 @@ namespace Tests.Modes
         [Fact]
         public void The_goddess_is_fought_and_its_points_rewarded()
         {
-            string run = HostProcess.NewRun("modes-goddess");
-            Account a = HostProcess.SeedGuest(run, "guestgoddess", "Iris", out Accounts store);
-            HostProcess.FightTeam(a, 1, 2, 3);
-            a.GiveMoney(EMoneyType.eGogi, 20);
-            store.Save();
-
+            string run = HostProcess.SeedRun("modes-goddess", "guestgoddess", "Iris", ActiveBossJobTests.ThreeHeroesAndStamina);
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
-                Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
-                host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(host.ClickStart());
                 Assert.True(host.ClickTownButton("FUNC15103"));
 
                 string tab = P + "popupteamdungeon.prefab/board/Tabs/btn_tab0";
@@ -49,12 +41,8 @@ namespace Tests.Modes
                 Assert.True(host.ScreenShows(P + "popupactivegodnessresult.prefab/Board/Reward/List/Reward_0" + (Math.Min(int.Parse(points), 4) - 1) + " "));
                 Assert.Equal(0, host.Count("Exception"));
 
-                Account after = null;
-                Assert.True(HostProcess.Until(() =>
-                {
-                    try { after = Accounts.Load(Accounts.FileIn(run)).All[0]; return after.GoddessFought == 1 && after.GoddessFighting == 0; }
-                    catch (Exception) { return false; }
-                }, 10));
+                Account after = HostProcess.SavedAccount(run, a => a.GoddessFought == 1 && a.GoddessFighting == 0);
+                Assert.NotNull(after);
                 Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameServer;
-using JClass;
 using JEvtSys;
 using Tests.Host;
 using Xunit;
@@ -20,28 +19,17 @@ namespace Tests.Modes
 
         public GoddessRuleTests()
         {
-            ann = run.Seed("goddess-ann", "Ann", 1);
-            ann.FightTeam.Add(ann.GiveUnit(1).UID);
-            ann.GiveMoney(EMoneyType.eGogi, 20);
+            ann = run.SeedFighter("goddess-ann", "Ann", 1, 1, 20);
             run.Serve();
             run.As(ann);
         }
 
         public void Dispose() => run.Dispose();
 
-        // a request the client's own code sends (queued before PushSendEvt opens the waiting page,
-        // which this process, with no UI, can't)
-        JEvent Send(Action request)
-        {
-            try { request(); }
-            catch (NullReferenceException) { }
-            return run.Reply();
-        }
-
         LJGuardianGoddessFinish_Ack Fight(int dun, int points)
         {
-            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.DunGoddessStart_REQ(new List<short> { 1 })).m_eRetValue);
-            JEvent end = Send(() => run.Client.DunGoddessFinish_REQ(points, dun, 30));
+            Assert.Equal(JError.eFRET_OK, run.Send(() => run.Client.DunGoddessStart_REQ(new List<short> { 1 })).m_eRetValue);
+            JEvent end = run.Send(() => run.Client.DunGoddessFinish_REQ(points, dun, 30));
             Assert.Equal(JError.eFRET_OK, end.m_eRetValue);
             var ack = new LJGuardianGoddessFinish_Ack();
             ack.Deserialize(end.m_jBuff);
@@ -56,17 +44,17 @@ namespace Tests.Modes
             Assert.False(first.IsPass);
             Assert.Equal(15, ann.Gogi);
             long items = ann.Count(15002);
-            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Send(() => run.Client.DunGoddessFinish_REQ(4, 9004, 30)).m_eRetValue);
+            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, run.Send(() => run.Client.DunGoddessFinish_REQ(4, 9004, 30)).m_eRetValue);
             Assert.Equal(items, ann.Count(15002));
-            Assert.Equal(JError.eFRET_GODDESS_HARD_NOT_UP, Send(() => run.Client.DunGoddessUpHard_Req()).m_eRetValue);
+            Assert.Equal(JError.eFRET_GODDESS_HARD_NOT_UP, run.Send(() => run.Client.DunGoddessUpHard_Req()).m_eRetValue);
 
             LJGuardianGoddessFinish_Ack second = Fight(9004, 4);
             Assert.True(second.IsPass);
             Assert.True(second.IsHardUp);
             Assert.Equal(4, second.maxProcess);
-            Assert.Equal(JError.eFRET_OK, Send(() => run.Client.DunGoddessUpHard_Req()).m_eRetValue);
+            Assert.Equal(JError.eFRET_OK, run.Send(() => run.Client.DunGoddessUpHard_Req()).m_eRetValue);
 
-            JEvent info = Send(() => run.Client.eGuardianGoddessInfo_REQ());
+            JEvent info = run.Send(() => run.Client.eGuardianGoddessInfo_REQ());
             var goddess = new LJGuardianGoddessInfo();
             goddess.Deserialize(info.m_jBuff);
             Assert.Equal(2, goddess.HardLevel);
@@ -74,7 +62,7 @@ namespace Tests.Modes
             Assert.Equal(1, goddess.RemainNum);
 
             Fight(9005, 0);
-            Assert.Equal(JError.eFRET_GODDESS_TIMES_NOT_ENOUGH, Send(() => run.Client.DunGoddessStart_REQ(new List<short> { 1 })).m_eRetValue);
+            Assert.Equal(JError.eFRET_GODDESS_TIMES_NOT_ENOUGH, run.Send(() => run.Client.DunGoddessStart_REQ(new List<short> { 1 })).m_eRetValue);
         }
     }
 }

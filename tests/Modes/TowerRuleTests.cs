@@ -22,8 +22,7 @@ namespace Tests.Modes
 
         public TowerRuleTests()
         {
-            account = server.Seed("tower-guest", "Climber", 1);
-            account.FightTeam.Add(account.GiveUnit(1).UID);
+            account = server.SeedFighter("tower-guest", "Climber", 1, 1, 0);
             // the team the client's challenge request names (Info's fight team)
             Info.jAccountInfo = account.Info();
             server.Serve();
@@ -36,44 +35,30 @@ namespace Tests.Modes
             server.Dispose();
         }
 
-        // a request the client's own code sends (queued before PushSendEvt opens the waiting page,
-        // which this process, with no UI, can't)
-        void Send(Action request)
-        {
-            try { request(); }
-            catch (NullReferenceException) { }
-        }
-
-        JError Reply() => server.Reply().m_eRetValue;
+        // a request the client's own code sends: its reply's error
+        JError Send(Action request) => server.Send(request).m_eRetValue;
 
         [Fact]
         public void A_floor_opens_only_after_the_one_before_and_its_first_clear_is_given_once()
         {
-            Send(() => client.RequestFigtTourBattleStart(2));
-            Assert.Equal(JError.Error_TowerPreChallengeFloorNotPass, Reply());
-            Send(() => client.RequestFigtTourSweap(1, 1));
-            Assert.Equal(JError.Error_TowerFloorNotReachAndNotSweep, Reply());
+            Assert.Equal(JError.Error_TowerPreChallengeFloorNotPass, Send(() => client.RequestFigtTourBattleStart(2)));
+            Assert.Equal(JError.Error_TowerFloorNotReachAndNotSweep, Send(() => client.RequestFigtTourSweap(1, 1)));
 
-            Send(() => client.RequestFigtTourBattleStart(1));
-            Assert.Equal(JError.eFRET_OK, Reply());
-            Send(() => client.RequestFigtTourBattleEnd(1, true));
-            Assert.Equal(JError.eFRET_OK, Reply());
+            Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourBattleStart(1)));
+            Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourBattleEnd(1, true)));
             Assert.Equal(1, account.TowerTop);
             Assert.Equal(600, account.Gold);
             Assert.Equal(50, account.Cubic);
 
             // a second report of the one battle gives nothing
-            Send(() => client.RequestFigtTourBattleEnd(1, true));
-            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Reply());
+            Assert.Equal(JError.eFRET_DUN_NO_FIGHTING, Send(() => client.RequestFigtTourBattleEnd(1, true)));
             Assert.Equal(600, account.Gold);
 
             // a cleared floor is swept for its reward alone; the next floor is open
-            Send(() => client.RequestFigtTourSweap(1, 2));
-            Assert.Equal(JError.eFRET_OK, Reply());
+            Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourSweap(1, 2)));
             Assert.Equal(800, account.Gold);
             Assert.Equal(50, account.Cubic);
-            Send(() => client.RequestFigtTourBattleStart(2));
-            Assert.Equal(JError.eFRET_OK, Reply());
+            Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourBattleStart(2)));
         }
 
         [Fact]
@@ -81,23 +66,17 @@ namespace Tests.Modes
         {
             for (int i = 0; i < 3; i++)
             {
-                Send(() => client.RequestFigtTourBattleStart(1));
-                Assert.Equal(JError.eFRET_OK, Reply());
-                Send(() => client.RequestFigtTourBattleEnd(1, false));
-                Assert.Equal(JError.eFRET_OK, Reply());
+                Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourBattleStart(1)));
+                Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourBattleEnd(1, false)));
             }
             Assert.Equal(0, account.TowerTop);
-            Send(() => client.RequestFigtTourBattleStart(1));
-            Assert.Equal(JError.Error_TowerChallengeNumNotEnough, Reply());
+            Assert.Equal(JError.Error_TowerChallengeNumNotEnough, Send(() => client.RequestFigtTourBattleStart(1)));
 
-            Send(() => client.RequestBuyChallengeNum(1));
-            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Reply());
+            Assert.Equal(JError.eFRET_MONEY_NOT_ENOUGH, Send(() => client.RequestBuyChallengeNum(1)));
             account.GiveMoney(EMoneyType.eCubic, 60);
-            Send(() => client.RequestBuyChallengeNum(1));
-            Assert.Equal(JError.eFRET_OK, Reply());
+            Assert.Equal(JError.eFRET_OK, Send(() => client.RequestBuyChallengeNum(1)));
             Assert.Equal(10, account.Cubic);
-            Send(() => client.RequestFigtTourBattleStart(1));
-            Assert.Equal(JError.eFRET_OK, Reply());
+            Assert.Equal(JError.eFRET_OK, Send(() => client.RequestFigtTourBattleStart(1)));
         }
     }
 }

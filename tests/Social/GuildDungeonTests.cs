@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using FenviDex;
 using GameServer;
 using JClass;
@@ -116,24 +115,13 @@ namespace Tests.Social
         const string L = P + "guilddungeonlist.prefab/Board/";
         const string Dun = L + "DunList/Content/GuildDun_9601/";
 
-        // whether this screen (the lines printed for it) shows the text
-        static bool Shows(HostProcess host, string text)
-        {
-            int before = host.Count(text);
-            host.Send("screen");
-            Thread.Sleep(100);
-            return host.Count(text) > before;
-        }
-
-        static bool Until(HostProcess host, string text, int seconds = 30) => HostProcess.Until(() => Shows(host, text), seconds);
-
         static void ToList(HostProcess host)
         {
             host.Send("click " + P + "mainui.prefab/PageMainUi/Obj_FuncContainer_3/func_elt_3/obj_func_type_2/btn_func");
-            Assert.True(Until(host, G + "obj_tab_group/tab_controlinfo/tab_active", 30));
+            Assert.True(host.UntilScreenShows(G + "obj_tab_group/tab_controlinfo/tab_active", 30));
             host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active", "frames 10",
                 "click " + G + "obj_board/obj_guildActive_info/ScrollView/Viewport/Content/btn_dungeon");
-            Assert.True(Until(host, Dun + "BgButton/Text \"DUN_9601\"", 30));
+            Assert.True(host.UntilScreenShows(Dun + "BgButton/Text \"DUN_9601\"", 30));
         }
 
         [Fact]
@@ -142,37 +130,29 @@ namespace Tests.Social
             int port = HostProcess.FreeListPort();
             string run = HostProcess.NewRun("social-guilddun");
             Accounts accounts;
-            Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
-            var hero = new Unit { UID = ann.NewUid(), Id = 1, Grade = 1 };
-            hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
-            ann.Units[hero.UID] = hero;
-            ann.FightTeam.Add(hero.UID);
-            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions" };
-            ann.GuildUID = ann.Guild.UID;
+            SocialJobTests.SeedGuildMaster(run, 1, out accounts);
             accounts.Save();
             using (var host = new HostProcess(run, "--port", port.ToString()))
             {
-                Assert.True(Until(host, "After/BtnStart [button]", 180));
-                host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
-                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                SocialJobTests.ToTown(host, "Ann");
                 ToList(host);
                 host.Send("click " + Dun + "BgButton");
-                Assert.True(Until(host, P + "guilddungeoninfo.prefab/Board/HP/Value \"40/40\"", 30));
+                Assert.True(host.UntilScreenShows(P + "guilddungeoninfo.prefab/Board/HP/Value \"40/40\"", 30));
                 host.Send("click " + P + "guilddungeoninfo.prefab/Board/BtnEnter");
-                Assert.True(Until(host, P + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000", 30));
+                Assert.True(host.UntilScreenShows(P + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000", 30));
                 host.Send("click " + P + "popupsetparty.prefab/Board/Inven/ScrollGroup/ScrollRect/Elt000", "click " + P + "popupsetparty.prefab/Board/BtnStart");
-                Assert.True(Until(host, P + "pagebattle.prefab/Icons/BtnAuto", 60));
+                Assert.True(host.UntilScreenShows(P + "pagebattle.prefab/Icons/BtnAuto", 60));
                 host.Send("click " + P + "pagebattle.prefab/Icons/BtnAuto");
-                Assert.True(Until(host, P + "popupbattletitlenew.prefab/Broad/Buttons/BtnOk", 300));
+                Assert.True(host.UntilScreenShows(P + "popupbattletitlenew.prefab/Broad/Buttons/BtnOk", 300));
                 Assert.Equal(1, host.Count("GameServer: guild \"Lions\" dungeon 9601: \"Ann\" hurts the boss 40, HP 0/40"));
                 host.Send("click " + P + "popupbattletitlenew.prefab/Broad/Buttons/BtnOk");
-                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                Assert.True(host.UntilScreenShows("AccountName \"Ann\"", 120));
                 ToList(host);
                 host.Send("click " + Dun + "AwardButton");
                 Assert.True(HostProcess.Until(() => host.Count("GameServer: guild \"Lions\" dungeon 9601: award to \"Ann\"") == 1, 30));
-                Assert.True(Until(host, P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0", 30));
+                Assert.True(host.UntilScreenShows(P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0", 30));
                 host.Send("click " + L + "BtnRank");
-                Assert.True(Until(host, "GuildDunDamageElt_0/Damage/Value \"40\"", 30));
+                Assert.True(host.UntilScreenShows("GuildDunDamageElt_0/Damage/Value \"40\"", 30));
             }
         }
     }

@@ -1,4 +1,4 @@
-using System.Threading;
+using System;
 using GameServer;
 using JClass;
 using Tests.Host;
@@ -19,17 +19,6 @@ namespace Tests.Social
         const string FriendButton = "click " + Funcs + "func_elt_2/obj_func_type_2/btn_func";
         const string GuildButton = "click " + Funcs + "func_elt_3/obj_func_type_2/btn_func";
 
-        // whether this screen (the lines printed for it) shows the text
-        static bool Shows(HostProcess host, string text)
-        {
-            int before = host.Count(text);
-            host.Send("screen");
-            Thread.Sleep(100);
-            return host.Count(text) > before;
-        }
-
-        static bool Until(HostProcess host, string text, int seconds = 20) => HostProcess.Until(() => Shows(host, text), seconds);
-
         static HostProcess NewHost(string run, int port, bool standIns) =>
             standIns ? new HostProcess(run, "--port", port.ToString()) : new HostProcess(run, "--port", port.ToString(), "--no-server-list");
 
@@ -45,24 +34,54 @@ namespace Tests.Social
             foreach (Account a in new[] { ann, bob })
             {
                 a.GiveMoney(EMoneyType.eGold, 200000);
-                var hero = new Unit { UID = a.NewUid(), Id = 1, Grade = 1 };
-                hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
-                a.Units[hero.UID] = hero;
-                a.FightTeam.Add(hero.UID);
+                Hero(a, 1);
             }
             accounts.Save();
             return accounts;
         }
 
-        // Both clients from the start to the town.
-        static void ToTown(HostProcess ann, HostProcess bob)
+        // a hero of this Unit id (grade 1, three skills at level 1) in the account's fight team
+        static void Hero(Account a, short id)
         {
-            Assert.True(Until(ann, "After/BtnStart [button]", 180));
-            ann.Send(Start);
-            Assert.True(Until(ann, "AccountName \"Ann\"", 120));
-            Assert.True(Until(bob, "After/BtnStart [button]", 180));
-            bob.Send(Start);
-            Assert.True(Until(bob, "AccountName \"Bob\"", 120));
+            var hero = new Unit { UID = a.NewUid(), Id = id, Grade = 1 };
+            hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
+            a.Units[hero.UID] = hero;
+            a.FightTeam.Add(hero.UID);
+        }
+
+        // Ann, the run's returning guest, with a hero of this Unit id, master of her guild "Lions"
+        // (the store saved by the caller)
+        internal static Account SeedGuildMaster(string run, short heroId, out Accounts accounts)
+        {
+            Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
+            Hero(ann, heroId);
+            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions" };
+            ann.GuildUID = ann.Guild.UID;
+            return ann;
+        }
+
+        // A client from the start to the town (its account's nick shown).
+        internal static void ToTown(HostProcess host, string nick)
+        {
+            Assert.True(host.UntilScreenShows("After/BtnStart [button]", 180));
+            host.Send(Start);
+            Assert.True(host.UntilScreenShows("AccountName \"" + nick + "\"", 120));
+        }
+
+        // Ann's host (with every stand-in) and Bob's (joining them), on fresh run folders (Seed), both
+        // from the start to the town; then the job.
+        static void InTown(Action<HostProcess, HostProcess> job)
+        {
+            int port = HostProcess.FreeListPort();
+            string annRun = HostProcess.NewRun("social-job"), bobRun = HostProcess.NewRun("social-job");
+            Seed(annRun, bobRun);
+            using (var ann = NewHost(annRun, port, true))
+            using (var bob = NewHost(bobRun, port, false))
+            {
+                ToTown(ann, "Ann");
+                ToTown(bob, "Bob");
+                job(ann, bob);
+            }
         }
 
         // A line Ann sends in the world channel reaches Bob's town chat strip (the chat stand-in
@@ -71,24 +90,19 @@ namespace Tests.Social
         [Fact]
         public void Chat_ALineReachesTheOtherClient_AndTheOneThatQuitsLeaves()
         {
-            int port = HostProcess.FreeListPort();
-            string annRun = HostProcess.NewRun("social-job"), bobRun = HostProcess.NewRun("social-job");
-            Seed(annRun, bobRun);
-            using (var ann = NewHost(annRun, port, true))
-            using (var bob = NewHost(bobRun, port, false))
+            InTown((ann, bob) =>
             {
-                ToTown(ann, bob);
                 Assert.True(HostProcess.Until(() => ann.Count("ChatServer: account 1002 \"Bob\" in channel 1") > 0, 20));
 
                 ann.Send("cmd +PopupChat");
                 ann.Send("type " + P + "popupchat.prefab/obj_board/obj_topbar/input_chat hello Bob");
                 ann.Send("click " + P + "popupchat.prefab/obj_board/obj_topbar/btn_sendmsg");
-                Assert.True(Until(bob, "Ann:</color>hello Bob"));
+                Assert.True(bob.UntilScreenShows("Ann:</color>hello Bob"));
 
                 bob.Quit();
                 Assert.True(HostProcess.Until(() => ann.Count("ChatServer: account 1002 leaves") > 0, 30));
                 ann.Quit();
-            }
+            });
         }
 
         // Bob finds Ann by her nick and asks her; she sees the request and accepts it; both lists
@@ -96,44 +110,39 @@ namespace Tests.Social
         [Fact]
         public void Friends_ARequestByNickIsAccepted_AndTheGiftTakenOnce()
         {
-            int port = HostProcess.FreeListPort();
-            string annRun = HostProcess.NewRun("social-job"), bobRun = HostProcess.NewRun("social-job");
-            Seed(annRun, bobRun);
             const string Add = P + "popupfriendadd.prefab/Board/";
             const string Row = P + "popupfriend.prefab/obj_board/obj_friend_panel/ScrollGroup/ScrollRect/Elt0/";
             const string Request = P + "popupfriendreqlist.prefab/Board/ScrollGroup/ScrollRect/Elt0/";
-            using (var ann = NewHost(annRun, port, true))
-            using (var bob = NewHost(bobRun, port, false))
+            InTown((ann, bob) =>
             {
-                ToTown(ann, bob);
                 bob.Send(FriendButton);
-                Assert.True(Until(bob, P + "popupfriend.prefab/obj_board/obj_friend_panel/Bottom/BtnAdd [button]"));
+                Assert.True(bob.UntilScreenShows(P + "popupfriend.prefab/obj_board/obj_friend_panel/Bottom/BtnAdd [button]"));
                 bob.Send("click " + P + "popupfriend.prefab/obj_board/obj_friend_panel/Bottom/BtnAdd");
                 bob.Send("type " + Add + "input Ann");
-                Assert.True(Until(bob, Add + "Inner/ScrollGroup/ScrollRect/Elt0/Name \"Ann\""));
+                Assert.True(bob.UntilScreenShows(Add + "Inner/ScrollGroup/ScrollRect/Elt0/Name \"Ann\""));
                 bob.Send("click " + Add + "Inner/ScrollGroup/ScrollRect/Elt0/BtnRequest");
-                Assert.True(Until(bob, Add + "Inner/ScrollGroup/ScrollRect/Elt0/BtnRequest [button off]"));
+                Assert.True(bob.UntilScreenShows(Add + "Inner/ScrollGroup/ScrollRect/Elt0/BtnRequest [button off]"));
 
                 ann.Send(FriendButton);
-                Assert.True(Until(ann, P + "popupfriend.prefab/obj_board/obj_friend_panel/txtNoFriend"));
+                Assert.True(ann.UntilScreenShows(P + "popupfriend.prefab/obj_board/obj_friend_panel/txtNoFriend"));
                 ann.Send("click " + P + "popupfriend.prefab/obj_board/obj_friend_panel/Bottom/Btn_RequestList");
-                Assert.True(Until(ann, Request + "Name \"Bob\""));
+                Assert.True(ann.UntilScreenShows(Request + "Name \"Bob\""));
                 ann.Send("click " + Request + "BtnAgree");
-                Assert.True(Until(ann, Row + "Name \"Bob\""));
+                Assert.True(ann.UntilScreenShows(Row + "Name \"Bob\""));
                 ann.Send("click " + Row + "BtnGive");
-                Assert.True(Until(ann, Row + "BtnGive [button off]"));
+                Assert.True(ann.UntilScreenShows(Row + "BtnGive [button off]"));
 
                 bob.Send("click " + Add + "Top/btn_close");
                 bob.Send("click " + P + "popupfriend.prefab/" + P + "obj_common_pageframe.prefab(Clone)/btn_close");
-                Assert.True(HostProcess.Until(() => !Shows(bob, P + "popupfriend.prefab/"), 20));
+                Assert.True(HostProcess.Until(() => !bob.ScreenShowsNow(P + "popupfriend.prefab/"), 20));
                 bob.Send(FriendButton);
-                Assert.True(Until(bob, Row + "BtnGet [button]"));
+                Assert.True(bob.UntilScreenShows(Row + "BtnGet [button]"));
                 bob.Send("click " + Row + "BtnGet");
-                Assert.True(Until(bob, Row + "BtnGet [button off]"));
-                Assert.True(Until(bob, "GetTime \"UI21695<color='#FFE200FF'>1/10</color>\""));
+                Assert.True(bob.UntilScreenShows(Row + "BtnGet [button off]"));
+                Assert.True(bob.UntilScreenShows("GetTime \"UI21695<color='#FFE200FF'>1/10</color>\""));
                 bob.Quit();
                 ann.Quit();
-            }
+            });
         }
 
         // Ann founds a guild (its price taken); Bob asks to join from the guild list, Ann accepts him
@@ -141,46 +150,41 @@ namespace Tests.Social
         [Fact]
         public void Guild_CreatedJoinedOnTheMastersAccept_ThenKicked()
         {
-            int port = HostProcess.FreeListPort();
-            string annRun = HostProcess.NewRun("social-job"), bobRun = HostProcess.NewRun("social-job");
-            Seed(annRun, bobRun);
             const string G = P + "guildplate.prefab/";
             const string Members = G + "obj_board/obj_boardguild_info/obj_guildperson/obj_personlist/scrollrect_group/obj_scrollrect/";
             const string Requests = G + "obj_board/obj_boardsetting_info/obj_guild_setting_info/obj_guildperson_req/obj_personreq_list/scrollrect_group/obj_scrollrect/";
-            using (var ann = NewHost(annRun, port, true))
-            using (var bob = NewHost(bobRun, port, false))
+            InTown((ann, bob) =>
             {
-                ToTown(ann, bob);
                 ann.Send(GuildButton);
-                Assert.True(Until(ann, G + "obj_board/obj_boardfree_lancer/InfoPanel/GuildCreate/btn_create [button]"));
+                Assert.True(ann.UntilScreenShows(G + "obj_board/obj_boardfree_lancer/InfoPanel/GuildCreate/btn_create [button]"));
                 ann.Send("click " + G + "obj_board/obj_boardfree_lancer/InfoPanel/GuildCreate/btn_create");
                 ann.Send("type " + P + "popupguildcreate.prefab/obj_board/input_guildname Lions");
                 ann.Send("click " + P + "popupguildcreate.prefab/obj_board/btn_create");
-                Assert.True(Until(ann, "txt_member \"1/20\""));
-                Assert.True(Until(ann, "Gold/Text \"100000\""));
+                Assert.True(ann.UntilScreenShows("txt_member \"1/20\""));
+                Assert.True(ann.UntilScreenShows("Gold/Text \"100000\""));
 
                 bob.Send(GuildButton);
                 string lions = G + "obj_board/obj_boardfree_lancer/togglelist_group/obj_recommendlist/scrollrect_group/obj_scrollrect/GuildRecommendElt_0/";
-                Assert.True(Until(bob, lions + "Name \"Lions\""));
+                Assert.True(bob.UntilScreenShows(lions + "Name \"Lions\""));
                 bob.Send("click " + lions + "btn_join");
 
                 ann.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_infomation");
-                Assert.True(Until(ann, Requests + "JoinReqElt_0/obj_item_board/txt_name \"Bob\""));
+                Assert.True(ann.UntilScreenShows(Requests + "JoinReqElt_0/obj_item_board/txt_name \"Bob\""));
                 ann.Send("click " + Requests + "JoinReqElt_0/obj_item_board/btn_confirmin/obj_common_mid_btn");
                 ann.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_guilddetail");
-                Assert.True(Until(ann, Members + "GuildPersonElt_1/obj_item_board/txt_name \"Bob\""));
+                Assert.True(ann.UntilScreenShows(Members + "GuildPersonElt_1/obj_item_board/txt_name \"Bob\""));
 
                 bob.Send("cmd close_page");
                 bob.Send(GuildButton);
-                Assert.True(Until(bob, "txt_member \"2/20\""));
+                Assert.True(bob.UntilScreenShows("txt_member \"2/20\""));
 
                 ann.Send("click " + Members + "GuildPersonElt_1");
                 ann.Send("click " + P + "popupguildcheckentrance.prefab/obj_board/list_btn/objFunItem_4");
                 ann.Send("click " + P + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
-                Assert.True(HostProcess.Until(() => !Shows(ann, Members + "GuildPersonElt_1"), 20));
+                Assert.True(HostProcess.Until(() => !ann.ScreenShowsNow(Members + "GuildPersonElt_1"), 20));
                 bob.Quit();
                 ann.Quit();
-            }
+            });
         }
 
         // Ann, master of a level 2 guild with 130 donate points that signed today, opens the guild
@@ -193,13 +197,9 @@ namespace Tests.Social
             int port = HostProcess.FreeListPort();
             string run = HostProcess.NewRun("social-guild");
             Accounts accounts;
-            Account ann = HostProcess.SeedGuest(run, "guest-ann", "Ann", out accounts);
-            var hero = new Unit { UID = ann.NewUid(), Id = 12001, Grade = 1 };
-            hero.SkillLv.AddRange(new byte[] { 1, 1, 1 });
-            ann.Units[hero.UID] = hero;
-            ann.FightTeam.Add(hero.UID);
-            ann.Guild = new Guild { UID = (int)ann.UID, Name = "Lions", Lv = 2, Point = 130 };
-            ann.GuildUID = ann.Guild.UID;
+            Account ann = SeedGuildMaster(run, 12001, out accounts);
+            ann.Guild.Lv = 2;
+            ann.Guild.Point = 130;
             ann.AttendToday();
             ann.AttendSigned |= 1 << (Account.AttendDay - 1);
             accounts.Save();
@@ -210,34 +210,32 @@ namespace Tests.Social
             string day = P + "popupguildattend.prefab/obj_board/obj_down/obj_list_week/attend_week_item" + (Account.AttendDay - 1) + "/";
             using (var host = NewHost(run, port, true))
             {
-                Assert.True(Until(host, "After/BtnStart [button]", 180));
-                host.Send(Start);
-                Assert.True(Until(host, "AccountName \"Ann\"", 120));
+                ToTown(host, "Ann");
                 host.Send(GuildButton);
-                Assert.True(Until(host, G + "obj_tab_group/tab_controlinfo/tab_active"));
+                Assert.True(host.UntilScreenShows(G + "obj_tab_group/tab_controlinfo/tab_active"));
                 host.Send("click " + G + "obj_tab_group/tab_controlinfo/tab_active", Funcs + "2");
-                Assert.True(Until(host, Welfare + "obj_board/obj_down_info/obj_first_money/obj_common_money_owninfo/txt_money \"130\""));
+                Assert.True(host.UntilScreenShows(Welfare + "obj_board/obj_down_info/obj_first_money/obj_common_money_owninfo/txt_money \"130\""));
                 host.Send("click " + Welfare + "obj_board/obj_item_list/scrollrect_group/obj_list_content/" + P + "obj_welfare_shop_item.prefab(Clone)",
                     "click " + P + "popupshopitembuy.prefab/obj_board/btn_buy");
-                Assert.True(Until(host, "systemmessage.prefab/Board/Text \"UI24289\""));
-                Assert.True(Until(host, "obj_common_money_owninfo/txt_money \"110\""));
+                Assert.True(host.UntilScreenShows("systemmessage.prefab/Board/Text \"UI24289\""));
+                Assert.True(host.UntilScreenShows("obj_common_money_owninfo/txt_money \"110\""));
 
                 host.Send("click " + Welfare + P + "obj_common_pageframe.prefab(Clone)/btn_close", Funcs + "4");
-                Assert.True(Until(host, day + "btn_reward [button]"));
+                Assert.True(host.UntilScreenShows(day + "btn_reward [button]"));
                 host.Send("click " + day + "btn_reward");
-                Assert.True(Until(host, day + "img_titleblock/txt_attendstate \"UI21634\""));
-                Assert.True(Until(host, P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0"));
+                Assert.True(host.UntilScreenShows(day + "img_titleblock/txt_attendstate \"UI21634\""));
+                Assert.True(host.UntilScreenShows(P + "popupmultiplereward.prefab/obj_board/list_item/Reward_0"));
 
                 host.Send("click " + P + "popupmultiplereward.prefab/obj_board/btn_confirm/obj_comon_btn",
                     "click " + P + "popupguildattend.prefab/" + P + "obj_common_pageframe.prefab(Clone)/btn_close", Funcs + "1");
-                Assert.True(Until(host, Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01101\""));
+                Assert.True(host.UntilScreenShows(Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01101\""));
                 host.Send("click " + Smith + "obj_skillup_info/btn_levelup/obj_comon_btn", "click " + P + "popupguildlevelup.prefab/obj_board/btn_common/obj_comon_btn",
                     "frames 30", "click " + P + "popupguildlevelup.prefab/obj_board/obj_common_frame_mini/btn_close",
                     "click " + Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0");
-                Assert.True(Until(host, P + "popupguildskillinfo.prefab/obj_board/obj_moneyinfo/txtfit_totalguild_pt \"60\""));
+                Assert.True(host.UntilScreenShows(P + "popupguildskillinfo.prefab/obj_board/obj_moneyinfo/txtfit_totalguild_pt \"60\""));
                 host.Send("click " + P + "popupguildskillinfo.prefab/obj_board/obj_guild_nextskill/btn_lvup/obj_common_mid_btn",
                     "click " + P + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
-                Assert.True(Until(host, Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01102\""));
+                Assert.True(host.UntilScreenShows(Smith + "scrollrect_group/obj_scrollrect/GuildSkillElt_0/txt_skill_lv \"UI01102\""));
             }
         }
     }
