@@ -55,7 +55,7 @@ namespace Tests.Modes
                 // the account in its level section's rank
                 int seen = host.Count(label);
                 host.Send("click " + P + "popupactivegodnessresult.prefab/Board/BtnOk");
-                Assert.True(HostProcess.Until(() => { host.Send("frames 30"); return host.ScreenShows(label) && host.Count(label) > seen + 1; }, 60));
+                Assert.True(HostProcess.Until(() => host.ScreenShows(label) && host.Count(label) > seen + 1, 60));
                 Assert.True(host.ClickTownButton("FUNC15102"));
                 Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupactivebosschallenge.prefab/Board/SurplusNum/Value \"2\""), 30));
                 host.Send("click " + P + "popupactivebosschallenge.prefab/Board/BtnHarmRank");
