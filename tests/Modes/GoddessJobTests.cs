@@ -44,6 +44,12 @@ namespace Tests.Modes
                 Account after = HostProcess.SavedAccount(run, a => a.GoddessFought == 1 && a.GoddessFighting == 0);
                 Assert.NotNull(after);
                 Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
+
+                // the result's OK goes back to the town, whose load runs openActiveGodness: the
+                // goddess tab again, a fight less
+                host.Send("click " + P + "popupactivegodnessresult.prefab/Board/BtnOk");
+                Assert.True(HostProcess.Until(() => host.ScreenShows(P + "popupteamdungeon.prefab/board/Goddess/txt_remain \"2\""), 60));
+                Assert.Equal(0, host.Count("Exception"));
             }
         }
     }
