@@ -13,61 +13,98 @@ using Xunit;
 namespace Tests.Team
 {
     /// <summary>
-    /// 3v3 with two clients, each host in its own process: both open PopupTeamLenus from the town, form a
-    /// troop of the 3v3 type (its BtnTeam: PopupFormATeam, create) and match (BtnMatch: the chat server's
-    /// troop fight request, agree and start, PopupFormATeamFightWaiting, then TeamLenusMatchClient's
-    /// e3V3_Match_C2S); the match server pairs the two troops, PageTeamLenusManager takes both into the
-    /// battle server's room through RoomNotifyGate after PopupTeamLenusCombatPre's countdown, the room's
-    /// battle plays on the server and the finish gives each its points and PopupTeamLenusBattleResult.
+    /// 3v3 with three clients, each host in its own process: Alice forms a troop of the 3v3 type from
+    /// PopupTeamLenus (BtnTeam: PopupFormATeam, create), Bob applies to it from the same list and Alice
+    /// takes him in (PopupFormATeamDetail's application list); Carol forms a troop of one. Each leader
+    /// matches (BtnMatch: the chat server's troop fight request); Bob's TroopRequestFight_NOT message box
+    /// takes him to TeamLenusMatchClient and the waiting page, where he agrees and Alice's troop starts
+    /// (e3V3_Match_C2S); the match server pairs the two troops, PageTeamLenusManager takes all three into
+    /// the battle server's room through RoomNotifyGate after PopupTeamLenusCombatPre's countdown, the
+    /// room's battle plays on the server and the finish gives each its points and PopupTeamLenusBattleResult.
     /// </summary>
     public class TeamLenusJobTests
     {
         const string Prefabs = "resources/uiprefabs/prefabs/";
         const string Page = Prefabs + "popupteamlenus.prefab/Board/Info/";
 
-        static void ToMatch(HostProcess host)
+        /// <summary>From the start to PopupTeamLenus's troop list (no troop yet: PopupFormATeam of the 3v3 type),
+        /// by the town buttons given before the 3v3's.</summary>
+        static void ToTroops(HostProcess host, params string[] funcs)
         {
             Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-            Assert.True(host.ClickTownButton("FUNC16004"));
+            foreach (string func in funcs.Append("FUNC16004")) Assert.True(host.ClickTownButton(func));
             Assert.True(HostProcess.Until(() => host.ScreenShows(Page + "BtnTeam [button]"), 30));
             host.Send("click " + Page + "BtnTeam");
             Assert.True(HostProcess.Until(() => host.ScreenShows("popupformateam.prefab/obj_board/obj_down_info/btn_create_team [button]"), 30));
+        }
+
+        static void CreateTroop(HostProcess host)
+        {
+            ToTroops(host);
             host.Send("click " + Prefabs + "popupformateam.prefab/obj_board/obj_down_info/btn_create_team");
             Assert.True(HostProcess.Until(() => host.ScreenShows("popupformateamdetail.prefab/"), 30));
-            host.Send("click " + Page + "BtnMatch");
         }
 
         [Fact]
-        public void TeamLenus_TwoTroopsMatched_FightInTheRoom_TheFinishGivesThePoints()
+        public void TeamLenus_ATroopOfTwoMatchedWithATroopOfOne_FightInTheRoom_TheFinishGivesThePoints()
         {
-            string runA = HostProcess.NewRun("team-lenus33-a"), runB = HostProcess.NewRun("team-lenus33-b");
-            Account alice = HostProcess.SeedGuest(runA, "guest33a", "Alice", out Accounts store);
+            string[] runs = { HostProcess.NewRun("team-lenus33-a"), HostProcess.NewRun("team-lenus33-b"), HostProcess.NewRun("team-lenus33-c") };
+            Account alice = HostProcess.SeedGuest(runs[0], "guest33a", "Alice", out Accounts store);
             HostProcess.FightTeam(alice, 1, 2, 3);
-            Account bob = store.Create("guest33b");
-            bob.Nick = "Bob";
-            HostProcess.FightTeam(bob, 1, 2, 3);
+            foreach (var (guest, nick, run) in new[] { ("guest33b", "Bob", runs[1]), ("guest33c", "Carol", runs[2]) })
+            {
+                Account other = store.Create(guest);
+                other.Nick = nick;
+                HostProcess.FightTeam(other, 1, 2, 3);
+                HostProcess.SeedGuest(run, guest, nick, out Accounts _);
+            }
             store.Save();
-            HostProcess.SeedGuest(runB, "guest33b", "Bob", out Accounts _);
             string port = HostProcess.FreeListPort().ToString();
 
-            using (var a = new HostProcess(runA, "--port", port))
-            using (var b = new HostProcess(runB, "--port", port, "--no-server-list"))
+            using (var a = new HostProcess(runs[0], "--port", port))
+            using (var b = new HostProcess(runs[1], "--port", port, "--no-server-list"))
+            using (var c = new HostProcess(runs[2], "--port", port, "--no-server-list"))
             {
-                ToMatch(a);
-                ToMatch(b);
-                Assert.True(HostProcess.Until(() => a.Count("MatchServer: 3v3 room 1: ") > 0, 30));
-                Assert.True(HostProcess.Until(() => a.Count("C2M_BeginRoomLogin:OK") > 0 && b.Count("C2M_BeginRoomLogin:OK") > 0, 30));
-                Assert.True(HostProcess.Until(() => a.Count("battle server: room 1 ends: ") > 0, 120));
-                Assert.True(HostProcess.Until(() => a.Count(" wins, score 20") > 0 && a.Count(" loses, score 5") > 0, 10));
-                const string result = "popupteamlenusbattleresult.prefab/Board/txt_get_score_value";
-                Assert.True(HostProcess.Until(() => a.ScreenShows(result) && b.ScreenShows(result), 30));
-                Assert.True(a.Count(result + " \"+") > 0 && b.Count(result + " \"+") > 0);
-                a.Send("click " + Prefabs + "popupteamlenusbattleresult.prefab/Board/BtnReturn");   // the 3v3 is the team Lenus
-                Assert.True(HostProcess.Until(() => a.Count("WorldView OnDestroy") > 0, 30));
+                CreateTroop(a);
+                // the town's first load ends (its Bridge goes) when the activity list comes in while the
+                // Bridge waits; the stand-in answers the gate's first requests before the Bridge is up, and
+                // a lingering Bridge makes the member's message box back out of the battle (PageMsgBox.cs:724)
+                ToTroops(b, "UI_FUNC_ACTIVITY");
+                const string apply = "popupformateam.prefab/obj_board/obj_mid_info/obj_team_all/scrollrect_group/content_list/objTeam_0/btn_reqin";
+                Assert.True(HostProcess.Until(() => b.ScreenShows(apply + " [button]"), 30));
+                b.Send("click " + Prefabs + apply);
+                a.Send("click " + Prefabs + "popupformateamdetail.prefab/obj_board/obj_down_info/btn_req_list");
+                const string take = "popupformateamfriendlist.prefab/obj_board/obj_friend_info/rect_group/Viewport/obj_friend_list/objPerson_0/btn_req_or_accept";
+                Assert.True(HostProcess.Until(() => a.ScreenShows(take + " [button]"), 30));
+                a.Send("click " + Prefabs + take);
+                Assert.True(HostProcess.Until(() => b.ScreenShows("popupformateamdetail.prefab/"), 30));   // Bob is in Alice's troop
 
-                Accounts after = Accounts.Load(Accounts.FileIn(runA));
-                Assert.Equal(new[] { 5, 20 }, after.All.Select(x => x.TeamLenusScore).OrderBy(s => s));
+                CreateTroop(c);
+                c.Send("click " + Page + "BtnMatch");
+                a.Send("click " + Page + "BtnMatch");
+                Assert.True(HostProcess.Until(() => b.ScreenShows("msgbox.prefab/obj_board/btn_yes/obj_common_big_btn [button]"), 30));
+                b.Send("click " + Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
+                const string agree = "popupformateamfightwaiting.prefab/obj_board/obj_down_info/btn_agree";
+                Assert.True(HostProcess.Until(() => b.ScreenShows(agree + " [button]"), 30));
+                b.Send("click " + Prefabs + agree);
+
+                Assert.True(HostProcess.Until(() => a.Count("MatchServer: 3v3 room 1: ") > 0, 60));
+                Assert.Contains("Alice, Bob", a.LastLine(l => l.Contains("MatchServer: 3v3 room 1: ")));
+                var all = new[] { a, b, c };
+                Assert.True(HostProcess.Until(() => all.All(h => h.Count("C2M_BeginRoomLogin:OK") > 0), 30));
+                Assert.True(HostProcess.Until(() => a.Count("battle server: room 1 ends: ") > 0, 120));
+                Assert.True(HostProcess.Until(() => a.Count(" wins, score 20") + a.Count(" loses, score 5") == 3, 10));
+                const string result = "popupteamlenusbattleresult.prefab/Board/txt_get_score_value";
+                Assert.True(HostProcess.Until(() => all.All(h => h.ScreenShows(result)), 30));
+                Assert.True(all.All(h => h.Count(result + " \"+") > 0));
+                int left = b.Count("WorldView OnDestroy");
+                b.Send("click " + Prefabs + "popupteamlenusbattleresult.prefab/Board/BtnReturn");   // the 3v3 is the team Lenus
+                Assert.True(HostProcess.Until(() => b.Count("WorldView OnDestroy") > left, 30));
+
+                Accounts after = Accounts.Load(Accounts.FileIn(runs[0]));
+                Assert.Equal(3, after.All.Count(x => x.TeamLenusScore == 5 || x.TeamLenusScore == 20));
+                Assert.Equal(after.ByUid(alice.UID).TeamLenusScore, after.All.First(x => x.Nick == "Bob").TeamLenusScore);
             }
         }
     }
