@@ -113,6 +113,7 @@ namespace GameServer
                     while (true)
                     {
                         byte[] reply = Handle(ReadFrame(stream));
+                        Thread.Sleep(100);   // a mobile network's round trip: the first town load's Bridge is up before the activity list's reply (JNetClient.6.cs), as it is with a real server
                         stream.Write(reply, 0, reply.Length);
                     }
                 }
