@@ -1,10 +1,9 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Threading;
 using JClass;
 using JEvtSys;
 using Nettention.Proud;
+using Tests.Host;
 using Xunit;
 
 namespace Tests.Social
@@ -13,22 +12,13 @@ namespace Tests.Social
     // stub on a NetClient joined the way JDRChatClient.Connect joins, logged in with Login_REQ.
     public class ChatRuleTests
     {
-        class Client : IDisposable
+        class Client : ChatClient
         {
-            public readonly NetClient Net = new NetClient();
-            public readonly ChatC2S.Proxy Proxy = new ChatC2S.Proxy();
-            public readonly ChatS2C.Stub Stub = new ChatS2C.Stub();
             public readonly List<string> Lines = new List<string>();
-            public short Channel = -1;
             public List<JChatMsg> History;
 
-            public Client(int port, long uid)
+            public Client(int port, long uid) : base(port)
             {
-                bool joined = false;
-                Net.AttachProxy(Proxy);
-                Net.AttachStub(Stub);
-                Net.JoinServerCompleteHandler = (info, reply) => joined = info.errorType == ErrorType.Ok;
-                Stub.Login_ACK = (remote, rc, ok, channel, buff) => { Channel = ok ? channel : (short)-2; return true; };
                 Stub.Chat_NOT = (remote, rc, bytes, voice) =>
                 {
                     var line = new JChatMsg();
@@ -44,26 +34,8 @@ namespace Tests.Social
                     Channel = channel;
                     return true;
                 };
-                var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)port, protocolVersion = new Nettention.Proud.Guid() };
-                cp.protocolVersion.Set(JP2P.Vars.m_Version);
-                Assert.True(Net.Connect(cp));
-                Until(() => joined);
-                Proxy.Login_REQ(HostID.HostID_Server, RmiContext.ReliableSend, uid, 7);
-                Until(() => Channel != -1);
+                Login(uid);
             }
-
-            public void Until(Func<bool> done)
-            {
-                var clock = Stopwatch.StartNew();
-                while (!done())
-                {
-                    Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-                    Net.FrameMove();
-                    Thread.Sleep(2);
-                }
-            }
-
-            public void Dispose() => Net.Dispose();
         }
 
         static ChatServer.ChatServer Start()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using GameServer;
@@ -101,42 +100,29 @@ namespace Tests.Team
         }
     
         // A chat client as JDRChatClient joins and logs in, keeping the PK notices it gets.
-        class ChatClient : IDisposable
+        class ChatClient : Tests.Host.ChatClient
         {
-            readonly NetClient net = new NetClient();
-            public readonly ChatC2S.Proxy Proxy = new ChatC2S.Proxy();
-            readonly ChatS2C.Stub stub = new ChatS2C.Stub();
             public readonly List<string> Got = new List<string>();
 
-            public ChatClient(int port, long uid)
+            public ChatClient(int port, long uid) : base(port)
             {
-                bool joined = false, logged = false;
-                net.AttachProxy(Proxy);
-                net.AttachStub(stub);
-                net.JoinServerCompleteHandler = (info, reply) => joined = info.errorType == ErrorType.Ok;
-                stub.Login_ACK = (remote, rc, ok, channel, buff) => logged = ok;
-                stub.PKInviteResult_ACK = (remote, rc, ret) => Add("result " + ret);
-                stub.PKInviteToTarget_NOT = (remote, rc, buff) =>
+                Stub.PKInviteResult_ACK = (remote, rc, ret) => Add("result " + ret);
+                Stub.PKInviteToTarget_NOT = (remote, rc, buff) =>
                 {
                     int type = 0; short unit = 0, level = 0; string nick = null; long from = 0;
                     buff.Get(ref type).Get(ref unit).Get(ref level).Get(ref nick).Get(ref from);
                     return Add("invited by " + from);
                 };
-                stub.PKInviteSet_ACK = (remote, rc, forbid) => Add("forbid " + forbid);
-                stub.PKInviteRefuse_NOT = (remote, rc, uid2) => Add("refused by " + uid2);
-                stub.PKInviteCancel_NOT = (remote, rc, uid2) => Add("cancelled " + uid2);
-                stub.PKInviteConfirm_NOT = (remote, rc, buff) =>
+                Stub.PKInviteSet_ACK = (remote, rc, forbid) => Add("forbid " + forbid);
+                Stub.PKInviteRefuse_NOT = (remote, rc, uid2) => Add("refused by " + uid2);
+                Stub.PKInviteCancel_NOT = (remote, rc, uid2) => Add("cancelled " + uid2);
+                Stub.PKInviteConfirm_NOT = (remote, rc, buff) =>
                 {
                     var confirm = new PKConfirm_S2C();
                     confirm.Deserialize(buff);
                     return Add("key " + confirm.confirmKey);
                 };
-                var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)port, protocolVersion = new Nettention.Proud.Guid() };
-                cp.protocolVersion.Set(JP2P.Vars.m_Version);
-                Assert.True(net.Connect(cp));
-                Until(() => joined);
-                Proxy.Login_REQ(HostID.HostID_Server, RmiContext.ReliableSend, uid, 7);
-                Until(() => logged);
+                Login(uid);
             }
 
             bool Add(string s) { lock (Got) Got.Add(s); return true; }
@@ -148,19 +134,6 @@ namespace Tests.Team
                 Got.RemoveAt(0);
                 return s;
             }
-
-            public void Until(Func<bool> done)
-            {
-                var clock = Stopwatch.StartNew();
-                while (!done())
-                {
-                    Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-                    net.FrameMove();
-                    Thread.Sleep(2);
-                }
-            }
-
-            public void Dispose() => net.Dispose();
         }
 
         // The chat server's PK invitation: refused while the invited one takes none; only a waiting

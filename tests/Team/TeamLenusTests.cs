@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using JClass;
 using JEvtSys;
@@ -117,45 +114,19 @@ namespace Tests.Team
     /// </summary>
     public class TroopFightRuleTests
     {
-        class Member : IDisposable
+        class Member : ChatClient
         {
-            public readonly NetClient Net = new NetClient();
-            public readonly ChatC2S.Proxy Proxy = new ChatC2S.Proxy();
-            public readonly ChatS2C.Stub Stub = new ChatS2C.Stub();
             public int RequestType = -1, Agreed;
             public bool? CanFight, ToldCanFight;
 
-            public Member(int port, long uid)
+            public Member(int port, long uid) : base(port)
             {
-                bool joined = false, logged = false;
-                Net.AttachProxy(Proxy);
-                Net.AttachStub(Stub);
-                Net.JoinServerCompleteHandler = (info, reply) => joined = info.errorType == ErrorType.Ok;
-                Stub.Login_ACK = (remote, rc, ok, channel, buff) => logged = ok;
                 Stub.TroopRequestFight_NOT = (remote, rc, troop, from, msg, ok, type, matching) => { RequestType = type; return true; };
                 Stub.TroopAgreeFight_ACK = (remote, rc, ret, troop, who, msg, states) => { Agreed++; return true; };
                 Stub.TroopStartFight_ACK = (remote, rc, ret, canFight, states) => { CanFight = canFight; return true; };
                 Stub.TroopStartFight_NOT = (remote, rc, ret, troop, msg, canFight, states) => { ToldCanFight = canFight; return true; };
-                var cp = new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)port, protocolVersion = new Nettention.Proud.Guid() };
-                cp.protocolVersion.Set(JP2P.Vars.m_Version);
-                Assert.True(Net.Connect(cp));
-                Until(() => joined);
-                Proxy.Login_REQ(HostID.HostID_Server, RmiContext.ReliableSend, uid, 7);
-                Until(() => logged);
+                Login(uid);
             }
-
-            public void Until(Func<bool> done)
-            {
-                var clock = Stopwatch.StartNew();
-                while (!done())
-                {
-                    Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-                    Net.FrameMove();
-                    Thread.Sleep(2);
-                }
-            }
-
-            public void Dispose() => Net.Dispose();
         }
 
         static JEventBuff Users(params long[] ids) => new JEventBuff().Put(new List<long>(ids));
