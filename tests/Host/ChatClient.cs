@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using Nettention.Proud;
@@ -29,6 +30,19 @@ namespace Tests.Host
             cp.protocolVersion.Set(JP2P.Vars.m_Version);
             Assert.True(Net.Connect(cp));
             Until(() => joined);
+        }
+
+        /// <summary>The chat server stand-in on a free port, knowing Ann (1001) and Bob (1002) with the auth code Login sends.</summary>
+        public static ChatServer.ChatServer StartServer()
+        {
+            var users = new Dictionary<long, ChatServer.ChatUser>
+            {
+                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann", Level = 3 },
+                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob", Level = 5 },
+            };
+            var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
+            server.Start(0);
+            return server;
         }
 
         public void Login(long uid)

@@ -38,22 +38,10 @@ namespace Tests.Social
             }
         }
 
-        static ChatServer.ChatServer Start()
-        {
-            var users = new Dictionary<long, ChatServer.ChatUser>
-            {
-                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann", Level = 3 },
-                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob", Level = 5 },
-            };
-            var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
-            server.Start(0);
-            return server;
-        }
-
         [Fact]
         public void ALineReachesItsChannelAndNotAnother()
         {
-            using var server = Start();
+            using var server = ChatClient.StartServer();
             using var ann = new Client(server.Port, 1001);
             using var bob = new Client(server.Port, 1002);
             Assert.Equal(1, ann.Channel);

@@ -141,13 +141,7 @@ namespace Tests.Team
         [Fact]
         public void PKInvitation_OnlyAWaitingOneIsConfirmed_WithOneKeyForBoth()
         {
-            var users = new Dictionary<long, ChatServer.ChatUser>
-            {
-                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann" },
-                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob" },
-            };
-            using var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
-            server.Start(0);
+            using var server = ChatClient.StartServer();
             using var ann = new ChatClient(server.Port, 1001);
             using var bob = new ChatClient(server.Port, 1002);
             Action<int> invite = type => ann.Proxy.PKInvite_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1002, new JEventBuff().Put(type));

@@ -134,13 +134,7 @@ namespace Tests.Team
         [Fact]
         public void TheStartWaitsForEveryMembersAgreement()
         {
-            var users = new Dictionary<long, ChatServer.ChatUser>
-            {
-                [1001] = new ChatServer.ChatUser { AccountUID = 1001, AuthCode = 7, Nick = "Ann" },
-                [1002] = new ChatServer.ChatUser { AccountUID = 1002, AuthCode = 7, Nick = "Bob" },
-            };
-            using var server = new ChatServer.ChatServer(uid => users.TryGetValue(uid, out var u) ? u : null);
-            server.Start(0);
+            using var server = ChatClient.StartServer();
             using var ann = new Member(server.Port, 1001);
             using var bob = new Member(server.Port, 1002);
 
