@@ -67,6 +67,7 @@ namespace Tests.Team
                 const string apply = "popupformateam.prefab/obj_board/obj_mid_info/obj_team_all/scrollrect_group/content_list/objTeam_0/btn_reqin";
                 Assert.True(HostProcess.Until(() => b.ScreenShows(apply + " [button]"), 30));
                 b.Send("click " + Prefabs + apply);
+                Assert.NotNull(HostProcess.SavedAccount(runs[0], x => x.TroopApplies.Count > 0));   // Alice's, the first account
                 a.Send("click " + Prefabs + "popupformateamdetail.prefab/obj_board/obj_down_info/btn_req_list");
                 const string take = "popupformateamfriendlist.prefab/obj_board/obj_friend_info/rect_group/Viewport/obj_friend_list/objPerson_0/btn_req_or_accept";
                 Assert.True(HostProcess.Until(() => a.ScreenShows(take + " [button]"), 30));
