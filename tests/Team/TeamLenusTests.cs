@@ -24,13 +24,12 @@ namespace Tests.Team
         const string Prefabs = "resources/uiprefabs/prefabs/";
         const string Page = Prefabs + "popupteamlenus.prefab/Board/Info/";
 
-        /// <summary>From the start to PopupTeamLenus's troop list (no troop yet: PopupFormATeam of the 3v3 type),
-        /// by the town buttons given before the 3v3's.</summary>
-        static void ToTroops(HostProcess host, params string[] funcs)
+        /// <summary>From the start to PopupTeamLenus's troop list (no troop yet: PopupFormATeam of the 3v3 type).</summary>
+        static void ToTroops(HostProcess host)
         {
             Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
-            foreach (string func in funcs.Append("FUNC16004")) Assert.True(host.ClickTownButton(func));
+            Assert.True(host.ClickTownButton("FUNC16004"));
             Assert.True(HostProcess.Until(() => host.ScreenShows(Page + "BtnTeam [button]"), 30));
             host.Send("click " + Page + "BtnTeam");
             Assert.True(HostProcess.Until(() => host.ScreenShows("popupformateam.prefab/obj_board/obj_down_info/btn_create_team [button]"), 30));
@@ -64,10 +63,7 @@ namespace Tests.Team
             using (var c = new HostProcess(runs[2], "--port", port, "--no-server-list"))
             {
                 CreateTroop(a);
-                // the town's first load ends (its Bridge goes) when the activity list comes in while the
-                // Bridge waits; the stand-in answers the gate's first requests before the Bridge is up, and
-                // a lingering Bridge makes the member's message box back out of the battle (PageMsgBox.cs:724)
-                ToTroops(b, "UI_FUNC_ACTIVITY");
+                ToTroops(b);
                 const string apply = "popupformateam.prefab/obj_board/obj_mid_info/obj_team_all/scrollrect_group/content_list/objTeam_0/btn_reqin";
                 Assert.True(HostProcess.Until(() => b.ScreenShows(apply + " [button]"), 30));
                 b.Send("click " + Prefabs + apply);
