@@ -71,6 +71,11 @@ namespace Tests.Host
             return true;
         }
 
+        /// <summary>Until the town's first load has ended (PageGate placed the player, CityPlayer's
+        /// `Add City Player Head Info`), within the seconds: no click in the town before it is lost
+        /// to the gate's first replies still coming in.</summary>
+        public bool UntilTownLoaded(int seconds = 60) => Until(() => Count("Add City Player Head Info") > 0, seconds);
+
         /// <summary>Clicks the town button whose text_func `screen` shows as FUNC (within a minute): true when it showed.</summary>
         public bool ClickTownButton(string func)
         {
