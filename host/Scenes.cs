@@ -35,6 +35,7 @@ namespace Host
                 case "bg_gate": DunField(); break;
                 case "DungeonGate": DungeonGate(); break;
                 case "FieldTower": FieldTower(); break;
+                case "BundlePackLoader": BundlePackLoader(); break;
                 case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
                 case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
                 case "JDRPagePlay": PagePlay(); break;
