@@ -37,6 +37,7 @@ namespace Host
                 case "FieldTower": FieldTower(); break;
                 case "ContentsGate_Night02_D1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_D1); break;
                 case "ContentsGate_Night02_N1": ContentsGate(SceneInitUI.EnumSceneName.ContentsGate_Night02_N1); break;
+                case "XueMeng_01": XueMeng(); break;
                 case "JDRPagePlay": PagePlay(); break;
                 case "FieldCamera":
                 case "FieldCameraRaid": Root<FieldCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.gameObject.AddComponent<Saturation>(); }); break;

@@ -1,6 +1,7 @@
-// Stand-in for the chat server's troop and blood brother relays (the team group's part of the chat
-// server): a troop invitation and a join application go to the account named; a member's news
-// (entered, left, leader handed over, troop settings, match state, fight requests, blood team steps)
+// Stand-in for the chat server's troop relays (the team group's part of the chat server; the blood
+// brother steps are ChatServer.Blood.cs's): a troop invitation and a join application go to the
+// account named; a member's news (entered, left, leader handed over, troop settings, match state, fight
+// requests)
 // goes to the members the sender lists, those online; the sender gets its ACK where the client has
 // one. The troops themselves are kept by the game server stand-in. A PK invitation (PKInvite_REQ) goes
 // to the account named when it is online and takes PK invitations (PKInviteSet_REQ); it waits until the
@@ -60,23 +61,7 @@ namespace ChatServer
                 Send(Users(users), to => m_proxy.TroopMatchState_NOT(to, RmiContext.ReliableSend, isMatch, troopId));
                 m_proxy.TroopMatchState_ACK(remote, RmiContext.ReliableSend, Ok);
             });
-            m_stub.BloodBrotherRequest_REQ = (remote, rmi, users, troopId, leader, msg) => From(remote, me =>
-            {
-                Send(Users(users), to => m_proxy.BloodBrotherRequest_NOT(to, RmiContext.ReliableSend, troopId, leader, msg, true));
-                m_proxy.BloodBrotherRequest_ACK(remote, RmiContext.ReliableSend, new JEventBuff());
-            });
-            m_stub.BloodBrotherAgreeOrRefuse_REQ = (remote, rmi, users, troopId, agreeAccount, agree, msg) => From(remote, me =>
-            {
-                Send(Users(users), to => m_proxy.BloodBrotherAgreeOrRefuse_NOT(to, RmiContext.ReliableSend, troopId, agreeAccount, agree, msg));
-                m_proxy.BloodBrotherAgreeOrRefuse_ACK(remote, RmiContext.ReliableSend, Ok, agree);
-            });
-            m_stub.BloodBrotherRealEnter_REQ = (remote, rmi, users, troopId, leader, msg) => From(remote, me =>
-            {
-                Send(Users(users), to => m_proxy.BloodBrotherRealEnter_NOT(to, RmiContext.ReliableSend, troopId, msg));
-                m_proxy.BloodBrotherRealEnter_ACK(remote, RmiContext.ReliableSend, Ok);
-            });
-            m_stub.BloodBrotherCreateSuc_REQ = (remote, rmi, users, troopId, msg) => From(remote, me => Send(Users(users), to => m_proxy.BloodBrotherCreateSuc_NOT(to, RmiContext.ReliableSend, troopId, msg)));
-            m_stub.BloodBrotherDissolveSuc_REQ = (remote, rmi, users, teamId, msg) => From(remote, me => Send(Users(users), to => m_proxy.BloodBrotherDissolveSuc_NOT(to, RmiContext.ReliableSend, teamId, msg)));
+            AttachBlood();
             AttachTeamFight();
         }
 

@@ -167,6 +167,7 @@ namespace GameServer
             info.CommonItemDetails = BagDetails();
             info.CommonItemDetails.AddRange(PieceDetails());
             info.m_sAuthCode = AuthCode;
+            if (BloodTeam != 0) info.BloodTeamId = BloodTeam;
             // the three team places, -1 an empty one (the client indexes them by place)
             info.FightTeams = FightTeam.Select(uid => info.m_dictUnit.ContainsKey(uid) ? uid : -1).Concat(Enumerable.Repeat(-1L, 3)).Take(Math.Max(3, FightTeam.Count)).ToList();
             info.m_sUnitID = info.m_dictUnit.Values.Any(u => u.m_sUnitID == LeaderUnit) ? LeaderUnit : info.FightTeams.Where(info.m_dictUnit.ContainsKey).Select(uid => Units[uid].Id).DefaultIfEmpty((short)-1).First();

@@ -304,7 +304,7 @@ namespace GameServer
             foreach (long m in captain.BloodMembers)
             {
                 Account b = r.Accounts.ByUid(m);
-                if (b != null) info.NumberInfos.Add(new LJBloodTeamMumber { AccountId = b.UID, IsCaptain = b == captain, CharName = b.Nick, Level = b.Level, LastTime = DateTime.Now });
+                if (b != null) info.NumberInfos.Add(new LJBloodTeamMumber { AccountId = b.UID, IsCaptain = b == captain, CharName = b.Nick, Level = b.Level, LastTime = DateTime.Now, ConfigId = b.Info().m_sUnitID });
             }
             return info;
         }
@@ -331,6 +331,7 @@ namespace GameServer
             leader.BloodTeamName = req.TeamName;
             leader.BloodMembers = members.Select(b => b.UID).ToList();
             foreach (Account b in members) { b.BloodTeam = id; b.BloodCaptain = leader.UID; }
+            Server.Log("GameServer: blood team " + id + " \"" + req.TeamName + "\": " + string.Join(", ", members.Select(b => b.Nick)));
             new CreateBloodTeam_S2C { TeamInfo = BloodTeamOf(r, leader) }.Serialize(r.Out);
         }
 
