@@ -56,6 +56,11 @@ namespace GameServer
         public int SkillPoint;
         /// <summary>The last UID given out to a unit or item of this account.</summary>
         public long LastUid;
+        /// <summary>The start of the stamina's running recovery period (see RecoverGogi).</summary>
+        public DateTime GogiSince;
+
+        /// <summary>The clock of the stamina's recovery (a test sets it).</summary>
+        public static Func<DateTime> Clock = () => DateTime.Now;
 
         /// <summary>The account level, from Exp and the AccountLevel rows (the client's own rule).</summary>
         [JsonIgnore] public int Level => ConfigMgrHelper.GetAccountLv(Exp);
@@ -65,7 +70,37 @@ namespace GameServer
 
         public long NewUid() => UID * 100000 + ++LastUid;
 
-        public long Get(EMoneyType kind) => Money.TryGetValue(kind, out long v) ? v : 0;
+        public long Get(EMoneyType kind)
+        {
+            if (kind == EMoneyType.eGogi) RecoverGogi();
+            return Money.TryGetValue(kind, out long v) ? v : 0;
+        }
+
+        /// <summary>StaticInfo's MaxGogi: the stamina recovers up to it (the client's tooltip, Tooltip.cs:334).</summary>
+        public static int MaxGogi => (int)ConfigMgrHelper.GetOldStaticConfig("MaxGogi");
+
+        /// <summary>StaticInfo's GogiRecTime in seconds: a point's period (the client's loop, JAccountInfo.SetGogiRemainTime).</summary>
+        static int GogiRecSeconds => (int)ConfigMgrHelper.GetOldStaticConfig("GogiRecTime") * 60;
+
+        /// <summary>
+        /// The stamina recovered up to the clock's now: a point each GogiRecTime minutes while under
+        /// MaxGogi; at or over the cap (bonuses and buys go over it) no period runs, so one starts
+        /// when the stamina falls under it.
+        /// </summary>
+        void RecoverGogi()
+        {
+            DateTime now = Clock();
+            long have = Money.TryGetValue(EMoneyType.eGogi, out long v) ? v : 0;
+            int period = GogiRecSeconds;
+            if (GogiSince == default || now < GogiSince || have >= MaxGogi || period <= 0) { GogiSince = now; return; }
+            long points = (long)(now - GogiSince).TotalSeconds / period;
+            if (points == 0) return;
+            Money[EMoneyType.eGogi] = Math.Min(MaxGogi, have + points);
+            GogiSince = Money[EMoneyType.eGogi] >= MaxGogi ? now : GogiSince.AddSeconds(points * period);
+        }
+
+        /// <summary>The seconds until the stamina's next point (0 at the cap), as the login and dynamic-update replies tell them.</summary>
+        public int GogiRemainSec() => Get(EMoneyType.eGogi) >= MaxGogi ? 0 : GogiRecSeconds - (int)(Clock() - GogiSince).TotalSeconds;
 
         /// <summary>Takes the amount of money; false (nothing taken) when the account has less.</summary>
         public bool Pay(EMoneyType kind, long amount)
@@ -81,7 +116,15 @@ namespace GameServer
             Money[kind] = Get(kind) + amount;
         }
 
-        public void GiveExp(int exp) => Exp += exp;
+        /// <summary>The exp given; each level it gains brings its AccountLevel row's BonusGogi (the client's PageLevelUp shows the stamina less those as the stamina before).</summary>
+        public void GiveExp(int exp)
+        {
+            int before = Level;
+            Exp += exp;
+            for (int lv = before + 1; lv <= Level; lv++)
+                if (ConfigMgr.getInstance().getByEntry<FastBuf.AccountLevel_config>(lv) is FastBuf.AccountLevel_config row)
+                    GiveMoney(EMoneyType.eGogi, row.BonusGogi);
+        }
 
         public long Count(long itemId) => Bag.TryGetValue(itemId, out long n) ? n : 0;
 
@@ -149,6 +192,7 @@ namespace GameServer
             info.m_nGold = Gold;
             info.m_nCubic = Cubic;
             info.m_sGogi = Gogi;
+            info.m_nGogiRemainSec = GogiRemainSec();
             info.m_nSkillPoint = SkillPoint;
             info.m_nArenaPoint = (int)Get(EMoneyType.eArenaPoint);
             info.m_nUserDonatePoint = (int)Get(EMoneyType.eUserDonatePoint);

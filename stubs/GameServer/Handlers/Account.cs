@@ -24,6 +24,7 @@ namespace GameServer
             if (a == null)
             {
                 a = r.Accounts.Create(platformId);
+                a.GiveMoney(EMoneyType.eGogi, Account.MaxGogi);     // a new account starts with its stamina at the cap
                 Server.Log("GameServer: new account " + a.UID + " for " + platformId);
             }
             else Server.Log("GameServer: account " + a.UID + " \"" + a.Nick + "\" logs in again");
@@ -93,13 +94,14 @@ namespace GameServer
                 .Put(accrueExist).Put(accrueNew).Put(accListRead).Put(teamBossRemain).Put(guildWar);
         }
 
-        // DynamicDataUpdate_REQ (PageMainUi's poll): stamina and skill points with their refill timers
+        // DynamicDataUpdate_REQ (the timed polls of TopBar and PageMainUi): stamina and skill points with their refill
+        // timers (the stamina's seconds to its next point, Account.RecoverGogi)
         [Handles(EEventID.eDynamicDataUpdate_REQ)]
         static void DynamicDataUpdate(Request r)
         {
             Account a = r.Account;
             if (a == null) { r.Error = JError.eFRET_WRONG_AUTH_CODE; return; }
-            r.Out.Put(a.Gogi).Put(0).Put(a.SkillPoint).Put(0);
+            r.Out.Put(a.Gogi).Put(a.GogiRemainSec()).Put(a.SkillPoint).Put(0);
         }
 
         // GetStrongestForce: the best fight power of the account's fight team so far, by the

@@ -21,6 +21,8 @@ namespace GameServer
         public Dictionary<int, byte> DunStars = new Dictionary<int, byte>();
         /// <summary>The dungeon whose battle was started and not finished yet (0: none).</summary>
         public int DunFighting;
+        /// <summary>The unit UIDs of the team its start sent back: the heroes the battle fields (World.4.cs:806).</summary>
+        public List<long> DunTeam = new List<long>();
         /// <summary>The best star count of each elite dungeon cleared, by dungeon id.</summary>
         public Dictionary<int, byte> EliteStars = new Dictionary<int, byte>();
         /// <summary>The clears each elite dungeon has used (of StaticInfo's EliteClearCount), by dungeon id.</summary>
@@ -107,6 +109,7 @@ namespace GameServer
             if (!a.Pay(EMoneyType.eGogi, dun.Gogi)) { r.Error = JError.eFRET_GOGI_NOT_ENOUGH; return; }
             team.FightPoint = a.StrongestForce;     // the fight power the account last showed (GetStrongestForce)
             a.DunFighting = dun.DunID;
+            a.DunTeam = team.Units.Select(u => u.m_nUnitUID).ToList();
             var s2c = new LJDunFightPrepare_S2C { DunId = dun.DunID, Gogi = (short)dun.Gogi, CurGogi = a.Gogi, Gold = dun.Gold, Units = team, RewardCount = DropCount(dun.RandomBoxID) };
             s2c.Serialize(r.Out);
         }
@@ -140,7 +143,10 @@ namespace GameServer
             if (c2s.Success)
             {
                 addExp = DunReward(a, dun, drop);
-                foreach (long uid in c2s.UnitIds)
+                // the heroes that fought: the team the start sent back; the request's UnitIds are the
+                // client's saved party (World.9.cs:305, PartyList's adv_party_unit_ keys), empty until
+                // a party page saves one
+                foreach (long uid in a.DunTeam)
                     if (a.Units.TryGetValue(uid, out Unit u))
                     {
                         u.Exp += dun.UnitExp;
