@@ -45,9 +45,9 @@ public class ActivityGetReward_S2C : JClass.Structure
         jEvt.Get(ref count4);
         for (short i = 0; i < count4; i++)
         {
-            JClass.Structure item = new JClass.JMoneyInfo();
+            JClass.JMoneyInfo item = new JClass.JMoneyInfo();
             jEvt.Get(ref item);
-            MoneyInfos.Add((JClass.JMoneyInfo)item);
+            MoneyInfos.Add(item);
         }
         return true;
     }

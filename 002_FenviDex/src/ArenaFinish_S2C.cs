@@ -50,9 +50,9 @@ public class ArenaFinish_S2C : JClass.Structure
         jEvt.Get(ref count6);
         for (short i = 0; i < count6; i++)
         {
-            JClass.Structure item = new JClass.JMoneyInfo();
+            JClass.JMoneyInfo item = new JClass.JMoneyInfo();
             jEvt.Get(ref item);
-            jMoneyInfos.Add((JClass.JMoneyInfo)item);
+            jMoneyInfos.Add(item);
         }
         return true;
     }

@@ -34,9 +34,9 @@ public class GemstoneMake_S2C : JClass.Structure
         jEvt.Get(ref count2);
         for (short i = 0; i < count2; i++)
         {
-            JClass.Structure item = new JClass.JMoneyInfo();
+            JClass.JMoneyInfo item = new JClass.JMoneyInfo();
             jEvt.Get(ref item);
-            MoneyInfo.Add((JClass.JMoneyInfo)item);
+            MoneyInfo.Add(item);
         }
         return true;
     }

@@ -38,9 +38,9 @@ public class GemstoneResolve_S2C : JClass.Structure
         jEvt.Get(ref count3);
         for (short i = 0; i < count3; i++)
         {
-            JClass.Structure item = new JClass.JMoneyInfo();
+            JClass.JMoneyInfo item = new JClass.JMoneyInfo();
             jEvt.Get(ref item);
-            MoneyInfos.Add((JClass.JMoneyInfo)item);
+            MoneyInfos.Add(item);
         }
         return true;
     }
