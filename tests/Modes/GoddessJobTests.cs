@@ -1,15 +1,17 @@
 using System;
 using GameServer;
+using JClass;
 using Tests.Host;
 using Xunit;
 
 namespace Tests.Modes
 {
     // The goddess through the host (its own process, driven through its console): a returning
-    // account with three heroes opens the activity dungeons from the town's button (MainUiFunClient
-    // 15103, PopupTeamDungeon), its goddess tab, and fights the goddess with its fight team; the
-    // dungeon (9004) is fought on the World's BattleScene on auto, the points the battle counted go
-    // back to the game server, which gives the rewards of the thresholds reached; the result popup shows.
+    // account with a new account's one hero opens the activity dungeons from the town's button
+    // (MainUiFunClient 15103, PopupTeamDungeon), its goddess tab, and fights the goddess with its
+    // fight team; the dungeon (9004) is fought on the World's BattleScene on auto, the points the
+    // battle counted go back to the game server, which gives the rewards of the thresholds reached;
+    // the result popup shows.
     public class GoddessJobTests
     {
         const string P = "resources/uiprefabs/prefabs/";
@@ -17,10 +19,12 @@ namespace Tests.Modes
         [Fact]
         public void The_goddess_is_fought_and_its_points_rewarded()
         {
-            string run = HostProcess.SeedRun("modes-goddess", "guestgoddess", "Iris", ActiveBossJobTests.ThreeHeroesAndStamina);
+            // the one hero of CreateAccount's Toggle_1 (Unit 2) in the fight team, as AccountNickCreate makes it, and 20 stamina
+            string run = HostProcess.SeedRun("modes-goddess", "guestgoddess", "Iris", a => { HostProcess.FightTeam(a, 2); a.GiveMoney(EMoneyType.eGogi, 20); });
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
                 Assert.True(host.ClickStart());
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC15103"));
 
                 string tab = P + "popupteamdungeon.prefab/board/Tabs/btn_tab0";
