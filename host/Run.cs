@@ -170,6 +170,7 @@ namespace Host
 
         public static void Frame()
         {
+            bool firstLoad = PageMgr.IsFirstLoadGateSence;
             if (Step > 0)
             {
                 EngineLoop.Frame(Step);
@@ -179,6 +180,9 @@ namespace Host
             NativeSdk.Deliver();
             Battle?.Update();
             Team.Frame();
+            // the sign of the town's first load's end for any account (Bridge.Update: the player placed,
+            // `Add City Player Head Info` where the account has a leader, and the Bridge gone)
+            if (firstLoad && !PageMgr.IsFirstLoadGateSence) Console.WriteLine("host: the town's first load ends, the Bridge goes");
         }
 
         public static void Frames(int n)

@@ -104,6 +104,7 @@ namespace Tests.Boss
         {
             Assert.True(Shows(host, "BtnStart/Text \"Start\"", 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(host.UntilTownLoaded());
             Assert.True(Shows(host, "mainui.prefab/PageMainUi", 60));
         }
 

@@ -28,6 +28,7 @@ namespace Tests.Dungeons
             using var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString());
             Assert.True(HostProcess.Until(() => host.ScreenShows("After/BtnStart [button]"), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(host.UntilTownLoaded());
             Assert.True(HostProcess.Until(() => host.ScreenShows("text_func \"FUNC15001\""), 60));
             string line = host.LastLine(l => l.Contains("text_func \"FUNC15001\""));
             host.Send("click " + line.Substring(0, line.IndexOf("/text_func")));

@@ -15,7 +15,8 @@ namespace Tests.GameServer
         // The host as README starts it, in its own process, with a run folder that already holds
         // a guest (the GameSDK stand-in's id in PlayerPrefs) and its account record (a nick, gold,
         // a hero in the fight team): Start logs it in again, straight to the town (no CreateAccount),
-        // whose TopBar shows its nick and gold.
+        // whose first load ends with the player placed (its leader, the nick over it) and whose TopBar
+        // shows its nick and gold.
         [Fact]
         public void A_returning_account_reaches_the_town_with_the_nick_and_gold_its_record_holds()
         {
@@ -34,6 +35,8 @@ namespace Tests.GameServer
                 Assert.True(HostProcess.Until(() => host.ScreenShows("After/BtnStart [button]"), 60));
                 host.Send("click resources/uiprefabs/prefabs/pagehome.prefab/obj_board/After/BtnStart");
                 Assert.True(HostProcess.Until(() => host.Count("GameServer: account " + alice.UID + " \"Alice\" logs in again") > 0, 20));
+                Assert.True(host.UntilTownLoaded());
+                Assert.Equal(1, host.Count("Add City Player Head Info : " + alice.UID + " Name : Alice"));
                 Assert.True(HostProcess.Until(() => host.ScreenShows("AccountName \"Alice\""), 60));
                 Assert.True(host.ScreenShows("Gold/Text \"777\""));
                 Assert.True(host.Quit());

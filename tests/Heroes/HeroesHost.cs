@@ -91,11 +91,12 @@ namespace Tests.Heroes
             Click(line.Substring(0, line.IndexOf("/text_func ")));
         }
 
-        /// <summary>From the login page to the town: Start, then the town's function buttons.</summary>
+        /// <summary>From the login page to the town: Start, the town's first load's end, then the town's function buttons.</summary>
         public void ToTown()
         {
             Assert.NotNull(Shows("BtnStart/Text \"Start\"", 60));
             Click(Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(HostProcess.Until(() => Count(HostProcess.TownLoaded) > 0, 60));
             Assert.NotNull(Shows("/btn_func/text_func", 60));
         }
 

@@ -72,9 +72,13 @@ namespace Tests.Host
         }
 
         /// <summary>Until the town's first load has ended (PageGate placed the player, CityPlayer's
-        /// `Add City Player Head Info`), within the seconds: no click in the town before it is lost
-        /// to the gate's first replies still coming in.</summary>
-        public bool UntilTownLoaded(int seconds = 60) => Until(() => Count("Add City Player Head Info") > 0, seconds);
+        /// `Add City Player Head Info` where the account has a leader; the Bridge gone, the host's line
+        /// for any account), within the seconds: no click in the town before it is lost to the gate's
+        /// first replies still coming in.</summary>
+        public bool UntilTownLoaded(int seconds = 60) => Until(() => Count(TownLoaded) > 0, seconds);
+
+        /// <summary>The host's line at the end of the town's first load (host/Run.cs).</summary>
+        public const string TownLoaded = "host: the town's first load ends";
 
         /// <summary>Clicks the town button whose text_func `screen` shows as FUNC (within a minute): true when it showed.</summary>
         public bool ClickTownButton(string func)

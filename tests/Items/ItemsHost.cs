@@ -60,11 +60,12 @@ namespace Tests.Items
             }
         }
 
-        /// <summary>From the login page to the town: Start, then the town's main UI.</summary>
+        /// <summary>From the login page to the town: Start, the town's first load's end, then the town's main UI.</summary>
         public void ToTown()
         {
             Assert.True(Shows("BtnStart/Text \"Start\"", 60));
             Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(m_Host.UntilTownLoaded());
             Assert.True(Shows("mainui.prefab/PageMainUi", 60));
         }
 

@@ -28,6 +28,7 @@ namespace Tests.Modes
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
                 Assert.True(host.ClickStart());
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC15102"));
 
                 string challenge = P + "popupactivebosschallenge.prefab/Board/BtnChallenge";

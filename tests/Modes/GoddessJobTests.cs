@@ -21,6 +21,7 @@ namespace Tests.Modes
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
                 Assert.True(host.ClickStart());
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC15103"));
 
                 string tab = P + "popupteamdungeon.prefab/board/Tabs/btn_tab0";

@@ -39,6 +39,7 @@ namespace Tests.Modes
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC15150"));
 
                 // the day's candles and the team's two hours of MineRobSearchCost Lv 1's 500 gold

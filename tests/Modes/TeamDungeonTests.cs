@@ -39,6 +39,7 @@ namespace Tests.Modes
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC15103"));
 
                 string tab = P + "popupteamdungeon.prefab/board/Tabs/btn_tab1";

@@ -29,6 +29,7 @@ namespace Tests.Modes
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC15101"));
 
                 string floor1 = P + "popupfighttower.prefab/Board/Obj_Body/Obj_Tour/FightTourElt_1/Obj_Normal/Btn_Elt";

@@ -50,6 +50,7 @@ namespace Tests.Shop
         {
             Assert.True(ScreenShows(h, "pagehome.prefab/obj_board/After/BtnStart", 60));
             h.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(h.UntilTownLoaded());
             Assert.True(ScreenShows(h, "mainui.prefab/PageMainUi", 60));
         }
 

@@ -65,6 +65,7 @@ namespace Tests.Social
         {
             Assert.True(host.UntilScreenShows("After/BtnStart [button]", 180));
             host.Send(Start);
+            Assert.True(host.UntilTownLoaded(120));
             Assert.True(host.UntilScreenShows("AccountName \"" + nick + "\"", 120));
         }
 

@@ -49,12 +49,13 @@ namespace Tests.Team
             {
                 Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
                 host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+                Assert.True(host.UntilTownLoaded());
                 Assert.True(host.ClickTownButton("FUNC16001"));
                 Assert.True(HostProcess.Until(() => host.ScreenShows(Arena + "right/RemainTimes/RamainCntVal \"0/5\""), 30));
 
                 // no plays left: the page's buy (its message box's yes) takes the RefreshBuyCount price
-                // (asked again while the town's first requests may still redraw the page)
-                Assert.True(HostProcess.Until(() => { host.Send("click " + Arena + "right/RemainTimes/BtnBuy"); return host.ScreenShows("msgbox.prefab/obj_board/obj_inner/txt_info \"UI0206\""); }, 10));
+                host.Send("click " + Arena + "right/RemainTimes/BtnBuy");
+                Assert.True(HostProcess.Until(() => host.ScreenShows("msgbox.prefab/obj_board/obj_inner/txt_info \"UI0206\""), 10));
                 host.Send("click " + Prefabs + "msgbox.prefab/obj_board/btn_yes/obj_common_big_btn");
                 Assert.True(HostProcess.Until(() => host.ScreenShows(Arena + "right/RemainTimes/RamainCntVal \"5/5\""), 10));
                 Assert.True(HostProcess.Until(() => host.ScreenShows("TopBar/MoneyPartMain/Cash/Text \"450\""), 10));

@@ -32,6 +32,7 @@ namespace Tests.Team
         {
             Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(host.UntilTownLoaded());
             Assert.True(host.ClickTownButton("FUNC16002"));
             Assert.True(HostProcess.Until(() => host.ScreenShows("popuplenus.prefab/Board/PanelRight/PanelStart/BtnFind [button]"), 30));
             host.Send("click " + Prefabs + "popuplenus.prefab/Board/PanelRight/PanelStart/BtnFind");

@@ -55,6 +55,7 @@ namespace Tests.Team
                     Assert.True(Shows(h, "BtnStart/Text \"Start\"", 90));
                     h.Send("click " + P + "pagehome.prefab/obj_board/After/BtnStart");
                 }
+                Assert.True(a.UntilTownLoaded() && b.UntilTownLoaded());
                 Assert.True(HostProcess.Until(() => a.Count("ChatServer: account 1001 \"Ann\"") > 0 && a.Count("ChatServer: account 1002 \"Bob\"") > 0, 60));
 
                 Assert.True(a.ClickTownButton("UI_FUNC_FRIEND"));

@@ -29,6 +29,7 @@ namespace Tests.Team
         {
             Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
+            Assert.True(host.UntilTownLoaded());
             Assert.True(host.ClickTownButton("FUNC16004"));
             Assert.True(HostProcess.Until(() => host.ScreenShows(Page + "BtnTeam [button]"), 30));
             host.Send("click " + Page + "BtnTeam");

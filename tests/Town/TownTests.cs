@@ -12,7 +12,8 @@ namespace Tests.Town
         // battle (BattleScene, the picked hero on dungeon 8001's field, its HUD); on auto the hero
         // fights the three monsters down and the battle's end leads to PopupInputNick; an
         // empty nick is refused by the client's own check, a typed one is created by the stand-in,
-        // and the town shows it with the account's level and its function buttons.
+        // and the town's first load ends with the player placed (the picked hero, the nick over it)
+        // and shows the nick with the account's level and its function buttons.
         [Fact]
         public void A_new_account_picks_a_hero_plays_the_tutorial_and_reaches_the_town_with_its_nick()
         {
@@ -33,6 +34,8 @@ namespace Tests.Town
             host.Send("type " + Prefabs + "popupinputnick.prefab/obj_board/Input Hanna");
             host.Send("click " + Prefabs + "popupinputnick.prefab/obj_board/btn_ok/obj_common_big_btn");
             Assert.True(HostProcess.Until(() => host.Count("named \"Hanna\"") > 0, 20));
+            Assert.True(host.UntilTownLoaded());
+            Assert.Equal(1, host.Count("Add City Player Head Info : 1001 Name : Hanna"));
             Assert.True(HostProcess.Until(() => host.ScreenShows("mainui.prefab/TopBar/Account/AccountName \"Hanna\""), 60));
             Assert.True(host.ScreenShows("img_level_bg/text_level \"1\""));
             Assert.True(host.ScreenShows("btn_func/text_func \"UI_FUNC_QUEST\""));
