@@ -125,6 +125,27 @@ namespace Tests.Host
             return run;
         }
 
+        /// <summary>Fresh run folders of a troop, Alice, Bob and Carol (guest ids the name plus a, b, c), each a
+        /// returning guest with heroes 1, 2, 3 in its fight team, all in the first run's store (the hosts of the
+        /// others join the first one's servers with --no-server-list).</summary>
+        public static string[] SeedTroop(string name)
+        {
+            string[] runs = { NewRun(name + "-a"), NewRun(name + "-b"), NewRun(name + "-c") };
+            string[] nicks = { "Alice", "Bob", "Carol" };
+            Account first = SeedGuest(runs[0], "guest" + name + "a", nicks[0], out Accounts store);
+            FightTeam(first, 1, 2, 3);
+            for (int i = 1; i < 3; i++)
+            {
+                string guest = "guest" + name + (char)('a' + i);
+                Account other = store.Create(guest);
+                other.Nick = nicks[i];
+                FightTeam(other, 1, 2, 3);
+                SeedGuest(runs[i], guest, nicks[i], out Accounts _);
+            }
+            store.Save();
+            return runs;
+        }
+
         /// <summary>The run's account as the game server last saved it, once it meets the condition (within the seconds): null when it didn't.</summary>
         public static Account SavedAccount(string run, Predicate<Account> done, int seconds = 10)
         {

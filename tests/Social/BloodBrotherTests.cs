@@ -40,17 +40,7 @@ namespace Tests.Social
         [Fact]
         public void BloodBrothers_ATroopOfThreeEntersTheBloodCity_TheLeaderNamesTheBloodTeam()
         {
-            string[] runs = { HostProcess.NewRun("blood-a"), HostProcess.NewRun("blood-b"), HostProcess.NewRun("blood-c") };
-            Account alice = HostProcess.SeedGuest(runs[0], "guestblooda", "Alice", out Accounts store);
-            HostProcess.FightTeam(alice, 1, 2, 3);
-            foreach (var (guest, nick, run) in new[] { ("guestbloodb", "Bob", runs[1]), ("guestbloodc", "Carol", runs[2]) })
-            {
-                Account other = store.Create(guest);
-                other.Nick = nick;
-                HostProcess.FightTeam(other, 1, 2, 3);
-                HostProcess.SeedGuest(run, guest, nick, out Accounts _);
-            }
-            store.Save();
+            string[] runs = HostProcess.SeedTroop("blood");
             string port = HostProcess.FreeListPort().ToString();
 
             using (var a = new HostProcess(runs[0], "--port", port))

@@ -46,17 +46,7 @@ namespace Tests.Team
         [Fact]
         public void TeamLenus_ATroopOfTwoMatchedWithATroopOfOne_FightInTheRoom_TheFinishGivesThePoints()
         {
-            string[] runs = { HostProcess.NewRun("team-lenus33-a"), HostProcess.NewRun("team-lenus33-b"), HostProcess.NewRun("team-lenus33-c") };
-            Account alice = HostProcess.SeedGuest(runs[0], "guest33a", "Alice", out Accounts store);
-            HostProcess.FightTeam(alice, 1, 2, 3);
-            foreach (var (guest, nick, run) in new[] { ("guest33b", "Bob", runs[1]), ("guest33c", "Carol", runs[2]) })
-            {
-                Account other = store.Create(guest);
-                other.Nick = nick;
-                HostProcess.FightTeam(other, 1, 2, 3);
-                HostProcess.SeedGuest(run, guest, nick, out Accounts _);
-            }
-            store.Save();
+            string[] runs = HostProcess.SeedTroop("team-lenus33");
             string port = HostProcess.FreeListPort().ToString();
 
             using (var a = new HostProcess(runs[0], "--port", port))
@@ -99,7 +89,7 @@ namespace Tests.Team
 
                 Accounts after = Accounts.Load(Accounts.FileIn(runs[0]));
                 Assert.Equal(3, after.All.Count(x => x.TeamLenusScore == 5 || x.TeamLenusScore == 20));
-                Assert.Equal(after.ByUid(alice.UID).TeamLenusScore, after.All.First(x => x.Nick == "Bob").TeamLenusScore);
+                Assert.Equal(after.All.First(x => x.Nick == "Alice").TeamLenusScore, after.All.First(x => x.Nick == "Bob").TeamLenusScore);
             }
         }
     }
