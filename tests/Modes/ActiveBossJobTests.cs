@@ -18,7 +18,7 @@ namespace Tests.Modes
         internal static void ThreeHeroesAndStamina(Account a)
         {
             HostProcess.FightTeam(a, 1, 2, 3);
-            a.GiveMoney(EMoneyType.eGogi, 20);
+            a.Money[EMoneyType.eGogi] = 20;
         }
 
         [Fact]

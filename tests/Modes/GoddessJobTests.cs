@@ -20,7 +20,7 @@ namespace Tests.Modes
         public void The_goddess_is_fought_and_its_points_rewarded()
         {
             // the one hero of CreateAccount's Toggle_1 (Unit 2) in the fight team, as AccountNickCreate makes it, and 20 stamina
-            string run = HostProcess.SeedRun("modes-goddess", "guestgoddess", "Iris", a => { HostProcess.FightTeam(a, 2); a.GiveMoney(EMoneyType.eGogi, 20); });
+            string run = HostProcess.SeedRun("modes-goddess", "guestgoddess", "Iris", a => { HostProcess.FightTeam(a, 2); a.Money[EMoneyType.eGogi] = 20; });
             using (var host = new HostProcess(run, "--port", HostProcess.FreeListPort().ToString()))
             {
                 Assert.True(host.ClickStart());
