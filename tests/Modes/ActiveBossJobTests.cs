@@ -47,7 +47,7 @@ namespace Tests.Modes
 
                 Account after = HostProcess.SavedAccount(run, a => a.EvilRecords.Count == 1);
                 Assert.NotNull(after);
-                Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
+                Assert.Equal(15, after.Money[EMoneyType.eGogi]);              // the row's 5 stamina (the record: recovering reads StaticInfo, not loaded here)
                 Assert.True(after.EvilRecords[0][0].damageHp > 0);
                 string hurt = after.EvilRecords[0][0].damageHp.ToString();
 

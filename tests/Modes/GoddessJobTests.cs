@@ -47,7 +47,7 @@ namespace Tests.Modes
 
                 Account after = HostProcess.SavedAccount(run, a => a.GoddessFought == 1 && a.GoddessFighting == 0);
                 Assert.NotNull(after);
-                Assert.Equal(15, after.Gogi);                                   // the row's 5 stamina
+                Assert.Equal(15, after.Money[EMoneyType.eGogi]);              // the row's 5 stamina (the record: recovering reads StaticInfo, not loaded here)
 
                 // the result's OK goes back to the town, whose load runs openActiveGodness: the
                 // goddess tab again, a fight less
