@@ -69,12 +69,7 @@ namespace Tests.GameServer
         [Fact]
         public void A_level_up_gives_its_BonusGogi_past_the_cap_where_no_point_is_gained()
         {
-            // the battle scene's gold counter the finish request reports (FlyManager, with its camera)
-            var fly = new UnityEngine.GameObject("FlyManager");
-            fly.SetActive(false);
-            new UnityEngine.GameObject("Camera").AddComponent<UnityEngine.Camera>().transform.SetParent(fly.transform);
-            fly.AddComponent<FlyManager>();
-            fly.SetActive(true);
+            GameServerRun.BattleGoldCounter();
             Account a = server.SeedFighter("stamina-guest2", "Climber", 1, 1, 60);
             a.Exp = 95;
             server.Serve();

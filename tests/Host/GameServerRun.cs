@@ -51,6 +51,16 @@ namespace Tests.Host
             return a;
         }
 
+        /// <summary>The battle scene's gold counter the finish request reports (FlyManager, with its camera).</summary>
+        public static void BattleGoldCounter()
+        {
+            var fly = new UnityEngine.GameObject("FlyManager");
+            fly.SetActive(false);
+            new UnityEngine.GameObject("Camera").AddComponent<UnityEngine.Camera>().transform.SetParent(fly.transform);
+            fly.AddComponent<FlyManager>();
+            fly.SetActive(true);
+        }
+
         /// <summary>Starts the game server on the store and points the client at it.</summary>
         public void Serve()
         {

@@ -42,12 +42,7 @@ namespace Tests.Town
         [Fact]
         public void A_dungeon_takes_its_stamina_rewards_its_win_once_and_is_refused_when_stamina_is_short()
         {
-            // the battle scene's gold counter the finish request reports (FlyManager, with its camera)
-            var fly = new UnityEngine.GameObject("FlyManager");
-            fly.SetActive(false);
-            new UnityEngine.GameObject("Camera").AddComponent<UnityEngine.Camera>().transform.SetParent(fly.transform);
-            fly.AddComponent<FlyManager>();
-            fly.SetActive(true);
+            GameServerRun.BattleGoldCounter();
             Unit hero = account.GiveUnit(1);
             account.GiveMoney(EMoneyType.eGogi, 7);
 
