@@ -217,8 +217,8 @@ public class DynamicSlot : SwapResizable
     }
 
     /// <summary>
-    /// Routes a reward to the matching setter by its reward type. Anything between eNone and
-    /// eMinItem (exclusive), plus eUnitExp, is drawn as currency and returns early. Every path
+    /// Routes a reward to the matching setter by its reward type. Anything between eMinMoney and
+    /// eMaxMoney (exclusive), plus eUnitExp, is drawn as currency and returns early. Every path
     /// registers the slot with TooltipCreator exactly once.
     /// </summary>
     public void SetRewardInfo(JClass.JRewardInfo infoReward, bool isShowFistPassedFlg = false)
@@ -229,9 +229,9 @@ public class DynamicSlot : SwapResizable
         {
             objFirstPassedFlg.SetActive(isShowFistPassedFlg);
         }
-        // Both bounds are exclusive. eNone itself and eMinItem and above fall through to the
+        // Both bounds are exclusive. The item kinds and the two markers fall through to the
         // reward-type switch.
-        if ((eMoneyType > JClass.EMoneyType.eNone && eMoneyType < JClass.EMoneyType.eMinItem)
+        if ((eMoneyType > JClass.EMoneyType.eMinMoney && eMoneyType < JClass.EMoneyType.eMaxMoney)
             || eMoneyType == JClass.EMoneyType.eUnitExp)
         {
             SetETC((JClass.EMoneyType)infoReward.m_byRewardType, infoReward.m_nRewardValue);
@@ -295,7 +295,7 @@ public class DynamicSlot : SwapResizable
     public void SetRewardInfo(BagItemInfo infoReward)
     {
         JClass.EMoneyType eMoneyType = (JClass.EMoneyType)infoReward.Type;
-        if ((eMoneyType > JClass.EMoneyType.eNone && eMoneyType < JClass.EMoneyType.eMinItem))
+        if ((eMoneyType > JClass.EMoneyType.eMinMoney && eMoneyType < JClass.EMoneyType.eMaxMoney))
         {
             SetETC((JClass.EMoneyType)infoReward.Type, infoReward.Num);
             TooltipCreator.Add(this,false);
@@ -1623,7 +1623,7 @@ public class DynamicSlot : SwapResizable
     {
 
         
-        if ((eType > JClass.EMoneyType.eNone && eType < JClass.EMoneyType.eMinItem)|| eType == JClass.EMoneyType.eUnitExp)
+        if ((eType > JClass.EMoneyType.eMinMoney && eType < JClass.EMoneyType.eMaxMoney)|| eType == JClass.EMoneyType.eUnitExp)
         {
             return MoneyInfo.GetMoneyDesc(eType);
         }
@@ -1851,7 +1851,7 @@ public class DynamicSlot : SwapResizable
                 ConfigMgr.getInstance().getByEntry<FastBuf.PerEquipColorInfo_config>(perealEquipConfig.EquipEvo);
             return Info.GetGradeColor((byte)colorConfig.ColorType, 0, STR.Get(perealEquipConfig.Name));
         }
-        if ((eType > JClass.EMoneyType.eNone && eType < JClass.EMoneyType.eMinItem) || eType == JClass.EMoneyType.eUnitExp)
+        if ((eType > JClass.EMoneyType.eMinMoney && eType < JClass.EMoneyType.eMaxMoney) || eType == JClass.EMoneyType.eUnitExp)
         {
             return MoneyInfo.GetTypeName(eType);
         }

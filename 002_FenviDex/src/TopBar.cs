@@ -559,6 +559,7 @@ public class TopBar : MonoBehaviour
         {
             CheckChangeAndUpdate(goldText, ref goldLastValue, Info.jAccountInfo.m_nGold);
             CheckChangeAndUpdate(cashText, ref cashLastValue, Info.jAccountInfo.m_nCubic);
+            CheckChangeAndUpdate(staminaText, ref staminaLastValue, Info.jAccountInfo.m_sGogi, (short)ConfigMgrHelper.GetOldStaticConfig("MaxGogi"));
                    
 	        // The main-screen copies reuse the already formatted strings instead of formatting
 	        // them again.

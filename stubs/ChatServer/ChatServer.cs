@@ -2,7 +2,7 @@
 // NetServer) answering ChatC2S with ChatS2C, as JDRChatClient and ChatS2CStub expect. A member logs
 // in with the account id and auth code; the line's nick, level, hero and guild come from the
 // account on the game server stand-in (FindAccount). Lines go to everyone in the sender's channel
-// (the sender too), guild lines to the guild's members, private lines to the two of them; each
+// (the sender too), guild lines to the guild's members, private lines to the receiver (the sender's client adds its own copy); each
 // channel and guild keeps its lines for the next login or channel change. The city's player
 // messages (Message_Send) go to the others of the sender's city group. A member leaves when its
 // connection goes.
@@ -223,7 +223,7 @@ namespace ChatServer
             if (aim.Length == 0)
                 return m_proxy.SendError(remote, RmiContext.ReliableSend, (int)ChatC2S.Common.PrivateChat_REQ, (int)JError.eFRET_PLAYER_NOT_ONLINE);
             JChatMsg line = Line(Refresh(m), msg, JChatMsg.Type.ePrivate);
-            return m_proxy.PrivateChat_NOT(new[] { remote, aim[0] }, RmiContext.ReliableSend, Bytes(line), isVoice);
+            return m_proxy.PrivateChat_NOT(aim[0], RmiContext.ReliableSend, Bytes(line), isVoice);
         }
 
         bool ChatChannelChange_REQ(HostID remote, RmiContext rmi, short channel)

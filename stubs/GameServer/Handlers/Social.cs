@@ -136,7 +136,7 @@ namespace GameServer
             {
                 m_nAccountUID = a.UID, m_nAccountExp = a.Exp, m_strNick = a.Nick, m_sUnitID = a.MainUnitId(),
                 m_byGrade = (byte)(a.Guild != null ? EGuildGrade.eGuildMaster : EGuildGrade.eGuildUser),
-                m_nTodayDonatePoint = a.DonateTodayCount,
+                m_nTodayDonatePoint = a.DonateTodayCount, FightValue = a.StrongestForce,
             };
         }
 
@@ -179,6 +179,7 @@ namespace GameServer
             info.CharName = a.Nick;
             info.IconId = a.MainUnitId();
             info.Level = a.Level;
+            info.FightValue = a.StrongestForce;
             info.GuildName = a.GuildName(accounts);
             return info;
         }
@@ -298,7 +299,12 @@ namespace GameServer
             Account a = r.Accounts.ByUid(Read<GetAccountDetail_C2S>(r).AccountId);
             if (a == null) { r.Error = JError.eFRET_ACCOUNT_NOT_EXISTS; return; }
             var reply = new GetAccountDetail_S2C { IsFriend = r.Account.Friends.Contains(a.UID) };
-            reply.AccountDetail = Fill(new LJAccountDetail { GuildId = a.GuildUID, HeroNum = a.Units.Count, LenusScore = a.LenusScore }, a, r.Accounts);
+            reply.AccountDetail = Fill(new LJAccountDetail
+            {
+                GuildId = a.GuildUID, HeroNum = a.Units.Count, LenusScore = a.LenusScore, LenusLeague = ConfigMgrHelper.GetLeagueIDByPoint(a.LenusScore),
+                LenusUnitInfos = a.FightTeam.Where(a.Units.ContainsKey).Take(3).Select(uid => a.Units[uid])     // the team the Lenus match takes
+                    .Select(u => new LJLenusUnitInfo { ConfigId = u.Id, UnitLevel = ConfigMgrHelper.GetUnitLv(u.Exp), UnitStar = u.Grade }).ToList(),
+            }, a, r.Accounts);
             reply.PKMsg = a.PKRecord();
             reply.Serialize(r.Out);
         }
