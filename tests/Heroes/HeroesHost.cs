@@ -97,6 +97,7 @@ namespace Tests.Heroes
             Assert.NotNull(Shows("BtnStart/Text \"Start\"", 60));
             Click(Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
             Assert.True(HostProcess.Until(() => Count(HostProcess.TownLoaded) > 0, 60));
+            Send(HostProcess.TownSettles);
             Assert.NotNull(Shows("/btn_func/text_func", 60));
         }
 

@@ -73,9 +73,19 @@ namespace Tests.Host
 
         /// <summary>Until the town's first load has ended (PageGate placed the player, CityPlayer's
         /// `Add City Player Head Info` where the account has a leader; the Bridge gone, the host's line
-        /// for any account), within the seconds: no click in the town before it is lost to the gate's
-        /// first replies still coming in.</summary>
-        public bool UntilTownLoaded(int seconds = 60) => Until(() => Count(TownLoaded) > 0, seconds);
+        /// for any account), within the seconds, then its last steps (TownSettles): no click in the town
+        /// before it is lost to the gate's first replies still coming in, no page opened before them.</summary>
+        public bool UntilTownLoaded(int seconds = 60)
+        {
+            bool loaded = Until(() => Count(TownLoaded) > 0, seconds);
+            Send(TownSettles);
+            return loaded;
+        }
+
+        /// <summary>The frames (5 s at least) after the first load's end in which its last steps run: the chat
+        /// server's login and what it asks (ChatS2CStub.Login_ACK: the troop info, whose reply replaces a troop
+        /// popup opened before), the gate's last replies.</summary>
+        public const string TownSettles = "frames 150";
 
         /// <summary>The host's line at the end of the town's first load (host/Run.cs).</summary>
         public const string TownLoaded = "host: the town's first load ends";

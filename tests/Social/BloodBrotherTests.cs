@@ -28,7 +28,6 @@ namespace Tests.Social
             Assert.True(HostProcess.Until(() => host.ScreenShows("BtnStart/Text \"Start\""), 60));
             host.Send("click " + Prefabs + "pagehome.prefab/obj_board/After/BtnStart");
             Assert.True(host.UntilTownLoaded());
-            host.Send("frames 150");   // the town's first load ends (its scene's last steps close the pages opened before)
         }
 
         static void ToTroops(HostProcess host)
