@@ -166,20 +166,28 @@ namespace Tests.Shop
             Assert.Equal(2000, Money("eGold"));
         }
 
-        // Daily tasks count the day's doings: a shop buy is a step of the variety shop's task.
+        // Daily tasks count the day's doings: a shop buy is a step of the variety shop's task; its two
+        // steps' liveness reach Liveness box 1, whose 2000 gold is shown on the page and when given.
         [Fact]
         public void DailyTask_AShopBuyCountsForTheShopTask()
         {
             Start();
             ClickFunc("FUNC14001");
             Assert.True(ScreenShows("ScrollRect/Elt14002/obj_money_info/txt_money \"20\"", 20));
-            Send("click " + Shop + "obj_board/obj_item_list/ScrollGroup/Viewport/ScrollRect/Elt14002");
-            Send("click " + Prefabs + "popupshopitembuy.prefab/obj_board/btn_buy");
-            Assert.True(Until(() => Money("eCubic") == 80, 10));
+            for (int i = 1; i <= 2; i++)
+            {
+                Send("click " + Shop + "obj_board/obj_item_list/ScrollGroup/Viewport/ScrollRect/Elt14002");
+                Send("click " + Prefabs + "popupshopitembuy.prefab/obj_board/btn_buy");
+                Assert.True(Until(() => Money("eCubic") == 100 - 20 * i, 10));
+            }
             Send("click " + Shop + Frame + "btn_close");
             ClickFunc("FUNC14003");
             Assert.True(ScreenShows("/Text_Name \"DT14001\"", 20));
-            Assert.Equal(1, (int)Account()["DailyDone"]["31"]);
+            Assert.Equal(2, (int)Account()["DailyDone"]["31"]);
+            Assert.True(ScreenShows("RewardElt000/Slot_Reward/Amount \"2000\"", 10));
+            Send("click " + Prefabs + "popupdailytask.prefab/Board/Obj_Vibrant/Img_BarBg/RewardElt000/Btn_Elt");
+            Assert.True(ScreenShows("popupmultiplereward.prefab/obj_board/list_item/Reward_0/Amount \"2000\"", 10));
+            Assert.True(Until(() => Money("eGold") == 3000, 10));
         }
 
         // The seven-day tasks (the town's openSevenDayGift): day 1's SevenDayEvent rows with the
