@@ -23,6 +23,8 @@ namespace Tests.PagesB
             Account ann = HostProcess.SeedGuest(annRun, "guest-ann", "Ann", out Accounts store);
             Account bob = store.Create("guest-bob");
             bob.Nick = "Bob";
+            ann.LenusScore = 1500;      // RewardLenus 13: 1000..2000
+            ann.StrongestForce = 4321;  // above what her team reaches at login (GetStrongestForce)
             HostProcess.FightTeam(ann, 1);
             HostProcess.FightTeam(bob, 2);
             store.Save();
@@ -50,7 +52,11 @@ namespace Tests.PagesB
                 Assert.NotNull(HostProcess.SavedAccount(annRun, x => x.FriendRequests.Contains(bob.UID)));
 
                 b.Send("click " + Look + "btn_look");
-                Assert.True(b.UntilScreenShows(P + "popupfrienddetail.prefab/Board/Info/Name \"Ann\""));
+                string detail = P + "popupfrienddetail.prefab/Board/Info/";
+                Assert.True(b.UntilScreenShows(detail + "Name \"Ann\""));
+                Assert.True(b.ScreenShowsNow(detail + "Fight/Value \"4321\""));
+                Assert.True(b.ScreenShowsNow(detail + "Arena/Value \"UI_LEAGUE13 1500UI0173\""));
+                Assert.True(b.ScreenShowsNow(detail + "Hero/Slot1/Lv \"1\""));
                 Assert.False(b.ScreenShowsNow("popupuserlook.prefab"));
                 Assert.Equal(0, b.Count("NullReferenceException"));
             }
