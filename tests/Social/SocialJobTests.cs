@@ -86,8 +86,10 @@ namespace Tests.Social
         }
 
         // A line Ann sends in the world channel reaches Bob's town chat strip (the chat stand-in
-        // relays it to everyone in the channel, with Ann's nick from her account); Bob's quit ends
-        // his connection and the chat server lets him go.
+        // relays it to everyone in the channel, with Ann's nick from her account); Bob whispers to her
+        // from her line's menu (PopupUserLook's btn_chat): each private tab shows it once (Bob's own
+        // copy, Ann's from the chat server); Bob's quit ends his connection and the chat server lets
+        // him go.
         [Fact]
         public void Chat_ALineReachesTheOtherClient_AndTheOneThatQuitsLeaves()
         {
@@ -99,6 +101,18 @@ namespace Tests.Social
                 ann.Send("type " + P + "popupchat.prefab/obj_board/obj_topbar/input_chat hello Bob");
                 ann.Send("click " + P + "popupchat.prefab/obj_board/obj_topbar/btn_sendmsg");
                 Assert.True(bob.UntilScreenShows("Ann:</color>hello Bob"));
+
+                const string Line = P + "popupchat.prefab/obj_board/list/ScrollGroup/ScrollRect/chat index: ";
+                bob.Send("cmd +PopupChat");
+                Assert.True(bob.UntilScreenShows(Line + "0/Other/FaceBack/Name \"Ann\""));
+                bob.Send("click " + Line + "0/Other/FaceBack/Face");
+                Assert.True(bob.UntilScreenShows(P + "popupuserlook.prefab/board/btn_chat [button]"));
+                bob.Send("click " + P + "popupuserlook.prefab/board/btn_chat", "type " + P + "popupchat.prefab/obj_board/obj_topbar/input_chat psst",
+                    "click " + P + "popupchat.prefab/obj_board/obj_topbar/btn_sendmsg");
+                ann.Send("click " + P + "popupchat.prefab/obj_board/obj_toggle/toggle_tabprivate");
+                Assert.True(ann.UntilScreenShows(Line + "0/Other/Balloon/Desc \"psst\""));
+                Assert.True(bob.ScreenShowsNow(Line + "0/Other/Balloon/Desc \"UI21719psst\""));
+                Assert.False(ann.ScreenShowsNow(Line + "1/") || bob.ScreenShowsNow(Line + "1/"));
 
                 bob.Quit();
                 Assert.True(HostProcess.Until(() => ann.Count("ChatServer: account 1002 leaves") > 0, 30));
