@@ -13,7 +13,8 @@ namespace Tests.Dungeons
         // account: the new guest picks its hero, plays the tutorial and takes a nick; in the town
         // its stamina is at the cap (StaticInfo MaxGogi), so the first chapter dungeon starts; on
         // auto the hero fights it to its end, and the result shows the hero's share of the row's
-        // UnitExp, which the account keeps.
+        // UnitExp, which the account keeps; the town's top bar shows the stamina over the cap, 60/60,
+        // and 55/60 back from the battle (the result's OK, the dungeon gate's back).
         [Fact]
         public void A_new_account_plays_its_first_chapter_dungeon_and_its_hero_gets_the_exp()
         {
@@ -27,6 +28,7 @@ namespace Tests.Dungeons
             host.Send("type " + Prefabs + "popupinputnick.prefab/obj_board/Input Nova", "click " + Prefabs + "popupinputnick.prefab/obj_board/btn_ok/obj_common_big_btn");
             Assert.True(host.UntilTownLoaded());
             Assert.True(host.UntilScreenShows("obj_strength/text_strength \"60\""));
+            Assert.True(host.UntilScreenShows("mainui.prefab/TopBar/MoneyPartMain/Stamina/Text \"<color='#3Bffff'>60</color>/60\""));
 
             Assert.True(host.ClickTownButton("FUNC15001"));
             Assert.True(host.UntilScreenShows("popupselectzone.prefab/Board/ZoneIcon/Normal01/txt_dupDetail \"1 Forest Path\"", 30));
@@ -40,6 +42,10 @@ namespace Tests.Dungeons
             Account a = HostProcess.SavedAccount(host.RunFolder, s => s.DunStars.ContainsKey(1));
             Assert.Equal(10, a.Units.Values.Single().Exp);
             Assert.Equal(55, a.Money[JClass.EMoneyType.eGogi]);
+            host.Send("click " + Prefabs + "popupbattleresultnew.prefab/Board/BtnOk");
+            Assert.True(host.UntilScreenShows("dungeongate.prefab/Dynamic/ButtonBack [button]", 60));
+            host.Send("click " + Prefabs + "dungeongate.prefab/Dynamic/ButtonBack");
+            Assert.True(host.UntilScreenShows("mainui.prefab/TopBar/MoneyPartMain/Stamina/Text \"<color='#3Bffff'>55</color>/60\"", 60));
             Assert.True(host.Quit());
         }
     }
