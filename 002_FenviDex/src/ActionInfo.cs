@@ -144,7 +144,7 @@ public class ActionInfo : MonoBehaviour
 
     /// <summary>
     /// Only the instance that finished Awake shuts down the network clients. A destroyed duplicate
-    /// skips this, but it still clears single.
+    /// skips this and leaves single alone.
     /// </summary>
     void OnDestroy()
     {
@@ -164,7 +164,10 @@ public class ActionInfo : MonoBehaviour
             FenviDex.JBossClient.Obj.Shutdown("Client Shutown Connect");
             FenviDex.JPKClient.Obj.Shutdown("Client Shutown Connect");
         }
-        single = null;
+        if (single == this)
+        {
+            single = null;
+        }
     }
     #endregion
 }
