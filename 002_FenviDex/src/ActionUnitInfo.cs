@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Movement and hit settings for one actor kind, keyed by the XML element name.
@@ -49,13 +50,13 @@ public class ActionUnitInfo
     {
         this.id   = elt.Name;
         // "move" is required; float.Parse throws if it is absent.
-        this.move  = float.Parse(elt.GetAttribute("move"));
+        this.move  = float.Parse(elt.GetAttribute("move"), CultureInfo.InvariantCulture);
         // run falls back to move, so an element without "run" moves at one speed.
         this.run   = move;
 
         if(elt.HasAttribute("run"))
         {
-            this.run   = float.Parse(elt.GetAttribute("run"));
+            this.run   = float.Parse(elt.GetAttribute("run"), CultureInfo.InvariantCulture);
         }
 
         if(elt.HasAttribute("max_atk"))
@@ -65,7 +66,7 @@ public class ActionUnitInfo
 
         if(elt.HasAttribute("ground"))
         {
-            ground = float.Parse(elt.GetAttribute("ground"));
+            ground = float.Parse(elt.GetAttribute("ground"), CultureInfo.InvariantCulture);
         }
 
         // These flags are set by the attribute's presence alone, so heavy="false" still turns
@@ -100,15 +101,15 @@ public class ActionUnitInfo
         }
         if(elt.HasAttribute("roll_time"))
         {
-            roll_ani_time = float.Parse(elt.GetAttribute("roll_time"));
+            roll_ani_time = float.Parse(elt.GetAttribute("roll_time"), CultureInfo.InvariantCulture);
         }
         if(elt.HasAttribute("def_time"))
         {
-            def_ani_time = float.Parse(elt.GetAttribute("def_time"));
+            def_ani_time = float.Parse(elt.GetAttribute("def_time"), CultureInfo.InvariantCulture);
         }
         if(elt.HasAttribute("tagout_time"))
         {
-            tagout_time = float.Parse(elt.GetAttribute("tagout_time"));
+            tagout_time = float.Parse(elt.GetAttribute("tagout_time"), CultureInfo.InvariantCulture);
         }
 
         // Cleared first so calling Read again on the same object replaces the bounds instead of
