@@ -124,8 +124,8 @@ public class AdA_RoomElt : MonoBehaviour
         }
         ShowNetPingState();
 
-        // Adds a listener on every call without removing earlier ones, so calling SetRoomInfo
-        // twice joins twice per click.
+        // Replaces any earlier runtime listener so a click joins only the room shown now.
+        m_btnJoin.onClick.RemoveAllListeners();
         m_btnJoin.onClick.AddListener(() => { OnClickJoin(info.roomType, info.roomUID, info.requireWarPower); });
     }
 
