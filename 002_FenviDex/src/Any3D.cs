@@ -64,7 +64,7 @@ public class Any3D
     }
     public static bool GEqualAngle(float current, float compare)
     {
-        if (current <= current - 180)
+        if (current <= compare - 180)
         {
             compare -= 360;
         }
@@ -91,7 +91,7 @@ public class Any3D
     }
     public static bool GreaterAngle(float current, float compare)
     {
-        if (current < current - 180)
+        if (current < compare - 180)
         {
             compare -= 360;
         }
@@ -108,7 +108,7 @@ public class Any3D
     }
     public static bool LEqualAngle(float current, float compare)
     {
-        if (current >= current + 180)
+        if (current >= compare + 180)
         {
             compare += 360;
         }
@@ -116,7 +116,7 @@ public class Any3D
     }
     public static bool LessAngle(float current, float compare)
     {
-        if (current > current + 180)
+        if (current > compare + 180)
         {
             compare += 360;
         }
