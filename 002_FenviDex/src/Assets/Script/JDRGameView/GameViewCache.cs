@@ -13,12 +13,14 @@ namespace Assets.Script.JDRGameView
     {
         List<UnitHp>        listHPGauage = new List<UnitHp>();
         List<GameObject> listPopTalk = new List<GameObject>();
+        Dictionary<UnitHp, bool> dicHPCamp = new Dictionary<UnitHp, bool>();
 
         public void Purge()
         {
             // Only forgets the pooled objects; it does not destroy them.
             listHPGauage.Clear();
             listPopTalk.Clear();
+            dicHPCamp.Clear();
         }
 
         public UnitHp CreateUnitHP(Transform parent, string name, bool camp)
@@ -30,7 +32,7 @@ namespace Assets.Script.JDRGameView
             // Without a break the last free entry found is reused, not the first.
             foreach (var item in listHPGauage)
             {
-                if (item.transform.localPosition.x < 9000f)
+                if (item.transform.localPosition.x < 9000f || dicHPCamp[item] != camp)
                     continue;
 
                 bar = item;
@@ -42,9 +44,10 @@ namespace Assets.Script.JDRGameView
                 UtilSys.JUtil.InitTransform(objCache.transform);
                 bar = objCache.GetComponent<UnitHp>();
                 listHPGauage.Add(bar);
+                dicHPCamp[bar] = camp;
 
-                // The friend style is applied only to newly made bars; a reused bar keeps
-                // whichever style it had before.
+                // The friend style is applied only to newly made bars, so a free bar is
+                // reused only for a unit of the same side.
                 if (camp)
                 {
                     bar.SetFriendBar();
