@@ -66,8 +66,9 @@ public class AuctionItemElt : MonoBehaviour
         }
 
         txtBtn.text = STR.Get("UI24110");
-        // Listeners are added, never removed, so calling a setter twice on the same row sends the
-        // request twice per click.
+        // Earlier listeners are removed first, so setting the same row again still sends one
+        // request per click.
+        focusButton.onClick.RemoveAllListeners();
         focusButton.onClick.AddListener(() => { CancelSale(); });
     }
 
@@ -97,12 +98,14 @@ public class AuctionItemElt : MonoBehaviour
         else
             txtBtn.text = STR.Get("UI24097");
 
+        focusButton.onClick.RemoveAllListeners();
         focusButton.onClick.AddListener(() => { OnClickFocus(); });
     }
 
     void SetInfo(LJConsignSaleItemInfo itemInfo)
     {
         saleItemInfo = itemInfo;
+        isEquipMat = false;
 
         icon_frame.gameObject.SetActive(false);
         slot.gameObject.SetActive(true);
