@@ -651,7 +651,11 @@ public class BagItemCommon : MonoBehaviour
 
                         string suidDesc;
                         // If no recipe matches, destItemId stays -1 and foundryConfig stays null,
-                        // and both are still passed on here.
+                        // and the attribute and material text is skipped.
+                        if (foundryConfig == null)
+                        {
+                            break;
+                        }
                         string attrDesc = GetAttributeOfBase(destItemId, out suidDesc);
                         string costDesc = GetCostDes(foundryConfig);
                         strDesc = "\n" + STR.Get("UI25678")  + "\n" + attrDesc;
