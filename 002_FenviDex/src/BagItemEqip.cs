@@ -337,9 +337,11 @@ public class BagItemEqip : MonoBehaviour
 
         m_txtTimeLeft.text = string.Format(STR.Get("UI23058"), 100000);
        
-        // This reuses m_equipInfo from any earlier SetEquipItemInfo call, so attributes of a
-        // previously shown gem can appear beside this item's name.
+        // No owned gem stands behind this item, so the gem from any earlier SetEquipItemInfo call
+        // is dropped and its attributes are not shown beside this item's name.
+        m_equipInfo = null;
         SetAttributeInfo(m_equipInfo);
+        ShowAuctionInfo(m_equipInfo);
     }
 
     //装备属性Info
