@@ -400,7 +400,7 @@ public class BagItemPersonalEquip : MonoBehaviour,IPointerClickHandler,IPointerD
 
     /// <summary>
     /// Finds the equipment by instance Id lUid in the exclusive bag (GetAll(true)). With the
-    /// default lUid of -1 or no match, peSelect stays null and the config lookup below throws.
+    /// default lUid of -1 or no match, peSelect stays null and nothing is updated.
     /// </summary>
     public void SetPersonalEquipItemInfo(DynamicSlot.ESlotType eType, int sID, int nAmount, long lUid = -1, bool isShowBtnInfo = true)
     {
@@ -425,6 +425,9 @@ public class BagItemPersonalEquip : MonoBehaviour,IPointerClickHandler,IPointerD
                 break;
             }
         }
+
+        if (peSelect == null)
+            return;
 
         if (peSelect != null)
         {
