@@ -40,6 +40,7 @@ public class BattleCameraScript : MonoBehaviour
         // Turns the camera yaw to the target's yaw minus 170 degrees.
         transform.eulerAngles =
             new Vector3(transform.eulerAngles.x, targetTar.eulerAngles.y - 170, transform.eulerAngles.z);
+        curRot = transform.eulerAngles;
 
 
         // Builds a cube centred midway between camera and target, with a side of half their
