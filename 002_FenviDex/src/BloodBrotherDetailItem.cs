@@ -102,7 +102,7 @@ public class BloodBrotherDetailItem : MonoBehaviour
                 {
                     // The looked-up UI25645 text is used as a format with the offline duration as
                     // its argument.
-                    m_txtIsOnLineInfo.text = "<color='#ff0000'>" + STR.Get(STR.Get("UI25645"), GetOffLineTime(nOverTime)) + "</color>";
+                    m_txtIsOnLineInfo.text = "<color='#ff0000'>" + STR.Get("UI25645", GetOffLineTime(nOverTime)) + "</color>";
                 }
             }
             else if(m_txtIsOnLineInfo.gameObject.activeSelf && m_txtIsOnLineInfo.text != "在线")
