@@ -20,7 +20,7 @@ public class BoundInfo
         bone = elt.GetAttribute("bone");
         // float.Parse throws when "radius" is missing, since GetAttribute then returns an empty
         // string.
-        radius = float.Parse(elt.GetAttribute("radius"));
+        radius = float.Parse(elt.GetAttribute("radius"), System.Globalization.CultureInfo.InvariantCulture);
 
         if(elt.HasAttribute("bone_ex"))
         {
