@@ -230,6 +230,7 @@ public class BundleMgr : XSingleton<BundleMgr>
             else
             {
                 ClearPatch(); //如果不是热更模式，那么就删除以前的bundle
+                version = string.Empty;
             }
         } 
 
