@@ -39,7 +39,7 @@ public class BundlePackLoader : PageMgr {
 		introIndex += add;
 
 		ArrayList list = ConfigMgr.getInstance().getList<DownloadGift_config>();
-		int index = introIndex%list.Count;
+		int index = ((introIndex%list.Count) + list.Count)%list.Count;
 
 		DownloadGift_config config = list[index] as DownloadGift_config;
 		ContainerSys.TexContainer.single.SetSprite(config.Icon,imgBG);
