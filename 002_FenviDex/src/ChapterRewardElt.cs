@@ -20,11 +20,12 @@ public class ChapterRewardElt : MonoBehaviour {
 	private Text textStarNum;
 	private bool isReady;
 	private short sChapterID;
+	private JDict.EDunType eDunType = JDict.EDunType.eDunNomal;
 	private UUISpriteSelector imgNumBg;
 
 	/// <summary>
 	/// A claim is sent only when enough stars are collected and the reward has not been claimed
-	/// yet; the request always uses the normal dungeon type.
+	/// yet; the request uses the dungeon type set for this element.
 	/// </summary>
 	public void GetReward()
 	{
@@ -32,7 +33,7 @@ public class ChapterRewardElt : MonoBehaviour {
         if (isAlreadyGet) return;
 		JClass.JChapterRewardinfo ReqReward = new JClass.JChapterRewardinfo();
 
-		ReqReward.m_byDunType = (byte)JDict.EDunType.eDunNomal;
+		ReqReward.m_byDunType = (byte)eDunType;
         ReqReward.m_byRewardIndex = idx;
 		ReqReward.m_sChapter = sChapterID;
 		
@@ -44,7 +45,7 @@ public class ChapterRewardElt : MonoBehaviour {
 		// Only the current chapter star total is compared with the threshold, so the chapter in
 		// sChapterID plays no part in readiness.
 		isReady = Info.curChapterStar >= nNeedCount;
-		isAlreadyGet = Info.IsGetChapterReward(sChapterID, JDict.EDunType.eDunNomal, idx);
+		isAlreadyGet = Info.IsGetChapterReward(sChapterID, eDunType, idx);
 		
 		btnImg.gameObject.SetActive(isReady && !isAlreadyGet);
 		imgDrawed.SetActive(isAlreadyGet);
@@ -77,6 +78,7 @@ public class ChapterRewardElt : MonoBehaviour {
         
         sChapterID = chapterID;
 		nNeedCount = nStarCnt;
+		eDunType = eType;
         idx = index;
 		
 		textStarNum.text = nStarCnt.ToString();
