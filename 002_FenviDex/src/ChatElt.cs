@@ -102,8 +102,8 @@ public class ChatElt : MonoBehaviour {
 			if (unitOrMonsterInfo != null)
 			{
 				icon = unitOrMonsterInfo.Icon + "_r";
-				// A listener is added on every SetInfo call without removing old ones, so a reused
-				// element can run OnClickUnit more than once per click.
+				// Old listeners are removed first, so a reused element runs OnClickUnit once per click.
+				m_btnFace.onClick.RemoveAllListeners();
 				m_btnFace.onClick.AddListener(delegate
 				{
 					OnClickUnit();
@@ -182,6 +182,8 @@ public class ChatElt : MonoBehaviour {
 		}
 		else
 		{
+			imgBoxbg.gameObject.SetActive(true);
+			trVoice.gameObject.SetActive(false);
 			// 클릭하며 파티장인용 추가
 			if (chatType == Info.ChatTabType.Guild || chatType == Info.ChatTabType.Team)
 			{
