@@ -60,7 +60,8 @@ public class ChatSystemMsg : MonoBehaviour
     }
     void OnEnable()
     {
-        obj = this;
+        if (obj == null)
+            obj = this;
     }
 
     IEnumerator Show()
