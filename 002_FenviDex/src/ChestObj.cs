@@ -153,9 +153,9 @@ public class ChestObj:GameBaseObj
 			// Eparam2 is a percent chance here, e.g. 30 gives a hit when Random.Range returns
 			// 0..29.
 			if(Random.Range(0, 100) < Eparam2){
-				// The integer Random.Range excludes its upper bound, so with three ids only
-				// indexes 0 and 1 can be drawn.
-				var buff = (short)Eparam1[Random.Range(0, Eparam1.Count - 1)];
+				// The integer Random.Range excludes its upper bound, so with three ids
+				// indexes 0, 1 and 2 can be drawn.
+				var buff = (short)Eparam1[Random.Range(0, Eparam1.Count)];
 				if(buff != -1)
 					AddBuff(attacter, buff);
 			}			
@@ -165,9 +165,9 @@ public class ChestObj:GameBaseObj
 			var pos = new GameObject();
 			pos.transform.localPosition = transform.localPosition;
 			pos.transform.eulerAngles = new Vector3(
-				transform.localRotation.x,
-				World.mainHero.transform.localRotation.y - 180,
-				transform.localRotation.z);
+				transform.localEulerAngles.x,
+				World.mainHero.transform.localEulerAngles.y - 180,
+				transform.localEulerAngles.z);
 			
 			// Only the first id in Eparam1 is spawned; Eparam2 of 1 makes it friendly.
 			CreateUnit((short)Eparam1[0], pos.transform, Eparam2 == 1);//Eparam2 == 1 if friend, else camf
