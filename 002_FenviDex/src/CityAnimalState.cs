@@ -121,7 +121,7 @@ public class CityAnimalStateFollow : CityAnimalStateBase
         {
             player._stateMachine.ChangeState(new CityAnimalStateRun());
         }
-        else if ((player.transform.position - player.DestPos).magnitude <= 0.5f)
+        else if ((player.transform.position - pos).magnitude <= 0.5f)
         {
             player._stateMachine.ChangeState(new CityAnimalStateRound());
         }
