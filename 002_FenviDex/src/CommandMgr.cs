@@ -16,13 +16,13 @@ public class CommandMgr
     }
 
     /// <summary>
-    /// listSceneExitCallBack is not cleared here, so scene-exit commands outlive this call while
-    /// their expiry timers are stopped.
+    /// Clears every queued command list, scene-exit commands included, and stops their expiry timers.
     /// </summary>
     public void ClearAllCommands()
     {
         listAckCallBack.Clear();
         listSceneLoadCallBack.Clear();
+        listSceneExitCallBack.Clear();
         listPageLoadCallBack.Clear();
 
         foreach (Coroutine coroutine in dictRemainCoroutines.Values)
