@@ -108,6 +108,11 @@ public partial class ConfigMgr
             dic = dicData;
             data = arrData;
 
+            if (dataBeans == null)
+            {
+                return;
+            }
+
             foreach (T t in dataBeans)
             {
                 if (dicData.ContainsKey(t.getStringEntry()))
@@ -179,6 +184,7 @@ public partial class ConfigMgr
         if (fileData == null)
         {
             JDRDebug.LogError(string.Format("PathCan'tLoad:{0}", resourcePath));
+            return null;
         }
         T[] dataArray = LoadDataArrayFromMemeryStringKey<T>(fileData);
         return dataArray;
