@@ -24,7 +24,10 @@ namespace ContainerSys
 		
 		protected void OnDestroy()
 		{
-			single = null;
+			if(single == this)
+			{
+				single = null;
+			}
 		}
 
 		public string FlushReloaded()
