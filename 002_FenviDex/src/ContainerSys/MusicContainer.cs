@@ -204,7 +204,10 @@ namespace ContainerSys
 
         private void OnDestroy()
         {
-            MusicContainer.single = null;
+            if (MusicContainer.single == this)
+            {
+                MusicContainer.single = null;
+            }
         }
 
         private void Awake()
