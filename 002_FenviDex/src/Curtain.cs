@@ -182,7 +182,7 @@ public class Curtain : MonoBehaviour
     void Update()
     {
         // Both phases use unscaled time so the overlay animates even while the game is paused.
-        if (showing && timer < timeLength)
+        if (showing && timer <= timeLength)
         {
             // 遮罩出现
             timer += Time.unscaledDeltaTime;
@@ -194,7 +194,7 @@ public class Curtain : MonoBehaviour
 
             UpdateSize(rate);
         }
-        else if (!showing && timer < timeLength)
+        else if (!showing && timer <= timeLength)
         {
             // 遮罩消失
             timer += Time.unscaledDeltaTime;
