@@ -145,6 +145,7 @@ public class DamageCri : Damage {
 
     scaleStart = 1.2f * GetScaleRate();
     scaleEnd   = 0.8f;
+    wave       = 1;
     DamageType = EnumDamage.DAMAGECRI;
   }
   void Update() {
@@ -233,6 +234,7 @@ public class DamageNor : Damage {
 
     glow = Any.CHILD<Text>(transform, "Glow");
     if ( glow != null ) {
+      glow.gameObject.SetActive( true );
       glow.text = text.text;
       outline_glow = glow.GetComponent<Outline>();
       outline_glow.effectDistance = Vector2.one * 16;
