@@ -1116,8 +1116,8 @@ public class DynamicSlot : SwapResizable
     }
 
     /// <summary>
-    /// The first info assigned is kept. Later calls only replace m_infoUnit after Init or
-    /// SetUnitUID has changed it. slotUID reads the unit uid from this field.
+    /// Each call stores the given info in m_infoUnit. slotUID reads the unit uid from this
+    /// field.
     /// </summary>
     public void SetUnitInfo(JClass.JUnitInfo jInfo, bool isApril = false)
     {
@@ -1133,7 +1133,7 @@ public class DynamicSlot : SwapResizable
             return;
         }
 
-        if (m_infoUnit == null)
+        if (m_infoUnit != jInfo)
         {
             m_infoUnit = jInfo;
         }
@@ -2050,6 +2050,7 @@ public class DynamicSlot : SwapResizable
         m_personalEquip = null;
 
         m_CommonItemInfo = null;
+        newUnitEquipItem = null;
 
         m_nAmount = 0;
         dontDestroyLv = false;
