@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using EffectSys;
 
 
@@ -462,7 +463,8 @@ namespace EffectSys
 
         private void OnDestroy()
         {
-            single = null;
+            if (single == this)
+                single = null;
         }
 
         private void Parse()
@@ -489,7 +491,10 @@ namespace EffectSys
             int sleep = 0;
             foreach (var t in tas)
             {
-                // Unlike Parse, this path does not skip null or empty assets.
+                // Like Parse, this path skips null or empty assets.
+                if (t == null || t.text == null || t.text == string.Empty)
+                    continue;
+
                 dicTemplate.Add(t.name.ToLower(), new EffTemplate(t.name, t.text));
                 // Counts parsed templates against all assets, e.g. 8 of 20 gives 0.4.
                 progress = (float)dicTemplate.Count / (float)tas.Count;
@@ -502,6 +507,8 @@ namespace EffectSys
                     yield return null;
                 }//--End If
             }//--End Loop Foreach
+
+            progress = 1;
 
             yield return null;
 
@@ -806,17 +813,17 @@ namespace EffectSys
             }//--End If
 
             if (elt.HasAttribute("time_offset"))
-                timeOffset = float.Parse(elt.GetAttribute("time_offset"));
+                timeOffset = float.Parse(elt.GetAttribute("time_offset"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("parent"))
                 parent = elt.GetAttribute("parent");
 
             if (elt.HasAttribute("delayed_remove"))
-                delayed_remove = float.Parse(elt.GetAttribute("delayed_remove"));
+                delayed_remove = float.Parse(elt.GetAttribute("delayed_remove"), CultureInfo.InvariantCulture);
 
             //--Pos setting
             if (elt.HasAttribute("x"))
-                pos.x = float.Parse(elt.GetAttribute("x"));
+                pos.x = float.Parse(elt.GetAttribute("x"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("y"))
             {
@@ -833,11 +840,11 @@ namespace EffectSys
                     if (elt.GetAttribute("y").Contains("float_"))
                         y_name = elt.GetAttribute("y").Substring(6);
                     else
-                        pos.y = float.Parse(elt.GetAttribute("y"));
+                        pos.y = float.Parse(elt.GetAttribute("y"), CultureInfo.InvariantCulture);
                 }//--End if
             }//--End If
             if (elt.HasAttribute("z"))
-                pos.z = float.Parse(elt.GetAttribute("z"));
+                pos.z = float.Parse(elt.GetAttribute("z"), CultureInfo.InvariantCulture);
 
             //--Size Setting
             if (elt.HasAttribute("global_size"))
@@ -847,31 +854,31 @@ namespace EffectSys
             // ignored.
             if (elt.HasAttribute("size"))
             {
-                size.x = float.Parse(elt.GetAttribute("size"));
+                size.x = float.Parse(elt.GetAttribute("size"), CultureInfo.InvariantCulture);
                 size.y = size.x;
                 size.z = size.y;
             }
             else
             {
                 if (elt.HasAttribute("size_x"))
-                    size.x = float.Parse(elt.GetAttribute("size_x"));
+                    size.x = float.Parse(elt.GetAttribute("size_x"), CultureInfo.InvariantCulture);
 
                 if (elt.HasAttribute("size_y"))
-                    size.y = float.Parse(elt.GetAttribute("size_y"));
+                    size.y = float.Parse(elt.GetAttribute("size_y"), CultureInfo.InvariantCulture);
 
                 if (elt.HasAttribute("size_z"))
-                    size.z = float.Parse(elt.GetAttribute("size_z"));
+                    size.z = float.Parse(elt.GetAttribute("size_z"), CultureInfo.InvariantCulture);
             }
 
             //--Rotate Setting
             if (elt.HasAttribute("rot_angle"))
             {
-                var angle = float.Parse(elt.GetAttribute("rot_angle"));
+                var angle = float.Parse(elt.GetAttribute("rot_angle"), CultureInfo.InvariantCulture);
 
                 var axis = Vector3.zero;
-                if (elt.HasAttribute("rot_axis_x")) axis.x = float.Parse(elt.GetAttribute("rot_axis_x"));
-                if (elt.HasAttribute("rot_axis_y")) axis.y = float.Parse(elt.GetAttribute("rot_axis_y"));
-                if (elt.HasAttribute("rot_axis_z")) axis.z = float.Parse(elt.GetAttribute("rot_axis_z"));
+                if (elt.HasAttribute("rot_axis_x")) axis.x = float.Parse(elt.GetAttribute("rot_axis_x"), CultureInfo.InvariantCulture);
+                if (elt.HasAttribute("rot_axis_y")) axis.y = float.Parse(elt.GetAttribute("rot_axis_y"), CultureInfo.InvariantCulture);
+                if (elt.HasAttribute("rot_axis_z")) axis.z = float.Parse(elt.GetAttribute("rot_axis_z"), CultureInfo.InvariantCulture);
 
                 // The axis is normalized before building the rotation; with no axis attributes it
                 // stays zero.
@@ -890,23 +897,23 @@ namespace EffectSys
             }
             else if (elt.HasAttribute("color"))
             {
-                col.r = float.Parse(elt.GetAttribute("color"));
+                col.r = float.Parse(elt.GetAttribute("color"), CultureInfo.InvariantCulture);
                 col.g = col.r;
                 col.b = col.r;
             }
             else
             {
                 if (elt.HasAttribute("color_r"))
-                    col.r = float.Parse(elt.GetAttribute("color_r"));
+                    col.r = float.Parse(elt.GetAttribute("color_r"), CultureInfo.InvariantCulture);
 
                 if (elt.HasAttribute("color_g"))
-                    col.g = float.Parse(elt.GetAttribute("color_g"));
+                    col.g = float.Parse(elt.GetAttribute("color_g"), CultureInfo.InvariantCulture);
 
                 if (elt.HasAttribute("color_b"))
-                    col.b = float.Parse(elt.GetAttribute("color_b"));
+                    col.b = float.Parse(elt.GetAttribute("color_b"), CultureInfo.InvariantCulture);
             }
 
-            if (elt.HasAttribute("color_a")) col.a = float.Parse(elt.GetAttribute("color_a"));
+            if (elt.HasAttribute("color_a")) col.a = float.Parse(elt.GetAttribute("color_a"), CultureInfo.InvariantCulture);
 
             //--Flags
             if (parent.StartsWith("UnitRef")) ref_unit = true;
@@ -957,14 +964,14 @@ namespace EffectSys
 
             if (elt.HasAttribute("align_x"))
             {
-                align.x = float.Parse(elt.GetAttribute("align_x"));
+                align.x = float.Parse(elt.GetAttribute("align_x"), CultureInfo.InvariantCulture);
                 // The parsed align value is halved, e.g. align_x 1 stores 0.5.
                 align.x = align.x / 2;
             }//--End If
 
             if (elt.HasAttribute("align_y"))
             {
-                align.y = float.Parse(elt.GetAttribute("align_y"));
+                align.y = float.Parse(elt.GetAttribute("align_y"), CultureInfo.InvariantCulture);
                 align.y = align.y / 2;
             }//--End If
         }//--End ReadFrom
@@ -1044,13 +1051,13 @@ namespace EffectSys
 
             if (elt.HasAttribute("align_x"))
             {
-                align.x = float.Parse(elt.GetAttribute("align_x"));
+                align.x = float.Parse(elt.GetAttribute("align_x"), CultureInfo.InvariantCulture);
                 align.x = align.x / 2;
             }//--End If
 
             if (elt.HasAttribute("align_y"))
             {
-                align.y = float.Parse(elt.GetAttribute("align_y"));
+                align.y = float.Parse(elt.GetAttribute("align_y"), CultureInfo.InvariantCulture);
                 align.y = align.y / 2;
             }//--End If
         }//--End ReadFrom
@@ -1089,44 +1096,44 @@ namespace EffectSys
                 amount = int.Parse(elt.GetAttribute("amount"));
 
             if (elt.HasAttribute("duration"))
-                duration = float.Parse(elt.GetAttribute("duration"));
+                duration = float.Parse(elt.GetAttribute("duration"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("duration_chaos"))
                 duration_chaos = bool.Parse(elt.GetAttribute("duration_chaos"));
 
             if (elt.HasAttribute("grow"))
-                grow = float.Parse(elt.GetAttribute("grow"));
+                grow = float.Parse(elt.GetAttribute("grow"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("speed"))
-                speed = float.Parse(elt.GetAttribute("speed"));
+                speed = float.Parse(elt.GetAttribute("speed"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("damping"))
-                damping = float.Parse(elt.GetAttribute("damping"));
+                damping = float.Parse(elt.GetAttribute("damping"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("life"))
-                life = float.Parse(elt.GetAttribute("life"));
+                life = float.Parse(elt.GetAttribute("life"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("range"))
-                emitRange = float.Parse(elt.GetAttribute("range"));
+                emitRange = float.Parse(elt.GetAttribute("range"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("fadeout"))
-                fadeout = float.Parse(elt.GetAttribute("fadeout"));
+                fadeout = float.Parse(elt.GetAttribute("fadeout"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("stretch"))
-                stretch = float.Parse(elt.GetAttribute("stretch"));
+                stretch = float.Parse(elt.GetAttribute("stretch"), CultureInfo.InvariantCulture);
 
             //--Velocity
             if (elt.HasAttribute("velocity_x"))
-                velocity.x = float.Parse(elt.GetAttribute("velocity_x"));
+                velocity.x = float.Parse(elt.GetAttribute("velocity_x"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("velocity_y"))
-                velocity.y = float.Parse(elt.GetAttribute("velocity_y"));
+                velocity.y = float.Parse(elt.GetAttribute("velocity_y"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("velocity_z"))
-                velocity.z = float.Parse(elt.GetAttribute("velocity_z"));
+                velocity.z = float.Parse(elt.GetAttribute("velocity_z"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("velocity_angle"))
-                velocity_angle = float.Parse(elt.GetAttribute("velocity_angle"));
+                velocity_angle = float.Parse(elt.GetAttribute("velocity_angle"), CultureInfo.InvariantCulture);
 
             if (elt.HasAttribute("end_parent"))
                 end_parent = elt.GetAttribute("end_parent");
@@ -1199,7 +1206,7 @@ namespace EffectSys
 
             if (elt.HasAttribute("angleStart"))
             {
-                angleStart = float.Parse(elt.GetAttribute("angleStart"));
+                angleStart = float.Parse(elt.GetAttribute("angleStart"), CultureInfo.InvariantCulture);
                 // Degrees from the XML are stored in radians, e.g. 90 becomes about 1.5708; the
                 // field defaults of -90 and 90 are not converted when the attribute is absent.
                 angleStart = angleStart / 180f * Mathf.PI;
@@ -1207,12 +1214,12 @@ namespace EffectSys
 
             if (elt.HasAttribute("angleEnd"))
             {
-                angleEnd = float.Parse(elt.GetAttribute("angleEnd"));
+                angleEnd = float.Parse(elt.GetAttribute("angleEnd"), CultureInfo.InvariantCulture);
                 angleEnd = angleEnd / 180f * Mathf.PI;
             }//--End If
 
             if (elt.HasAttribute("inner"))
-                inner = float.Parse(elt.GetAttribute("inner"));
+                inner = float.Parse(elt.GetAttribute("inner"), CultureInfo.InvariantCulture);
 
             // A zero or negative inner value is clamped to 0.1.
             if (inner <= 0) inner = 0.1f;
@@ -1250,7 +1257,7 @@ namespace EffectSys
             base._ReadFrom(elt);
 
             if (elt.HasAttribute("trace_sec"))
-                trace_sec = float.Parse(elt.GetAttribute("trace_sec"));
+                trace_sec = float.Parse(elt.GetAttribute("trace_sec"), CultureInfo.InvariantCulture);
         }
 
         #endregion Read
