@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 using FastBuf;
 
@@ -90,15 +91,15 @@ namespace EffectSys
                     {
                         // A parse failure throws out of the constructor and no template is
                         // produced.
-                        clr.x = float.Parse(element.GetAttribute("r"));
+                        clr.x = float.Parse(element.GetAttribute("r"), CultureInfo.InvariantCulture);
                     }
                     if (element.HasAttribute("g"))
                     {
-                        clr.y = float.Parse(element.GetAttribute("g"));
+                        clr.y = float.Parse(element.GetAttribute("g"), CultureInfo.InvariantCulture);
                     }
                     if (element.HasAttribute("b"))
                     {
-                        clr.z = float.Parse(element.GetAttribute("b"));
+                        clr.z = float.Parse(element.GetAttribute("b"), CultureInfo.InvariantCulture);
                     }
                     dicColor.Add(str, clr);
                     continue;
@@ -112,7 +113,7 @@ namespace EffectSys
                         GameDebug.LogError("already exist float '" + str + "'");
                         continue;
                     }
-                    dicFloat.Add(str, float.Parse(element.GetAttribute("value")));
+                    dicFloat.Add(str, float.Parse(element.GetAttribute("value"), CultureInfo.InvariantCulture));
                     continue;
                 }
 
