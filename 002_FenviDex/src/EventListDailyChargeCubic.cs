@@ -47,6 +47,8 @@ public class EventListDailyChargeCubic : MonoBehaviour
     private RewardBox rewardBoxComplete;
 
     private Text textBtnDailyReward;
+    private Color colorBtnDailyReward;
+    private Color colorBtnIconDailyReward;
     private Text textDesc;
     private Text textDescComplete;
 
@@ -75,6 +77,8 @@ public class EventListDailyChargeCubic : MonoBehaviour
             btnDailyReward              = Smart.CHILD<Button>("BtnReward");
             btnEffDailyReward           = Smart.CHILD<ButtonEffect>("BtnReward");
             BtnCharge                   = Smart.CHILD<Button>("BtnCharge");
+            colorBtnDailyReward         = textBtnDailyReward.color;
+            colorBtnIconDailyReward     = imgBtnIconDailyReward.color;
             // Closes the scope opened by IN("DailyReward"), so ImgBG and TextTitle are looked up
             // from the panel root.
             Smart.OUT();
@@ -230,6 +234,13 @@ public class EventListDailyChargeCubic : MonoBehaviour
             {
                 textBtnDailyReward.text = STR.Get("UI0486");
                 _change_gray_daily_btn();
+            }
+            else
+            {
+                imgBtnDailyReward.material = null;
+                imgBtnIconDailyReward.material = null;
+                imgBtnIconDailyReward.color = colorBtnIconDailyReward;
+                textBtnDailyReward.color = colorBtnDailyReward;
             }
 
             imgBtnDailyReward.enabled = !isReward;
