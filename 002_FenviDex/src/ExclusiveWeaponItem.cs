@@ -159,8 +159,7 @@ public class ExclusiveWeaponItem : MonoBehaviour
     {
         if (isEmpty)
         {
-            // Interactable is set false only for empty slots and never set back here, so a slot
-            // that was empty stays unclickable after it is filled.
+            // Interactable follows isEmpty, so an empty slot cannot be clicked until it is filled.
             this.gameObject.GetComponent<Button>().interactable = !isEmpty;
             ImgEmptyFram.gameObject.SetActive(true);
             EquipIcon.gameObject.SetActive(false);
@@ -172,6 +171,7 @@ public class ExclusiveWeaponItem : MonoBehaviour
         }
         else
         {
+            this.gameObject.GetComponent<Button>().interactable = true;
             ImgEmptyFram.gameObject.SetActive(false);
             EquipIcon.gameObject.SetActive(true);
             LvText.gameObject.SetActive(false);
