@@ -807,8 +807,8 @@ add Dun num // 解锁副本 num 为75 是解锁全部副本
         }
 
         FenviDex.JNetClient.Obj.BuildPersonalEquipConfirm_REQ(SelectTargetWeaponUID, true);
-        // ForgeWaitLock is not set before this confirm, so the wait relies on the last reroll's
-        // lock state.
+        // ForgeWaitLock is set after this confirm, so the wait covers its reply.
+        ForgeWaitLock = true;
         while (ForgeWaitLock)
         {
             yield return null;
@@ -890,6 +890,7 @@ add Dun num // 解锁副本 num 为75 是解锁全部副本
             }
 
             FenviDex.JNetClient.Obj.BuildPersonalEquipConfirm_REQ(materialWeaponUID, true);
+            ForgeWaitLock = true;
             while (ForgeWaitLock)
             {
                 yield return null;
