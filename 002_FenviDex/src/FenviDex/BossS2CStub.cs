@@ -347,10 +347,11 @@ namespace FenviDex
                 GroupWarRoomInfo roomInfo = new GroupWarRoomInfo();
                 roomInfo.Deserialize(jBuff);
 
-                // An open room page only refreshes its members, and Info.teamRaidUsers is left
-                // unchanged in that case; a new page is given the received list.
+                // Info.teamRaidUsers takes the received list; an open room page refreshes its
+                // members, otherwise a new page is created.
                 if(null != PageTeamRaidRoomInfo.obj)
                 {
+                    Info.teamRaidUsers = userInfo;
                     PageTeamRaidRoomInfo.obj.RefreshMembers(userInfo);
                     PageTeamRaidRoomInfo.obj.SetRoomInfo(roomInfo);
                 }
