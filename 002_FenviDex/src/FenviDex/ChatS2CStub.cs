@@ -1167,7 +1167,7 @@ namespace FenviDex
                     bool isLeaderOrCap = false;
                     foreach (TroopMemberInfo info in Info.mySelfTroopInfo.list)
                     {
-                        if (info != null && info.IsCaption && info.UnitId == Info.jAccountInfo.m_nAccountUID)
+                        if (info != null && info.IsCaption && info.AccountId == Info.jAccountInfo.m_nAccountUID)
                         {
                             isLeaderOrCap = true;
                             break;
@@ -1654,7 +1654,7 @@ namespace FenviDex
 				bool isLeaderOrCap = false;
 				foreach( TroopMemberInfo info in Info.mySelfTroopInfo.list )
 				{
-					if( info != null && info.IsCaption && info.UnitId == Info.jAccountInfo.m_nAccountUID )
+					if( info != null && info.IsCaption && info.AccountId == Info.jAccountInfo.m_nAccountUID )
 					{
 						isLeaderOrCap = true;
 						break;
