@@ -381,9 +381,8 @@ namespace FenviDex
 
 		{
 
-			// This dereferences m_jEventSink before the null guard below, so a null sink throws
-			// here.
-			JLog.WHITE( "BossRaidFinish_REQ\nisConnected: " + m_jEventSink.IsConnected() + "\nAdmin: " + m_jEventSink.IsAdmin() + "\nBattleTitle: " + ( PageBattleTitle.obj != null ) );
+			// The sink state is logged only when a sink exists.
+			if( m_jEventSink != null ) JLog.WHITE( "BossRaidFinish_REQ\nisConnected: " + m_jEventSink.IsConnected() + "\nAdmin: " + m_jEventSink.IsAdmin() + "\nBattleTitle: " + ( PageBattleTitle.obj != null ) );
 
 			// While the battle title page is open, no finish is sent and success is reported.
 			if( PageBattleTitle.obj ) return true;
