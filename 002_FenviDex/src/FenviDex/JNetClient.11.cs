@@ -351,7 +351,8 @@ namespace FenviDex
         public void RequestCancelConsignSaleToken(long tokenId)
         {
             JEvtSys.JEvent jEvt = new JEvtSys.JEvent(JEvtSys.EEventID.LJCancelConsignSale_C2S);
-            CancelConsignSale_S2C info = new CancelConsignSale_S2C();
+            CancelConsignSale_C2S info = new CancelConsignSale_C2S();
+            info.GoodsId = tokenId;
             info.Serialize(jEvt.m_jBuff);
             PushSendEvt(jEvt);
         }
@@ -366,6 +367,7 @@ namespace FenviDex
         {
             JEvtSys.JEvent jEvt = new JEvtSys.JEvent(JEvtSys.EEventID.LJCancelMarketBuyItem_C2S);
             CancelMarketBuyItem_C2S info = new CancelMarketBuyItem_C2S();
+            info.GoodsId = tokenId;
             info.Serialize(jEvt.m_jBuff);
             PushSendEvt(jEvt);
         }
