@@ -456,12 +456,11 @@ namespace FenviDex
                     JDRChatClient.single.TroopMatchState_REQ(accountIds, resp.info.Matching,resp.info.TroopId);
                 }
 
-                // This must run before mySelfTroopInfo is replaced below, because it notifies the
-                // members of the old party, not the new one.
+                // Notifies the members of the new party that the local player joined.
                 if (matchSuccess)
                 {
                     List<long> accountIds = new List<long>();
-                    foreach (TroopMemberInfo memberInfo in Info.mySelfTroopInfo.list)
+                    foreach (TroopMemberInfo memberInfo in resp.info.list)
                     {
                         if (memberInfo.AccountId != Info.jAccountInfo.m_nAccountUID)
                         {
@@ -475,7 +474,7 @@ namespace FenviDex
                 }
 
                 // Local party state is replaced only after both chat notices have been built from
-                // the old and new member lists.
+                // the new member list.
                 Info.mySelfTroopInfo = resp.info;
 
                 if (resp.IsCancel == true)
