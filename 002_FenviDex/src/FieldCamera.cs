@@ -370,7 +370,7 @@ public class FieldCamera : MonoBehaviour
 		// scrolled mode, whose look point comes from basic_pos_tar.
 		if (rate != 1.0f || mode == Mode.Scrolled) {
 			if (grid.for_raid) {
-				_calc_basic();
+				_calc_basic_raid();
 			} else {
 				_calc_basic();
 			}
