@@ -39,8 +39,9 @@ public class ForamTeamDetailItem : MonoBehaviour {
         var rule = STR.Get("UI25809");
         this.m_txtFlagLv.text = string.Format(rule, teamInfo.MinLevel, teamInfo.MaxLevel);
 
-        // Each call adds another listener and none are removed, so calling this again on the same
-        // item sends the join request once for each call.
+        // Earlier listeners are removed first, so the button sends the join request only for the
+        // latest team.
+        m_btnReqIn.onClick.RemoveAllListeners();
         m_btnReqIn.onClick.AddListener(() =>
             {
                 OnClickReqIn(teamInfo);
