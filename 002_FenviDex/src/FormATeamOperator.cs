@@ -194,6 +194,7 @@ public class FormATeamOperator : MonoBehaviour
 		typeToActionDic.Clear();
 		typeToActionDic.Add((int)FunBtnType.GiveLeaderTo, GiveLeaderTo);
 		typeToActionDic.Add((int)FunBtnType.KickOut, KickOut);
+		typeToActionDic.Add((int)FunBtnType.InventForReturn, InventForReturn);
 		typeToActionDic.Add((int)FunBtnType.LeaveTeam, LeaveTeam);
 		typeToActionDic.Add((int)FunBtnType.PlayerInfo, CheckPlayerInfo);
 		typeToActionDic.Add((int)FunBtnType.AutoMatch, AutoMatch);
@@ -330,8 +331,8 @@ public class FormATeamOperator : MonoBehaviour
                 // reached through SetPlayerInfo.
                 bOtherHaveGuild = string.IsNullOrEmpty(m_memberInfo.GuildName) ? false : true;
 
-				// Offers "request to join guild" only when neither side is in a guild.
-				if (!bOtherHaveGuild)
+				// Offers "request to join guild" only when the target has a guild and the local player has none.
+				if (bOtherHaveGuild)
                 {
                     if (bCanReqInGuild)
                     {
