@@ -23,8 +23,22 @@ namespace GuildC2S
         public const RmiID GWarBattlePVPLoadingFinish_NOT = (RmiID)7012;
         public const RmiID HeartBeat_NOT = (RmiID)7013;
         /// <summary>
-        /// RmiIDList has no initializer here, so it stays null until something assigns it.
+        /// RmiIDList holds every request ID of this interface, in order.
         /// </summary>
-        public static RmiID[] RmiIDList;
+        public static RmiID[] RmiIDList = new RmiID[] {
+            GWarLogin_REQ,
+            GWarMatchApply_REQ,
+            GWarBuffDonateList_REQ,
+            GWarBuffDonate_REQ,
+            GWarMatchCancel_REQ,
+            GWarBattleJoin_REQ,
+            GWarBattleMove_REQ,
+            GWarBattlePVPFinish_REQ,
+            GWarBattleSkillCast_REQ,
+            GWarBattleLeave_REQ,
+            GWarUserHistory_REQ,
+            GWarBattlePVPLoadingFinish_NOT,
+            HeartBeat_NOT,
+        };
     }
 }
