@@ -62,6 +62,7 @@ public class GuildDungeonElt : MonoBehaviour {
         m_txtLevelLimit.gameObject.SetActive(false);
         m_objDefeated.SetActive(false);
         m_imgType.gameObject.SetActive(false);
+        m_btnBg.GetComponent<Image>().material = null;
 
         Monster_config boss = ConfigMgr.getInstance().getByEntry<Monster_config>(awardConfig.GuildBossID);
         if (null != boss) {
