@@ -461,6 +461,9 @@ public class GuildWarTile : MonoBehaviour
 			return;
 		}
 		
+		if( GuildWarWorld.obj == null )
+			return;
+
 		//유저 uid
 		long nEnemyUID = -1;
 		
