@@ -282,13 +282,13 @@ public class GuildWarWorld : MonoBehaviour
                     // 움직이도록 수정.                
                     if (px > 1 || py > 1 || (px + py > 1))
                     {
-                        return;
+                        continue;
                     }
 
                     // 내가 있는 위치일 때는 서버로부터의 위치정보를 수정하지 않도록.
                     if (px + py == 0)
                     {
-                        return;
+                        continue;
                     }
 
                     JClass.JGuildWarUser jUser = obj.listGuildWarEnemyUnit[j].user;
@@ -498,6 +498,7 @@ public class GuildWarWorld : MonoBehaviour
 			else
 			{
 				eff_dir[idx].bActive = bActive;
+				eff_dir[idx].eff.transStarter.localRotation = Quaternion.Euler(0f, rot, 0f);
 				// 이펙트 `해당 타일의 포지션`으로 다시 위치 지정.
 				eff_dir[idx].eff.transStarter.localPosition = listGuildWarTile[i].transform.localPosition;
 				Vector3 eff_pos = eff_dir[idx].eff.transStarter.localPosition;
