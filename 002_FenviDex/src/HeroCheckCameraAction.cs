@@ -310,6 +310,7 @@ public class HeroCheckCameraAction : MonoBehaviour
         if (hero == null)
         {
             GameDebug.LogError("this rescources name is not exist!____:" + resName);
+            return null;
         }
 
         int ret = Info.Dict.GetUnitPersonalEquipGrade(perEquipID, perEquipScore);
@@ -476,6 +477,7 @@ public class HeroCheckCameraAction : MonoBehaviour
         if (hero == null)
         {
             GameDebug.LogError("this rescources name is not exist!____:" + resName);
+            return null;
         }
 
         int ret = Info.Dict.GetUnitPersonalEquipGrade(perEquipID, perEquipScore);
@@ -526,6 +528,7 @@ public class HeroCheckCameraAction : MonoBehaviour
         if (hero == null)
         {
             GameDebug.LogError("this rescources name is not exist!____:" + resName);
+            return null;
         }
 
         if (UnitConfig.IsNew == 1)
@@ -994,7 +997,7 @@ public class HeroCheckCameraAction : MonoBehaviour
 			return;
 		}
 		//当前大厅待机，并且再播放lobby是尝试播放大厅待机动画，为了防止待机动画帧头跳一下
-		if (PlayingAni.Equals(GetUnitAniResName(HeroCheckCameraAction.AniType.idle, unitId)) && t == HeroCheckCameraAction.AniType.normal
+		if (PlayingAni.Equals(animName[(int)HeroCheckCameraAction.AniType.idle]) && t == HeroCheckCameraAction.AniType.normal
             && goHero != null && anim.isPlaying == true)
 		{
 			return;
@@ -1043,7 +1046,7 @@ public class HeroCheckCameraAction : MonoBehaviour
 		}
 
 		//当前大厅待机，并且再播放lobby是尝试播放大厅待机动画，为了防止待机动画帧头跳一下
-		if (PlayingAni.Equals(GetUnitAniResName(HeroCheckCameraAction.AniType.idle, unitId)) && t == HeroCheckCameraAction.AniType.normal
+		if (PlayingAni.Equals(animName[(int)HeroCheckCameraAction.AniType.idle]) && t == HeroCheckCameraAction.AniType.normal
             && go != null && anim.isPlaying == true)
 		{
 			return;
