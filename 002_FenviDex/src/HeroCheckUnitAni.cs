@@ -66,7 +66,7 @@ public class HeroCheckUnitAni : MonoBehaviour
         }
         // Asking for normal while idle is still playing is ignored, so idle runs to its end before
         // Update switches back to lobby.
-        if (curPlay.Equals(GetUnitAniResName(AniType.idle, unitId))
+        if (curPlay.Equals(animName[(int)AniType.idle])
             && t == AniType.normal)
         {
             if (go != null && aniComp.isPlaying)
