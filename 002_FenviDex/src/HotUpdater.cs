@@ -174,7 +174,9 @@ public class HotUpdater : MonoBehaviour {
 
             GameDebug.Log(string.Format("Texture {0} Replace by patch", name));
 
-            Sprite r = Sprite.Create(s.mainAsset as Texture2D, new Rect(), new Vector2(0, 0));
+            Texture2D tex = s.mainAsset as Texture2D;
+
+            Sprite r = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
 
             s.Unload(false);
 
@@ -302,20 +304,20 @@ public class HotUpdater : MonoBehaviour {
                                     continue;
                                 }
 
+                                string md5 = System.BitConverter.ToString(new MD5CryptoServiceProvider().ComputeHash(hr.data)).Replace("-", string.Empty);
+
+                                if (md5 != hr.md5)
+                                {
+                                    GameDebug.LogError(string.Format("Patch {0} File {1} md5 check failed, data md5 {2} record md5 {3}", pv.url, hr.key, md5, hr.md5));
+                                    throw new Exception(string.Format("Patch {0} File {1} md5 check failed", pv.url, hr.key));
+                                }
+
                                 if (File.Exists(new_file))
                                 {
                                     File.Delete(new_file);
                                 }
 
                                 File.WriteAllBytes(new_file, hr.data);
-
-                                string md5 = this.GenMd5Str(new_file);
-
-                                if (md5 != hr.md5)
-                                {
-                                    GameDebug.LogError(string.Format("Patch {0} File {1} md5 check failed, data md5 {2} record md5 {3}", pv.url, hr.key, md5, hr.md5));
-                                    continue;
-                                }
 
                                 FileCompression.Decompress(new_file, new_file);
 
@@ -490,7 +492,7 @@ public class HotUpdater : MonoBehaviour {
                     PatchedKey pk = new PatchedKey();
                     pk.key = arr_info[0];
                     pk.version = new PatchVersionCode(arr_info[1], string.Empty);
-                    if (pk.version > CurVersion)
+                    if (!(pk.version < CurVersion))
                     {
                         PatchedKeys[pk.key] = pk;
                     }
