@@ -10,6 +10,7 @@ public class ImageRotationEffect : MonoBehaviour {
     public float RotationTime;
     public GameObject RotationObj;
     private float rate;
+    private float rotateRate;
     private bool isRunLogic;
     private bool isSwitch;
 
@@ -155,23 +156,23 @@ public class ImageRotationEffect : MonoBehaviour {
             float delta = Time.unscaledDeltaTime;
             if (isSwitch)
             {
-                // Rotation keeps rate from its last run instead of resetting it, and rate is the
-                // same field the move and stretch use.
-                rate = Mathf.Min(RotationTime, rate + delta);
-                if (rate == RotationTime)
+                // Rotation keeps its own progress from its last run, so each turn starts where the
+                // previous one ended.
+                rotateRate = Mathf.Min(RotationTime, rotateRate + delta);
+                if (rotateRate == RotationTime)
                 {
                     isComplete = true;
                 }
             }
             else
             {
-                rate = Mathf.Max(0f, rate - delta);
-                if (rate == 0f)
+                rotateRate = Mathf.Max(0f, rotateRate - delta);
+                if (rotateRate == 0f)
                 {
                     isComplete = true;
                 }
             }
-            float rRate = Mathf.Min(1f, rate / RotationTime * 1.2f);
+            float rRate = Mathf.Min(1f, rotateRate / RotationTime * 1.2f);
             float rotationRate = Mathf.Sin(rRate * Mathf.PI * 0.5f);
             RotationObj.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, rotationRate * RotationDegree));
             if (isComplete)
