@@ -2754,7 +2754,7 @@ public class Info
 				attr.AttrKey = int.Parse(tmp[0]);
 				if (int.Parse(tmp[1]) == 1)
 				{
-					attr.Attr = (int)((int.Parse(tmp[2]) * 100));
+					attr.Attr = Mathf.RoundToInt(float.Parse(tmp[2]) * 100);
 				}
 				else
 				{
@@ -4388,7 +4388,7 @@ public class Info
 			case ERefreshBuyType.eBuyRestShopCnt: jAccountInfo.m_byBuyRestShopCnt = byCnt; break;
 			case ERefreshBuyType.eBuyBlackMarketShopCnt: jAccountInfo.m_byBuyBlackmarketShopCnt = byCnt; break;
 			case ERefreshBuyType.eBuyGuildWarShopCnt: jAccountInfo.m_byBuyGuildWarShopCnt = byCnt; break;
-			case ERefreshBuyType.eBuyRaidPlayCnt: PageRaid.remainPlayCnt = byCnt; break;
+			case ERefreshBuyType.eBuyRaidPlayCnt: PageRaid.playBuyCnt = byCnt; break;
 			case ERefreshBuyType.eWantedShopGogiCnt: jAccountInfo.m_byBuyWantedShopGogiCnt = byCnt; break;
 			case ERefreshBuyType.eWantedShopCnt: jAccountInfo.m_byBuyWantedShopRefreshCnt = byCnt; break;
 			case ERefreshBuyType.eBuyRefreshBlackMallCnt: jAccountInfo.m_byBuyBlackShopMallRefreshCnt = byCnt; break;
