@@ -359,10 +359,10 @@ public class JStoryHistory
             else
             {
                 // Group ids are 1-based, and the bit index is id mod 64. For example, group 70
-                // gives id 69, which is bit 5 of m_nStoryHistory64. Math.Pow(2, 63) cast to long
-                // overflows, so group 64 and group 128 are unreliable.
+                // gives id 69, which is bit 5 of m_nStoryHistory64. Group 64 and group 128 use
+                // bit 63, the sign bit.
                 short id = (short)(groupID - 1);
-                long check = (long)Math.Pow(2, (id % 64));
+                long check = 1L << (id % 64);
                 long logNumber = GetTutorialHistory(id);
                 return !((logNumber & check) == 0);
             }
@@ -406,7 +406,7 @@ public class JStoryHistory
             if (info.m_isCanReplay == false)
             {
                 short id = (short)(groupID - 1);
-                long check = (long)Math.Pow(2, (id % 64));
+                long check = 1L << (id % 64);
                 SetTutorialHistory(id, check);
             }
         }
