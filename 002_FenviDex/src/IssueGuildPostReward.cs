@@ -68,9 +68,9 @@ public class IssueGuildPostReward : MonoBehaviour
                 m_PostRewardIssueTypeList.Add(postRewardListItem);
                 postRewardListItem.SetIssueTypeInfo(curRewardData);
             }
-            // Stores the negated left edge of the last item, so the width set below equals that
-            // left edge, not the far edge.
-            maxContTransX = 0 - rectTransform.anchoredPosition.x;
+            // Stores the negated far edge of the last item, so the width set below reaches past
+            // that item.
+            maxContTransX = 0 - (rectTransform.anchoredPosition.x + rectTransform.rect.width);
             index++;
         }
 
