@@ -217,11 +217,10 @@ public class ItemDropEffect : MonoBehaviour
             
             UnityEngine.UI.Image[] imgEffect = kv.Value;
             
-            // Returns from the whole Update, so cells after this entry are not animated this
-            // frame.
+            // Skips only this entry, so cells after it are still animated this frame.
             if (imgEffect[0] == null || imgEffect[0].IsActive() == false)
             {
-                return;
+                continue;
             }
             
             // The fixed timestep is added once per animated cell, so with several cells the time
