@@ -215,7 +215,8 @@ public abstract class JDRLongConClient
         // it.
         if (!Client.IsConnect)
         {
-            TryConnect(false);
+            if (isEngaged)
+                TryConnect(false);
             return;
         }
         Message message = TaskMessage((int)eventID);
