@@ -837,7 +837,7 @@ public class JDRPagePlay : PageMgr
             this.m_imgPortaitSelf[slotIndex].material = (double) hpRate > 0.0 ? (Material) null : new Material(Bundle.single.UiGreyShader);
             break;
           case TeamViewType.Enemy:
-            this.m_img3V3Portrait[slotIndex].material = (double) hpRate > 0.0 ? (Material) null : new Material(Bundle.single.UiGreyShader);
+            this.m_img3V3PortraitEnemy[slotIndex].material = (double) hpRate > 0.0 ? (Material) null : new Material(Bundle.single.UiGreyShader);
             break;
         }
       }
