@@ -253,13 +253,12 @@ public class JDRUnitView : JDRVisableElement, IJDRUnitView, IVisableElementView
     }
 
     /// <summary>
-    /// The index comes from active_skill_ids, which counts only enabled skills, while cool_start
-    /// and GetCooltimeByIndex use list_skill_info; the two line up only when every configured skill
-    /// is enabled.
+    /// Only enabled skills get an index; the index is the skill's position in list_skill_info, the
+    /// same list that cool_start and GetCooltimeByIndex use.
     /// </summary>
     private int GetSkillIdxByID(int skillID)
     {
-        if (active_skill_ids.Contains(skillID)) return active_skill_ids.IndexOf(skillID);
+        if (active_skill_ids.Contains(skillID)) return list_skill_info.FindIndex(s => s.SkillID == skillID);
 
         return -1;
     }
@@ -882,9 +881,9 @@ public class JDRUnitView : JDRVisableElement, IJDRUnitView, IVisableElementView
         {
             for (int i = 0; i < pair.listEffectElt.Count; i++)
             {
-                if (pair.listEffectElt[i].m_byType == 123 && pair.timeToStart > Time.timeSinceLevelLoad - (pair.timeLength - CUT_HIDE_BUFF_TIME))
+                if (pair.listEffectElt[i].m_byType == 123 && pair.timeToStart > WorldView.Singleton.EventKeytime - (pair.timeLength - CUT_HIDE_BUFF_TIME))
                 {
-                    pair.timeToStart = Time.timeSinceLevelLoad - (pair.timeLength - CUT_HIDE_BUFF_TIME);
+                    pair.timeToStart = WorldView.Singleton.EventKeytime - (pair.timeLength - CUT_HIDE_BUFF_TIME);
                 }
             }
         }
@@ -2964,7 +2963,7 @@ public class JDRUnitView : JDRVisableElement, IJDRUnitView, IVisableElementView
         }
 
         // Damage numbers require JDRPagePlay.obj to be present.
-        if ((hit_info.hit_chunk & WorldPerception.hit_chunk_no_dmg) == 0)
+        if ((hit_info.hit_chunk & WorldPerception.hit_chunk_no_dmg) == 0 && JDRPagePlay.obj != null)
         {
             JDRPagePlay.obj.AddDamage(
                 hit_position,
