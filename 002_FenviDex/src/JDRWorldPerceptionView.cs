@@ -100,6 +100,7 @@ public class JDRWorldPerceptionView : IWorldPerceptionView
     //特效创建事件
     private void EventMakeEffect(Transform transUnit, EventKey key, int skillIndex, EffAni effAni)
     {
+        recentEff = null;
         // When optimisation is enabled, effects tagged "optimize" are not created at all.
         if (key.Contains("optimize") && XSingleton<WorldView>.Singleton.enable_optimize)
         {
@@ -868,6 +869,7 @@ public class JDRWorldPerceptionView : IWorldPerceptionView
     {
         // This acts on the effect most recently created by make_eff, so trans_eff keys must come
         // after the make_eff key they adjust.
+        if (recentEff == null) { return; }
         EffectSys.EffChild child = recentEff.GetChild(key.cmds[0]);
         if (child != null)
         {
