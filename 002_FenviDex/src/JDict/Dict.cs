@@ -37,8 +37,7 @@ namespace JDict
 
         /// <summary>
         /// Synchronous load: loads the text tables first and stops on the first failure. LoadData
-        /// is only called here, never iterated, so its body does not run and the result is whatever
-        /// success already holds.
+        /// is run to completion here, and the result is what it leaves in success.
         /// </summary>
         public bool           LoadInfo(string path)
         {
@@ -49,7 +48,10 @@ namespace JDict
                     return false;
             }
 
-            LoadData();
+            IEnumerator loader = LoadData();
+            while (loader.MoveNext())
+            {
+            }
 
             return success;
         }
@@ -191,7 +193,7 @@ namespace JDict
             if (CheckField(row, fieldName, ref temp) == false)
                 return false;
 
-            data = System.Convert.ToSingle(temp);
+            data = System.Convert.ToSingle(temp, System.Globalization.CultureInfo.InvariantCulture);
 
             return true;
         }
