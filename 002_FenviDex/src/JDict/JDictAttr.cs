@@ -69,7 +69,7 @@ namespace JDict
         public void Remove(LJAttrCategoryEnum attrCategory)
         { 
             // This overload clears the whole category and passes no callback.
-            this.RemoveByHistory(attrCategory, string.Empty);
+            this.RemoveByHistory(attrCategory, (Action<LJAttrTypeEnum, float>)null);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace JDict
             {
                 // Get creates the category and source entries if they are missing, so removing
                 // from an unseen source leaves empty entries behind.
-                this.Get(attrCategory).Get(rid).Remove(list);
+                this.Get(attrCategory).Remove(rid, list);
             }
         }
 
@@ -119,6 +119,7 @@ namespace JDict
             // Only the types the source actually held come back, each with its recorded amount.
             // Types it did not hold are skipped.
             var removes = buffs.Remove(buffTypes);
+            this.Get(attrCategory).Remove(rid, removes);
             this.Remove(removes);
         }
 
@@ -443,14 +444,15 @@ namespace JDict
             if (!this.History.TryGetValue(attrCategory, out buffs))
             {
                 buffs = new LJResourceBuffCollection<string>();
+                this.History.Add(attrCategory, buffs);
             }
 
             var resource = buffs.Get(resourceId);
-            resource.Remove(remove);
-            resource.Add(update);
+            buffs.Remove(resourceId, remove);
+            buffs.Add(resourceId, update);
 
-            this.AddValue(attrCategory, update);
-            this.Remove(attrCategory, remove);
+            this.AddValue(update);
+            this.Remove(remove);
         }
 
         /// <summary>
@@ -472,6 +474,7 @@ namespace JDict
             }
 
             this.Remove(buff.GetValues());
+            buffs.Remove(sourceId, buff.GetValues().ToList());
             buffs.Remove(sourceId);
         }
 
@@ -494,7 +497,7 @@ namespace JDict
         }
 
         /// <summary>
-        /// Adjusts only the source record. The caller is responsible for the totals.
+        /// Adjusts the source record and the category aggregate. The caller is responsible for the totals.
         /// </summary>
         private void RemoveByHistory(LJAttrCategoryEnum attrCategory, string sourceId, LJAttrTypeEnum attrType, float val)
         {
@@ -510,7 +513,7 @@ namespace JDict
                 return;
             }
 
-            buff.Remove(attrType, val);
+            buffs.Remove(sourceId, attrType, val);
         }
 
         /// <summary>
@@ -540,7 +543,7 @@ namespace JDict
 
             // The source entry is created on demand and the amounts are added onto whatever it
             // already holds.
-            buffs.Get(sourceId).Add(list);
+            buffs.Add(sourceId, list);
         }
 
         private void SaveHistory(LJAttrCategoryEnum attrCategory, string sourceId, IEnumerable<KeyValuePair<LJAttrTypeEnum, int>> list)
@@ -555,7 +558,7 @@ namespace JDict
             var buff = buffs.Get(sourceId);
             foreach (var data in list)
             {
-                buff.Add((LJAttrTypeEnum)data.Key, data.Value);
+                buffs.Add(sourceId, (LJAttrTypeEnum)data.Key, data.Value);
             }
         }
 
@@ -571,7 +574,7 @@ namespace JDict
             var buff = buffs.Get(sourceId);
             foreach (var data in list)
             {
-                buff.Add((LJAttrTypeEnum)data.Key, data.Value);
+                buffs.Add(sourceId, (LJAttrTypeEnum)data.Key, data.Value);
             }
         }
 
@@ -587,7 +590,7 @@ namespace JDict
             var buff = buffs.Get(sourceId);
             foreach (var data in list)
             {
-                buff.Add((LJAttrTypeEnum)data.Key, data.Value);
+                buffs.Add(sourceId, (LJAttrTypeEnum)data.Key, data.Value);
             }
         }
 
