@@ -209,9 +209,8 @@ namespace JEvtSys
 
 		public JEventBuff Get(ref Dictionary<LJAttrTypeEnum, float> obj)
 		{
-			// The attribute map is read with a 1-byte count. At most 255 entries can be described
-			// this way.
-			byte valCount = 0;
+			// The attribute map is read with a 2-byte count, matching the width Put writes.
+			short valCount = 0;
 			Get(ref valCount);
 
 			for (int i = 0; i < valCount; i++)
@@ -3163,8 +3162,8 @@ namespace JEvtSys
 
 			for (int i = 0; i < valCount; ++i)
 			{
-				// The key here is read as a 4-byte int and widened to long.
-				int key = 0;
+				// The key here is read as an 8-byte long, matching Put.
+				long key = 0;
 				JGuildWarUser val = new JGuildWarUser();
 				Get(ref key);
 				Get(ref val);
