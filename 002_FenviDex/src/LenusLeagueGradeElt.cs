@@ -48,7 +48,7 @@ public class LenusLeagueGradeElt : MonoBehaviour
         else if (config.ScoreMin <= 0)
             m_txtScoreDesc.text = STR.Get("UI0475", config.ScoreMax.ToString());
         else
-            m_txtScoreDesc.text = STR.Get("UIO472", config.ScoreMin.ToString(), config.ScoreMax.ToString());
+            m_txtScoreDesc.text = STR.Get("UI0472", config.ScoreMin.ToString(), config.ScoreMax.ToString());
     }
 
     private void _set_league_rank(int nRank)
