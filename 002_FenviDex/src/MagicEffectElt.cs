@@ -113,8 +113,8 @@ public class MagicEffectElt : MonoBehaviour
     public void SetEffID(int idx, short effID, byte lv)
     {
         var EffCfg = ConfigMgr.getInstance().getByEntry<MagicEffect_config>(effID);
-        // EffCfg is dereferenced for its Duration before SetEff can check it for null.
-        SetEff(idx, 1, EffCfg, lv, EffCfg.Duration);
+        // A missing config passes a zero length, and SetEff then ignores it.
+        SetEff(idx, 1, EffCfg, lv, EffCfg != null ? EffCfg.Duration : 0f);
     }
 
     // 重置Buff，结束时间和叠加层数
@@ -165,14 +165,14 @@ public class MagicEffectElt : MonoBehaviour
 
     void Update()
     {
-        // Skipped while the countdown is hidden, so the shield bar only updates for effects that
-        // have a timed countdown.
-        if (info == null || !gameObject.activeSelf || !remain.gameObject.activeSelf)
+        // The fill is skipped while the countdown is hidden; the shield bar still updates.
+        if (info == null || !gameObject.activeSelf)
         {
             return;
         }
 
-        remain.fillAmount = Mathf.Min((Time.timeSinceLevelLoad - startTime) / realLength, 1f);
+        if (remain.gameObject.activeSelf)
+            remain.fillAmount = Mathf.Min((Time.timeSinceLevelLoad - startTime) / realLength, 1f);
         ChangeProgress();
     }
 
@@ -312,12 +312,14 @@ public class MagicEffectEltView : MonoBehaviour
 
     void Update()
     {
-        if (info == null || !gameObject.activeSelf || !remain.gameObject.activeSelf)
+        // The fill is skipped while the countdown is hidden; the shield bar still updates.
+        if (info == null || !gameObject.activeSelf)
         {
             return;
         }
 
-        remain.fillAmount = Mathf.Min((XSingleton<WorldView>.Singleton.TimeNow - startTime) / realLength, 1f);
+        if (remain.gameObject.activeSelf)
+            remain.fillAmount = Mathf.Min((XSingleton<WorldView>.Singleton.TimeNow - startTime) / realLength, 1f);
         ChangeProgress();
     }
 
