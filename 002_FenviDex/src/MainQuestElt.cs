@@ -98,9 +98,9 @@ public class MainQuestElt : MonoBehaviour {
             }
             else if (dict_info.m_byProgType == 16)
             {
-                // Type 16 reads quest_info directly, so a null quest_info fails here even though
-                // the branches above allow it.
-                textContent.text = textContent.text + "<color=#ffcc00>(" + quest_info.CurValue + "/" + goalVal + ")</color>";
+                // Type 16 reads quest_info directly, and shows 0 when quest_info is null, as the
+                // branches above allow.
+                textContent.text = textContent.text + "<color=#ffcc00>(" + ((quest_info == null) ? 0 : quest_info.CurValue) + "/" + goalVal + ")</color>";
             }
             else
             {
