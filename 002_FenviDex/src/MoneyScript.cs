@@ -125,7 +125,10 @@ public class MoneyScript : MonoBehaviour
             {
                 text2 = newValue.ToString();
             }
-            text.text = text2;
+            if (text != null)
+            {
+                text.text = text2;
+            }
             oldValue = newValue;
         }
     }
