@@ -60,6 +60,7 @@ public class MsdkMgr : MonoBehaviour
                 t.ReadPixels(rec, 0, 0);
                 t.Apply();
                 _imgData = t.EncodeToPNG();
+                Object.Destroy(t);
             }
             GameDebug.Log("get imgData : " + _imgData.Length);
             return _imgData;
