@@ -178,8 +178,8 @@ public class PVPMatchClient : JDRMatchClient
                         bonus_score = 0;
                     }
 
-                    // nScore signed by result: nScore 20 gives +20 on a win and -20 on a loss.
-                    int add_score = (bWin ? 1 : -1) * ack.nScore;
+                    // nScore is the new total, so the shown change is its difference from the previous score.
+                    int add_score = ack.nScore - (int)Info.lenusMyRankInfo.m_nScore;
 
                     GameDebug.Log("[PVP] <color='#00ff00'>Finish Recv..</color> " + (bWin ? "Win" : "Lose") + " ack.OtherAddScore : " + ack.OtherAddScore);
 
