@@ -334,8 +334,7 @@ public class PageAchievement : PageTiny
 
 /// <summary>
 /// Puts claimable tasks (Reward set and not done) first and claimed ones last. Ties give 0 unless
-/// both have a reward, in which case item1's state decides. This is not symmetric, so List.Sort may
-/// produce an inconsistent order.
+/// both have a reward and differ in done state, in which case the one not done comes first.
 /// </summary>
 public class ItemComparer : IComparer<SevenEventInfo>
 {
@@ -373,7 +372,11 @@ public class ItemComparer : IComparer<SevenEventInfo>
             }
             else if (item1.Reward && item2.Reward)
             {
-                if (!item1.IsDone)
+                if (item1.IsDone == item2.IsDone)
+                {
+                    return 0;
+                }
+                else if (!item1.IsDone)
                 {
                     return -1;
                 }
