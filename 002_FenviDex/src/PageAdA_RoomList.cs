@@ -36,6 +36,7 @@ public class PageAdA_RoomList : Page
 
     
     int m_nPageIndex = 0;
+    int m_nShowPageIndex = 0;   // the page last requested, which is the one on show
     int m_nMaxPageCount = 0; 
 
     public static JClass.GroupWarRewardType m_eRewardType;
@@ -241,7 +242,7 @@ public class PageAdA_RoomList : Page
     {
         // Going back is ignored on the first page; going forward is ignored once the index has
         // moved past the last page.
-        if (!bNextPage && m_nPageIndex <= 0)
+        if (!bNextPage && m_nShowPageIndex <= 0)
         {
             return;
         }
@@ -253,14 +254,17 @@ public class PageAdA_RoomList : Page
         {
             m_nPageIndex = 0;
         }
+        // m_nPageIndex may already have been clamped back onto the page on show, so going back
+        // counts from the page on show.
+        m_nShowPageIndex = bNextPage ? m_nPageIndex : m_nShowPageIndex - 1;
 
         AdventureBossClient.single.Request_AdventureRoomList_C2S(
             (byte)Info.GetRoomRewardMoneyType(m_eRewardType),
             (byte)m_ePriority,
-            bNextPage ? m_nPageIndex++ : m_nPageIndex - 1,
+            bNextPage ? m_nPageIndex++ : m_nShowPageIndex,
             Info.StaticConfig.MaxAdARoomCountPerPage);
 
-        if (!bNextPage) { m_nPageIndex = m_nPageIndex - 1; }
+        if (!bNextPage) { m_nPageIndex = m_nShowPageIndex + 1; }
     }
 
     private float m_sfSearchCD = 5f;
