@@ -101,7 +101,7 @@ public class PageAllItemBag : PageTiny
             PerEquip_config itemConfig = ConfigMgr.getInstance().getByEntry<PerEquip_config>(uniteItem.EquipID);
             if (null == itemConfig)
             {
-                return;
+                continue;
             }
 
             InfoSetSlot isbs = new InfoSetSlot(EBagTabType.eExclusiveWeapon, DynamicSlot.ESlotType.personnalItem, uniteItem.EquipID, 1, uniteItem.Id);
@@ -281,6 +281,10 @@ public class PageAllItemBag : PageTiny
                 tempSlotList.Sort(delegate (InfoSetSlot item1, InfoSetSlot item2) {
                     ConsumeItem_config item1Config = ConfigMgr.getInstance().getByEntry<ConsumeItem_config>(item1.sID);
                     ConsumeItem_config item2Config = ConfigMgr.getInstance().getByEntry<ConsumeItem_config>(item2.sID);
+                    if (null == item1Config || null == item2Config)
+                    {
+                        return (null == item1Config).CompareTo(null == item2Config);
+                    }
                     return -item1Config.Type.CompareTo(item2Config.Type) * 2 - item1Config.Grade.CompareTo(item2Config.Grade);
                 });
             }
