@@ -250,6 +250,16 @@ public class PageArenaSetParty : PageTiny
             base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + text2 + ",BtnYes:UI0003/next_arena_set_party,BtnNo:UI0118");
             return;
         }
+        NextParty();
+    }
+
+    /// <summary>
+    /// Makes the picked party the current one and refreshes the slots; also run when the switch
+    /// to a partly empty party is confirmed.
+    /// </summary>
+    public void NextParty()
+    {
+        byCurPartyIdx = bySelPartyIdx;
         ChangeToggle();
     }
 

@@ -144,7 +144,7 @@ public class PageMsgBox : Page
                 }
             case "next_arena_set_party":
                 {
-                    PageArenaSetParty.obj.ChangeToggle();
+                    PageArenaSetParty.obj.NextParty();
                     return;
                 }
             case "finish_arena_set_defence_party":
