@@ -202,8 +202,13 @@ public class PageAssistant : PageTiny
     private void UpdateHead()
     {
         Unit_config unitConfig = null;
-        // Only as many slots as the fight team has are filled; slots beyond it keep their earlier
-        // unit and active state.
+        for (int i = 0; i < units.Length; i++)
+        {
+            units[i] = null;
+            imgHeadIcons[i].transform.parent.gameObject.SetActive(false);
+        }
+        // Only as many slots as the fight team has are filled; slots beyond it are cleared and
+        // hidden.
         for (int i = 0; i < Info.jAccountInfo.FightTeams.Count; i++)
         {
             JUnitInfo unitInfo;
@@ -220,7 +225,7 @@ public class PageAssistant : PageTiny
 
                 // The first found unit becomes current when none is set; otherwise the current
                 // hero is swapped to the fresh info that has the same unit ID.
-                if (curUnitInfo == null) curUnitInfo = units[0];
+                if (curUnitInfo == null) curUnitInfo = units[i];
                 else if (curUnitInfo.m_sUnitID == units[i].m_sUnitID) curUnitInfo = units[i];
             }
         }
