@@ -40,8 +40,11 @@ public class PageAssistantGoTo : Page
 
     public void TableSwitch(EFunType type)
     {
-        // Blocks are only ever switched on, never off, so calling this again on the same popup
-        // adds blocks rather than replacing them.
+        // Only the block for the selected function is shown; calling this again on the same popup
+        // replaces the block rather than adding to it.
+        eEquipObj.SetActive(false);
+        eWeaponQualityObj.SetActive(false);
+        eWeaponSkillObj.SetActive(false);
         switch (type)
         {
             case EFunType.eEquip:
