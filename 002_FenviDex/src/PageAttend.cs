@@ -227,7 +227,7 @@ public class PageAttend : PageTiny
     {
         if (null != slot)
         {
-            slot.SetBtnEnable(true);
+            slot.SetBtnEnable(false);
             OnAttend();
         }
     }
