@@ -438,7 +438,7 @@ public class PageBattleTitleNew : PageTiny
 
 		foreach(var it in rewardOtherMoney)
 		{
-			_set_money((EMoneyType)it.m_byRewardType, it.m_nGetValue);
+			AddRewardItem( cntDynamic ).SetETC( (EMoneyType)it.m_byRewardType, it.m_nGetValue );
 		}
 
 
@@ -1159,36 +1159,39 @@ public class PageBattleTitleNew : PageTiny
 		}
 
 		List<BagItemDetail> listGemStone = new List<BagItemDetail>();
+		List<int> listGemNum = new List<int>();
 		foreach(BagItemDetail reward in drop.Commons)
 		{
 			if(reward.Type == 8)
 			{
 				bool same = false;
 
-				// Gemstones with the same ConfigId are merged into one slot by adding their
-				// ChangeNum onto the first entry's Num. That entry is the same object held in
-				// drop.Commons.
+				// Gemstones with the same ConfigId are merged into one slot, and their ChangeNum
+				// amounts are summed in listGemNum.
 				for(int i = 0; i < listGemStone.Count; i++)
 				{
 					BagItemDetail prev = listGemStone[i];
 
 					if(prev.ConfigId == reward.ConfigId)
 					{
-						listGemStone[i].Num = prev.Num + (int)reward.ChangeNum;
+						listGemNum[i] += (int)reward.ChangeNum;
 						same = true;
 						break;
 					}
 				}
 
 				if(!same)
+				{
 					listGemStone.Add( reward );
+					listGemNum.Add( (int)reward.ChangeNum );
+				}
 			}
 		}
 
 		foreach(BagItemDetail reward in listGemStone)
 		{
 			slot = _MakeDynamicSlot( index );
-			slot.SetNewCommonID( JDict.ERandomBoxRewardType.eGemstone, (short)reward.ConfigId, reward.ChangeNum );
+			slot.SetNewCommonID( JDict.ERandomBoxRewardType.eGemstone, (short)reward.ConfigId, listGemNum[listGemStone.IndexOf( reward )] );
 			slot.AddNeedItemAlarmIcon( (short)reward.ConfigId, 40f );
 			index ++;
 		}
