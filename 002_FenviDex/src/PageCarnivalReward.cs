@@ -126,9 +126,8 @@ public class PageCarnivalReward : PageTiny {
 		int rote = 0;
 		//标记当前处于哪一阶段
 		for (int i=0; i<listFinishInfo.Count; ++i) {
-			// Strictly less than, so reaching exactly a stage's percent does not yet count as
-			// passing it.
-			if( listFinishInfo[i].GoalValue2 < cur_with_rote)
+			// Less than or equal, so reaching exactly a stage's percent counts as passing it.
+			if( listFinishInfo[i].GoalValue2 <= cur_with_rote)
 			{
 				cur_idx = i;
 				cur_reward_val = ConfigMgrHelper.GetEventRewards (listFinishInfo[cur_idx])[0].m_nRewardValue;
