@@ -303,7 +303,7 @@ public class PageChat : Page
         float fMove = 0f;
         // Invitation entries need more spacing than plain chat lines, 87 versus 50 units.
         float fEltDistance = Info.curChatTab == Info.ChatTabType.PKInvitation ? 87 : 50;
-        for (int i = 0; i < len; ++i)
+        for (int i = 0; i < Mathf.Min(len, Info.sMaxChatContent); ++i)
         {
             ChatElt script;
             if (i + 1 > listContent.Count)
@@ -324,12 +324,11 @@ public class PageChat : Page
                 script = listContent[i].GetComponent<ChatElt>();
             }
             int index2Current = i;
-            // When the source list exceeds sMaxChatContent the index is shifted toward the end,
-            // e.g. len 25, i 0 gives 25-1-10+0 = 14. Rows still loop to len, so this relies on the
-            // lists being trimmed elsewhere.
+            // When the source list exceeds sMaxChatContent only its last sMaxChatContent entries
+            // are shown, e.g. len 25, max 10, i 0 gives 25-10+0 = 15.
             if (len > Info.sMaxChatContent)
             {
-                index2Current = len - 1 - 10 + i;
+                index2Current = len - Info.sMaxChatContent + i;
             }
             Info.ChatContent info = null;
             switch (Info.curChatTab)
@@ -641,8 +640,8 @@ public class PageChat : Page
         GameSDK.obj.UploadVoiceMsg("ffff te msg", "chat_test_convert.wav", 10);
     }
     /// <summary>
-    /// Music resumes even if no recording is active. Recordings shorter than half a second are
-    /// dropped without calling EndRecord.
+    /// Music resumes even if no recording is active. Recordings shorter than half a second still
+    /// call EndRecord but keep a zero length.
     /// </summary>
     public void StopAudioSpeech()
     {
@@ -663,6 +662,7 @@ public class PageChat : Page
         if (fDelta < 0.5f)
         {
             fDelta = 0f;
+            new AndroidJavaClass(AUDIO_JAVA_CLASS).CallStatic("EndRecord");
             return;
 
         }
