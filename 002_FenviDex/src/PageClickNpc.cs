@@ -181,14 +181,14 @@ public class PageClickNpc : PageTiny {
     }
 
     /// <summary>
-    /// Unlike OnClickQuest, any non-current quest is skipped here, side quests included, so the
-    /// button shows only for the active main-line quest.
+    /// Same filter as OnClickQuest: main-line quests count only if current, side quests always
+    /// count, so the button shows whenever the quest list would have rows.
     /// </summary>
     bool IsQuestExist() {
         foreach (KeyValuePair<JDictQuestInfo, LJQuestInfo> item in QuestMgr.getInstance().listQuestInfo) {
             JDictQuestInfo goal = item.Key;
             if (goal.m_dictStep[goal.m_byStep].m_nNpcId == nNpcId) {
-                if (QuestMgr.getInstance().CurMainLineQuest.QuestId != goal.m_sQuestID) {
+                if (goal.m_bMajorQuest && QuestMgr.getInstance().CurMainLineQuest.QuestId != goal.m_sQuestID) {
                     continue;
                 }
                 return true;
