@@ -196,6 +196,7 @@ public class PageComposeGiftBox : PageTiny
                 foundryMaterialInfo = ConfigMgrHelper.GetRewardFromString(config.Material);
                 if (foundryMaterialInfo.Count <= m_slotPieces.Length)
                 {
+                    itemCount.Clear();
                     for (int i = 0; i < m_slotPieces.Length; i++)
 					{
                         DynamicSlot slot = m_slotPieces[i];
@@ -205,8 +206,8 @@ public class PageComposeGiftBox : PageTiny
                             {
                                 JRewardInfo jRewardInfo = foundryMaterialInfo[i];
                                 jRewardInfo.m_nRewardValue = Info.jAccountInfo.GetAmount(jRewardInfo.m_eMoneyType, jRewardInfo.m_sRewardID);
-                                // itemCount is only appended to, so calling this twice adds the
-                                // materials again and the surplus check counts them twice.
+                                // itemCount is rebuilt on each call, holding one owned amount
+                                // per material for the surplus check.
                                 itemCount.Add(jRewardInfo.m_nRewardValue);
                                 slot.SetRewardInfo(jRewardInfo, false);
                             }
