@@ -302,8 +302,8 @@ public class PageDunInfo : PageTiny
         nNum = Math.Min(nNum, nTotSweepCnt);
 
         // Integer division before FloorToInt, so the result is already whole: 25 energy at 6 per
-        // run gives 4. A stage whose Gogi is 0 makes sUseGogi zero and this division throws.
-        int iMaxNum = Mathf.FloorToInt(Info.jAccountInfo.m_sGogi / sUseGogi);
+        // run gives 4. A stage whose Gogi is 0 skips the division and leaves iMaxNum at 0.
+        int iMaxNum = sUseGogi > 0 ? Mathf.FloorToInt(Info.jAccountInfo.m_sGogi / sUseGogi) : 0;
         // When the player cannot afford even one run, iMaxNum is 0 and the cap is skipped, so the
         // button still shows the ticket-limited count rather than zero.
         if (iMaxNum > 0)
