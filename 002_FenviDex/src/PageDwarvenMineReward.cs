@@ -136,7 +136,7 @@ public class PageDwarvenMineReward : PageTiny
         // created.
         for(int i=0;i< levels.Length;i++)
         {
-            if(floor == levels[i])
+            if(floor == levels[i] && dictRankInfos.ContainsKey(i))
             {
                 rankInfos = dictRankInfos[i];
                 break;
