@@ -402,8 +402,7 @@ public class PageEquipment : PageTiny
                 {
                     nextValue += (Mathf.FloorToInt((attr.AttrValue * CurRefineEquipItem.LevCfg.Ratio + attr.AttrValue * nextRatio) * 100) + "%\n");
                 }
-
-                if( nextLvCfg != null )
+                else if( nextLvCfg != null )
                 {
                     nextValue += (Mathf.FloorToInt((attr.AttrValue * nextLvCfg.Ratio + attr.AttrValue * CurRefineEquipItem.RefineCfg.Ratio) * 100) + "%\n");
                 }
@@ -486,7 +485,7 @@ public class PageEquipment : PageTiny
         List<EquipAttrCfg> attrs;
         // Info.EquipsInfo and equipItems are read with the same index. Position i in the list must
         // therefore match slot i.
-        for (int i = 0; i < Info.EquipsInfo.Count; i++)
+        for (int i = 0; i < Info.EquipsInfo.Count && i < equipItems.Length; i++)
         {
             attrs = Info.GetAttrByEquipId(Info.EquipsInfo[i].EquipID);
 
