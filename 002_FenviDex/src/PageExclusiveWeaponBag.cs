@@ -371,6 +371,8 @@ public class PageExclusiveWeaponBag : PageTiny
     {
         LoadAll();
 
+        LastSelWeapon = null;
+
         LeftWObj.SetActive(false);
 
         RightWObj.SetActive(false);
