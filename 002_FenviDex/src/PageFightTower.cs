@@ -225,12 +225,17 @@ public class PageFightTower : PageTiny
                 continue;
             }
             // Floors are placed in config order; anything past the element count (10) is counted
-            // but not shown, and leftover elements from a longer chapter are not reset.
+            // but not shown, and leftover elements from a longer chapter are hidden below.
             if (showId < _tourEltList.Count)
             {
+                _tourEltList[showId].gameObject.SetActive(true);
                 _tourEltList[showId].SetTourInfo((short)cfg.LenusId, Info.FightTowerInfo.MaxTourId);
             }
             showId++;
+        }
+        for (int i = showId; i < _tourEltList.Count; ++i)
+        {
+            _tourEltList[i].gameObject.SetActive(false);
         }
 
         // 获取章节信息
