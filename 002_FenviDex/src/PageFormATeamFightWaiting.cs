@@ -679,6 +679,7 @@ public class PageFormATeamFightWaiting : PageTiny
 			{
 				SendRealFight(isTimeLimit: true);
 			}
+			m_bStartRecordTime = false;
 			m_btnAgree.enabled = false;
 			m_imgAgree.material = new Material(Bundle.single.UiGreyShader);
 			m_btnAgreeEffect.enabled = false;
