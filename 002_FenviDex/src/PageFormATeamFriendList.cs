@@ -105,6 +105,7 @@ public class PageFormATeamFriendList : PageTiny
     /// </summary>
     private void InitEvent()
     {
+        m_btnCancel.onClick.RemoveAllListeners();
         if (friendType == FriendType.OnLine)
         {
             m_btnCancel.onClick.AddListener(delegate
