@@ -325,7 +325,16 @@ public class PageFormATeamPlayerInfo : PageTiny
             }
         }
 
-        // New buttons are appended under the grid; existing children are not removed here.
+        // Buttons built by an earlier call are removed before the new ones are appended.
+        for (int j = m_gridLayoutGroup.transform.childCount - 1; j >= 0; j--)
+        {
+            Transform trOld = m_gridLayoutGroup.transform.GetChild(j);
+            if (trOld.name.StartsWith("objFunItem_"))
+            {
+                trOld.gameObject.SetActive(false);
+                Destroy(trOld.gameObject);
+            }
+        }
         for(int i = 0;i<m_funTypeList.Count;i++)
         {
             // Copied each iteration so every listener captures its own type.
