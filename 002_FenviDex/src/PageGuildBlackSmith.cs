@@ -295,18 +295,20 @@ public class PageGuildBlackSmith : PageTiny {
 			// No skill opens at the next level, so the preview falls back to the highest ReqLevel
 			// in the list. An empty list leaves this at 0.
 			int maxGuildConfigLevel = 0;
+			GuildSkill_config maxReqLevelConfig = null;
 
 			foreach (GuildSkill_config config in list)
 			{
 				if(config.ReqLevel > maxGuildConfigLevel)
 				{
 					maxGuildConfigLevel = config.ReqLevel;
+					maxReqLevelConfig = config;
 				}
 			}
 
-			// The lookup uses that ReqLevel value as the entry key. If nothing is found, curSkill
+			// The preview uses the first config that has that ReqLevel. If nothing is found, curSkill
 			// keeps whatever it showed before.
-			GuildSkill_config maxOpenSkillConfig = ConfigMgr.getInstance().getByEntry<GuildSkill_config>(maxGuildConfigLevel);
+			GuildSkill_config maxOpenSkillConfig = maxReqLevelConfig;
 
 			if(maxOpenSkillConfig != null)
 			{
