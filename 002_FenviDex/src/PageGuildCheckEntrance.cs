@@ -217,6 +217,17 @@ public class PageGuildCheckEntrance : PageTiny
         m_titleName.text = infoPerson.m_strNick;
 
         m_sFunList.Clear();
+        m_funTypeList.Clear();
+
+        for (int i = m_listBtn.childCount - 1; i >= 0; --i)
+        {
+            Transform child = m_listBtn.GetChild(i);
+            if (child.name.StartsWith("objFunItem_"))
+            {
+                child.gameObject.SetActive(false);
+                Destroy(child.gameObject);
+            }
+        }
 
         bool b_IsSelfAVoiceChairman = false;
         // Finds whether the local account has grade 1 in the guild member dictionary.
