@@ -326,9 +326,8 @@ public class PageGuildInfo : Page
 				ActionData addData = new ActionData();
 				addData.ActionTarget = actionInfo[0];
 				addData.ActionType = Convert.ToInt32(actionInfo[1]);
-				// This reads index 2 while only a length of at least 2 has been checked, so an
-				// entry with exactly two fields throws IndexOutOfRangeException here.
-				if(actionInfo[2] != null && actionInfo[2] != string.Empty && actionInfo[2] != string.Empty)
+				// The otherId field is only read when a third field exists; otherwise it stays -1.
+				if(actionInfo.Length > 2 && actionInfo[2] != null && actionInfo[2] != string.Empty && actionInfo[2] != string.Empty)
 				{
 					addData.ActionOtherId = Convert.ToInt32(actionInfo[2]);
 				}
@@ -1030,10 +1029,16 @@ public class PageGuildInfo : Page
 		{
 			byte limitLv;
 			
-			// int.Parse throws on empty or non-numeric input. Values above the account max level
-			// are clamped to it; values between 256 and that max, or negative ones, make
+			// Empty, non-numeric or negative input keeps the current limit level. Values above the
+			// account max level are clamped to it; values between 256 and that max make
 			// byte.Parse throw.
-			if (int.Parse(m_inputLimitLv.text) > ConfigMgrHelper.GetAccountMaxLevel())
+			int inputLv;
+			if (!int.TryParse(m_inputLimitLv.text, out inputLv) || inputLv < 0)
+			{
+				limitLv = m_jSetting.m_byLimitLv;
+				m_inputLimitLv.text = limitLv.ToString();
+			}
+			else if (inputLv > ConfigMgrHelper.GetAccountMaxLevel())
 			{
 				limitLv = (byte)ConfigMgrHelper.GetAccountMaxLevel();
 			}
