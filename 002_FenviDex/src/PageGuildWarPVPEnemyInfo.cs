@@ -29,6 +29,7 @@ public class PageGuildWarPVPEnemyInfo : PageTiny
 				m_txtLevel = Smart.CHILD<Text>("Lv");
 				m_txtName = Smart.CHILD<Text>("Name");
 			}
+			Smart.OUT();
 			
 			Smart.IN("PartyInfo");
 			{
@@ -87,7 +88,7 @@ public class PageGuildWarPVPEnemyInfo : PageTiny
 	
 	private void _update_count_down()
 	{
-		// Never true after Start sets the time, so the countdown keeps running until the battle
+		// True once the battle has been started, so the countdown runs only until the battle
 		// starts.
 		if(m_timeStartTo <= 0) return;
 		
@@ -107,10 +108,11 @@ public class PageGuildWarPVPEnemyInfo : PageTiny
 		}
 
 		
-		// Once zero is reached StartBattle is called; it can be called again on later frames
-		// because nothing stops the countdown.
+		// Once zero is reached StartBattle is called once; the countdown is stopped so later
+		// frames do not call it again.
 		if(remain_sec <= 0)
 		{
+			m_timeStartTo = 0;
 			StartBattle(); return;
 		}
 	}
