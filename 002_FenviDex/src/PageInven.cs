@@ -496,7 +496,7 @@ public class PageInven : PageTiny
     {
         foreach (InfoSetSlot listSetSlot in this.listSetSlot)
         {
-            if (listSetSlot.eTabType != eTabType)
+            if (listSetSlot.eTabType != eTabType && !(eSlotType == DynamicSlot.ESlotType.ConsumeItemInven && listSetSlot.eSlotType == eSlotType))
             {
                 continue;
             }
