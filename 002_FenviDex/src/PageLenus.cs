@@ -616,6 +616,12 @@ public class PageLenus : PageTiny
     {
         // Passing rank -1 asks for the league config without a specific rank.
         RewardLenus_config leagueConfig = ConfigMgrHelper.GetLenusLeague((byte)Info.lenusMyRankInfo.m_byLeague, -1);
+        for (int i = m_trRewards.childCount - 1; i >= 0; i--)
+        {
+            Transform child = m_trRewards.GetChild(i);
+            if (child != m_trRewardEmpty)
+                Destroy(child.gameObject);
+        }
         if (leagueConfig != null)
         {
             m_trRewardEmpty.gameObject.SetActive(false);
