@@ -21,6 +21,14 @@ public class PageLenusMatching : PageMatching
         JLog.P2P("<color='ffffff'>[P2P] Try Connect server..</color>");
         MusicContainer.single.Play("universaloblivionmatching", false);
 
+        // A league of 0 falls back to the league for the current score.
+        byte byRankingGrade = Info.lenusMyRankInfo.m_byLeague;
+        if (byRankingGrade == 0)
+            byRankingGrade = ConfigMgrHelper.GetLeagueIDByPoint(Info.lenusMyRankInfo.m_nScore);
+
+        // Example: grade 3 gives 35 seconds, and grade 12 or above gives 125.
+        int limitSec = (short)Mathf.Min(120, byRankingGrade * 10) + 5;
+
         if (!Info.NewNetBattle)
         {
             if (JP2PClient.Obj.IsConnected())
@@ -32,11 +40,19 @@ public class PageLenusMatching : PageMatching
                     yield return null;
             }
 
+            float fConnectStart = Time.realtimeSinceStartup;
             JP2PClient.Obj.Connect();
 
-            // No timeout here; the loop runs until the connection is up.
+            // The loop runs until the connection is up or the matching time limit passes.
             while (!JP2PClient.Obj.IsConnected())
+            {
+                if (Time.realtimeSinceStartup - fConnectStart > (float)limitSec + 10f)
+                {
+                    MatchFailed(STR.Get("UI0418"));
+                    yield break;
+                }
                 yield return null;
+            }
         }
 
         long[] aUIDPartyFix = new long[]
@@ -59,13 +75,7 @@ public class PageLenusMatching : PageMatching
 
         GameDebug.LogWarning("PVP Start Matching !! ");
 
-        // A league of 0 falls back to the league for the current score.
-        byte byRankingGrade = Info.lenusMyRankInfo.m_byLeague;
-        if (byRankingGrade == 0)
-            byRankingGrade = ConfigMgrHelper.GetLeagueIDByPoint(Info.lenusMyRankInfo.m_nScore);
-
-        // Example: grade 3 gives 35 seconds, and grade 12 or above gives 125.
-        m_limitSec = (short)Mathf.Min(120, byRankingGrade * 10) + 5;
+        m_limitSec = limitSec;
         m_timeMatchingStart = Time.realtimeSinceStartup;
 
         SetUIInfoText(UITextType.Search);
