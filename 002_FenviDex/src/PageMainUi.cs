@@ -682,8 +682,7 @@ public class PageMainUi : MonoBehaviour
 	{
 		if (Info.mySelfTroopInfo != null)
 		{
-			// Matching state is pushed to PageGate even when mySelfTroopInfo is null. In that case
-			// the property access itself is reached.
+			// Matching state is pushed to PageGate only when mySelfTroopInfo is set.
 			Troop_config troopConfig = ConfigMgr.getInstance().getByEntry<FastBuf.Troop_config>(Info.mySelfTroopInfo.TroopType);
 			if (troopConfig != null && Info.mySelfTroopInfo.Matching)
 			{
@@ -693,7 +692,7 @@ public class PageMainUi : MonoBehaviour
 			//组队信息
 			m_trMatch.gameObject.SetActive(Info.mySelfTroopInfo.Matching);
 		}
-        if (PageGate.obj != null)
+        if (PageGate.obj != null && Info.mySelfTroopInfo != null)
         {
             PageGate.obj.SetTroopMatchingState(Info.mySelfTroopInfo.Matching);
         }
@@ -720,10 +719,11 @@ public class PageMainUi : MonoBehaviour
 
 		// The left portrait appears with 2 or 3 members and the right one only with 3. The list
 		// includes the player.
-		m_trTeamMember_0.gameObject.SetActive(Info.mySelfTroopInfo.list.Count >= 2 && Info.mySelfTroopInfo.list.Count <= 3);
-		m_trTeamMember_1.gameObject.SetActive(Info.mySelfTroopInfo.list.Count == 3);
+		int memberCount = Info.mySelfTroopInfo != null ? Info.mySelfTroopInfo.list.Count : 0;
+		m_trTeamMember_0.gameObject.SetActive(memberCount >= 2 && memberCount <= 3);
+		m_trTeamMember_1.gameObject.SetActive(memberCount == 3);
 
-        m_imgSelLeader.gameObject.SetActive(Info.mySelfTroopInfo.list.Count > 0);
+        m_imgSelLeader.gameObject.SetActive(memberCount > 0);
 
         if (Info.mySelfTroopInfo == null || Info.mySelfTroopInfo.list.Count <= 0)
         {
@@ -849,9 +849,8 @@ public class PageMainUi : MonoBehaviour
         if (Info.jAccountInfo != null)
         {
             StartCoroutine(CheckShowAutoPopup());
+            textAccountName.text = Info.jAccountInfo.m_strNick.ToString();
         }
-
-        textAccountName.text = Info.jAccountInfo.m_strNick.ToString();
 
         #region bottom area and tutorial
         RefreshWarPower();
@@ -1793,10 +1792,14 @@ public class PageMainUi : MonoBehaviour
         Transform func_accBack = transform.FindChild("obj_account_container/img_account_bg/btn_account");//右上区域
         Vector3 accBackPos = rtFuncFlutter.InverseTransformPoint(func_accBack.position);
 
-        // This needs at least one more-func button. Start runs RefeshFuncElt before this, so that
-        // the list is filled.
-        Transform trMajor = funcEltDict[(int)FuncEltType.EMoreFunc][0].transform;//中间区域
-        Vector3 trMajorPos = rtFuncFlutter.InverseTransformPoint(trMajor.position);
+        // The first more-func button is used when one has been placed; otherwise the origin is used.
+        Vector3 trMajorPos = Vector3.zero;
+        List<MainUiFunBtnElt> moreFuncList = null;
+        if (funcEltDict.TryGetValue((int)FuncEltType.EMoreFunc, out moreFuncList) && moreFuncList.Count > 0)
+        {
+            Transform trMajor = moreFuncList[0].transform;//中间区域
+            trMajorPos = rtFuncFlutter.InverseTransformPoint(trMajor.position);
+        }
 
         Transform trMatchBgCom = transform.FindChild("obj_account_container/obj_formateam_info/obj_team_info/obj_form_team/btn_func");//右上区域-组队入口
         Vector3 matchBgCompPos = rtFuncFlutter.InverseTransformPoint(trMatchBgCom.position);
