@@ -1234,9 +1234,9 @@ public abstract class PageMgr : Page
         {
             Transform content_back = consideredCanvas.transform;
             Transform content_to_replace = focusedCanvas.transform;
-            for (int i = 0; i < content_back.childCount; i++)
+            while (content_back.childCount > 0)
             {
-                content_back.GetChild(i).parent = content_to_replace;
+                content_back.GetChild(0).parent = content_to_replace;
             }
             UnityEngine.Object.Destroy(content_back.gameObject);
         }
@@ -1886,7 +1886,9 @@ public abstract class PageMgr : Page
             if (talkType > 1)
             {
                 newPos = new Vector3((160f), (30f), (0f));
+                UnityEngine.Object.Destroy(objBubble);
                 objBubble = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("PopupBubbleBelow"));
+                objBubble.name = "Bubble";
             }
             
             RectTransform rectTransform = objBubble.GetComponent<RectTransform>();
