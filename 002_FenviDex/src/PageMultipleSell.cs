@@ -26,9 +26,13 @@ public class PageMultipleSell : PageTiny
     private Button          m_btnSell;
     private Text            m_txtBtnSell;
 
+    private Coroutine       m_coSell;
+
     public void OnSellAllItem()
     {
-        StartCoroutine(SellAllItem());
+        if (m_coSell != null)
+            return;
+        m_coSell = StartCoroutine(SellAllItem());
     }
 
 
@@ -77,6 +81,7 @@ public class PageMultipleSell : PageTiny
 
     void OnEnable()
     {
+        m_coSell = null;
         obj = this;
     }
 
@@ -116,6 +121,7 @@ public class PageMultipleSell : PageTiny
 
         // With an empty sell list, the loop is skipped and the page closes at once with a gain of
         // 0.
+        m_coSell = null;
         PageMgr.RemoveTop(this);
 
         /* display message that gain items and maney */
