@@ -57,17 +57,17 @@ public class PagePKMain : Page
             return;
 
         // The provoker reads the opponent's units from PKUsers[1] and the accepter from
-        // PKUsers[0]. Exactly three units are read, so Units must hold at least three entries.
+        // PKUsers[0]. At most three units are read, fewer when Units holds fewer entries.
         if(isProvoker)
         {
-            for (int i = 0; i < 3; ++i)
+            for (int i = 0; i < 3 && i < Info.PKUsers[1].UnitInfos.Units.Count; ++i)
             {
                 m_slotOppoParty[i].SetUnitInfo(Info.PKUsers[1].UnitInfos.Units[i]);
             }
         }
         else
         {
-            for (int i = 0; i < 3; ++i)
+            for (int i = 0; i < 3 && i < Info.PKUsers[0].UnitInfos.Units.Count; ++i)
             {
                 m_slotOppoParty[i].SetUnitInfo(Info.PKUsers[0].UnitInfos.Units[i]);
             }
