@@ -238,11 +238,12 @@ public class PagePlay : PageMgr
         // time
         if (useFrameTime)
         {
-            // The coroutine receives the configured limit before the field is overwritten with
-            // 900, so the countdown uses the configured value.
+            // The coroutine receives the configured limit; the field is set to 900 only when no
+            // limit is configured, so the countdown uses the configured value.
             StartCoroutine(_CheckTimeLimit(timeLimit));
         }
-        timeLimit = 900f; // debug
+        if (timeLimit <= 0f)
+            timeLimit = 900f; // debug
     }
 
     public virtual void PortraitHpChange(int idx, bool friendly, bool isHeal)
