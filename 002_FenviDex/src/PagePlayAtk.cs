@@ -133,6 +133,8 @@ public class PagePlayAtk : PagePlayMoving {
 	public void ShowAtkBtnImmediate(bool show) {
 		// Clearing the flag makes a running AnimateAtkBtn exit at its next loop check.
 		animatingAtkBtn = false;
+		showAtkBtn = show;
+		cgButtons.blocksRaycasts = show;
 		rateShowAtkBtn = show ? 1.0f : 0.0f;
 		_SnapAtkBtn();
 	}
