@@ -390,11 +390,11 @@ public class PagePlayGuildWar : PageMgr
 			Text text = listChatContent[i].GetComponent<Text>();
 
 			int index = i;
-			// Only one slot per row exists, so when the chat grows past the cap this shows entries
-			// ending one before the newest. The 10 here assumes the cap equals 10.
+			// Only one slot per row exists, so when the chat grows past the cap this shows the
+			// newest entries that fit the slots.
 			if (list.Count > Info.sMaxChatContent)
 			{
-				index = list.Count - 1 - 10 + i;
+				index = list.Count - Info.sMaxChatContent + i;
 			}
 
 			Info.ChatContent chat = list[index];
@@ -442,7 +442,7 @@ public class PagePlayGuildWar : PageMgr
 
 		// Snap to the bottom only when the view was already near it, so someone reading older
 		// lines is not pulled away.
-		if (savePos <= 0.15f || scrollRectChat.verticalNormalizedPosition >= 0.85f)
+		if (savePos <= 0.15f)
 		{
 			scrollRectChat.verticalNormalizedPosition = 0.0f;
 		}
