@@ -175,7 +175,7 @@ public class PagePlayTeam : PagePlay
 				AddPortraitEff(units[i].imgPortrait.transform.parent, i, friendly, isHeal);
 			}
 
-            if (isDead)
+            if (isDead && friendly)
 			{
                 // On a death, the camera moves to the first hero with HP above 0. The hero index
                 // is used as the portrait index, so heroes must line up with arrMyUnit.
