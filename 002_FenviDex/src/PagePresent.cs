@@ -196,6 +196,8 @@ public class PagePresent : PageTiny
                 m_rcImgProgressBasic.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, -1);
                 m_sliderBasic.value = 0;
             }
+            m_iPresentTotalGold = 0;
+            m_iPreItem = 0;
 
             ChangeTabTextColor(0);
         }
@@ -222,6 +224,8 @@ public class PagePresent : PageTiny
                 m_rcImgProgressSpecial.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, -1);
                 m_sliderSpecial.value = 0;
             }
+            m_iPresentTotalGold = 0;
+            m_iPreItem = 0;
 
             ChangeTabTextColor(1);
         }
