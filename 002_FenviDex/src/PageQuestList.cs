@@ -38,9 +38,9 @@ public class PageQuestList : PageTiny
 		if (dictList.Count <= 0)
 		{
 			if (Info.bShowDailyQuest)
-				textEmpty.text = "UI1042"; // 오늘의 퀘스트에 대한 내용이 존재하지 않음 
+				textEmpty.text = STR.Get("UI1042"); // 오늘의 퀘스트에 대한 내용이 존재하지 않음 
 			else
-				textEmpty.text = "UI1041"; // 메인 퀘스트에 대한 내용이 존재하지 않음 
+				textEmpty.text = STR.Get("UI1041"); // 메인 퀘스트에 대한 내용이 존재하지 않음 
 			return;
 		}
 
