@@ -336,9 +336,8 @@ public class PageRaid : PageMgr
 
     public void RefreshTodayRaidIDs()
     {
-        // The array is sized to all ids, but entries whose config is missing stay null; later
-        // loops over m_objRaidLvs assume none are null.
-        m_objRaidLvs = new JRaidLvObj[todayRaidIDs.Count];
+        // Ids whose config is missing are skipped, so m_objRaidLvs holds only valid entries.
+        List<JRaidLvObj> raidLvs = new List<JRaidLvObj>(todayRaidIDs.Count);
 
         for (int i = 0; i < todayRaidIDs.Count; ++i)
         {
@@ -353,8 +352,9 @@ public class PageRaid : PageMgr
             // panel.
             rctr.InitTransform();
 
-            m_objRaidLvs[i] = new JRaidLvObj(prfRaid, cfg);
+            raidLvs.Add(new JRaidLvObj(prfRaid, cfg));
         }
+        m_objRaidLvs = raidLvs.ToArray();
     }
 
     public void SetParty()
