@@ -25,9 +25,9 @@ public class PageRessurection : PageTiny
         if (wait_ACK)
             return;
 
-        // Affordability is checked against the VIP refresh price for raid play count, not against
-        // the cost shown in the text.
-        if (Info.jAccountInfo.m_nCubic < Info.GetVIPRefreshPrice(JDict.ERefreshBuyType.eBuyRaidPlayCnt))
+        // Affordability is checked against the same revive cost that is shown in the text.
+        int needCubic = (int)((int)ConfigMgrHelper.GetOldStaticConfig("RaidRevialCubic") * Mathf.Max(1f, ConfigMgrHelper.GetOldStaticConfig("RaidRevialRate") * PageRaid.revivalCnt));
+        if (Info.jAccountInfo.m_nCubic < needCubic)
         {
             string strMsg = STR.Get("UI0179");
             PageMgr.AddSystemMessage(strMsg, string.Empty, string.Empty, string.Empty);
@@ -94,8 +94,8 @@ public class PageRessurection : PageTiny
         {
 			curCubic.text = "X " + Info.jAccountInfo.m_nCubic;
 
-			// The OK button is disabled using the fixed cubicNeeds of 8, not the computed cost.
-			if (Info.jAccountInfo.m_nCubic < cubicNeeds)
+			// The OK button is disabled when the computed cost cannot be afforded.
+			if (Info.jAccountInfo.m_nCubic < needCubic)
 				Info.SetButtonDisable(btnOK);
 		}
 
