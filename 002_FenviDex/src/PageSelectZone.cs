@@ -253,6 +253,7 @@ public class PageSelectZone : PageTiny
         {
             item.SetActive(false);
         }
+        listZoneElt.Clear();
 
         m_txtTitleName.text = ConfigMgrHelper.GetChapterName((short)chapterID, true);
         SetCommonFrameInfo(ConfigMgrHelper.GetChapteNameWithOutName((short)chapterID, true), "Dynamic_MainBg_Dup");
@@ -1119,7 +1120,7 @@ public class PageSelectZone : PageTiny
         }
 
         // Stages beyond the current normal dungeon are not opened yet.
-        if (nBossId > Info.GetCurrentDungeon(EDunType.eDunNomal))
+        if (nBossId > Info.GetCurrentDungeon(pDungeon != null && pDungeon.DunType == (int)EDunType.eDunElite ? EDunType.eDunElite : EDunType.eDunNomal))
         {
             PageMgr.AddSystemMessage("UI0139");
         }
