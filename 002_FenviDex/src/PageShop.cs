@@ -147,7 +147,7 @@ public class PageShop : PageTiny
 		}
 		else
 		{
-			this.SetType(this.listShop[index], 0);
+			this.SelectTab(this.m_curShopTab);
 		}
 	}
 
