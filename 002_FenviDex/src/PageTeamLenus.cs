@@ -327,9 +327,9 @@ public class PageTeamLenus : PageTiny
     }
     public void OnClickBtnTeam()
     {
-        // Dereferences mySelfTroopInfo without a null check. The 4 passed here and to
+        // Missing troop info falls through to the list request. The 4 passed here and to
         // GetTroopList_C2S is the same jump target in both branches.
-        if (Info.mySelfTroopInfo.list.Count > 0)
+        if (Info.mySelfTroopInfo != null && Info.mySelfTroopInfo.list.Count > 0)
         {
             var packObj = PageMgr.Add("PopupFormATeamDetail") as PageOwnTeamDetal;
             packObj.SetTeamDetailInfo(Info.mySelfTroopInfo);
