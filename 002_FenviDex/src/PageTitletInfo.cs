@@ -234,6 +234,11 @@ public class PageTitletInfo : PageTiny
             }
         }
 
+        if (isDown)
+        {
+            SetDesc(currentSelectItem, true, false);
+        }
+
         // Refreshes the equipment page's title display when that page exists.
         if (null != PageEquipment.Instance)
         {
