@@ -289,7 +289,7 @@ public class PopupExclusiveWeaponSelectPanel : PageTiny
         foreach (PersonalEquip pe in tPersonList)
         {
             FastBuf.PerEquip_config pw_cfg = ConfigMgr.getInstance().getByEntry<FastBuf.PerEquip_config>(pe.EquipID);
-            FastBuf.Unit_config unitInfo = ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>(pw_cfg.UnitID);
+            FastBuf.Unit_config unitInfo = pw_cfg != null ? ConfigMgr.getInstance().getByEntry<FastBuf.Unit_config>(pw_cfg.UnitID) : null;
             // A weapon whose EquipID equals its unit's Per0 entry is never offered here.
             if (pw_cfg != null && unitInfo != null && unitInfo.Per0 != pe.EquipID)
             {
