@@ -59,14 +59,14 @@ public class QuestMgr
             {
                 if (jInfo.m_bMajorQuest != pb.IsMajorQuest)
                 {
-                    // A row whose major flag or type disagrees with the first row for that ID ends
-                    // the whole load with break, so every later row is skipped as well.
-                    break;
+                    // A row whose major flag or type disagrees with the first row for that ID is
+                    // skipped, and loading goes on with the next row.
+                    continue;
                 }
                 
                 if (jInfo.m_byProgType != pb.QuestType)
                 {
-                    break;
+                    continue;
                 }
             }
             else
@@ -81,11 +81,10 @@ public class QuestMgr
                 m_dictQuest.Add((short)pb.QuestID, jInfo);
             }
             
-            // A repeated step for the same quest also stops the load rather than skipping just
-            // that row.
+            // A repeated step for the same quest skips just that row.
             if (jInfo.m_dictStep.ContainsKey((byte)pb.QuestStep))
             {
-                break;
+                continue;
             }
             
             JDictQuestStepInfo jstepInfo = new JDictQuestStepInfo();
@@ -140,16 +139,21 @@ public class QuestMgr
                     JRewardInfo temp = new JRewardInfo(System.Convert.ToByte(one[0]),
                                                        System.Convert.ToInt32(one[1]),
                                                        System.Convert.ToInt32(one[2]));
-                    // A RewardsTwo entry is appended once for each existing reward that has the
-                    // same type and a different ID. Two such matches add it twice, and no matches
-                    // add nothing. The loop also reaches the entries it has just appended.
+                    // A RewardsTwo entry is appended once, unless a reward with the same type and
+                    // ID is already in the list.
+                    bool bSame = false;
                     for (int i = 0; i < jstepInfo.m_listRewardInfo.Count; i++)
                     {
                         JRewardInfo lastReward = jstepInfo.m_listRewardInfo[i];
-                        if (lastReward.m_byRewardType == temp.m_byRewardType && lastReward.m_sRewardID != temp.m_sRewardID)
+                        if (lastReward.m_byRewardType == temp.m_byRewardType && lastReward.m_sRewardID == temp.m_sRewardID)
                         {
-                            jstepInfo.m_listRewardInfo.Add(temp);
+                            bSame = true;
+                            break;
                         }
+                    }
+                    if (!bSame)
+                    {
+                        jstepInfo.m_listRewardInfo.Add(temp);
                     }
                 }
             }
@@ -158,7 +162,7 @@ public class QuestMgr
     }
     /// <summary>
     /// Rebuilds the major quests into their own table, using the shared jInfo field. Here
-    /// RewardsOne is always read as type|id|count, whatever RewardsType says.
+    /// RewardsOne is read as in LoadData, skipping the first field when RewardsType is 1.
     /// </summary>
     void GetMainlineQuest()
     {
@@ -174,7 +178,7 @@ public class QuestMgr
             {
                 if (jInfo.m_byProgType != pb.QuestType)
                 {
-                    break;
+                    continue;
                 }
             }
             else
@@ -190,7 +194,7 @@ public class QuestMgr
             }
             if (jInfo.m_dictStep.ContainsKey((byte)pb.QuestStep))
             {
-                break;
+                continue;
             }
 
             JDictQuestStepInfo jstepInfo = new JDictQuestStepInfo();
@@ -211,11 +215,12 @@ public class QuestMgr
             foreach (string rItem in RewardOne)
             {
                 string[] one = rItem.Split('|');
-                if (one.Length >= 3)
+                int nFirst = pb.RewardsType == 1 ? 1 : 0;
+                if (one.Length >= 3 + nFirst)
                 {
-                    jstepInfo.m_listRewardInfo.Add(new JRewardInfo(System.Convert.ToByte(one[0]),
-                        System.Convert.ToInt32(one[1]),
-                        System.Convert.ToInt32(one[2])));
+                    jstepInfo.m_listRewardInfo.Add(new JRewardInfo(System.Convert.ToByte(one[nFirst]),
+                        System.Convert.ToInt32(one[nFirst + 1]),
+                        System.Convert.ToInt32(one[nFirst + 2])));
                 }
             }
 
@@ -228,13 +233,19 @@ public class QuestMgr
                     JRewardInfo temp = new JRewardInfo(System.Convert.ToByte(one[0]),
                         System.Convert.ToInt32(one[1]),
                         System.Convert.ToInt32(one[2]));
+                    bool bSame = false;
                     for (int i = 0; i < jstepInfo.m_listRewardInfo.Count; i++)
                     {
                         JRewardInfo lastReward = jstepInfo.m_listRewardInfo[i];
-                        if (lastReward.m_byRewardType == temp.m_byRewardType && lastReward.m_sRewardID != temp.m_sRewardID)
+                        if (lastReward.m_byRewardType == temp.m_byRewardType && lastReward.m_sRewardID == temp.m_sRewardID)
                         {
-                            jstepInfo.m_listRewardInfo.Add(temp);
+                            bSame = true;
+                            break;
                         }
+                    }
+                    if (!bSame)
+                    {
+                        jstepInfo.m_listRewardInfo.Add(temp);
                     }
                 }
             }
