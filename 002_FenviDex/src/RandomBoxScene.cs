@@ -22,6 +22,8 @@ public class RandomBoxScene : MonoBehaviour {
 
     private Dictionary<Camera, bool> m_dictCameraBackUp = new Dictionary<Camera, bool>();
 
+    private bool m_bPlaying = false;
+
 
     private Transform m_MagicPos;
     public float m_fMagicTime = 1;
@@ -50,6 +52,9 @@ public class RandomBoxScene : MonoBehaviour {
     /// </summary>
     public void StartAnimation()
 	{
+        StopAllCoroutines();
+        ResumeAllOtherCamera();
+        m_bPlaying = true;
         List<int> units = PageGate.GetUnits;
         CommonFun.ShowSkyBox(false);
 		ClearEffects ();
@@ -146,6 +151,7 @@ public class RandomBoxScene : MonoBehaviour {
             if (rate >= totalTime)
             {
                 RemoveHideUIRayCastBtn();
+                m_bPlaying = false;
                 break;
             }
             else
@@ -328,6 +334,13 @@ public class RandomBoxScene : MonoBehaviour {
 	protected void OnDestroy()
 	{
 		single = null;
+		if (m_bPlaying)
+		{
+			ResumeAllOtherCamera();
+			PageMgr.BlockUI(false);
+			RemoveHideUIRayCastBtn();
+			m_bPlaying = false;
+		}
 		CommonFun.ShowSkyBox(true);
 	}
 
