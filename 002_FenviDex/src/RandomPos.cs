@@ -25,6 +25,7 @@ public class RandomPos : MonoBehaviour
 	{
 		thisTransform = transform;
 		startPosition = transform.position;
+		StopAllCoroutines();
 		StartCoroutine(update());
 	}
 	
