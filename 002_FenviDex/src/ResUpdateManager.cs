@@ -286,8 +286,6 @@ public class ResUpdateManager : MonoBehaviour
             return;
         }
 
-        WriteLocalResCrypt(resName, md5Str);
-
         try
         {
             string folderPath = filePath.Substring(0, filePath.LastIndexOf('/') + 1);
@@ -297,10 +295,12 @@ public class ResUpdateManager : MonoBehaviour
             }
 
             File.WriteAllBytes(filePath, bytes);
+            WriteLocalResCrypt(resName, md5Str);
         }
         catch (Exception e)
         {
             Debug.LogError("WriteLocalRes : " + e.ToString());
+            throw;
         }
     }
 
@@ -338,6 +338,8 @@ public class ResUpdateManager : MonoBehaviour
                     TerminateDownload(ResUpdateEx.CollectingPatchConfig, "_CollectPatchConfig Failed, Need Restart !! " + www.error);
                     yield break;
                 }
+                yield return new WaitForSeconds(1.0f);
+                continue;
             }
 
             GameDebug.Log("Collect URL Info : " + www.text);
