@@ -70,6 +70,13 @@ public class ResourceCacheManager
         if (livingBundleRetain.TryGetValue(name, out living_tmp))
         {
             living_tmp.object_retain_count++;
+            if (living_tmp.depends != null)
+            {
+                foreach (var dep in living_tmp.depends)
+                {
+                    AddBundleRef(dep);
+                }
+            }
         }
         else
         {
