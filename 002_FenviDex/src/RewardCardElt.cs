@@ -339,7 +339,7 @@ public class RewardCardElt : MonoBehaviour
         // Reward info set before Start is applied again without animation once rotations exist.
         if (m_rewardInfo != null)
         {
-            SetRewardInfo(m_rewardInfo, false);
+            SetRewardInfo(m_rewardInfo, false, curPe);
         }
     }
 
