@@ -372,6 +372,7 @@ public class RoomNotifyGate : RemoteGate
             {
                 //加载超时
                 PageMgr.AddSystemMessage(STR.Get("UI24248"), string.Empty);
+                loadWork = null;
                 TerminateBattle();
             }
         }
