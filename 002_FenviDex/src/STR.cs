@@ -33,8 +33,9 @@ public class STR : MonoBehaviour
         else
         {
             ret = BundleHelperStr.GetSTR(ret);
+            hit = true;
         }
-        // The fallback bundle path never sets hit, so it also returns the raw key.
+        // The fallback bundle path always counts its lookup result as a hit.
         return hit ? ret : key;
     }
     /// <summary>A key kept as a number in a table (e.g. AccountTitle_config's texts).</summary>
