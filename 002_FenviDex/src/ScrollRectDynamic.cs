@@ -69,6 +69,7 @@ public class ScrollRectDynamic : ScrollRect
         else
         {
             item = GameObject.Instantiate<GameObject>(UIContainer.single.Get(ItemName));
+            item.transform.SetParent(content, false);
         }
         item.name = "objItem_" + index.ToString();
         if (DragHandler != null)
