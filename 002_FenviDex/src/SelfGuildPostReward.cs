@@ -286,8 +286,7 @@ public class SelfGuildPostReward : MonoBehaviour
     {
         if (m_postRewardSelfMemberItemList != null && m_postRewardSelfMemberItemList.Count > 0)
         {
-            // Expects the local player to have a card in the list. memberWithTimeInfo is
-            // dereferenced below with no null check.
+            // The countdown is skipped when the local player has no card in the list.
             LJGuildTaskMemberInfo memberWithTimeInfo = null;
             foreach (PostRewardSelfMemberItem item in m_postRewardSelfMemberItemList)
             {
@@ -296,6 +295,10 @@ public class SelfGuildPostReward : MonoBehaviour
                     memberWithTimeInfo = item.GetMemberInfo();
                     break;
                 }
+            }
+            if (memberWithTimeInfo == null)
+            {
+                return;
             }
             // Whole seconds left until the task ends, by server time. The value is truncated
             // toward zero, so any fraction under one second counts as 0.
@@ -410,8 +413,8 @@ public class SelfGuildPostReward : MonoBehaviour
     /// </summary>
     void SetBtnInfo()
     {
-        // Read before the null check on Info.myGuild. _memberInfo is then dereferenced at
-        // IsComplete with no null check.
+        // Read before the null check on Info.myGuild. A missing _memberInfo counts as not
+        // complete.
         LJGuildTaskMemberInfo _memberInfo = Info.myGuild.GetMyTaskMemeberInfo();
 
         if (Info.myGuild != null && Info.myGuild.PostRewardMemberInfos != null)
@@ -427,7 +430,7 @@ public class SelfGuildPostReward : MonoBehaviour
             m_txtBtnGoToTaskOrQuit.text = "执行任务";
         }
 
-        if (_memberInfo.IsComplete)
+        if (_memberInfo != null && _memberInfo.IsComplete)
         {
             // A completed task hides the timer, disables both buttons, and stops the countdown and
             // exit request.
