@@ -38,20 +38,20 @@ public class ServerRoleElt : MonoBehaviour
         {
             case Info.ServerState.Normal:
             case Info.ServerState.Recommend:
-                m_txtServerState.text = "<color='#00ff00'>" + STR.Get("UI21788") + "</color>";
+                if (null != m_txtServerState) m_txtServerState.text = "<color='#00ff00'>" + STR.Get("UI21788") + "</color>";
                 m_uUISpriteSelector.SetIndex(0);
                 break;
             case Info.ServerState.Busy:
-                m_txtServerState.text = "<color='#ff0000'>" + STR.Get("UI21786") + "</color>";
+                if (null != m_txtServerState) m_txtServerState.text = "<color='#ff0000'>" + STR.Get("UI21786") + "</color>";
                 m_uUISpriteSelector.SetIndex(1);
                 break;
             case Info.ServerState.Full:
-                m_txtServerState.text = "<color='#ff0000'>" + STR.Get("UI21211") + "</color>";
+                if (null != m_txtServerState) m_txtServerState.text = "<color='#ff0000'>" + STR.Get("UI21211") + "</color>";
                 m_uUISpriteSelector.SetIndex(2);
                 break;
             case Info.ServerState.Void:
             case Info.ServerState.NoService:
-                m_txtServerState.text = "<color='#aaaaaa'>" + STR.Get("UI21787") + "</color>";
+                if (null != m_txtServerState) m_txtServerState.text = "<color='#aaaaaa'>" + STR.Get("UI21787") + "</color>";
                 m_uUISpriteSelector.SetIndex(0);
                 break;
         }
