@@ -78,6 +78,7 @@ public class TaskDataMgr
         foreach (KeyValuePair<short, JDictQuestInfo> pair in QuestMgr.getInstance().m_mainLineDicQuest)
         {
             LJQuestInfo info = new LJQuestInfo();
+            bool bFinished = false;
             for (int i = 0; i < TaskInfos.Count; i++)
             {
                 if (pair.Key == TaskInfos[i].QuestId)
@@ -85,9 +86,13 @@ public class TaskDataMgr
                     info = TaskInfos[i];
                     if (pair.Value.m_dictStep.Count == info.RewardStep)
                     {
-                        continue;
+                        bFinished = true;
                     }
                 }
+            }
+            if (bFinished)
+            {
+                continue;
             }
             var infos = new KeyValuePair<JDictQuestInfo, LJQuestInfo>(pair.Value, info);
             listMainLineQuestInfo.Add(infos);
