@@ -102,6 +102,11 @@ public class TrapObj:GameBaseObj
 	private void DestroyObj()
 	{		
 		Destroy(gameObject);						
+		foreach (var b in WorkingBuff){
+			if(b.Key.state != UnitBattle.State.Die)
+				TheWorld.ClearBuff(b.Value);
+		}
+		WorkingBuff.Clear();
 		var effObj = UnitContainer.single.GetWorldObject(TrapConfig.Res3);
 		effObj.transform.position = transform.position;
 		if(effObj.GetComponent<GameObjectDestroy>() == null)
