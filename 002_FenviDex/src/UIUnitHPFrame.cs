@@ -29,6 +29,7 @@ public class UIUnitHPFrame : MonoBehaviour
 	private float m_rateHPToTarget;
 	private float m_timeHPDropToStart;
 	private EHPFrame m_type;
+	private Material m_matChar;
 
 	public EHPFrame frametype
 	{
@@ -127,7 +128,12 @@ public class UIUnitHPFrame : MonoBehaviour
 		// the normal masked shader.
 		if (a <= 0f)
 		{
-			m_imgChar.material = new Material(Bundle.single.LoadShader("MaskedTextureGrey", "Custom/MaskedTextureGrey"));
+			if (m_matChar != null)
+			{
+				Destroy(m_matChar);
+			}
+			m_matChar = new Material(Bundle.single.LoadShader("MaskedTextureGrey", "Custom/MaskedTextureGrey"));
+			m_imgChar.material = m_matChar;
 			if (m_MaskCircle != null)
 			{
 				m_imgChar.material.SetTexture("_Mask", m_MaskCircle);
@@ -136,7 +142,12 @@ public class UIUnitHPFrame : MonoBehaviour
 		}
 		else if (m_imgChar.material != null)
 		{
-			m_imgChar.material = new Material(Bundle.single.LoadShader("MaskedTexture", "Custom/MaskedTexture"));
+			if (m_matChar != null)
+			{
+				Destroy(m_matChar);
+			}
+			m_matChar = new Material(Bundle.single.LoadShader("MaskedTexture", "Custom/MaskedTexture"));
+			m_imgChar.material = m_matChar;
 			if (m_MaskCircle != null)
 			{
 				m_imgChar.material.SetTexture("_Mask", m_MaskCircle);
@@ -353,5 +364,13 @@ public class UIUnitHPFrame : MonoBehaviour
 		// SetHPRate start a new animation.
 		m_onAnimatingHP = false;
 		m_imgHPBright.enabled = false;
+	}
+
+	private void OnDestroy()
+	{
+		if (m_matChar != null)
+		{
+			Destroy(m_matChar);
+		}
 	}
 }
