@@ -856,7 +856,8 @@ public class UnitBattle : UnitBase
                     // Skills that are not default attacks count as out of range: they use the buff
                     // range of 3 and do not strafe.
                     isOutofRange = skillCfg.Type != SKILL_TYPE_DEFAULT_ATTACK;
-                    aiAttackRange = (aniEvt[(int)AniCat.Atk00 + idxSkill] != null) ? aniEvt[(int)AniCat.Atk00 + idxSkill].range : 0;
+                    int idxEvt = atk < first_spc ? (int)AniCat.Atk0 + atk : (int)AniCat.Atk00 + idxSkill;
+                    aiAttackRange = (aniEvt[idxEvt] != null) ? aniEvt[idxEvt].range : 0;
 
                     if (skillCfg.RangeType == RANGE_TYPE_WIDE)
                     {
@@ -4668,9 +4669,9 @@ public class UnitBattle : UnitBase
             List<int> enableList = ConfigMgrHelper.GetEnableSkillList((short)unitInfo.m_sUnitID, (int)unitInfo.m_nUnitExp, (byte)unitInfo.m_byUnitGrade, 1);
             if (enableList != null)
             {
-                int skillLv = ConfigMgrHelper.GetUnitLv((int)unitInfo.m_nUnitExp);
                 for (int i = 0; i < skill_info.Count; i++)
                 {
+                    int skillLv = ConfigMgrHelper.GetUnitLv((int)unitInfo.m_nUnitExp);
                     if (IsHero)
                     {
                         skillLv = ConfigMgrHelper.GetSkillLevel(unitInfo, (short)skill_info[i].SkillID);
@@ -4772,14 +4773,14 @@ public class UnitBattle : UnitBase
             }
         }
 
-        // Each function carries a bit mask, and it runs only when none of its bits are already
+        // Each function carries a bit mask, and it runs unless all of its bits are already
         // set. Example: for [ATTR_BASE_ATTACK, ATTR_ATTACK_ALL], CalcBaseAbility runs first and
         // sets 0x02..0x80, so CalcAttack (0x02) is then skipped because its work is already done.
         int _flags = 0;
         _typeCount = _buffCalcFuncs.Count;
         for (int _funcIdx = 0; _funcIdx < _typeCount; ++_funcIdx)
         {
-            if ((_flags & _dictBuffCalcFuncFlags[_buffCalcFuncs[_funcIdx]]) == 0)
+            if ((_flags & _dictBuffCalcFuncFlags[_buffCalcFuncs[_funcIdx]]) != _dictBuffCalcFuncFlags[_buffCalcFuncs[_funcIdx]])
             {
                 _flags |= _dictBuffCalcFuncFlags[_buffCalcFuncs[_funcIdx]];
                 _buffCalcFuncs[_funcIdx]();
