@@ -69,9 +69,10 @@ public class UnitLevelUpElt : MonoBehaviour
 
 	public void RefreshAmount()
 	{
+		int prevRemainCount = expItemRemainCount;
 		expItemRemainCount = Info.jAccountInfo.GetAmount(JClass.EMoneyType.eConsumeItem, expItemID);
 		slot.SetAmount(expItemRemainCount);
-		if (expItemRemainCount <= 0)
+		if (expItemRemainCount <= 0 || prevRemainCount <= 0)
 		{
 			SetItem();
 		}
