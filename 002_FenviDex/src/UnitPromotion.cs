@@ -137,8 +137,8 @@ public class UnitPromotion : PageTiny{
 
 
         // Runs after the gold check so its piece message takes priority; isMax here means the
-        // preview grade reached 5.
-        SetGroup(nextUnitInfo.m_byUnitGrade >= 5);
+        // current grade reached 5.
+        SetGroup(Info.GetUnitInfo(Info.curSelViewUnitUID).m_byUnitGrade >= 5);
         // Stat rows 1 to 4 map directly onto BaseStatType values 1 to 4.
         for (int i=1;i<5;i++)
         {
@@ -158,7 +158,7 @@ public class UnitPromotion : PageTiny{
             // The gain is the difference of the rounded-up values, e.g. 12.35 and 13.01 give 0.66,
             // so it matches the two numbers shown.
             AttributeAdd.text = STR.Get("UI21965",((Mathf.CeilToInt(nextBaseAttribute *100) - Mathf.CeilToInt(baseAttribute*100))/100f).ToString());
-            if(nextUnitInfo.m_byUnitGrade>=5)
+            if(unitInfoNow.m_byUnitGrade>=5)
             {
                 AttributeAdd.gameObject.SetActive(false);
             }
