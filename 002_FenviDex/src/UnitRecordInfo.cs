@@ -45,7 +45,7 @@ public class UnitRecordInfo
 		}
 
 		// idCostume is read only from records of version 1 or later.
-		if (RecordInfo.version >= 1 ) {
+		if (existUnitInfo && RecordInfo.version >= 1 ) {
 			buff.Get (ref idCostume);
 		}
 		 
