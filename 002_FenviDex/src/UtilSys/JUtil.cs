@@ -169,7 +169,7 @@ namespace UtilSys
             foreach (KeyValuePair<string, object> kvp in dict)
             {
                 object[] args = new object[] { };
-                var proType = type.GetProperty(kvp.Key).GetValue(obj, args).GetType();
+                var proType = Nullable.GetUnderlyingType(type.GetProperty(kvp.Key).PropertyType) ?? type.GetProperty(kvp.Key).PropertyType;
                 var changedType = Convert.ChangeType(kvp.Value, proType);
                 type.GetProperty(kvp.Key).SetValue(obj, changedType, args);
             }
