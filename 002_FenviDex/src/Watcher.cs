@@ -63,7 +63,7 @@ public class Watcher : MonoBehaviour
 	{
 		var buffer = new JEventBuff();
 		buffer.m_listBuff = list;
-		byte hd = 0;
+		ushort hd = 0;
 		string netCharUID = string.Empty;
 		string uidTo = string.Empty;
 		byte idxFace = 0;
@@ -358,7 +358,7 @@ public class Watcher : MonoBehaviour
 		record = new RecordInfo ();
 	}
 
-	static public void ShotEmoticon(long uidTo, byte idxFace)
+	static public void ShotEmoticon(string uidTo, byte idxFace)
 	{
 		if (!World.mainHero)
 			return;
@@ -909,6 +909,16 @@ public class UnitToWatch
 			msgType += Watcher.MakeSendID();
 		}
 
+		if ((chunk & chunk_maintain) != 0) {
+			if (maintain) {
+				chunk ^= chunk_maintain;
+				GameDebug.Log("<color='#ffff00'>Broadcast Maintain On</color>");
+			} else {
+				GameDebug.Log("<color='#ffff00'>Broadcast Maintain Off</color>");
+			}
+
+		}
+
 		buffer.Put(msgType).Put(netCharUID).Put(pos[0]).Put(pos[1]).Put(chunk);
 
 		bool bAssurance = false; 
@@ -927,15 +937,6 @@ public class UnitToWatch
 			}
 		}
 
-		if ((chunk & chunk_maintain) != 0) {
-			if (maintain) {
-				chunk ^= chunk_maintain;
-				GameDebug.Log("<color='#ffff00'>Broadcast Maintain On</color>");
-			} else {
-				GameDebug.Log("<color='#ffff00'>Broadcast Maintain Off</color>");
-			}
-
-		}
 		if ((chunk & chunk_energy) != 0)
 			buffer.Put ((byte)owner.CurSkillEnergy);
 		if ((chunk & chunk_free_moving) != 0)
