@@ -109,7 +109,8 @@ public partial class World : MonoBehaviour
                 }
             }
             // First leg: the camera moves from the end pose of the previous shot to this hero.
-            // That is the boss pose for slot 0 and the previous hero's end pose after that.
+            // That is the boss pose for the first hero shown and the previous shown hero's end
+            // pose after that.
             elapsed = 0;
             cam.intro_rate = 0;
             raid_first_scene_hero[i].PlayAnimation(UnitBase.AniCat.Warming);
@@ -118,7 +119,12 @@ public partial class World : MonoBehaviour
             cam.intro_euler_e = HERO_RAID_ES;
             cam.intro_look_e = HERO_RAID_LS;
             cam.intro_dist.y = HERO_RAID_D.x;
-            if (i == 0)
+            int prev = i - 1;
+            while (prev >= 0 && raid_first_scene_hero[prev] == null)
+            {
+                --prev;
+            }
+            if (prev < 0)
             {
                 cam.posStatic = pos_boss;
 
@@ -128,12 +134,12 @@ public partial class World : MonoBehaviour
             }
             else
             {
-                cam.posStatic = raid_first_scene_hero[i - 1].transform.position;
+                cam.posStatic = raid_first_scene_hero[prev].transform.position;
                 cam.intro_euler_s = HERO_RAID_EE;
                 cam.intro_look_s = HERO_RAID_LE;
                 cam.intro_dist.x = HERO_RAID_D.y;
             }
-            float time_length = (i == 0 ? World.MOVING_HERO_TIME : World.MOVING_NEXT_HERO_TIME);
+            float time_length = (prev < 0 ? World.MOVING_HERO_TIME : World.MOVING_NEXT_HERO_TIME);
             while (elapsed < time_length)
             {
                 float rate = (elapsed / time_length);
@@ -508,7 +514,7 @@ public partial class World : MonoBehaviour
                 Vector3 pos_hero2 = pos_hero;
                 pos_hero2.y = 0;
 
-                Vector3 dist = pos_hero - pos_boss;
+                Vector3 dist = pos_hero2 - pos_boss;
                 if (dist.magnitude < length)
                 {
                     float len = length - dist.magnitude;
