@@ -449,9 +449,9 @@ public partial class World : MonoBehaviour {
 				}
 			}
 
-			// An unknown account is never dequeued, so the loop keeps retrying it every frame and
-			// onProcessLeave stays set.
+			// An unknown account is dropped from the queue without further processing.
 			if ( userLeave == null ) {
+				m_listUserLeaveTo.RemoveAt(0);
 				continue;
 			}
 
@@ -616,7 +616,12 @@ public partial class World : MonoBehaviour {
 			// whether the camera comes from the boss or the previous hero.
 			cam.intro_dist.y = HERO_RAID_D.x;
 
-			if (i == 0)
+			int prev = i - 1;
+			while (prev >= 0 && team_raid_first_scene_hero[prev] == null)
+			{
+				--prev;
+			}
+			if (prev < 0)
 			{
 				cam.posStatic = pos_boss;
 				cam.intro_euler_s = BOSS_RAID_E0;
@@ -625,13 +630,13 @@ public partial class World : MonoBehaviour {
 			}
 			else
 			{
-				cam.posStatic = team_raid_first_scene_hero[i - 1].transform.position;
+				cam.posStatic = team_raid_first_scene_hero[prev].transform.position;
 				cam.intro_euler_s = HERO_RAID_EE;
 				cam.intro_look_s = HERO_RAID_LE;
 				cam.intro_dist.x = HERO_RAID_D.y;
 			}
 
-			float time_length = (i == 0) ? MOVING_HERO_TIME : MOVING_NEXT_HERO_TIME;
+			float time_length = (prev < 0) ? MOVING_HERO_TIME : MOVING_NEXT_HERO_TIME;
 
 			while (elapsed < time_length)
 			{
@@ -958,7 +963,7 @@ public partial class World : MonoBehaviour {
 
 			// Heroes inside the minimum radius around the boss are pushed out to its edge,
 			// measured in the XZ plane. The pushed position keeps the hero's own height, because
-			// only the boss Y is zeroed.
+			// the push is along the flattened direction.
 			float length = listEnemy[0].GetMoveRateByAirMode() * MIN_RAID_BOSS_LENGTH;
 			Vector3 bossPos = pos_raid_boss; bossPos.y = 0.0f;
 
@@ -966,7 +971,7 @@ public partial class World : MonoBehaviour {
 				Vector3 heroPos = unit.transform.localPosition;
 				Vector3 heroPos2 = heroPos; heroPos2.y = 0.0f;
 
-				Vector3 dirBossToHero = heroPos - bossPos;
+				Vector3 dirBossToHero = heroPos2 - bossPos;
 
 				if (dirBossToHero.magnitude < length) {
 					float diff = length - dirBossToHero.magnitude;
