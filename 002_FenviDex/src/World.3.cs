@@ -242,6 +242,7 @@ public partial class World : MonoBehaviour {
 					bool isParry= false;
 					bool isTuff	= false;
 					bool isImmune = false;
+					bool isDefHit = false;
 					bool isPrevJump = hitTarget.jumpBegin != -1;
 					float criAddRatio = 1f;
 					float parryReduceDmg = 0f;
@@ -562,6 +563,7 @@ public partial class World : MonoBehaviour {
 							string effdef_name = "hit_defence";
 							EffectSys.EffManager.single.Add (effdef_name, hitTarget.transform, false);
 							isDef = true;
+							isDefHit = true;
 							// A pressure attack never triggers blocking, even when the target is
 							// trying to block.
 							if ( isFlyAway || (hitTarget.tryBlocking && (skillCfg == null || !skillCfg.PressureAttack)) ) {
@@ -682,7 +684,7 @@ public partial class World : MonoBehaviour {
 						if ( isQueued ) {
 							painer.option |= WorldData.Painer.option_freeze;
 						}
-						else if ( isDef ) {
+						else if ( isDefHit ) {
 							painer.option |= WorldData.Painer.option_def;
 							if ( hitTarget.state == UnitBattle.State.Blocking ) {
 								painer.option |= WorldData.Painer.option_blocking;
@@ -1030,11 +1032,13 @@ public partial class World : MonoBehaviour {
 	public void EndTeamBuff(UnitBattle unitFrom, int effectID) {
 		// 技能方所属联队
 		UnitBattle[] units = GetUnitGroup(unitFrom);
-		// This clears the effect from every unit in the caster's group. Entries are not
-		// null-checked, unlike in AddTeamBuff.
+		// This clears the effect from every unit in the caster's group. Null entries are
+		// skipped, as in AddTeamBuff.
 		if ( units != null && units.Length > 0 ) {
 			for ( int i = 0, size = units.Length; i < size; i++ ) {
-				units[i].ClearUpBuffByID(effectID);
+				if ( units[i] != null ) {
+					units[i].ClearUpBuffByID(effectID);
+				}
 			}
 		}
 	}
