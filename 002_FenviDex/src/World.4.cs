@@ -930,8 +930,8 @@ public partial class World : MonoBehaviour
         if (listEnemy.Count > 0)
         {
             pos_raid_boss = listEnemy[0].transform.localPosition;
-            // Friendly units are pushed outward until they are needLength from the boss. The boss
-            // position is flattened to y 0 but the unit's is not, so height adds to the measured
+            // Friendly units are pushed outward until they are needLength from the boss. Both
+            // positions are flattened to y 0, so height does not add to the measured
             // distance.
             float needMoveLength = listEnemy[0].GetMoveRateByAirMode() * MIN_RAID_BOSS_LENGTH;
             Vector3 von = pos_raid_boss;
@@ -941,7 +941,7 @@ public partial class World : MonoBehaviour
                 Vector3 voh = u.transform.localPosition;
                 Vector3 voh_ = voh;
                 voh_.y = 0f;
-                Vector3 del = voh - von;
+                Vector3 del = voh_ - von;
                 if (del.magnitude < needMoveLength)
                 {
                     float diff = needMoveLength - del.magnitude;
