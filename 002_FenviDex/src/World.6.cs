@@ -761,7 +761,7 @@ public partial class World : MonoBehaviour
         if (unit.control_by == UnitBattle.ControlBy.User) // 玩家控制
         {
           // 攻击动作
-          if ((int)unit.cat >= ((int)UnitBase.AniCat.Skill1) && (int)unit.cat < ((int)UnitBase.AniCat.Skill4))
+          if ((int)unit.cat >= ((int)UnitBase.AniCat.Skill1) && (int)unit.cat <= ((int)UnitBase.AniCat.Skill4))
           {
             if (key.Contains("nor_refresh"))
             {
