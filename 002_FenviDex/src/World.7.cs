@@ -11,6 +11,7 @@ public partial class World : MonoBehaviour
     /// </summary>
     private void EventMakeEffect(Transform transUnit, EventSys.EventKey key, int skillIndex, EffectSys.EffAni effAni)
     {
+        this.recentEff = null;
         string prefabName = key.cmds[0];
 
         // The "others" suffix selects a variant prefab for units outside the main group, and also
@@ -104,6 +105,9 @@ public partial class World : MonoBehaviour
         }
         else
         {
+            if (!(bool)transUnit)
+                return;
+
             component1 = transUnit.GetComponent<UnitBattle>();
             this.recentEff.aniCreated = component1.cat;
             // The consume id is the unit's animation id plus the key's offset, truncated to a
@@ -647,6 +651,9 @@ public partial class World : MonoBehaviour
     /// </summary>
     private void EventTransEffect(Transform transUnit, EventSys.EventKey key, int skillIndex, EffectSys.EffAni effAni)
     {
+        if ((UnityEngine.Object)this.recentEff == (UnityEngine.Object)null)
+            return;
+
         EffectSys.EffChild child = this.recentEff.GetChild(key.cmds[0]);
         child.transform.localPosition = new Vector3(key.values[0], key.values[1], key.values[2]);
 
