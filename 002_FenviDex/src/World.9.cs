@@ -767,7 +767,11 @@ public partial class World : MonoBehaviour {
                     break;
                 }
             }
-            if (userLeave == null) continue;
+            if (userLeave == null)
+            {
+                m_listUserLeaveTo.RemoveAt(0);
+                continue;
+            }
 
             foreach (string charUID in userLeave.listNetCharUIDs)
             {
