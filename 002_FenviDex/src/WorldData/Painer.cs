@@ -165,7 +165,7 @@ namespace WorldData
             // is set to 0 again.
             if ((option & option_die) != 0)
             {
-                if ( unit.recvHitToDie<4 )
+                if ( unit==World.mainHero && unit.recvHitToDie<4 )
                 {
                     World.single.strangeWinner = true;
                 }
