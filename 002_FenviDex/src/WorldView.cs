@@ -1251,7 +1251,7 @@ public class WorldView : XSingleton<WorldView>, IWorldView, ITimeSimulater
             }
 
             // Decides from the last unit of the group whether to count it as a friendly group.
-            if (!view.IsMainGroup() && view.IsFriendlyToMainUnit())
+            if (null != view && !view.IsMainGroup() && view.IsFriendlyToMainUnit())
             {
                 ++friendlyGroupCount;
             }
