@@ -146,6 +146,6 @@ public class Any
             GameDebug.LogError("Unknown vector3 xml");
             return Vector3.zero;
         }
-        return new Vector3(float.Parse(arrPos[0]), float.Parse(arrPos[1]), float.Parse(arrPos[2]));
+        return new Vector3(float.Parse(arrPos[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(arrPos[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(arrPos[2], System.Globalization.CultureInfo.InvariantCulture));
     }
 }
