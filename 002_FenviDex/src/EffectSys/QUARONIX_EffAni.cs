@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using System;
 
 namespace EffectSys
@@ -36,14 +37,14 @@ namespace EffectSys
             if (elt.HasAttribute("big_radian"))
             {
                 //给出的值是弧度制的周长，要转换
-                big_radian = 1.0f / float.Parse(elt.GetAttribute("big_radian"));
+                big_radian = 1.0f / float.Parse(elt.GetAttribute("big_radian"), CultureInfo.InvariantCulture);
             }
             
             // Same inverse as big_radian. For example, 4 gives 0.25.
             if (elt.HasAttribute("small_radian"))
             {
                 //给出的值是弧度制的周长，要转换
-                small_radian = 1.0f / float.Parse(elt.GetAttribute("small_radian"));
+                small_radian = 1.0f / float.Parse(elt.GetAttribute("small_radian"), CultureInfo.InvariantCulture);
             }
 
             if (elt.HasAttribute("tile_x"))
@@ -57,7 +58,7 @@ namespace EffectSys
 
             if (elt.HasAttribute("sec_tile_change"))
             {
-                sec_tile_change = float.Parse(elt.GetAttribute("sec_tile_change"));
+                sec_tile_change = float.Parse(elt.GetAttribute("sec_tile_change"), CultureInfo.InvariantCulture);
             }
         }
     }
@@ -94,12 +95,12 @@ namespace EffectSys
 
             if (elt.HasAttribute("sec_tile_change"))
             {
-                sec_tile_change = float.Parse(elt.GetAttribute("sec_tile_change"));
+                sec_tile_change = float.Parse(elt.GetAttribute("sec_tile_change"), CultureInfo.InvariantCulture);
             }
 
             if (elt.HasAttribute("width"))
             {
-                width = float.Parse(elt.GetAttribute("width"));
+                width = float.Parse(elt.GetAttribute("width"), CultureInfo.InvariantCulture);
             }
 
             if (elt.HasAttribute("width_end_zero"))
@@ -110,7 +111,7 @@ namespace EffectSys
             }
             if (elt.HasAttribute("end_radius"))
             {
-                end_radius = float.Parse(elt.GetAttribute("end_radius"));
+                end_radius = float.Parse(elt.GetAttribute("end_radius"), CultureInfo.InvariantCulture);
             }
         }
     }
