@@ -62,9 +62,16 @@ public class PageGuildSetting : PageTiny
             case "set_limit_level":
             {
                 byte nLevel = 0;
-                // Input above the account max level is clamped to it; values up to the max go
-                // through byte.Parse, so they must fit 0-255.
-                if (Int32.Parse(m_inputLimitLv.text) > ConfigMgrHelper.GetAccountMaxLevel())
+                // Empty, non-numeric or negative input keeps the current limit level. Input above
+                // the account max level is clamped to it; values up to the max go through
+                // byte.Parse, so they must fit 0-255.
+                int nInputLv;
+                if (!Int32.TryParse(m_inputLimitLv.text, out nInputLv) || nInputLv < 0)
+                {
+                    nLevel = m_jSetting.m_byLimitLv;
+                    m_inputLimitLv.text = nLevel.ToString();
+                }
+                else if (nInputLv > ConfigMgrHelper.GetAccountMaxLevel())
                 {
                     nLevel = (byte) ConfigMgrHelper.GetAccountMaxLevel();
                 }
