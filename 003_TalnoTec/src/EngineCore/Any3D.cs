@@ -27,13 +27,13 @@ namespace EngineCore
 
         public static bool GEqualAngle( float current, float compare )
         {
-            if ( current <= current - 180f ) compare -= 360f;
+            if ( current <= compare - 180f ) compare -= 360f;
             return current >= compare;
         }
 
         public static bool GreaterAngle( float current, float compare )
         {
-            if ( current < current - 180f ) compare -= 360f;
+            if ( current < compare - 180f ) compare -= 360f;
             return current > compare;
         }
 
@@ -49,13 +49,13 @@ namespace EngineCore
 
         public static bool LEqualAngle( float current, float compare )
         {
-            if ( current >= current + 180f ) compare += 360f;
+            if ( current >= compare + 180f ) compare += 360f;
             return current <= compare;
         }
 
         public static bool LessAngle( float current, float compare )
         {
-            if ( current > current + 180f ) compare += 360f;
+            if ( current > compare + 180f ) compare += 360f;
             return current < compare;
         }
 
