@@ -49,8 +49,8 @@ public class LJAttrValue {
     }
 
     public void Remove(LJAttrCategoryEnum attrCategory) {
-        // An empty source id matches no DefaultRId entry, so this call usually removes nothing.
-        RemoveByHistory(attrCategory, string.Empty);
+        // Clears the whole category and passes no callback.
+        RemoveByHistory(attrCategory, (Action<LJAttrTypeEnum, float>)null);
     }
 
     public void Remove(LJAttrCategoryEnum attrCategory, IEnumerable<KeyValuePair<LJAttrTypeEnum, float>> list, string rid = null) {
@@ -60,7 +60,7 @@ public class LJAttrValue {
         if (Remove(list)) {
             // Get creates the category and source when they are missing, so removing something
             // that was never added leaves empty entries behind.
-            Get(attrCategory).Get(rid).Remove(list);
+            Get(attrCategory).Remove(rid, list);
         }
     }
 
@@ -77,6 +77,7 @@ public class LJAttrValue {
         LJResourceBuff collection = Get(attrCategory).Get(rid);
         //清缓存
         var values = collection.Remove(buffTypes);
+        Get(attrCategory).Remove(rid, values);
 
         Remove(values);
     }
@@ -326,18 +327,17 @@ public class LJAttrValue {
             return;
         LJResourceBuffCollection<string> collection;
         if (!History.TryGetValue(attrCategory, out collection)) {
-            // A collection made here is never put into History, so these record changes are lost,
-            // while AddValue and Remove below still update History through the DefaultRId source.
             collection = new LJResourceBuffCollection<string>();
+            History.Add(attrCategory, collection);
         }
         LJResourceBuff buffResource = collection.Get(resourceId);
         if (remove != null)
-            buffResource.Remove(remove);
+            collection.Remove(resourceId, remove);
         if (update != null)
-            buffResource.Add(update);
+            collection.Add(resourceId, update);
 
-        AddValue(attrCategory, update);
-        Remove(attrCategory, remove);
+        AddValue(update);
+        Remove(remove);
     }
 
     #endregion Change
@@ -353,6 +353,7 @@ public class LJAttrValue {
             LJResourceBuff buffResource;
             if (collection.TryGetValue(sourceId, out buffResource)) {
                 Remove(buffResource.GetValues());
+                collection.Remove(sourceId, buffResource.GetValues().ToList());
                 collection.Remove(sourceId);
             }
         }
@@ -375,7 +376,7 @@ public class LJAttrValue {
         if (this.History.TryGetValue(attrCategory, out collection)) {
             LJResourceBuff buffResource;
             if (collection.TryGetValue(sourceId, out buffResource)) {
-                buffResource.Remove(attrType, val);
+                collection.Remove(sourceId, attrType, val);
             }
         }
     }
@@ -393,36 +394,36 @@ public class LJAttrValue {
     void SaveHistory(LJAttrCategoryEnum attrCategory, string sourceId, IEnumerable<KeyValuePair<LJAttrTypeEnum, float>> list) {
         if (string.IsNullOrEmpty(sourceId))
             sourceId = DefaultRId;
-        Get(attrCategory).Get(sourceId).Add(list);
+        Get(attrCategory).Add(sourceId, list);
     }
 
     void SaveHistory(LJAttrCategoryEnum attrCategory, string sourceId, IEnumerable<KeyValuePair<LJAttrTypeEnum, int>> list) {
         if (string.IsNullOrEmpty(sourceId))
             sourceId = DefaultRId;
-        var buffResource = Get(attrCategory).Get(sourceId);
+        var collection = Get(attrCategory);
         foreach (var item in list)
  {
-            buffResource.Add(item.Key, item.Value);
+            collection.Add(sourceId, item.Key, item.Value);
         }
     }
 
     void SaveHistory(LJAttrCategoryEnum attrCategory, string sourceId, IEnumerable<KeyValuePair<int, float>> list) {
         if (string.IsNullOrEmpty(sourceId))
             sourceId = DefaultRId;
-        var buffResource = Get(attrCategory).Get(sourceId);
+        var collection = Get(attrCategory);
         foreach (var item in list)
  {
-            buffResource.Add((LJAttrTypeEnum)item.Key, item.Value);
+            collection.Add(sourceId, (LJAttrTypeEnum)item.Key, item.Value);
         }
     }
 
     void SaveHistory(LJAttrCategoryEnum attrCategory, string sourceId, IEnumerable<KeyValuePair<int, int>> list) {
         if (string.IsNullOrEmpty(sourceId))
             sourceId = DefaultRId;
-        var buffResource = Get(attrCategory).Get(sourceId);
+        var collection = Get(attrCategory);
         foreach (var item in list)
  {
-            buffResource.Add((LJAttrTypeEnum)item.Key, item.Value);
+            collection.Add(sourceId, (LJAttrTypeEnum)item.Key, item.Value);
         }
     }
 
