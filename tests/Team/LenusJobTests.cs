@@ -47,6 +47,8 @@ namespace Tests.Team
             Account bob = store.Create("guestlenusb");
             bob.Nick = "Bob";
             Heroes(bob);
+            // both start at 100 (league 14): the result page shows the change, not the new total
+            alice.LenusScore = bob.LenusScore = 100;
             store.Save();
             HostProcess.SeedGuest(runB, "guestlenusb", "Bob", out Accounts _);
             string port = HostProcess.FreeListPort().ToString();
@@ -59,13 +61,13 @@ namespace Tests.Team
                 Assert.True(HostProcess.Until(() => a.Count("MatchServer: Lenus room 1: ") > 0, 30));
                 Assert.True(HostProcess.Until(() => a.Count("C2M_BeginRoomLogin:OK") > 0 && b.Count("C2M_BeginRoomLogin:OK") > 0, 30));
                 Assert.True(HostProcess.Until(() => a.Count("battle server: room 1 ends: ") > 0, 120));
-                Assert.True(HostProcess.Until(() => a.Count(" wins, score 20") > 0 && a.Count(" loses, score 0") > 0, 10));
+                Assert.True(HostProcess.Until(() => a.Count(" wins, score 120") > 0 && a.Count(" loses, score 100") > 0, 10));
                 const string result = "popupbattletitlenew.prefab/Broad/Arena/Slot";
                 Assert.True(HostProcess.Until(() => a.ScreenShows(result) && b.ScreenShows(result), 30));
                 Assert.True(a.Count("(+20)</color>") > 0 && b.Count("(+20)</color>") > 0);
 
                 Accounts after = Accounts.Load(Accounts.FileIn(runA));
-                Assert.Equal(new[] { 0, 20 }, after.All.Select(x => x.LenusScore).OrderBy(s => s));
+                Assert.Equal(new[] { 100, 120 }, after.All.Select(x => x.LenusScore).OrderBy(s => s));
                 // the league's (RewardLenus 14) lose and win rewards: 500 and 2000 gold
                 Assert.Equal(new long[] { 500, 2000 }, after.All.Select(x => x.Get(EMoneyType.eGold)).OrderBy(g => g));
                 Assert.All(after.All, x => Assert.Equal(1, x.LenusPlayed));
