@@ -74,7 +74,7 @@ public class FieldFlare : MonoBehaviour
     cam_rect.y = Mathf.Tan(ang);
     cam_rect.x = cam_rect.y * Camera.main.aspect;
 
-    edge_angle = Mathf.Atan(cam_rect.y / cam_rect.x) * Mathf.Rad2Deg;
+    edge_angle = Mathf.Atan(cam_rect.x / cam_rect.y) * Mathf.Rad2Deg;
   }
 
   void Awake()
@@ -154,7 +154,7 @@ public class FieldFlare : MonoBehaviour
 
       // Edge hit: within edge_angle of camera up or down the ray meets the top or bottom edge at
       // height cam_rect.y, else a side edge at cam_rect.x. At 60° FOV and 16:9, cam_rect is about
-      // (1.03, 0.58) and edge_angle about 29°.
+      // (1.03, 0.58) and edge_angle about 61°.
       if (upside || downside)
       {
         vt.x *= cam_rect.y / Mathf.Abs(vt.y);
