@@ -317,7 +317,7 @@ public class obj_personal_weapon_info : MonoBehaviour
                 // A bonus is added only when controlParm is above 1; it is the value times (ratio
                 // - 1), rounded up. For value 100 at ratio 1.15 this shows "+ 15".
                 txts[i].text = STR.Get(ConfigMgrHelper.GetPersonalEquipAbilityName((LJAttrTypeEnum)(pe.Attrs[i].id))) + " " + pe.Attrs[i].value
-                                +(controlParm<=1f?string.Empty:"<color='#16FF03FF'> + "+Mathf.CeilToInt(pe.Attrs[i].value*(controlParm-1f))+"</color>");
+                                +(controlParm<=1f?string.Empty:"<color='#16FF03FF'> + "+(int)System.Math.Ceiling((decimal)pe.Attrs[i].value*((decimal)controlParm-1m))+"</color>");
                 if (isShowAttrBar)
                 {
                     // Without an old weapon, or when it has fewer attributes, the bar is drawn
