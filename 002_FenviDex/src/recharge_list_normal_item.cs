@@ -112,25 +112,24 @@ public class recharge_list_normal_item : MonoBehaviour
 	//小面额的赠送信息
 	public void FillSmallGoodItemData(Charge_config _cc, int index)
 	{
-		// Hides any slot that has no pack yet and resets every bonus item to hidden, so a slot
-		// filled earlier keeps its pack but loses its bonus display.
+		// Hides any slot that has no pack yet and resets the bonus item of the slot being filled,
+		// so a slot filled earlier keeps its pack and its bonus display.
 		foreach (SmallGoodModel _sgm in smallGoodObjList)
 		{
-            _sgm.rgil_item.gameObject.SetActive(_sgm.goodEntry > 0);
+            _sgm.rgil_item.gameObject.SetActive(_sgm.rgil_item.gameObject.activeSelf && _sgm.goodEntry > 0);
             _sgm.trItem.gameObject.SetActive(_sgm.goodEntry > 0);
-            _sgm.rgil_item.gameObject.SetActive(false);
+            if (smallGoodObjList.IndexOf(_sgm) == index) _sgm.rgil_item.gameObject.SetActive(false);
 		}
         // Only indexes 0 and 1 exist. Anything higher is ignored.
         if (index >= 2)
 		{
 			return;
 		}
-		smallGoodObjList[index].goodEntry = _cc.Entry;
-
 		if (_cc == null)
 		{
 			return;
 		}
+		smallGoodObjList[index].goodEntry = _cc.Entry;
         ContainerSys.TexContainer.single.SetSprite(_cc.Icon, smallGoodObjList[index].img_bg);
 
 		smallGoodObjList[index].txt_diamond_num.text = _cc.ProductVal + STR.Get("UI0369");
