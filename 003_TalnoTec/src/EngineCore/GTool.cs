@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using CoreMath;
 
 
@@ -7,7 +8,7 @@ namespace EngineCore
     public class GTool
     {
         /// <summary>
-        /// Parses "x,y,z" with float.Parse under the current culture. Missing parts stay 0, and
+        /// Parses "x,y,z" with float.Parse under the invariant culture. Missing parts stay 0, and
         /// more than three parts throws.
         /// </summary>
         public static CoreMath.GVector3 ReadStrVec3(string strPos)
@@ -18,7 +19,7 @@ namespace EngineCore
 
             for(int i = 0;i < arr.Length;i++)
             {
-                vec[i] = float.Parse(arr[i]);
+                vec[i] = float.Parse(arr[i], CultureInfo.InvariantCulture);
             }
 
             return new CoreMath.GVector3(vec[0],vec[1],vec[2]);
