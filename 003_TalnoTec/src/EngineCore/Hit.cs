@@ -290,6 +290,7 @@ namespace EngineCore
             {
                 CoreMath.GVector3 toBF = -s.dirF - u * CoreMath.GVector3.Dot( u, -s.dirF );
                 angleDeltaLCopy = CoreMath.GVector3.CalculateAngle( normal, -toBF );
+                if ( CoreMath.GVector3.Dot( u, CoreMath.GVector3.Cross( normal, -toBF ) ) < 0 ) angleDeltaLCopy = -angleDeltaLCopy;
             }
             else
             {
@@ -413,6 +414,7 @@ namespace EngineCore
             if ( angleDelta > 0 ) angle = -angle;
             CoreMath.GQuaternion out1 = CoreMath.GQuaternion.AxisAngle( angle, Dou );
             posHit = posOut + dotO * out1;
+            if ( CoreMath.GVector3.Distance( posHit, s.p ) > s.d ) return false;
             dirHit = ( s.p - posHit ).normalized;
             if ( CoreMath.GVector3.Dot( dotUp, posHit - dotC ) > 0 ) return false;
 
