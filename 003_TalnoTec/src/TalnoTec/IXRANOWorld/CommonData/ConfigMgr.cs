@@ -95,11 +95,15 @@ namespace TalnoTec.IXRANOWorld.CommonData
 
 
                 // Another thread may have cached this type already. In that case the stored list
-                // is kept and data stays the empty list made above.
+                // is kept and returned as data.
                 if (!_configTypeMap.ContainsKey(T_Type))
                 {
                     data = new ArrayList(configSet.Values);
                     _configTypeMap.Add(T_Type, data);
+                }
+                else
+                {
+                    data = _configTypeMap[T_Type];
                 }
 
                 if (!_configMap.ContainsKey(T_Type))
