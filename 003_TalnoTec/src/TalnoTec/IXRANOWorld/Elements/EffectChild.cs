@@ -268,7 +268,10 @@ namespace TalnoTec.IXRANOWorld.Elements
                 // drift direction, since a dot product of -0.5 is the cosine of 120 degrees.
                 if (CoreMath.GVector3.Dot(vector, a2) > -0.5f)
                 {
-                    float num = a2.y;
+                    CoreMath.GVector3 fwd = this.transform.forward;
+                    fwd.y = 0f;
+                    fwd.Normalize();
+                    float num = (float)(Math.Atan2(CoreMath.GVector3.Cross(fwd, a2).y, CoreMath.GVector3.Dot(fwd, a2)) * 180.0 / Math.PI);
                     if (num > 180f)
                     {
                         num -= 360f;
@@ -284,6 +287,10 @@ namespace TalnoTec.IXRANOWorld.Elements
             {
                 // Pulls toward the owner's unit by a fraction spd × deltaTime each frame and keeps
                 // the current height.
+                if (this.owner.transUnit == null)
+                {
+                    return;
+                }
                 float y = this.transform.position.y;
                 CoreMath.GVector3 vector2 = CoreMath.GVector3.Lerp(this.transform.position, this.owner.transUnit.ElementView.GetPosistion(), this.ceterHomingSpd * this.deltaTime);
                 vector2.y = y;
