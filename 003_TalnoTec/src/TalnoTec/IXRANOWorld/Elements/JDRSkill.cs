@@ -117,7 +117,7 @@ namespace TalnoTec.IXRANOWorld.Elements
 
             // Heroes and monsters read their timelines from separate folders, so the same skill
             // name can resolve to two different files.
-            string keySpace = Unit.IsHero ? "Unit/Event/" : "Unit/EventMonster/";
+            string keySpace = Unit != null && Unit.IsHero ? "Unit/Event/" : "Unit/EventMonster/";
 
             string keyEvent = keySpace + nameSkill;
 
