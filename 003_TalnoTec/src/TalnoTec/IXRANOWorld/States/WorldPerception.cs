@@ -986,8 +986,8 @@ namespace TalnoTec.IXRANOWorld.States
             List<int> strongOrder = StrParser.ParseDecIntList(groupCfg.StrongOrder, -1);
             if (strongOrder.Count == 0 || strongOrder[0] < 0)
                 strongOrder = null;
-            // The strong monster pool is parsed from StrongOrder.
-            List<int> strongMon = StrParser.ParseDecIntList(groupCfg.StrongOrder, -1);
+            // The strong monster pool is parsed from StrongMon.
+            List<int> strongMon = StrParser.ParseDecIntList(groupCfg.StrongMon, -1);
             int strongIdx = 0;
 
             List<int> bossAssistant = StrParser.ParseDecIntList(groupCfg.BossAssistant, -1);
@@ -3389,7 +3389,7 @@ namespace TalnoTec.IXRANOWorld.States
             // units and buffs that may still refer to them.
             foreach (JDRUnit[] group in dictGroups.Values)
             {
-                View.ReleaseUnit((IEnumerable<JDRUnit>)group);
+                View.ReleaseUnit(group.Where(u => !listNPC.Contains(u)));
             }
             if (listNPC.Count > 0)
             {
