@@ -126,6 +126,14 @@ namespace TalnoTec
             if (IsNoPool || !IsServer) return;
             threadId = 1;
             var key = GetObjKey(obj);
+            if (IsLock)
+            {
+                lock (syncRoot)
+                {
+                    InitObject(threadId, GetStack(threadId, key), key, objectInitNumber, obj);
+                }
+                return;
+            }
             var queue = GetStack(threadId, key);
             InitObject(threadId, queue, key, objectInitNumber, obj);
         }
@@ -171,7 +179,7 @@ namespace TalnoTec
                 // creation argument.
                 temp.SetPoolKey(key);
                 // poolIncId is static on the base, so ids are unique across all pools only under
-                // syncRoot. InitCreatePool calls this path without the lock.
+                // syncRoot. InitCreatePool calls this path under the lock when IsLock is set.
                 poolIncId++;
                 temp.SetPoolId(poolIncId);
                 queue.Push(temp);
