@@ -165,8 +165,8 @@ namespace TalnoTec
         }
 
         /// <summary>
-        /// initNumber objects are created now. An addNum below 1 becomes initNumber % 3, so for
-        /// initNumber 9 the growth step is 0, and a later pop on an empty stack would throw.
+        /// initNumber objects are created now. An addNum below 1 becomes initNumber % 3, raised to
+        /// at least 1, so an empty stack always grows on pop.
         /// </summary>
         public virtual void InitPool(int initNumber, int addNum, bool isServer)
         {
@@ -174,7 +174,7 @@ namespace TalnoTec
             objectAddNumer = initNumber;
             if (addNum < 1)
             {
-                addNum = objectAddNumer % 3;
+                addNum = Math.Max(1, objectAddNumer % 3);
             }
             objectAddNumer = addNum;
             CreateObject(initNumber);
