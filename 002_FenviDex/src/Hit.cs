@@ -270,6 +270,10 @@ public class Hit
 			{
 				Vector3 a5 = -s.dirF - normalized * Vector3.Dot(normalized, -s.dirF);
 				d = Vector3.Angle(vector5, -a5);
+				if (Vector3.Dot(normalized, Vector3.Cross(vector5, -a5)) < 0f)
+				{
+					d = -d;
+				}
 			}
 			else
 			{
@@ -438,6 +442,10 @@ public class Hit
 			num8 = -num8;
 		}
 		posHit = a2 + Quaternion.AngleAxis(num8, b) * b2;
+		if (Vector3.Distance(posHit, s.p) > s.d)
+		{
+			return false;
+		}
 		dirHit = (s.p - posHit).normalized;
 		return Vector3.Dot(lhs, posHit - vector) <= 0f;
 	}
