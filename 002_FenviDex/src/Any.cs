@@ -133,7 +133,7 @@ public class Any
             GameDebug.LogError("Unknown vector2 xml");
             return Vector2.zero;
         }
-        return new Vector2(float.Parse(arrPos[0]), float.Parse(arrPos[1]));
+        return new Vector2(float.Parse(arrPos[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(arrPos[1], System.Globalization.CultureInfo.InvariantCulture));
     }
     /// <summary>
     /// Needs exactly three parts, otherwise it logs and returns zero.
