@@ -102,7 +102,7 @@ namespace EngineCore
         {
             string[] list = data.Split('|');
             bone = list[0];
-            radius = float.Parse(list[1]);
+            radius = float.Parse(list[1], System.Globalization.CultureInfo.InvariantCulture);
             bone_ex = list[2];
             pos.SetVal( GTool.ReadStrVec3( list[3]) );
             pos_ex.SetVal(GTool.ReadStrVec3(list[4]));
