@@ -88,6 +88,10 @@ public partial class ConfigMgr
                 data = new ArrayList(dicData.Values);
                 _configTypeMap.Add(type, data);
             }
+            else
+            {
+                data = _configTypeMap[type];
+            }
 
             if (!_configMap.ContainsKey(type))
             {
