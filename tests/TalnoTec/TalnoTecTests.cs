@@ -193,6 +193,18 @@ public class TalnoTecTests
     }
 
     [Fact]
+    public void SlashFallingShortOfTheTopSphereMisses()
+    {
+        // A flat slash 0.6 above the top sphere's centre (r 1) cuts it in a circle of radius 0.8
+        // whose nearest point is 4.2 away: a reach of 4.1 misses, 4.3 hits.
+        var c = new EngineCore.Capsule(new GVector3(0f, 0f, 5f), new GVector3(0f, 2f, 5f), 1f);
+        GVector3 pos, dir;
+        Assert.False(EngineCore.Hit.IsHitSlashCapsule(new EngineCore.Slash(new GVector3(0f, 2.6f, 0f), GVector3.up, new GVector3(0f, 0f, 4.1f), 30f), c, out pos, out dir));
+        Assert.True(EngineCore.Hit.IsHitSlashCapsule(new EngineCore.Slash(new GVector3(0f, 2.6f, 0f), GVector3.up, new GVector3(0f, 0f, 4.3f), 30f), c, out pos, out dir));
+        Assert.Equal(4.2f, GVector3.Distance(pos, new GVector3(0f, 2.6f, 0f)), 3);
+    }
+
+    [Fact]
     public void UnknownTreeNodeAbortsTheTreeBuild()
     {
         // EventNode is a tree node type no runtime node is registered for.
