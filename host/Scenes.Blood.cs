@@ -1,4 +1,4 @@
-// The scene of the blood brothers (issue 23): the blood city XueMeng_01, its roots made in code as
+// The scene of the blood brothers: the blood city XueMeng_01, its roots made in code as
 // Scenes.cs makes the others.
 using UnityEngine;
 

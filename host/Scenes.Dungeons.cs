@@ -1,4 +1,4 @@
-// The scenes of the dungeon group (issue 17): the chapter map's scene (DungeonGate) and the chapter
+// The scenes of the dungeon group: the chapter map's scene (DungeonGate) and the chapter
 // dungeons' fields (Dungeon_config Background). Their roots, made in code as Scenes.cs makes the others.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The scenes of the modes group (issue 17's tower and modes): the tower's field. Their roots, made
+// The scenes of the modes group (the tower and modes): the tower's field. Their roots, made
 // in code as Scenes.cs makes the others.
 namespace Host
 {

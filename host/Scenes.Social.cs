@@ -1,4 +1,4 @@
-// The scenes of the social group: the guild dungeon's field (issue 15). Its roots, made in code as
+// The scenes of the social group: the guild dungeon's field. Its roots, made in code as
 // Scenes.cs makes the others.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The scenes of the team group (issue 16): the arena's field. Their roots, made in code as Scenes.cs
+// The scenes of the team group: the arena's field. Their roots, made in code as Scenes.cs
 // makes the others.
 namespace Host
 {

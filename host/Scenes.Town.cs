@@ -1,5 +1,5 @@
 // The scenes of the town group: the bridge that loads a heavy scene, the account creation scene,
-// the battle scene and the town gates (issue 10). Their roots, made in code as Scenes.cs makes the others.
+// the battle scene and the town gates. Their roots, made in code as Scenes.cs makes the others.
 using UnityEngine;
 
 namespace Host

@@ -1,4 +1,4 @@
-// Stand-in for the chat server's blood brother steps (issue 23: the Alliance NPC's "enter the blood
+// Stand-in for the chat server's blood brother steps (the Alliance NPC's "enter the blood
 // city" and the blood team's news). A troop member's request (BloodBrotherRequest_REQ) opens a round of
 // the sender and the members it lists; its ACK carries their states (TroopMemberState: online), and the
 // members get BloodBrotherRequest_NOT when every one is online. Each agrees or refuses

@@ -1,4 +1,4 @@
-// Stand-in for the game server's dwarven mine requests (issue 17's job 4, the mine): the mine's
+// Stand-in for the game server's dwarven mine requests: the mine's
 // state (the account's gathering teams, its candles, the day's candle buys), a team sent to a mine
 // (MineGatherChangeUnit: the account's own heroes, one in a team, as many mines as its VIP row's
 // MaxMineCnt), its harvest (the gold the mine yielded, MineRobSearchCost's Gold an hour for the

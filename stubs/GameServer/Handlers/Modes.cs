@@ -1,4 +1,4 @@
-// Stand-in for the game server's mode requests (issue 17's jobs 3 and 4 without the boss server):
+// Stand-in for the game server's mode requests (without the boss server):
 // the tower (TowerDun floors: the day's challenges and sweeps of static_var, a floor opens once the
 // one before is cleared, its first-clear reward given once, its reward on each win and sweep, the
 // battle fought on the client's LocalGate and its result reported back); the active boss (the devil
