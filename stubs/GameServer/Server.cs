@@ -113,7 +113,7 @@ namespace GameServer
                     while (true)
                     {
                         byte[] request = ReadFrame(stream);
-                        Thread.Sleep(100);   // a mobile network's round trip: the first town load's Bridge is up before the activity list's reply (JNetClient.6.cs), as it is with a real server
+                        Thread.Sleep(100);   // a mobile network's round trip: the first town load's Bridge is up before the activity list's reply (JNetClient.MarketReplies.cs), as it is with a real server
                         byte[] reply = Handle(request);
                         stream.Write(reply, 0, reply.Length);
                     }

@@ -21,7 +21,7 @@ namespace GameServer
         public Dictionary<int, byte> DunStars = new Dictionary<int, byte>();
         /// <summary>The dungeon whose battle was started and not finished yet (0: none).</summary>
         public int DunFighting;
-        /// <summary>The unit UIDs of the team its start sent back: the heroes the battle fields (World.4.cs:806).</summary>
+        /// <summary>The unit UIDs of the team its start sent back: the heroes the battle fields (World.Buff.cs:806).</summary>
         public List<long> DunTeam = new List<long>();
         /// <summary>The best star count of each elite dungeon cleared, by dungeon id.</summary>
         public Dictionary<int, byte> EliteStars = new Dictionary<int, byte>();
@@ -144,7 +144,7 @@ namespace GameServer
             {
                 addExp = DunReward(a, dun, drop);
                 // the heroes that fought: the team the start sent back; the request's UnitIds are the
-                // client's saved party (World.9.cs:305, PartyList's adv_party_unit_ keys), empty until
+                // client's saved party (World.Finish.cs:305, PartyList's adv_party_unit_ keys), empty until
                 // a party page saves one
                 foreach (long uid in a.DunTeam)
                     if (a.Units.TryGetValue(uid, out Unit u))
