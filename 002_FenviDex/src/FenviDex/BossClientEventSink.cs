@@ -56,8 +56,6 @@ namespace FenviDex
 
 				GameDebug.LogError("[Boss] Failed to connect server.\n" + info.errorType + " / " + info.detailType );
 
-				// 패킷철 수정본 적용실시(버그번호 #0001103 [요청] 우리팀에서 주기로 내려보내주는 네트워크 통신오류가 발생될 경우에 보낼 행토 기획서.)
-
 				if( PageMgr.obj != null )
 
 				{
