@@ -41,9 +41,9 @@ namespace CoreMath
 		/// </summary>
 		public void Normalize()
 		{
-			float num = 1f / this.Length;
-			this.x *= num;
-			this.y *= num;
+			float invLength = 1f / this.Length;
+			this.x *= invLength;
+			this.y *= invLength;
 		}
 		/// <summary>
 		/// This works on a copy of the struct, so the original vector keeps its length.

@@ -50,10 +50,10 @@ namespace CoreMath
 			float len = Length;
 			if (len > 1E-05f)
 			{
-				float num = 1f / len;
-				x *= num;
-				y *= num;
-				z *= num;
+				float invLength = 1f / len;
+				x *= invLength;
+				y *= invLength;
+				z *= invLength;
 			}
 			else
 			{

@@ -21,9 +21,9 @@ namespace EngineCore
 			// returns 5.
 			if (minVal > maxVal)
 			{
-				float num = minVal;
+				float oldMin = minVal;
 				minVal = maxVal;
-				maxVal = num;
+				maxVal = oldMin;
 			}
 			if (inVal > maxVal)
 			{
@@ -87,8 +87,8 @@ namespace EngineCore
 			}
 			// The cast truncates toward zero, so the result keeps the sign of a: Repeat(-370, 360)
 			// gives -10.
-			int num = (int)(a / sec);
-			return a - sec * (float)num;
+			int wholePeriods = (int)(a / sec);
+			return a - sec * (float)wholePeriods;
 		}
 		public static int RoundToInt(float val)
 		{
@@ -190,7 +190,7 @@ namespace EngineCore
             {
                 nCount = 1;
             }
-            byte[] array = new byte[nCount];
+            byte[] bytes = new byte[nCount];
 			byte b = 0;
 			if (randStart)
 			{
@@ -199,20 +199,20 @@ namespace EngineCore
 
 			for (int i = 0; i < nCount; i++)
 			{
-				array[i] = (byte)(i + (int)b);
+				bytes[i] = (byte)(i + (int)b);
 			}
-			int num = (int)nCount;
+			int unshuffledCount = (int)nCount;
 			// Each element is swapped with a random index from 0 to j, so every ordering is
 			// possible.
 			for (int j = (int)(nCount - 1); j >= 0; j--)
 			{
-				int num2 = Mathf.Range(0, num);
-				byte b2 = array[j];
-				array[j] = array[num2];
-				array[num2] = b2;
-				num--;
+				int swapIndex = Mathf.Range(0, unshuffledCount);
+				byte b2 = bytes[j];
+				bytes[j] = bytes[swapIndex];
+				bytes[swapIndex] = b2;
+				unshuffledCount--;
 			}
-			return array;
+			return bytes;
 		}
 	}
 }

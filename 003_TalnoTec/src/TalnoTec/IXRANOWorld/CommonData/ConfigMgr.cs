@@ -74,13 +74,13 @@ namespace TalnoTec.IXRANOWorld.CommonData
             lock (syncRoot)
             {
                 Type T_Type = typeof(T);
-                T[] array = LoadDataArray<T>();
+                T[] records = LoadDataArray<T>();
                 Dictionary<int, ConfigExtensible> configSet = new Dictionary<int, ConfigExtensible>();
                 data = new ArrayList();
                 dic = configSet;
-                if (array == null)
+                if (records == null)
                     return;
-                foreach (T i in array)
+                foreach (T i in records)
                 {
                     // The first record with an id wins. Later duplicates are logged and dropped,
                     // so the list never holds two records with one id.
@@ -122,13 +122,13 @@ namespace TalnoTec.IXRANOWorld.CommonData
             lock (syncRoot)
             {
                 Type T_Type = typeof(T);
-                T[] array = LoadDataArrayStringKey<T>();
+                T[] records = LoadDataArrayStringKey<T>();
                 Dictionary<string, ConfigExtensibleStringKey> configSet = new Dictionary<string, ConfigExtensibleStringKey>();
                 data = new ArrayList();
                 dic = configSet;
-                if (array == null)
+                if (records == null)
                     return;
-                foreach (T i in array)
+                foreach (T i in records)
                 {
                     if (configSet.ContainsKey(i.getStringEntry()))
                     {

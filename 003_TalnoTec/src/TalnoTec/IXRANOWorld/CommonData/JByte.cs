@@ -64,10 +64,10 @@ namespace TalnoTec.IXRANOWorld.CommonData
         }
         public void SetValue(byte tValue)
         {
-            // This ranges 2..7 and 8 - num ranges 1..6; key 100 gives 6 and 2. Only the low eight
+            // This ranges 2..7 and 8 - shift ranges 1..6; key 100 gives 6 and 2. Only the low eight
             // bits survive the cast.
-            int num = JByte.m_nKey % 6 + 2;
-            this.m_byOriValue = (byte)((int)tValue ^ (JByte.m_nKey >> num) + (JByte.m_nKey << 8 - num));
+            int shift = JByte.m_nKey % 6 + 2;
+            this.m_byOriValue = (byte)((int)tValue ^ (JByte.m_nKey >> shift) + (JByte.m_nKey << 8 - shift));
             this.m_byOriValueEx = (byte)((int)tValue ^ JByte.m_nKey);
         }
         public bool CheckSafeValue(ref byte byOriEx)
@@ -77,8 +77,8 @@ namespace TalnoTec.IXRANOWorld.CommonData
         }
         public byte GetOriValue()
         {
-            int num = JByte.m_nKey % 6 + 2;
-            return (byte)((int)this.m_byOriValue ^ (JByte.m_nKey >> num) + (JByte.m_nKey << 8 - num));
+            int shift = JByte.m_nKey % 6 + 2;
+            return (byte)((int)this.m_byOriValue ^ (JByte.m_nKey >> shift) + (JByte.m_nKey << 8 - shift));
         }
         public byte GetOriExValue()
         {

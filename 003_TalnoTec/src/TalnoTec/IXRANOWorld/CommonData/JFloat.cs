@@ -66,14 +66,14 @@ namespace TalnoTec.IXRANOWorld.CommonData
         public void SetValue(float tValue)
         {
             byte[] bytes = BitConverter.GetBytes(tValue);
-            int num = BitConverter.ToInt32(bytes, 0);
-            // The key is never negative, so this ranges 8..31 and 32 - num ranges 1..24; key 100
+            int bits = BitConverter.ToInt32(bytes, 0);
+            // The key is never negative, so this ranges 8..31 and 32 - shift ranges 1..24; key 100
             // gives 12 and 20.
-            int num2 = JFloat.m_nKey % 24 + 8;
+            int shift = JFloat.m_nKey % 24 + 8;
             // Addition binds tighter than XOR, so the bits are XORed with the sum of both shifts;
             // GetOriValue must repeat this exact expression.
-            this.m_nOriValue = (num ^ (JFloat.m_nKey >> num2) + (JFloat.m_nKey << 32 - num2));
-            this.m_nOriValueEx = (num ^ JFloat.m_nKey);
+            this.m_nOriValue = (bits ^ (JFloat.m_nKey >> shift) + (JFloat.m_nKey << 32 - shift));
+            this.m_nOriValueEx = (bits ^ JFloat.m_nKey);
         }
         public bool CheckSafeValue(ref float fOriEx)
         {
@@ -82,8 +82,8 @@ namespace TalnoTec.IXRANOWorld.CommonData
         }
         public float GetOriValue()
         {
-            int num = JFloat.m_nKey % 24 + 8;
-            int value = this.m_nOriValue ^ (JFloat.m_nKey >> num) + (JFloat.m_nKey << 32 - num);
+            int shift = JFloat.m_nKey % 24 + 8;
+            int value = this.m_nOriValue ^ (JFloat.m_nKey >> shift) + (JFloat.m_nKey << 32 - shift);
             byte[] bytes = BitConverter.GetBytes(value);
             return BitConverter.ToSingle(bytes, 0);
         }

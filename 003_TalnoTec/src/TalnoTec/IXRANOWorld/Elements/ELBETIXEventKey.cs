@@ -157,10 +157,10 @@ namespace TalnoTec.IXRANOWorld.Elements
                 {
                     // Format "a/b:1.5". An entry with no colon, or one starting with a colon, is
                     // stored whole with value 0. A repeated name makes Dictionary.Add throw.
-                    string[] array = elt.Attributes[j].Value.Split(new char[] { '/' });
-                    if (array != null)
+                    string[] boolEntries = elt.Attributes[j].Value.Split(new char[] { '/' });
+                    if (boolEntries != null)
                     {
-                        foreach (string entry in array)
+                        foreach (string entry in boolEntries)
                         {
                             int index = entry.IndexOf(":");
                             if (index <= 0)
@@ -247,16 +247,16 @@ namespace TalnoTec.IXRANOWorld.Elements
                 {
                     return;
                 }
-                bool flag = false;
+                bool filterPassed = false;
                 foreach (string passed in this.listPassFilter)
                 {
                     if (passed == filter)
                     {
-                        flag = true;
+                        filterPassed = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!filterPassed)
                 {
                     return;
                 }

@@ -271,16 +271,16 @@ namespace TalnoTec.IXRANOWorld.Elements
                     CoreMath.GVector3 fwd = this.transform.forward;
                     fwd.y = 0f;
                     fwd.Normalize();
-                    float num = (float)(Math.Atan2(CoreMath.GVector3.Cross(fwd, a2).y, CoreMath.GVector3.Dot(fwd, a2)) * 180.0 / Math.PI);
-                    if (num > 180f)
+                    float turnAngle = (float)(Math.Atan2(CoreMath.GVector3.Cross(fwd, a2).y, CoreMath.GVector3.Dot(fwd, a2)) * 180.0 / Math.PI);
+                    if (turnAngle > 180f)
                     {
-                        num -= 360f;
+                        turnAngle -= 360f;
                     }
                     // The turn per frame is limited to ±forwardHSpd × deltaTime; UtilForwardHoming
                     // stores the speed as an absolute value so this range is valid.
-                    float num2 = this.forwardHSpd * this.deltaTime;
-                    num = Mathf.Clamp(num, -num2, num2);
-                    this.transform.rotation = this.transform.rotation * CoreMath.GQuaternion.AxisAngle(num, CoreMath.GVector3.up);
+                    float maxTurn = this.forwardHSpd * this.deltaTime;
+                    turnAngle = Mathf.Clamp(turnAngle, -maxTurn, maxTurn);
+                    this.transform.rotation = this.transform.rotation * CoreMath.GQuaternion.AxisAngle(turnAngle, CoreMath.GVector3.up);
                 }
             }
             else if (this.utilType == UtilPosType.UtilCenterHoming)
@@ -292,30 +292,30 @@ namespace TalnoTec.IXRANOWorld.Elements
                     return;
                 }
                 float y = this.transform.position.y;
-                CoreMath.GVector3 vector2 = CoreMath.GVector3.Lerp(this.transform.position, this.owner.transUnit.ElementView.GetPosistion(), this.ceterHomingSpd * this.deltaTime);
-                vector2.y = y;
-                this.transform.position = vector2;
+                CoreMath.GVector3 pulledPos = CoreMath.GVector3.Lerp(this.transform.position, this.owner.transUnit.ElementView.GetPosistion(), this.ceterHomingSpd * this.deltaTime);
+                pulledPos.y = y;
+                this.transform.position = pulledPos;
             }
             else if (this.utilType != UtilPosType.ThiefDagger)
             {
                 if (this.utilType == UtilPosType.UtilAim)
                 {
-                    CoreMath.GVector3 vector4 = CoreMath.GVector3.zero;
+                    CoreMath.GVector3 aimPoint = CoreMath.GVector3.zero;
                     if (this.tranTarUnit != null)
                     {
-                        vector4 = ((this.tranTarUnit.tarNearest != null) ? this.tranTarUnit.tarNearest.ElementView.GetPosistion() : this.tranTarUnit.ElementView.GetPosistion());
+                        aimPoint = ((this.tranTarUnit.tarNearest != null) ? this.tranTarUnit.tarNearest.ElementView.GetPosistion() : this.tranTarUnit.ElementView.GetPosistion());
                     }
                     if (this.aimFront > 0f)
                     {
-                        // num3 grows as rate_saved falls, and at a rate of 0 the aim point is the
+                        // aimBlend grows as rate_saved falls, and at a rate of 0 the aim point is the
                         // nearest target itself.
-                        float num3 = 1f - this.rate_saved;
+                        float aimBlend = 1f - this.rate_saved;
                         CoreMath.GVector3 a3 = this.tranTarUnit.ElementView.GetDir() * this.aimFront;
                         if (this.tranTarUnit.tarNearest != null)
                         {
                             CoreMath.GVector3 posistion3 = this.tranTarUnit.tarNearest.ElementView.GetPosistion();
-                            vector4 = ((num3 < 1f) ? (vector4 + (posistion3 - vector4) * num3) : posistion3);
-                            a3 = vector4 - this.tranTarUnit.ElementView.GetPosistion();
+                            aimPoint = ((aimBlend < 1f) ? (aimPoint + (posistion3 - aimPoint) * aimBlend) : posistion3);
+                            a3 = aimPoint - this.tranTarUnit.ElementView.GetPosistion();
                             // The length is compared with aimFront squared rather than aimFront,
                             // so for aimFront above 1 the offset may reach up to aimFront² before
                             // it is scaled down.
@@ -344,8 +344,8 @@ namespace TalnoTec.IXRANOWorld.Elements
                         CoreMath.GVector3 forward = this.transform.forward;
                         if (forward.y < -0.01f)
                         {
-                            float num4 = this.tranTarUnit.ElementView.GetPosistion().y - localPosition3.y;
-                            tf.localPosition = localPosition3 + forward * num4 / forward.y;
+                            float heightDiff = this.tranTarUnit.ElementView.GetPosistion().y - localPosition3.y;
+                            tf.localPosition = localPosition3 + forward * heightDiff / forward.y;
                         }
                     }
                 }

@@ -208,17 +208,17 @@ namespace TalnoTec.IXRANOWorld.Elements
 			public float GetFloat(string val_name)
 			{
 				string text = val_name;
-				bool flag = text.Length == 0;
+				bool isEmptyName = text.Length == 0;
 				float result;
-				if (flag)
+				if (isEmptyName)
 				{
 					result = 0f;
 				}
 				else
 				{
 					float result2 = 0f;
-					bool flag2 = this.owner.dicFloat.TryGetValue(text, out result2);
-					if (flag2)
+					bool foundFloat = this.owner.dicFloat.TryGetValue(text, out result2);
+					if (foundFloat)
 					{
 						result = result2;
 					}
@@ -232,14 +232,14 @@ namespace TalnoTec.IXRANOWorld.Elements
 
 			protected void _InheritFrom(XmlElement elt)
 			{
-				bool flag = elt.HasAttribute("override");
-				if (flag)
+				bool hasOverride = elt.HasAttribute("override");
+				if (hasOverride)
 				{
 					XmlElement xmlElement;
 					// Override names are matched in lowercase, as the template stores virtual keys
 					// in lowercase.
-					bool flag2 = this.owner.dicVirtual.TryGetValue(elt.GetAttribute("override").ToLower(), out xmlElement);
-					if (flag2)
+					bool foundVirtual = this.owner.dicVirtual.TryGetValue(elt.GetAttribute("override").ToLower(), out xmlElement);
+					if (foundVirtual)
 					{
 						this._ReadFrom(xmlElement);
 					}
@@ -256,65 +256,65 @@ namespace TalnoTec.IXRANOWorld.Elements
 				// Every object read overwrites this, so animations without their own target bind
 				// to the object read most recently before them.
 				this.owner.default_ani_target = this.name;
-				bool flag = elt.HasAttribute("active");
-				if (flag)
+				bool hasActive = elt.HasAttribute("active");
+				if (hasActive)
 				{
 					this.active = bool.Parse(elt.GetAttribute("active"));
 				}
-				bool flag2 = elt.HasAttribute("special");
-				if (flag2)
+				bool hasSpecial = elt.HasAttribute("special");
+				if (hasSpecial)
 				{
 					this.special = bool.Parse(elt.GetAttribute("special"));
 				}
-				bool flag3 = elt.HasAttribute("from_gr");
-				if (flag3)
+				bool hasFromGr = elt.HasAttribute("from_gr");
+				if (hasFromGr)
 				{
 					this.from_gr = bool.Parse(elt.GetAttribute("from_gr"));
 				}
-				bool flag4 = elt.HasAttribute("static_angle");
-				if (flag4)
+				bool hasStaticAngle = elt.HasAttribute("static_angle");
+				if (hasStaticAngle)
 				{
 					this.static_angle = bool.Parse(elt.GetAttribute("static_angle"));
 				}
-				bool flag5 = elt.HasAttribute("distortion");
-				if (flag5)
+				bool hasDistortion = elt.HasAttribute("distortion");
+				if (hasDistortion)
 				{
 					this.distortion = bool.Parse(elt.GetAttribute("distortion"));
 				}
-				bool flag6 = elt.HasAttribute("render");
-				if (flag6)
+				bool hasRender = elt.HasAttribute("render");
+				if (hasRender)
 				{
 					this.render = elt.GetAttribute("render");
 				}
-				bool flag7 = elt.HasAttribute("queue");
-				if (flag7)
+				bool hasQueue = elt.HasAttribute("queue");
+				if (hasQueue)
 				{
 					this.queue = int.Parse(elt.GetAttribute("queue"));
 				}
-				bool flag8 = elt.HasAttribute("extern");
-				if (flag8)
+				bool hasExtern = elt.HasAttribute("extern");
+				if (hasExtern)
 				{
 					this.extern_eff = elt.GetAttribute("extern");
 				}
-				bool flag9 = elt.HasAttribute("tex");
-				if (flag9)
+				bool hasTex = elt.HasAttribute("tex");
+				if (hasTex)
 				{
 					this.tex_name = elt.GetAttribute("tex");
 				}
-				bool flag10 = elt.HasAttribute("tex_random");
-				if (flag10)
+				bool hasTexRandom = elt.HasAttribute("tex_random");
+				if (hasTexRandom)
 				{
 					this.tex_random = int.Parse(elt.GetAttribute("tex_random"));
 				}
-				bool flag11 = elt.HasAttribute("tiling");
-				if (flag11)
+				bool hasTiling = elt.HasAttribute("tiling");
+				if (hasTiling)
 				{
 					this.tiling = GTool.ReadStrVec3(elt.GetAttribute("tiling"));
 					// A zero component only logs an error, and texScale and texOffset keep their
 					// earlier values. Otherwise, for example, tiling 4,2 gives texScale 0.25,0.5
 					// and texOffset 0,0.5, which selects the top row of tiles.
-					bool flag12 = this.tiling.x == 0f || this.tiling.y == 0f || this.tiling.z == 0f;
-					if (flag12)
+					bool hasZeroTiling = this.tiling.x == 0f || this.tiling.y == 0f || this.tiling.z == 0f;
+					if (hasZeroTiling)
 					{
 						JDRDebug.LogError("Tiling element can not be zero");
 					}
@@ -325,8 +325,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 					}
 					// Only the presence of random_tiling counts; its value is ignored. It is read
 					// only together with tiling.
-					bool flag13 = elt.HasAttribute("random_tiling");
-					if (flag13)
+					bool hasRandomTiling = elt.HasAttribute("random_tiling");
+					if (hasRandomTiling)
 					{
 						this.random_tiling = true;
 					}
@@ -334,54 +334,54 @@ namespace TalnoTec.IXRANOWorld.Elements
 				else
 				{
 					// tex_scale and tex_offset are ignored whenever tiling is given.
-					bool flag14 = elt.HasAttribute("tex_scale");
-					if (flag14)
+					bool hasTexScale = elt.HasAttribute("tex_scale");
+					if (hasTexScale)
 					{
 						this.texScale = GTool.ReadStrVec3(elt.GetAttribute("tex_scale"));
 					}
-					bool flag15 = elt.HasAttribute("tex_offset");
-					if (flag15)
+					bool hasTexOffset = elt.HasAttribute("tex_offset");
+					if (hasTexOffset)
 					{
 						this.texOffset = GTool.ReadStrVec3(elt.GetAttribute("tex_offset"));
 					}
 				}
-				bool flag16 = elt.HasAttribute("time_offset");
-				if (flag16)
+				bool hasTimeOffset = elt.HasAttribute("time_offset");
+				if (hasTimeOffset)
 				{
 					this.timeOffset = float.Parse(elt.GetAttribute("time_offset"));
 				}
-				bool flag17 = elt.HasAttribute("parent");
-				if (flag17)
+				bool hasParent = elt.HasAttribute("parent");
+				if (hasParent)
 				{
 					this.parent = elt.GetAttribute("parent");
 				}
-				bool flag18 = elt.HasAttribute("delayed_remove");
-				if (flag18)
+				bool hasDelayedRemove = elt.HasAttribute("delayed_remove");
+				if (hasDelayedRemove)
 				{
 					this.delayed_remove = float.Parse(elt.GetAttribute("delayed_remove"));
 				}
-				bool flag19 = elt.HasAttribute("x");
-				if (flag19)
+				bool hasX = elt.HasAttribute("x");
+				if (hasX)
 				{
 					GVector3 vector = this.pos;
 					vector.x = float.Parse(elt.GetAttribute("x"));
 					this.pos = vector;
 				}
-				bool flag20 = elt.HasAttribute("y");
-				if (flag20)
+				bool hasY = elt.HasAttribute("y");
+				if (hasY)
 				{
 					// y accepts three forms: "unit_top" as a flag, "float_<name>" as a reference
 					// to a named float, and a plain number. A y_name such as "float_speed" keeps
 					// "speed" and leaves pos.y unchanged.
-					bool flag21 = elt.GetAttribute("y") == "unit_top";
-					if (flag21)
+					bool isUnitTop = elt.GetAttribute("y") == "unit_top";
+					if (isUnitTop)
 					{
 						this.y_use_unit_top = true;
 					}
 					else
 					{
-						bool flag22 = elt.GetAttribute("y").Contains("float_");
-						if (flag22)
+						bool isFloatRef = elt.GetAttribute("y").Contains("float_");
+						if (isFloatRef)
 						{
 							this.y_name = elt.GetAttribute("y").Substring(6);
 						}
@@ -393,71 +393,71 @@ namespace TalnoTec.IXRANOWorld.Elements
 						}
 					}
 				}
-				bool flag23 = elt.HasAttribute("z");
-				if (flag23)
+				bool hasZ = elt.HasAttribute("z");
+				if (hasZ)
 				{
 					GVector3 vector = this.pos;
 					vector.z = float.Parse(elt.GetAttribute("z"));
 					this.pos = vector;
 				}
-				bool flag24 = elt.HasAttribute("global_size");
-				if (flag24)
+				bool hasGlobalSize = elt.HasAttribute("global_size");
+				if (hasGlobalSize)
 				{
 					this.global_size = true;
 				}
 				// A single size sets all three axes and takes precedence over size_x, size_y and
 				// size_z.
-				bool flag25 = elt.HasAttribute("size");
-				if (flag25)
+				bool hasSize = elt.HasAttribute("size");
+				if (hasSize)
 				{
-					float num = float.Parse(elt.GetAttribute("size"));
+					float uniformSize = float.Parse(elt.GetAttribute("size"));
 					GVector3 vector = this.size;
-					vector.x = num;
-					vector.y = num;
-					vector.z = num;
+					vector.x = uniformSize;
+					vector.y = uniformSize;
+					vector.z = uniformSize;
 					this.size = vector;
 				}
 				else
 				{
-					bool flag26 = elt.HasAttribute("size_x");
-					if (flag26)
+					bool hasSizeX = elt.HasAttribute("size_x");
+					if (hasSizeX)
 					{
 						GVector3 vector = this.size;
 						vector.x = float.Parse(elt.GetAttribute("size_x"));
 						this.size = vector;
 					}
-					bool flag27 = elt.HasAttribute("size_y");
-					if (flag27)
+					bool hasSizeY = elt.HasAttribute("size_y");
+					if (hasSizeY)
 					{
 						GVector3 vector = this.size;
 						vector.y = float.Parse(elt.GetAttribute("size_y"));
 						this.size = vector;
 					}
-					bool flag28 = elt.HasAttribute("size_z");
-					if (flag28)
+					bool hasSizeZ = elt.HasAttribute("size_z");
+					if (hasSizeZ)
 					{
 						GVector3 vector = this.size;
 						vector.z = float.Parse(elt.GetAttribute("size_z"));
 						this.size = vector;
 					}
 				}
-				bool flag29 = elt.HasAttribute("rot_angle");
-				if (flag29)
+				bool hasRotAngle = elt.HasAttribute("rot_angle");
+				if (hasRotAngle)
 				{
-					float num2 = float.Parse(elt.GetAttribute("rot_angle"));
+					float rotAngle = float.Parse(elt.GetAttribute("rot_angle"));
 					GVector3 v = GVector3.zero;
-					bool flag30 = elt.HasAttribute("rot_axis_x");
-					if (flag30)
+					bool hasRotAxisX = elt.HasAttribute("rot_axis_x");
+					if (hasRotAxisX)
 					{
 						v.x = float.Parse(elt.GetAttribute("rot_axis_x"));
 					}
-					bool flag31 = elt.HasAttribute("rot_axis_y");
-					if (flag31)
+					bool hasRotAxisY = elt.HasAttribute("rot_axis_y");
+					if (hasRotAxisY)
 					{
 						v.y = float.Parse(elt.GetAttribute("rot_axis_y"));
 					}
-					bool flag32 = elt.HasAttribute("rot_axis_z");
-					if (flag32)
+					bool hasRotAxisZ = elt.HasAttribute("rot_axis_z");
+					if (hasRotAxisZ)
 					{
 						v.z = float.Parse(elt.GetAttribute("rot_axis_z"));
 					}
@@ -468,49 +468,49 @@ namespace TalnoTec.IXRANOWorld.Elements
 				}
 				else
 				{
-					bool flag33 = elt.HasAttribute("euler");
-					if (flag33)
+					bool hasEuler = elt.HasAttribute("euler");
+					if (hasEuler)
 					{
 						this.euler = GTool.ReadStrVec3(elt.GetAttribute("euler"));
 					}
 				}
 				// A col_name takes precedence over color and color_r/g/b, which are then ignored.
 				// Alpha is still read separately below.
-				bool flag34 = elt.HasAttribute("col_name");
-				if (flag34)
+				bool hasColName = elt.HasAttribute("col_name");
+				if (hasColName)
 				{
 					this.col_name = elt.GetAttribute("col_name").ToLower();
 				}
 				else
 				{
-					bool flag35 = elt.HasAttribute("color");
-					if (flag35)
+					bool hasColor = elt.HasAttribute("color");
+					if (hasColor)
 					{
-						float num3 = float.Parse(elt.GetAttribute("color"));
+						float greyValue = float.Parse(elt.GetAttribute("color"));
 						GVector4 color = this.col;
-						color.x = num3;
-						color.y = num3;
-						color.z = num3;
+						color.x = greyValue;
+						color.y = greyValue;
+						color.z = greyValue;
 						this.col = color;
 					}
 					else
 					{
-						bool flag36 = elt.HasAttribute("color_r");
-						if (flag36)
+						bool hasColorR = elt.HasAttribute("color_r");
+						if (hasColorR)
 						{
 							GVector4 color = this.col;
 							color.x = float.Parse(elt.GetAttribute("color_r"));
 							this.col = color;
 						}
-						bool flag37 = elt.HasAttribute("color_g");
-						if (flag37)
+						bool hasColorG = elt.HasAttribute("color_g");
+						if (hasColorG)
 						{
 							GVector4 color = this.col;
 							color.y = float.Parse(elt.GetAttribute("color_g"));
 							this.col = color;
 						}
-						bool flag38 = elt.HasAttribute("color_b");
-						if (flag38)
+						bool hasColorB = elt.HasAttribute("color_b");
+						if (hasColorB)
 						{
 							GVector4 color = this.col;
 							color.z = float.Parse(elt.GetAttribute("color_b"));
@@ -518,15 +518,15 @@ namespace TalnoTec.IXRANOWorld.Elements
 						}
 					}
 				}
-				bool flag39 = elt.HasAttribute("color_a");
-				if (flag39)
+				bool hasColorA = elt.HasAttribute("color_a");
+				if (hasColorA)
 				{
 					GVector4 color = this.col;
 					color.w = float.Parse(elt.GetAttribute("color_a"));
 					this.col = color;
 				}
-				bool flag40 = this.parent.StartsWith("UnitRef");
-				if (flag40)
+				bool isUnitRef = this.parent.StartsWith("UnitRef");
+				if (isUnitRef)
 				{
 					this.ref_unit = true;
 				}
@@ -534,12 +534,12 @@ namespace TalnoTec.IXRANOWorld.Elements
 				this.set_pos_on_active = (!this.active && this.parent.StartsWith("UnitRef"));
 				// Only the first named object with a positive time_offset registers it. The key is
 				// lowercase to match the lookup from animations.
-				bool flag41 = this.name.Length > 0 && this.timeOffset > 0f;
-				if (flag41)
+				bool registersTimeOffset = this.name.Length > 0 && this.timeOffset > 0f;
+				if (registersTimeOffset)
 				{
 					string key = this.name.ToLower();
-					bool flag42 = !this.owner.dicTimeOffset.ContainsKey(key);
-					if (flag42)
+					bool isNewTimeOffsetKey = !this.owner.dicTimeOffset.ContainsKey(key);
+					if (isNewTimeOffsetKey)
 					{
 						this.owner.dicTimeOffset.Add(key, this.timeOffset);
 					}
@@ -556,8 +556,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("align_x");
-				if (flag)
+				bool hasAlignX = elt.HasAttribute("align_x");
+				if (hasAlignX)
 				{
 					GVector3 vector = this.align;
 					vector.x = float.Parse(elt.GetAttribute("align_x"));
@@ -566,13 +566,13 @@ namespace TalnoTec.IXRANOWorld.Elements
 					vector.x *= 0.5f;
 					this.align = vector;
 				}
-				bool flag2 = elt.HasAttribute("align_y");
-				if (flag2)
+				bool hasAlignY = elt.HasAttribute("align_y");
+				if (hasAlignY)
 				{
-					GVector3 vector2 = this.align;
-					vector2.y = float.Parse(elt.GetAttribute("align_y"));
-					vector2.y *= 0.5f;
-					this.align = vector2;
+					GVector3 newAlign = this.align;
+					newAlign.y = float.Parse(elt.GetAttribute("align_y"));
+					newAlign.y *= 0.5f;
+					this.align = newAlign;
 				}
 			}
 		}
@@ -586,18 +586,18 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("mesh");
-				if (flag)
+				bool hasMesh = elt.HasAttribute("mesh");
+				if (hasMesh)
 				{
 					this.mesh = elt.GetAttribute("mesh");
 				}
-				bool flag2 = elt.HasAttribute("recv_shadow");
-				if (flag2)
+				bool hasRecvShadow = elt.HasAttribute("recv_shadow");
+				if (hasRecvShadow)
 				{
 					this.recvShadow = bool.Parse(elt.GetAttribute("recv_shadow"));
 				}
-				bool flag3 = elt.HasAttribute("cast_shadow");
-				if (flag3)
+				bool hasCastShadow = elt.HasAttribute("cast_shadow");
+				if (hasCastShadow)
 				{
 					this.castShadow = bool.Parse(elt.GetAttribute("cast_shadow"));
 				}
@@ -613,26 +613,26 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("trace_dir");
-				if (flag)
+				bool hasTraceDir = elt.HasAttribute("trace_dir");
+				if (hasTraceDir)
 				{
 					this.trace_dir = bool.Parse(elt.GetAttribute("trace_dir"));
 				}
-				bool flag2 = elt.HasAttribute("align_x");
-				if (flag2)
+				bool hasAlignX = elt.HasAttribute("align_x");
+				if (hasAlignX)
 				{
 					GVector3 vector = this.align;
 					vector.x = float.Parse(elt.GetAttribute("align_x"));
 					vector.x *= 0.5f;
 					this.align = vector;
 				}
-				bool flag3 = elt.HasAttribute("align_y");
-				if (flag3)
+				bool hasAlignY = elt.HasAttribute("align_y");
+				if (hasAlignY)
 				{
-					GVector3 vector2 = this.align;
-					vector2.y = float.Parse(elt.GetAttribute("align_y"));
-					vector2.y *= 0.5f;
-					this.align = vector2;
+					GVector3 newAlign = this.align;
+					newAlign.y = float.Parse(elt.GetAttribute("align_y"));
+					newAlign.y *= 0.5f;
+					this.align = newAlign;
 				}
 			}
 		}
@@ -646,134 +646,134 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("amount");
-				if (flag)
+				bool hasAmount = elt.HasAttribute("amount");
+				if (hasAmount)
 				{
 					this.amount = int.Parse(elt.GetAttribute("amount"));
 				}
-				bool flag2 = elt.HasAttribute("duration");
-				if (flag2)
+				bool hasDuration = elt.HasAttribute("duration");
+				if (hasDuration)
 				{
 					this.duration = float.Parse(elt.GetAttribute("duration"));
 				}
-				bool flag3 = elt.HasAttribute("duration_chaos");
-				if (flag3)
+				bool hasDurationChaos = elt.HasAttribute("duration_chaos");
+				if (hasDurationChaos)
 				{
 					this.duration_chaos = bool.Parse(elt.GetAttribute("duration_chaos"));
 				}
-				bool flag4 = elt.HasAttribute("grow");
-				if (flag4)
+				bool hasGrow = elt.HasAttribute("grow");
+				if (hasGrow)
 				{
 					this.grow = float.Parse(elt.GetAttribute("grow"));
 				}
-				bool flag5 = elt.HasAttribute("speed");
-				if (flag5)
+				bool hasSpeed = elt.HasAttribute("speed");
+				if (hasSpeed)
 				{
 					this.speed = float.Parse(elt.GetAttribute("speed"));
 				}
-				bool flag6 = elt.HasAttribute("damping");
-				if (flag6)
+				bool hasDamping = elt.HasAttribute("damping");
+				if (hasDamping)
 				{
 					this.damping = float.Parse(elt.GetAttribute("damping"));
 				}
-				bool flag7 = elt.HasAttribute("life");
-				if (flag7)
+				bool hasLife = elt.HasAttribute("life");
+				if (hasLife)
 				{
 					this.life = float.Parse(elt.GetAttribute("life"));
 				}
-				bool flag8 = elt.HasAttribute("range");
-				if (flag8)
+				bool hasRange = elt.HasAttribute("range");
+				if (hasRange)
 				{
 					this.emitRange = float.Parse(elt.GetAttribute("range"));
 				}
-				bool flag9 = elt.HasAttribute("fadeout");
-				if (flag9)
+				bool hasFadeout = elt.HasAttribute("fadeout");
+				if (hasFadeout)
 				{
 					this.fadeout = float.Parse(elt.GetAttribute("fadeout"));
 				}
-				bool flag10 = elt.HasAttribute("stretch");
-				if (flag10)
+				bool hasStretch = elt.HasAttribute("stretch");
+				if (hasStretch)
 				{
 					this.stretch = float.Parse(elt.GetAttribute("stretch"));
 				}
-				bool flag11 = elt.HasAttribute("velocity_x");
-				if (flag11)
+				bool hasVelocityX = elt.HasAttribute("velocity_x");
+				if (hasVelocityX)
 				{
 					GVector3 vector = this.velocity;
 					vector.x = float.Parse(elt.GetAttribute("velocity_x"));
 					this.velocity = vector;
 				}
-				bool flag12 = elt.HasAttribute("velocity_y");
-				if (flag12)
+				bool hasVelocityY = elt.HasAttribute("velocity_y");
+				if (hasVelocityY)
 				{
 					GVector3 vector = this.velocity;
 					vector.y = float.Parse(elt.GetAttribute("velocity_y"));
 					this.velocity = vector;
 				}
-				bool flag13 = elt.HasAttribute("velocity_z");
-				if (flag13)
+				bool hasVelocityZ = elt.HasAttribute("velocity_z");
+				if (hasVelocityZ)
 				{
 					GVector3 vector = this.velocity;
 					vector.z = float.Parse(elt.GetAttribute("velocity_z"));
 					this.velocity = vector;
 				}
-				bool flag14 = elt.HasAttribute("velocity_angle");
-				if (flag14)
+				bool hasVelocityAngle = elt.HasAttribute("velocity_angle");
+				if (hasVelocityAngle)
 				{
 					this.velocity_angle = float.Parse(elt.GetAttribute("velocity_angle"));
 				}
-				bool flag15 = elt.HasAttribute("end_parent");
-				if (flag15)
+				bool hasEndParent = elt.HasAttribute("end_parent");
+				if (hasEndParent)
 				{
 					this.end_parent = elt.GetAttribute("end_parent");
 				}
-				bool flag16 = elt.HasAttribute("free");
-				if (flag16)
+				bool hasFree = elt.HasAttribute("free");
+				if (hasFree)
 				{
 					this.free = bool.Parse(elt.GetAttribute("free"));
 				}
-				bool flag17 = elt.HasAttribute("tile_x");
-				if (flag17)
+				bool hasTileX = elt.HasAttribute("tile_x");
+				if (hasTileX)
 				{
 					this.tile_x = int.Parse(elt.GetAttribute("tile_x"));
 				}
-				bool flag18 = elt.HasAttribute("tile_y");
-				if (flag18)
+				bool hasTileY = elt.HasAttribute("tile_y");
+				if (hasTileY)
 				{
 					this.tile_y = int.Parse(elt.GetAttribute("tile_y"));
 				}
-				bool flag19 = elt.HasAttribute("tile_cycle");
-				if (flag19)
+				bool hasTileCycle = elt.HasAttribute("tile_cycle");
+				if (hasTileCycle)
 				{
 					this.tile_cycle = int.Parse(elt.GetAttribute("tile_cycle"));
 				}
-				bool flag20 = elt.HasAttribute("rndAngle");
-				if (flag20)
+				bool hasRndAngle = elt.HasAttribute("rndAngle");
+				if (hasRndAngle)
 				{
 					this.rndAngle = bool.Parse(elt.GetAttribute("rndAngle"));
 				}
-				bool flag21 = elt.HasAttribute("use_mesh_pos");
-				if (flag21)
+				bool hasUseMeshPos = elt.HasAttribute("use_mesh_pos");
+				if (hasUseMeshPos)
 				{
 					this.use_mesh_pos = bool.Parse(elt.GetAttribute("use_mesh_pos"));
 				}
-				bool flag22 = elt.HasAttribute("mirror");
-				if (flag22)
+				bool hasMirror = elt.HasAttribute("mirror");
+				if (hasMirror)
 				{
 					this.mirror = bool.Parse(elt.GetAttribute("mirror"));
 				}
-				bool flag23 = elt.HasAttribute("render_mode");
-				if (flag23)
+				bool hasRenderMode = elt.HasAttribute("render_mode");
+				if (hasRenderMode)
 				{
-					bool flag24 = elt.GetAttribute("render_mode") == "horizon";
-					if (flag24)
+					bool isHorizon = elt.GetAttribute("render_mode") == "horizon";
+					if (isHorizon)
 					{
 						this.modeRender = 4;
 					}
 					else
 					{
-						bool flag25 = elt.GetAttribute("render_mode") == "vertical";
-						if (flag25)
+						bool isVertical = elt.GetAttribute("render_mode") == "vertical";
+						if (isVertical)
 						{
 							this.modeRender = 5;
 						}
@@ -781,8 +781,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 				}
 				// A positive stretch forces mode 3 over any render_mode given. Render_mode values
 				// other than horizon or vertical leave the mode unchanged.
-				bool flag26 = this.stretch > 0f;
-				if (flag26)
+				bool isStretched = this.stretch > 0f;
+				if (isStretched)
 				{
 					this.modeRender = 3;
 				}
@@ -798,28 +798,28 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("angleStart");
-				if (flag)
+				bool hasAngleStart = elt.HasAttribute("angleStart");
+				if (hasAngleStart)
 				{
 					this.angleStart = float.Parse(elt.GetAttribute("angleStart"));
 					// The input is in degrees and stored in radians, so 90 becomes about 1.5708.
 					// The defaults of -90 and 90 set in the constructor are not converted.
 					this.angleStart = this.angleStart / 180f * 3.1415927f;
 				}
-				bool flag2 = elt.HasAttribute("angleEnd");
-				if (flag2)
+				bool hasAngleEnd = elt.HasAttribute("angleEnd");
+				if (hasAngleEnd)
 				{
 					this.angleEnd = float.Parse(elt.GetAttribute("angleEnd"));
 					this.angleEnd = this.angleEnd / 180f * 3.1415927f;
 				}
-				bool flag3 = elt.HasAttribute("inner");
-				if (flag3)
+				bool hasInner = elt.HasAttribute("inner");
+				if (hasInner)
 				{
 					this.inner = float.Parse(elt.GetAttribute("inner"));
 				}
 				// A non-positive inner is clamped to 0.1.
-				bool flag4 = this.inner <= 0f;
-				if (flag4)
+				bool innerNotPositive = this.inner <= 0f;
+				if (innerNotPositive)
 				{
 					this.inner = 0.1f;
 				}
@@ -835,8 +835,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("trace_sec");
-				if (flag)
+				bool hasTraceSec = elt.HasAttribute("trace_sec");
+				if (hasTraceSec)
 				{
 					this.trace_sec = float.Parse(elt.GetAttribute("trace_sec"));
 				}
@@ -855,30 +855,30 @@ namespace TalnoTec.IXRANOWorld.Elements
 				// This is read without checking presence, so an object with no end_parent gets an
 				// empty string, even over an inherited value.
 				this.end_parent = elt.GetAttribute("end_parent");
-				bool flag = elt.HasAttribute("big_radian");
-				if (flag)
+				bool hasBigRadian = elt.HasAttribute("big_radian");
+				if (hasBigRadian)
 				{
 					// The reciprocal is stored, so 0.5 gives 2. An input of 0 gives infinity, and
 					// the defaults of 0.3 and 1 are not inverted.
 					this.big_radian = 1f / float.Parse(elt.GetAttribute("big_radian"));
 				}
-				bool flag2 = elt.HasAttribute("small_radian");
-				if (flag2)
+				bool hasSmallRadian = elt.HasAttribute("small_radian");
+				if (hasSmallRadian)
 				{
 					this.small_radian = 1f / float.Parse(elt.GetAttribute("small_radian"));
 				}
-				bool flag3 = elt.HasAttribute("tile_x");
-				if (flag3)
+				bool hasTileX = elt.HasAttribute("tile_x");
+				if (hasTileX)
 				{
 					this.tile_x = int.Parse(elt.GetAttribute("tile_x"));
 				}
-				bool flag4 = elt.HasAttribute("tile_y");
-				if (flag4)
+				bool hasTileY = elt.HasAttribute("tile_y");
+				if (hasTileY)
 				{
 					this.tile_y = int.Parse(elt.GetAttribute("tile_y"));
 				}
-				bool flag5 = elt.HasAttribute("sec_tile_change");
-				if (flag5)
+				bool hasSecTileChange = elt.HasAttribute("sec_tile_change");
+				if (hasSecTileChange)
 				{
 					this.sec_tile_change = float.Parse(elt.GetAttribute("sec_tile_change"));
 				}
@@ -894,34 +894,34 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("tile_x");
-				if (flag)
+				bool hasTileX = elt.HasAttribute("tile_x");
+				if (hasTileX)
 				{
 					this.tile_x = int.Parse(elt.GetAttribute("tile_x"));
 				}
-				bool flag2 = elt.HasAttribute("tile_y");
-				if (flag2)
+				bool hasTileY = elt.HasAttribute("tile_y");
+				if (hasTileY)
 				{
 					this.tile_y = int.Parse(elt.GetAttribute("tile_y"));
 				}
-				bool flag3 = elt.HasAttribute("sec_tile_change");
-				if (flag3)
+				bool hasSecTileChange = elt.HasAttribute("sec_tile_change");
+				if (hasSecTileChange)
 				{
 					this.sec_tile_change = float.Parse(elt.GetAttribute("sec_tile_change"));
 				}
-				bool flag4 = elt.HasAttribute("width");
-				if (flag4)
+				bool hasWidth = elt.HasAttribute("width");
+				if (hasWidth)
 				{
 					this.width = float.Parse(elt.GetAttribute("width"));
 				}
-				bool flag5 = elt.HasAttribute("width_end_zero");
+				bool hasWidthEndZero = elt.HasAttribute("width_end_zero");
 				// Only the presence of width_end_zero counts; its value is ignored.
-				if (flag5)
+				if (hasWidthEndZero)
 				{
 					this.width_end_zero = true;
 				}
-				bool flag6 = elt.HasAttribute("end_radius");
-				if (flag6)
+				bool hasEndRadius = elt.HasAttribute("end_radius");
+				if (hasEndRadius)
 				{
 					this.end_radius = float.Parse(elt.GetAttribute("end_radius"));
 				}
@@ -937,8 +937,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected override void _ReadFrom(XmlElement elt)
 			{
 				base._ReadFrom(elt);
-				bool flag = elt.HasAttribute("auto_euler");
-				if (flag)
+				bool hasAutoEuler = elt.HasAttribute("auto_euler");
+				if (hasAutoEuler)
 				{
 					this.auto_euler = bool.Parse(elt.GetAttribute("auto_euler"));
 				}
@@ -999,8 +999,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 				this.loopLength = 0f;
 				// dicInter starts out null for every new instance, so this table is rebuilt for
 				// each animation and is never shared between them.
-				bool flag = this.dicInter == null;
-				if (flag)
+				bool needsInterpretTable = this.dicInter == null;
+				if (needsInterpretTable)
 				{
 					this.dicInter = new Dictionary<string, JDREffectTemplate.EffAni.Interpret>();
 					JDREffectTemplate.EffAni.Interpret value = default(JDREffectTemplate.EffAni.Interpret);
@@ -1105,8 +1105,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 					value18.type = AniType.Event;
 					this.dicInter.Add("event", value18);
 				}
-				bool flag2 = elt == null;
-				if (!flag2)
+				bool noElement = elt == null;
+				if (!noElement)
 				{
 					// The inherited virtual is read first, so attributes and keys from elt add to
 					// or overwrite it. Keys from both are merged into one sorted list.
@@ -1118,12 +1118,12 @@ namespace TalnoTec.IXRANOWorld.Elements
 			protected void _InheritFrom(XmlElement elt, JDREffectTemplate template)
 			{
 				this.eff_name_to_load = template.name;
-				bool flag = elt.HasAttribute("override");
-				if (flag)
+				bool hasOverride = elt.HasAttribute("override");
+				if (hasOverride)
 				{
 					XmlElement xmlElement;
-					bool flag2 = template.dicVirtual.TryGetValue(elt.GetAttribute("override").ToLower(), out xmlElement);
-					if (flag2)
+					bool foundVirtual = template.dicVirtual.TryGetValue(elt.GetAttribute("override").ToLower(), out xmlElement);
+					if (foundVirtual)
 					{
 						this._ReadFrom(xmlElement, template);
 					}
@@ -1133,23 +1133,23 @@ namespace TalnoTec.IXRANOWorld.Elements
 			private void _ReadFrom(XmlElement elt, JDREffectTemplate template)
 			{
 				string name = elt.Name;
-				bool flag = elt.Name.IndexOf("Virtual_") > -1;
-				if (flag)
+				bool isVirtual = elt.Name.IndexOf("Virtual_") > -1;
+				if (isVirtual)
 				{
 					char[] separator = new char[]
 					{
 						'_'
 					};
-					string[] array = elt.Name.Split(separator);
-					name = array[1];
+					string[] nameParts = elt.Name.Split(separator);
+					name = nameParts[1];
 				}
 				JDREffectTemplate.EffAni.Interpret interpret;
 				// The element name minus its first three characters is the lookup key, so
 				// "AniPosX" maps to "posx". For an inherited Virtual_ element, the part after the
 				// first underscore is used instead, e.g. "Virtual_AniRot_x" gives "AniRot" and
 				// then "rot".
-				bool flag2 = !this.dicInter.TryGetValue(name.Substring(3).ToLower(), out interpret);
-				if (flag2)
+				bool unknownAni = !this.dicInter.TryGetValue(name.Substring(3).ToLower(), out interpret);
+				if (unknownAni)
 				{
 					JDRDebug.LogError("can not found ani name '" + elt.Name + "'");
 				}
@@ -1157,32 +1157,32 @@ namespace TalnoTec.IXRANOWorld.Elements
 				{
 					this.type = interpret.type;
 					XmlNodeList childNodes = elt.ChildNodes;
-					float num = 0f;
+					float timeBase = 0f;
 					foreach (XmlElement xmlElement in childNodes)
 					{
-						bool flag3 = xmlElement.Name == "Option";
-						if (flag3)
+						bool isOption = xmlElement.Name == "Option";
+						if (isOption)
 						{
-							bool flag4 = xmlElement.HasAttribute("target");
-							if (flag4)
+							bool hasTarget = xmlElement.HasAttribute("target");
+							if (hasTarget)
 							{
 								this.target = xmlElement.GetAttribute("target");
 							}
-							bool flag5 = xmlElement.HasAttribute("extra");
-							if (flag5)
+							bool hasExtra = xmlElement.HasAttribute("extra");
+							if (hasExtra)
 							{
 								this.extra = xmlElement.GetAttribute("extra");
 							}
-							bool flag6 = xmlElement.HasAttribute("option");
-							if (flag6)
+							bool hasOption = xmlElement.HasAttribute("option");
+							if (hasOption)
 							{
 								this.option = xmlElement.GetAttribute("option");
 							}
-							bool flag7 = xmlElement.HasAttribute("loop");
-							if (flag7)
+							bool hasLoop = xmlElement.HasAttribute("loop");
+							if (hasLoop)
 							{
-								bool flag8 = xmlElement.GetAttribute("loop") == "endable";
-								if (flag8)
+								bool isEndable = xmlElement.GetAttribute("loop") == "endable";
+								if (isEndable)
 								{
 									this.loop = true;
 								}
@@ -1191,15 +1191,15 @@ namespace TalnoTec.IXRANOWorld.Elements
 									// "endable" loops keep endable true; loop="true" loops cannot
 									// be ended; any other text throws from bool.Parse.
 									this.loop = bool.Parse(xmlElement.GetAttribute("loop"));
-									bool flag9 = this.loop;
-									if (flag9)
+									bool isLooping = this.loop;
+									if (isLooping)
 									{
 										this.endable = false;
 									}
 								}
 							}
-							bool flag10 = xmlElement.HasAttribute("after_trace");
-							if (flag10)
+							bool hasAfterTrace = xmlElement.HasAttribute("after_trace");
+							if (hasAfterTrace)
 							{
 								this.after_trace = bool.Parse(xmlElement.GetAttribute("after_trace"));
 							}
@@ -1207,54 +1207,54 @@ namespace TalnoTec.IXRANOWorld.Elements
 						else
 						{
 							JDREventKey jDREventKey = new JDREventKey();
-							float num2 = 0f;
+							float keyTime = 0f;
 							// A bad time is only logged, and the key is still added at time 0.
-							bool flag11 = !float.TryParse(xmlElement.GetAttribute("time"), out num2);
-							if (flag11)
+							bool badTime = !float.TryParse(xmlElement.GetAttribute("time"), out keyTime);
+							if (badTime)
 							{
 								JDRDebug.LogError("can not read ani time");
 							}
-							num2 += num;
-							jDREventKey.SetTime(num2);
+							keyTime += timeBase;
+							jDREventKey.SetTime(keyTime);
 							jDREventKey.SetKey(xmlElement.GetAttribute("key"));
 							string attribute = xmlElement.GetAttribute("alg");
-							bool flag12 = attribute == "inc";
-							if (flag12)
+							bool isInc = attribute == "inc";
+							if (isInc)
 							{
 								jDREventKey.SetAlg(Alg.Inc);
 							}
 							else
 							{
-								bool flag13 = attribute == "dec";
-								if (flag13)
+								bool isDec = attribute == "dec";
+								if (isDec)
 								{
 									jDREventKey.SetAlg(Alg.Dec);
 								}
 								else
 								{
-									bool flag14 = attribute == "bnc";
-									if (flag14)
+									bool isBnc = attribute == "bnc";
+									if (isBnc)
 									{
 										jDREventKey.SetAlg(Alg.Bnc);
 									}
 									else
 									{
-										bool flag15 = attribute == "set";
-										if (flag15)
+										bool isSet = attribute == "set";
+										if (isSet)
 										{
 											jDREventKey.SetAlg(Alg.Set);
 										}
 										else
 										{
-											bool flag16 = attribute == "dex";
-											if (flag16)
+											bool isDex = attribute == "dex";
+											if (isDex)
 											{
 												jDREventKey.SetAlg(Alg.Dex);
 											}
 											else
 											{
-												bool flag17 = attribute == "dexa";
-												if (flag17)
+												bool isDexA = attribute == "dexa";
+												if (isDexA)
 												{
 													jDREventKey.SetAlg(Alg.DexA);
 												}
@@ -1267,8 +1267,8 @@ namespace TalnoTec.IXRANOWorld.Elements
 									}
 								}
 							}
-							bool flag18 = this.type == AniType.Event;
-							if (flag18)
+							bool isEvent = this.type == AniType.Event;
+							if (isEvent)
 							{
 								// Event keys are rebuilt from the element itself, which discards
 								// the time, key and alg set above, including the time offset added
@@ -1277,68 +1277,68 @@ namespace TalnoTec.IXRANOWorld.Elements
 							}
 							else
 							{
-								int num3 = 0;
+								int valueIndex = 0;
 								jDREventKey.SetValues(new float[interpret.values.Count]);
 								foreach (string text in interpret.values)
 								{
-									jDREventKey.values[num3] = 0f;
+									jDREventKey.values[valueIndex] = 0f;
 									// A missing or unparsable component stays 0 rather than
 									// failing, and the array order follows the Interpret value
 									// names, e.g. rot is x, y, z, angle.
-									float.TryParse(xmlElement.GetAttribute(text), out jDREventKey.values[num3]);
-									num3++;
+									float.TryParse(xmlElement.GetAttribute(text), out jDREventKey.values[valueIndex]);
+									valueIndex++;
 								}
 							}
-							bool flag20 = false;
+							bool inserted = false;
 							// Insertion keeps listKey sorted by time. A key equal in time to
 							// existing ones goes after them, so keys with the same time keep their
 							// document order.
 							for (int i = 0; i < this.listKey.Count; i++)
 							{
-								bool flag21 = this.listKey[i].time <= jDREventKey.time;
-								if (!flag21)
+								bool keyNotLater = this.listKey[i].time <= jDREventKey.time;
+								if (!keyNotLater)
 								{
 									this.listKey.Insert(i, jDREventKey);
-									flag20 = true;
+									inserted = true;
 									break;
 								}
 							}
-							bool flag22 = !flag20;
-							if (flag22)
+							bool notInserted = !inserted;
+							if (notInserted)
 							{
 								this.listKey.Add(jDREventKey);
 							}
 						}
 					}
-					bool flag23 = this.target.Length == 0;
-					if (flag23)
+					bool noTarget = this.target.Length == 0;
+					if (noTarget)
 					{
 						this.target = template.default_ani_target;
 					}
-					bool flag24 = this.target.Length == 0;
-					if (flag24)
+					bool stillNoTarget = this.target.Length == 0;
+					if (stillNoTarget)
 					{
 						JDRDebug.LogError("Can not found Animation Target Name");
 					}
 					this.default_name = template.default_ani_target;
-					bool flag25 = this.default_name.Length == 0;
-					if (flag25)
+					bool noDefaultName = this.default_name.Length == 0;
+					if (noDefaultName)
 					{
 						JDRDebug.LogError("Can not found Animation Default Name");
 					}
-					float num4 = num;
+					float oldTimeBase = timeBase;
 					// The target's time_offset replaces the running base of zero, so every key is
 					// shifted by the whole offset. Example: offset 0.5 with keys at 0 and 1 gives
 					// keys at 0.5 and 1.5. A missing target leaves the shift at zero and the keys
 					// untouched.
-					template.dicTimeOffset.TryGetValue(this.target.ToLower(), out num);
-					float num5 = num - num4;
-					bool flag26 = num5 > 0f;
-					if (flag26)
+					template.dicTimeOffset.TryGetValue(this.target.ToLower(), out timeBase);
+					float timeShift = timeBase - oldTimeBase;
+					bool hasTimeShift = timeShift > 0f;
+					if (hasTimeShift)
 					{
 						foreach (JDREventKey jDREventKey2 in this.listKey)
 						{
-							jDREventKey2.SetTime(jDREventKey2.time + num5);
+							jDREventKey2.SetTime(jDREventKey2.time + timeShift);
 						}
 					}
 					// With no keys this indexing throws. Single-key animations are still parsed
@@ -1391,27 +1391,27 @@ namespace TalnoTec.IXRANOWorld.Elements
 			this.dicTimeOffset.Clear();
 			foreach (XmlNode xmlNode in childNodes)
 			{
-				bool flag = xmlNode.GetType() == typeof(XmlComment);
-				if (!flag)
+				bool isComment = xmlNode.GetType() == typeof(XmlComment);
+				if (!isComment)
 				{
 					// Nodes marked serverignore are skipped whatever their type. Non-comment nodes
 					// are then cast to XmlElement, so text or CDATA nodes at the top level would
 					// throw.
-					bool flag2 = xmlNode.Attributes["serverignore"] != null;
-					if (!flag2)
+					bool isServerIgnored = xmlNode.Attributes["serverignore"] != null;
+					if (!isServerIgnored)
 					{
 						XmlElement xmlElement = (XmlElement)xmlNode;
 						string text = xmlElement.Name;
 						// Prefixes are found anywhere in the name, not only at its start, but the
 						// key is cut at a fixed length, 8 for "Virtual_" and 6 for "Color_" and
 						// "Float_". The key is lowercased so that lookups ignore case.
-						int num = text.IndexOf("Virtual_");
-						bool flag3 = num > -1;
-						if (flag3)
+						int prefixIndex = text.IndexOf("Virtual_");
+						bool isVirtual = prefixIndex > -1;
+						if (isVirtual)
 						{
 							text = text.Substring(8).ToLower();
-							bool flag4 = this.dicVirtual.ContainsKey(text);
-							if (flag4)
+							bool virtualExists = this.dicVirtual.ContainsKey(text);
+							if (virtualExists)
 							{
 								JDRDebug.LogError("already exist virtual '" + text + "'");
 							}
@@ -1422,13 +1422,13 @@ namespace TalnoTec.IXRANOWorld.Elements
 						}
 						else
 						{
-							num = text.IndexOf("Color_");
-							bool flag5 = num > -1;
-							if (flag5)
+							prefixIndex = text.IndexOf("Color_");
+							bool isColor = prefixIndex > -1;
+							if (isColor)
 							{
 								text = text.Substring(6).ToLower();
-								bool flag6 = this.dicColor.ContainsKey(text);
-								if (flag6)
+								bool colorExists = this.dicColor.ContainsKey(text);
+								if (colorExists)
 								{
 									JDRDebug.LogError("already exist color '" + text + "'");
 								}
@@ -1437,18 +1437,18 @@ namespace TalnoTec.IXRANOWorld.Elements
 									// Channels that are not given default to 1, so an empty Color_
 									// element is white.
 									GVector3 value = GVector3.one;
-									bool flag7 = xmlElement.HasAttribute("r");
-									if (flag7)
+									bool hasR = xmlElement.HasAttribute("r");
+									if (hasR)
 									{
 										value.x = float.Parse(xmlElement.GetAttribute("r"));
 									}
-									bool flag8 = xmlElement.HasAttribute("g");
-									if (flag8)
+									bool hasG = xmlElement.HasAttribute("g");
+									if (hasG)
 									{
 										value.y = float.Parse(xmlElement.GetAttribute("g"));
 									}
-									bool flag9 = xmlElement.HasAttribute("b");
-									if (flag9)
+									bool hasB = xmlElement.HasAttribute("b");
+									if (hasB)
 									{
 										value.z = float.Parse(xmlElement.GetAttribute("b"));
 									}
@@ -1457,13 +1457,13 @@ namespace TalnoTec.IXRANOWorld.Elements
 							}
 							else
 							{
-								num = text.IndexOf("Float_");
-								bool flag10 = num > -1;
-								if (flag10)
+								prefixIndex = text.IndexOf("Float_");
+								bool isFloat = prefixIndex > -1;
+								if (isFloat)
 								{
 									text = text.Substring(6).ToLower();
-									bool flag11 = this.dicFloat.ContainsKey(text);
-									if (flag11)
+									bool floatExists = this.dicFloat.ContainsKey(text);
+									if (floatExists)
 									{
 										JDRDebug.LogError("already exist float '" + text + "'");
 									}
@@ -1474,75 +1474,75 @@ namespace TalnoTec.IXRANOWorld.Elements
 								}
 								else
 								{
-									string text2 = text;
-									string text3 = text2;
-									if (text3 != null)
+									string elementName = text;
+									string elementType = elementName;
+									if (elementType != null)
 									{
-										if (text3 == "Option")
+										if (elementType == "Option")
 										{
-											bool flag12 = xmlElement.HasAttribute("IgnoreTimeScale");
-											if (flag12)
+											bool hasIgnoreTimeScale = xmlElement.HasAttribute("IgnoreTimeScale");
+											if (hasIgnoreTimeScale)
 											{
 												this.ignoreTimeScale = bool.Parse(xmlElement.GetAttribute("IgnoreTimeScale"));
 											}
-											bool flag13 = xmlElement.HasAttribute("ConsumeOne");
-											if (flag13)
+											bool hasConsumeOne = xmlElement.HasAttribute("ConsumeOne");
+											if (hasConsumeOne)
 											{
 												this.consumeOne = bool.Parse(xmlElement.GetAttribute("ConsumeOne"));
 											}
-											bool flag14 = xmlElement.HasAttribute("Layer");
-											if (flag14)
+											bool hasLayer = xmlElement.HasAttribute("Layer");
+											if (hasLayer)
 											{
 												this.layer = int.Parse(xmlElement.GetAttribute("Layer"));
 											}
 											continue;
 										}
-										if (text3 == "Empty")
+										if (elementType == "Empty")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffObj(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Plane")
+										if (elementType == "Plane")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffPlane(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Billboard")
+										if (elementType == "Billboard")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffBill(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Particle")
+										if (elementType == "Particle")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffParticle(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Trailer")
+										if (elementType == "Trailer")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffTrail(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Slash")
+										if (elementType == "Slash")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffSlash(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Mesh")
+										if (elementType == "Mesh")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffMesh(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Line")
+										if (elementType == "Line")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffLine(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Ring")
+										if (elementType == "Ring")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffRing(this, xmlElement));
 											continue;
 										}
-										if (text3 == "Curve")
+										if (elementType == "Curve")
 										{
 											this.listObj.Add(new JDREffectTemplate.EffCurve(this, xmlElement));
 											continue;
@@ -1550,15 +1550,15 @@ namespace TalnoTec.IXRANOWorld.Elements
 									}
 									// Only names that start with "Ani" become animations; anything
 									// else is logged and skipped.
-									bool flag15 = xmlElement.Name.IndexOf("Ani") == 0;
-									if (flag15)
+									bool isAni = xmlElement.Name.IndexOf("Ani") == 0;
+									if (isAni)
 									{
 										JDREffectTemplate.EffAni effAni = new JDREffectTemplate.EffAni(xmlElement, this);
 										// Value animations need at least two keys to interpolate
 										// between. Active and Event animations are kept even with
 										// a single key.
-										bool flag16 = effAni.listKey.Count > 1 || effAni.type == AniType.Active || effAni.type == AniType.Event;
-										if (flag16)
+										bool keepAni = effAni.listKey.Count > 1 || effAni.type == AniType.Active || effAni.type == AniType.Event;
+										if (keepAni)
 										{
 											this.listAni.Add(effAni);
 										}
