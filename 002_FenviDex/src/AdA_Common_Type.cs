@@ -129,10 +129,10 @@ public class AdA_Common_Type : MonoBehaviour
     {
         // Rounds up to whole minutes, e.g. 61 seconds shows as 2.
         double mimutes = Math.Ceiling(seconds / 60);
-        int num = (int)mimutes;
+        int wholeMinutes = (int)mimutes;
         var msg_box = PageMgr.AddMsgBox();
         msg_box.SetTitle("UI21882");
-        msg_box.SetText(STR.Get("UI21881", num.ToString()));
+        msg_box.SetText(STR.Get("UI21881", wholeMinutes.ToString()));
         msg_box.SetBtnYes(STR.Get("UI0003"), "clearCDInTokenMarket");
         msg_box.SetBtnNo(STR.Get("UI0118"), null);
         msg_box.SetBtnX(null);
@@ -505,15 +505,15 @@ public class AdA_Common_Type : MonoBehaviour
         int max_employ = staticConfig != null ? staticConfig.WantedGoldNum : 0;
         if (m_txtCount != null)
         {
-            int num = 0;
+            int heldTokenCount = 0;
             if (PageAdA_Common.obj != null)
             {
                 // Counts tokens held in the bag; the count shows 0 when the parent page is
                 // missing.
-                num = Mathf.Max(0, PageAdA_Common.obj.dicToknesInBag.Count);
+                heldTokenCount = Mathf.Max(0, PageAdA_Common.obj.dicToknesInBag.Count);
             }
-            m_txtCount.text = STR.Get("UI21834", num.ToString(), max_hold.ToString());
-            m_txtCount.color = num < max_hold ? new Color(1, 0.8f, 0f) : new Color(1, 0, 0f);
+            m_txtCount.text = STR.Get("UI21834", heldTokenCount.ToString(), max_hold.ToString());
+            m_txtCount.color = heldTokenCount < max_hold ? new Color(1, 0.8f, 0f) : new Color(1, 0, 0f);
         }
         if (m_txtSellCount != null)
         {

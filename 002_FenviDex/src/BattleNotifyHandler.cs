@@ -47,13 +47,13 @@ public class BattleNotifyHandler : ServerMessageHandler
 				using(MemoryStream tempStream = new MemoryStream(message.Content))
 				using(BinaryReader tempReader = new BinaryReader(tempStream))
 				{
-                    int num = tempReader.ReadInt32();
-					while(num-- > 0)
+                    int bodyCount = tempReader.ReadInt32();
+					while(bodyCount-- > 0)
 					{
-						Type type1 = MessageHandleTypes.GetTypeByIndex(tempReader.ReadInt32());
-						ISerializerable body1 = Activator.CreateInstance(type1) as ISerializerable;
-						body1.ParseFormBinary(tempReader);
-						notifys.Add(body1);
+						Type bodyType = MessageHandleTypes.GetTypeByIndex(tempReader.ReadInt32());
+						ISerializerable batchBody = Activator.CreateInstance(bodyType) as ISerializerable;
+						batchBody.ParseFormBinary(tempReader);
+						notifys.Add(batchBody);
 					}
 				}
 				Gate.ProcessFrameNotify(frame, notifys);

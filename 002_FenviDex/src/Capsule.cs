@@ -37,7 +37,7 @@ public class Capsule
 			return;
 		}
 		// Axis shorter than 0.002 is treated as a sphere and the side lines and rings are skipped.
-		bool flag = this.u.magnitude < 0.002f;
+		bool isSphere = this.u.magnitude < 0.002f;
 		Vector3 normalized = this.u.normalized;
 		Transform transform = camera.transform;
 		Vector3 b = transform.localPosition - this.s;
@@ -69,7 +69,7 @@ public class Capsule
 		{
 			normalized7 = -normalized7;
 		}
-		if (!flag)
+		if (!isSphere)
 		{
 			single.Lock(id + "CylinderL", col);
 			single.Add(normalized2 + this.s);
@@ -96,42 +96,42 @@ public class Capsule
 		Quaternion.FromToRotation(normalized2, normalized4).ToAngleAxis(out angle, out axis);
 		Quaternion.FromToRotation(normalized4, normalized3).ToAngleAxis(out angle2, out axis2);
 		// Arcs are drawn one point per whole degree, so fractional degrees of the arc are dropped.
-		int num = (int)angle;
-		int num2 = (int)angle2;
+		int firstArcDegrees = (int)angle;
+		int secondArcDegrees = (int)angle2;
 		float magnitude = normalized2.magnitude;
 		float magnitude2 = normalized4.magnitude;
 		float magnitude3 = normalized3.magnitude;
 		Vector3 vector = normalized2.normalized;
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < firstArcDegrees; k++)
 		{
-			float num3 = (float)k / (float)num;
-			single.Add(this.s + Quaternion.AngleAxis((float)k, axis) * vector * (magnitude * (1f - num3) + magnitude2 * num3));
+			float firstArcFrac = (float)k / (float)firstArcDegrees;
+			single.Add(this.s + Quaternion.AngleAxis((float)k, axis) * vector * (magnitude * (1f - firstArcFrac) + magnitude2 * firstArcFrac));
 		}
 		vector = normalized4.normalized;
-		for (int l = 0; l < num2 + 1; l++)
+		for (int l = 0; l < secondArcDegrees + 1; l++)
 		{
-			float num4 = (float)l / (float)num2;
-			single.Add(this.s + Quaternion.AngleAxis((float)l, axis2) * vector * (magnitude2 * (1f - num4) + magnitude3 * num4));
+			float secondArcFrac = (float)l / (float)secondArcDegrees;
+			single.Add(this.s + Quaternion.AngleAxis((float)l, axis2) * vector * (magnitude2 * (1f - secondArcFrac) + magnitude3 * secondArcFrac));
 		}
 		single.Lock(id + "CylinderOU", col);
 		Quaternion.FromToRotation(normalized5, normalized7).ToAngleAxis(out angle, out axis);
 		Quaternion.FromToRotation(normalized7, normalized6).ToAngleAxis(out angle2, out axis2);
-		num = (int)angle;
-		num2 = (int)angle2;
+		firstArcDegrees = (int)angle;
+		secondArcDegrees = (int)angle2;
 		magnitude = normalized5.magnitude;
 		magnitude2 = normalized7.magnitude;
 		magnitude3 = normalized6.magnitude;
 		vector = normalized5.normalized;
-		for (int m = 0; m < num; m++)
+		for (int m = 0; m < firstArcDegrees; m++)
 		{
-			float num5 = (float)m / (float)num;
-			single.Add(this.e + Quaternion.AngleAxis((float)m, axis) * vector * (magnitude * (1f - num5) + magnitude2 * num5));
+			float firstArcFrac = (float)m / (float)firstArcDegrees;
+			single.Add(this.e + Quaternion.AngleAxis((float)m, axis) * vector * (magnitude * (1f - firstArcFrac) + magnitude2 * firstArcFrac));
 		}
 		vector = normalized7.normalized;
-		for (int n = 0; n < num2 + 1; n++)
+		for (int n = 0; n < secondArcDegrees + 1; n++)
 		{
-			float num6 = (float)n / (float)num2;
-			single.Add(this.e + Quaternion.AngleAxis((float)n, axis2) * vector * (magnitude2 * (1f - num6) + magnitude3 * num6));
+			float secondArcFrac = (float)n / (float)secondArcDegrees;
+			single.Add(this.e + Quaternion.AngleAxis((float)n, axis2) * vector * (magnitude2 * (1f - secondArcFrac) + magnitude3 * secondArcFrac));
 		}
 		single.Unlock();
 	}

@@ -4235,11 +4235,11 @@ public class ConfigMgrHelper
     /// <returns></returns>
     public static int GetEquipSuitMaxOnNum(short equipId, short unitId)
     {
-        int num = 0;
+        int sameSuitCount = 0;
         JClass.JUnitInfo curJUnitInfo = Info.GetUnitInfoByID(unitId);
         if (curJUnitInfo == null) 
         {
-            return num;
+            return sameSuitCount;
         }
 
         Gem_config gemConfig = ConfigMgr.getInstance().getByEntry<Gem_config>(equipId);
@@ -4255,13 +4255,13 @@ public class ConfigMgrHelper
                     FastBuf.Gem_config curGemConfig = ConfigMgr.getInstance().getByEntry<Gem_config>(cur.Value.ConfigId);
                     if (curGemConfig != null && curGemConfig.SuitID == suitID)
                     {
-                        num += 1;
+                        sameSuitCount += 1;
                     }
                 }
             }
         }
 
-        return num;
+        return sameSuitCount;
     }
     /// <summary>
     /// 【获取武器评价（根据套装类型和套装数量）】

@@ -619,8 +619,8 @@ add Dun num // 解锁副本 num 为75 是解锁全部副本
             string[] arr = cmd.ToLower().Split(' ');
             if (arr.Length >= 2) //异常指令切换
             {
-                short num = short.Parse(arr[1]);
-                FenviDex.JNetClient.Obj.TestAddLenusNum(num);
+                short lenusAmount = short.Parse(arr[1]);
+                FenviDex.JNetClient.Obj.TestAddLenusNum(lenusAmount);
             }
         }
         else if (cmd.ToLower().Contains("addweapon"))
@@ -628,8 +628,8 @@ add Dun num // 解锁副本 num 为75 是解锁全部副本
             string[] arr = cmd.ToLower().Split(' ');
             if (arr.Length >= 3) //异常指令切换
             {
-                int num = int.Parse(arr[2]);
-                for (int i = 0; i < num; i++)
+                int weaponCount = int.Parse(arr[2]);
+                for (int i = 0; i < weaponCount; i++)
                 {
                     FenviDex.JNetClient.Obj.GM_REQ("add item 7 " + arr[1] + " 1");
                 }
@@ -641,11 +641,11 @@ add Dun num // 解锁副本 num 为75 是解锁全部副本
             string[] arr = cmd.ToLower().Split(' ');
             if (arr.Length >= 2) //异常指令切换
             {
-                int num = int.Parse(arr[1]);
-                // Asks for six item ids, 15106 through 15606 in steps of 100, each num times.
+                int repeatCount = int.Parse(arr[1]);
+                // Asks for six item ids, 15106 through 15606 in steps of 100, each repeatCount times.
                 for (int i = 1; i < 7; i++)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < repeatCount; j++)
                     {
                         FenviDex.JNetClient.Obj.GM_REQ("add item 8 " + (15006 + i * 100) + " 1");
                     }

@@ -120,20 +120,20 @@ public class FieldBrush : MonoBehaviour {
         else {
             // Half circle: 32 steps of PI/32 cover 0 to just under PI, and the last vertex is set
             // to exactly PI (Vector3.left / back) so the arc closes at the far side.
-            int num = 32;
-            float maxRadian = Mathf.PI/ (float)num;
-            this.lineHH.SetVertexCount(num + 1);
-            this.lineHV.SetVertexCount(num + 1);
+            int segmentCount = 32;
+            float maxRadian = Mathf.PI/ (float)segmentCount;
+            this.lineHH.SetVertexCount(segmentCount + 1);
+            this.lineHV.SetVertexCount(segmentCount + 1);
             // The arc's peak is scaled by height / 10, so height 5 with size 2 peaks at 0.5 * 2 =
             // 1 unit up.
             float ratio = this.height * 0.1f;
-            for(int i = 0; i<num; i++) {
+            for(int i = 0; i<segmentCount; i++) {
                 float r = maxRadian * i;
                 this.lineHH.SetPosition(i, new Vector3(Mathf.Cos(r), Mathf.Sin(r) * ratio, 0f) * this.size);
                 this.lineHV.SetPosition(i, new Vector3(0f, Mathf.Sin(r) * ratio, Mathf.Cos(r)) * this.size);
             }
-            lineHH.SetPosition(num, Vector3.left * this.size);
-            lineHV.SetPosition(num, Vector3.back * this.size);
+            lineHH.SetPosition(segmentCount, Vector3.left * this.size);
+            lineHV.SetPosition(segmentCount, Vector3.back * this.size);
         }
     }
     private void _refresh_line() {
@@ -149,14 +149,14 @@ public class FieldBrush : MonoBehaviour {
         else {
             // Full circle in 64 steps of 2*PI/64; the final vertex repeats the first point to
             // close the ring.
-            int num = 64;
-            float maxRadian = (Mathf.PI*2f) / (float)num;
-            this.line.SetVertexCount(num + 1);
-            for(int i = 0; i < num; i++) {
+            int segmentCount = 64;
+            float maxRadian = (Mathf.PI*2f) / (float)segmentCount;
+            this.line.SetVertexCount(segmentCount + 1);
+            for(int i = 0; i < segmentCount; i++) {
                 float r = maxRadian * i;
                 this.line.SetPosition(i, new Vector3(Mathf.Cos(r), 0f, Mathf.Sin(r)) * this.size);
             }
-            line.SetPosition(num, Vector3.right * this.size);
+            line.SetPosition(segmentCount, Vector3.right * this.size);
         }
         // Runs after every outline change so the parent FieldGrid can update which points the
         // brush covers; a brush without a FieldGrid parent just skips this.

@@ -79,12 +79,12 @@ public class FlyManager : MonoBehaviour
             setTo = World.grid.GetVector3(setTo);
             setTo.y += 0.200f;
 
-            int num = slice;
+            int coinGold = slice;
             // The last coin takes whatever remains, so rounding from the integer division is not
             // lost.
             if (i == piece - 1)
             {
-                num = gold;
+                coinGold = gold;
             }
             else
             {
@@ -92,7 +92,7 @@ public class FlyManager : MonoBehaviour
             }
 
 			FlyGold item = this._get_free_gold();
-			item.Fire(setTo, num);
+			item.Fire(setTo, coinGold);
         }
     }
     public void AddItem(Vector3 center, Vector3 euler)

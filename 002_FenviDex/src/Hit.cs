@@ -26,89 +26,89 @@ public class Hit
 		posHit = Vector3.zero;
 		dirHit = Vector3.up;
 		Vector3 vector = atk.e - atk.s;
-		Vector3 vector2 = tar.e - tar.s;
+		Vector3 tarAxis = tar.e - tar.s;
 		Vector3 rhs = atk.s - tar.s;
-		float num = Vector3.Dot(vector, vector);
-		float num2 = Vector3.Dot(vector, vector2);
-		float num3 = Vector3.Dot(vector2, vector2);
-		float num4 = Vector3.Dot(vector, rhs);
-		float num5 = Vector3.Dot(vector2, rhs);
+		float atkAxisLenSq = Vector3.Dot(vector, vector);
+		float axisDot = Vector3.Dot(vector, tarAxis);
+		float tarAxisLenSq = Vector3.Dot(tarAxis, tarAxis);
+		float atkDotOffset = Vector3.Dot(vector, rhs);
+		float tarDotOffset = Vector3.Dot(tarAxis, rhs);
 		// Denominator of both segment parameters; it is near zero when the axes are parallel or a
 		// segment has zero length.
-		float num6 = num * num3 - num2 * num2;
-		float num7;
-		float num8 = num6;
-		float num9;
-		float num10 = num6;
+		float denom = atkAxisLenSq * tarAxisLenSq - axisDot * axisDot;
+		float atkNumer;
+		float atkDenom = denom;
+		float tarNumer;
+		float tarDenom = denom;
 		// Parallel axes have no unique closest pair, so the attack parameter is pinned to its
 		// start and only the target parameter is solved.
-		if (num6 < Hit.SMALL_NUM)
+		if (denom < Hit.SMALL_NUM)
 		{
-			num7 = 0f;
-			num8 = 1f;
-			num9 = num5;
-			num10 = num3;
+			atkNumer = 0f;
+			atkDenom = 1f;
+			tarNumer = tarDotOffset;
+			tarDenom = tarAxisLenSq;
 		}
 		else
 		{
-			num7 = num2 * num5 - num3 * num4;
-			num9 = num * num5 - num2 * num4;
+			atkNumer = axisDot * tarDotOffset - tarAxisLenSq * atkDotOffset;
+			tarNumer = atkAxisLenSq * tarDotOffset - axisDot * atkDotOffset;
 			// Parameters are kept as numerator over denominator; clamping to an end swaps the
 			// numerator and resets the target denominator.
-			if (num7 < 0f)
+			if (atkNumer < 0f)
 			{
-				num7 = 0f;
-				num9 = num5;
-				num10 = num3;
+				atkNumer = 0f;
+				tarNumer = tarDotOffset;
+				tarDenom = tarAxisLenSq;
 			}
-			else if (num7 > num8)
+			else if (atkNumer > atkDenom)
 			{
-				num7 = num8;
-				num9 = num5 + num2;
-				num10 = num3;
+				atkNumer = atkDenom;
+				tarNumer = tarDotOffset + axisDot;
+				tarDenom = tarAxisLenSq;
 			}
 		}
 		// After clamping the target parameter, the attack parameter is re-solved against that
 		// fixed end and clamped again.
-		if (num9 < 0.0)
+		if (tarNumer < 0.0)
 		{
-			num9 = 0f;
-			if (-num4 < 0f)
+			tarNumer = 0f;
+			if (-atkDotOffset < 0f)
 			{
-				num7 = 0f;
+				atkNumer = 0f;
 			}
-			else if (-num4 > num)
+			else if (-atkDotOffset > atkAxisLenSq)
 			{
-				num7 = num8;
+				atkNumer = atkDenom;
 			}
 			else
 			{
-				num7 = -num4;
-				num8 = num;
+				atkNumer = -atkDotOffset;
+				atkDenom = atkAxisLenSq;
 			}
 		}
-		else if (num9 > num10)
+		else if (tarNumer > tarDenom)
 		{
-			num9 = num10;
-			if (-num4 + num2 < 0f)
+			tarNumer = tarDenom;
+			if (-atkDotOffset + axisDot < 0f)
 			{
-				num7 = 0f;
+				atkNumer = 0f;
 			}
-			else if (-num4 + num2 > num)
+			else if (-atkDotOffset + axisDot > atkAxisLenSq)
 			{
-				num7 = num8;
+				atkNumer = atkDenom;
 			}
 			else
 			{
-				num7 = -num4 + num2;
-				num8 = num;
+				atkNumer = -atkDotOffset + axisDot;
+				atkDenom = atkAxisLenSq;
 			}
 		}
 		// Near-zero numerators map to 0 so a zero-length segment never divides by a zero
 		// denominator.
-		float t = (Mathf.Abs(num7) < Hit.SMALL_NUM) ? 0f : (num7 / num8);
-		float t2 = (Mathf.Abs(num9) < Hit.SMALL_NUM) ? 0f : (num9 / num10);
-		Vector3 a = rhs + t * vector - t2 * vector2;
+		float t = (Mathf.Abs(atkNumer) < Hit.SMALL_NUM) ? 0f : (atkNumer / atkDenom);
+		float t2 = (Mathf.Abs(tarNumer) < Hit.SMALL_NUM) ? 0f : (tarNumer / tarDenom);
+		Vector3 a = rhs + t * vector - t2 * tarAxis;
 		float d = atk.r + tar.r;
 		if (a.sqrMagnitude > d * d)
 		{
@@ -116,7 +116,7 @@ public class Hit
 		}
 		// Contact point is the midpoint between the two closest axis points; direction runs from
 		// the target axis toward the attack axis.
-		posHit = tar.s + t2 * vector2 + a * 0.5f;
+		posHit = tar.s + t2 * tarAxis + a * 0.5f;
 		dirHit = a.normalized;
 		return true;
 	}
@@ -128,23 +128,23 @@ public class Hit
 	public static bool IsHitSlashCapsule(Slash s, Capsule c, out UnityEngine.Vector3 posHit, out UnityEngine.Vector3 dirHit)
 	{
 		List<UnityEngine.Vector3> list = new List<UnityEngine.Vector3>();
-		List<UnityEngine.Vector3> list2 = new List<UnityEngine.Vector3>();
+		List<UnityEngine.Vector3> hitDirs = new List<UnityEngine.Vector3>();
 		Vector3 a = Vector3.zero;
 		Vector3 item = Vector3.up;
 		if (Hit.IsHitSlashSphere(s, c, true, out a, out item))
 		{
 			list.Add(a);
-			list2.Add(item);
+			hitDirs.Add(item);
 		}
 		if (Hit.IsHitSlashSphere(s, c, false, out a, out item))
 		{
 			list.Add(a);
-			list2.Add(item);
+			hitDirs.Add(item);
 		}
 		if (Hit.IsHitSlashCylinder(s, c, out a, out item))
 		{
 			list.Add(a);
-			list2.Add(item);
+			hitDirs.Add(item);
 		}
 		if (list.Count == 0)
 		{
@@ -152,15 +152,15 @@ public class Hit
 			dirHit = Vector3.up;
 			return false;
 		}
-		float num = float.MaxValue;
+		float nearestSqrDist = float.MaxValue;
 		for (int i = 0; i < list.Count; i++)
 		{
 			float sqrMagnitude = (list[i] - s.p).sqrMagnitude;
-			if (sqrMagnitude < num)
+			if (sqrMagnitude < nearestSqrDist)
 			{
-				num = sqrMagnitude;
+				nearestSqrDist = sqrMagnitude;
 				a = list[i];
-				item = list2[i];
+				item = hitDirs[i];
 			}
 		}
 		posHit = a;
@@ -172,14 +172,14 @@ public class Hit
 	{
 		posHit = Vector3.zero;
 		dirHit = Vector3.up;
-		float num4;
-		float num5;
+		float lowAngle;
+		float highAngle;
 		float d = 0f;
 		Vector3 lhs = c.s - s.p;
-		float num = Vector3.Dot(s.u, c.u);
+		float axisDot = Vector3.Dot(s.u, c.u);
 		Vector3 normalized = c.u.normalized;
 		// Capsule axis lies in the slash plane (perpendicular to the slash axis).
-		if (Mathf.Abs(num) < Hit.SMALL_NUM)
+		if (Mathf.Abs(axisDot) < Hit.SMALL_NUM)
 		{
 			Vector3 vector = s.p - c.s;
 			// The slash origin must be behind the capsule start relative to the forward direction.
@@ -188,149 +188,149 @@ public class Hit
 				return false;
 			}
 			Vector3 a = vector - Vector3.Dot(normalized, vector) * normalized;
-			float num2 = Vector3.Dot(s.u, a);
-			float num3 = Mathf.Abs(num2);
+			float planeOffset = Vector3.Dot(s.u, a);
+			float planeDist = Mathf.Abs(planeOffset);
 			// The slash plane misses the cylinder when its distance from the axis is at least the
 			// radius.
-			if (num3 >= c.r)
+			if (planeDist >= c.r)
 			{
 				return false;
 			}
-			Vector3 a2 = a - num2 * s.u;
+			Vector3 a2 = a - planeOffset * s.u;
 			Vector3 a3 = a - a2;
-			float f = Mathf.Sqrt(c.r * c.r - num3 * num3);
-			Vector3 a4 = a2.normalized * f + a3.normalized * num3;
-			Vector3 vector2 = -(a - a4);
-			float magnitude = vector2.magnitude;
+			float f = Mathf.Sqrt(c.r * c.r - planeDist * planeDist);
+			Vector3 a4 = a2.normalized * f + a3.normalized * planeDist;
+			Vector3 toSurface = -(a - a4);
+			float magnitude = toSurface.magnitude;
 			// Reject when the cylinder surface is farther than the slash reach.
 			if (magnitude > s.dirF.magnitude)
 			{
 				return false;
 			}
 			Vector3 v = c.s + a4 - s.p;
-			Vector3 vector3 = v + c.u;
+			Vector3 spanEnd = v + c.u;
 			if (Vector3.Dot(Vector3.Cross(c.u, s.u), s.dirF) < 0f)
 			{
-				Vector3 vector4 = v;
-				v = vector3;
-				vector3 = vector4;
+				Vector3 swapTemp = v;
+				v = spanEnd;
+				spanEnd = swapTemp;
 			}
-			num4 = Vector3.Angle(s.dirF, v);
+			lowAngle = Vector3.Angle(s.dirF, v);
 			if (Vector3.Dot(Vector3.Cross(s.dirF, v), s.u) < 0f)
 			{
-				num4 = -num4;
+				lowAngle = -lowAngle;
 			}
-			num5 = Vector3.Angle(s.dirF, vector3);
-			if (Vector3.Dot(Vector3.Cross(s.dirF, vector3), s.u) < 0f)
+			highAngle = Vector3.Angle(s.dirF, spanEnd);
+			if (Vector3.Dot(Vector3.Cross(s.dirF, spanEnd), s.u) < 0f)
 			{
-				num5 = -num5;
+				highAngle = -highAngle;
 			}
 			float angle = Vector3.Angle(s.dirF, s.dirL);
 			// The angular span the capsule covers must overlap the slash arc of plus or minus its
 			// half angle.
-			if (!Any3D.ClampAngleRange(ref num4, ref num5, -angle, angle))
+			if (!Any3D.ClampAngleRange(ref lowAngle, ref highAngle, -angle, angle))
 			{
 				return false;
 			}
-			vector2.Normalize();
+			toSurface.Normalize();
 			// Same-sign angles mean the arc forward direction lies outside the span, so the nearer
 			// edge is used; otherwise the forward direction itself (d stays 0).
-			if (num4 * num5 > 0f)
+			if (lowAngle * highAngle > 0f)
 			{
-				d = ((num4 > 0f) ? num4 : num5);
+				d = ((lowAngle > 0f) ? lowAngle : highAngle);
 			}
 			Vector3 b = Quaternion.AngleAxis(d, s.u) * s.dirF;
-			float magnitude2 = magnitude / Vector3.Dot(vector2, b);
+			float magnitude2 = magnitude / Vector3.Dot(toSurface, b);
 			posHit = s.p + b * magnitude2;
 			dirHit = (s.p - posHit).normalized;
 			return true;
 		}
 		else
 		{
-			float num6 = -Vector3.Dot(s.u, lhs);
+			float planeNumer = -Vector3.Dot(s.u, lhs);
 			Vector3 b2 = c.s + normalized * Vector3.Dot(normalized, s.p - c.s);
-			Vector3 vector5 = b2 - s.p;
-			float magnitude3 = vector5.magnitude;
+			Vector3 toAxisFoot = b2 - s.p;
+			float magnitude3 = toAxisFoot.magnitude;
 			// Angular half-width of the cylinder cross-section seen from the slash origin,
 			// 2·asin(r/2 / distance) in degrees.
-			float num7 = Mathf.Asin(c.r * 0.5f / vector5.magnitude) * 57.29578f * 2f;
-			float num8 = -num7;
-			Vector3 vector6 = s.dirL - normalized * Vector3.Dot(normalized, s.dirL);
-			Vector3 vector7 = s.dirR - normalized * Vector3.Dot(normalized, s.dirR);
+			float coverMaxAngle = Mathf.Asin(c.r * 0.5f / toAxisFoot.magnitude) * 57.29578f * 2f;
+			float coverMinAngle = -coverMaxAngle;
+			Vector3 leftEdgeFlat = s.dirL - normalized * Vector3.Dot(normalized, s.dirL);
+			Vector3 rightEdgeFlat = s.dirR - normalized * Vector3.Dot(normalized, s.dirR);
 			// Reversed capsule axis flips the arc orientation, so left and right edges swap.
 			if (Vector3.Dot(c.u, s.u) < 0f)
 			{
-				Vector3 vector8 = vector6;
-				vector6 = vector7;
-				vector7 = vector8;
+				Vector3 swapTemp = leftEdgeFlat;
+				leftEdgeFlat = rightEdgeFlat;
+				rightEdgeFlat = swapTemp;
 			}
 			// Slash origin inside the cylinder; the hit direction is reversed below.
-			bool flag = magnitude3 < c.r;
-			if (flag)
+			bool insideCylinder = magnitude3 < c.r;
+			if (insideCylinder)
 			{
 				Vector3 a5 = -s.dirF - normalized * Vector3.Dot(normalized, -s.dirF);
-				d = Vector3.Angle(vector5, -a5);
-				if (Vector3.Dot(normalized, Vector3.Cross(vector5, -a5)) < 0f)
+				d = Vector3.Angle(toAxisFoot, -a5);
+				if (Vector3.Dot(normalized, Vector3.Cross(toAxisFoot, -a5)) < 0f)
 				{
 					d = -d;
 				}
 			}
 			else
 			{
-				num4 = Vector3.Angle(vector5, vector6);
-				if (Vector3.Dot(normalized, Vector3.Cross(vector5, vector6)) < 0f)
+				lowAngle = Vector3.Angle(toAxisFoot, leftEdgeFlat);
+				if (Vector3.Dot(normalized, Vector3.Cross(toAxisFoot, leftEdgeFlat)) < 0f)
 				{
-					num4 = -num4;
+					lowAngle = -lowAngle;
 				}
-				num5 = Vector3.Angle(vector5, vector7);
-				if (Vector3.Dot(normalized, Vector3.Cross(vector5, vector7)) < 0f)
+				highAngle = Vector3.Angle(toAxisFoot, rightEdgeFlat);
+				if (Vector3.Dot(normalized, Vector3.Cross(toAxisFoot, rightEdgeFlat)) < 0f)
 				{
-					num5 = -num5;
+					highAngle = -highAngle;
 				}
-				if (!Any3D.ClampAngleRange(ref num8, ref num7, num4, num5))
+				if (!Any3D.ClampAngleRange(ref coverMinAngle, ref coverMaxAngle, lowAngle, highAngle))
 				{
 					return false;
 				}
 				Vector3 a6 = s.dirF - normalized * Vector3.Dot(normalized, s.dirF);
-				float num9 = Vector3.Angle(vector5, a6);
-				if (Vector3.Dot(normalized, Vector3.Cross(vector5, a6)) < 0f)
+				float forwardAngle = Vector3.Angle(toAxisFoot, a6);
+				if (Vector3.Dot(normalized, Vector3.Cross(toAxisFoot, a6)) < 0f)
 				{
-					num9 = -num9;
+					forwardAngle = -forwardAngle;
 				}
-				if (Any3D.LEqualAngle(num4, num9) && Any3D.GEqualAngle(num5, num9))
+				if (Any3D.LEqualAngle(lowAngle, forwardAngle) && Any3D.GEqualAngle(highAngle, forwardAngle))
 				{
-					d = num9;
+					d = forwardAngle;
 				}
-				else if (Any3D.GreaterAngle(num9, num5))
+				else if (Any3D.GreaterAngle(forwardAngle, highAngle))
 				{
-					d = num5;
+					d = highAngle;
 				}
 				else
 				{
-					d = num4;
+					d = lowAngle;
 				}
 			}
-			Vector3 v2 = -vector5.normalized * c.r;
+			Vector3 v2 = -toAxisFoot.normalized * c.r;
 			float d2 = Mathf.Abs(d);
-			float num10 = Mathf.Sin(d2 * 0.017453292f);
-			num10 = Mathf.Clamp(magnitude3 * num10 / c.r, 0f, 1f);
-			d2 = 90f - d2 - Mathf.Acos(num10) * 57.29578f;
+			float sinRatio = Mathf.Sin(d2 * 0.017453292f);
+			sinRatio = Mathf.Clamp(magnitude3 * sinRatio / c.r, 0f, 1f);
+			d2 = 90f - d2 - Mathf.Acos(sinRatio) * 57.29578f;
 			if (d > 0f)
 			{
 				d2 = -d2;
 			}
 			posHit = b2 + Quaternion.AngleAxis(d2, normalized) * v2;
-			num = Vector3.Dot(s.u, normalized);
+			axisDot = Vector3.Dot(s.u, normalized);
 			lhs = posHit - s.p;
-			num6 = -Vector3.Dot(s.u, lhs);
+			planeNumer = -Vector3.Dot(s.u, lhs);
 			// Only reached if the axis became perpendicular after the earlier check; guards the
 			// division that follows.
-			if (Mathf.Abs(num) < Hit.SMALL_NUM)
+			if (Mathf.Abs(axisDot) < Hit.SMALL_NUM)
 			{
 				GameDebug.LogError("Something Wrong!!");
 				return false;
 			}
-			float d3 = num6 / num;
+			float d3 = planeNumer / axisDot;
 			posHit += d3 * normalized;
 			if (Vector3.Distance(posHit, s.p) > s.d)
 			{
@@ -342,7 +342,7 @@ public class Hit
 				return false;
 			}
 			dirHit = (s.p - posHit).normalized;
-			if (flag)
+			if (insideCylinder)
 			{
 				dirHit = -dirHit;
 			}
@@ -367,11 +367,11 @@ public class Hit
 		if (magnitude < c.r)
 		{
 			dirHit = -s.dirF.normalized;
-			float num = Vector3.Dot(dirHit, lhs2);
-			Vector3 a = s.p + num * dirHit;
-			float num2 = Vector3.Distance(a, vector);
-			float d = Mathf.Sqrt(c.r * c.r - num2 * num2);
-			float d2 = d + num;
+			float projLen = Vector3.Dot(dirHit, lhs2);
+			Vector3 a = s.p + projLen * dirHit;
+			float distToCenter = Vector3.Distance(a, vector);
+			float d = Mathf.Sqrt(c.r * c.r - distToCenter * distToCenter);
+			float d2 = d + projLen;
 			posHit = s.p + dirHit * d2;
 			// Accept only points on the outer half of the cap, not the side facing the cylinder
 			// body.
@@ -398,50 +398,50 @@ public class Hit
 			return false;
 		}
 		float d3 = Mathf.Sqrt(c.r * c.r - magnitude3 * magnitude3);
-		float num3 = Mathf.Asin(d3 * 0.5f / lhs2.magnitude) * 57.29578f * 2f;
-		float num4 = -num3;
-		float num5 = Vector3.Angle(lhs2, s.dirL);
+		float coverMaxAngle = Mathf.Asin(d3 * 0.5f / lhs2.magnitude) * 57.29578f * 2f;
+		float coverMinAngle = -coverMaxAngle;
+		float leftAngle = Vector3.Angle(lhs2, s.dirL);
 		if (Vector3.Dot(s.u, Vector3.Cross(lhs2, s.dirL)) < 0f)
 		{
-			num5 = -num5;
+			leftAngle = -leftAngle;
 		}
-		float num6 = Vector3.Angle(lhs2, s.dirR);
+		float rightAngle = Vector3.Angle(lhs2, s.dirR);
 		if (Vector3.Dot(s.u, Vector3.Cross(lhs2, s.dirR)) < 0f)
 		{
-			num6 = -num6;
+			rightAngle = -rightAngle;
 		}
-		if (!Any3D.ClampAngleRange(ref num4, ref num3, num5, num6))
+		if (!Any3D.ClampAngleRange(ref coverMinAngle, ref coverMaxAngle, leftAngle, rightAngle))
 		{
 			return false;
 		}
-		float num7 = Vector3.Angle(lhs2, s.dirF);
+		float forwardAngle = Vector3.Angle(lhs2, s.dirF);
 		if (Vector3.Dot(s.u, Vector3.Cross(lhs2, s.dirF)) < 0f)
 		{
-			num7 = -num7;
+			forwardAngle = -forwardAngle;
 		}
 		float d4;
-		if (Any3D.LEqualAngle(num5, num7) && Any3D.GEqualAngle(num6, num7))
+		if (Any3D.LEqualAngle(leftAngle, forwardAngle) && Any3D.GEqualAngle(rightAngle, forwardAngle))
 		{
-			d4 = num7;
+			d4 = forwardAngle;
 		}
-		else if (Any3D.GreaterAngle(num7, num6))
+		else if (Any3D.GreaterAngle(forwardAngle, rightAngle))
 		{
-			d4 = num6;
+			d4 = rightAngle;
 		}
 		else
 		{
-			d4 = num5;
+			d4 = leftAngle;
 		}
 		Vector3 b2 = -lhs2.normalized * d3;
-		float num8 = Mathf.Abs(d4);
-		float num9 = Mathf.Sin(num8 * 0.017453292f);
-		num9 = Mathf.Clamp(magnitude2 * num9 / d3, 0f, 1f);
-		num8 = 90f - num8 - Mathf.Acos(num9) * 57.29578f;
+		float rotAngle = Mathf.Abs(d4);
+		float sinRatio = Mathf.Sin(rotAngle * 0.017453292f);
+		sinRatio = Mathf.Clamp(magnitude2 * sinRatio / d3, 0f, 1f);
+		rotAngle = 90f - rotAngle - Mathf.Acos(sinRatio) * 57.29578f;
 		if (d4 > 0f)
 		{
-			num8 = -num8;
+			rotAngle = -rotAngle;
 		}
-		posHit = a2 + Quaternion.AngleAxis(num8, b) * b2;
+		posHit = a2 + Quaternion.AngleAxis(rotAngle, b) * b2;
 		if (Vector3.Distance(posHit, s.p) > s.d)
 		{
 			return false;

@@ -277,9 +277,9 @@ public class JBloodBrotherInfo
         {
             // Both conditions must hold: the local player is listed as a member and teamId matches
             // the stored team.
-            foreach (var num in mySelfBloodTeamInfo.NumberInfos)
+            foreach (var memberInfo in mySelfBloodTeamInfo.NumberInfos)
             {
-                if (num.AccountId == Info.jAccountInfo.m_nAccountUID)
+                if (memberInfo.AccountId == Info.jAccountInfo.m_nAccountUID)
                 {
                     result = true;
                     break;
@@ -306,9 +306,9 @@ public class JBloodBrotherInfo
 
         // Throws if NumberInfos is null; true only when the local player's own entry is marked
         // captain.
-        foreach (var num in mySelfBloodTeamInfo.NumberInfos)
+        foreach (var memberInfo in mySelfBloodTeamInfo.NumberInfos)
         {
-            if (num.AccountId == Info.jAccountInfo.m_nAccountUID && num.IsCaptain == true)
+            if (memberInfo.AccountId == Info.jAccountInfo.m_nAccountUID && memberInfo.IsCaptain == true)
             {
                 result = true;
                 break;

@@ -61,9 +61,9 @@ public class ExperienceEventGiveup_S2C : JClass.Structure
 	public override bool Deserialize(JEvtSys.JEventBuff jEvt)
 	{
 		jEvt.Get(ref this.ChapterId);
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			int item = 0;
 			jEvt.Get(ref item);

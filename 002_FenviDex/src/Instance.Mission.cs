@@ -34,11 +34,11 @@ public class ExperienceBossStart_C2S : JClass.Structure
 	public override bool Deserialize(JEvtSys.JEventBuff jEvt)
 	{
 		jEvt.Get(ref this.SectionId);
-		short num = 0;
-		jEvt.Get(ref num);
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
 		// A zero or negative count reads no elements. Entries are appended to the existing list,
 		// so a reused instance keeps its earlier items.
-		for (short num2 = 0; num2 < num; num2 += 1)
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			short item = 0;
 			jEvt.Get(ref item);
@@ -124,9 +124,9 @@ public class ExperienceBossEnd_C2S : LJFightFinishedBase
 		jEvt.Get(ref this.SectionId);
 		jEvt.Get(ref this.IsSuccess);
 		jEvt.Get(ref this.WarStar);
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			long item = 0L;
 			jEvt.Get(ref item);
@@ -179,11 +179,11 @@ public class ExperienceBossEnd_S2C : JClass.Structure
 		// The dictionary is sent as a 16-bit count followed by key/value pairs. Pair order follows
 		// the enumerator, so the receiver must not depend on it.
 		jEvt.Put(System.Convert.ToInt16(this.DictUnitExp.Count));
-		using (Dictionary<long, int>.Enumerator enumerator2 = this.DictUnitExp.GetEnumerator())
+		using (Dictionary<long, int>.Enumerator unitExpEnumerator = this.DictUnitExp.GetEnumerator())
 		{
-			while (enumerator2.MoveNext())
+			while (unitExpEnumerator.MoveNext())
 			{
-				KeyValuePair<long, int> current = enumerator2.Current;
+				KeyValuePair<long, int> current = unitExpEnumerator.Current;
 				jEvt.Put(current.Key);
 				jEvt.Put(current.Value);
 			}
@@ -202,18 +202,18 @@ public class ExperienceBossEnd_S2C : JClass.Structure
 		// the field itself is never reassigned from that local.
 		JClass.Structure structure = this.DropInfo;
 		jEvt.Get(ref structure);
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short moneyCount = 0;
+		jEvt.Get(ref moneyCount);
+		for (short moneyIndex = 0; moneyIndex < moneyCount; moneyIndex += 1)
 		{
 			JClass.JMoneyInfo jmoneyInfo = new JClass.JMoneyInfo();
 			jEvt.Get(ref jmoneyInfo);
 			this.MoneyInfos.Add(jmoneyInfo);
 		}
 		jEvt.Get(ref this.GoldNum);
-		short num3 = 0;
-		jEvt.Get(ref num3);
-		for (short num4 = 0; num4 < num3; num4 += 1)
+		short expCount = 0;
+		jEvt.Get(ref expCount);
+		for (short expIndex = 0; expIndex < expCount; expIndex += 1)
 		{
 			long key = 0L;
 			jEvt.Get(ref key);
@@ -306,9 +306,9 @@ public class ExperienceBossSweep_S2C : JClass.Structure
 		jEvt.Get(ref this.GoldNum);
 		JClass.Structure structure = this.DropInfo;
 		jEvt.Get(ref structure);
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			JClass.JMoneyInfo jmoneyInfo = new JClass.JMoneyInfo();
 			jEvt.Get(ref jmoneyInfo);

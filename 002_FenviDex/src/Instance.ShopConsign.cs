@@ -46,9 +46,9 @@ public class ConsignSaleGetMyAttentions_S2C : JClass.Structure
 	
 	public override bool Deserialize(JEvtSys.JEventBuff jEvt)
 	{
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			// A fresh item is created for each entry and read through a Structure-typed local. The
 			// cast back assumes Get keeps the instance type it was given.
@@ -211,9 +211,9 @@ public class CancelMarketGetInfo_S2C : JClass.Structure
 	public override bool Deserialize(JEvtSys.JEventBuff jEvt)
 	{
 		jEvt.Get(ref this.GoodsType);
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			JClass.Structure structure = new LJMarketSaleInfo();
 			jEvt.Get(ref structure);
@@ -347,9 +347,9 @@ public class ConsignSaleGetItems_S2C : JClass.Structure
 		jEvt.Get(ref this.ItemValue);
 		jEvt.Get(ref this.ItemLevel);
 		jEvt.Get(ref this.IsAscending);
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			JClass.Structure structure = new LJConsignSaleItemInfo();
 			jEvt.Get(ref structure);
@@ -400,9 +400,9 @@ public class ConsignSaleGetInfo_S2C : JClass.Structure
 	
 	public override bool Deserialize(JEvtSys.JEventBuff jEvt)
 	{
-		short num = 0;
-		jEvt.Get(ref num);
-		for (short num2 = 0; num2 < num; num2 += 1)
+		short entryCount = 0;
+		jEvt.Get(ref entryCount);
+		for (short entryIndex = 0; entryIndex < entryCount; entryIndex += 1)
 		{
 			JClass.Structure structure = new LJConsignSaleItemInfo();
 			jEvt.Get(ref structure);
@@ -557,8 +557,8 @@ public class ConsignSale_S2C : JClass.Structure
 		jEvt.Get(ref structure);
 		// Both nested structures are read in place through Structure-typed locals. MoneyInfo has a
 		// Get overload that takes it directly.
-		JClass.Structure structure2 = this.ItemInfo;
-		jEvt.Get(ref structure2);
+		JClass.Structure itemStructure = this.ItemInfo;
+		jEvt.Get(ref itemStructure);
 		jEvt.Get(ref this.MoneyInfo);
 		return true;
 	}

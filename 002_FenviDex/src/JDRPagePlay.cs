@@ -216,10 +216,10 @@ public class JDRPagePlay : PageMgr
   {
     // Remaining seconds, rounded so a partial second still counts. For example, a total of 90 with
     // 10.2 elapsed shows 79. It never goes below 0.
-    int num = XSingleton<WorldView>.Singleton.TotalTimeLength - Mathf.CeilToInt(battleTimeElapsed);
-    if (num < 0)
-      num = 0;
-    this.m_txtTimeCount.text = num.ToString();
+    int remainSeconds = XSingleton<WorldView>.Singleton.TotalTimeLength - Mathf.CeilToInt(battleTimeElapsed);
+    if (remainSeconds < 0)
+      remainSeconds = 0;
+    this.m_txtTimeCount.text = remainSeconds.ToString();
   }
 
   public void UpdateCooltime(SkillButton.Type type, float rate, float sec)
@@ -664,8 +664,8 @@ public class JDRPagePlay : PageMgr
       XSingleton<WorldView>.Singleton.mainUnitView.FireOperation(JDRUnit.PlayerOperation.switch_auto, this.curDir);
     // Cycles the mode by one step. The value 2 wraps back to HAND, so the toggle alternates
     // between the first two modes.
-    int num = (int) this.operateMode + 1;
-    this.operateMode = num == 2 ? ToggleAuto.FightOperateMode.HAND : (ToggleAuto.FightOperateMode) num;
+    int nextMode = (int) this.operateMode + 1;
+    this.operateMode = nextMode == 2 ? ToggleAuto.FightOperateMode.HAND : (ToggleAuto.FightOperateMode) nextMode;
     this.BtnAuto.SetAuto((int) this.operateMode);
   }
 

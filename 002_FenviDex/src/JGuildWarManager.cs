@@ -108,16 +108,16 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
     {
         // The cooldown restarts only for a job 3 user on the casting team. A non-job-3 user
         // standing on the target tile sees the hit effect instead.
-        var flag = false;
+        var restartCoolTime = false;
         if (Info.GuildWarManager.ownUser.m_byTeam == byTeam && Info.GuildWarManager.ownUser.m_byJob == 3) {
-            flag = true;
+            restartCoolTime = true;
         }
         else if (Info.GuildWarManager.ownUser.m_byJob != 3 && Info.GuildWarManager.ownUser.m_byPosX == byPosX &&
                  Info.GuildWarManager.ownUser.m_byPosY == byPosY && World.single) {
             World.single.ShowGuildWarMeteo();
         }
 
-        UseSkillPoint(GuildWarSkillButton.Type.Meteo, byPosX, byPosY, flag);
+        UseSkillPoint(GuildWarSkillButton.Type.Meteo, byPosX, byPosY, restartCoolTime);
         JClass.JGWarPosInfo tilePos = new JClass.JGWarPosInfo();
         tilePos.m_byPosX = byPosX;
         tilePos.m_byPosY = byPosY;
@@ -189,19 +189,19 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
         // Adjacency and tile checks run first; the state, cooldown and battle checks below can
         // then overwrite the message ID. A later check's message wins, and a nonzero cooldown
         // clears the result without changing the message.
-        var flag = _check_move(selectTile, tileInfo.m_byPosX, tileInfo.m_byPosY, ref errorMsgID);
+        var canMove = _check_move(selectTile, tileInfo.m_byPosX, tileInfo.m_byPosY, ref errorMsgID);
         if (ownUser != null) {
             if (ownUser.m_byState == 4) {
                 errorMsgID = "UI0819";
-                flag = false;
+                canMove = false;
             }
             else if (ownUser.m_byState == 1) {
                 errorMsgID = "UI0818";
-                flag = false;
+                canMove = false;
             }
 
             if (ownUser.m_nCoolTime > 0) {
-                flag = false;
+                canMove = false;
             }
 
             // Job 3 is exempt. Others may not leave a battle tile toward a tile whose team differs
@@ -209,11 +209,11 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
             if (ownUser.m_byJob != 3 && selectTile.m_bBattle &&
                 ownUser.m_byTeam != tileInfo.m_byTeam) {
                 errorMsgID = "UI0816";
-                flag = false;
+                canMove = false;
             }
         }
 
-        return flag;
+        return canMove;
     }
 
     public void CheckPVPFinish()
@@ -259,12 +259,12 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
 
     public float GetAtkRatio()
     {
-        var num = 1f;
+        var atkRatio = 1f;
         // The donated buff value is a percentage added to a base of 1, so 25 gives 1.25.
-        var num2 = ConfigMgrHelper.GetGuildWardBuffCalcVal(1, donate_buff_1);
-        num2 /= 100f;
-        num += num2;
-        return num;
+        var buffPercent = ConfigMgrHelper.GetGuildWardBuffCalcVal(1, donate_buff_1);
+        buffPercent /= 100f;
+        atkRatio += buffPercent;
+        return atkRatio;
     }
 
     public float GetSkillCoolTime(byte byBuffType)
@@ -273,26 +273,26 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
             return 0;
         }
 
-        var num = 0f;
+        var remainCoolTime = 0f;
         // Haste and Recovery share the first remaining cooldown with Detect. Ping always reports
         // 0.2.
         switch ((GuildWarSkillButton.Type)byBuffType) {
             case GuildWarSkillButton.Type.Ping:
-                num = 0.2f;
+                remainCoolTime = 0.2f;
                 break;
             case GuildWarSkillButton.Type.Detect:
-                num = ownUser.m_nRemainSkillCoolTime1;
+                remainCoolTime = ownUser.m_nRemainSkillCoolTime1;
                 break;
             case GuildWarSkillButton.Type.Meteo:
-                num = ownUser.m_nRemainSkillCoolTime2;
+                remainCoolTime = ownUser.m_nRemainSkillCoolTime2;
                 break;
             case GuildWarSkillButton.Type.Haste:
             case GuildWarSkillButton.Type.Recovery:
-                num = ownUser.m_nRemainSkillCoolTime1;
+                remainCoolTime = ownUser.m_nRemainSkillCoolTime1;
                 break;
         }
 
-        return num;
+        return remainCoolTime;
     }
 
     public void Init()
@@ -519,19 +519,19 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
     public void UseSkillRecovery(byte byTeam, long nUID, List<float> listHP)
     {
         if (ownUser.m_byTeam == byTeam && ownUser.m_nUID == nUID) {
-            var num = 0;
+            var coolSlot = 0;
             // Finds the position of Type value 21 in the enum's declared order and uses it as the
-            // cool_start slot. If 21 is absent, num ends at the enum's length and can run past the
+            // cool_start slot. If 21 is absent, coolSlot ends at the enum's length and can run past the
             // five-slot array.
-            foreach (int enum2 in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
-                if (enum2 == 21) {
+            foreach (int typeValue in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
+                if (typeValue == 21) {
                     break;
                 }
 
-                num++;
+                coolSlot++;
             }
 
-            cool_start[num] = Time.timeSinceLevelLoad;
+            cool_start[coolSlot] = Time.timeSinceLevelLoad;
             var gwarBuffConfigInfo = ConfigMgrHelper.GetGuildWarBuffConfigInfo(21);
             if (gwarBuffConfigInfo != null) {
                 // Recovery takes its cooldown from buff config 21 only when the user is the
@@ -578,9 +578,9 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
 
         // Manhattan step check: only the four orthogonal neighbours pass. A diagonal step gives
         // dx=1, dy=1, sum 2, and is rejected even though each axis alone is within 1.
-        var num = Math.Abs(curPos.m_byPosX - targetPosX);
-        var num2 = Math.Abs(curPos.m_byPosY - targetPosY);
-        if (num > 1 || num2 > 1 || num + num2 > 1) {
+        var distX = Math.Abs(curPos.m_byPosX - targetPosX);
+        var distY = Math.Abs(curPos.m_byPosY - targetPosY);
+        if (distX > 1 || distY > 1 || distX + distY > 1) {
             errorMsgID = "UI0817";
             return false;
         }
@@ -631,31 +631,31 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
     {
         if (ownUser.m_byJob == 2) {
             if (ownUser.m_nRemainSkillCoolTime1 != jUser.m_nRemainSkillCoolTime1) {
-                var num = 0;
+                var coolSlot = 0;
                 // Same ordinal lookup as in UseSkillRecovery, here for Type value 11. The slot
                 // depends on enum declaration order, not on the numeric value.
-                foreach (int enum2 in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
-                    if (enum2 == 11) {
+                foreach (int typeValue in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
+                    if (typeValue == 11) {
                         break;
                     }
 
-                    num++;
+                    coolSlot++;
                 }
 
-                cool_start[num] = Time.timeSinceLevelLoad;
+                cool_start[coolSlot] = Time.timeSinceLevelLoad;
             }
         }
         else if (ownUser.m_byJob == 1 && ownUser.m_nRemainSkillCoolTime1 != jUser.m_nRemainSkillCoolTime1) {
-            var num = 0;
-            foreach (int enum2 in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
-                if (enum2 == 21) {
+            var coolSlot = 0;
+            foreach (int typeValue in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
+                if (typeValue == 21) {
                     break;
                 }
 
-                num++;
+                coolSlot++;
             }
 
-            cool_start[num] = Time.timeSinceLevelLoad;
+            cool_start[coolSlot] = Time.timeSinceLevelLoad;
         }
     }
 
@@ -693,16 +693,16 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
         // turned off.
         if (nUseSkillHasteCnt != jUser.m_byScoutSkillMoveCnt) {
             if (nUseSkillHasteCnt > 0 && jUser.m_byScoutSkillMoveCnt == 0) {
-                var num = 0;
-                foreach (int enum2 in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
-                    if (enum2 == 11) {
+                var coolSlot = 0;
+                foreach (int typeValue in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
+                    if (typeValue == 11) {
                         break;
                     }
 
-                    num++;
+                    coolSlot++;
                 }
 
-                cool_start[num] = Time.timeSinceLevelLoad;
+                cool_start[coolSlot] = Time.timeSinceLevelLoad;
                 var gwarBuffConfigInfo = ConfigMgrHelper.GetGuildWarBuffConfigInfo(11);
                 if (gwarBuffConfigInfo != null) {
                     ownUser.m_nRemainSkillCoolTime1 = gwarBuffConfigInfo.CoolTime;

@@ -247,16 +247,16 @@ namespace EffectSys
 
             if (EffManager.single.effMgrDic.ContainsKey(name) && EffManager.single.effMgrDic[name].ContainsKey(key))
             {
-                int flag = EffManager.single.effMgrDic[name][key];
+                int renderLevel = EffManager.single.effMgrDic[name][key];
                 // Flag 4 ties the part to the particle switch instead of to quality.
-                if(flag == 4)
+                if(renderLevel == 4)
                 {
                     bRet = Info.OpenParticle;
                 }
                 else
                 {
                     // For example, battle quality 1 allows flags up to 2.
-                    bRet = (flag <= Info.QualityOfBattle + 1);
+                    bRet = (renderLevel <= Info.QualityOfBattle + 1);
                 }
             }
 

@@ -656,11 +656,11 @@ namespace FenviDex
                 {
                     // Strips the length prefix, so only the encrypted body goes to DecryptData.
                     listPacket.RemoveRange(0, sizeof(short));
-                    byte[] array;
-                    UtilSys.JUtil.DecryptData(listPacket.ToArray(), out array);
+                    byte[] decryptedBody;
+                    UtilSys.JUtil.DecryptData(listPacket.ToArray(), out decryptedBody);
                     short nEventID = -1;
                     short nError = -1;
-                    JEventBuff _buff = new JEventBuff(array);
+                    JEventBuff _buff = new JEventBuff(decryptedBody);
                     // The quest list is shared between receives, so it is cleared before each
                     // parse; otherwise entries from the previous reply would be added to
                     // Info.questCompList again.

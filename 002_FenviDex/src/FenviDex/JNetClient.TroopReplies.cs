@@ -28,12 +28,12 @@ namespace FenviDex
                 foreach (LJHeroRecruitInfo heroRecruit in Info.unitExploreList)
                 {
                    List< ConfigMgrHelper.RecruitUnitParam> list =  ConfigMgrHelper.GetRecruitParams(heroRecruit.ConfigId);
-                   List< ConfigMgrHelper.RecruitUnitParam> list3 = ConfigMgrHelper.GetRecruitParam(list,3);
-                   List< ConfigMgrHelper.RecruitUnitParam> list4 = ConfigMgrHelper.GetRecruitParam(list,4);
+                   List< ConfigMgrHelper.RecruitUnitParam> type3Params = ConfigMgrHelper.GetRecruitParam(list,3);
+                   List< ConfigMgrHelper.RecruitUnitParam> type4Params = ConfigMgrHelper.GetRecruitParam(list,4);
 
                    // Recruits that have type-4 recruit params are marked not recruitable until a
                    // story choice has been made.
-                   if (list4.Count > 0)
+                   if (type4Params.Count > 0)
                    {
                        if (string.IsNullOrEmpty(Info.jAccountInfo.StoryChoose))
                            heroRecruit.IsRecruit = false;

@@ -217,16 +217,16 @@ namespace JClass
         public int ExclusiveGold {
             get
             {
-                int num = 0;
+                int goldCount = 0;
                 foreach (var item in m_dictComsumeItem)
                 {
                     if (item.Value.m_sConsumeItemID == ExclusiveGoldID)
                     {
-                        num = item.Value.m_nConsumeItemCnt;
+                        goldCount = item.Value.m_nConsumeItemCnt;
                     }
                 }
 
-                return num;
+                return goldCount;
             }
         }
 
@@ -269,15 +269,15 @@ namespace JClass
         {
             get
             {
-                short num = -1;
-                foreach (short num2 in m_dictDunList.Keys)
+                short topDunID = -1;
+                foreach (short dunID in m_dictDunList.Keys)
                 {
-                    if (num < num2)
+                    if (topDunID < dunID)
                     {
-                        num = num2;
+                        topDunID = dunID;
                     }
                 }
-                return num;
+                return topDunID;
             }
         }
 
@@ -288,15 +288,15 @@ namespace JClass
         {
             get
             {
-                short num = -1;
-                foreach (short num2 in m_dicEliteList.Keys)
+                short topEliteID = -1;
+                foreach (short eliteDunID in m_dicEliteList.Keys)
                 {
-                    if (num < num2)
+                    if (topEliteID < eliteDunID)
                     {
-                        num = num2;
+                        topEliteID = eliteDunID;
                     }
                 }
-                return num;
+                return topEliteID;
             }
         }
 
@@ -331,21 +331,21 @@ namespace JClass
                     break;
 
                 case EMoneyType.eItem:
-                    foreach (JItemInfo info2 in m_dictItem.Values)
+                    foreach (JItemInfo itemInfo in m_dictItem.Values)
                     {
-                        if (info2.m_sItemID == id)
+                        if (itemInfo.m_sItemID == id)
                         {
-                            return info2.m_nItemCnt;
+                            return itemInfo.m_nItemCnt;
                         }
                     }
                     break;
 
                 case EMoneyType.eItemPiece:
-                    foreach (JItemPieceInfo info3 in m_dictItemPiece.Values)
+                    foreach (JItemPieceInfo itemPieceInfo in m_dictItemPiece.Values)
                     {
-                        if (info3.m_sItemPieceID == id)
+                        if (itemPieceInfo.m_sItemPieceID == id)
                         {
-                            return info3.m_nItemPieceCnt;
+                            return itemPieceInfo.m_nItemPieceCnt;
                         }
                     }
                     break;
@@ -360,11 +360,11 @@ namespace JClass
                     return Info.jAccountInfo.m_nGold;
 
                 case EMoneyType.eConsumeItem:
-                    foreach (JConsumeItemInfo info4 in m_dictComsumeItem.Values)
+                    foreach (JConsumeItemInfo consumeItemInfo in m_dictComsumeItem.Values)
                     {
-                        if (info4.m_sConsumeItemID == id)
+                        if (consumeItemInfo.m_sConsumeItemID == id)
                         {
-                            return info4.m_nConsumeItemCnt;
+                            return consumeItemInfo.m_nConsumeItemCnt;
                         }
                     }
                     break;
@@ -385,7 +385,7 @@ namespace JClass
         /// </summary>
         public int GetCalcMaxAmount(EMoneyType type, int curVal)
         {
-            int num = curVal;
+            int clampedVal = curVal;
             if (type != EMoneyType.eUnitPiece)
             {
                 switch (type)
@@ -399,25 +399,25 @@ namespace JClass
                             // A negative maximum means the type has no ceiling.
                             if (maxAmount >= 0)
                             {
-                                if (num > maxAmount)
+                                if (clampedVal > maxAmount)
                                 {
-                                    num = maxAmount;
+                                    clampedVal = maxAmount;
                                 }
                             }
                             break;
                         }
                 }
-                return num;
+                return clampedVal;
             }
-            int num4 = GetMaxAmount(type);
-            if (num4 >= 0)
+            int unitPieceMax = GetMaxAmount(type);
+            if (unitPieceMax >= 0)
             {
-                if (num > num4)
+                if (clampedVal > unitPieceMax)
                 {
-                    num = num4;
+                    clampedVal = unitPieceMax;
                 }
             }
-            return num;
+            return clampedVal;
         }
 
         /// <summary>
@@ -545,9 +545,9 @@ namespace JClass
         /// </summary>
         public void InsertItem(JDropInfo info)
         {
-            foreach (JUnitInfo info2 in info.UnitInfos)
+            foreach (JUnitInfo unitInfo in info.UnitInfos)
             {
-                InsertItem(info2);
+                InsertItem(unitInfo);
             }
             foreach (BagItemDetail detail in info.Commons)
             {
@@ -562,12 +562,12 @@ namespace JClass
                 }
             }
             // 고유 장비
-            foreach (JPersonalEquipInfo info3 in info.Equips)
+            foreach (JPersonalEquipInfo equipInfo in info.Equips)
             {
-                m_jExclusiveBag.AddNewEquip(info3.Convert());
+                m_jExclusiveBag.AddNewEquip(equipInfo.Convert());
             }
-            foreach (SingleItemDetail detail2 in info.SingleItems) {
-                InsertItem(detail2);
+            foreach (SingleItemDetail singleDetail in info.SingleItems) {
+                InsertItem(singleDetail);
             }
             // Only units already owned get exp, and only positive values are written; 0 or less
             // leaves the current exp as it is.
@@ -718,18 +718,18 @@ namespace JClass
         {
             if (info.Type == 2)
             {
-                JUnitPieceInfo info2 = new JUnitPieceInfo();
-                info2.m_nUnitPieceUID = info.Id;
-                info2.m_sUnitPieceID = (short)info.ConfigId;
-                info2.m_nUnitPieceCnt = info.ChangeNum;
+                JUnitPieceInfo unitPieceInfo = new JUnitPieceInfo();
+                unitPieceInfo.m_nUnitPieceUID = info.Id;
+                unitPieceInfo.m_sUnitPieceID = (short)info.ConfigId;
+                unitPieceInfo.m_nUnitPieceCnt = info.ChangeNum;
                 if (m_dictUnitPiece.ContainsKey(info.Id))
                 {
                     if (overWrite)
                     {
                         // An overwritten unit-piece entry always has m_bUnit cleared.
-                        info2.m_bUnit = false;
-                        info2.m_nUnitPieceCnt = info.Num;
-                        m_dictUnitPiece[info.Id] = info2;
+                        unitPieceInfo.m_bUnit = false;
+                        unitPieceInfo.m_nUnitPieceCnt = info.Num;
+                        m_dictUnitPiece[info.Id] = unitPieceInfo;
                     }
                     else
                     {
@@ -739,88 +739,88 @@ namespace JClass
                 }
                 else
                 {
-                    info2.m_nUnitPieceCnt = info.Num;
-                    m_dictUnitPiece.Add(info.Id, info2);
+                    unitPieceInfo.m_nUnitPieceCnt = info.Num;
+                    m_dictUnitPiece.Add(info.Id, unitPieceInfo);
                 }
             }
             else if (info.Type == 3)
             {
-                JItemInfo info3 = new JItemInfo();
-                info3.m_nItemUID = info.Id;
-                info3.m_sItemID = (short)info.ConfigId;
-                info3.m_nItemCnt = info.ChangeNum;
-                if (m_dictItem.ContainsKey(info3.m_nItemUID))
+                JItemInfo itemInfo = new JItemInfo();
+                itemInfo.m_nItemUID = info.Id;
+                itemInfo.m_sItemID = (short)info.ConfigId;
+                itemInfo.m_nItemCnt = info.ChangeNum;
+                if (m_dictItem.ContainsKey(itemInfo.m_nItemUID))
                 {
                     if (overWrite)
                     {
-                        info3.m_nItemCnt = info.Num;
-                        m_dictItem[info3.m_nItemUID] = new JItemInfo(info3);
+                        itemInfo.m_nItemCnt = info.Num;
+                        m_dictItem[itemInfo.m_nItemUID] = new JItemInfo(itemInfo);
                     }
                     else
                     {
-                        int num2 = m_dictItem[info3.m_nItemUID].m_nItemCnt + info3.m_nItemCnt;
-                        m_dictItem[info3.m_nItemUID].m_nItemCnt = GetCalcMaxAmount(EMoneyType.eItem, num2);
+                        int newItemCnt = m_dictItem[itemInfo.m_nItemUID].m_nItemCnt + itemInfo.m_nItemCnt;
+                        m_dictItem[itemInfo.m_nItemUID].m_nItemCnt = GetCalcMaxAmount(EMoneyType.eItem, newItemCnt);
                     }
                 }
                 else
                 {
-                    info3.m_nItemCnt = info.Num;
-                    m_dictItem.Add(info3.m_nItemUID, info3);
+                    itemInfo.m_nItemCnt = info.Num;
+                    m_dictItem.Add(itemInfo.m_nItemUID, itemInfo);
                 }
             }
             else if (info.Type == 4)
             {
-                JItemPieceInfo info4 = new JItemPieceInfo();
-                info4.m_nItemPieceUID = info.Id;
-                info4.m_sItemPieceID = (short)info.ConfigId;
-                info4.m_nItemPieceCnt = info.ChangeNum;
-                if (m_dictItemPiece.ContainsKey(info4.m_nItemPieceUID))
+                JItemPieceInfo itemPieceInfo = new JItemPieceInfo();
+                itemPieceInfo.m_nItemPieceUID = info.Id;
+                itemPieceInfo.m_sItemPieceID = (short)info.ConfigId;
+                itemPieceInfo.m_nItemPieceCnt = info.ChangeNum;
+                if (m_dictItemPiece.ContainsKey(itemPieceInfo.m_nItemPieceUID))
                 {
                     if (overWrite)
                     {
-                        info4.m_nItemPieceCnt = info.Num;
-                        m_dictItemPiece[info4.m_nItemPieceUID] = new JItemPieceInfo(info4);
+                        itemPieceInfo.m_nItemPieceCnt = info.Num;
+                        m_dictItemPiece[itemPieceInfo.m_nItemPieceUID] = new JItemPieceInfo(itemPieceInfo);
                     }
                     else
                     {
-                        int num3 = m_dictItemPiece[info4.m_nItemPieceUID].m_nItemPieceCnt + info4.m_nItemPieceCnt;
-                        m_dictItemPiece[info4.m_nItemPieceUID].m_nItemPieceCnt = GetCalcMaxAmount(EMoneyType.eItemPiece, num3);
+                        int newPieceCnt = m_dictItemPiece[itemPieceInfo.m_nItemPieceUID].m_nItemPieceCnt + itemPieceInfo.m_nItemPieceCnt;
+                        m_dictItemPiece[itemPieceInfo.m_nItemPieceUID].m_nItemPieceCnt = GetCalcMaxAmount(EMoneyType.eItemPiece, newPieceCnt);
                     }
                 }
                 else
                 {
-                    info4.m_nItemPieceCnt = info.Num;
-                    m_dictItemPiece.Add(info4.m_nItemPieceUID, new JItemPieceInfo(info4));
+                    itemPieceInfo.m_nItemPieceCnt = info.Num;
+                    m_dictItemPiece.Add(itemPieceInfo.m_nItemPieceUID, new JItemPieceInfo(itemPieceInfo));
                 }
             }
             else if (info.Type == 5)
             {
-                JConsumeItemInfo info5 = new JConsumeItemInfo();
-                info5.m_nConsumeItemUID = info.Id;
-                info5.m_nConsumeItemCnt = info.ChangeNum;
-                info5.m_sConsumeItemID = (short)info.ConfigId;
-                info5.m_sSourceID = (short)info.SourceID;
-                info5.SaleCoolTime = info.SaleCoolTime;
-                if (m_dictComsumeItem.ContainsKey(info5.m_nConsumeItemUID))
+                JConsumeItemInfo consumeItemInfo = new JConsumeItemInfo();
+                consumeItemInfo.m_nConsumeItemUID = info.Id;
+                consumeItemInfo.m_nConsumeItemCnt = info.ChangeNum;
+                consumeItemInfo.m_sConsumeItemID = (short)info.ConfigId;
+                consumeItemInfo.m_sSourceID = (short)info.SourceID;
+                consumeItemInfo.SaleCoolTime = info.SaleCoolTime;
+                if (m_dictComsumeItem.ContainsKey(consumeItemInfo.m_nConsumeItemUID))
                 {
                     if (overWrite)
                     {
-                        info5.m_nConsumeItemCnt = info.Num;
-                        m_dictComsumeItem[info5.m_nConsumeItemUID] = new JConsumeItemInfo(info5);
+                        consumeItemInfo.m_nConsumeItemCnt = info.Num;
+                        m_dictComsumeItem[consumeItemInfo.m_nConsumeItemUID] = new JConsumeItemInfo(consumeItemInfo);
                     }
                     else
                     {
-                        int num4 = m_dictComsumeItem[info5.m_nConsumeItemUID].m_nConsumeItemCnt + info5.m_nConsumeItemCnt;
-                        m_dictComsumeItem[info5.m_nConsumeItemUID].m_nConsumeItemCnt = GetCalcMaxAmount(EMoneyType.eConsumeItem, num4);
+                        int newConsumeCnt = m_dictComsumeItem[consumeItemInfo.m_nConsumeItemUID].m_nConsumeItemCnt + consumeItemInfo.m_nConsumeItemCnt;
+                        m_dictComsumeItem[consumeItemInfo.m_nConsumeItemUID].m_nConsumeItemCnt = GetCalcMaxAmount(EMoneyType.eConsumeItem, newConsumeCnt);
                         // The sale cooldown is refreshed from the incoming data even on an
                         // additive merge.
-                        m_dictComsumeItem[info5.m_nConsumeItemUID].SaleCoolTime = info5.SaleCoolTime;
+                        m_dictComsumeItem[consumeItemInfo.m_nConsumeItemUID].SaleCoolTime = consumeItemInfo.SaleCoolTime;
                     }
                 }
                 else
                 {
-                    info5.m_nConsumeItemCnt = info.Num;
-                    m_dictComsumeItem.Add(info5.m_nConsumeItemUID, new JConsumeItemInfo(info5));
+                    consumeItemInfo.m_nConsumeItemCnt = info.Num;
+                    m_dictComsumeItem.Add(consumeItemInfo.m_nConsumeItemUID, new JConsumeItemInfo(consumeItemInfo));
                 }
             }
         }
