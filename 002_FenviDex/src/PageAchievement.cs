@@ -64,26 +64,26 @@ public class PageAchievement : PageTiny
     /// </summary>
     private void AlarmDay()
     {
-        bool[] flag = new bool[7];
-        bool[] flag2 = new bool[7];
+        bool[] dayHasReward = new bool[7];
+        bool[] dayHasTask = new bool[7];
         foreach (var data in evtData)
         {
             SevenDayEvent_config config = ConfigMgr.getInstance().getByEntry<SevenDayEvent_config>(data.EventId);
             if (config == null) continue;
             // A day is flagged when any task has Reward set and IsDone clear. EventOpenday must be
             // 10 to 79, or the index falls outside the seven slots.
-            flag[(config.EventOpenday / 10) - 1] = flag[(config.EventOpenday / 10) - 1] || (data.Reward && !data.IsDone);
-            flag2[(config.EventOpenday / 10) - 1] = true;
+            dayHasReward[(config.EventOpenday / 10) - 1] = dayHasReward[(config.EventOpenday / 10) - 1] || (data.Reward && !data.IsDone);
+            dayHasTask[(config.EventOpenday / 10) - 1] = true;
         }
         for (int i = 0; i < AlarmDayObjs.Length; i++)
         {
-            AlarmDayObjs[i].SetActive(flag[i]);
+            AlarmDayObjs[i].SetActive(dayHasReward[i]);
         }
         bool a = false;
         bool b = false;
-        for (int i = 0; i < flag.Length; i++)
+        for (int i = 0; i < dayHasReward.Length; i++)
         {
-            if (flag[i])
+            if (dayHasReward[i])
             {
                 base.transform.FindChild("toggle_group_day/toggle_day_" + (i + 1)).GetComponent<Toggle>().isOn = true;
                 a = true;
@@ -92,9 +92,9 @@ public class PageAchievement : PageTiny
         }
         if (!a)
         {
-            for (int i = 0; i < flag2.Length; i++)
+            for (int i = 0; i < dayHasTask.Length; i++)
             {
-                if (flag2[i])
+                if (dayHasTask[i])
                 {
                     base.transform.FindChild("toggle_group_day/toggle_day_" + (i + 1)).GetComponent<Toggle>().isOn = true;
                     b = true;
@@ -113,16 +113,16 @@ public class PageAchievement : PageTiny
     /// </summary>
     private void AlarmDayEx()
     {
-        bool[] flag = new bool[7];
+        bool[] dayHasReward = new bool[7];
         foreach (var data in evtData)
         {
             SevenDayEvent_config config = ConfigMgr.getInstance().getByEntry<SevenDayEvent_config>(data.EventId);
             if (config == null) continue;
-            flag[(config.EventOpenday / 10) - 1] = flag[(config.EventOpenday / 10) - 1] || (data.Reward && !data.IsDone);
+            dayHasReward[(config.EventOpenday / 10) - 1] = dayHasReward[(config.EventOpenday / 10) - 1] || (data.Reward && !data.IsDone);
         }
         for (int i = 0; i < AlarmDayObjs.Length; i++)
         {
-            AlarmDayObjs[i].SetActive(flag[i]);
+            AlarmDayObjs[i].SetActive(dayHasReward[i]);
         }
     }
 
@@ -167,7 +167,7 @@ public class PageAchievement : PageTiny
         int count = 0;
         float h = 0;
         curTabData.Sort(new ItemComparer());
-        bool flag = false;
+        bool hasFixedTask = false;
         foreach (var data in curTabData)
         {
             SevenDayEvent_config config = ConfigMgr.getInstance().getByEntry<SevenDayEvent_config>(data.EventId);
@@ -177,7 +177,7 @@ public class PageAchievement : PageTiny
             {
                 //固定任务
                 topElt.SetData(config, data.Reward, data.IsDone,data.count,true);
-                flag = true;
+                hasFixedTask = true;
                 continue;
             }
             else

@@ -128,20 +128,20 @@ public class PageAdA_RoomList : Page
     /// </summary>
     protected void SaveDefaultParty()
     {
-        string num = string.Empty;
+        string partyText = string.Empty;
         for (int i = 0, count =  Info.listAdAParty.Count; i < count; i++)
         {
-            num += Info.listAdAParty[i].ToString() + "|";
+            partyText += Info.listAdAParty[i].ToString() + "|";
         }
 
-        if (!string.IsNullOrEmpty(num))
+        if (!string.IsNullOrEmpty(partyText))
         {
             // Drops the trailing separator, so units 3, 7, 9 are saved as "3|7|9". An empty party
             // saves an empty string.
-            num = num.Remove(num.Length - 1);
+            partyText = partyText.Remove(partyText.Length - 1);
         }
 
-        PlayerSettingAccount.SetString(s_strPartySaveKey, num);
+        PlayerSettingAccount.SetString(s_strPartySaveKey, partyText);
 
     }
 

@@ -113,8 +113,8 @@ public abstract class PageAni : MonoBehaviour
         PageAni.Alg alg = PageAni.Alg.Linear;
         while (true)
         {
-            float num = search_key[last_idx].time;
-            if (elapsed < num)
+            float keyTime = search_key[last_idx].time;
+            if (elapsed < keyTime)
             {
                 if (last_idx == 0)
                 {
@@ -131,7 +131,7 @@ public abstract class PageAni : MonoBehaviour
             {
                 // Two keys with equal time are never divided by, because elapsed cannot be at
                 // least one time and below the other.
-                rate = (elapsed - num) / search_key[last_idx].GetTimeLength();
+                rate = (elapsed - keyTime) / search_key[last_idx].GetTimeLength();
                 alg = search_key[last_idx + 1].alg;
                 break;
             }

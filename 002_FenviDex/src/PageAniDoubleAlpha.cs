@@ -22,20 +22,20 @@ public class PageAniDoubleAlpha : PageAni
     public override void Set(float elapsed)
     {
         float rate = GetRate(elapsed);
-        float num = key[last_idx].alpha;
-        float num2 = key[last_idx].alpha_bottom;
+        float topAlpha = key[last_idx].alpha;
+        float bottomAlpha = key[last_idx].alpha_bottom;
         if (last_idx < key.Length - 1)
         {
-            num = Mathf.Lerp(num, key[last_idx + 1].alpha, rate);
-            num2 = Mathf.Lerp(num2, key[last_idx + 1].alpha_bottom, rate);
+            topAlpha = Mathf.Lerp(topAlpha, key[last_idx + 1].alpha, rate);
+            bottomAlpha = Mathf.Lerp(bottomAlpha, key[last_idx + 1].alpha_bottom, rate);
         }
         if ((bool)txt)
         {
             Color color = txt.color;
-            color.a = num;
+            color.a = topAlpha;
             txt.color = color;
             color = txt.m_BottomColor;
-            color.a = num2;
+            color.a = bottomAlpha;
             txt.m_BottomColor = color;
         }
     }

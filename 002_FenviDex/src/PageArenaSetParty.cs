@@ -137,10 +137,10 @@ public class PageArenaSetParty : PageTiny
     private bool CheckSlot(long unitUID)
     {
         bool result = false;
-        DynamicSlot[] array = listPartySlot;
-        for (int i = 0; i < array.Length; i++)
+        DynamicSlot[] partySlots = listPartySlot;
+        for (int i = 0; i < partySlots.Length; i++)
         {
-            DynamicSlot dynamicSlot = array[i];
+            DynamicSlot dynamicSlot = partySlots[i];
             if (dynamicSlot.slotUID == unitUID)
             {
                 result = true;
@@ -162,50 +162,50 @@ public class PageArenaSetParty : PageTiny
     /// </summary>
     public void CheckEmptyAllParty()
     {
-        bool flag = true;
+        bool allEmpty = true;
         for (int i = 0; i < this.listPartySlot.Length; i++)
         {
             if (this.listPartySlot[i].slotUID != -1L)
             {
-                flag = false;
+                allEmpty = false;
             }
         }
-        if (flag)
+        if (allEmpty)
         {
             string text = STR.Get("UI0050");
             base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + text + ",BtnYes:UI0003");
             return;
         }
         string str = "finish_start_arena";
-        string text2 = string.Empty;
+        string incompleteParties = string.Empty;
         // Every pass sets the same Arena_1 party type, so one incomplete party adds the same
         // "UI0207" label three times, numbered 1 to 3.
         for (int j = 0; j < 3; j++)
         {
             Info.partyList.SetCurPartyType(PartyType.Arena_1);
-            bool flag2 = false;
+            bool hasEmptySlot = false;
             Dictionary<int, long> curPartyList = Info.partyList.GetCurPartyList();
             foreach (KeyValuePair<int, long> current in curPartyList)
             {
                 if (current.Value == -1L)
                 {
-                    flag2 = true;
+                    hasEmptySlot = true;
                 }
             }
             // A party counts as incomplete if it holds fewer entries than nMaxPartyVal or any
             // entry is -1.
-            if (nMaxPartyVal > curPartyList.Count || flag2)
+            if (nMaxPartyVal > curPartyList.Count || hasEmptySlot)
             {
-                string str2 = text2;
-                text2 = str2 + " " + STR.Get("UI0207", (j + 1).ToString());
+                string prevParties = incompleteParties;
+                incompleteParties = prevParties + " " + STR.Get("UI0207", (j + 1).ToString());
             }
         }
-        if (text2.Length > 0)
+        if (incompleteParties.Length > 0)
         {
-            string text3 = STR.Get("UI0210", text2, nMaxPartyVal.ToString());
-            text3 += "\n";
-            text3 += STR.Get("UI0409");
-            base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + text3 + ",BtnYes:UI0003/" + str + ",BtnNo:UI0118");
+            string confirmText = STR.Get("UI0210", incompleteParties, nMaxPartyVal.ToString());
+            confirmText += "\n";
+            confirmText += STR.Get("UI0409");
+            base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + confirmText + ",BtnYes:UI0003/" + str + ",BtnNo:UI0118");
             return;
         }
         FinishStartArena();
@@ -223,31 +223,31 @@ public class PageArenaSetParty : PageTiny
         {
             return;
         }
-        bool flag = false;
-        bool flag2 = true;
+        bool hasEmptySlot = false;
+        bool allEmpty = true;
         for (int i = 0; i < this.listPartySlot.Length; i++)
         {
             if (this.listPartySlot[i].slotUID == -1L)
             {
-                flag = true;
+                hasEmptySlot = true;
             }
             else
             {
-                flag2 = false;
+                allEmpty = false;
             }
         }
-        if (flag2)
+        if (allEmpty)
         {
             string text = STR.Get("UI0050");
             base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + text + ",BtnYes:UI0003");
             return;
         }
         // Moving to a lower index skips the confirmation even when slots are empty.
-        if (flag && byCurPartyIdx < bySelPartyIdx)
+        if (hasEmptySlot && byCurPartyIdx < bySelPartyIdx)
         {
-            string text2 = STR.Get("UI0210", STR.Get("UI0207", byCurPartyIdx.ToString()), nMaxPartyVal.ToString());
-            text2 = text2 + "\n" + STR.Get("UI0409");
-            base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + text2 + ",BtnYes:UI0003/next_arena_set_party,BtnNo:UI0118");
+            string confirmText = STR.Get("UI0210", STR.Get("UI0207", byCurPartyIdx.ToString()), nMaxPartyVal.ToString());
+            confirmText = confirmText + "\n" + STR.Get("UI0409");
+            base.ExcuteCommand("+MsgBox,Title:UI0116,Text:" + confirmText + ",BtnYes:UI0003/next_arena_set_party,BtnNo:UI0118");
             return;
         }
         NextParty();
@@ -352,26 +352,26 @@ public class PageArenaSetParty : PageTiny
     /// </summary>
     private void InsertParty(long unitUID)
     {
-        bool flag = true;
-        DynamicSlot[] array = listPartySlot;
-        for (int i = 0; i < array.Length; i++)
+        bool notInParty = true;
+        DynamicSlot[] partySlots = listPartySlot;
+        for (int i = 0; i < partySlots.Length; i++)
         {
-            DynamicSlot dynamicSlot = array[i];
+            DynamicSlot dynamicSlot = partySlots[i];
             if (dynamicSlot.slotUID == unitUID)
             {
-                flag = false;
+                notInParty = false;
                 dynamicSlot.Init();
                 break;
             }
         }
-        if (!flag)
+        if (!notInParty)
         {
             return;
         }
-        DynamicSlot[] array2 = listPartySlot;
-        for (int j = 0; j < array2.Length; j++)
+        DynamicSlot[] slotsToFill = listPartySlot;
+        for (int j = 0; j < slotsToFill.Length; j++)
         {
-            DynamicSlot dynamicSlot = array2[j];
+            DynamicSlot dynamicSlot = slotsToFill[j];
             if (dynamicSlot.slotUID == -1L)
             {
                 dynamicSlot.SetUnitUID(unitUID);
@@ -388,10 +388,10 @@ public class PageArenaSetParty : PageTiny
     private void RefreshEnemySlot()
     {
         textEnemyParty.text = STR.Get("UI24127");
-        bool flag = false;
-        // flag comes back as true when the enemy units may be shown. When it is false, the slots
+        bool canShowEnemy = false;
+        // canShowEnemy comes back as true when the enemy units may be shown. When it is false, the slots
         // are marked unknown and their tooltips are turned off.
-        List<JUnitInfo> enemyTeamInfo = PageArena.obj.GetEnemyTeamInfo(nEnemyUID, byCurPartyIdx, ref flag);
+        List<JUnitInfo> enemyTeamInfo = PageArena.obj.GetEnemyTeamInfo(nEnemyUID, byCurPartyIdx, ref canShowEnemy);
         if (enemyTeamInfo == null)
         {
             return;
@@ -408,14 +408,14 @@ public class PageArenaSetParty : PageTiny
             {
                 listEnemySlot[i].SetUnitInfo(enemyTeamInfo[i], false);
             }
-            if (!flag)
+            if (!canShowEnemy)
             {
                 listEnemySlot[i].isUnknown = true;
             }
             TooltipCreator component = listEnemySlot[i].GetComponent<TooltipCreator>();
             if (component)
             {
-                component.enabled = flag;
+                component.enabled = canShowEnemy;
             }
         }
     }
@@ -426,7 +426,7 @@ public class PageArenaSetParty : PageTiny
     /// </summary>
     private void RefreshPartySlot()
     {
-        int num = 0;
+        int totalScore = 0;
         Info.partyList.SetCurPartyType(PartyType.Arena_1);
         for (int i = 0; i < listPartySlot.Length; i++)
         {
@@ -441,12 +441,12 @@ public class PageArenaSetParty : PageTiny
                 JUnitInfo unitInfo = Info.GetUnitInfo(unitUID, false);
                 if (unitInfo != null)
                 {
-                    num += Info.Dict.GetUnitBattleScore(unitInfo);
+                    totalScore += Info.Dict.GetUnitBattleScore(unitInfo);
                 }
                 RefreshTeamSelect(unitUID);
             }
         }
-        textAtk.text = num.ToString();
+        textAtk.text = totalScore.ToString();
     }
 
     private void RefreshTeamSelect(long unitUID)
@@ -465,10 +465,10 @@ public class PageArenaSetParty : PageTiny
 
     private void RemoveParty(long unitUID)
     {
-        DynamicSlot[] array = listPartySlot;
-        for (int i = 0; i < array.Length; i++)
+        DynamicSlot[] partySlots = listPartySlot;
+        for (int i = 0; i < partySlots.Length; i++)
         {
-            DynamicSlot dynamicSlot = array[i];
+            DynamicSlot dynamicSlot = partySlots[i];
             if (dynamicSlot.slotUID != unitUID)
             {
                 continue;
@@ -485,8 +485,8 @@ public class PageArenaSetParty : PageTiny
     /// </summary>
     private void SavePartyInfo()
     {
-        int num = 0;
-        int num2 = 0;
+        int totalScore = 0;
+        int filledCount = 0;
         Info.partyList.Clear();
         JArenaTeamInfo jArenaTeamInfo = new JArenaTeamInfo();
         for (int i = 0; i < this.listPartySlot.Length; i++)
@@ -510,16 +510,16 @@ public class PageArenaSetParty : PageTiny
                 JUnitInfo unitInfo = Info.GetUnitInfo(slotUID, false);
                 if (unitInfo != null)
                 {
-                    num += Info.Dict.GetUnitBattleScore(unitInfo);
+                    totalScore += Info.Dict.GetUnitBattleScore(unitInfo);
                 }
-                num2++;
+                filledCount++;
             }
         }
 
         this.dictPartyInfo[0] = jArenaTeamInfo;
         this.curPartyTeamInfo = jArenaTeamInfo;
         Info.partyList.SaveToPlayerPrefs();
-        this.textAtk.text = num.ToString();
+        this.textAtk.text = totalScore.ToString();
     }
     private void _clear_inven_list()
     {
@@ -600,42 +600,42 @@ public class PageArenaSetParty : PageTiny
             }
             return 0;
         });
-        int num = 0;
+        int slotIndex = 0;
         listInvenSlot.Clear();
-        foreach (JUnitInfo current2 in list)
+        foreach (JUnitInfo invenUnit in list)
         {
             GameObject gameObject = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("DynamicSlot"));
-            gameObject.name = "Elt" + num.ToString("000");
+            gameObject.name = "Elt" + slotIndex.ToString("000");
             RectTransform rectTransform = (RectTransform)gameObject.transform;
             rectTransform.SetParent(rtScrollRect);
             UtilSys.JUtil.InitTransform(rectTransform);
-            float num2 = 0.63f;
-            rectTransform.localScale = new Vector3(num2, num2, num2);
+            float slotScale = 0.63f;
+            rectTransform.localScale = new Vector3(slotScale, slotScale, slotScale);
 
             // Starts a new row every four slots. For example, slot index 4 moves to row 1, column
             // 0.
-            if (num >= SLOT_PER_LINE && num % SLOT_PER_LINE == 0)
+            if (slotIndex >= SLOT_PER_LINE && slotIndex % SLOT_PER_LINE == 0)
             {
                 posY += 1f;
                 posX = 0f;
             }
             // Column x is 170 minus col × (scaled width + 18), so columns step leftward from 170.
-            float width = 170f - posX * (rectTransform.rect.width * num2 + 18f);
+            float width = 170f - posX * (rectTransform.rect.width * slotScale + 18f);
             // Row y is -3 minus half the scaled height, minus row × (scaled height + 10). This
             // keeps a 10-unit gap between rows.
-            float height = -3f - rectTransform.rect.height * num2 / 2f - posY * (rectTransform.rect.height * num2 + 10f);
+            float height = -3f - rectTransform.rect.height * slotScale / 2f - posY * (rectTransform.rect.height * slotScale + 10f);
             rectTransform.anchorMin = new Vector2(0.5f, 1f);
             rectTransform.anchorMax = new Vector2(0.5f, 1f);
             rectTransform.anchoredPosition = new Vector2(width, height);
             // Holds the bottom edge of the last slot placed. That is the lowest point, because the
             // rows grow downward.
-            rtScrollHeight = rectTransform.anchoredPosition.y - (rectTransform.rect.height / 2f * num2);
+            rtScrollHeight = rectTransform.anchoredPosition.y - (rectTransform.rect.height / 2f * slotScale);
             posX += 1f;
             DynamicSlot component = rectTransform.GetComponent<DynamicSlot>();
             component.slotType = DynamicSlot.ESlotType.ArenaPartyInven;
-            component.SetUnitUID(current2.m_nUnitUID);
+            component.SetUnitUID(invenUnit.m_nUnitUID);
             listInvenSlot.Add(component);
-            num++;
+            slotIndex++;
         }
         SetInvenSlotChecked();
         ChangeToggle();

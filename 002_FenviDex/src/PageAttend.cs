@@ -117,10 +117,10 @@ public class PageAttend : PageTiny
     {
         if (null != slot)
         {
-            bool flag = !Info.jAccountInfo.m_jAttendinfo.m_bIsReward && Info.jAccountInfo.m_jAttendinfo.m_byAttendDay <= 27;
+            bool canClaimToday = !Info.jAccountInfo.m_jAttendinfo.m_bIsReward && Info.jAccountInfo.m_jAttendinfo.m_byAttendDay <= 27;
             DynamicSlot dySlot = slot.GetDySlot();
-            dySlot.SetBtnEnable(flag);
-            if (flag)
+            dySlot.SetBtnEnable(canClaimToday);
+            if (canClaimToday)
             {
                 Button component = (dySlot).gameObject.GetComponent<Button>();
                 component.onClick.AddListener(delegate
@@ -143,16 +143,16 @@ public class PageAttend : PageTiny
     /// </summary>
     private void SetItemInfo()
     {
-        short num = 0;
+        short featuredHeroId = 0;
         totoalHeroChipsNum = 0;
         ownedHeroChipsNum = 0;
         m_dictAttendSlot.Clear();
-        float num2 = -51.75f;
+        float rowY = -51.75f;
         List<Attend_Info_config> list = new List<Attend_Info_config>();
-        ArrayList list2 = ConfigMgr.getInstance().getList<Attend_Info_config>();
-        for (int i = 0; i < list2.Count; i++)
+        ArrayList allAttendConfigs = ConfigMgr.getInstance().getList<Attend_Info_config>();
+        for (int i = 0; i < allAttendConfigs.Count; i++)
         {
-            Attend_Info_config attend_Info_config = list2[i] as Attend_Info_config;
+            Attend_Info_config attend_Info_config = allAttendConfigs[i] as Attend_Info_config;
             if (Info.jAccountInfo.m_jAttendinfo.m_sMonth == attend_Info_config.Month)
             {
                 list.Add(attend_Info_config);
@@ -162,27 +162,27 @@ public class PageAttend : PageTiny
         {
             if (b > 0 && b % 8 == 0)
             {
-                num2 -= 103.5f;
+                rowY -= 103.5f;
             }
             if (b >= list.Count)
             {
                 break;
             }
-            Attend_Info_config attend_Info_config2 = list[(int)b];
-            if (attend_Info_config2 != null)
+            Attend_Info_config dayConfig = list[(int)b];
+            if (dayConfig != null)
             {
-                int num3 = attend_Info_config2.RewardID;
-                if (attend_Info_config2.RewardType == 2)
+                int slotRewardId = dayConfig.RewardID;
+                if (dayConfig.RewardType == 2)
                 {
                     // A reward of type 2 is a hero chip. The account's m_sAttendHero overrides the
                     // configured ID unless it is -1. The last type-2 entry decides which hero is
                     // featured.
-                    num = (short)attend_Info_config2.RewardID;
+                    featuredHeroId = (short)dayConfig.RewardID;
                     if (Info.jAccountInfo.m_jAttendinfo.m_sAttendHero != -1)
                     {
-                        num = Info.jAccountInfo.m_jAttendinfo.m_sAttendHero;
+                        featuredHeroId = Info.jAccountInfo.m_jAttendinfo.m_sAttendHero;
                     }
-                    num3 = (int)num;
+                    slotRewardId = (int)featuredHeroId;
                     totoalHeroChipsNum++;
                 }
                 AttendSlot attendSlot;
@@ -193,18 +193,18 @@ public class PageAttend : PageTiny
                     RectTransform rectTransform = (RectTransform)gameObject.transform;
                     rectTransform.SetParent(transItemInfo);
                     UtilSys.JUtil.InitTransform(rectTransform);
-                    rectTransform.anchoredPosition = new Vector2(103.5f * (float)(b % 8) + 42f, num2);
+                    rectTransform.anchoredPosition = new Vector2(103.5f * (float)(b % 8) + 42f, rowY);
                     attendSlot = gameObject.GetComponent<AttendSlot>();
-                    attendSlot.SetSlot(attend_Info_config2, num3, true);
+                    attendSlot.SetSlot(dayConfig, slotRewardId, true);
                     m_dictAttendSlot.Add(b, attendSlot);
                 }
                 else
                 {
-                    attendSlot.SetSlot(attend_Info_config2, num3, true);
+                    attendSlot.SetSlot(dayConfig, slotRewardId, true);
                 }
                 if (b < Info.jAccountInfo.m_jAttendinfo.m_byAttendDay)
                 {
-                    if (attend_Info_config2.RewardType == 2)
+                    if (dayConfig.RewardType == 2)
                     {
                         ownedHeroChipsNum++;
                     }
@@ -214,8 +214,8 @@ public class PageAttend : PageTiny
         }
         CheckTodayAttend();
 
-        // If the month has no type-2 reward, num stays 0 and entry 0 is looked up.
-        TalkBoxUnit_config byEntry = ConfigMgr.getInstance().getByEntry<TalkBoxUnit_config>((short)num);
+        // If the month has no type-2 reward, featuredHeroId stays 0 and entry 0 is looked up.
+        TalkBoxUnit_config byEntry = ConfigMgr.getInstance().getByEntry<TalkBoxUnit_config>((short)featuredHeroId);
         ContainerSys.TexContainer.single.SetSprite(byEntry.Icon + "_F_WholeBody_NewIcon", this.m_imgUnit);
         this.m_txtUnitName.text = STR.Get(byEntry.Name);
         this.m_textDec.text = STR.Get("UI21461") + STR.Get("UI0209", this.ownedHeroChipsNum.ToString(), this.totoalHeroChipsNum.ToString());

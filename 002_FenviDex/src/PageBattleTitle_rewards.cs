@@ -48,11 +48,11 @@ public class RewardElt : MonoBehaviour
 	{
 		shifting		= true;
 
-		// Slots are numbered from the newest: with cnt 5, idxOrder 3 gives num 0 and idxOrder 0
-		// gives num 3, so the newest element starts shifting first, SHIFT_FIRST_GAP after the
+		// Slots are numbered from the newest: with cnt 5, idxOrder 3 gives shiftOrder 0 and idxOrder 0
+		// gives shiftOrder 3, so the newest element starts shifting first, SHIFT_FIRST_GAP after the
 		// call, and each older one SHIFT_GAP later.
-		var	num			= cnt - 2 - this.idxOrder;
-		this.timeToShift	= Time.unscaledTime + SHIFT_FIRST_GAP + SHIFT_GAP * num;
+		var	shiftOrder			= cnt - 2 - this.idxOrder;
+		this.timeToShift	= Time.unscaledTime + SHIFT_FIRST_GAP + SHIFT_GAP * shiftOrder;
 		this.rateShiftStart	= this.rateShift;
 		// An over shift just moves one more SHIFT_ANGLE_RATE step from the current position.
 		if ( over )

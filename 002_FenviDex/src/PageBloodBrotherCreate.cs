@@ -288,11 +288,11 @@ public class PageBloodBrotherCreate : PageTiny
             var limitNum = (int)ConfigMgrHelper.GetOldStaticConfig("BloodBrotherNameLimit");
             // Half the limit is shown alongside it. Integer division already floors, so a limit of
             // 13 gives 6.
-            var num = Mathf.FloorToInt((int)ConfigMgrHelper.GetOldStaticConfig("BloodBrotherNameLimit")/2);
+            var halfLimit = Mathf.FloorToInt((int)ConfigMgrHelper.GetOldStaticConfig("BloodBrotherNameLimit")/2);
             if (!CommonFun.CheckStringLengthIsInRule(text, limitNum))
             {
                 string str = STR.Get("UI21667");
-                str = STR.Get(str, num.ToString(), limitNum.ToString());
+                str = STR.Get(str, halfLimit.ToString(), limitNum.ToString());
                 PageMgr.AddSystemMessage(str, string.Empty, string.Empty, string.Empty);
                 return;
             }

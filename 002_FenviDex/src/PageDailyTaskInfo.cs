@@ -117,9 +117,9 @@ public class PageDailyTaskInfo : PageTiny
 
             if (!string.IsNullOrEmpty(limtLvConfig.OpenDay))
             {
-                string[] array = limtLvConfig.OpenDay.Split('|');
+                string[] openDays = limtLvConfig.OpenDay.Split('|');
                 // Seven or more listed days counts as every day, so no weekday names are added.
-                if (array.Length >= 7)
+                if (openDays.Length >= 7)
                 {
                     timeStr = STR.Get("UI24200") + timeStr;
                 }
@@ -127,7 +127,7 @@ public class PageDailyTaskInfo : PageTiny
                 {
                     string daySte = STR.Get("UI25321");
                     int i = 0;
-                    foreach (var item in array)
+                    foreach (var item in openDays)
                     {
                         // A value of 0 is treated as 7, which gives day numbers 1 through 7 and
                         // string keys UI25323 through UI25329. Entries that are not numbers make

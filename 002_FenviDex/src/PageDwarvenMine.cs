@@ -114,8 +114,8 @@ public class PageDwarvenMine : PageTiny
 		}
 		if (m_listGatherTeam.Count <= 0)
 		{
-			float num = 150f;
-			float num2 = 0f;
+			float startX = 150f;
+			float contentWidth = 0f;
 			for (int i = 0; i < nSlotNum; i++)
 			{
 				GameObject gameObject = ContainerSys.ContainerMonitor.Instantiate(UIContainer.single.Get("GatherTeamElt"));
@@ -128,13 +128,13 @@ public class PageDwarvenMine : PageTiny
 				UtilSys.JUtil.InitTransform(rectTransform);
 				// Slots sit 19 units apart, starting 150 in. For example, with a width of 200 the
 				// x positions are 150, 369, 588 and so on.
-				float x = num + (float)i * (rectTransform.rect.width + 19f);
+				float x = startX + (float)i * (rectTransform.rect.width + 19f);
 				rectTransform.anchoredPosition = new Vector2(x, 0f);
 				// Content width is the last slot's x plus the same 150 margin, so the right edge
 				// mirrors the left.
-				num2 = rectTransform.anchoredPosition.x + num;
+				contentWidth = rectTransform.anchoredPosition.x + startX;
 			}
-			m_rtContents.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, num2);
+			m_rtContents.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, contentWidth);
 			// The scroll is reset on a later frame, once the resized content has been laid out. A
 			// reset made at once would be overridden.
 			PerformAfterSeconds(0f, delegate
@@ -142,23 +142,23 @@ public class PageDwarvenMine : PageTiny
 				scrollRect.horizontalNormalizedPosition = 0f;
 			});
 		}
-		float num3 = 0f;
+		float lastActiveCenterX = 0f;
 		for (int j = 0; j < m_listGatherTeam.Count; j++)
 		{
 			if (m_listGatherTeam[j].gameObject.activeSelf)
 			{
-				RectTransform rectTransform2 = (RectTransform)m_listGatherTeam[j].transform;
-				num3 = rectTransform2.anchoredPosition.x + rectTransform2.rect.width / 2f;
+				RectTransform activeSlotRect = (RectTransform)m_listGatherTeam[j].transform;
+				lastActiveCenterX = activeSlotRect.anchoredPosition.x + activeSlotRect.rect.width / 2f;
 				m_listGatherTeam[j].Init(j + 1);
 			}
 		}
-		int num4 = 0;
+		int slotIndex = 0;
 		// Gather infos are assigned to slots in dictionary order, not by key. More than six
 		// entries would index past the list.
 		foreach (JClass.JMineGatherInfo value in dictMine.Values)
 		{
-			m_listGatherTeam[num4].SetGatherInfo(value);
-			num4++;
+			m_listGatherTeam[slotIndex].SetGatherInfo(value);
+			slotIndex++;
 		}
 	}
 
@@ -202,10 +202,10 @@ public class PageDwarvenMine : PageTiny
 	private void MoveScrollContent(float movePos)
 	{
 		float horizontalNormalizedPosition = scrollRect.horizontalNormalizedPosition;
-		float num = ((movePos <= 0f) ? Mathf.Max(horizontalNormalizedPosition + movePos, 0f) : Mathf.Min(horizontalNormalizedPosition + movePos, 1f));
-		if (num != horizontalNormalizedPosition)
+		float targetPosition = ((movePos <= 0f) ? Mathf.Max(horizontalNormalizedPosition + movePos, 0f) : Mathf.Min(horizontalNormalizedPosition + movePos, 1f));
+		if (targetPosition != horizontalNormalizedPosition)
 		{
-			scrollRect.horizontalNormalizedPosition = num;
+			scrollRect.horizontalNormalizedPosition = targetPosition;
 		}
 	}
 
@@ -267,9 +267,9 @@ public class PageDwarvenMine : PageTiny
 		{
 			rateArrowMove -= 2f;
 		}
-		float num = Mathf.Sin(rateArrowMove * (float)Math.PI) * 7f;
-		btnPageUp.anchoredPosition = new Vector2(posBtnPageUp - num, btnPageUp.anchoredPosition.y);
-		btnPageDown.anchoredPosition = new Vector2(posBtnPageDown + num, btnPageDown.anchoredPosition.y);
+		float arrowOffset = Mathf.Sin(rateArrowMove * (float)Math.PI) * 7f;
+		btnPageUp.anchoredPosition = new Vector2(posBtnPageUp - arrowOffset, btnPageUp.anchoredPosition.y);
+		btnPageDown.anchoredPosition = new Vector2(posBtnPageDown + arrowOffset, btnPageDown.anchoredPosition.y);
 	}
 
 	/// <summary>
@@ -280,19 +280,19 @@ public class PageDwarvenMine : PageTiny
 	private void _update_candle_charge_sec()
 	{
 		string text = string.Empty;
-		int num = (int)ConfigMgrHelper.GetOldStaticConfig("MineMaxCandle");
-		if (Info.jAccountInfo.m_sCandleCnt < (short)num)
+		int maxCandles = (int)ConfigMgrHelper.GetOldStaticConfig("MineMaxCandle");
+		if (Info.jAccountInfo.m_sCandleCnt < (short)maxCandles)
 		{
 			Info.jAccountInfo.m_sCandleCnt += (short)RemainTime.GetLoop(RemainTime.EType.eLoop_MineCandle);
-			if (Info.jAccountInfo.m_sCandleCnt > (short)num)
+			if (Info.jAccountInfo.m_sCandleCnt > (short)maxCandles)
 			{
-				Info.jAccountInfo.m_sCandleCnt = (short)num;
+				Info.jAccountInfo.m_sCandleCnt = (short)maxCandles;
 			}
 			m_txtCandleCnt.text = Info.jAccountInfo.m_sCandleCnt.ToString() + "/10";
-			int num2 = RemainTime.Get(RemainTime.EType.eLoop_MineCandle);
-			int num3 = (int)((float)num2 / 60f);
-			int num4 = num2 % 60;
-			text = "(" + STR.Get("UI21570") + num3.ToString("00") + ":" + num4.ToString("00") + ")";
+			int remainSec = RemainTime.Get(RemainTime.EType.eLoop_MineCandle);
+			int remainMinutes = (int)((float)remainSec / 60f);
+			int remainSeconds = remainSec % 60;
+			text = "(" + STR.Get("UI21570") + remainMinutes.ToString("00") + ":" + remainSeconds.ToString("00") + ")";
 		}
 		if (m_txtRemainSec.text != text)
 		{

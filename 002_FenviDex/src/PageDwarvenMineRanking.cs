@@ -140,31 +140,31 @@ public class PageDwarvenMineRanking : PageTiny
 	{
 		ArrayList list = ConfigMgr.getInstance().getList<MineRanking_config>();
 		MineRanking_config mineRanking_config = (MineRanking_config)list[0];
-		List<MineRanking_config> list2 = new List<MineRanking_config>();
-		int num;
-		int num2;
-		levels[0] = (num2 = mineRanking_config.Level);
-		num = num2;
-		int num3 = 0;
+		List<MineRanking_config> runConfigs = new List<MineRanking_config>();
+		int currentLevel;
+		int readLevel;
+		levels[0] = (readLevel = mineRanking_config.Level);
+		currentLevel = readLevel;
+		int runIndex = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			mineRanking_config = (MineRanking_config)list[i];
-			if (mineRanking_config.Level == num)
+			if (mineRanking_config.Level == currentLevel)
 			{
-				list2.Add(mineRanking_config);
+				runConfigs.Add(mineRanking_config);
 				continue;
 			}
-			// A level change closes the current run. A copy is stored because list2 is cleared and
+			// A level change closes the current run. A copy is stored because runConfigs is cleared and
 			// reused.
-			dictRankInfos.Add(num3, new List<MineRanking_config>(list2));
-			num3++;
-			list2.Clear();
-			levels[num3] = (num2 = mineRanking_config.Level);
-			num = num2;
-			list2.Add(mineRanking_config);
+			dictRankInfos.Add(runIndex, new List<MineRanking_config>(runConfigs));
+			runIndex++;
+			runConfigs.Clear();
+			levels[runIndex] = (readLevel = mineRanking_config.Level);
+			currentLevel = readLevel;
+			runConfigs.Add(mineRanking_config);
 		}
 		// The last run has no following change, so it is stored after the loop.
-		dictRankInfos.Add(num3, new List<MineRanking_config>(list2));
+		dictRankInfos.Add(runIndex, new List<MineRanking_config>(runConfigs));
 	}
 
 	protected override void Start()
@@ -173,16 +173,16 @@ public class PageDwarvenMineRanking : PageTiny
 		ContainerSys.MusicContainer.single.Play("quantum");
 		// Picks the first bracket whose top is at or above the account level. If none matches, 0
 		// is sent.
-		int num = 0;
+		int bracketTop = 0;
 		for (int i = 0; i < levels.Length; i++)
 		{
 			if (Info.accountLv <= levels[i])
 			{
-				num = levels[i];
+				bracketTop = levels[i];
 				break;
 			}
 		}
-		FenviDex.JNetClient.Obj.MineGetTopList_C2S(num);
+		FenviDex.JNetClient.Obj.MineGetTopList_C2S(bracketTop);
 	}
 
 	/// <summary>
@@ -196,12 +196,12 @@ public class PageDwarvenMineRanking : PageTiny
 		// Once the Reward tab is active, this switches back to the ranking list and asks the
 		// server for the ranking again.
 		ChangeTableType(0);
-		int num = 0;
+		int tabIndex = 0;
 		for (int i = 0; i < levels.Length; i++)
 		{
 			if (levels[i] == floor)
 			{
-				num = i;
+				tabIndex = i;
 				break;
 			}
 		}
@@ -209,16 +209,16 @@ public class PageDwarvenMineRanking : PageTiny
 		{
 			// Setting isOn can fire ChangeFloorTabType. At that moment bFirstEnter is still true,
 			// so that handler only recolours the tabs and sends no second request.
-			rtTabToggle[num].isOn = true;
+			rtTabToggle[tabIndex].isOn = true;
 			bFirstEnter = false;
 		}
-		float num2 = 50f;
-		float num3 = 0f;
-		int num4 = 0;
+		float topMargin = 50f;
+		float contentBottomY = 0f;
+		int rowIndex = 0;
 		foreach (LJMineTopInfo mineTop in MineTopList)
 		{
 			GameObject gameObject = ContainerSys.ContainerMonitor.Instantiate(UIContainer.single.Get("DwarvenMineRankElt"));
-			gameObject.name = "Elt" + num4;
+			gameObject.name = "Elt" + rowIndex;
 			DwarvenMineRankElt component = gameObject.GetComponent<DwarvenMineRankElt>();
 			component.SetInfo(mineTop);
 			RectTransform rectTransform = (RectTransform)gameObject.transform;
@@ -226,16 +226,16 @@ public class PageDwarvenMineRanking : PageTiny
 			UtilSys.JUtil.InitTransform(rectTransform);
 			// Rows are anchored to the top centre and stacked downward 7 units apart, starting 50
 			// below the top. For example, with a height of 80 the y positions are -50, -137, -224.
-			float y = (0f - num2) - (float)num4 * (rectTransform.rect.height + 7f);
+			float y = (0f - topMargin) - (float)rowIndex * (rectTransform.rect.height + 7f);
 			rectTransform.anchorMin = new Vector2(0.5f, 1f);
 			rectTransform.anchorMax = new Vector2(0.5f, 1f);
 			rectTransform.anchoredPosition = new Vector2(0f, y);
-			num3 = rectTransform.anchoredPosition.y - num2;
-			num4++;
+			contentBottomY = rectTransform.anchoredPosition.y - topMargin;
+			rowIndex++;
 		}
 		// Content height is the last row's depth plus a 50 margin. An empty list leaves a height
 		// of 0.
-		rtScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0f - num3);
+		rtScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0f - contentBottomY);
 		PerformAfterSeconds(0f, delegate
 		{
 			scrollRect.verticalNormalizedPosition = 1f;
@@ -319,27 +319,27 @@ public class PageDwarvenMineRanking : PageTiny
 	private void set_reward_list(int type)
 	{
 		ClearList(1);
-		float num = 50f;
-		float num2 = 0f;
-		int num3 = 0;
+		float topMargin = 50f;
+		float contentBottomY = 0f;
+		int rowIndex = 0;
 		List<MineRanking_config> list = dictRankInfos[type];
 		for (int i = 0; i < list.Count; i++)
 		{
 			GameObject gameObject = ContainerSys.ContainerMonitor.Instantiate(UIContainer.single.Get("DwarvenMineRewardElt"));
-			gameObject.name = "Elt" + num3;
+			gameObject.name = "Elt" + rowIndex;
 			DwarvenMineRewardElt component = gameObject.GetComponent<DwarvenMineRewardElt>();
 			component.SetInfo(list[i]);
 			RectTransform rectTransform = (RectTransform)gameObject.transform;
 			rectTransform.SetParent(rtRewardScrollRect);
 			UtilSys.JUtil.InitTransform(rectTransform);
-			float y = (0f - num) - (float)num3 * (rectTransform.rect.height + 7f);
+			float y = (0f - topMargin) - (float)rowIndex * (rectTransform.rect.height + 7f);
 			rectTransform.anchorMin = new Vector2(0.5f, 1f);
 			rectTransform.anchorMax = new Vector2(0.5f, 1f);
 			rectTransform.anchoredPosition = new Vector2(0f, y);
-			num2 = rectTransform.anchoredPosition.y - num;
-			num3++;
+			contentBottomY = rectTransform.anchoredPosition.y - topMargin;
+			rowIndex++;
 		}
-		rtRewardScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0f - num2);
+		rtRewardScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0f - contentBottomY);
 		PerformAfterSeconds(0f, delegate
 		{
 			rewardScrollRect.verticalNormalizedPosition = 1f;
@@ -404,16 +404,16 @@ public class PageDwarvenMineRanking : PageTiny
 	{
 		if (type == 0)
 		{
-			for (int num = rtScrollRect.childCount - 1; num >= 0; num--)
+			for (int childIndex = rtScrollRect.childCount - 1; childIndex >= 0; childIndex--)
 			{
-				Object.Destroy(rtScrollRect.GetChild(num).gameObject);
+				Object.Destroy(rtScrollRect.GetChild(childIndex).gameObject);
 			}
 			rtScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0f);
 			return;
 		}
-		for (int num2 = rtRewardScrollRect.childCount - 1; num2 >= 0; num2--)
+		for (int rewardChildIndex = rtRewardScrollRect.childCount - 1; rewardChildIndex >= 0; rewardChildIndex--)
 		{
-			Object.Destroy(rtRewardScrollRect.GetChild(num2).gameObject);
+			Object.Destroy(rtRewardScrollRect.GetChild(rewardChildIndex).gameObject);
 		}
 		rtRewardScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0f);
 	}

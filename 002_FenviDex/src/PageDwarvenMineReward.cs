@@ -54,7 +54,7 @@ public class PageDwarvenMineReward : PageTiny
         // An empty config list throws here, since values[0] is read before any count check.
         int level = levels[0] = tempConfig.Level;
         List<MineRanking_config> temp = new List<MineRanking_config>();
-        int num = 0;
+        int groupIndex = 0;
         for(int i=0;i<values.Count;i++)
         {
             tempConfig =(MineRanking_config)values[i];
@@ -62,15 +62,15 @@ public class PageDwarvenMineReward : PageTiny
             else
             {
                 // A copy is stored because temp is cleared and reused for the next level's group.
-                dictRankInfos.Add(num, new List<MineRanking_config>(temp));
-                num++;
+                dictRankInfos.Add(groupIndex, new List<MineRanking_config>(temp));
+                groupIndex++;
                 temp.Clear();
-                level = levels[num] = tempConfig.Level;
+                level = levels[groupIndex] = tempConfig.Level;
                 temp.Add(tempConfig);
             }
         }
         // The last run never hits the else branch, so it is added after the loop.
-        dictRankInfos.Add(num, new List<MineRanking_config>(temp));
+        dictRankInfos.Add(groupIndex, new List<MineRanking_config>(temp));
     }
     //挖矿排行数据展示
     public void SetRewardInfo(LJMyMineInfo myRankInfo)

@@ -229,9 +229,9 @@ public class PageEditor : PageMgr
 
 		for (int j = 0; j < 4; j++)
 		{
-			bool flag = PlayerPrefs.GetInt("editor_eff" + j + "_on", 0) == 1;
-			this.tglEff[j].isOn = flag;
-			this.sldEff[j].gameObject.SetActive(flag);
+			bool effOn = PlayerPrefs.GetInt("editor_eff" + j + "_on", 0) == 1;
+			this.tglEff[j].isOn = effOn;
+			this.sldEff[j].gameObject.SetActive(effOn);
 			// maxValue is set before value so that a saved time above the default max of 1 is not
 			// clamped.
 			this.sldEff[j].maxValue = PlayerPrefs.GetFloat("editor_eff" + j + "_maxtime", 1f);

@@ -2690,8 +2690,8 @@ public class PageEquipment : PageTiny
             Destroy(go);
         }
         SkillObjs.Clear();
-        ArrayList array = ConfigMgr.getInstance().getList<FastBuf.AccountSkill_config>();
-        foreach (FastBuf.AccountSkill_config config in array)
+        ArrayList skillConfigs = ConfigMgr.getInstance().getList<FastBuf.AccountSkill_config>();
+        foreach (FastBuf.AccountSkill_config config in skillConfigs)
         {
             GameObject eltObj = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("AccountSkillElt"));
             eltObj.name = "AccountSkillElt";

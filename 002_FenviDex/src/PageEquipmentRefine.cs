@@ -145,14 +145,14 @@ public class PageEquipmentRefine : PageTiny
             EquipItem item = itemMats[selectMats[id].index];
             item.Icon.sprite = selectMats[id].Icon.sprite;
 
-            int num = int.Parse(selectMats[id].TextLv.text);
-            UpdateValue(-item.ConsumeCfg.Value * num);
+            int matCount = int.Parse(selectMats[id].TextLv.text);
+            UpdateValue(-item.ConsumeCfg.Value * matCount);
 
             // A cleared source slot has an empty count, so the returned units alone become its
             // count.
             if (item.TextLv.text != string.Empty)
-                num += int.Parse(item.TextLv.text);
-            item.SetNum(num);
+                matCount += int.Parse(item.TextLv.text);
+            item.SetNum(matCount);
             item.ConsumeCfg = selectMats[id].ConsumeCfg;
             item.index = selectMats[id].index;
             selectMats[id].Clear();

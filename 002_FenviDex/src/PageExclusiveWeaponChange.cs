@@ -358,17 +358,17 @@ public class PageExclusiveWeaponChange : PageTiny
 
     int GetAttrCount()
     {
-        int num = 0;
+        int visibleCount = 0;
 
         foreach (AttrChangeWrapper acw in Attrs)
         {
             if(acw.Visible)
             {
-                num++;
+                visibleCount++;
             }
         }
 
-        return num;
+        return visibleCount;
     }
 
     /// <summary>

@@ -67,7 +67,7 @@ public class PageFightTourInfo : PageTiny
             case FightTourDropType.FightTour_Easy:
             case FightTourDropType.FightTour_Hard:
                 {
-                    int num = 0;
+                    int slotIndex = 0;
                     // monsterId is indexed in step with _heroIconList, so it must hold at least as
                     // many entries as there are hero slots (three from Awake) or the lookup
                     // throws.
@@ -76,15 +76,15 @@ public class PageFightTourInfo : PageTiny
                     {
                         // Slots are only ever switched on here, never off, so a slot shown for an
                         // earlier floor stays visible unless the page is rebuilt.
-                        Unit_config unitConfig = ConfigMgr.getInstance().getByEntry<Unit_config>(monsterId[num]);
+                        Unit_config unitConfig = ConfigMgr.getInstance().getByEntry<Unit_config>(monsterId[slotIndex]);
                         if (unitConfig != null)
                         {
-                            if (ContainerSys.TexContainer.single.SetSprite(unitConfig.Icon, _heroIconList[num]))
+                            if (ContainerSys.TexContainer.single.SetSprite(unitConfig.Icon, _heroIconList[slotIndex]))
                             {
-                                _heroObjList[num].SetActive(true);
+                                _heroObjList[slotIndex].SetActive(true);
                             }
                         }
-                        num++;
+                        slotIndex++;
                     }
                 }
                 break;

@@ -140,12 +140,12 @@ public class PageFormATeamFightWaiting : PageTiny
 	/// </summary>
 	public void SetFightStateInfo(long accountId, bool agree)
 	{
-		bool flag = false;
+		bool replacedExisting = false;
 		// A null list makes the method fall through to Add below, which then throws, so callers
 		// must not leave m_fightStateList null.
 		if (m_fightStateList == null)
 		{
-			flag = false;
+			replacedExisting = false;
 		}
 		else
 		{
@@ -154,21 +154,21 @@ public class PageFormATeamFightWaiting : PageTiny
 				TroopFightState troopFightState = m_fightStateList[i];
 				if (accountId == troopFightState.AccountId)
 				{
-					TroopFightState troopFightState2 = new TroopFightState();
-					troopFightState2.AccountId = accountId;
-					troopFightState2.state = ((!agree) ? 2 : 1);
-					m_fightStateList[i] = troopFightState2;
-					flag = true;
+					TroopFightState updatedState = new TroopFightState();
+					updatedState.AccountId = accountId;
+					updatedState.state = ((!agree) ? 2 : 1);
+					m_fightStateList[i] = updatedState;
+					replacedExisting = true;
 					break;
 				}
 			}
 		}
-		if (!flag)
+		if (!replacedExisting)
 		{
-			TroopFightState troopFightState3 = new TroopFightState();
-			troopFightState3.AccountId = accountId;
-			troopFightState3.state = ((!agree) ? 2 : 1);
-			m_fightStateList.Add(troopFightState3);
+			TroopFightState newState = new TroopFightState();
+			newState.AccountId = accountId;
+			newState.state = ((!agree) ? 2 : 1);
+			m_fightStateList.Add(newState);
 		}
 	}
 
@@ -236,7 +236,7 @@ public class PageFormATeamFightWaiting : PageTiny
 	private void OnClickBtnAgree()
 	{
 		GameDebug.Log("OnClickBtnAgree");
-		bool flag = false;
+		bool isCaptain = false;
 		foreach (TroopMemberInfo list in m_teamData.list)
 		{
 			// Leadership is checked against m_teamData, the troop passed to SetTeamDetailInfo,
@@ -244,13 +244,13 @@ public class PageFormATeamFightWaiting : PageTiny
 			// refreshed.
 			if (list.AccountId == Info.jAccountInfo.m_nAccountUID && list.IsCaption)
 			{
-				flag = true;
+				isCaptain = true;
 				break;
 			}
 		}
 		if (pageEnterType == PageEnterType.TeamFight)
 		{
-			if (flag)
+			if (isCaptain)
 			{
 				RealStartFight();
 			}
@@ -261,7 +261,7 @@ public class PageFormATeamFightWaiting : PageTiny
 		}
 		else if (pageEnterType == PageEnterType.TeamLenus)
 		{
-			if (flag)
+			if (isCaptain)
 			{
 				RealStartFight();
 			}
@@ -272,7 +272,7 @@ public class PageFormATeamFightWaiting : PageTiny
 		}
 		else if (pageEnterType == PageEnterType.BloodBrother)
 		{
-			if (flag)
+			if (isCaptain)
 			{
 				RealEnterBloodBrotherScene();
 			}
@@ -294,11 +294,11 @@ public class PageFormATeamFightWaiting : PageTiny
 	{
 		GameDebug.Log("OnClickBtnRefuse");
 		List<long> list = new List<long>();
-		foreach (TroopMemberInfo list2 in Info.mySelfTroopInfo.list)
+		foreach (TroopMemberInfo troopMember in Info.mySelfTroopInfo.list)
 		{
-			if (list2.AccountId != Info.jAccountInfo.m_nAccountUID)
+			if (troopMember.AccountId != Info.jAccountInfo.m_nAccountUID)
 			{
-				list.Add(list2.AccountId);
+				list.Add(troopMember.AccountId);
 			}
 		}
 		string content = string.Empty;
@@ -321,8 +321,8 @@ public class PageFormATeamFightWaiting : PageTiny
 		{
 			m_txtTargetType.text = string.Format(format, STR.Get(byEntry.Name));
 		}
-		string format2 = STR.Get("UI25705");
-		m_txtTargetLv.text = string.Format(format2, teamInfo.MinLevel, teamInfo.MaxLevel);
+		string targetLvFormat = STR.Get("UI25705");
+		m_txtTargetLv.text = string.Format(targetLvFormat, teamInfo.MinLevel, teamInfo.MaxLevel);
 	}
 
 	public void InitTeamInfoAndSetFightState(TroopInfo teamInfo, List<TroopFightState> fightStateList)
@@ -347,7 +347,7 @@ public class PageFormATeamFightWaiting : PageTiny
 		List<TroopMemberInfo> list = teamInfo.list;
 		PageMgr.ClearScroll(m_rtContent);
 		m_ownTeamDetailItemList.Clear();
-		float num = 0f;
+		float lastSlotEdge = 0f;
 		// Always builds m_nTeamMemberMaxCnt (3) slots. Positions past the end of the member list
 		// get a null member and are shown as empty.
 		for (int i = 0; i < m_nTeamMemberMaxCnt; i++)
@@ -384,19 +384,19 @@ public class PageFormATeamFightWaiting : PageTiny
 					component.ShowSlotMember(isShow: true);
 				}
 			}
-			Button component2 = gameObject.GetComponent<Button>();
-			if (component2 != null)
+			Button slotButton = gameObject.GetComponent<Button>();
+			if (slotButton != null)
 			{
-				component2.onClick.AddListener(delegate
+				slotButton.onClick.AddListener(delegate
 				{
 				});
 			}
 			// Only the last slot's value survives the loop, and it is built from the y position
 			// minus the slot width, then negated to size the content. For example, y = -4 and
 			// width 300 gives a content width of 304.
-			num = obj.anchoredPosition.y - obj.rect.width;
+			lastSlotEdge = obj.anchoredPosition.y - obj.rect.width;
 		}
-		((RectTransform)m_rtContent).SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 0f - num);
+		((RectTransform)m_rtContent).SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 0f - lastSlotEdge);
 		// Delayed by a zero-second wait so the scroll position is applied after the content resize
 		// has taken effect; 1 is the right end.
 		PerformAfterSeconds(0f, delegate
@@ -413,11 +413,11 @@ public class PageFormATeamFightWaiting : PageTiny
 	{
 		GameDebug.Log("SendFightStateAgree");
 		List<long> list = new List<long>();
-		foreach (TroopMemberInfo list2 in Info.mySelfTroopInfo.list)
+		foreach (TroopMemberInfo troopMember in Info.mySelfTroopInfo.list)
 		{
-			if (list2.AccountId != Info.jAccountInfo.m_nAccountUID)
+			if (troopMember.AccountId != Info.jAccountInfo.m_nAccountUID)
 			{
-				list.Add(list2.AccountId);
+				list.Add(troopMember.AccountId);
 			}
 		}
 		string content = string.Empty;
@@ -428,7 +428,7 @@ public class PageFormATeamFightWaiting : PageTiny
 	{
 		GameDebug.Log("SendBloodBrotherAgree");
 		List<long> list = new List<long>();
-		List<TroopFightState> list2 = new List<TroopFightState>();
+		List<TroopFightState> fightStates = new List<TroopFightState>();
 		for (int i = 0; i < Info.mySelfTroopInfo.list.Count; i++)
 		{
 			TroopMemberInfo troopMemberInfo = Info.mySelfTroopInfo.list[i];
@@ -437,14 +437,14 @@ public class PageFormATeamFightWaiting : PageTiny
 				TroopFightState troopFightState = new TroopFightState();
 				troopFightState.AccountId = troopMemberInfo.AccountId;
 				troopFightState.state = 0;
-				list2.Add(troopFightState);
+				fightStates.Add(troopFightState);
 				if (!list.Contains(troopMemberInfo.AccountId) && troopMemberInfo.AccountId != Info.jAccountInfo.m_nAccountUID)
 				{
 					list.Add(troopMemberInfo.AccountId);
 				}
 			}
 		}
-		JDRChatClient.single.BloodBrotherAgreeOrRefuse_REQ(list, Info.mySelfTroopInfo.TroopId, Info.jAccountInfo.m_nAccountUID, true, string.Empty, list2);
+		JDRChatClient.single.BloodBrotherAgreeOrRefuse_REQ(list, Info.mySelfTroopInfo.TroopId, Info.jAccountInfo.m_nAccountUID, true, string.Empty, fightStates);
 	}
 
 	/// <summary>
@@ -498,16 +498,16 @@ public class PageFormATeamFightWaiting : PageTiny
 	private void SetBtnState(TroopFightState fightState)
 	{
 		SetBtnStateBase(m_btnAgree, m_imgAgree, m_btnAgreeEffect, (fightState.state != 1) ? true : false);
-		bool flag = false;
+		bool isCaptain = false;
 		foreach (TroopMemberInfo list in Info.mySelfTroopInfo.list)
 		{
 			if (list.AccountId == Info.jAccountInfo.m_nAccountUID && list.IsCaption)
 			{
-				flag = true;
+				isCaptain = true;
 				break;
 			}
 		}
-		SetBtnStateBase(m_btnRefuse, m_imgRefuse, m_btnRefuseEffect, (!flag && fightState.state == 1) ? false : true);
+		SetBtnStateBase(m_btnRefuse, m_imgRefuse, m_btnRefuseEffect, (!isCaptain && fightState.state == 1) ? false : true);
 	}
 
 	/// <summary>
@@ -534,12 +534,12 @@ public class PageFormATeamFightWaiting : PageTiny
 		{
 			return;
 		}
-		bool flag = false;
+		bool isCaptain = false;
 		foreach (TroopMemberInfo list in teamInfo.list)
 		{
 			if (list.AccountId == Info.jAccountInfo.m_nAccountUID && list.IsCaption)
 			{
-				flag = true;
+				isCaptain = true;
 				break;
 			}
 		}
@@ -547,7 +547,7 @@ public class PageFormATeamFightWaiting : PageTiny
 		m_btnRefuse.gameObject.SetActive(value: true);
 		// The leader's agree button starts greyed and waits for the member answers to re-enable it
 		// through SetBtnState.
-		if (flag)
+		if (isCaptain)
 		{
 			m_btnAgree.enabled = false;
 			m_imgAgree.material = new Material(Bundle.single.UiGreyShader);
@@ -711,10 +711,10 @@ public class PageFormATeamFightWaiting : PageTiny
 	/// </summary>
 	private bool CheckIsCanSendRealFight()
 	{
-		bool flag = true;
+		bool canSend = true;
 		if (m_bIsTimeLimit)
 		{
-			flag = true;
+			canSend = true;
 		}
 		else
 		{
@@ -722,12 +722,12 @@ public class PageFormATeamFightWaiting : PageTiny
 			{
 				if (fightState.state == 2 || fightState.state == 0)
 				{
-					flag = false;
+					canSend = false;
 					break;
 				}
 			}
 		}
-		return flag;
+		return canSend;
 	}
 
 	/// <summary>
@@ -736,10 +736,10 @@ public class PageFormATeamFightWaiting : PageTiny
 	/// </summary>
 	public void RealStartFormATeamFight()
 	{
-		bool flag = true;
+		bool allAgreed = true;
 		if (m_bIsTimeLimit)
 		{
-			flag = true;
+			allAgreed = true;
 		}
 		else
 		{
@@ -747,12 +747,12 @@ public class PageFormATeamFightWaiting : PageTiny
 			{
 				if (fightState.state != 1)
 				{
-					flag = false;
+					allAgreed = false;
 					break;
 				}
 			}
 		}
-		if (!flag)
+		if (!allAgreed)
 		{
 			return;
 		}
@@ -811,10 +811,10 @@ public class PageFormATeamFightWaiting : PageTiny
 				}
 			}
 		}
-		bool flag = true;
+		bool allAgreed = true;
 		if (isTimeLimit)
 		{
-			flag = true;
+			allAgreed = true;
 		}
 		else
 		{
@@ -822,23 +822,23 @@ public class PageFormATeamFightWaiting : PageTiny
 			{
 				if (fightState.state != 1)
 				{
-					flag = false;
+					allAgreed = false;
 					break;
 				}
 			}
 		}
-		bool flag2 = false;
-		foreach (TroopMemberInfo list3 in m_teamData.list)
+		bool isCaptain = false;
+		foreach (TroopMemberInfo troopMember in m_teamData.list)
 		{
-			if (list3.AccountId == Info.jAccountInfo.m_nAccountUID && list3.IsCaption)
+			if (troopMember.AccountId == Info.jAccountInfo.m_nAccountUID && troopMember.IsCaption)
 			{
-				flag2 = true;
+				isCaptain = true;
 				break;
 			}
 		}
 		// Only the leader sends the enter request, and only once everyone agreed or the time ran
 		// out; anyone else just sees a wait message.
-		if (flag && flag2)
+		if (allAgreed && isCaptain)
 		{
 			JDRChatClient.single.BloodBrotherRealEnter_REQ(list, Info.mySelfTroopInfo.TroopId, captainId);
 		}
@@ -850,10 +850,10 @@ public class PageFormATeamFightWaiting : PageTiny
 
 	private void RealStartFight(bool isTimeLimit = false)
 	{
-		bool flag2 = true;
+		bool allAgreed = true;
 		if (isTimeLimit)
 		{
-			flag2 = true;
+			allAgreed = true;
 		}
 		else
 		{
@@ -861,12 +861,12 @@ public class PageFormATeamFightWaiting : PageTiny
 			{
 				if (fightState.state != 1)
 				{
-					flag2 = false;
+					allAgreed = false;
 					break;
 				}
 			}
 		}
-		if (!flag2)
+		if (!allAgreed)
 		{
 			return;
 		}

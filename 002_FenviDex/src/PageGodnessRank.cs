@@ -303,12 +303,12 @@ public class PageGodnessRank : PageTiny
     // 初始化排行元素
     private GodnessRankElt InitRankElt(int index, EvilRankInfo info)
     {
-        GameObject obj1 = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("GodnessRankElt"));
-        obj1.name = "playerRank" + index;
-        RectTransform rt = (RectTransform)obj1.transform;
+        GameObject rankEltObj = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("GodnessRankElt"));
+        rankEltObj.name = "playerRank" + index;
+        RectTransform rt = (RectTransform)rankEltObj.transform;
         rt.SetParent(rtRankReward);
         JUtil.InitTransform(rt);
-        GodnessRankElt elt = obj1.GetComponent<GodnessRankElt>();
+        GodnessRankElt elt = rankEltObj.GetComponent<GodnessRankElt>();
         elt.SetGodnessInfo(info, (index % 2) == 0);
         return elt;
     }

@@ -95,11 +95,11 @@ public class PageGuildWarBuffUpgrade : PageTiny
 			Smart.IN("UpgradeType");
 			for( int i=0; i<4; ++i )
 			{
-				int num = i+1;
+				int upgradeType = i+1;
 				
-				textUpgrade[i] = Smart.CHILD<Text>("chkUpgrade" + num.ToString()+ "Text");
-				Toggle tg = Smart.CHILD<Toggle>("chkUpgrade" + num.ToString() );
-				tg.isOn = (num == byCurType);
+				textUpgrade[i] = Smart.CHILD<Text>("chkUpgrade" + upgradeType.ToString()+ "Text");
+				Toggle tg = Smart.CHILD<Toggle>("chkUpgrade" + upgradeType.ToString() );
+				tg.isOn = (upgradeType == byCurType);
 			}
 			Smart.OUT();			
 		}

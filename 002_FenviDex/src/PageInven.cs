@@ -90,15 +90,15 @@ public class PageInven : PageTiny
     public void RefreshInfo(DynamicSlot.ESlotType eType, short sID, int nAmount)
     {
         string empty = string.Empty;
-        int num = 0;
-        int num1 = 0;
+        int useIconIndex = 0;
+        int sellPrice = 0;
         this.slotInfo.Init();
         this.slotInfo.slotType = eType;
         this.slotInfo.showPiece = Info.bShowPieceInven;
         this.btnUse.gameObject.SetActive(true);
         this.btnBuy.SetActive(false);
         empty = "UI0034";
-        num = 1;
+        useIconIndex = 1;
         switch (eType)
         {
             case DynamicSlot.ESlotType.ItemInven:
@@ -106,29 +106,29 @@ public class PageInven : PageTiny
                     this.slotInfo.SetItemID(sID, 0);
                     if (!this.slotInfo.showPiece)
                     {
-                        num1 = Info.Dict.GetSellPrice(JClass.EMoneyType.eItem, (short)sID);
+                        sellPrice = Info.Dict.GetSellPrice(JClass.EMoneyType.eItem, (short)sID);
                         break;
                     }
                     else
                     {
-                        num1 = Info.Dict.GetSellPrice(JClass.EMoneyType.eItemPiece, (short)sID);
+                        sellPrice = Info.Dict.GetSellPrice(JClass.EMoneyType.eItemPiece, (short)sID);
                         // In the piece view the button composes, which matches the
                         // PopupItemCompose branch in UseItem.
                         empty = "UI0041";
-                        num = 2;
+                        useIconIndex = 2;
                         break;
                     }
                 }
             case DynamicSlot.ESlotType.ConsumeItemInven:
                 {
                     this.slotInfo.SetConsumeItemID(sID, 0, -1L, DynamicSlot.ESlotType.ConsumeItemInven);
-                    num1 = Info.Dict.GetSellPrice(JClass.EMoneyType.eConsumeItem, sID);
+                    sellPrice = Info.Dict.GetSellPrice(JClass.EMoneyType.eConsumeItem, sID);
                     ConsumeItem_config byEntry = ConfigMgr.getInstance().getByEntry<ConsumeItem_config>((int)sID);
                     // Only consumable type 2 keeps the use button. Every other type hides the
                     // button and all its icons, and type 1 shows the buy button instead.
                     if (byEntry.Type != 2)
                     {
-                        num = 3;
+                        useIconIndex = 3;
                         this.btnUse.gameObject.SetActive(false);
                         this.btnBuy.SetActive(byEntry.Type == 1);
                         break;
@@ -136,23 +136,23 @@ public class PageInven : PageTiny
                     else
                     {
                         empty = "UI0033";
-                        num = 0;
+                        useIconIndex = 0;
                         break;
                     }
                 }
             case DynamicSlot.ESlotType.UnitInven:
                 {
                     this.slotInfo.SetUnitID(sID, 0, (byte)0);
-                    num1 = Info.Dict.GetSellPrice(JClass.EMoneyType.eUnitPiece, (short)sID);
+                    sellPrice = Info.Dict.GetSellPrice(JClass.EMoneyType.eUnitPiece, (short)sID);
                     break;
                 }
         }
         this.textName.text = this.slotInfo.GetItemName();
         this.textDesc.text = this.slotInfo.GetItemDesc(false, false);
         this.textAmount.text = STR.Get("UI0035", nAmount.ToString());
-        this.textSellDesc.text = num1.ToString();
+        this.textSellDesc.text = sellPrice.ToString();
         this.textBtnUse.text = STR.Get(empty);
-        this.RefreshBtnUseIcon(num);
+        this.RefreshBtnUseIcon(useIconIndex);
         // Runs last so the highlight follows the entry just shown, even when it came from a count
         // update rather than a tap.
         this.RefreshSlotSelected(eType, sID);
@@ -355,32 +355,32 @@ public class PageInven : PageTiny
         this.fVerticalVal += 1f;
         if (eType != DynamicSlot.ESlotType.None)
         {
-            DynamicSlot component1 = component.GetComponent<DynamicSlot>();
-            component1.slotType = eType;
-            component1.showPiece = Info.bShowPieceInven;
+            DynamicSlot invenSlot = component.GetComponent<DynamicSlot>();
+            invenSlot.slotType = eType;
+            invenSlot.showPiece = Info.bShowPieceInven;
             if (eType != DynamicSlot.ESlotType.UnitInven)
             {
                 if (eType != DynamicSlot.ESlotType.ConsumeItemInven)
                 {
-                    component1.SetItemID(sID, nAmount);
+                    invenSlot.SetItemID(sID, nAmount);
                 }
                 else
                 {
-                    component1.SetConsumeItemID(sID, nAmount, (long)-1, DynamicSlot.ESlotType.ConsumeItemInven);
+                    invenSlot.SetConsumeItemID(sID, nAmount, (long)-1, DynamicSlot.ESlotType.ConsumeItemInven);
                 }
             }
             else
             {
-                component1.SetUnitID(sID, nAmount, (byte)0);
+                invenSlot.SetUnitID(sID, nAmount, (byte)0);
             }
-            this.listInvenSlot.Add(component1);
+            this.listInvenSlot.Add(invenSlot);
             // The first slot of a fresh list fills the detail panel. Fillers are created after all
             // real entries, so this runs only when the tab has at least one entry.
             if (this.idx == 0)
             {
                 this.RefreshInfo(eType, sID, nAmount);
             }
-            component1.Optimize();
+            invenSlot.Optimize();
         }
         this.idx++;
     }
@@ -454,13 +454,13 @@ public class PageInven : PageTiny
     /// </summary>
     private bool IsPieceItemFilter(short sID)
     {
-        bool flag = false;
+        bool filtered = false;
         Item_config byEntry = ConfigMgr.getInstance().getByEntry<Item_config>((int)sID);
         if (byEntry != null && byEntry.CompReqPieceCnt == 0)
         {
-            flag = true;
+            filtered = true;
         }
-        return flag;
+        return filtered;
     }
 
     private void OnEnable()
@@ -481,10 +481,10 @@ public class PageInven : PageTiny
     /// </summary>
     private void RefreshChildPopupClose()
     {
-        int num = (int)this.m_eCurTabType;
+        int prevTabType = (int)this.m_eCurTabType;
         this.m_eCurTabType = PageInven.EInvenTabType.eNone;
         this.Init();
-        this.RefreshSlotList(num);
+        this.RefreshSlotList(prevTabType);
     }
 
     /// <summary>
@@ -544,8 +544,8 @@ public class PageInven : PageTiny
     /// </summary>
     private void RefreshList(PageInven.EInvenTabType eType)
     {
-        bool flag;
-        bool flag1;
+        bool skipSlot;
+        bool hasSlots;
         foreach (InfoSetSlot listSetSlot in this.listSetSlot)
         {
             if (eType == PageInven.EInvenTabType.eAll && listSetSlot.eTabType >= PageInven.EInvenTabType.eAllPiece)
@@ -554,7 +554,7 @@ public class PageInven : PageTiny
             }
             if (eType != PageInven.EInvenTabType.eAllPiece)
             {
-                flag = (eType == PageInven.EInvenTabType.eAll ? false : listSetSlot.eTabType != eType);
+                skipSlot = (eType == PageInven.EInvenTabType.eAll ? false : listSetSlot.eTabType != eType);
             }
             else
             {
@@ -562,9 +562,9 @@ public class PageInven : PageTiny
                 {
                     continue;
                 }
-                flag = false;
+                skipSlot = false;
             }
-            if (flag)
+            if (skipSlot)
             {
                 continue;
             }
@@ -572,8 +572,8 @@ public class PageInven : PageTiny
         }
         // Pads to a full row with at least 20 cells. Example: 7 entries give max(8, 20) = 20, so
         // 13 fillers; 23 entries give 24, so one filler.
-        int num = Mathf.Max(Mathf.CeilToInt((float)this.idx / 4f) * 4, 20);
-        for (int i = this.idx; i < num; i++)
+        int cellCount = Mathf.Max(Mathf.CeilToInt((float)this.idx / 4f) * 4, 20);
+        for (int i = this.idx; i < cellCount; i++)
         {
             this.CreateSlot(DynamicSlot.ESlotType.None, -1, 0);
         }
@@ -590,8 +590,8 @@ public class PageInven : PageTiny
             this.trScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, -single + 16f);
         }
         GameObject gameObject = this.m_objSelectedItemCommon;
-        flag1 = (this.listInvenSlot.Count > 0);
-        gameObject.SetActive(flag1);
+        hasSlots = (this.listInvenSlot.Count > 0);
+        gameObject.SetActive(hasSlots);
     }
 
     private void RefreshSlotList(int nType)
@@ -624,7 +624,7 @@ public class PageInven : PageTiny
     {
         foreach (DynamicSlot listInvenSlot in this.listInvenSlot)
         {
-            bool flag = false;
+            bool isMatch = false;
             if (listInvenSlot.slotID == sID)
             {
                 switch (eType)
@@ -635,7 +635,7 @@ public class PageInven : PageTiny
                             {
                                 break;
                             }
-                            flag = true;
+                            isMatch = true;
                             break;
                         }
                     case DynamicSlot.ESlotType.ItemInven:
@@ -644,7 +644,7 @@ public class PageInven : PageTiny
                             {
                                 break;
                             }
-                            flag = true;
+                            isMatch = true;
                             break;
                         }
                     case DynamicSlot.ESlotType.UnitInven:
@@ -653,12 +653,12 @@ public class PageInven : PageTiny
                             {
                                 break;
                             }
-                            flag = true;
+                            isMatch = true;
                             break;
                         }
                 }
             }
-            listInvenSlot.isSelect = flag;
+            listInvenSlot.isSelect = isMatch;
         }
     }
 

@@ -117,8 +117,8 @@ public class PageItemCompose : PageTiny
         this.textAfterItemName.text = STR.Get(byEntry.Name);
         this.textAfterItemAmount.text = STR.Get("UI0035", Info.jAccountInfo.GetAmount(JClass.EMoneyType.eItem, (short)byEntry.ItemID).ToString());
         TextFit textFit = this.textCost;
-        int num = byEntry.CompReqGold;
-        textFit.SetText(num.ToString());
+        int reqGold = byEntry.CompReqGold;
+        textFit.SetText(reqGold.ToString());
         // The left slot shows pieces with the required count. The right slot shows one composed
         // item.
         this.prevSlot.showPiece = true;

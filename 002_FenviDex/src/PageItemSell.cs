@@ -55,11 +55,11 @@ public class PageItemSell : PageTiny
         this.nPreAmount = this.nAmount;
         TextFit single = this.textResultGold;
         // Example: 3 sold at 25 each shows 75.
-        int num = this.nAmount * this.nSellPrice;
-        single.SetText(num.ToString());
+        int totalGold = this.nAmount * this.nSellPrice;
+        single.SetText(totalGold.ToString());
         Text text = this.textSellCount;
-        int num1 = this.nAmount;
-        text.text = string.Concat(num1.ToString(), " / <color='#aaaaaa'>", this.nMaxAmount.ToString(), "</color>");
+        int sellAmount = this.nAmount;
+        text.text = string.Concat(sellAmount.ToString(), " / <color='#aaaaaa'>", this.nMaxAmount.ToString(), "</color>");
     }
 
     protected override void Awake()
@@ -94,9 +94,9 @@ public class PageItemSell : PageTiny
             return;
         }
         JNetClient client = JNetClient.Obj;
-        short num = this.sItemID;
+        short sellItemID = this.sItemID;
         byte byType = (byte)this.eType;
-        client.ItemSell_REQ(num, byType, this.nAmount);
+        client.ItemSell_REQ(sellItemID, byType, this.nAmount);
     }
 
     private void OnEnable()

@@ -375,8 +375,8 @@ public class PageLabyrinthOfNew : PageTiny
 			int nIndex = 0;
 			foreach (DynamicSlot singleSlotReward in slotRewardList)
 			{
-                bool flag = arrRewards.Length > nIndex;
-                if (flag)
+                bool hasReward = arrRewards.Length > nIndex;
+                if (hasReward)
 				{
 					string[] arrSingleReward =arrRewards[nIndex].Split('|');
 					JRewardInfo rewardInfo = new JRewardInfo();
@@ -389,7 +389,7 @@ public class PageLabyrinthOfNew : PageTiny
 					singleSlotReward.SetRewardInfo(rewardInfo);
 				}
                 // Slots beyond the number of reward entries are hidden.
-                singleSlotReward.gameObject.SetActive(flag);
+                singleSlotReward.gameObject.SetActive(hasReward);
 				++nIndex;
 			}
 

@@ -254,12 +254,12 @@ public class PageNotice : PageTiny
             return;
 
         string tt = str;
-        string num;
-        if (!JUtil.Load_Keyword(ref tt, out num, "NumNotice<", ">"))
+        string countText;
+        if (!JUtil.Load_Keyword(ref tt, out countText, "NumNotice<", ">"))
             return;
 
         // Entries that fail the filter are skipped but still count toward numNotice.
-        int numNotice = int.Parse(num);
+        int numNotice = int.Parse(countText);
         for (int i = 0; i < numNotice; ++i)
         {
             string filter;
@@ -297,9 +297,9 @@ public class PageNotice : PageTiny
             listNotice.Add(notice);
         }
 
-        if (!JUtil.Load_Keyword(ref tt, out num, "NumBanner<", ">"))
+        if (!JUtil.Load_Keyword(ref tt, out countText, "NumBanner<", ">"))
             return;
-        int numBanner = int.Parse(num);
+        int numBanner = int.Parse(countText);
         for (int i = 0; i < numBanner; ++i)
         {
             string filter;

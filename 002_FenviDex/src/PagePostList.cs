@@ -196,15 +196,15 @@ public class PagePostList : PageTiny
             return;
         }
 
-        var num = 0;
+        var postIndex = 0;
         var index = 0;
         float endHeight = 0f;
         while (true)
         {
             JPostMainInfo postData = null;
-            if (num < listPost.Count)
+            if (postIndex < listPost.Count)
             {
-                postData = listPost[num++];
+                postData = listPost[postIndex++];
                 if (postData.m_nRemainTime <= 0)
                 {
                     continue;
@@ -218,12 +218,12 @@ public class PagePostList : PageTiny
             var objElt = GetPostElt(index);
             var elt = objElt.GetComponent<PostElt>();
             elt.SetPostInfo(postData, (postData != null) && (m_nCurPostUID == postData.m_nPostUID));
-            if (num <= listPost.Count)
+            if (postIndex <= listPost.Count)
             {
-                RectTransform rect2 = (RectTransform) objElt.transform;
+                RectTransform rtElt = (RectTransform) objElt.transform;
                 // Bottom edge of the last row placed, with a 6 unit gap; the scroll content height
                 // below becomes this depth plus 40.
-                endHeight = (rect2.anchoredPosition.y - (rect2.rect.height / 2f)) - 6f;
+                endHeight = (rtElt.anchoredPosition.y - (rtElt.rect.height / 2f)) - 6f;
             }
             index++;
         }
@@ -357,8 +357,8 @@ public class PagePostList : PageTiny
                         string[] args = infoPost.m_Para.Split(new string[] { "," }, StringSplitOptions.None);
                         if (args.Length == 1)
                         {
-                            int num2 = int.Parse(args[0]);
-                            m_textContent.text = STR.Get(byEntry.PostContents, num2.ToString());
+                            int paraValue = int.Parse(args[0]);
+                            m_textContent.text = STR.Get(byEntry.PostContents, paraValue.ToString());
                         }
                         else if (args.Length == 2)
                         {
@@ -369,22 +369,22 @@ public class PagePostList : PageTiny
                         else if (args.Length == 3)
                         {
                             string a = args[0];
-                            int num3 = int.Parse(args[1]);
-                            int num5 = int.Parse(args[2]);
-                            string typeName = MoneyInfo.GetTypeName((EMoneyType) num5, -1);
-                            m_textContent.text = STR.Get(STR.Get(byEntry.PostContents), a, num3.ToString(), typeName);
+                            int moneyAmount = int.Parse(args[1]);
+                            int moneyType = int.Parse(args[2]);
+                            string typeName = MoneyInfo.GetTypeName((EMoneyType) moneyType, -1);
+                            m_textContent.text = STR.Get(STR.Get(byEntry.PostContents), a, moneyAmount.ToString(), typeName);
                         }
                         else if (args.Length == 7)
                         {
                             string str4 = args[0];
                             int min = int.Parse(args[1]);
-                            int num7 = int.Parse(args[2]);
-                            string str5 = MoneyInfo.GetTypeName((EMoneyType) num7, -1);
+                            int moneyType = int.Parse(args[2]);
+                            string moneyTypeName = MoneyInfo.GetTypeName((EMoneyType) moneyType, -1);
                             string str6 = args[3];
                             int num8 = int.Parse(args[4]);
                             string str7 = args[5];
                             int num9 = int.Parse(args[6]);
-                            m_textContent.text = STR.Get(STR.Get(byEntry.PostContents), new object[] { str4, min.ToString(), str5, str6, num8.ToString(), str7, num9.ToString() });
+                            m_textContent.text = STR.Get(STR.Get(byEntry.PostContents), new object[] { str4, min.ToString(), moneyTypeName, str6, num8.ToString(), str7, num9.ToString() });
                         }
                     }
                     
@@ -409,27 +409,27 @@ public class PagePostList : PageTiny
         {
             this.rtRewardContent.transform.GetChild(i).gameObject.SetActive(false);
         }
-        int num4 = 0;
+        int rewardIndex = 0;
         float perHeight = 0f;
         var listBagInfo = new List<BagItemInfo>();
         JBagItemInfoHelper.ToBagItems(infoPost.m_listPostRewardInfo, out listBagInfo);
-        foreach (BagItemInfo info2 in listBagInfo)
+        foreach (BagItemInfo bagItem in listBagInfo)
         {
-            if (num4 < childCount)
+            if (rewardIndex < childCount)
             {
-                var child = this.rtRewardContent.transform.GetChild(num4);
+                var child = this.rtRewardContent.transform.GetChild(rewardIndex);
                 if (child != null)
                 {
                     child.GetComponent<DynamicSlot>().Reset();
-                    child.GetComponent<DynamicSlot>().SetRewardInfo(info2);
+                    child.GetComponent<DynamicSlot>().SetRewardInfo(bagItem);
                     child.gameObject.SetActive(true);
-                    num4++;
+                    rewardIndex++;
                     continue;
                 }
             }
 
             var eltObj = ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("DynamicSlot"));
-            eltObj.name = "Reward_" + num4;
+            eltObj.name = "Reward_" + rewardIndex;
             RectTransform rtReward = (RectTransform)eltObj.transform;
             rtReward.SetParent(rtRewardContent);
             JUtil.InitTransform(rtReward);
@@ -442,19 +442,19 @@ public class PagePostList : PageTiny
 
             rtReward.localScale = (0.5066667f * UnityEngine.Vector3.one);
 
-            // For example, the third slot (num4=2) is at 51.6+2*88.8 = 229.2.
-            float posX = 51.6f + num4 * rewardEltGap; // 51.6f가 첫번째 엘레먼트(스크롤 에리어에서 보이는 첫번째 엘레먼트)의 위치
+            // For example, the third slot (rewardIndex=2) is at 51.6+2*88.8 = 229.2.
+            float posX = 51.6f + rewardIndex * rewardEltGap; // 51.6f가 첫번째 엘레먼트(스크롤 에리어에서 보이는 첫번째 엘레먼트)의 위치
             // This value is the required content width, despite its name. For example, 3 rewards
             // give 3*88.8+10 = 276.4. It is only set for newly created slots, so it stays 0 when
             // every reward reuses a pooled slot.
-            perHeight = (num4+1) * rewardEltGap + 10f;
+            perHeight = (rewardIndex+1) * rewardEltGap + 10f;
             rtReward.anchoredPosition = (Vector2)((Vector3.right * posX));
 
             DynamicSlot targetSlot = rtReward.GetComponent<DynamicSlot>();
-            targetSlot.SetRewardInfo(info2);
+            targetSlot.SetRewardInfo(bagItem);
             targetSlot.SetBtnEnable(false);
 
-            num4++;
+            rewardIndex++;
         }
 		float originWidth = this.rtRewardContent.rect.width;
         this.rtRewardContent.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, (perHeight > originWidth) ? perHeight : originWidth);

@@ -205,16 +205,16 @@ public class PageSetParty : PageTiny
         }
 
         float bottom = 0f;
-        for (int num = 0; num < list.Count; ++num)
+        for (int slotIndex = 0; slotIndex < list.Count; ++slotIndex)
         {
             GameObject go = ContainerSys.ContainerMonitor.Instantiate<GameObject>(UIContainer.single.Get("DynamicSlot"));
-            go.name = "Elt" + num.ToString("000");
+            go.name = "Elt" + slotIndex.ToString("000");
             RectTransform rt = (RectTransform)go.transform;
             rt.SetParent(rtScrollRect);
             UtilSys.JUtil.InitTransform(rt);
             rt.localScale = new Vector3(SLOT_SCALE, SLOT_SCALE, SLOT_SCALE);
-            float col = num % SLOT_PER_LINE;
-            float row = Mathf.Floor(num / SLOT_PER_LINE);
+            float col = slotIndex % SLOT_PER_LINE;
+            float row = Mathf.Floor(slotIndex / SLOT_PER_LINE);
             float w = rt.rect.width * SLOT_SCALE;
             float h = rt.rect.height * SLOT_SCALE;
             rt.anchorMin = new Vector2(0.5f, 1f);
@@ -224,10 +224,10 @@ public class PageSetParty : PageTiny
 
             DynamicSlot slot = go.GetComponent<DynamicSlot>();
             slot.slotType = _invenSlotType();
-            _setSlotUnit(slot, list[num].m_nUnitUID);
+            _setSlotUnit(slot, list[slotIndex].m_nUnitUID);
             if (ePartyType == PartyType.GuildDun)
             {
-                if (Info.GuildDunHeroHpRate(list[num].m_nUnitUID) <= 0f)
+                if (Info.GuildDunHeroHpRate(list[slotIndex].m_nUnitUID) <= 0f)
                 {
                     slot.ChangeCol(new Color(0.4f, 0.4f, 0.4f));
                 }

@@ -122,26 +122,26 @@ public class PageShop : PageTiny
 	{
 		int index = this.listShop.IndexOf(tarType);
 		int accountLv = Info.accountLv;
-		bool flag = true;
+		bool isUnlocked = true;
 		switch (this.listShop[index])
 		{
 		case JDict.EShopType.eShopLabyrinth:
-			flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Labirynth"));
+			isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Labirynth"));
 			break;
 		case JDict.EShopType.eShopLenus:
-			flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Lenus"));
+			isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Lenus"));
 			break;
 		case JDict.EShopType.eShopAbyss:
-			flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Abyss"));
+			isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Abyss"));
 			break;
 		case JDict.EShopType.eShopGuild:
-			flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Guild") && Info.IsExistGuild());
+			isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Guild") && Info.IsExistGuild());
 			break;
 		case JDict.EShopType.eShopArena:
-			flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Arena"));
+			isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Arena"));
 			break;
 		}
-		if (flag)
+		if (isUnlocked)
 		{
 			this.SetType(this.listShop[index], 0);
 		}
@@ -166,8 +166,8 @@ public class PageShop : PageTiny
 			eShopType = JDict.EShopType.eShopGuild;
 			break;
 		}
-		int num = this.listShop.IndexOf(eShopType);
-		int num2 = (!bNext) ? -1 : 1;
+		int shopIndex = this.listShop.IndexOf(eShopType);
+		int stepDir = (!bNext) ? -1 : 1;
 		int accountLv = Info.accountLv;
 		// The loop keeps stepping until the level and guild checks pass. If no shop in the list
 		// passes, it never exits.
@@ -175,38 +175,38 @@ public class PageShop : PageTiny
 		{
 			// Adding Count before the modulo keeps the index non-negative when stepping back from
 			// 0; for example, with 4 shops, (0 - 1 + 4) % 4 = 3.
-			num = (num + num2 + this.listShop.Count) % this.listShop.Count;
+			shopIndex = (shopIndex + stepDir + this.listShop.Count) % this.listShop.Count;
 			// These shop types are never landed on when cycling. If every entry in listShop were
 			// one of them, this inner loop would not end.
-			while (this.listShop[num] == JDict.EShopType.eShopLabyrinth || this.listShop[num] == JDict.EShopType.eShopAbyss || this.listShop[num] == JDict.EShopType.eShopRest || this.listShop[num] == JDict.EShopType.eShopBlackMarket)
+			while (this.listShop[shopIndex] == JDict.EShopType.eShopLabyrinth || this.listShop[shopIndex] == JDict.EShopType.eShopAbyss || this.listShop[shopIndex] == JDict.EShopType.eShopRest || this.listShop[shopIndex] == JDict.EShopType.eShopBlackMarket)
 			{
-				num = (num + num2 + this.listShop.Count) % this.listShop.Count;
+				shopIndex = (shopIndex + stepDir + this.listShop.Count) % this.listShop.Count;
 			}
-			bool flag = true;
-			switch (this.listShop[num])
+			bool isUnlocked = true;
+			switch (this.listShop[shopIndex])
 			{
 			case JDict.EShopType.eShopLabyrinth:
-				flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Labirynth"));
+				isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Labirynth"));
 				break;
 			case JDict.EShopType.eShopLenus:
-				flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Lenus"));
+				isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Lenus"));
 				break;
 			case JDict.EShopType.eShopAbyss:
-				flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Abyss"));
+				isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Abyss"));
 				break;
 			case JDict.EShopType.eShopGuild:
-				flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Guild") && Info.IsExistGuild());
+				isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Guild") && Info.IsExistGuild());
 				break;
 			case JDict.EShopType.eShopArena:
-				flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Arena"));
+				isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Arena"));
 				break;
 			}
-			if (flag)
+			if (isUnlocked)
 			{
 				break;
 			}
 		}
-		this.SetType(this.listShop[num], 0);
+		this.SetType(this.listShop[shopIndex], 0);
 	}
 
 	public void OnClickRefreshBtn()
@@ -304,12 +304,12 @@ public class PageShop : PageTiny
 		this.trScrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 100f);
 		// The position counter starts at 1 because GetShopItemElt works out row and column from
 		// iIndex - 1.
-		int num = 1;
+		int itemPosition = 1;
 		foreach (KeyValuePair<int, JClass.JShopInfo> current in dictProductInfo)
 		{
-			ShopItemElt shopItemElt2 = this.GetShopItemElt(current.Key, num);
-			shopItemElt2.SetInfo(current.Key, current.Value);
-			num++;
+			ShopItemElt itemElt = this.GetShopItemElt(current.Key, itemPosition);
+			itemElt.SetInfo(current.Key, current.Value);
+			itemPosition++;
 		}
 		this.m_scrollrect_group.verticalNormalizedPosition = 1f;
 		this.objWaiting.SetActive(false);
@@ -612,36 +612,36 @@ public class PageShop : PageTiny
 		JDict.EShopType eShopType;
 		if (this.m_dictRef.TryGetValue(freshID, out eShopType))
 		{
-			bool flag = true;
+			bool isUnlocked = true;
 			int index = this.listShop.IndexOf(eShopType);
 			int accountLv = Info.accountLv;
 			GameDebug.Log("RefreshShopsTabUI>>>>>>>>>>>>>>>>>>> " + index);
 			switch (this.listShop[index])
 			{
 			case JDict.EShopType.eShopLabyrinth:
-                flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Labirynth"));
+                isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Labirynth"));
 				break;
 			case JDict.EShopType.eShopLenus:
-                flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Lenus"));
+                isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Lenus"));
 				break;
 			case JDict.EShopType.eShopAbyss:
-                flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Abyss"));
+                isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Abyss"));
 				break;
 			case JDict.EShopType.eShopGuild:
 				if (Info.myGuild != null && Info.myGuild.m_infoGuild != null)
 				{
 					int level = ConfigMgr.getInstance().getByEntry<FastBuf.function_limitlevel_config>(5).Level;
 					int byGuildLv = (int)Info.myGuild.m_infoGuild.m_byGuildLv;
-					flag = (level >= byGuildLv);
+					isUnlocked = (level >= byGuildLv);
 				}
 				else
 				{
-					flag = false;
+					isUnlocked = false;
 				}
-                flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Guild") && Info.IsExistGuild());
+                isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Guild") && Info.IsExistGuild());
 				break;
 			case JDict.EShopType.eShopArena:
-                flag = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Arena"));
+                isUnlocked = (accountLv >= (int)ConfigMgrHelper.GetOldStaticConfig("ReqLevel_Arena"));
 				break;
 			}
 		}
@@ -722,9 +722,9 @@ public class PageShop : PageTiny
 			// Items are laid out three to a row. iIndex is 1-based, so for iIndex 5 the column is
 			// (5 - 1) % 3 = 1 and the row is (5 - 1) / 3 = 1. The division is on integers, so
 			// Floor has no effect here.
-			int num = (iIndex - 1) % 3;
+			int column = (iIndex - 1) % 3;
 			// Each cell is the element width plus a 6-unit gap, with a 3-unit left margin.
-			zero.x = (rectTransform.rect.width + 6f) * (float)num + 3f;
+			zero.x = (rectTransform.rect.width + 6f) * (float)column + 3f;
 			// Rows go downward, so y is negative: each row is the element height plus an 8-unit
 			// gap, with a 5-unit top offset.
 			zero.y = -(rectTransform.rect.height + 8f) * Mathf.Floor((float)((iIndex - 1) / 3)) - 5f;
@@ -815,10 +815,10 @@ public class PageShop : PageTiny
 	{
 		if (this.shopType == JDict.EShopType.eBlackShopMall)
 		{
-			int num = RemainTime.Get(RemainTime.EType.eBlackShopMallRefreshRemainTime);
+			int remainSec = RemainTime.Get(RemainTime.EType.eBlackShopMallRefreshRemainTime);
 			string text = STR.Get("UI21576", new object[]
 			{
-				Info.TimeToString_HHMMSS(num)
+				Info.TimeToString_HHMMSS(remainSec)
 			});
 			// The server call is only made when the displayed string changes, which happens at
 			// most once a second. That keeps a zero countdown from sending a request every frame.
@@ -826,7 +826,7 @@ public class PageShop : PageTiny
 			{
 				this.textRefreshTime.text = text;
 				// When the timer runs out, the list is requested again with refreshType 1.
-				if (num <= 0)
+				if (remainSec <= 0)
 				{
 					this.SetType(JDict.EShopType.eBlackShopMall, 1);
 				}

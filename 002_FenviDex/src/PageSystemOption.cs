@@ -127,8 +127,8 @@ public class PageSystemOption : PageTiny
 			{
 				LogOut();
 			});
-			Transform transform2 = Smart.CHILD<Transform>("obj_board/Contents/Inner/GameOptionGroup/ServeUrl");
-			transform2.gameObject.AddComponent<Button>().onClick.AddListener(delegate
+			Transform serveUrlTrans = Smart.CHILD<Transform>("obj_board/Contents/Inner/GameOptionGroup/ServeUrl");
+			serveUrlTrans.gameObject.AddComponent<Button>().onClick.AddListener(delegate
 			{
 				OnClicnBtnServeUrl();
 			});
@@ -145,8 +145,8 @@ public class PageSystemOption : PageTiny
 				Screen.autorotateToLandscapeLeft = true;
 				Screen.autorotateToLandscapeRight = true;
 			}
-			Transform transform3 = Smart.CHILD<Transform>("obj_board/Contents/Inner/GameOptionGroup/PrivacyPolicy");
-			transform3.GetComponent<Button>().onClick.AddListener(delegate
+			Transform privacyPolicyTrans = Smart.CHILD<Transform>("obj_board/Contents/Inner/GameOptionGroup/PrivacyPolicy");
+			privacyPolicyTrans.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				OpenPrivacyPolicy();
 			});

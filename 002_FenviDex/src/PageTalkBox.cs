@@ -229,24 +229,24 @@ public partial class PageTalkBox : PageTiny
 		this.talkGroupID = groupID;
 		this.curIndex = 1;
 		this.m_isReplay = isReplay;
-		bool flag = Info.storyHistory.AlreadyDone(this.talkGroupID, false);
+		bool treatAsDone = Info.storyHistory.AlreadyDone(this.talkGroupID, false);
 
 		if(Info.b_iseQuestGuide && !Info.bQuestTalk && Info.QuestStep == -1)
 		{
 			Info.s_qgGroupID = groupID;
-			if (flag)
+			if (treatAsDone)
 			{
-				flag = false;
+				treatAsDone = false;
             }
 		}
 
-		if (flag && !Info.bQuestTalk && m_sPrevGroupID == Info.s_qgGroupID)
+		if (treatAsDone && !Info.bQuestTalk && m_sPrevGroupID == Info.s_qgGroupID)
 		{
 			Info.s_qgGroupID = groupID;
-			flag = false;
+			treatAsDone = false;
 		}
 
-		if (!isReplay && flag)
+		if (!isReplay && treatAsDone)
 		{
 			this.fastTutorial = true;
 		}

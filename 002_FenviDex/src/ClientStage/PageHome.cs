@@ -182,8 +182,8 @@ namespace ClientStage{
 				string tempString = str;
 				Char[] tempArray = tempString.ToCharArray();
 
-				int num  = System.Text.Encoding.Default.GetByteCount(tempArray);
-				GameDebug.Log("m_inputEditorAccount____:"+num);
+				int byteCount  = System.Text.Encoding.Default.GetByteCount(tempArray);
+				GameDebug.Log("m_inputEditorAccount____:"+byteCount);
 			}
 		}
 
@@ -191,13 +191,13 @@ namespace ClientStage{
 		{
 			bool tmpret = false;
 
-			int num = 0;
+			int nameByteCount = 0;
 			char[] tempArray = m_inputEditorAccount.text.ToCharArray();
 
-			num = System.Text.Encoding.Default.GetByteCount(tempArray);
+			nameByteCount = System.Text.Encoding.Default.GetByteCount(tempArray);
 			// A name is accepted only when it encodes to 1 through 11 bytes in the platform
 			// default encoding. An empty name is rejected.
-			if ( num > 0 && num < 12)
+			if ( nameByteCount > 0 && nameByteCount < 12)
 			{
 				tmpret = true;
 			}
