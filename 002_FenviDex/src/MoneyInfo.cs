@@ -361,16 +361,16 @@ public class MoneyInfo : MonoBehaviour
         {
             imgIcon = transform.GetComponent<Image>();
         }
-        Transform transform2 = base.transform.FindChild("txt_money");
-        if (transform2 != null)
+        Transform txtMoneyTrans = base.transform.FindChild("txt_money");
+        if (txtMoneyTrans != null)
         {
-            textVal = transform2.GetComponent<Text>();
+            textVal = txtMoneyTrans.GetComponent<Text>();
         }
-        Transform transform3 = base.transform.FindChild("img_money_bg");
-        if (transform3 != null)
+        Transform imgMoneyBgTrans = base.transform.FindChild("img_money_bg");
+        if (imgMoneyBgTrans != null)
         {
-            imgIconLightBg = transform3.GetComponent<Image>();
-            uUISpriteSelector = transform3.GetComponent<UUISpriteSelector>();
+            imgIconLightBg = imgMoneyBgTrans.GetComponent<Image>();
+            uUISpriteSelector = imgMoneyBgTrans.GetComponent<UUISpriteSelector>();
         }
         if (base.transform.FindChild("txt_spend_title") != null)
         {

@@ -49,26 +49,26 @@ public class MoneyScript : MonoBehaviour
                 BuyGold();
             });
         }
-        Button component2 = base.transform.FindChild("img_dragonGold_bg/btn_add_dragonGold").GetComponent<Button>();
-        if (component2 != null)
+        Button addDragonGoldBtn = base.transform.FindChild("img_dragonGold_bg/btn_add_dragonGold").GetComponent<Button>();
+        if (addDragonGoldBtn != null)
         {
-            component2.onClick.AddListener(delegate
+            addDragonGoldBtn.onClick.AddListener(delegate
             {
                 BuyGold();
             });
         }
-        Button component3 = base.transform.FindChild("img_dimond_bg/btn_add_dimond").GetComponent<Button>();
-        if (component3 != null)
+        Button addDimondBtn = base.transform.FindChild("img_dimond_bg/btn_add_dimond").GetComponent<Button>();
+        if (addDimondBtn != null)
         {
-            component3.onClick.AddListener(delegate
+            addDimondBtn.onClick.AddListener(delegate
             {
                 BuyDimond();
             });
         }
-        Button component4 = base.transform.FindChild("Btn_Setting").GetComponent<Button>();
-        if (component4 != null)
+        Button settingBtn = base.transform.FindChild("Btn_Setting").GetComponent<Button>();
+        if (settingBtn != null)
         {
-            component4.onClick.AddListener(delegate
+            settingBtn.onClick.AddListener(delegate
             {
                 PageMgr.Add("PopupSystemOption");
             });
@@ -114,20 +114,20 @@ public class MoneyScript : MonoBehaviour
             {
                 newValue = 0;
             }
-            string text2 = string.Empty;
+            string shownText = string.Empty;
             // Flags 1, 2 and 4 use the shortened display format; any other flag prints the raw
             // number.
             if (flg == 1 || flg == 2 || flg == 4)
             {
-                text2 = CommonFun.ChangeToNewShowValue(newValue);
+                shownText = CommonFun.ChangeToNewShowValue(newValue);
             }
             else
             {
-                text2 = newValue.ToString();
+                shownText = newValue.ToString();
             }
             if (text != null)
             {
-                text.text = text2;
+                text.text = shownText;
             }
             oldValue = newValue;
         }

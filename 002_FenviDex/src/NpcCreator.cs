@@ -248,10 +248,10 @@ public class NpcCreator
             // 1). Otherwise it stays fully transparent black. A non-numeric part throws.
             if (!string.IsNullOrEmpty(config.LightColor) && config.LightColor.Contains(","))
             {
-                string[] array = config.LightColor.Split(',');
-                if (array.Length >= 4)
+                string[] lightColorParts = config.LightColor.Split(',');
+                if (lightColorParts.Length >= 4)
                 {
-                    lightCol = new Color(System.Convert.ToInt32(array[0]) / 255.0f, System.Convert.ToInt32(array[1]) / 255.0f, System.Convert.ToInt32(array[2]) / 255.0f, System.Convert.ToInt32(array[3]) / 255.0f);
+                    lightCol = new Color(System.Convert.ToInt32(lightColorParts[0]) / 255.0f, System.Convert.ToInt32(lightColorParts[1]) / 255.0f, System.Convert.ToInt32(lightColorParts[2]) / 255.0f, System.Convert.ToInt32(lightColorParts[3]) / 255.0f);
                 }
             }
 

@@ -20,13 +20,13 @@ public class NpcQuestElt : UnityEngine.MonoBehaviour
         this.quest_info = quest_info;
         byte b = 1;
         int num = 0;
-        int num2 = 1;
-        bool flag = false;
+        int goalValue = 1;
+        bool hasUnclaimedSteps = false;
         if (quest_info != null)
         {
             if (quest_info.Step - quest_info.RewardStep > 1)
             {
-                flag = true;
+                hasUnclaimedSteps = true;
                 b = (byte)(quest_info.RewardStep + 1);
             }
             else
@@ -42,11 +42,11 @@ public class NpcQuestElt : UnityEngine.MonoBehaviour
         // step b to exist in m_dictStep.
         if (dict_info.m_byProgType == 1)
         {
-            num2 = dict_info.m_dictStep[b].m_nGoalValue1;
+            goalValue = dict_info.m_dictStep[b].m_nGoalValue1;
         }
         string text = string.Empty;
-        string text2 = string.Empty;
-        Info.GetQuestNameAndDesc(dict_info, b, num2, ref text, ref text2);
+        string questDesc = string.Empty;
+        Info.GetQuestNameAndDesc(dict_info, b, goalValue, ref text, ref questDesc);
         textTitle.text = text;
     }
 

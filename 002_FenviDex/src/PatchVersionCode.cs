@@ -11,26 +11,26 @@ public class PatchVersionCode
 
     public PatchVersionCode(string v, string patch_url)
     {
-        string[] array = v.Split('.');
-        for (int i = 0; i < Mathf.Min(array.Length, 4); i++)
+        string[] versionParts = v.Split('.');
+        for (int i = 0; i < Mathf.Min(versionParts.Length, 4); i++)
         {
             if (i == 0)
             {
-                this.main = int.Parse(array[i]);
+                this.main = int.Parse(versionParts[i]);
             }
             else if (i == 1)
             {
                 // Index 1 fills middle and index 2 fills micro, so the order is
                 // main.middle.micro.patch.
-                this.middle = int.Parse(array[i]);
+                this.middle = int.Parse(versionParts[i]);
             }
             else if (i == 2)
             {
-                this.micro = int.Parse(array[i]);
+                this.micro = int.Parse(versionParts[i]);
             }
             else
             {
-                this.patch = int.Parse(array[i]);
+                this.patch = int.Parse(versionParts[i]);
             }
         }
         this.version = v;

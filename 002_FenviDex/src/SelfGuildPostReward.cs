@@ -201,9 +201,9 @@ public class SelfGuildPostReward : MonoBehaviour
                 rewardstr = cfg.Member_reward;
             }
 
-            List<JRewardInfo> list2 = ConfigMgrHelper.GetRewardFromString(rewardstr);
+            List<JRewardInfo> rewardList = ConfigMgrHelper.GetRewardFromString(rewardstr);
             int i = 0;
-            foreach (JRewardInfo jf in list2)
+            foreach (JRewardInfo jf in rewardList)
             {
                 GameObject newObj = ContainerMonitor.Instantiate(UIContainer.single.Get("obj_guildpost_rewrd_item"));
                 newObj.name = "objRewarItem_" + i;

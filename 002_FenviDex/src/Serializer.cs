@@ -1218,9 +1218,9 @@ public class LJDunGoddessRankList_S2C : JClass.Structure
 		public override bool Serialize(JEvtSys.JEventBuff jEvt)
 		{
 			jEvt.Put(Convert.ToInt16(list.Count));
-			foreach(var list0 in list)
+			foreach(var rankInfo in list)
 			{
-				jEvt.Put((JClass.Structure)list0);
+				jEvt.Put((JClass.Structure)rankInfo);
 			}
 			jEvt.Put(myrank);
 			jEvt.Put(mypoints);
@@ -1237,9 +1237,9 @@ public class LJDunGoddessRankList_S2C : JClass.Structure
 			jEvt.Get(ref cnt_list);
 			for(short i = 0; i < cnt_list; ++i)
 			{
-				JClass.Structure list0 = new EvilRankInfo();
-				jEvt.Get(ref list0);
-				list.Add((EvilRankInfo)list0);
+				JClass.Structure rankInfo = new EvilRankInfo();
+				jEvt.Get(ref rankInfo);
+				list.Add((EvilRankInfo)rankInfo);
 			}
 			jEvt.Get(ref myrank);
 			jEvt.Get(ref mypoints);

@@ -27,8 +27,8 @@ public class Slash
 		single.Add(this.p);
 		single.Add(this.p + this.dirL);
 		// Draws one arc point per degree from -a to +a; a fractional half angle is truncated.
-		int num = (int)this.a;
-		for (int i = -num; i < num + 1; i++)
+		int halfAngle = (int)this.a;
+		for (int i = -halfAngle; i < halfAngle + 1; i++)
 		{
 			single.Add(this.p + Quaternion.AngleAxis((float)i, this.u) * this.dirF);
 		}

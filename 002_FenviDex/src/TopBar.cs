@@ -186,7 +186,7 @@ public class TopBar : MonoBehaviour
         // Callers pass the enum as an int, so the EMenuType member order is part of the contract.
         EMenuType type = (EMenuType)nType;
         string text = string.Empty;
-        bool flag = false;
+        bool keepCurMenuType = false;
         switch (type)
         {
             case EMenuType.eUnit:
@@ -222,7 +222,7 @@ public class TopBar : MonoBehaviour
 
             case EMenuType.eSetting:
                 text = "PopupSystemOption";
-                flag = true;
+                keepCurMenuType = true;
                 break;
 
             case EMenuType.eRest:
@@ -239,15 +239,15 @@ public class TopBar : MonoBehaviour
 
             case EMenuType.eChatting:
                 text = "PopupChat";
-                flag = true;
+                keepCurMenuType = true;
                 break;
             case EMenuType.eCashShop:
                 text = "PopupVIP";
-                flag = true;
+                keepCurMenuType = true;
                 break;
             case EMenuType.eFirstPay:
                 text = "PopupEventFirstPay";
-                flag = true;
+                keepCurMenuType = true;
                 break;
             case EMenuType.eEventList:
                 PageEventList.bOpenFromAccrueConnect = false;
@@ -279,7 +279,7 @@ public class TopBar : MonoBehaviour
             }
             // Flagged popups do not become the current menu type, so the quick-menu repeat check
             // below never blocks them.
-            if (!flag)
+            if (!keepCurMenuType)
             {
                 this.eCurMenuType = type;
             }
@@ -306,7 +306,7 @@ public class TopBar : MonoBehaviour
             int cheatLevel = (int)(ConfigMgr.getInstance().getByEntry<FastBuf.function_limitlevel_config>(12).Level);
            
         }
-        int num = 0;
+        int activeCount = 0;
         for (int i = 0; i < rtAnotherButtons.childCount; i++)
         {
             RectTransform child = (RectTransform)rtAnotherButtons.GetChild(i);
@@ -314,8 +314,8 @@ public class TopBar : MonoBehaviour
             {
                 // Only active children are placed, from left to right with no gaps. The third
                 // active one sits at x = 48 + 2*96 = 240.
-                child.anchoredPosition = new Vector2(48f + (num * ANOTHER_BUTTONS_GAP_X), -48f);
-                num++;
+                child.anchoredPosition = new Vector2(48f + (activeCount * ANOTHER_BUTTONS_GAP_X), -48f);
+                activeCount++;
             }
         }
     }

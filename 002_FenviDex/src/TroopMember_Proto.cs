@@ -63,9 +63,9 @@ public class TroopMemberInfo : Structure
         // A count of zero or less adds nothing.
         for (short i = 0; i < count; i++)
         {
-            int num = 0;
-            jEvt.Get(ref num);
-            units.Add(num);
+            int unitEntry = 0;
+            jEvt.Get(ref unitEntry);
+            units.Add(unitEntry);
         }
         jEvt.Get(ref isonline);
         jEvt.Get(ref GuildName);

@@ -97,9 +97,9 @@ public class UIUnitHPFrame : MonoBehaviour
 			// With 10 bars and idxBase 3, a total rate of 0.35 becomes (0.35 - 0.3) * 10 = 0.5, so
 			// the top bar is half full.
 			rate = (rate - (float)idxBase / (float)m_multiply) * (float)m_multiply;
-			int num = idxBase + 1;
-			m_txtMul.text = "x" + num.ToString();
-			m_txtMul.gameObject.SetActive(num > 1);
+			int barNumber = idxBase + 1;
+			m_txtMul.text = "x" + barNumber.ToString();
+			m_txtMul.gameObject.SetActive(barNumber > 1);
 		}
 		else if ((bool)m_txtMul)
 		{
@@ -270,70 +270,70 @@ public class UIUnitHPFrame : MonoBehaviour
 			}
 			if (m_rateHPToStart < m_rateHPToTarget)
 			{
-				float num = m_imgHP.rectTransform.sizeDelta.x / hpGaugeWidth;
-				num = Mathf.MoveTowards(num, m_rateHPToTarget, Time.unscaledDeltaTime * 0.5f);
+				float shownRate = m_imgHP.rectTransform.sizeDelta.x / hpGaugeWidth;
+				shownRate = Mathf.MoveTowards(shownRate, m_rateHPToTarget, Time.unscaledDeltaTime * 0.5f);
 				if (m_multiply > 1)
 				{
 					// Going past a full bar moves up to the next bar; the overflow carries over
 					// and the target is moved into the new bar's range.
-					if (num > 1f)
+					if (shownRate > 1f)
 					{
 						idxBase++;
 						if (idxBase == 1 && (bool)m_imgHPBase)
 						{
 							m_imgHPBase.gameObject.SetActive(true);
 						}
-						num -= 1f;
+						shownRate -= 1f;
 						m_rateHPToTarget -= 1f;
 						m_rateHPToStart = 0f;
 					}
 					if ((bool)m_imgHPBase)
 					{
-						m_imgHPBase.color = Color.Lerp(colBaseEmpty, colBaseFill, Mathf.Min(1f, num * 2f));
+						m_imgHPBase.color = Color.Lerp(colBaseEmpty, colBaseFill, Mathf.Min(1f, shownRate * 2f));
 					}
 				}
-				SetHPSizeWithCurrentAnchor(num);
+				SetHPSizeWithCurrentAnchor(shownRate);
 				m_imgHPBright.enabled = false;
-				if (num == m_rateHPToTarget)
+				if (shownRate == m_rateHPToTarget)
 				{
 					break;
 				}
 			}
 			else if (m_rateHPToStart > m_rateHPToTarget)
 			{
-				// num3 goes from 0 to 1 over 1/3 s; num4 = cos(pi*(num3-1)/2) rises from 0 to 1,
+				// dropProgress goes from 0 to 1 over 1/3 s; targetWeight = cos(pi*(dropProgress-1)/2) rises from 0 to 1,
 				// so the width eases from start to target.
-				float num2 = Time.unscaledTime - m_timeHPDropToStart;
-				float num3 = Mathf.Clamp(num2 * 3f, 0f, 1f);
-				float num4 = Mathf.Cos(Mathf.PI * (num3 - 1f) / 2f);
-				float num5 = 1f - num4;
-				float num6 = m_rateHPToStart * num5 + m_rateHPToTarget * num4;
+				float dropElapsed = Time.unscaledTime - m_timeHPDropToStart;
+				float dropProgress = Mathf.Clamp(dropElapsed * 3f, 0f, 1f);
+				float targetWeight = Mathf.Cos(Mathf.PI * (dropProgress - 1f) / 2f);
+				float startWeight = 1f - targetWeight;
+				float easedRate = m_rateHPToStart * startWeight + m_rateHPToTarget * targetWeight;
 				if (m_multiply > 1)
 				{
 					// Going below empty moves down one bar; the current value and the target are
 					// lifted by 1 so they stay in the lower bar's range.
-					if (num6 < 0f)
+					if (easedRate < 0f)
 					{
 						idxBase--;
 						if (idxBase == 0 && (bool)m_imgHPBase)
 						{
 							m_imgHPBase.gameObject.SetActive(false);
 						}
-						num6 += 1f;
+						easedRate += 1f;
 						m_rateHPToTarget += 1f;
 						m_rateHPToStart = 1f;
 					}
 					if ((bool)m_imgHPBase)
 					{
 						// The base bar turns to its empty colour as the top bar drops below half
-						// (num6 * 2 clamps at 1).
-						m_imgHPBase.color = Color.Lerp(colBaseEmpty, colBaseFill, Mathf.Min(1f, num6 * 2f));
+						// (easedRate * 2 clamps at 1).
+						m_imgHPBase.color = Color.Lerp(colBaseEmpty, colBaseFill, Mathf.Min(1f, easedRate * 2f));
 					}
 				}
-				SetHPSizeWithCurrentAnchor(num6);
+				SetHPSizeWithCurrentAnchor(easedRate);
 				m_imgHPBright.enabled = true;
-				m_imgHPBright.color = new Color(1f, 1f, 1f, num5);
-				if (num3 >= 1f)
+				m_imgHPBright.color = new Color(1f, 1f, 1f, startWeight);
+				if (dropProgress >= 1f)
 				{
 					break;
 				}

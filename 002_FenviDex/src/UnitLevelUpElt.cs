@@ -96,21 +96,21 @@ public class UnitLevelUpElt : MonoBehaviour
 		// white. Looping backwards lets destroyed entries be removed in place, and originalCol is
 		// removed at the same index so the two lists stay aligned.
 		graphics.AddRange(slot.GetComponentsInChildren<MaskableGraphic>());
-		for (int num = graphics.Count - 1; num >= 0; num--)
+		for (int graphicIndex = graphics.Count - 1; graphicIndex >= 0; graphicIndex--)
 		{
-			if (graphics[num] == null)
+			if (graphics[graphicIndex] == null)
 			{
-				graphics.RemoveAt(num);
-				if (num < originalCol.Count)
+				graphics.RemoveAt(graphicIndex);
+				if (graphicIndex < originalCol.Count)
 				{
-					originalCol.RemoveAt(num);
+					originalCol.RemoveAt(graphicIndex);
 				}
 				continue;
 			}
-			Color color = ((num < originalCol.Count) ? originalCol[num] : Color.white);
+			Color color = ((graphicIndex < originalCol.Count) ? originalCol[graphicIndex] : Color.white);
 			// With none left, every slot graphic turns gray; otherwise it goes back to its saved
 			// colour.
-			graphics[num].color = ((expItemRemainCount > 0) ? color : Color.gray);
+			graphics[graphicIndex].color = ((expItemRemainCount > 0) ? color : Color.gray);
 		}
 		ButtonEffect component = buttonUse.GetComponent<ButtonEffect>();
 		// With no items left, the use button's shine, event trigger and click are all turned off.

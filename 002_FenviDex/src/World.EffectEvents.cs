@@ -93,13 +93,13 @@ public partial class World : MonoBehaviour
         if (key.Contains("after_charge"))
             this.recentEff.afterCharge = true;
 
-        UnitBattle component1 = (UnitBattle)null;
+        UnitBattle sourceUnit = (UnitBattle)null;
 
         // Chained effects inherit the creating animation and consume id from the parent effect so
         // hits from the whole chain count as one animation.
         if (connect)
         {
-            component1 = effectOrigin.transUnit.GetComponent<UnitBattle>();
+            sourceUnit = effectOrigin.transUnit.GetComponent<UnitBattle>();
             this.recentEff.aniCreated = effectOrigin.aniCreated;
             this.recentEff.consume_uid = effectOrigin.consume_uid;
         }
@@ -108,18 +108,18 @@ public partial class World : MonoBehaviour
             if (!(bool)transUnit)
                 return;
 
-            component1 = transUnit.GetComponent<UnitBattle>();
-            this.recentEff.aniCreated = component1.cat;
+            sourceUnit = transUnit.GetComponent<UnitBattle>();
+            this.recentEff.aniCreated = sourceUnit.cat;
             // The consume id is the unit's animation id plus the key's offset, truncated to a
             // byte, e.g. 250 + 10 gives 4.
-            this.recentEff.consume_uid = (byte)((uint)component1.ani_uid + (uint)key.make_eff_uid);
+            this.recentEff.consume_uid = (byte)((uint)sourceUnit.ani_uid + (uint)key.make_eff_uid);
         }
 
         UnitBattle unitBattle1 = (UnitBattle)null;
 
-        if (key.Contains("onetarget") && (bool)component1.tarBest)
+        if (key.Contains("onetarget") && (bool)sourceUnit.tarBest)
         {
-            unitBattle1 = component1.tarBest;
+            unitBattle1 = sourceUnit.tarBest;
             this.recentEff.transTarget = unitBattle1.transform;
             this.recentEff.exeptTarget.Add(unitBattle1.transform);
         }
@@ -134,8 +134,8 @@ public partial class World : MonoBehaviour
                 return;
             }
 
-            UnitBattle component2 = effectOrigin.transTarget.GetComponent<UnitBattle>();
-            unitBattle1 = component2.FindNextChain(effectOrigin.exeptTarget, key.GetValue("chaintarget"));
+            UnitBattle prevTargetUnit = effectOrigin.transTarget.GetComponent<UnitBattle>();
+            unitBattle1 = prevTargetUnit.FindNextChain(effectOrigin.exeptTarget, key.GetValue("chaintarget"));
 
             if ((UnityEngine.Object)unitBattle1 == (UnityEngine.Object)null)
             {
@@ -150,7 +150,7 @@ public partial class World : MonoBehaviour
             this.recentEff.transTarget = unitBattle1.transform;
             // The link is aimed flat on the ground plane from the previous target toward the next
             // one, and starts at the previous target's position.
-            Vector3 position = this.recentEff.transTarget.position - component2.transform.position;
+            Vector3 position = this.recentEff.transTarget.position - prevTargetUnit.transform.position;
             position.y = 0.0f;
             this.recentEff.transStarter.localRotation = Quaternion.FromToRotation(Vector3.forward, position);
             this.recentEff.transStarter.localPosition = effectOrigin.transTarget.localPosition;
@@ -161,9 +161,9 @@ public partial class World : MonoBehaviour
         {
             foreach (EffectSys.EffChild child in this.recentEff.listSpecialChild)
             {
-                UnitBattle component2 = component1;
+                UnitBattle distSourceUnit = sourceUnit;
 
-                if ((UnityEngine.Object)component2.tarBest == (UnityEngine.Object)null)
+                if ((UnityEngine.Object)distSourceUnit.tarBest == (UnityEngine.Object)null)
                 {
                     child.gameObject.SetActive(false);
                     // A missing best target hides this child and returns from the whole method, so
@@ -171,7 +171,7 @@ public partial class World : MonoBehaviour
                     return;
                 }
 
-                child.StartCoroutine(child.UtilTargetDistZ(component2.tarBest.transform));
+                child.StartCoroutine(child.UtilTargetDistZ(distSourceUnit.tarBest.transform));
             }
         } 
         else if (key.Contains("tar_scale_x"))
@@ -208,7 +208,7 @@ public partial class World : MonoBehaviour
         {
             // Homing needs a target; without one the children get no steering coroutine and keep
             // their default motion.
-            UnitBattle unitBattle2 = component1.CollectTargets((int)key.GetValue("homing_to"), key.GetValue("dist_homing"));
+            UnitBattle unitBattle2 = sourceUnit.CollectTargets((int)key.GetValue("homing_to"), key.GetValue("dist_homing"));
 
             if ((UnityEngine.Object)unitBattle2 == (UnityEngine.Object)null)
                 return;
@@ -220,7 +220,7 @@ public partial class World : MonoBehaviour
         } 
         else if (key.Contains("forward_homing"))
         {
-            UnitBattle unitBattle2 = component1.CollectTargets((int)key.GetValue("homing_to"), key.GetValue("dist_homing"));
+            UnitBattle unitBattle2 = sourceUnit.CollectTargets((int)key.GetValue("homing_to"), key.GetValue("dist_homing"));
             float integer1 = key.GetValue("forward");
             float integer2 = key.GetValue("homing_spd");
 
@@ -236,14 +236,14 @@ public partial class World : MonoBehaviour
         }
         else if (key.Contains("thief_daggers"))
         {
-            EffectSys.EffChild effChild = component1.PopRecEffChild();
+            EffectSys.EffChild effChild = sourceUnit.PopRecEffChild();
 
             foreach (EffectSys.EffChild child in this.recentEff.listSpecialChild)
                 child.StartCoroutine(child.ThiefDagger(effChild));
         }
         else if (key.Contains("aim_me"))
         {
-            if (!(bool)component1)
+            if (!(bool)sourceUnit)
                 return;
 
             // In raid dungeons the aim distance is fixed at 16 and the key's "front" value is
@@ -254,7 +254,7 @@ public partial class World : MonoBehaviour
                 integer = key.GetValue("front");
 
             foreach (EffectSys.EffChild child in this.recentEff.listSpecialChild)
-                child.StartCoroutine(child.UtilAim(component1, integer));
+                child.StartCoroutine(child.UtilAim(sourceUnit, integer));
         }
         else if (key.Contains("link_me"))
         {
@@ -263,7 +263,7 @@ public partial class World : MonoBehaviour
         }
         else if (key.Contains("target_pos2"))
         {
-            UnitBattle unitBattle3 = component1.CollectTargets((int)key.GetValue("homing_to"), 64f);
+            UnitBattle unitBattle3 = sourceUnit.CollectTargets((int)key.GetValue("homing_to"), 64f);
 
             foreach (EffectSys.EffChild child in this.recentEff.listSpecialChild)
                 child.StartCoroutine(child.UtilTargetPos2(unitBattle3, key.GetValue("min_dist"), key.GetValue("max_dist")));
@@ -315,18 +315,18 @@ public partial class World : MonoBehaviour
     /// </summary>
     private void EventRecordEffect(Transform transEffChild, EventSys.EventKey key, int skillIndex, EffectSys.EffAni effAni)
     {
-        EffectSys.EffChild component1 = transEffChild.GetComponent<EffectSys.EffChild>();
+        EffectSys.EffChild recordedChild = transEffChild.GetComponent<EffectSys.EffChild>();
 
-        if ((UnityEngine.Object)component1 == (UnityEngine.Object)null)
+        if ((UnityEngine.Object)recordedChild == (UnityEngine.Object)null)
             return;
 
-        EffectSys.Effect owner = component1.owner;
-        UnitBattle component2 = owner.transUnit.GetComponent<UnitBattle>();
+        EffectSys.Effect owner = recordedChild.owner;
+        UnitBattle ownerUnit = owner.transUnit.GetComponent<UnitBattle>();
 
-        if ((UnityEngine.Object)component2 == (UnityEngine.Object)null)
+        if ((UnityEngine.Object)ownerUnit == (UnityEngine.Object)null)
             return;
 
-        component2.RecordEffectChild(owner.uid, component1);
+        ownerUnit.RecordEffectChild(owner.uid, recordedChild);
     }
 
     /// <summary>
@@ -409,10 +409,10 @@ public partial class World : MonoBehaviour
         if ((UnityEngine.Object)component == (UnityEngine.Object)null)
             return;
 
-        bool flag = key.cmds.Length > 1 && key.cmds[1] == "on";
+        bool turnOn = key.cmds.Length > 1 && key.cmds[1] == "on";
         if (key.cmds[0] == "tuff")
         {
-            component.tuff_mode = flag;
+            component.tuff_mode = turnOn;
         }
         else if (key.cmds[0] == "twinkle")
         {
@@ -423,15 +423,15 @@ public partial class World : MonoBehaviour
         }
         else if (key.cmds[0] == "god")
         {
-            component.god_mode = flag;
+            component.god_mode = turnOn;
         }
         else if (key.cmds[0] == "def")
         {
-            component.def_mode = flag;
+            component.def_mode = turnOn;
         }
         else if (key.cmds[0] == "usual_eff")
         {
-            component.ToggleUsualEff(flag);
+            component.ToggleUsualEff(turnOn);
         }
         else if (key.cmds[0] == "air")
         {
@@ -481,7 +481,7 @@ public partial class World : MonoBehaviour
         }
         else if (key.cmds[0] == "eff_child")
         {
-            component.objEffChild.SetActive(flag);
+            component.objEffChild.SetActive(turnOn);
         }
         else if (key.cmds[0] == "summon")
         {
@@ -561,22 +561,22 @@ public partial class World : MonoBehaviour
 
     private void EventSnapShot(Transform trans, EventSys.EventKey key, int skillIndex, EffectSys.EffAni effAni)
     {
-        UnitBase component1 = trans.GetComponent<UnitBase>();
+        UnitBase snapUnit = trans.GetComponent<UnitBase>();
 
-        if ((UnityEngine.Object)component1 == (UnityEngine.Object)null)
+        if ((UnityEngine.Object)snapUnit == (UnityEngine.Object)null)
             return;
 
         // At event time zero the animation is sampled first so the snapshot or clone uses the pose
         // of this frame.
         if ((double)key.time == 0f)
-            component1.GetComponent<Animation>().Sample();
+            snapUnit.GetComponent<Animation>().Sample();
 
         if (key.Contains("rich"))
         {
             // The clone's offset is the local forward direction times values[0], kept in the
             // ground plane as x and z.
             Vector3 vector3 = trans.localRotation * Vector3.forward * key.values[0];
-            component1.RichClone(new Vector2(vector3.x, vector3.z), key.Contains("real"), key.Contains("fake_tar"), key.GetValue("life"));
+            snapUnit.RichClone(new Vector2(vector3.x, vector3.z), key.Contains("real"), key.Contains("fake_tar"), key.GetValue("life"));
         }
         else
         {
@@ -590,7 +590,7 @@ public partial class World : MonoBehaviour
             }
             else
             {
-                component1.SnapShot(World.colSnap[index]);
+                snapUnit.SnapShot(World.colSnap[index]);
             }
         }
     }

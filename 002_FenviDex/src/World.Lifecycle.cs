@@ -276,7 +276,7 @@ public partial class World : MonoBehaviour
 		}
 		if (!PagePlayMaze.obj && eWorldType != Type.PVP && eWorldType != Type.Raid && eWorldType != Type.PK && eWorldType != Type.Combat)
 		{
-			string[] array = new string[5]
+			string[] bgmChoices = new string[5]
 			{
 				"universaloblivion",
 				"clashofpower",
@@ -284,8 +284,8 @@ public partial class World : MonoBehaviour
 				"burningarrow",
 				"dragonlandshybrid"
 			};
-			int num = Random.Range(0, array.Length);
-			string soundID = array[num];
+			int bgmIndex = Random.Range(0, bgmChoices.Length);
+			string soundID = bgmChoices[bgmIndex];
 			// The tutorial always uses the same track instead of a random one.
 			if (isTutorial)
 			{

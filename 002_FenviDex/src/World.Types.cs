@@ -892,12 +892,12 @@ public partial class World : MonoBehaviour
 		int tmpId = 0;
 		// 아군이 될 monster id
 		string body = ConfigMgr.getInstance().getByEntry<FastBuf.Monster_config>(id).Body;
-		ArrayList list2 =ConfigMgr.getInstance().getList<FastBuf.Unit_config>();
+		ArrayList unitConfigList =ConfigMgr.getInstance().getList<FastBuf.Unit_config>();
 		FastBuf.Unit_config monConfig = null;
 		// unit_config list, monster body의 캐릭터가 있다면 아군이 되는 monster와 해당 unit의 Body를 체크
-		for (int k = 0; k < list2.Count; k++)
+		for (int k = 0; k < unitConfigList.Count; k++)
 		{
-			monConfig = (FastBuf.Unit_config)list2[k];
+			monConfig = (FastBuf.Unit_config)unitConfigList[k];
 			if (monConfig.Body == body)
 			{
 				tmpId = monConfig.UnitID;

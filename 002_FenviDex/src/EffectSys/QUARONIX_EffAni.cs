@@ -333,8 +333,8 @@ namespace EffectSys
             // underscore is used as the name, so the real name must contain no underscore.
             if (name.IndexOf("Virtual_") > -1)
             {
-                string[] array = name.Split('_');
-                name = array[1];
+                string[] nameParts = name.Split('_');
+                name = nameParts[1];
             }
 
             // Names are expected to look like "Ani" plus a type, e.g. "AniPosX" gives "posx". The

@@ -220,7 +220,7 @@ namespace JDict
 
         public int GetDunCount(short chapterID, byte byType)
         {
-            int num = 0;
+            int dunCount = 0;
             foreach ( JDictDungeonInfo jInfo in m_dictDunInfo.Values )
             {
                 if ( jInfo.m_sChapterID != chapterID )
@@ -229,10 +229,10 @@ namespace JDict
                 if ( jInfo.m_byDunType != byType )
                     continue;
 
-                ++num;
+                ++dunCount;
             }
 
-            return num;
+            return dunCount;
         }
 
         /// <summary>

@@ -59,8 +59,8 @@ namespace TriggerAI
                     string[] arr = rate[i].Split('|');
                     if (arr.Length < 2)
                         continue;
-                    int num = (int)(float.Parse(arr[1]) * 10);
-                    for (int times = 0; times < num; ++times)
+                    int weightCount = (int)(float.Parse(arr[1]) * 10);
+                    for (int times = 0; times < weightCount; ++times)
                         idList.Add(int.Parse(arr[0]));
                 }
 
