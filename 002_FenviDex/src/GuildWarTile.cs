@@ -88,8 +88,8 @@ public class GuildWarTile : MonoBehaviour
 		if( pressed == false )
 			return;
 
-		// Job 3 only selects the tile; every other job sends a move request.
-		if( Info.GuildWarManager.ownUser.m_byJob == 3 )
+		// The commander only selects the tile; every other job sends a move request.
+		if( Info.GuildWarManager.ownUser.m_byJob == (byte)JDict.EGWarJob.eCommander )
 		{
 			ClickTile();
 		}
@@ -173,7 +173,7 @@ public class GuildWarTile : MonoBehaviour
 		if ( map_tile.m_byPosX == Info.GuildWarManager.selectTile.m_byPosX && 
 		     map_tile.m_byPosY == Info.GuildWarManager.selectTile.m_byPosY )
 		{
-			if( Info.GuildWarManager.ownUser.m_byJob == 3 )
+			if( Info.GuildWarManager.ownUser.m_byJob == (byte)JDict.EGWarJob.eCommander )
 			{
 				Vector3 pos = transform.localPosition;
 				pos.y = 0.5f;

@@ -187,11 +187,11 @@ public class GuildWarUnit : UnitBase
     {
         // The cooldown comes from config by job: 2 is scout and 1 is soldier. Other jobs keep the
         // previous value. A piece in state 4 uses the server's remaining cooldown instead.
-        if (userInfo.m_byJob == 2)
+        if (userInfo.m_byJob == (byte)EGWarJob.eScout)
         {
             move_cooltime = ConfigMgrHelper.GetOldStaticConfig("ScoutMoveCooltime");
         }
-        else if (userInfo.m_byJob == 1)
+        else if (userInfo.m_byJob == (byte)EGWarJob.eSoldier)
         {
             move_cooltime = ConfigMgrHelper.GetOldStaticConfig("SoldierMoveCooltime");
         }
@@ -227,11 +227,11 @@ public class GuildWarUnit : UnitBase
 
         _refresh_state(userInfo.m_byState);
 
-        // When smog is shown, allies carry a light. Job 2 gets a larger radius.
+        // When smog is shown, allies carry a light. The scout gets a larger radius.
         if (GuildWarWorld.obj.show_smog && user.m_byTeam == Info.GuildWarManager.ownUser.m_byTeam)
         {
             trLight = GuildWarWorld.obj.AddLight(this.transform);
-            if (user.m_byJob == 2)
+            if (user.m_byJob == (byte)EGWarJob.eScout)
             {
                 trLight.localScale = new Vector3(11.0f, 11.0f, 1.0f);
             }
@@ -267,9 +267,9 @@ public class GuildWarUnit : UnitBase
 
     protected override void Start()
     {
-        // This must be set before base.Start, which presumably reads it. Job 2 idles with
+        // This must be set before base.Start, which presumably reads it. The scout idles with
         // "observe".
-        custom_nor_ani = user.m_byJob == 2 ? "observe" : "lobby";
+        custom_nor_ani = user.m_byJob == (byte)EGWarJob.eScout ? "observe" : "lobby";
 
         base.Start();
 
@@ -423,7 +423,7 @@ public class GuildWarUnit : UnitBase
                 _adjust_eff(eff_name, this.transform);
             }
 
-            if (user.m_byJob != 3)
+            if (user.m_byJob != (byte)EGWarJob.eCommander)
             {
                 eff_name = Info.GuildWarManager.eff[3];
                 _adjust_eff(eff_name, this.transform.localPosition);
@@ -553,11 +553,11 @@ public class GuildWarUnit : UnitBase
         if (objChess == null)
         {
             GameObject prefab_chess = null;
-            if (user.m_byJob == 1)
+            if (user.m_byJob == (byte)EGWarJob.eSoldier)
             {
                 prefab_chess = GuildWarWorld.obj.prefab_horse_war;
             }
-            else if (user.m_byJob == 2)
+            else if (user.m_byJob == (byte)EGWarJob.eScout)
             {
                 prefab_chess = GuildWarWorld.obj.prefab_horse_obs;
             }
@@ -674,8 +674,8 @@ public class GuildWarUnit : UnitBase
                 textFit.SetText(nick);
             }
 
-            // Job 3 gets no job icon. Any job other than 1 gets the scout icon.
-            if (user.m_byJob == 3)
+            // The commander gets no job icon. Any job other than the soldier gets the scout icon.
+            if (user.m_byJob == (byte)EGWarJob.eCommander)
                 return;
 
             Transform tranIcon = text.FindChild("Icon");
@@ -687,7 +687,7 @@ public class GuildWarUnit : UnitBase
             if (icon != null)
             {
                 string icon_name = "IconMiniScout";
-                if (user.m_byJob == 1)
+                if (user.m_byJob == (byte)EGWarJob.eSoldier)
                     icon_name = "IconMiniNormal";
 
                 TexContainer.single.SetSprite(icon_name, icon);

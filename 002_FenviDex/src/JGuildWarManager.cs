@@ -106,13 +106,13 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
 
     public void ActivateMeteo(byte byTeam, byte byPosX, byte byPosY)
     {
-        // The cooldown restarts only for a job 3 user on the casting team. A non-job-3 user
+        // The cooldown restarts only for the commander on the casting team. Anyone else
         // standing on the target tile sees the hit effect instead.
         var restartCoolTime = false;
-        if (Info.GuildWarManager.ownUser.m_byTeam == byTeam && Info.GuildWarManager.ownUser.m_byJob == 3) {
+        if (Info.GuildWarManager.ownUser.m_byTeam == byTeam && Info.GuildWarManager.ownUser.m_byJob == (byte)JDict.EGWarJob.eCommander) {
             restartCoolTime = true;
         }
-        else if (Info.GuildWarManager.ownUser.m_byJob != 3 && Info.GuildWarManager.ownUser.m_byPosX == byPosX &&
+        else if (Info.GuildWarManager.ownUser.m_byJob != (byte)JDict.EGWarJob.eCommander && Info.GuildWarManager.ownUser.m_byPosX == byPosX &&
                  Info.GuildWarManager.ownUser.m_byPosY == byPosY && World.single) {
             World.single.ShowGuildWarMeteo();
         }
@@ -204,9 +204,9 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
                 canMove = false;
             }
 
-            // Job 3 is exempt. Others may not leave a battle tile toward a tile whose team differs
+            // The commander is exempt. Others may not leave a battle tile toward a tile whose team differs
             // from their own.
-            if (ownUser.m_byJob != 3 && selectTile.m_bBattle &&
+            if (ownUser.m_byJob != (byte)JDict.EGWarJob.eCommander && selectTile.m_bBattle &&
                 ownUser.m_byTeam != tileInfo.m_byTeam) {
                 errorMsgID = "UI0816";
                 canMove = false;
@@ -238,8 +238,8 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
 
     public void Click(JClass.JGuildWarMapTile tileInfo)
     {
-        // Only job 3 can select a tile by clicking. The previous and new tiles are both redrawn.
-        if (ownUser.m_byJob != 3) {
+        // Only the commander can select a tile by clicking. The previous and new tiles are both redrawn.
+        if (ownUser.m_byJob != (byte)JDict.EGWarJob.eCommander) {
             return;
         }
 
@@ -481,8 +481,8 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
 
     public void UseSkillHaste(bool bHaste)
     {
-        // Only job 2 gets the haste UI and message.
-        if (ownUser.m_byJob != 2) {
+        // Only the scout gets the haste UI and message.
+        if (ownUser.m_byJob != (byte)JDict.EGWarJob.eScout) {
             return;
         }
 
@@ -629,7 +629,7 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
 
     private void _update_own_skill_cool(JClass.JGuildWarUser jUser)
     {
-        if (ownUser.m_byJob == 2) {
+        if (ownUser.m_byJob == (byte)JDict.EGWarJob.eScout) {
             if (ownUser.m_nRemainSkillCoolTime1 != jUser.m_nRemainSkillCoolTime1) {
                 var coolSlot = 0;
                 // Same ordinal lookup as in UseSkillRecovery, here for Type value 11. The slot
@@ -645,7 +645,7 @@ public class JGuildWarManager : JClass.JGuildWarMapInfo
                 cool_start[coolSlot] = Time.timeSinceLevelLoad;
             }
         }
-        else if (ownUser.m_byJob == 1 && ownUser.m_nRemainSkillCoolTime1 != jUser.m_nRemainSkillCoolTime1) {
+        else if (ownUser.m_byJob == (byte)JDict.EGWarJob.eSoldier && ownUser.m_nRemainSkillCoolTime1 != jUser.m_nRemainSkillCoolTime1) {
             var coolSlot = 0;
             foreach (int typeValue in Enum.GetValues(typeof(GuildWarSkillButton.Type))) {
                 if (typeValue == 21) {
