@@ -451,7 +451,7 @@ public class CommonFun
     {
         //找到第一个满足条件的英雄，战力最大
         long unitUid = -1;
-        short unitTargetStart = (short)0;
+        short unitTargetStart = 0;
         long personalId = -1;
 
         List<JClass.JUnitInfo> listAllUnitInfo = Info.GetUnitInfoListRealExist();
@@ -868,7 +868,7 @@ public class CommonFun
     {
         //找到第一个满足条件的英雄，战力最大
         long unitUid = -1;
-        short unitTargetStart = (short)0;
+        short unitTargetStart = 0;
         long personalId = -1;
 
         List<JClass.JUnitInfo> listAllUnitInfo = Info.GetUnitInfoListRealExist();

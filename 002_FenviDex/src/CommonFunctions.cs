@@ -445,7 +445,7 @@ public class JCommonFunctions : MonoBehaviour
             rewardInfo.m_sRewardID = (short)unitinfo.m_sUnitID;
             rewardInfo.m_byRewardType = 1;
             // Each unit counts as one, so several copies of a unit appear as separate messages.
-            rewardInfo.m_nRewardValue = (int)1;
+            rewardInfo.m_nRewardValue = 1;
 
             pieceStar.Add(JRewardInfos.Count, (byte)unitinfo.m_byUnitGrade);
 

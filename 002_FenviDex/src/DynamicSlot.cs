@@ -1898,7 +1898,7 @@ public class DynamicSlot : SwapResizable
             case ESlotType.UnitInven:
                 return (byte)JClass.EMoneyType.eUnitPiece;
         }
-        return (byte)0;
+        return 0;
     }
 
     /// <summary>

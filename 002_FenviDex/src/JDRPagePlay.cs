@@ -106,12 +106,12 @@ public class JDRPagePlay : PageMgr
   private int idSubtitle;
   public Dictionary<EnumDamage, Queue> DamagePool = new Dictionary<EnumDamage, Queue>();
   private List<Transform> listCritical = new List<Transform>();
-  private static readonly Color COL_BAD = (Color) new Color32((byte) 128, (byte) 128, (byte) 128, byte.MaxValue);
-  private static readonly Color COL_CRITICAL = (Color) new Color32((byte) byte.MaxValue, (byte) 206, (byte) 45, byte.MaxValue);
-  private static readonly Color COL_FRIENDLY = (Color) new Color32((byte) 237, (byte) 28, (byte) 36, byte.MaxValue);
-  private static readonly Color COL_HEAL = (Color) new Color32((byte) 104, (byte) 255, (byte) 66, byte.MaxValue);
-  private static readonly Color COL_NOR = (Color) new Color32((byte) byte.MaxValue, (byte) byte.MaxValue, (byte) byte.MaxValue, byte.MaxValue);
-  private static readonly Color COL_PIERCE = (Color) new Color32((byte) byte.MaxValue, (byte) 54, (byte) 54, byte.MaxValue);
+  private static readonly Color COL_BAD = new Color32(128, 128, 128, byte.MaxValue);
+  private static readonly Color COL_CRITICAL = new Color32(byte.MaxValue, 206, 45, byte.MaxValue);
+  private static readonly Color COL_FRIENDLY = new Color32(237, 28, 36, byte.MaxValue);
+  private static readonly Color COL_HEAL = new Color32(104, 255, 66, byte.MaxValue);
+  private static readonly Color COL_NOR = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+  private static readonly Color COL_PIERCE = new Color32(byte.MaxValue, 54, 54, byte.MaxValue);
   private static float distInvalideMoving = 0.0f;
   private static float distValideMoving = 0.0f;
   private static Vector2 centerMovingTouch = Vector2.zero;
@@ -767,7 +767,7 @@ public class JDRPagePlay : PageMgr
     DamageWord damageWord = gameObject.GetComponent<DamageWord>();
     damageWord.posWorld = posHit;
     damageWord.word = word;
-    damageWord.color = (Color) new Color32((byte) 47, byte.MaxValue, (byte) 104, byte.MaxValue);
+    damageWord.color = new Color32(47, byte.MaxValue, 104, byte.MaxValue);
     damageWord.Init();
   }
 

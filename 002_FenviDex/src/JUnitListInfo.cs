@@ -879,7 +879,7 @@ public class NewUnitEquipItemInfo
             }
             // The sum is always divided by 6 whatever the number of worn gems, so empty slots
             // count as zero. Example: three gems with GemEvo 4 give 12 / 6 = 2.
-            sumScore /= (float)6;
+            sumScore /= 6f;
             return sumScore;
         }
         return 0;
@@ -904,7 +904,7 @@ public class NewUnitEquipItemInfo
                     }
                 }
             }
-            sumQuality /= (float)6;
+            sumQuality /= 6f;
             return sumQuality;
         }
         return 0;

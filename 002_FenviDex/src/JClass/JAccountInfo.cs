@@ -209,7 +209,7 @@ namespace JClass
         /// <summary>
         /// The consume-item config ID whose count ExclusiveGold reports.
         /// </summary>
-        public static long ExclusiveGoldID = (long) 34L;
+        public static long ExclusiveGoldID = 34L;
         /// <summary>
         /// Scans every consume entry and keeps the count of the last one with this config ID. If
         /// there is no such entry, the result is 0.
