@@ -101,8 +101,8 @@ namespace Host
                     if (n < head.Length) Thread.Sleep(5);
                 }
                 bool join = BitConverter.ToInt32(head, 0) == 22 && head[4] == 1;
-                var flag = (JEvtSys.EEventID)BitConverter.ToInt32(head, 5);
-                bool boss = flag == JEvtSys.EEventID.eBoss_Login_C2S;
+                var eventId = (JEvtSys.EEventID)BitConverter.ToInt32(head, 5);
+                bool boss = eventId == JEvtSys.EEventID.eBoss_Login_C2S;
                 int port = join ? proud : boss || XNet <= 0 ? adventure : XNet;
                 if (port <= 0) { c.Close(); return; }
                 var to = new TcpClient();
