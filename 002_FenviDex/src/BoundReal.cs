@@ -47,12 +47,12 @@ public class BoundReal
 			// offset stays in root-scaled units.
 			vector += this.tr.TransformDirection(this.pos);
 		}
-		Vector3 vector2 = this.tr_ex.position;
+		Vector3 endPos = this.tr_ex.position;
 		if (!this.zero_pos_ex)
 		{
-			vector2 += this.tr_ex.TransformDirection(this.pos_ex);
+			endPos += this.tr_ex.TransformDirection(this.pos_ex);
 		}
-		return new Capsule(vector, vector2, this.radius);
+		return new Capsule(vector, endPos, this.radius);
 	}
 
 	public UnityEngine.Vector3 pos;

@@ -44,48 +44,48 @@ public class Capsule
 		Vector3 b2 = transform.localPosition - this.e;
 		// Silhouette edge offsets at each end, found by crossing the axis with the direction to
 		// the camera and refining once from the first estimate.
-		Vector3 normalized2 = Vector3.Cross(this.u, b).normalized;
-		normalized2 = Vector3.Cross(this.u, transform.localPosition - (this.s + normalized2 * this.r)).normalized;
-		normalized2 *= this.r;
-		Vector3 normalized3 = Vector3.Cross(-this.u, b).normalized;
-		normalized3 = Vector3.Cross(-this.u, transform.localPosition - (this.s + normalized3 * this.r)).normalized;
-		normalized3 *= this.r;
-		Vector3 normalized4 = Vector3.Cross(b, normalized3 - normalized2).normalized;
-		normalized4 *= this.r;
+		Vector3 startEdgeA = Vector3.Cross(this.u, b).normalized;
+		startEdgeA = Vector3.Cross(this.u, transform.localPosition - (this.s + startEdgeA * this.r)).normalized;
+		startEdgeA *= this.r;
+		Vector3 startEdgeB = Vector3.Cross(-this.u, b).normalized;
+		startEdgeB = Vector3.Cross(-this.u, transform.localPosition - (this.s + startEdgeB * this.r)).normalized;
+		startEdgeB *= this.r;
+		Vector3 startTip = Vector3.Cross(b, startEdgeB - startEdgeA).normalized;
+		startTip *= this.r;
 		// The start cap outline must bulge away from the axis direction, the end cap toward it.
-		if (Vector3.Dot(normalized4, this.u) > 0f)
+		if (Vector3.Dot(startTip, this.u) > 0f)
 		{
-			normalized4 = -normalized4;
+			startTip = -startTip;
 		}
-		Vector3 normalized5 = Vector3.Cross(this.u, b2).normalized;
-		normalized5 = Vector3.Cross(this.u, transform.localPosition - (this.e + normalized5 * this.r)).normalized;
-		normalized5 *= this.r;
-		Vector3 normalized6 = Vector3.Cross(-this.u, b2).normalized;
-		normalized6 = Vector3.Cross(-this.u, transform.localPosition - (this.e + normalized6 * this.r)).normalized;
-		normalized6 *= this.r;
-		Vector3 normalized7 = Vector3.Cross(b2, normalized6 - normalized5).normalized;
-		normalized7 *= this.r;
-		if (Vector3.Dot(normalized7, this.u) < 0f)
+		Vector3 endEdgeA = Vector3.Cross(this.u, b2).normalized;
+		endEdgeA = Vector3.Cross(this.u, transform.localPosition - (this.e + endEdgeA * this.r)).normalized;
+		endEdgeA *= this.r;
+		Vector3 endEdgeB = Vector3.Cross(-this.u, b2).normalized;
+		endEdgeB = Vector3.Cross(-this.u, transform.localPosition - (this.e + endEdgeB * this.r)).normalized;
+		endEdgeB *= this.r;
+		Vector3 endTip = Vector3.Cross(b2, endEdgeB - endEdgeA).normalized;
+		endTip *= this.r;
+		if (Vector3.Dot(endTip, this.u) < 0f)
 		{
-			normalized7 = -normalized7;
+			endTip = -endTip;
 		}
 		if (!isSphere)
 		{
 			single.Lock(id + "CylinderL", col);
-			single.Add(normalized2 + this.s);
-			single.Add(normalized5 + this.e);
+			single.Add(startEdgeA + this.s);
+			single.Add(endEdgeA + this.e);
 			single.Lock(id + "CylinderR", col);
-			single.Add(normalized3 + this.s);
-			single.Add(normalized6 + this.e);
+			single.Add(startEdgeB + this.s);
+			single.Add(endEdgeB + this.e);
 			single.Lock(id + "CylinderID", col);
 			for (int i = 0; i < 361; i++)
 			{
-				single.Add(this.s + Quaternion.AngleAxis((float)i, normalized) * normalized2);
+				single.Add(this.s + Quaternion.AngleAxis((float)i, normalized) * startEdgeA);
 			}
 			single.Lock(id + "CylinderIU", col);
 			for (int j = 0; j < 361; j++)
 			{
-				single.Add(this.e + Quaternion.AngleAxis((float)j, normalized) * normalized5);
+				single.Add(this.e + Quaternion.AngleAxis((float)j, normalized) * endEdgeA);
 			}
 		}
 		single.Lock(id + "CylinderOD", col);
@@ -93,45 +93,45 @@ public class Capsule
 		Vector3 axis;
 		float angle2;
 		Vector3 axis2;
-		Quaternion.FromToRotation(normalized2, normalized4).ToAngleAxis(out angle, out axis);
-		Quaternion.FromToRotation(normalized4, normalized3).ToAngleAxis(out angle2, out axis2);
+		Quaternion.FromToRotation(startEdgeA, startTip).ToAngleAxis(out angle, out axis);
+		Quaternion.FromToRotation(startTip, startEdgeB).ToAngleAxis(out angle2, out axis2);
 		// Arcs are drawn one point per whole degree, so fractional degrees of the arc are dropped.
 		int firstArcDegrees = (int)angle;
 		int secondArcDegrees = (int)angle2;
-		float magnitude = normalized2.magnitude;
-		float magnitude2 = normalized4.magnitude;
-		float magnitude3 = normalized3.magnitude;
-		Vector3 vector = normalized2.normalized;
+		float edgeALen = startEdgeA.magnitude;
+		float tipLen = startTip.magnitude;
+		float edgeBLen = startEdgeB.magnitude;
+		Vector3 vector = startEdgeA.normalized;
 		for (int k = 0; k < firstArcDegrees; k++)
 		{
 			float firstArcFrac = (float)k / (float)firstArcDegrees;
-			single.Add(this.s + Quaternion.AngleAxis((float)k, axis) * vector * (magnitude * (1f - firstArcFrac) + magnitude2 * firstArcFrac));
+			single.Add(this.s + Quaternion.AngleAxis((float)k, axis) * vector * (edgeALen * (1f - firstArcFrac) + tipLen * firstArcFrac));
 		}
-		vector = normalized4.normalized;
+		vector = startTip.normalized;
 		for (int l = 0; l < secondArcDegrees + 1; l++)
 		{
 			float secondArcFrac = (float)l / (float)secondArcDegrees;
-			single.Add(this.s + Quaternion.AngleAxis((float)l, axis2) * vector * (magnitude2 * (1f - secondArcFrac) + magnitude3 * secondArcFrac));
+			single.Add(this.s + Quaternion.AngleAxis((float)l, axis2) * vector * (tipLen * (1f - secondArcFrac) + edgeBLen * secondArcFrac));
 		}
 		single.Lock(id + "CylinderOU", col);
-		Quaternion.FromToRotation(normalized5, normalized7).ToAngleAxis(out angle, out axis);
-		Quaternion.FromToRotation(normalized7, normalized6).ToAngleAxis(out angle2, out axis2);
+		Quaternion.FromToRotation(endEdgeA, endTip).ToAngleAxis(out angle, out axis);
+		Quaternion.FromToRotation(endTip, endEdgeB).ToAngleAxis(out angle2, out axis2);
 		firstArcDegrees = (int)angle;
 		secondArcDegrees = (int)angle2;
-		magnitude = normalized5.magnitude;
-		magnitude2 = normalized7.magnitude;
-		magnitude3 = normalized6.magnitude;
-		vector = normalized5.normalized;
+		edgeALen = endEdgeA.magnitude;
+		tipLen = endTip.magnitude;
+		edgeBLen = endEdgeB.magnitude;
+		vector = endEdgeA.normalized;
 		for (int m = 0; m < firstArcDegrees; m++)
 		{
 			float firstArcFrac = (float)m / (float)firstArcDegrees;
-			single.Add(this.e + Quaternion.AngleAxis((float)m, axis) * vector * (magnitude * (1f - firstArcFrac) + magnitude2 * firstArcFrac));
+			single.Add(this.e + Quaternion.AngleAxis((float)m, axis) * vector * (edgeALen * (1f - firstArcFrac) + tipLen * firstArcFrac));
 		}
-		vector = normalized7.normalized;
+		vector = endTip.normalized;
 		for (int n = 0; n < secondArcDegrees + 1; n++)
 		{
 			float secondArcFrac = (float)n / (float)secondArcDegrees;
-			single.Add(this.e + Quaternion.AngleAxis((float)n, axis2) * vector * (magnitude2 * (1f - secondArcFrac) + magnitude3 * secondArcFrac));
+			single.Add(this.e + Quaternion.AngleAxis((float)n, axis2) * vector * (tipLen * (1f - secondArcFrac) + edgeBLen * secondArcFrac));
 		}
 		single.Unlock();
 	}

@@ -240,8 +240,8 @@ public class Hit
 				d = ((lowAngle > 0f) ? lowAngle : highAngle);
 			}
 			Vector3 b = Quaternion.AngleAxis(d, s.u) * s.dirF;
-			float magnitude2 = magnitude / Vector3.Dot(toSurface, b);
-			posHit = s.p + b * magnitude2;
+			float hitDist = magnitude / Vector3.Dot(toSurface, b);
+			posHit = s.p + b * hitDist;
 			dirHit = (s.p - posHit).normalized;
 			return true;
 		}
@@ -250,7 +250,7 @@ public class Hit
 			float planeNumer = -Vector3.Dot(s.u, lhs);
 			Vector3 b2 = c.s + normalized * Vector3.Dot(normalized, s.p - c.s);
 			Vector3 toAxisFoot = b2 - s.p;
-			float magnitude3 = toAxisFoot.magnitude;
+			float axisDist = toAxisFoot.magnitude;
 			// Angular half-width of the cylinder cross-section seen from the slash origin,
 			// 2·asin(r/2 / distance) in degrees.
 			float coverMaxAngle = Mathf.Asin(c.r * 0.5f / toAxisFoot.magnitude) * 57.29578f * 2f;
@@ -265,7 +265,7 @@ public class Hit
 				rightEdgeFlat = swapTemp;
 			}
 			// Slash origin inside the cylinder; the hit direction is reversed below.
-			bool insideCylinder = magnitude3 < c.r;
+			bool insideCylinder = axisDist < c.r;
 			if (insideCylinder)
 			{
 				Vector3 a5 = -s.dirF - normalized * Vector3.Dot(normalized, -s.dirF);
@@ -313,7 +313,7 @@ public class Hit
 			Vector3 v2 = -toAxisFoot.normalized * c.r;
 			float d2 = Mathf.Abs(d);
 			float sinRatio = Mathf.Sin(d2 * 0.017453292f);
-			sinRatio = Mathf.Clamp(magnitude3 * sinRatio / c.r, 0f, 1f);
+			sinRatio = Mathf.Clamp(axisDist * sinRatio / c.r, 0f, 1f);
 			d2 = 90f - d2 - Mathf.Acos(sinRatio) * 57.29578f;
 			if (d > 0f)
 			{
@@ -380,24 +380,24 @@ public class Hit
 		Vector3 b = s.u * Vector3.Dot(s.u, s.p - vector);
 		Vector3 a2 = vector + b;
 		lhs2 = a2 - s.p;
-		float magnitude2 = lhs2.magnitude;
+		float centerDist = lhs2.magnitude;
 		// Sphere center projected into the slash plane is beyond the reach plus radius.
-		if (s.d < magnitude2 - c.r)
+		if (s.d < centerDist - c.r)
 		{
 			return false;
 		}
-		float magnitude3 = b.magnitude;
+		float planeDist = b.magnitude;
 		b.Normalize();
 		if (Vector3.Dot(s.u, b) < 0f)
 		{
 			b = -b;
 		}
 		// Slash plane does not cut the sphere; otherwise d3 is the radius of the cut circle.
-		if (magnitude3 >= c.r)
+		if (planeDist >= c.r)
 		{
 			return false;
 		}
-		float d3 = Mathf.Sqrt(c.r * c.r - magnitude3 * magnitude3);
+		float d3 = Mathf.Sqrt(c.r * c.r - planeDist * planeDist);
 		float coverMaxAngle = Mathf.Asin(d3 * 0.5f / lhs2.magnitude) * 57.29578f * 2f;
 		float coverMinAngle = -coverMaxAngle;
 		float leftAngle = Vector3.Angle(lhs2, s.dirL);
@@ -435,7 +435,7 @@ public class Hit
 		Vector3 b2 = -lhs2.normalized * d3;
 		float rotAngle = Mathf.Abs(d4);
 		float sinRatio = Mathf.Sin(rotAngle * 0.017453292f);
-		sinRatio = Mathf.Clamp(magnitude2 * sinRatio / d3, 0f, 1f);
+		sinRatio = Mathf.Clamp(centerDist * sinRatio / d3, 0f, 1f);
 		rotAngle = 90f - rotAngle - Mathf.Acos(sinRatio) * 57.29578f;
 		if (d4 > 0f)
 		{

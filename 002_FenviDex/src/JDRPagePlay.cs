@@ -1118,10 +1118,10 @@ public class JDRPagePlay : PageMgr
       }
       if (this.pushMoving)
       {
-        Vector2 vector2 = this.scrTouchPos - JDRPagePlay.centerMovingTouch;
-        vector2 *= Info.SCR2UI;
+        Vector2 touchOffset = this.scrTouchPos - JDRPagePlay.centerMovingTouch;
+        touchOffset *= Info.SCR2UI;
         // The knob follows the finger in UI units but stays within 100 units of the centre.
-        Vector2 anchoredPosition = Vector2.ClampMagnitude(vector2, 100f);
+        Vector2 anchoredPosition = Vector2.ClampMagnitude(touchOffset, 100f);
         this.trPoint.anchoredPosition = anchoredPosition;
         lastAnchoredPos = anchoredPosition;
       }

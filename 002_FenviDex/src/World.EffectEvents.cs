@@ -575,8 +575,8 @@ public partial class World : MonoBehaviour
         {
             // The clone's offset is the local forward direction times values[0], kept in the
             // ground plane as x and z.
-            Vector3 vector3 = trans.localRotation * Vector3.forward * key.values[0];
-            snapUnit.RichClone(new Vector2(vector3.x, vector3.z), key.Contains("real"), key.Contains("fake_tar"), key.GetValue("life"));
+            Vector3 cloneOffset = trans.localRotation * Vector3.forward * key.values[0];
+            snapUnit.RichClone(new Vector2(cloneOffset.x, cloneOffset.z), key.Contains("real"), key.Contains("fake_tar"), key.GetValue("life"));
         }
         else
         {
@@ -832,8 +832,8 @@ public partial class World : MonoBehaviour
             spriteMinimapBuff[index] = Any.CHILD<SpriteRenderer>(lineMinimap.transform, "MinimapBuff" + index.ToString());
             spriteMinimapBuff[index].gameObject.SetActive(true);
 
-            Vector3 vector3 = new Vector3(lby_buffs[index].transform.localPosition.x, lby_buffs[index].transform.localPosition.z, 0.0f);
-            spriteMinimapBuff[index].transform.localPosition = vector3 * FieldGrid.MINIMAP_SCALE;
+            Vector3 minimapPos = new Vector3(lby_buffs[index].transform.localPosition.x, lby_buffs[index].transform.localPosition.z, 0.0f);
+            spriteMinimapBuff[index].transform.localPosition = minimapPos * FieldGrid.MINIMAP_SCALE;
         }
 
         float orthographicSize = gameObject.GetComponent<Camera>().orthographicSize;
