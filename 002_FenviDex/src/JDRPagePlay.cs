@@ -106,12 +106,12 @@ public class JDRPagePlay : PageMgr
   private int idSubtitle;
   public Dictionary<EnumDamage, Queue> DamagePool = new Dictionary<EnumDamage, Queue>();
   private List<Transform> listCritical = new List<Transform>();
-  private static readonly Color COL_BAD = (Color) new Color32((byte) 128, (byte) 128, (byte) 128, byte.MaxValue);
-  private static readonly Color COL_CRITICAL = (Color) new Color32((byte) byte.MaxValue, (byte) 206, (byte) 45, byte.MaxValue);
-  private static readonly Color COL_FRIENDLY = (Color) new Color32((byte) 237, (byte) 28, (byte) 36, byte.MaxValue);
-  private static readonly Color COL_HEAL = (Color) new Color32((byte) 104, (byte) 255, (byte) 66, byte.MaxValue);
-  private static readonly Color COL_NOR = (Color) new Color32((byte) byte.MaxValue, (byte) byte.MaxValue, (byte) byte.MaxValue, byte.MaxValue);
-  private static readonly Color COL_PIERCE = (Color) new Color32((byte) byte.MaxValue, (byte) 54, (byte) 54, byte.MaxValue);
+  private static readonly Color COL_BAD = new Color32(128, 128, 128, byte.MaxValue);
+  private static readonly Color COL_CRITICAL = new Color32(byte.MaxValue, 206, 45, byte.MaxValue);
+  private static readonly Color COL_FRIENDLY = new Color32(237, 28, 36, byte.MaxValue);
+  private static readonly Color COL_HEAL = new Color32(104, 255, 66, byte.MaxValue);
+  private static readonly Color COL_NOR = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+  private static readonly Color COL_PIERCE = new Color32(byte.MaxValue, 54, 54, byte.MaxValue);
   private static float distInvalideMoving = 0.0f;
   private static float distValideMoving = 0.0f;
   private static Vector2 centerMovingTouch = Vector2.zero;
@@ -216,10 +216,10 @@ public class JDRPagePlay : PageMgr
   {
     // Remaining seconds, rounded so a partial second still counts. For example, a total of 90 with
     // 10.2 elapsed shows 79. It never goes below 0.
-    int num = XSingleton<WorldView>.Singleton.TotalTimeLength - Mathf.CeilToInt(battleTimeElapsed);
-    if (num < 0)
-      num = 0;
-    this.m_txtTimeCount.text = num.ToString();
+    int remainSeconds = XSingleton<WorldView>.Singleton.TotalTimeLength - Mathf.CeilToInt(battleTimeElapsed);
+    if (remainSeconds < 0)
+      remainSeconds = 0;
+    this.m_txtTimeCount.text = remainSeconds.ToString();
   }
 
   public void UpdateCooltime(SkillButton.Type type, float rate, float sec)
@@ -664,8 +664,8 @@ public class JDRPagePlay : PageMgr
       XSingleton<WorldView>.Singleton.mainUnitView.FireOperation(JDRUnit.PlayerOperation.switch_auto, this.curDir);
     // Cycles the mode by one step. The value 2 wraps back to HAND, so the toggle alternates
     // between the first two modes.
-    int num = (int) this.operateMode + 1;
-    this.operateMode = num == 2 ? ToggleAuto.FightOperateMode.HAND : (ToggleAuto.FightOperateMode) num;
+    int nextMode = (int) this.operateMode + 1;
+    this.operateMode = nextMode == 2 ? ToggleAuto.FightOperateMode.HAND : (ToggleAuto.FightOperateMode) nextMode;
     this.BtnAuto.SetAuto((int) this.operateMode);
   }
 
@@ -767,7 +767,7 @@ public class JDRPagePlay : PageMgr
     DamageWord damageWord = gameObject.GetComponent<DamageWord>();
     damageWord.posWorld = posHit;
     damageWord.word = word;
-    damageWord.color = (Color) new Color32((byte) 47, byte.MaxValue, (byte) 104, byte.MaxValue);
+    damageWord.color = new Color32(47, byte.MaxValue, 104, byte.MaxValue);
     damageWord.Init();
   }
 
@@ -1118,10 +1118,10 @@ public class JDRPagePlay : PageMgr
       }
       if (this.pushMoving)
       {
-        Vector2 vector2 = this.scrTouchPos - JDRPagePlay.centerMovingTouch;
-        vector2 *= Info.SCR2UI;
+        Vector2 touchOffset = this.scrTouchPos - JDRPagePlay.centerMovingTouch;
+        touchOffset *= Info.SCR2UI;
         // The knob follows the finger in UI units but stays within 100 units of the centre.
-        Vector2 anchoredPosition = Vector2.ClampMagnitude(vector2, 100f);
+        Vector2 anchoredPosition = Vector2.ClampMagnitude(touchOffset, 100f);
         this.trPoint.anchoredPosition = anchoredPosition;
         lastAnchoredPos = anchoredPosition;
       }
