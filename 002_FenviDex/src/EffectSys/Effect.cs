@@ -29,6 +29,7 @@ namespace EffectSys
         [HideInInspector]
         public bool is_loop;
         private List<Animator> listAnimator = new List<Animator>();
+        private List<EffAni> listLoopAni = new List<EffAni>();
 
         // remove child 해야하는 것들만 모음
         public List<EffChild> listDelayedRemove = new List<EffChild>();
@@ -90,7 +91,7 @@ namespace EffectSys
                     EffChild c;
                     if (!dicChild.TryGetValue(ani.target, out c))
                         continue;
-                    ani.loop = true;
+                    listLoopAni.Add(ani);
                     if (c.GetType() == typeof(ChildParticle))
                         ((ChildParticle)c).loop = true;
                 }
@@ -352,8 +353,12 @@ namespace EffectSys
             for (int i = 0; i < listAnimator.Count; ++i)
             {
                 var ani = listAnimator[i];
-               
+                // The template's tracks are shared by all its instances, so a looping instance
+                // marks its tracks as looping only while it updates them.
+                bool loop = ani.ani.loop;
+                ani.ani.loop = loop || listLoopAni.Contains(ani.ani);
                 ani.Update(elapsed);
+                ani.ani.loop = loop;
             }
 
             // Looping effects are never removed here unless PageEditor.obj is set. Otherwise they
