@@ -493,7 +493,7 @@ public partial class World : MonoBehaviour
 					listAllUnit[i].cool_start[j] += elapsedTime;
 				}
 
-				foreach (Buff eachBuff in this.dicBuff.Values)
+				foreach (Buff eachBuff in listAllUnit[i].dicBuffs.Values)
 				{
 					eachBuff.timeToStart += elapsedTime;
 				}
