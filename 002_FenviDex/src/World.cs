@@ -154,11 +154,12 @@ public partial class World : MonoBehaviour
 					{
 						GameDebug.Log("CurFieldID is modulated. " + Info.lbyFieldProg.m_sCurFieldID.ToString());
 					}
-					// Unlike the Battle case there is no null check here, so a missing dungeon
-					// entry for the current id throws on RecommendAbility.
+					// A missing dungeon entry for the current id keeps the field name and leaves the
+					// hit rates as they are.
 					FastBuf.Dungeon_config dunConfig = ConfigMgr.getInstance().getByEntry<FastBuf.Dungeon_config>(Info.curSelectedDunID);
 					int fightPoint = fightData == null ? Info.partyUnitScore : fightData.Units.FightPoint;
-					JDictSys.DictMgrCommon.single.GetComHitRate(fightPoint, dunConfig.RecommendAbility, ref hitSelfRate, ref hitOtherRate);
+					if (dunConfig != null)
+						JDictSys.DictMgrCommon.single.GetComHitRate(fightPoint, dunConfig.RecommendAbility, ref hitSelfRate, ref hitOtherRate);
 				}
 				break;
 
