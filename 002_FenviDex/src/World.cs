@@ -575,7 +575,7 @@ public partial class World : MonoBehaviour
 				case PartyType.Lenus:
 				case PartyType.LenusSelected	: eWorldType = Type.PVP			; break;	
 				
-				case PartyType.Combat			: eWorldType = Type.PVP			; break;	
+				case PartyType.Combat			: eWorldType = Type.Combat		; break;	
 				
 				case PartyType.GuildWar:
 				case PartyType.GuildWarSelected	: eWorldType = Type.GuildWarPVP	; break;	
