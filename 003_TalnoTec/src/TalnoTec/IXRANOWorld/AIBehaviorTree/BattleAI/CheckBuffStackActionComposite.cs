@@ -44,8 +44,8 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                 Attach("stack",stack);
                 Attach("campareValue",campareValue);
             }
-            // campareValue is the left operand. Geater succeeds when the set value is above the
-            // stack count, and Less when it is below. Any other compare type yields no status at
+            // campareValue is the left operand. Geater succeeds when the stack count is above the
+            // set value, and Less when it is below. Any other compare type yields no status at
             // all.
             switch (Node.campareType)
             {
@@ -53,10 +53,10 @@ namespace TalnoTec.IXRANOWorld.AIBehaviorTree.BattleAI
                     yield return campareValue == stack ? RunStatus.Success : RunStatus.Failure;
                     break;
                 case CampareType.Geater:
-                    yield return campareValue > stack ? RunStatus.Success : RunStatus.Failure;
+                    yield return campareValue < stack ? RunStatus.Success : RunStatus.Failure;
                     break;
                 case CampareType.Less:
-                    yield return campareValue < stack ? RunStatus.Success : RunStatus.Failure;
+                    yield return campareValue > stack ? RunStatus.Success : RunStatus.Failure;
                     break;
             }
         }
