@@ -461,10 +461,13 @@ namespace TalnoTec.IXRANOWorld.Elements
 					{
 						v.z = float.Parse(elt.GetAttribute("rot_axis_z"));
 					}
-					// With rot_angle, euler holds the normalized rotation axis and not Euler
-					// angles; the angle value itself is parsed but not stored.
+					// With rot_angle, euler holds the Euler angles (z, then x, then y, as
+					// GQuaternion.Euler applies them) of rot_angle degrees about the normalized axis.
 					v.Normalize();
-					this.euler = v;
+					GQuaternion q = GQuaternion.AxisAngle(rotAngle, v);
+					this.euler = new GVector3(Mathf.Asin(Mathf.Clamp(2f * (q.w * q.x - q.y * q.z), -1f, 1f)) * Mathf.Rad2Deg,
+						(float)System.Math.Atan2(2f * (q.w * q.y + q.x * q.z), 1f - 2f * (q.x * q.x + q.y * q.y)) * Mathf.Rad2Deg,
+						(float)System.Math.Atan2(2f * (q.w * q.z + q.x * q.y), 1f - 2f * (q.x * q.x + q.z * q.z)) * Mathf.Rad2Deg);
 				}
 				else
 				{
