@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -55,6 +57,107 @@ namespace Tests.Battle002
             Assert.True(grid.CheckAtRoad(-1, new Vector2(8f, 14.8f), 0.5f, out push));
             Assert.Equal(-0.3f, push.y, 3);
             Assert.False(grid.CheckAtRoad(-1, new Vector2(8f, 8f), 0.5f, out push));
+        }
+
+        // A looping instance of an effect leaves the template's tracks as they are: a later
+        // one-shot instance of the same template ends its short track (a: 0.5 s) while its longer
+        // one (b: 2 s) still runs, where the looping instance plays the short one again.
+        [Fact]
+        public void EffectTemplate_LoopingInstance_LeavesALaterOneShotInstanceEnding()
+        {
+            Run.Prepare(Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N")), true);
+            Run.Step = 1f / 30f;
+            Dispose();
+            JDRModel.JDRResourceManager.SetLoader(new BattleServer.FileLoader(Run.ShippedData));
+            EffectSys.EffManager mgr = Scenes.Root<EffectSys.EffManager>("effectmanager", m =>
+            {
+                m.effect = Resources.Load("Effect/Prefab/Effect") as GameObject;
+                m.prefab = new GameObject[10];
+                m.prefab[9] = Resources.Load("Effect/Prefab/EffChild") as GameObject;
+            });
+            Run.Frame();
+            try
+            {
+                var template = new EffectSys.EffTemplate("loop_test", "<Effect><Empty name=\"a\"/><Empty name=\"b\"/>" +
+                    "<AniPosX><Option target=\"a\"/><Key time=\"0\" x=\"0\"/><Key time=\"0.5\" x=\"1\"/></AniPosX>" +
+                    "<AniPosX><Option target=\"b\"/><Key time=\"0\" x=\"0\"/><Key time=\"2\" x=\"1\"/></AniPosX></Effect>");
+                EffectSys.Effect looping = mgr.AddEffect(null, Vector3.zero, true, template);
+                EffectSys.Effect once = mgr.AddEffect(null, Vector3.zero, false, template);
+                Run.Frames(30);
+                Assert.True(looping.GetChild("a").gameObject.activeSelf);
+                Assert.False(once.GetChild("a").gameObject.activeSelf);
+                Assert.True(once.GetChild("b").gameObject.activeSelf);
+            }
+            finally
+            {
+                mgr.RemoveAll();
+                UnityEngine.Object.DestroyImmediate(mgr.gameObject);
+            }
+        }
+
+        // A Combat party's battle is a Combat world (its team start and the Combat map name), and a
+        // labyrinth field whose dungeon id has no dungeon row still gives its field's name.
+        [Fact]
+        public void World_CombatPartyIsACombatWorld_AndALabyrinthFieldWithNoDungeonRowHasItsName()
+        {
+            Run.Prepare(Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N")), true);
+            Dispose();
+            JDRModel.JDRResourceManager.SetLoader(new BattleServer.FileLoader(Run.ShippedData));
+            World.partyType = PartyType.Combat;
+            World world = Scenes.Root<World>("World");
+            try
+            {
+                Assert.Equal(World.Type.Combat, world.eWorldType);
+
+                world.eWorldType = World.Type.LabyrinthField;
+                Info.lbyFieldProg.m_sLbyID = -1;
+                Info.curSelectedDunID = -12345;
+                Assert.Equal("-1", world.cur_dungeon_name);
+            }
+            finally
+            {
+                World.partyType = PartyType.Battle;
+                UnityEngine.Object.DestroyImmediate(world.gameObject);
+            }
+        }
+
+        // While the fight has not begun, a frame pushes each buff's start on by the time passed
+        // since the last frame once, however many units are on the field.
+        [Fact]
+        public void World_BeforeTheFight_PushesEachBuffStartOnOnceAFrame()
+        {
+            Run.Prepare(Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N")), true);
+            Dispose();
+            JDRModel.JDRResourceManager.SetLoader(new BattleServer.FileLoader(Run.ShippedData));
+            World world = Scenes.Root<World>("World");
+            var idle = new GameObject("idle");
+            idle.SetActive(false);
+            try
+            {
+                typeof(World).GetField("update_function", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(world, null);
+                World.cam = idle.AddComponent<FieldCamera>();
+                UnitBattle hero = idle.AddComponent<UnitBattle>();
+                World.listAllUnit.Add(hero);
+                World.listAllUnit.Add(idle.AddComponent<UnitBattle>());
+                var buff = (Buff)RuntimeHelpers.GetUninitializedObject(typeof(Buff));
+                buff.uid = 1;
+                buff.target = hero;
+                buff.timeLength = -1f;
+                hero.dicBuffs.Add(buff.uid, buff);
+                ((System.Collections.Generic.Dictionary<int, Buff>)typeof(World).GetField("dicBuff", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(world)).Add(buff.uid, buff);
+
+                World.timeBattleStart = Time.timeSinceLevelLoad - 1f;
+                typeof(World).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(world, null);
+                Assert.Equal(1f, buff.timeToStart, 3);
+            }
+            finally
+            {
+                World.cam = null;
+                World.timeBattleStart = 0f;
+                World.listAllUnit.Clear();
+                UnityEngine.Object.DestroyImmediate(idle);
+                UnityEngine.Object.DestroyImmediate(world.gameObject);
+            }
         }
 
         // the config tables of both parts load again from the next test's data

@@ -184,6 +184,47 @@ public class TalnoTecTests
     }
 
     [Fact]
+    public void BuffStackNodeComparesTheStackCountAgainstItsValue()
+    {
+        var b = NewBattle().Unit(2, 2, 0f, JDRUnit.CampType.Camp1).Start();
+        var unit = b.Loader.Units[0];
+        b.Per.AddBuff(500, unit, unit, 1, 1, true);
+        b.Per.AddBuff(500, unit, unit, 1, 1, true);
+
+        // Stack 2: Geater than 1 and Less than 3 hold, Geater than 3 and Less than 1 do not.
+        foreach (var check in new[] { Tuple.Create("Geater", 1, 1), Tuple.Create("Less", 3, 1), Tuple.Create("Geater", 3, 2), Tuple.Create("Less", 1, 2) })
+        {
+            string xml = Node("TreeNodeSelector", "root", "",
+                Child(Node("TreeNodeSequence", "seq", "",
+                    Child(Node("CheckBuffStackActionNode", "chk", "<checkTarget>Owner</checkTarget><buffID>500</buffID><campareValue><type>Fixed</type><min>" + check.Item2 +
+                        "</min><max>" + check.Item2 + "</max></campareValue><campareType>" + check.Item1 + "</campareType>")) +
+                    Child(Node("SetIntBlackbroadActionNode", "a", "<KeyOfBlackbroad>picked</KeyOfBlackbroad><valueOfSet><type>Fixed</type><min>1</min><max>1</max></valueOfSet>")))) +
+                Child(Node("SetIntBlackbroadActionNode", "b", "<KeyOfBlackbroad>picked</KeyOfBlackbroad><valueOfSet><type>Fixed</type><min>2</min><max>2</max></valueOfSet>")));
+            var tree = XmlParser.DeSerialize<TreeNode>(xml);
+            var root = new AITreeRoot();
+            root.InitTree(new TestClock(), unit, AITreeParse.CreateFrom(tree), tree);
+            root.Tick();
+            Assert.Equal(check.Item3, root.GetInt("picked"));
+        }
+    }
+
+    [Fact]
+    public void EffectObjectTurnsByItsRotAngleAboutItsAxis()
+    {
+        var doc = new System.Xml.XmlDocument();
+        doc.LoadXml("<Effect><Empty name=\"a\" rot_angle=\"90\" rot_axis_y=\"1\"/><Empty name=\"b\" rot_angle=\"60\" rot_axis_x=\"1\" rot_axis_y=\"1\"/></Effect>");
+        var template = new JDREffectTemplate("rot_test", doc);
+        foreach (var obj in template.listObj)
+        {
+            GVector3 axis = obj.name == "a" ? GVector3.up : new GVector3(1f, 1f, 0f);
+            float angle = obj.name == "a" ? 90f : 60f;
+            GVector3 turned = CoreMath.GQuaternion.Euler(obj.euler) * GVector3.forward;
+            GVector3 wanted = CoreMath.GQuaternion.AxisAngle(angle, axis) * GVector3.forward;
+            Assert.True(GVector3.Distance(turned, wanted) < 0.001f, obj.name + ": " + turned + " " + wanted);
+        }
+    }
+
+    [Fact]
     public void TargetOutOfRangeIsNotCollected()
     {
         var b = NewBattle().Unit(1, 2, 0f, JDRUnit.CampType.Camp1).Unit(2, 2, 3f, JDRUnit.CampType.Camp2).Start();
