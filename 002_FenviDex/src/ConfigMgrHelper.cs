@@ -4067,9 +4067,8 @@ public class ConfigMgrHelper
         List<LJGemstoneAttrInfo> listAllAttr = new List<LJGemstoneAttrInfo>();
         if (gemInfo != null)
         {
-            // AddRange appends to the gem's own BaseAttr list, so each call grows that list and
-            // the result is the same list object.
-            List<LJGemstoneAttrInfo> mainAttr = gemInfo.BaseAttr;
+            // AddRange appends to a copy of the gem's BaseAttr list, which stays as it was.
+            List<LJGemstoneAttrInfo> mainAttr = new List<LJGemstoneAttrInfo>(gemInfo.BaseAttr);
             mainAttr.AddRange(gemInfo.AdditionAttr);
             listAllAttr = mainAttr;
         }
