@@ -19,7 +19,8 @@ public class BagItemEqipMake : MonoBehaviour
     private Text m_txtItemName;  // 道具名称
     private Text m_txtItemCount;   // 道具数量
     /// <summary>
-    /// Never assigned in Awake, so SetShowAutonState throws a NullReferenceException on this class.
+    /// Never assigned in Awake, since this panel has no button group; SetShowAutonState then has
+    /// nothing to show or hide.
     /// </summary>
     private GridLayoutGroup m_layoutGroupBtnInfo;
     private Text m_txtBtnRectcle;
@@ -75,7 +76,8 @@ public class BagItemEqipMake : MonoBehaviour
     /// </summary>
     public void SetShowAutonState(bool isShow)
     {
-        m_layoutGroupBtnInfo.gameObject.SetActive(isShow);
+        if (m_layoutGroupBtnInfo != null)
+            m_layoutGroupBtnInfo.gameObject.SetActive(isShow);
     }
 
     #region 根据宝石唯一ID取
