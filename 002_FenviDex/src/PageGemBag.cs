@@ -97,7 +97,7 @@ public class PageGemBag : PageTiny
             return;
         }
         SelectedGemInfoObj.SetActive(true);
-        FastBuf.Gem_config cfg = null;
+        FastBuf.Gem_config cfg = ConfigMgr.getInstance().getByEntry<FastBuf.Gem_config>(gem.CurInfo.ConfigId);
         ContainerSys.TexContainer.single.SetSprite(cfg.Icon, GemIcon);
         GemName.text = STR.Get(cfg.GemName) + " Lv" + cfg.GemLv;
 
@@ -120,6 +120,12 @@ public class PageGemBag : PageTiny
             NextAttrText.gameObject.transform.parent.gameObject.SetActive(true);
             NoNextLevelObj.SetActive(false);
             FastBuf.Gem_config nextCfg = null;
+            // The next level is the row of the same gem type one level up.
+            foreach (FastBuf.Gem_config c in ConfigMgr.getInstance().getList<FastBuf.Gem_config>())
+            {
+                if (c.GemType == cfg.GemType && c.GemLv == cfg.GemLv + 1)
+                    nextCfg = c;
+            }
             dict = JDict.LJStringToAttr.ToAttr(nextCfg.GemMainAttribute, 1);
             StringBuilder s1 = new StringBuilder();
             foreach (KeyValuePair<LJAttrTypeEnum, float> pair in dict)

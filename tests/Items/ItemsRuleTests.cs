@@ -3,6 +3,7 @@
 // frames JNetClient.Send writes and with the client's own message types.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using JClass;
@@ -152,6 +153,63 @@ namespace Tests.Items
             Assert.Equal(2 + 5 + 5, Money("eGemCrystal"));
             Assert.Equal(400 + 100 + 100, Money("eGold"));
             Assert.Single(Stored["Gems"].AsArray());
+        }
+
+        // The client's gem views: the all-attributes list leaves the gem's own base list as it was;
+        // the made gem's panel (PopupMakeResult) has no buttons to show or hide; the gem bag shows
+        // the selected gem's row and the next level's attribute (the same type's row one level up).
+        [Fact]
+        public void GemViews_ReadTheGemsRows_LeaveItsAttributes()
+        {
+            var gem = new UnitEquipItem();
+            gem.BaseAttr.Add(new LJGemstoneAttrInfo { AttrType = 51, AttrValue = 50 });
+            gem.AdditionAttr.Add(new LJGemstoneAttrInfo { AttrType = 66, AttrValue = 5 });
+            Assert.Equal(2, ConfigMgrHelper.GetGemsAllPropertyToList(gem).Count);
+            Assert.Equal(2, ConfigMgrHelper.GetGemsAllPropertyToList(gem).Count);
+            Assert.Single(gem.BaseAttr);
+
+            string repo = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "Client.slnx"))) repo = Path.GetDirectoryName(repo);
+            string prefab = Path.Combine(repo, "002_FenviDex", "Data", "Bundles", "resources", "uiprefabs", "prefabs", "popupmakeresult.prefab", "PopupMakeResult.prefab");
+            var made = UnityEngine.Object.Instantiate(UnityEngine.LayoutLoader.Load(File.ReadAllText(prefab), "PopupMakeResult"));
+            made.GetComponent<PopupMakeResult>().itemEquip.SetShowAutonState(false);
+            UnityEngine.Object.DestroyImmediate(made);
+
+            var loader = new TestLoader();
+            ConfigMgr.getInstance().Reset();
+            JDRModel.JDRResourceManager.SetLoader(loader);
+            loader.Files["Configs/Gem_config.tsv.bytes"] =
+                "13101\t1\tGM13101\tgem_1\tframe_1\t1\t1\t51|0|50\t0\t0\t0\t66|0|5\t100\t1\t13151\r\n" +
+                "13102\t2\tGM13102\tgem_2\tframe_1\t1\t1\t53|0|10\t0\t0\t0\t66|0|5\t100\t1\t13151\r\n" +
+                "13103\t1\tGM13103\tgem_3\tframe_2\t2\t2\t51|0|120\t0\t0\t0\t66|0|12\t250\t1\t13151\r\n";
+            string text = "{\"components\":[{\"type\":\"UnityEngine.UI.Text\"}]}";
+            var bag = UnityEngine.Object.Instantiate(UnityEngine.LayoutLoader.Load(
+                "{\"name\":\"PopupGemBag\",\"components\":[{\"type\":\"UnityEngine.Canvas\"},{\"type\":\"UnityEngine.UI.CanvasScaler\"},{\"type\":\"PageGemBag\"}]," +
+                "\"children\":[{\"name\":\"Back\",\"rect\":true,\"children\":[{\"name\":\"SelectedGem\",\"rect\":true,\"children\":[" +
+                "{\"name\":\"IconBack\",\"rect\":true,\"children\":[{\"name\":\"QualityFrame\",\"rect\":true,\"children\":[{\"name\":\"Icon\",\"components\":[{\"type\":\"UnityEngine.UI.Image\"}]}]}]}," +
+                text.Replace("{", "{\"name\":\"GemName\",") + "," + text.Replace("{", "{\"name\":\"NumText\",") + "," + text.Replace("{", "{\"name\":\"AttrText\",") + "," +
+                "{\"name\":\"NextLevel\",\"rect\":true,\"children\":[" + text.Replace("{", "{\"name\":\"NextAttrText\",") + "]},{\"name\":\"NoNextLevelText\",\"rect\":true}]}]}]}", "PopupGemBag"));
+            // the page's own lookup of its parts (Start runs it after the page manager's register)
+            typeof(PageGemBag).GetMethod("Init", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bag.GetComponent<PageGemBag>(), null);
+            // the icon's sprite prefab as the texture container holds it once loaded (no bundles here)
+            var tex = new UnityEngine.GameObject("TexContainer");
+            tex.SetActive(false);
+            ContainerSys.TexContainer.single = tex.AddComponent<ContainerSys.TexContainer>();
+            var icon = new UnityEngine.GameObject("gem_1");
+            icon.AddComponent<UnityEngine.SpriteRenderer>();
+            ((Queue<KeyValuePair<string, UnityEngine.Object>>)typeof(ContainerSys.CommonContainer).GetField("objCache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(ContainerSys.TexContainer.single)).Enqueue(new KeyValuePair<string, UnityEngine.Object>("gem_1", icon));
+            var strings = typeof(STR).GetField("strings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            object stringsBefore = strings.GetValue(null);
+            strings.SetValue(null, new Strings());   // no string table: each key shows as itself
+            bag.GetComponent<PageGemBag>().ShowGemInfo(new GemInBagWrapper { CurInfo = new LJGemstoneInfo { ConfigId = 13101 } });
+            Assert.EndsWith(" Lv1", bag.transform.Find("Back/SelectedGem/GemName").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.EndsWith(" +120", bag.transform.Find("Back/SelectedGem/NextLevel/NextAttrText").GetComponent<UnityEngine.UI.Text>().text);
+            strings.SetValue(null, stringsBefore);
+            ContainerSys.TexContainer.single = null;
+            UnityEngine.Object.DestroyImmediate(tex);
+            UnityEngine.Object.DestroyImmediate(icon);
+            UnityEngine.Object.DestroyImmediate(bag);
         }
 
         // A weapon goes only to the hero its row names; a worn one can't be resolved; resolving
