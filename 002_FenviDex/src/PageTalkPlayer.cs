@@ -200,10 +200,10 @@ public class PageTalkPlayer : PageTiny
                 continue;
             }
 
-            // The lookup key is always 0, so every config maps to the chapter of that
-            // Dungeon_config entry, or to chapter 0 when it is missing.
+            // Each config maps to the chapter of its Dungeon_config entry, or to chapter 0 when
+            // it is missing.
             short nChapterID = 0;
-            Dungeon_config cfg = ConfigMgr.getInstance().getByEntry<Dungeon_config>(nChapterID);
+            Dungeon_config cfg = ConfigMgr.getInstance().getByEntry<Dungeon_config>(talkReplayCfg.Dungeon);
             if (cfg != null)
             {
                 nChapterID = (short)cfg.ChapterID;

@@ -22,4 +22,31 @@ public class PagesBTests
 
         Assert.Equal("The <Color=#ff0000>Dragon King</Color> rules. <color=#ffffff>Dragon</color> <Color=#00ff00>Dragon</Color> sleeps.", talk);
     }
+
+    // The talk replay page groups the replay rows by the chapter of each row's dungeon.
+    [Fact]
+    public void TalkReplayGroupsRowsByTheirDungeonsChapter()
+    {
+        var loader = new TestLoader();
+        ConfigMgr.getInstance().Reset();
+        JDRResourceManager.SetLoader(loader);
+        // GroupID, Dungeon, Chapter, Title, StoryID1..11
+        loader.Files["Configs/TalkBoxReplay_config.tsv.bytes"] =
+            "1\t101\t1\tT1\t5\t-1\t-1\t-1\t-1\t-1\t-1\t-1\t-1\t-1\t-1\r\n" +
+            "2\t201\t2\tT2\t6\t-1\t-1\t-1\t-1\t-1\t-1\t-1\t-1\t-1\t-1\r\n";
+        string rest = string.Concat(System.Linq.Enumerable.Repeat("\t0", 27));
+        loader.Files["Configs/Dungeon_config.tsv.bytes"] = "101\t1" + rest + "\r\n201\t2" + rest + "\r\n";
+
+        Info.jAccountInfo = new JClass.JAccountInfo { m_nAccountUID = 1 };
+        var go = new UnityEngine.GameObject("PopupTalkPlayer");
+        go.SetActive(false);
+        go.AddComponent<UnityEngine.Canvas>();
+        go.AddComponent<UnityEngine.UI.CanvasScaler>();
+        var page = go.AddComponent<PageTalkPlayer>();
+        go.SetActive(true);
+        var groups = (System.Collections.IDictionary)typeof(PageTalkPlayer)
+            .GetField("m_talkChapterGroup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+        Assert.Equal(new short[] { 1, 2 }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<short>(groups.Keys)));
+        UnityEngine.Object.DestroyImmediate(go);
+    }
 }
