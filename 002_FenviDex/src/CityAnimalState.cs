@@ -56,6 +56,7 @@ public class CityAnimalStateRun : CityAnimalStateBase
 
     public override void Enter(CityAnimal player)
     {
+        RunArea = player.RunArea;
         RandomDest(player);
 
         Animation am = player.GetComponent<Animation>();

@@ -41,5 +41,21 @@ namespace Tests.Town
             Assert.True(host.ScreenShows("btn_func/text_func \"UI_FUNC_QUEST\""));
             Assert.True(host.Quit());
         }
+
+        // A town animal wanders to spots within the radius set on its component, not a fixed 2.
+        [Fact]
+        public void A_town_animal_wanders_within_the_radius_set_on_it()
+        {
+            var animal = new UnityEngine.GameObject("Animal").AddComponent<CityAnimal>();
+            animal.gameObject.AddComponent<UnityEngine.Animation>();
+            animal.RunArea = 10f;
+            float farthest = 0f;
+            for (int i = 0; i < 200; i++)
+            {
+                new CityAnimalStateRun().Enter(animal);
+                farthest = System.Math.Max(farthest, (animal.DestPos - animal.CenterPos).magnitude);
+            }
+            Assert.True(farthest > 2f && farthest <= 10f);
+        }
     }
 }
