@@ -157,8 +157,8 @@ public class ContentPoint : MonoBehaviour
         {
             gate.pointZoom = this;
         }
-        // Set to 999 before the first RefreshLock; nothing shown here lowers it.
-        require_level = 999;
+        // The content's level from its function level row (1 with no row), before the first RefreshLock.
+        require_level = Info.GetContentLevel(eContentType);
         rtLabel.gameObject.SetActive(true);
 
         rtLock = Any.CHILD<RectTransform>(rtLabel.transform, "Lock");

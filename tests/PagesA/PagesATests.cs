@@ -37,6 +37,33 @@ public class PagesATests
         Assert.True(CommonFun.CheckFunLevelIsCanOpen((int)LJFunType.Guild));
     }
 
+    // A town building's label is locked and grey below its function's level and open at it.
+    [Fact]
+    public void TownBuildingOpensAtItsFunctionLevel()
+    {
+        var cam = new UnityEngine.GameObject("Main Camera") { tag = "MainCamera" };
+        cam.AddComponent<UnityEngine.Camera>();
+        foreach (int exp in new[] { 999, 1500 })
+        {
+            Load(FunctionRows + "9\tMultiArena\t10\t0\t0\t\t\tpic\tFun_Arena\t8\t\t\t0\r\n", exp);
+            var label = new UnityEngine.GameObject("LabelArena").AddComponent<UnityEngine.RectTransform>();
+            label.SetParent(new UnityEngine.GameObject("Labels").transform);
+            label.gameObject.AddComponent<UnityEngine.UI.Image>();
+            var lockTr = new UnityEngine.GameObject("Lock").AddComponent<UnityEngine.RectTransform>();
+            lockTr.SetParent(label);
+            new UnityEngine.GameObject("Image").transform.SetParent(lockTr);
+            var building = new UnityEngine.GameObject("Arena");
+            building.SetActive(false);
+            var point = building.AddComponent<ContentPoint>();
+            point.eContentType = LJFunType.MultiArena;
+            point.rtLabel = label;
+            building.SetActive(true);
+            Assert.Equal(exp >= 1000, !lockTr.gameObject.activeSelf);
+            Assert.Equal(exp >= 1000 ? UnityEngine.Color.white : UnityEngine.Color.grey, label.GetComponent<UnityEngine.UI.Image>().color);
+        }
+        UnityEngine.Object.DestroyImmediate(cam);
+    }
+
     [Fact]
     public void LenusEntryPrefersTheFiveAgainstFiveMode()
     {
