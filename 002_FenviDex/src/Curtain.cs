@@ -158,7 +158,10 @@ public class Curtain : MonoBehaviour
             rotate = 330f;
         }
 
-        rtArrowAngle.anchoredPosition = new Vector2(0f, -25.83f);
+        rtArrowAngle.localEulerAngles = new Vector3(0f, 0f, rotate);
+        rtArrowAngle.anchoredPosition = new Vector2(trans, -25.83f);
+        rtArrowDist.anchoredPosition = new Vector2(distExtra, 0f);
+        rtArrow.localScale = scale;
     }
 
 	void AvoidStuck()

@@ -22,4 +22,45 @@ public class PagesBTests
 
         Assert.Equal("The <Color=#ff0000>Dragon King</Color> rules. <color=#ffffff>Dragon</color> <Color=#00ff00>Dragon</Color> sleeps.", talk);
     }
+
+    // The talk box's curtain turns and flips its arrow for a target at the screen's upper right.
+    [Fact]
+    public void CurtainArrowTurnsAndFlipsForATargetAtTheUpperRight()
+    {
+        Info.jAccountInfo = null;
+        var root = new UnityEngine.GameObject("Curtain");
+        root.AddComponent<UnityEngine.CanvasGroup>();
+        UnityEngine.RectTransform Child(UnityEngine.Transform parent, string name)
+        {
+            var rt = new UnityEngine.GameObject(name).AddComponent<UnityEngine.RectTransform>();
+            rt.SetParent(parent);
+            return rt;
+        }
+        foreach (string side in new[] { "Top", "Right", "Bottom", "Left" })
+        {
+            var rt = Child(root.transform, side);
+            rt.gameObject.AddComponent<UnityEngine.UI.Image>();
+            rt.gameObject.AddComponent<UnityEngine.UI.Button>();
+        }
+        var center = Child(root.transform, "Center");
+        center.gameObject.AddComponent<UnityEngine.UI.Image>();
+        center.gameObject.AddComponent<UnityEngine.CanvasGroup>();
+        Child(center, "Circle");
+        var angle = Child(center, "ArrowAngle");
+        Child(angle, "ArrowDist");
+        var arrow = Child(Child(angle, "ArrowSwing"), "Arrow");
+        var curtain = root.AddComponent<Curtain>();
+
+        var cam = new UnityEngine.GameObject("UICamera").AddComponent<UnityEngine.Camera>();
+        cam.orthographic = true;
+        var canvas = new UnityEngine.GameObject("Canvas").AddComponent<UnityEngine.Canvas>();
+        canvas.worldCamera = cam;
+        var target = Child(canvas.transform, "Target");
+        target.position = new UnityEngine.Vector3(100f, 100f, 5f);
+        curtain.ShowCurtain(target.gameObject.AddComponent<TutorialTag>(), 0.5f, false);
+
+        Assert.Equal(210f, angle.localEulerAngles.z, 3);
+        Assert.Equal(-20f, angle.anchoredPosition.x, 3);
+        Assert.Equal(-1f, arrow.localScale.x);
+    }
 }
