@@ -34,7 +34,7 @@ public class DailyQuestElt : MonoBehaviour {
         else {
             byte vStep = 1;
             int curStep = 0;
-            int allStep = 0;
+            int allStep = 1;
             bool complete = false;
             if (quest_info != null) {
                 //Check Complete
@@ -45,6 +45,12 @@ public class DailyQuestElt : MonoBehaviour {
                 else {
                     vStep = quest_info.m_byStep;
                 }
+            }
+
+            // Counting quests show their count toward the step's goal; the others show 0/1.
+            if (dict_info.m_byProgType >= 10 && dict_info.m_byProgType <= 16) {
+                curStep = quest_info == null ? 0 : quest_info.m_nCurValue;
+                allStep = dict_info.m_dictStep[vStep].m_nGoalValue1;
             }
 
             // The reward button shows only for a complete step. SetButtonGrey below then overrides
@@ -58,8 +64,6 @@ public class DailyQuestElt : MonoBehaviour {
             string vName = string.Empty;
             string vDesc = string.Empty;
 
-            // allStep is still 0 here, so the name, the description and the "cur/all" text below
-            // get 0 for the totals.
             Info.GetQuestNameAndDesc(dict_info, vStep, allStep, ref vName, ref vDesc);
 
             textDesc.text = vDesc;

@@ -34,7 +34,7 @@ public class QuestElt : MonoBehaviour
 
 		byte step = 1;
 		int count = 0;
-		int cur_count = 0;
+		int cur_count = 1;
 		bool bComplete = false;
 		if (quest_info != null)
 		{
@@ -50,6 +50,13 @@ public class QuestElt : MonoBehaviour
 			{
 				step = quest_info.m_byStep;
 			}
+		}
+
+		// Counting quests show their count toward the step's goal; the others show 0/1.
+		if (dict_info.m_byProgType >= 10 && dict_info.m_byProgType <= 16)
+		{
+			count = quest_info == null ? 0 : quest_info.m_nCurValue;
+			cur_count = dict_info.m_dictStep[step].m_nGoalValue1;
 		}
 		
 		btnReward.gameObject.SetActive(bComplete);
