@@ -412,7 +412,7 @@ public class PageStoryQuestList : PageTiny
 		FenviDex.JNetClient.Obj.GetQuestReward_REQ(sQuestID, nStep, 1);
 	}
 
-	private void MoveContent(int id, EQuestProgType type, int nLv, int nNpcId)
+	public static void MoveContent(int id, EQuestProgType type, int nLv, int nNpcId)
 	{
 		// A running auto-navigation is stopped before a new route or page is started.
 		if (PageGate.obj != null && PageGate.obj.CurPlayer != null && PageGate.obj.CurPlayer.DoingNav)
@@ -483,7 +483,7 @@ public class PageStoryQuestList : PageTiny
             break;
 		}
 	}
-	private void OnRandomQuest(bool isAutoRoad, int nFunId)
+	private static void OnRandomQuest(bool isAutoRoad, int nFunId)
 	{
 		if(TaskDataMgr.bOpenRandomQuestUI)
 		{

@@ -124,6 +124,7 @@ public class QuestElt : MonoBehaviour
         btnReward.onClick.RemoveAllListeners();
 		btnReward.onClick.AddListener(() => { GetReward(dict_info.m_sQuestID); });
 		btnMove.onClick.RemoveAllListeners();
+		btnMove.onClick.AddListener(() => { PageStoryQuestList.MoveContent(dict_info.m_dictStep[step].m_nGoalValue1, (EQuestProgType)dict_info.m_byProgType, dict_info.m_sLimitLv, dict_info.m_dictStep[step].m_nNpcId); });
 	}
 	
 	private void Awake()

@@ -42,6 +42,62 @@ namespace Tests.Town
             Assert.True(host.Quit());
         }
 
+        // A quest row of the quest list as its prefab lays it out, with the progress text "cur/all".
+        static UnityEngine.GameObject QuestRow<T>() where T : UnityEngine.Component
+        {
+            var str = new UnityEngine.GameObject("STR").AddComponent<STR>();
+            str.taList = new[] { new UnityEngine.TextAsset("UI0209\t\t\t_1_/_2_\n") { name = "Strings" } };
+            str.TryLoad();
+            var row = new UnityEngine.GameObject("Elt0");
+            row.SetActive(false);
+            UnityEngine.GameObject Child(string path)
+            {
+                var go = new UnityEngine.GameObject(path.Substring(path.LastIndexOf('/') + 1));
+                go.transform.SetParent(path.Contains("/") ? row.transform.Find(path.Substring(0, path.LastIndexOf('/'))) : row.transform);
+                return go;
+            }
+            foreach (string text in new[] { "Title", "ProgCnt", "Desc", "Reward", "Activity" })
+                Child(text).AddComponent<UnityEngine.UI.Text>();
+            var reward = Child("BtnReward");
+            reward.AddComponent<UnityEngine.UI.Button>().image = reward.AddComponent<UnityEngine.UI.Image>();
+            reward.AddComponent<ButtonEffect>();
+            Child("BtnReward/Text").AddComponent<UnityEngine.UI.Text>();
+            Child("BtnReward/Icon").AddComponent<UnityEngine.UI.RawImage>();
+            Child("BtnMove").AddComponent<UnityEngine.UI.Button>();
+            Child("Slot").AddComponent<DynamicSlot>();
+            row.AddComponent<T>();
+            row.SetActive(true);
+            return row;
+        }
+
+        // A counting quest's row shows its count toward the step's goal, and its move button
+        // starts the guide quest's talk.
+        [Fact]
+        public void A_quest_row_shows_its_count_toward_the_goal_and_moves_to_its_content()
+        {
+            var dict = new JDictQuestInfo { m_sQuestID = 12003, m_byProgType = 11 };
+            dict.m_dictStep[1] = new JDictQuestStepInfo { m_nStep = 1, m_nGoalValue1 = 5 };
+            var progress = new JClass.JQuestInfo { m_sQuestID = 12003, m_byStep = 1, m_nCurValue = 3 };
+
+            var daily = QuestRow<DailyQuestElt>();
+            daily.GetComponent<DailyQuestElt>().SetQuestInfo(dict, progress);
+            Assert.EndsWith("3/5", daily.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text);
+            var row = QuestRow<QuestElt>();
+            row.GetComponent<QuestElt>().SetQuestInfo(dict, progress);
+            Assert.Equal("3/5", row.transform.Find("ProgCnt").GetComponent<UnityEngine.UI.Text>().text);
+
+            dict.m_byProgType = 4;
+            dict.m_sLimitLv = -1; // the level Info gives with no account signed in
+            foreach (var elt in new UnityEngine.GameObject[] { daily, row })
+            {
+                if (elt == daily) elt.GetComponent<DailyQuestElt>().SetQuestInfo(dict, progress);
+                else elt.GetComponent<QuestElt>().SetQuestInfo(dict, progress);
+                Info.b_iseQuestGuide = false;
+                elt.transform.Find("BtnMove").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                Assert.True(Info.b_iseQuestGuide);
+            }
+        }
+
         // A town animal wanders to spots within the radius set on its component, not a fixed 2.
         [Fact]
         public void A_town_animal_wanders_within_the_radius_set_on_it()
