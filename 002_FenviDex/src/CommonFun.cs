@@ -1844,16 +1844,16 @@ public class CommonFun
         switch ((PartyType)bossType)
         {
             case PartyType.TeamLenus:
-                if (BossMatchClient.single != null)
+                if (TeamLenusMatchClient.single != null)
                 {
-                    BossMatchClient.single.OnExit();
+                    TeamLenusMatchClient.single.OnExit();
                 }
                 break;
             case PartyType.TeamTyrantBattle:
             case PartyType.TeamTrialBattle:
-                if (TeamLenusMatchClient.single != null)
+                if (BossMatchClient.single != null)
                 {
-                    TeamLenusMatchClient.single.OnExit();
+                    BossMatchClient.single.OnExit();
                 }
                 break;
         }

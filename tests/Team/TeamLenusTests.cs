@@ -152,5 +152,29 @@ namespace Tests.Team
             Assert.True(ann.CanFight);
             Assert.True(bob.ToldCanFight);
         }
+
+        // A troop's fight state with nothing left to wait for closes the match client of its party type
+        // (ChatS2CStub.OnGetTroopAllState_ACK): the 3v3's is TeamLenusMatchClient, the one its
+        // reconnect opens; the boss match client stays.
+        [Fact]
+        public void TheTroopStateClosesTheMatchClientOfItsPartyType()
+        {
+            var field = typeof(JDRMatchClient).GetField("Client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var lenus = new XNet.Libs.Net.USocketClient(System.Net.IPAddress.Loopback, 1);
+            var boss = new XNet.Libs.Net.USocketClient(System.Net.IPAddress.Loopback, 1);
+            field.SetValue(TeamLenusMatchClient.single, lenus);
+            field.SetValue(BossMatchClient.single, boss);
+            try
+            {
+                CommonFun.CloseMatchClientByFightBossType((int)PartyType.TeamLenus);
+                Assert.Null(field.GetValue(TeamLenusMatchClient.single));
+                Assert.Same(boss, field.GetValue(BossMatchClient.single));
+            }
+            finally
+            {
+                field.SetValue(TeamLenusMatchClient.single, null);
+                field.SetValue(BossMatchClient.single, null);
+            }
+        }
     }
 }
