@@ -50,6 +50,11 @@ namespace Tests.Items
             Assert.Equal(JError.eFRET_OK, Ask(EEventID.eItemSell_REQ, b => b.Put(13001).Put((byte)EMoneyType.eConsumeItem).Put(2)).error);
             Assert.Equal(1, Count(13001));
             Assert.Equal(410, Money("eGold"));
+
+            // the client's bag takes a result of a UID it doesn't hold yet at its count, overwritten or not
+            var bag = new JAccountInfo();
+            bag.InsertItem(new JResultInfo { m_byRewardType = (byte)JDict.ERandomBoxRewardType.eConsumeItem, m_nUID = 11, m_sID = 13001, m_nCurCount = 2, ChangeCount = 2 });
+            Assert.Equal(2, bag.m_dictComsumeItem[11].m_nConsumeItemCnt);
         }
 
         // Foundry 13301: a gift box and a spirit stone make gem 13103; short of material, refused.

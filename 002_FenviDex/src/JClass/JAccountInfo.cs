@@ -909,8 +909,8 @@ namespace JClass
         }
 
         /// <summary>
-        /// Converts a reward result into a bag entry. Num is filled only when overWrite is set, so
-        /// the absolute count is used only in that mode.
+        /// Converts a reward result into a bag entry. Num carries the absolute count, used when
+        /// overWrite is set or the UID is new to the bag.
         /// </summary>
         public void InsertItem(JResultInfo info, bool overWrite = false)
         {
@@ -920,10 +920,7 @@ namespace JClass
             // The reward type is mapped to the matching EMoneyType value. Any unmapped type
             // becomes eNone.
             detail.Type = ERandomBoxRewardTypeToEMoneyTypeValue((ERandomBoxRewardType)info.m_byRewardType);
-            if (overWrite)
-            {
-                detail.Num = info.m_nCurCount;
-            }
+            detail.Num = info.m_nCurCount;
             detail.ChangeNum = info.ChangeCount;
             InsertItem(detail, overWrite);
         }
