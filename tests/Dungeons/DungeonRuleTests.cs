@@ -70,7 +70,9 @@ namespace Tests.Dungeons
 
         // a request the client's own code sends (queued before PushSendEvt opens the waiting page,
         // which this process, with no UI, can't)
-        JError Ask(Action request)
+        JError Ask(Action request) => Reply(request).m_eRetValue;
+
+        JEvent Reply(Action request)
         {
             try { request(); }
             catch (NullReferenceException) { }
@@ -78,7 +80,7 @@ namespace Tests.Dungeons
             for (int i = 0; i < 200; i++)
             {
                 Queue<JEvent> q = ((XNet.Libs.Net.MessageQueue<JEvent>)f.GetValue(client)).GetMessage();
-                if (q.Count > 0) return q.Dequeue().m_eRetValue;
+                if (q.Count > 0) return q.Dequeue();
                 Thread.Sleep(50);
             }
             throw new TimeoutException("no reply");
@@ -126,6 +128,34 @@ namespace Tests.Dungeons
             Assert.Equal(20, account.Exp);
             Assert.Equal(4, account.Count(15002));
             Assert.Equal(JError.eFRET_GOGI_NOT_ENOUGH, Ask(() => client.SweepDunAdvFinish_REQ(1, 1)));
+        }
+
+        // An elite dungeon's sweep uses its clears left; its reply (OnSweepDunEliteFinish_ACK) puts the
+        // drops in the client's bag and the exp gained on the account, as the normal sweep's does.
+        [Fact]
+        public void An_elite_sweep_uses_the_clears_left_and_its_reply_fills_the_bag()
+        {
+            account.GiveMoney(EMoneyType.eGogi, 100);
+            account.GiveItem(15001, 5);
+            account.EliteStars[1001] = 3;
+            JAccountInfo infoBefore = Info.jAccountInfo;
+            Info.jAccountInfo = account.Info();
+            Info.AccountRealExp = 0;
+            try
+            {
+                JEvent reply = Reply(() => client.SweepDunEliteFinish_REQ(1001));
+                Assert.Equal(JError.eFRET_OK, reply.m_eRetValue);
+                Assert.Equal(70, account.Gogi);
+                try { typeof(JNetClient).GetMethod("OnSweepDunEliteFinish_ACK", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(client, new object[] { reply }); }
+                catch (TargetInvocationException e) when (e.InnerException is NullReferenceException) { }   // the result popup: no UI here
+                Assert.True(Info.jAccountInfo.m_dictComsumeItem.ContainsKey(15001));   // the tickets the drop list gives
+                Assert.Equal(account.Exp, Info.AccountRealExp);
+            }
+            finally
+            {
+                Info.jAccountInfo = infoBefore;
+                Info.AccountRealExp = 0;
+            }
         }
 
         // the labyrinth's requests as PageLabyrinthOfNew and World send them (labyrinth type 0:

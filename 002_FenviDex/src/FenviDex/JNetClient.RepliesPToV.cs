@@ -481,6 +481,13 @@ namespace FenviDex
 				Info.jAccountInfo.InsertMoney(56, nextRewardMoney, false);
 				Info.jAccountInfo.SetBlackMarketRemainTime(remainTime);
 
+				// The reply carries only the exp gained, so the sweep starts from the exp held now and
+				// the stamina stays as held.
+				JClass.JAccountExpGogiInfo levelInfo = new JClass.JAccountExpGogiInfo();
+				levelInfo.m_nAccountExp = Math.Max(Info.AccountRealExp, Info.jAccountInfo.m_nExp);
+				levelInfo.m_sGogi = Info.jAccountInfo.m_sGogi;
+				levelInfo.AccountAddExp = nGetAccountExp;
+				SweepFinish(jDropInfo, nCurGold, nGetAccountExp, levelInfo, bLvUp, sUseSweep, consumeItemAddReward);
 				if (PageGuildInfo.obj)
 					PageGuildInfo.obj.RefreshPoint();
 
