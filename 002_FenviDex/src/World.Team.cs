@@ -89,6 +89,10 @@ public partial class World : MonoBehaviour {
 					isHost = JGuildClient.Obj.IsAdmin();
 					Watcher.Activate(isHost, JGuildClient.Obj);
 
+					foreach(var item in Info.GuildWarManager.ownUser.m_listUnitInfo) {
+						infosMy.Units.Add(item);
+					}
+
 					foreach(var item in Info.guildwarPVPEnemyInfo.m_listUnitList) {
 						infosOther.Units.Add(item);
 					}
