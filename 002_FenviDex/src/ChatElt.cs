@@ -26,6 +26,9 @@ public class ChatElt : MonoBehaviour {
 	private Text textVoiceTime;
 	
 	private Image[] imgBackCol = new Image[1];
+	// The prefab's bubble sprites, which are another player's; a reused element gets them back.
+	private Sprite sprBoxBgOther;
+	private Sprite sprVoiceBgOther;
 	private Info.ChatContent chatInfo;
 	
 	public float GetHeight()
@@ -179,6 +182,11 @@ public class ChatElt : MonoBehaviour {
 				rt.localRotation = new Quaternion(0.0f, 0.0f, 180, 0.0f);
 				rt.localPosition = new Vector3(320, -47.0f, 0.0f);
 			}
+			else
+			{
+				imgVoiceBg.sprite = sprVoiceBgOther;
+				imgVoiceBg.transform.localRotation = Quaternion.identity;
+			}
 		}
 		else
 		{
@@ -219,6 +227,7 @@ public class ChatElt : MonoBehaviour {
 		else
 		{
 			trBalloon.anchoredPosition = new Vector3(105.30f, -32.8f, 0f);
+			imgBoxbg.sprite = sprBoxBgOther;
 		}
 
 		// 채널이름
@@ -520,6 +529,11 @@ public class ChatElt : MonoBehaviour {
 		trVoice = Smart.CHILD<RectTransform>("Balloon/voice");
 		imgVoiceBg = Smart.CHILD<Image>("Balloon/voice/bg");
 		textVoiceTime = Smart.CHILD<Text>("Balloon/voice/time");
+		if (sprBoxBgOther == null)
+		{
+			sprBoxBgOther = imgBoxbg.sprite;
+			sprVoiceBgOther = imgVoiceBg.sprite;
+		}
 		//팀할시 초대장 수락/거절 버튼 받은 경우만 보여주고 클릭처리 해야함
 		m_btnAcceptInvitation = Smart.CHILD<Button>("Balloon/obj_btn_accept/obj_common_mid_btn");
 		m_btnRefuseInvitation = Smart.CHILD<Button>("Balloon/obj_btn_refuse/obj_common_mid_btn");

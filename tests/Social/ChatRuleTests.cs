@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using JClass;
 using JEvtSys;
 using Nettention.Proud;
 using Tests.Host;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests.Social
@@ -58,6 +61,39 @@ namespace Tests.Social
             bob.Proxy.ChatChannelChange_REQ(HostID.HostID_Server, RmiContext.ReliableSend, 1);
             bob.Until(() => bob.Channel == 1);
             Assert.Equal("hello one", Assert.Single(bob.History).m_strMsg);
+        }
+
+        // A chat line's element, reused for another player's voice line after one's own, takes
+        // back the prefab's bubbles (another player's) and the voice bubble's unturned rotation.
+        [Fact]
+        public void AReusedLineTakesBackTheOtherPlayersBubbles()
+        {
+            string repo = System.AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "Client.slnx"))) repo = Path.GetDirectoryName(repo);
+            string prefab = Path.Combine(repo, "002_FenviDex", "Data", "Bundles", "resources", "uiprefabs", "prefabs", "chatelt.prefab", "ChatElt.prefab");
+            ConfigMgr.getInstance().Reset();
+            JDRModel.JDRResourceManager.SetLoader(new TestLoader());
+            var elt = Object.Instantiate(LayoutLoader.Load(File.ReadAllText(prefab), "ChatElt"));
+            Sprite Named(string name) => Sprite.Create(new Texture2D(4, 4) { name = name }, new Rect(0f, 0f, 4f, 4f), Vector2.zero);
+            Image Bubble(string path, string mine)
+            {
+                Image img = elt.transform.FindChild("Other/Balloon/" + path).GetComponent<Image>();
+                img.sprite = Named("other");
+                img.GetComponent<UUISpriteSelector>().sprites = new[] { img.sprite, Named(mine) };
+                return img;
+            }
+            Image box = Bubble("img_boxbg", "Static_Chat_Text_Bg_MySelf"), voice = Bubble("voice/bg", "Static_Chat_Voice_Bg_Myself");
+            Sprite boxOther = box.sprite, voiceOther = voice.sprite;
+
+            var line = elt.GetComponent<ChatElt>();
+            line.SetInfo(new Info.ChatContent(Info.ChatFrom.Echo, "Ann", "hi|ann.amr|3", -1, 1, System.DateTime.Now, true));
+            Assert.Equal("Static_Chat_Text_Bg_MySelf", box.sprite.name);
+            line.SetInfo(new Info.ChatContent(Info.ChatFrom.Others, "Bob", "hi|bob.amr|3", -1, 1, System.DateTime.Now, true));
+            Assert.Same(boxOther, box.sprite);
+            Assert.Same(voiceOther, voice.sprite);
+            Assert.Equal(Quaternion.identity, voice.transform.localRotation);
+            Object.DestroyImmediate(elt);
+            ConfigMgr.getInstance().Reset();
         }
     }
 }
