@@ -101,8 +101,12 @@ public class ConfigMgrHelper
             return null;
         }
         // Resolves the id as a unit first, then as a monster; a monster row is converted into a
-        // partial Unit_config, so the result may be null when neither table has the id.
+        // partial Unit_config. An id that neither table has gives no list.
         Unit_config config = GetUnitOrMonsterInfo(unitID);
+        if (config == null)
+        {
+            return null;
+        }
         // Grades 1, 2 and 3 give 3, 4 and 5 usable skills; any grade above 3 gives 0.
         int skillCnt = GetUnitSkillCountByUnitGrade(unitGrade);
 

@@ -95,8 +95,9 @@ namespace Tests.Battle002
             }
         }
 
-        // A Combat party's battle is a Combat world (its team start and the Combat map name), and a
-        // labyrinth field whose dungeon id has no dungeon row still gives its field's name.
+        // A Combat party's battle is a Combat world (its team start and the Combat map name), a
+        // labyrinth field whose dungeon id has no dungeon row still gives its field's name, and a
+        // unit id with no unit or monster row has no enabled skill list.
         [Fact]
         public void World_CombatPartyIsACombatWorld_AndALabyrinthFieldWithNoDungeonRowHasItsName()
         {
@@ -113,6 +114,7 @@ namespace Tests.Battle002
                 Info.lbyFieldProg.m_sLbyID = -1;
                 Info.curSelectedDunID = -12345;
                 Assert.Equal("-1", world.cur_dungeon_name);
+                Assert.Null(ConfigMgrHelper.GetEnableSkillList(-12345, 0));
             }
             finally
             {
