@@ -68,11 +68,9 @@ namespace Tests.Social
         [Fact]
         public void AReusedLineTakesBackTheOtherPlayersBubbles()
         {
-            string repo = System.AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "Client.slnx"))) repo = Path.GetDirectoryName(repo);
-            string prefab = Path.Combine(repo, "002_FenviDex", "Data", "Bundles", "resources", "uiprefabs", "prefabs", "chatelt.prefab", "ChatElt.prefab");
+            string prefab = Path.Combine(global::Host.Run.ShippedData, "Bundles", "resources", "uiprefabs", "prefabs", "chatelt.prefab", "ChatElt.prefab");
             ConfigMgr.getInstance().Reset();
-            JDRModel.JDRResourceManager.SetLoader(new TestLoader());
+            JDRModel.JDRResourceManager.SetLoader(new BattleServer.FileLoader(global::Host.Run.ShippedData));
             var elt = Object.Instantiate(LayoutLoader.Load(File.ReadAllText(prefab), "ChatElt"));
             Sprite Named(string name) => Sprite.Create(new Texture2D(4, 4) { name = name }, new Rect(0f, 0f, 4f, 4f), Vector2.zero);
             Image Bubble(string path, string mine)
