@@ -88,6 +88,7 @@ namespace Tests.Town
 
             dict.m_byProgType = 4;
             dict.m_sLimitLv = -1; // the level Info gives with no account signed in
+            Info.jAccountInfo = null;
             foreach (var elt in new UnityEngine.GameObject[] { daily, row })
             {
                 if (elt == daily) elt.GetComponent<DailyQuestElt>().SetQuestInfo(dict, progress);
